@@ -1,0 +1,116 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using System.Data.SqlClient;
+using DranoVio.Components;
+
+
+namespace DranoVio.About
+{
+	/// <summary>
+	/// Friend 的摘要说明。
+	/// </summary>
+	public class Friend : System.Web.UI.Page
+	{
+		Database DB = new Database();
+
+		public string pub_WebName;
+		public string pub_TypeName;
+
+		protected System.Web.UI.WebControls.DataList lit_PictureList;
+		protected System.Web.UI.WebControls.DataList lit_TextList;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)
+			{
+				Models_Parameter();	
+				Bind_PictureList();
+				Bind_TextList();
+			}
+		}
+
+
+		private void Models_Parameter()
+		{
+			string Subid = "0";
+			DranoVio.Components.Systems obj = new DranoVio.Components.Systems();
+			SqlDataReader DR = obj.System_Parameter_Title(Subid);
+
+			if(DR!= null)
+			{
+				if(DR["WebState"].ToString()=="False")
+				{
+					Response.Write(DR["CloseInfo"].ToString());
+					Response.End();
+				}
+				
+				pub_WebName = DR["WebName"].ToString();
+
+				DR.Close();
+			}
+		}
+
+
+
+	
+		private void Bind_PictureList()
+		{
+			string Subid = "0";
+			string SQL = "Select Mid,LinkName,WebUrl,LogoFile,UpdateDate From [bst_Other_FriendLink]"
+				+" Where Classid=0 And Style=1 And Flag=1 And Subid="+ Subid +" Order by OrderNum Asc,UpdateDate Desc";
+
+			DataView DV = DB.ReaderDataView(SQL);
+
+			lit_PictureList.DataSource = DV;
+			lit_PictureList.DataBind();
+			
+			DV.Dispose();
+		}
+
+		/// <summary>
+		/// 绑定文字链接
+		/// </summary>
+		private void Bind_TextList()
+		{
+			string Subid = "0";
+			string SQL = "Select Mid,LinkName,WebUrl,UpdateDate From [bst_Other_FriendLink]"
+				+" Where Classid=0 And Style=0 And Flag=1 And Subid="+ Subid +" Order by OrderNum Asc,UpdateDate Desc";
+
+			DataView DV = DB.ReaderDataView(SQL);
+
+			lit_TextList.DataSource = DV;
+			lit_TextList.DataBind();
+			
+			DV.Dispose();
+		}
+
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using DranoVio.Components;
+
+namespace DranoVio.Company
+{
+public partial class Com_Video_UpPhoto : System.Web.UI.Page
+{
+    public string pub_WebName;
+    public string pub_WebDomain;
+    private Publics ObjPublic = new Publics();
+    private Database ObjPage = new Database();
+    private CompanyDB Obj = new CompanyDB();
+    private void Page_Load(object sender, EventArgs e)
+    {
+        if (!this.Page.IsPostBack)
+        {
+            Check_Pop();
+            WebParameter();           
+        }
+    }
+    protected override void OnInit(EventArgs e)
+    {
+        InitializeComponent();
+        base.OnInit(e);
+    }
+    private void InitializeComponent()
+    {
+        this.Load += new System.EventHandler(this.Page_Load);
+    }
+    #region 检测用户权限操作
+    private void Check_Pop()
+    {
+        if (Session["Comid"] == null || Session["comUsername"] == null || Session["comSetting"] == null || Session["comTerm"] == null)
+            Response.Redirect("Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString());
+        string Web_Setting = Session["comSetting"].ToString();
+        string Web_Term = Session["comTerm"].ToString();
+        if (Web_Setting.IndexOf("20") < 0 || Web_Term == "0")
+            Response.Redirect("../Public/Error.aspx?Param=2920&PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+    }
+    #endregion
+    #region 调用参数记录
+    private void WebParameter()
+    {
+        int Parent_Subid = 0;
+        Systems objsys = new Systems();
+        SqlDataReader dr = objsys.System_Parameter_Title(Parent_Subid.ToString());
+        if (dr != null)
+        {
+            if (dr["WebState"].ToString() == "False")
+            {
+                Response.Write(dr["CloseInfo"].ToString()); Response.End();
+            }
+            pub_WebName = dr["WebName"].ToString();
+            pub_WebDomain = dr["WebDomain"].ToString();
+            dr.Close();
+        }
+    }
+    #endregion
+    #region 提交按钮操作
+    protected void btn_Submit_Click(object sender, EventArgs e)
+    {
+        if (Session["Comid"] == null || Session["comUsername"] == null)
+            Response.Redirect("../Company/Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString());
+        string WebSql;
+        string Comid = Session["Comid"].ToString();
+        string Username = Session["comUsername"].ToString();
+        string PhotoUrl = ObjPublic.ReplaceString(txt_PhotoUrl.Text.ToString());
+        WebSql = "Update [bst_Company_Account] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "' Where Comid='" + Comid.ToString() + "' And Username='" + Username.ToString().Replace("'", "''") + "'";
+        ObjPage.UpdateData(WebSql);
+        string HtmlSave = Obj.Build_HtmlCompany(Comid, "0");                            //更新企业资料
+        SqlDataReader dr = ObjPage.ReaderRows("Select Jobid,Comid From [bst_Company_Job] Where Comid=" + Comid.ToString());
+        while (dr.Read())
+        {
+            HtmlSave = Obj.Build_HtmlJobDetail(Comid, dr["Jobid"].ToString(), "0");     //更新职位详情
+        }
+        dr.Close();
+        Response.Write("<script>alert('您的企业视频录制成功！');location.href='Com_Video_Manage.aspx';</script>");
+    }
+    #endregion
+}
+}

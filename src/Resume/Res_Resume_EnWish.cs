@@ -1,0 +1,609 @@
+using DranoVio.Components;
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Hosting;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace DranoVio.Resume
+{
+  public class Res_Resume_EnWish : Page
+  {
+    public string pub_WebName;
+    protected DropDownList ddl_WorkYears;
+    protected RadioButtonList rbn_Abroad;
+    protected DropDownList ddl_CurrentPayType;
+    protected DropDownList ddl_CurrentPayCurrency;
+    protected DropDownList ddl_CurrentTrade;
+    protected DropDownList ddl_OnJobYear;
+    protected DropDownList ddl_OnJobMonth;
+    protected DropDownList ddl_OnJobDay;
+    protected TextBox txt_CurrentPay;
+    protected RegularExpressionValidator rev_CurrentPay;
+    protected TextBox txt_Require;
+    protected Button btn_Submit;
+    protected HtmlInputHidden hid_CurrentJob;
+    protected HtmlInputHidden hid_WishTrade;
+    protected HtmlInputHidden hid_WishJob;
+    protected HtmlInputHidden hid_WishWorkPlace;
+    protected DropDownList ddl_CurrentJobLevel;
+    protected DropDownList ddl_CurrentJobType;
+    protected DropDownList ddl_CurrentJob;
+    protected RangeValidator rav_CurrentJobLevel;
+    protected RequiredFieldValidator rfv_WorkYears;
+    protected DropDownList ddl_WishPayType;
+    protected DropDownList ddl_WishPayCurrency;
+    protected TextBox txt_WishPay;
+    protected CheckBox chk_WishConsult;
+    protected RegularExpressionValidator rev_WishPay;
+    protected DropDownList ddl_OnJobType;
+    protected RequiredFieldValidator rfv_CurrentTrade;
+    protected DropDownList ddl_WishWorkPlaceArea;
+    protected ListBox lib_WishWorkPlaceCity;
+    protected RequiredFieldValidator rfv_WishWorkPlace;
+    protected ListBox lib_WishWorkPlace;
+    protected ListBox lib_WishTradeBox;
+    protected ListBox lib_WishTrade;
+    protected DropDownList ddl_WishJob;
+    protected ListBox lib_WishJobBox;
+    protected RangeValidator rav_CurrentJobType;
+    protected RangeValidator rav_CurrentJob;
+    protected RadioButtonList rbn_WishJobProperty;
+    protected RequiredFieldValidator rfv_WishTrade;
+    protected RequiredFieldValidator rfv_WishJob;
+    protected ListBox lib_WishJob;
+    protected Label lbl_Error;
+    private Publics mobjPubFun = new Publics();
+    private Database mobjDB = new Database();
+    private ResumeDB mobjResumeDB = new ResumeDB();
+    private Systems mobjSystems = new Systems();
+
+    /// <summary>
+    /// ViewState wins over the query string. Empty means no callback was requested. The same holds
+    /// for CurrentJobId and WishJobId.
+    /// </summary>
+    private string ProvinceId
+    {
+      get
+      {
+        if (this.ViewState["provinceid"] != null && this.ViewState["provinceid"].ToString() != "")
+          return this.ViewState["provinceid"].ToString();
+        return this.Request["provinceid"] != null && this.Request["provinceid"].ToString() != "" ? this.Request["provinceid"] : "";
+      }
+      set
+      {
+        this.ViewState["provinceid"] = (object) value;
+      }
+    }
+
+    private string CurrentJobId
+    {
+      get
+      {
+        if (this.ViewState["currentjobid"] != null && this.ViewState["currentjobid"].ToString() != "")
+          return this.ViewState["currentjobid"].ToString();
+        return this.Request["currentjobid"] != null && this.Request["currentjobid"].ToString() != "" ? this.Request["currentjobid"] : "";
+      }
+      set
+      {
+        this.ViewState["currentjobid"] = (object) value;
+      }
+    }
+
+    private string WishJobId
+    {
+      get
+      {
+        if (this.ViewState["wishjobid"] != null && this.ViewState["wishjobid"].ToString() != "")
+          return this.ViewState["wishjobid"].ToString();
+        return this.Request["wishjobid"] != null && this.Request["wishjobid"].ToString() != "" ? this.Request["wishjobid"] : "";
+      }
+      set
+      {
+        this.ViewState["wishjobid"] = (object) value;
+      }
+    }
+
+    /// <summary>
+    /// Runs on every request. The Write* calls end the response, so a request carrying wishjobid,
+    /// provinceid or currentjobid gets only a plain-text list back for the page scripts. Only the
+    /// first match in this order (wishjobid, provinceid, currentjobid) is answered.
+    /// </summary>
+    private new void Page_Load(object sender, EventArgs e)
+    {
+      if (!this.Page.IsPostBack)
+      {
+        // The list binds come before LoadResume so the saved values can be selected; setting
+        // SelectedValue needs the item to be in the list already.
+        this.CheckLogin();
+        this.LoadWebParameter();
+        this.BindOnJobDate();
+        this.BindTrade();
+        this.BindCurrentJobType();
+        ((WebControl) this.ddl_CurrentJobType).Attributes.Add("onchange", "XmlPost_CurrentJob(this);");
+        ((WebControl) this.ddl_CurrentJob).Attributes.Add("onchange", "javascript:document.Form1.hid_CurrentJob.value=this.options[this.selectedIndex].value;");
+        this.BindWishJob();
+        ((WebControl) this.ddl_WishJob).Attributes.Add("onchange", "XmlPost_WishJobBox(this);");
+        this.BindWishWorkPlace();
+        ((WebControl) this.ddl_WishWorkPlaceArea).Attributes.Add("onchange", "XmlPost_WishWorkPlaceCity(this);");
+      }
+      if (this.WishJobId != "")
+        this.WriteWishJob(this.WishJobId);
+      if (this.ProvinceId != "")
+        this.WriteProvince(this.ProvinceId);
+      // With no current job category requested, the list gets one placeholder item with value
+      // "1000", so the list is never empty on a normal load.
+      if (this.CurrentJobId != "")
+        this.WriteCurrentJob(this.CurrentJobId);
+      else
+        this.ddl_CurrentJob.Items.Add(new ListItem("请选择", "1000"));
+      // The saved résumé is loaded only on the first load, so values the user has just posted are
+      // not overwritten.
+      if (this.Page.IsPostBack)
+        return;
+      this.LoadResume();
+    }
+
+    /// <summary>
+    /// Sends a visitor without both Perid and perUsername in session to the login page, passing
+    /// this page and the Resid back as the return address.
+    /// </summary>
+    private void CheckLogin()
+    {
+      string str1 = "0";
+      if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
+        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+      if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
+      {
+        string str2 = this.Request.CurrentExecutionFilePath.ToString();
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str2 + "?Resid=" + str1.ToString());
+      }
+    }
+
+    /// <summary>
+    /// Reads the site settings row. When WebState is "False", the close message is written and the
+    /// request ends here. When the reader is null, nothing is set.
+    /// </summary>
+    private void LoadWebParameter()
+    {
+      int num = 0;
+      Systems systems = new Systems();
+      SqlDataReader sqlDataReader = systems.System_Parameter_Title(num.ToString());
+      if (sqlDataReader == null)
+        return;
+      if (sqlDataReader["WebState"].ToString() == "False")
+      {
+        this.Response.Write(sqlDataReader["CloseInfo"].ToString());
+        this.Response.End();
+      }
+      this.pub_WebName = sqlDataReader["WebName"].ToString();
+      sqlDataReader.Close();
+    }
+
+    /// <summary>
+    /// Page_Load is wired here by hand, which is why it is private.
+    /// </summary>
+    protected override void OnInit(EventArgs e)
+    {
+      this.Load += new EventHandler(this.Page_Load);
+      base.OnInit(e);
+    }
+
+    /// <summary>
+    /// Checks that the Resid belongs to the signed-in Perid before any data is shown. A Resid that
+    /// is not a number becomes "0".
+    /// </summary>
+    private void LoadResume()
+    {
+      string str1 = "0";
+      if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
+        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+      if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
+      {
+        string str2 = this.Request.CurrentExecutionFilePath.ToString();
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str2 + "?Resid=" + str1.ToString());
+      }
+      int residNumber;
+      if (!int.TryParse(str1, out residNumber))
+        str1 = "0";
+      string str3 = this.Session["Perid"].ToString();
+      string str4 = this.Session["perUsername"].ToString();
+      string str5 = "Select Resid From [bst_Person_Resume] Where Perid=" + str3.ToString() + " And Resid=" + str1.ToString();
+      // A Resid that does not belong to this person sends the user to the error page.
+      if (!this.mobjDB.ReaderFlag(str5))
+      {
+        this.Response.Redirect("../Public/Error.aspx?Param=1001&Prevurl=../Resume/Index.aspx");
+        this.Response.End();
+      }
+      SqlDataReader sqlDataReader = this.mobjResumeDB.Person_Resume_ReadEnWish(str3, str4, str1);
+      if (!sqlDataReader.Read())
+        return;
+      string str6 = sqlDataReader["enCurrentTrade"].ToString();
+      // DBNull.Value.ToString() gives an empty string, so this test, and the ones like it below,
+      // skips empty and null columns.
+      if (str6 != DBNull.Value.ToString())
+        this.ddl_CurrentTrade.SelectedValue = str6;
+      string str7 = sqlDataReader["enCurrentJobType"].ToString();
+      string str8 = sqlDataReader["enCurrentJob"].ToString();
+      if (str7 != DBNull.Value.ToString())
+      {
+        this.ddl_CurrentJobType.SelectedValue = str7;
+        this.ddl_CurrentJob.Items.Clear();
+        // Refills the job list with the saved category followed by its child jobs, the children
+        // prefixed with "- ". This matches the way the page scripts fill it.
+        string str9 = "Select JID,enJobName From [bst_System_JobType] Where Jid=" + str7 + " or Parentid=" + str7 + " Order by Jid Asc,Orderid Asc";
+        SqlDataReader sqlDataReader1 = this.mobjDB.ReaderRows(str9);
+        while (sqlDataReader1.Read())
+        {
+          if (str7 == sqlDataReader1["Jid"].ToString())
+            this.ddl_CurrentJob.Items.Add(new ListItem(sqlDataReader1["enJobName"].ToString(), sqlDataReader1["Jid"].ToString()));
+          else
+            this.ddl_CurrentJob.Items.Add(new ListItem("- " + sqlDataReader1["enJobName"].ToString(), sqlDataReader1["Jid"].ToString()));
+        }
+        sqlDataReader1.Close();
+        if (str8 != DBNull.Value.ToString())
+        {
+          // The saved job is selected only if it is in the refilled list. An id that no longer
+          // exists leaves the default selection instead of throwing.
+          for (int index = 0; index < this.ddl_CurrentJob.Items.Count; ++index)
+          {
+            if (this.ddl_CurrentJob.Items[index].Value.ToString() == str8)
+            {
+              this.ddl_CurrentJob.SelectedValue = str8;
+              this.hid_CurrentJob.Value = str8;
+            }
+          }
+        }
+      }
+      string str10 = sqlDataReader["enCurrentJobLevel"].ToString();
+      if (str10 != DBNull.Value.ToString())
+        this.ddl_CurrentJobLevel.SelectedValue = str10;
+      string str11 = sqlDataReader["enWorkYears"].ToString();
+      if (str11 != DBNull.Value.ToString())
+        this.ddl_WorkYears.SelectedValue = str11;
+      string str12 = sqlDataReader["enAbroad"].ToString();
+      if (str12 != DBNull.Value.ToString())
+        this.rbn_Abroad.SelectedValue = str12;
+      string str13 = sqlDataReader["enCurrentPayType"].ToString();
+      if (str13 != DBNull.Value.ToString())
+        this.ddl_CurrentPayType.SelectedValue = str13;
+      string str14 = sqlDataReader["enCurrentPayCurrency"].ToString();
+      if (str14 != DBNull.Value.ToString())
+        this.ddl_CurrentPayCurrency.SelectedValue = str14;
+      this.txt_CurrentPay.Text = sqlDataReader["enCurrentPay"].ToString();
+      string str15 = sqlDataReader["enWishJobProperty"].ToString();
+      if (str15 != DBNull.Value.ToString())
+        this.rbn_WishJobProperty.SelectedValue = str15;
+      string str16 = sqlDataReader["enWishTrade"].ToString();
+      if (str16 != DBNull.Value.ToString())
+      {
+        // Stored lists end with '|', so the last piece after Split is empty and the loop stops one
+        // short. For example, "12|34|" splits to "12", "34", "", and two items are read.
+        char[] chArray = new char[1]{ '|' };
+        string[] strArray = str16.Split(chArray);
+        for (int index = 0; index < strArray.Length - 1; ++index)
+        {
+          // An id with no name is skipped in the list, but hid_WishTrade still keeps the full
+          // stored string, so unknown ids are saved again on submit.
+          string tradevalue = this.mobjSystems.System_Trade_Read(strArray[index].ToString(), "2");
+          if (tradevalue != "")
+          {
+            this.lib_WishTrade.Items.Add(new ListItem(tradevalue, strArray[index].ToString()));
+            this.lib_WishTrade.Items[this.lib_WishTrade.Items.Count - 1].Selected = true;
+          }
+        }
+        this.hid_WishTrade.Value = str16;
+      }
+      string str17 = sqlDataReader["enWishJob"].ToString();
+      if (str17 != DBNull.Value.ToString())
+      {
+        // Each wished job is stored as "a-b|". Both parts are passed on, so an entry without '-'
+        // would fail at strArray1[1]. Work places below use the same "a-b|" form.
+        char[] chArray1 = new char[1]{ '|' };
+        string[] strArray = str17.Split(chArray1);
+        for (int index = 0; index < strArray.Length - 1; ++index)
+        {
+          char[] chArray2 = new char[1]{ '-' };
+          string[] strArray1 = strArray[index].ToString().Split(chArray2);
+          string jobvalue = this.mobjSystems.System_JobType_Read(strArray1[0].ToString(), strArray1[1].ToString(), "2");
+          if (jobvalue != "")
+          {
+            this.lib_WishJob.Items.Add(new ListItem(jobvalue, strArray[index].ToString()));
+            this.lib_WishJob.Items[this.lib_WishJob.Items.Count - 1].Selected = true;
+          }
+        }
+        this.hid_WishJob.Value = str17;
+      }
+      string str18 = sqlDataReader["enWishWorkPlace"].ToString();
+      if (str18 != DBNull.Value.ToString())
+      {
+        char[] chArray = new char[1]{ '|' };
+        string[] strArray2 = str18.Split(chArray);
+        for (int index = 0; index < strArray2.Length - 1; ++index)
+        {
+          char[] chArray1 = new char[1]{ '-' };
+          string[] strArray = strArray2[index].ToString().Split(chArray1);
+          string placevalue = this.mobjSystems.System_Place_Read(strArray[0].ToString(), strArray[1].ToString(), "2");
+          if (placevalue != "")
+          {
+            this.lib_WishWorkPlace.Items.Add(new ListItem(placevalue, strArray2[index].ToString()));
+            this.lib_WishWorkPlace.Items[this.lib_WishWorkPlace.Items.Count - 1].Selected = true;
+          }
+        }
+        this.hid_WishWorkPlace.Value = str18;
+      }
+      string str19 = sqlDataReader["enWishPayType"].ToString();
+      if (str19 != DBNull.Value.ToString())
+        this.ddl_WishPayType.SelectedValue = str19;
+      string str20 = sqlDataReader["enWishPayCurrency"].ToString();
+      if (str20 != DBNull.Value.ToString())
+        this.ddl_WishPayCurrency.SelectedValue = str20;
+      this.txt_WishPay.Text = sqlDataReader["enWishPay"].ToString();
+      // Only "1" counts as checked. Every other stored value leaves the box cleared.
+      this.chk_WishConsult.Checked = false;
+      if (sqlDataReader["enWishConsult"].ToString() == "1")
+        this.chk_WishConsult.Checked = true;
+      string str21 = sqlDataReader["enOnJobType"].ToString();
+      if (str21 != DBNull.Value.ToString())
+        this.ddl_OnJobType.SelectedValue = str21;
+      // The start date is stored as year-month-day with no leading zeros, matching the dropdown
+      // values built in BindOnJobDate and the string built on submit.
+      string str22 = sqlDataReader["enOnJobDate"].ToString();
+      if (str22 != DBNull.Value.ToString())
+      {
+        char[] chArray = new char[1]{ '-' };
+        string[] strArray = str22.Split(chArray);
+        this.ddl_OnJobYear.SelectedValue = strArray[0].ToString();
+        this.ddl_OnJobMonth.SelectedValue = strArray[1].ToString();
+        this.ddl_OnJobDay.SelectedValue = strArray[2].ToString();
+      }
+      this.txt_Require.Text = sqlDataReader["enRequire"].ToString();
+      sqlDataReader.Close();
+    }
+
+    /// <summary>
+    /// Years run from next year down to 2007, months 1 to 12 and days 1 to 31, with no check that
+    /// the day fits the month. The default is one month from today. For example, on December 15 of
+    /// year Y the default is Y+1, 1, 15, and that year is in the list because the list starts at
+    /// Y+1.
+    /// </summary>
+    private void BindOnJobDate()
+    {
+      int num1 = 2007;
+      int int32_1 = Convert.ToInt32(DateTime.Now.Year.ToString()) + 1;
+      int int32_2 = Convert.ToInt32(DateTime.Now.AddMonths(1).Year.ToString());
+      int int32_3 = Convert.ToInt32(DateTime.Now.AddMonths(1).Month.ToString());
+      int int32_4 = Convert.ToInt32(DateTime.Now.AddMonths(1).Day.ToString());
+      for (int index = int32_1; index >= num1; --index)
+        this.ddl_OnJobYear.Items.Add(new ListItem(index.ToString(), index.ToString()));
+      for (int index = 1; index <= 12; ++index)
+        this.ddl_OnJobMonth.Items.Add(new ListItem(index.ToString(), index.ToString()));
+      for (int index = 1; index <= 31; ++index)
+        this.ddl_OnJobDay.Items.Add(new ListItem(index.ToString(), index.ToString()));
+      this.ddl_OnJobYear.SelectedValue = int32_2.ToString();
+      this.ddl_OnJobMonth.SelectedValue = int32_3.ToString();
+      this.ddl_OnJobDay.SelectedValue = int32_4.ToString();
+    }
+
+    private void BindTrade()
+    {
+      string str = "Select TID,enName From [bst_System_Trade] Order by Orderid Asc";
+      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(str);
+      while (sqlDataReader.Read())
+      {
+        this.ddl_CurrentTrade.Items.Add(new ListItem(sqlDataReader["enName"].ToString(), sqlDataReader["TID"].ToString()));
+        this.lib_WishTradeBox.Items.Add(new ListItem(sqlDataReader["enName"].ToString(), sqlDataReader["TID"].ToString()));
+      }
+      sqlDataReader.Close();
+    }
+
+    /// <summary>
+    /// Fills the category list with top-level job types (Parentid=0) only.
+    /// </summary>
+    private void BindCurrentJobType()
+    {
+      string str = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 Order By Orderid Asc";
+      DataView dataView = this.mobjDB.ReaderDataView(str);
+      this.ddl_CurrentJobType.DataSource = (object) dataView;
+      this.ddl_CurrentJobType.DataValueField = "Jid";
+      this.ddl_CurrentJobType.DataTextField = "enJobName";
+      this.ddl_CurrentJobType.DataBind();
+      dataView.Dispose();
+    }
+
+    /// <summary>
+    /// Answers the page script with "id|name,id|- name,...". Ordering by Parentid puts the
+    /// requested row first and its children after it. Substring(1) drops the leading comma. When no
+    /// rows match, an empty body is sent. A non-numeric p0 parses to 0.
+    /// </summary>
+    private void WriteCurrentJob(string p0)
+    {
+      string str1 = "";
+      int id;
+      int.TryParse(p0, out id);
+      string str2 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      DataSet dataSet = new DataSet();
+      DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
+      if (sqlResults.Tables[0].Rows.Count != 0)
+      {
+        string str3 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
+          str3 = str3 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        str1 = str3.Substring(1);
+      }
+      this.Response.Write(str1);
+      this.Response.End();
+    }
+
+    /// <summary>
+    /// Same output format as WriteCurrentJob, for the wished-job box.
+    /// </summary>
+    private void WriteWishJob(string p0)
+    {
+      var str1 = "";
+      int id;
+      int.TryParse(p0, out id);
+      var str2 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      var dataSet = new DataSet();
+      dataSet = mobjDB.ReaderDataSet(str2);
+      if (dataSet.Tables[0].Rows.Count != 0)
+      {
+        str1 = str1 + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
+        for (var index = 1; index < dataSet.Tables[0].Rows.Count; ++index)
+          str1 = str1 + "," + dataSet.Tables[0].Rows[index][0].ToString() + "|- " + dataSet.Tables[0].Rows[index][1].ToString();
+        str1 = str1.Substring(1);
+      }
+      Response.Write(str1);
+      Response.End();
+    }
+
+    /// <summary>
+    /// Binds the top-level job types with Jid above 1000. It then fills lib_WishJobBox with the
+    /// entries for whichever category is selected after binding, the first one by default.
+    /// </summary>
+    private void BindWishJob()
+    {
+      var str1 = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 And Jid>1000 Order By Orderid Asc";
+      var dataView = new DataView();
+      var dataView1 = mobjDB.ReaderDataView(str1);
+      ddl_WishJob.DataSource = dataView1;
+      ddl_WishJob.DataValueField = "Jid";
+      ddl_WishJob.DataTextField = "enJobName";
+      ddl_WishJob.DataBind();
+      dataView1.Dispose();
+      var str2 = ddl_WishJob.SelectedValue.ToString();
+      var str3 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + str2 + " or Parentid=" + str2 + " Order By Parentid Asc,Orderid Asc";
+      var sqlDataReader = mobjDB.ReaderRows(str3);
+      while (sqlDataReader.Read())
+      {
+        if (str2 == sqlDataReader["Jid"].ToString())
+          lib_WishJobBox.Items.Add(new ListItem(sqlDataReader["enJobName"].ToString(), sqlDataReader["Jid"].ToString()));
+        else
+          lib_WishJobBox.Items.Add(new ListItem("- " + sqlDataReader["enJobName"].ToString(), sqlDataReader["Jid"].ToString()));
+      }
+      sqlDataReader.Close();
+    }
+
+    /// <summary>
+    /// Same two-step fill as BindWishJob, for areas and their cities.
+    /// </summary>
+    private void BindWishWorkPlace()
+    {
+      string str1 = "Select Pid,enPlaceName From [bst_System_Place] Where Parentid=0 And Pid>1000 Order By Orderid Asc";
+      DataView dataView = this.mobjDB.ReaderDataView(str1);
+      this.ddl_WishWorkPlaceArea.DataSource = (object) dataView;
+      this.ddl_WishWorkPlaceArea.DataValueField = "Pid";
+      this.ddl_WishWorkPlaceArea.DataTextField = "enPlaceName";
+      this.ddl_WishWorkPlaceArea.DataBind();
+      dataView.Dispose();
+      string str2 = this.ddl_WishWorkPlaceArea.SelectedValue.ToString();
+      string str3 = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + str2 + " or Parentid=" + str2 + " Order By Parentid Asc,Orderid Asc";
+      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(str3);
+      while (sqlDataReader.Read())
+      {
+        if (str2 == sqlDataReader["Pid"].ToString())
+          this.lib_WishWorkPlaceCity.Items.Add(new ListItem(sqlDataReader["enPlaceName"].ToString(), sqlDataReader["Pid"].ToString()));
+        else
+          this.lib_WishWorkPlaceCity.Items.Add(new ListItem("- " + sqlDataReader["enPlaceName"].ToString(), sqlDataReader["Pid"].ToString()));
+      }
+      sqlDataReader.Close();
+    }
+
+    /// <summary>
+    /// Same output format as WriteCurrentJob, for the cities of an area.
+    /// </summary>
+    private void WriteProvince(string p0)
+    {
+      string str1 = "";
+      int id;
+      int.TryParse(p0, out id);
+      string str2 = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      DataSet dataSet = new DataSet();
+      DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
+      if (sqlResults.Tables[0].Rows.Count != 0)
+      {
+        string str3 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
+          str3 = str3 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        str1 = str3.Substring(1);
+      }
+      this.Response.Write(str1);
+      this.Response.End();
+    }
+
+    /// <summary>
+    /// Repeats the login check and the numeric Resid rule from LoadResume.
+    /// </summary>
+    protected void btn_Submit_Click(object sender, EventArgs e)
+    {
+      string str1 = "0";
+      string str2 = "0";
+      if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
+        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+      if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
+      {
+        string str3 = this.Request.CurrentExecutionFilePath.ToString();
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str3 + "?Resid=" + str1.ToString());
+      }
+      int residNumber;
+      if (!int.TryParse(str1, out residNumber))
+        str1 = "0";
+      string str4 = this.Session["Perid"].ToString();
+      ResumeDB resumeDb = new ResumeDB();
+      string enCurrentTrade = this.mobjPubFun.ReplaceString(this.ddl_CurrentTrade.SelectedValue.ToString());
+      string enCurrentJobType = this.mobjPubFun.ReplaceString(this.ddl_CurrentJobType.SelectedValue.ToString());
+      // The current job and the wish lists are read from the hidden fields, because the page
+      // scripts fill those lists on the client.
+      string enCurrentJob = this.mobjPubFun.ReplaceString(this.hid_CurrentJob.Value.ToString());
+      string enCurrentJobLevel = this.mobjPubFun.ReplaceString(this.ddl_CurrentJobLevel.SelectedValue.ToString());
+      string enWorkYears = this.mobjPubFun.ReplaceString(this.ddl_WorkYears.SelectedValue.ToString());
+      string enAbroad = this.mobjPubFun.ReplaceString(this.rbn_Abroad.SelectedValue.ToString());
+      string enCurrentPayType = this.mobjPubFun.ReplaceString(this.ddl_CurrentPayType.SelectedValue.ToString());
+      string enCurrentPayCurrency = this.mobjPubFun.ReplaceString(this.ddl_CurrentPayCurrency.SelectedValue.ToString());
+      string enCurrentPay = this.mobjPubFun.ReplaceString(this.txt_CurrentPay.Text.ToString());
+      string enWishJobProperty = this.mobjPubFun.ReplaceString(this.rbn_WishJobProperty.SelectedValue.ToString());
+      string enWishTrade = this.mobjPubFun.ReplaceString(this.hid_WishTrade.Value.ToString());
+      string enWishJob = this.mobjPubFun.ReplaceString(this.hid_WishJob.Value.ToString());
+      string enWishWorkPlace = this.mobjPubFun.ReplaceString(this.hid_WishWorkPlace.Value.ToString());
+      string enWishPayType = this.mobjPubFun.ReplaceString(this.ddl_WishPayType.SelectedValue.ToString());
+      string enWishPayCurrency = this.mobjPubFun.ReplaceString(this.ddl_WishPayCurrency.SelectedValue.ToString());
+      string enWishPay = this.mobjPubFun.ReplaceString(this.txt_WishPay.Text.ToString());
+      string enWishConsult = "0";
+      if (this.chk_WishConsult.Checked)
+        enWishConsult = "1";
+      string enOnJobType = this.mobjPubFun.ReplaceString(this.ddl_OnJobType.SelectedValue.ToString());
+      // Builds the start date in the same year-month-day form that LoadResume splits on '-'.
+      string enOnJobDate = this.mobjPubFun.ReplaceString(this.ddl_OnJobYear.SelectedValue.ToString() + "-" + this.ddl_OnJobMonth.SelectedValue.ToString() + "-" + this.ddl_OnJobDay.SelectedValue.ToString());
+      string enRequire = this.mobjPubFun.ReplaceRichString(this.txt_Require.Text.ToString());
+      // Marks the job-intention part as filled. The same flag is set again below once the save
+      // succeeds.
+      string EnStateWishJob = "1";
+      string str5 = resumeDb.Person_Resume_EnUpdate(str4, str1, enCurrentTrade, enCurrentJobType, enCurrentJob, enCurrentJobLevel, enWorkYears, enAbroad, enCurrentPayType, enCurrentPayCurrency, enCurrentPay, enWishJobProperty, enWishTrade, enWishJob, enWishWorkPlace, enWishPayType, enWishPayCurrency, enWishPay, enWishConsult, enOnJobType, enOnJobDate, enRequire, EnStateWishJob);
+      // Only a result of "1" counts as success. Any other value shows the error label and skips
+      // the follow-up updates.
+      if (str5 == "1")
+      {
+        // This must run before the next update, because EnResumeLevel is the sum of the part flags
+        // and reads EnStateWishJob.
+        string str3 = "Update [bst_Person_Resume] Set EnStateWishJob=1,EnResume=1,UpdateDate=Getdate() Where Perid=" + str4.ToString() + " And Resid=" + str1.ToString();
+        this.mobjDB.UpdateData(str3);
+        string str6 = "Update [bst_Person_Resume] Set EnResumeLevel=EnStateBasic+EnStateEducate+EnStateAppraise+EnStateWishJob+EnStateWork Where Perid=" + str4.ToString() + " And Resid=" + str1.ToString();
+        this.mobjDB.UpdateData(str6);
+        string str7 = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + str4.ToString();
+        this.mobjDB.UpdateData(str7);
+        // str2 is always "0" here. The page is rebuilt after the totals are updated.
+        string str8 = resumeDb.Build_HtmlResume(str4, str1, str2);
+        // Shows the alert, then reloads the page with the same Resid so the saved values are read
+        // back.
+        this.Response.Write("<script>alert('Save Succeed！');location.href='" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString() + "';</script>");
+      }
+      else
+        this.lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> Save Unsucceed！";
+    }
+  }
+}

@@ -1,0 +1,155 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using DranoVio.Components;
+
+namespace DranoVio.Train
+{
+    public partial class Train : System.Web.UI.Page
+    {
+        #region"定义对象变量"
+
+        DranoVio.Components.Publics bll_pub = new DranoVio.Components.Publics();
+        DranoVio.Components.Database dal_pub = new DranoVio.Components.Database();
+        DranoVio.Components.Systems bll_syspara = new DranoVio.Components.Systems();
+        DranoVio.Components.TrainDB dal_train = new DranoVio.Components.TrainDB();
+
+        public String pub_WebName;
+        public String pub_WebDomain;
+
+        #endregion
+
+        #region"页面初始化"
+
+        protected override void OnInit(EventArgs e)
+        {
+            //="初始化页面";
+            this.Load += new System.EventHandler(this.Page_Load);
+            base.OnInit(e);
+        }
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            if (!this.Page.IsPostBack)
+            {
+                //==读取网站参数设置
+                System_Parameter_Title();
+                //==推荐的学校
+                Train_Commend();
+                //==链接类别
+                FriendLink();
+                //==广告
+                Ads_List_770();
+                //==最新学校列表
+                Train_List();
+            }
+        }
+
+        #endregion
+
+        #region"读取网站参数"
+
+        private void System_Parameter_Title()
+        {
+            int V_Id = 0;
+
+            DranoVio.Components.Systems bll_syspara = new DranoVio.Components.Systems();
+            System.Data.SqlClient.SqlDataReader dr_syspara = bll_syspara.System_Parameter_Title(V_Id.ToString());
+
+            if (dr_syspara != null)
+            {
+                if (dr_syspara["WebState"].ToString() == "False") { Response.Write(dr_syspara["CloseInfo"].ToString()); Response.End(); }
+                pub_WebName = dr_syspara["WebName"].ToString();
+                pub_WebDomain = dr_syspara["WebDomain"].ToString();
+                dr_syspara.Close();
+            }
+        }
+
+        #endregion
+
+        #region"推荐的学校"
+
+        private void Train_Commend()
+        {
+            string V_Sql = "Select Top 20 Traid,Left(TrainName,15) As TrainName,UpdateDate From [bst_Train_Account] Where UserSetting Like '%11%' And DateDiff(d,BeginDate,Getdate())>=0 And DateDiff(d,EndDate,Getdate())<=0 Order By UpdateDate Desc";
+            DataView dv_Train_Commend = dal_pub.ReaderDataView(V_Sql);
+            lit_Train_Commend.DataSource = dv_Train_Commend;
+            lit_Train_Commend.DataBind();
+            dv_Train_Commend.Dispose();
+        }
+
+        #endregion
+
+        #region"友情链接"
+
+        private void FriendLink()
+        {
+            //==声明
+            string V_Sql;
+            string Subid = "0";
+
+            //==链接类别
+            V_Sql = "Select top 5 Mid,Left(LinkName,12) As LinkName,WebUrl From [bst_Other_FriendLink] Where Flag=1 And Classid=0 And Style=0 And Subid=" + Subid + " Order By OrderNum Asc";
+            DataView dv_FriendLinkClass = dal_pub.ReaderDataView(V_Sql);
+            lit_Friend.DataSource = dv_FriendLinkClass;
+            lit_Friend.DataBind();
+            dv_FriendLinkClass.Dispose();
+        }
+
+        #endregion
+
+        #region"广告"
+
+        private void Ads_List_770()
+        {
+            //==声明
+            string V_Sql;
+            string Subid = "0";
+
+            //==本地广告
+            V_Sql = "Select Top 1 Mid,AdUrl,AdWidth,AdHeight,AdFile From [bst_Other_Ads] Where Pageid=12 And AdWidth=770 And AdHeight=90 And Datediff(d,BeginDate,Getdate())>=0 And Datediff(d,EndDate,Getdate())<=0 And Subid=" + Subid + " Order By Orderid Asc";
+            DataView dv_Ads_List_770 = dal_pub.ReaderDataView(V_Sql);
+            lit_AdsList_770.DataSource = dv_Ads_List_770;
+            lit_AdsList_770.DataBind();
+            dv_Ads_List_770.Dispose();
+        }
+
+        #endregion
+
+        #region"最新学校列表"
+
+        private void Train_List()
+        {
+            //==读取视频教学点
+            string V_Sql = "Select Top 14 Traid,Left(TrainName,25) As TrainName,Property,LocusArea,LocusCity,UpdateDate From [bst_Train_Account] Where UserLevel>0 Order By UpdateDate Desc";
+            DataView dv_TrainList = dal_pub.ReaderDataView(V_Sql);
+            lit_TrainList.DataSource = dv_TrainList;
+            lit_TrainList.DataBind();
+            dv_TrainList.Dispose();
+        }
+
+        protected void TrainList_ItemDataBound(object sender, DataListItemEventArgs e)
+        {
+            if ((e.Item.ItemType == ListItemType.Item) || (e.Item.ItemType == ListItemType.AlternatingItem))
+            {
+                 Label lbl_Property = (Label)e.Item.FindControl("lbl_Property");
+                 Label lbl_Locus = (Label)e.Item.FindControl("lbl_Locus");
+
+                 string p_Property = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[2].ToString();
+                 string p_LocusArea = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[3].ToString();
+                 string p_LocusCity = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
+
+                lbl_Property.Text = bll_pub.Train_Property(p_Property);
+                lbl_Locus.Text = bll_syspara.System_Place_Read(p_LocusArea, p_LocusCity, "1");
+            }
+        }
+
+        #endregion
+
+    }
+}

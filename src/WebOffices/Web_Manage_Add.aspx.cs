@@ -1,0 +1,131 @@
+namespace DranoVio.WebOffices
+{
+	using System;
+	using System.Data.SqlClient;
+	using System.Drawing.Imaging;
+	using Discuz.Forum;
+	using Discuz.Config;
+	using Discuz.Entity;
+	using DranoVio.Components;
+
+	/// <summary>
+	/// 分站添加
+	/// </summary>
+	public class Web_Manage_Add : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txt_cnName;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_cnName;
+		protected System.Web.UI.WebControls.TextBox txt_enName;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_enName;
+		protected System.Web.UI.WebControls.TextBox txt_SupperName;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_SupperName;
+		protected System.Web.UI.WebControls.TextBox txt_Password;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_Password;
+		protected System.Web.UI.WebControls.TextBox txt_LogoUrl;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_LogoUrl;
+		protected System.Web.UI.WebControls.DropDownList ddl_Flag;
+		protected System.Web.UI.WebControls.TextBox txt_Orderid;
+		protected System.Web.UI.WebControls.TextBox txt_DomainName;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_Orderid;
+		protected System.Web.UI.WebControls.RegularExpressionValidator rev_Orderid;
+		protected System.Web.UI.WebControls.Button btn_Submit;
+		protected System.Web.UI.WebControls.Label lbl_Error;
+		protected System.Web.UI.HtmlControls.HtmlImage img_Logo;
+		protected System.Web.UI.HtmlControls.HtmlInputButton btn_UpLoad;
+		private Publics      publics	      = new Publics();
+		private Offices      offices	      = new Offices();
+		private Systems      systems	      = new Systems();
+		private Database     database        = new Database();
+
+		private void Page_Load( object sender, System.EventArgs e )
+		{ 
+			SuperValid();
+		}
+		/// <summary>
+		/// 超管合法性验证
+		/// </summary>
+		private void SuperValid()
+		{
+			if ( Session["SuperName"] != null && Session["SuperCode"] != null && Session["SuperSet"] != null )
+			{
+				string username = Session["SuperName"].ToString();
+				string userpass = Session["SuperCode"].ToString();
+				string userset  = Session["SuperSet"].ToString();
+ 
+				if ( offices.Security_Manage_Valid( username,userpass) )
+				{
+					if ( userset.IndexOf("1101")<0 ) Response.Redirect("Error.aspx?Param=9001");
+				}
+				else
+				{
+					Session.Abandon();
+					Response.Redirect("Login.aspx");
+				}
+			}
+			else
+			{
+				Session.Abandon();
+				Response.Redirect("Login.aspx");
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+ 
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// btn_Submit 的 Click事件处理
+		/// </summary>
+		protected void btn_Submit_Click(object sender, System.EventArgs e)
+		{
+			string Subid;
+
+			string cnName      = publics.ReplaceString(txt_cnName.Text.ToString());
+			string enName      = publics.ReplaceString(txt_enName.Text.ToString());
+			string Flag;
+			string SupperName  = publics.ReplaceString(txt_SupperName.Text.ToString());
+			string Password    = publics.ReplaceString(txt_Password.Text.ToString());
+			string DomainName;
+			string Orderid     = publics.ReplaceString(txt_Orderid.Text.ToString());
+                   DomainName  = publics.ReplaceString(txt_DomainName.Text.ToString());
+			string LogoUrl     = publics.ReplaceString(txt_LogoUrl.Text.ToString());
+                   Flag        = publics.ReplaceString(ddl_Flag.SelectedValue.ToString());
+
+			Password           = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile( Password.ToString(),"MD5" );
+
+			if ( database.ReaderFlag("Select Webid From [bst_System_Subweb] Where DomainName='" + DomainName.Replace("'", "''") + "'") )
+			{
+				Response.Write("<script>alert('该分站域名已经存在，请使用其他域名！');history.back(-1);</script>");
+			}
+			else
+			{
+				Subid  = systems.System_SubWeb_Add(cnName,enName,Flag,SupperName,Password,DomainName,Orderid,LogoUrl);
+
+				if ( Subid != "0" )
+				{
+					SqlDataReader sr  = systems.System_Parameter_Read("0");
+					if( sr.Read() ) systems.System_Parameter_Add(Subid,cnName+"人才网",sr["WebState"].ToString(),sr["CloseInfo"].ToString(),sr["WebDomain"].ToString(),sr["WebName"].ToString()+cnName+"站",sr["CopyRight"].ToString(),sr["WebUrl"].ToString(),sr["Phone"].ToString(),sr["Email"].ToString(),sr["Msn"].ToString(),sr["Fax"].ToString(),sr["Address"].ToString(),sr["PostCode"].ToString(),sr["IcpCode"].ToString(),sr["MailFrom"].ToString(),sr["MailSmtp"].ToString(),sr["MailUsername"].ToString(),sr["MailPassword"].ToString(),sr["MailRegister"].ToString(),sr["CompanyContact"].ToString(),sr["Payid"].ToString(),sr["PayKey"].ToString(),sr["VideoRecordPath"].ToString(),sr["VideoRoomPath"].ToString(),sr["MetaKeyword"].ToString(),sr["MetaDesc"].ToString());
+					sr.Close();
+
+					sr  = systems.System_About_Read("0");
+					if( sr.Read() ) database.UpdateData("Insert Into [bst_System_About] (Subid,AboutUs,Statement,Service,Contact,Headhunt_Intro,Headhunt_Flow,Headhunt_Fee) values (" + Subid + ",'" + sr["AboutUs"].ToString().Replace("'", "''") + "','" + sr["Statement"].ToString().Replace("'", "''") + "','" + sr["Service"].ToString().Replace("'", "''") + "','" + sr["Contact"].ToString().Replace("'", "''") + "','" + sr["Headhunt_Intro"].ToString().Replace("'", "''") + "','" + sr["Headhunt_Flow"].ToString().Replace("'", "''") + "','" + sr["Headhunt_Fee"].ToString().Replace("'", "''") + "')");
+					sr.Close();
+
+					Response.Write("<script>alert('操作成功！');location.href='Web_Manage.aspx';</script>");;
+				}
+				else lbl_Error.Text = "操作失败！请检测您的数据是否合法";
+			}
+		}
+	}
+}

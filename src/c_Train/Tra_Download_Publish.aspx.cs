@@ -1,0 +1,120 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using FreeTextBoxControls;
+
+namespace DranoVio.c_Train
+{
+	/// <summary>
+	/// Tra_Download_Publish 的摘要说明。
+	/// </summary>
+	public class Tra_Download_Publish : System.Web.UI.Page
+	{
+		DranoVio.Components.Publics pub = new DranoVio.Components.Publics();
+		DranoVio.Components.TrainDB dbc = new DranoVio.Components.TrainDB();
+		DranoVio.Components.Database db = new DranoVio.Components.Database();
+        /// <summary>
+        /// 页面公共变量
+        /// </summary>
+        public String pub_WebName;
+        /// <summary>
+        /// 页面公共变量
+        /// </summary>
+        public String pub_Subid, pub_WebDomain;
+
+		protected System.Web.UI.WebControls.TextBox txt_Title;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_Title;
+		protected System.Web.UI.WebControls.TextBox txt_Content;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_Content;
+		protected System.Web.UI.WebControls.TextBox txt_Filename;
+		protected System.Web.UI.WebControls.RequiredFieldValidator rfv_Filename;
+		protected System.Web.UI.WebControls.Button btn_Submit;
+		protected System.Web.UI.WebControls.Label lbl_Error;
+
+		protected System.Web.UI.HtmlControls.HtmlInputButton btn_UpLoad;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+            if (Session["Subid"] == null) Response.Redirect("../Index.aspx");
+            pub_Subid = Session["Subid"].ToString();
+			if(!this.Page.IsPostBack)
+			{
+				CheckLogin();
+                GetWebInfo();
+			}		
+		}
+
+		#region CheckLogin 验证是否登陆
+		private void CheckLogin()
+		{
+			if(Session["Traid"] == null || Session["traUsername"] == null || Session["traSetting"] == null || Session["traTerm"] == null) Response.Redirect("../c_Train/Login.aspx?PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+			string traSetting = Session["traSetting"].ToString();
+			string traTerm = Session["traTerm"].ToString();
+			if(traSetting.IndexOf("12")<0 || traTerm=="0") Response.Redirect("../c_Public/Error.aspx?Param=6912&PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+		}
+		#endregion
+
+        #region GetWebInfo 取得页面公共数据
+        private void GetWebInfo()
+        {
+            DranoVio.Components.Systems Dal = new DranoVio.Components.Systems();
+            SqlDataReader Srd = Dal.System_Parameter_Title(pub_Subid);
+            if (Srd != null)
+            {
+                if (Srd["WebState"].ToString() == "False")
+                {
+                    Response.Write(Srd["CloseInfo"].ToString());
+                    Response.End();
+                }
+                pub_WebName = Srd["WebName"].ToString();
+                pub_WebDomain = Srd["WebDomain"].ToString();
+                Srd.Close();
+            }
+        }
+        #endregion
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		#region btn_Submit_Click 发布课件
+		protected void btn_Submit_Click(object sender, System.EventArgs e)
+		{
+			if(Session["Traid"] == null || Session["traUsername"] == null) Response.Redirect("../c_Train/Login.aspx?PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+			string Result;
+ 			
+			string traid = Session["Traid"].ToString();
+			string username = Session["traUsername"].ToString();
+
+			string title=pub.ReplaceString(this.txt_Title.Text.ToString());
+			string contents=pub.ReplaceString(this.txt_Content.Text.ToString());
+			string filename=pub.ReplaceRichString(this.txt_Filename.Text.ToString());
+
+			Result = dbc.Train_Download_Add(traid,username,title,contents,filename);
+            if (Result != "0")
+                Response.Write("<script>alert('操作成功！');location.href='Tra_Download.aspx';</script>");
+            else
+                this.lbl_Error.Text = "<br><br>保存失败！请检测您填写的数据是否符合标准";
+		}
+		#endregion
+
+	}
+}
