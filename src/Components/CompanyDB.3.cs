@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using Discuz.Forum;
 using Discuz.Common;
 using Discuz.Config;
-using DranoVio.Entity;
 
 namespace DranoVio.Components
 {

@@ -1019,6 +1019,32 @@ namespace DranoVio.Components
 		}
 
 		/// <summary>
+		/// 自动搜索招聘职位
+		/// </summary>
+		public DataView Offices_Job_Auto(string Provinceid,string Title,string Tradeid,string Placeid,string JobType,string JobPayType,string Degreeid,string Sex,string AddDate,string Keyword,string Subid)
+		{
+			SqlConnection Conn=new SqlConnection(MyPub.ConnectionString.ToString());
+			SqlDataAdapter Myda= new SqlDataAdapter("bsp_Offices_Job_Auto",Conn);
+			Myda.SelectCommand.CommandType = CommandType.StoredProcedure;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Provinceid", SqlDbType.VarChar,200)).Value = Provinceid;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Title", SqlDbType.VarChar,200)).Value = Title;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Tradeid", SqlDbType.VarChar,200)).Value = Tradeid;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Placeid", SqlDbType.VarChar,200)).Value = Placeid;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@JobType", SqlDbType.VarChar,200)).Value = JobType;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@JobPayType", SqlDbType.VarChar,200)).Value = JobPayType;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Degreeid", SqlDbType.VarChar,200)).Value = Degreeid;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Sex", SqlDbType.VarChar,200)).Value = Sex;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@AddDate", SqlDbType.VarChar,200)).Value = AddDate;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Keyword", SqlDbType.VarChar,200)).Value = Keyword;
+			Myda.SelectCommand.Parameters.Add(new SqlParameter("@Subid", SqlDbType.VarChar,200)).Value = Subid;
+			DataSet Mysd=new DataSet();
+			Myda.Fill(Mysd,"JobList");
+			Myda.Dispose();
+			Conn.Close();
+			return Mysd.Tables[0].DefaultView;
+		}
+
+		/// <summary>
 		/// 删除招聘职位
 		/// </summary>
 		public void Offices_Job_Delete(string Jobid)

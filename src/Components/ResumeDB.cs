@@ -4,9 +4,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using FreeTextBoxControls;
-using DranoVio.Config;
-using DranoVio.Common;
-using DranoVio.DB;
 
 namespace DranoVio.Components
 {
@@ -19,6 +16,8 @@ namespace DranoVio.Components
 		Publics ss = new Publics () ;
 		Systems ms = new Systems();
 		Database tt = new Database () ;
+		Publics f000002 = new Publics();
+		Systems f000004 = new Systems();
 
 		#region 个人账户
 		//Person_Account_Add

@@ -124,7 +124,6 @@ namespace DranoVio.Person
 				Init_ParameterTitle();
 				Bind_TradeList();
 				Bind_JobType();
-				Bind_WishJobBox();
 				ddl_WishJob.Attributes.Add("onchange","XmlPost_WishJobBox(this);");
 				Bind_WorkPlaceArea();
 				ddl_WishWorkPlaceArea.Attributes.Add("onchange","XmlPost_WishWorkPlaceCity(this);");

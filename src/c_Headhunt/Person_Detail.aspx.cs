@@ -17,6 +17,14 @@ namespace DranoVio.c_Headhunt
 	/// </summary>
 	public class Person_Detail : Page
 	{
+		enum Person_Detail_Item : int
+		{
+			Sex = 4, Marriage = 5, Place1 = 11, Con1 = 12, Place2 = 13, Con2 = 14, Degree = 15,
+			ContactWay1 = 17, ContactWay2 = 18, ContactWay3 = 19, Contact1 = 20, Contact2 = 21, Contact3 = 22,
+			Photo = 26, Upload = 27, WorkYears = 29, WishTrade = 30, WishJobType = 31, WishWorkPlace = 32,
+			IntendPayType = 33, Currency = 34, IntendPay = 35, Agreement = 36, EduDesc = 37, WorkDesc = 38,
+			Achievement = 39, Appraise = 40
+		};
 		public string pub_WebName;						   
 		public string pub_WebDomain;						   
 		public string pub_JobName;

@@ -17,6 +17,10 @@ namespace DranoVio.c_Headhunt
 	/// </summary>
 	public class Person_List : Page
 	{
+		enum Person_List_Item : int
+		{
+			Sex = 3, Degree = 4, WorkYears = 5, WishJobType = 6, WorkPlace = 7
+		};
 		public string pub_WebName;						   
 		public string pub_WebDomain;						   
 		public string pub_Subid;

@@ -49,7 +49,7 @@ namespace DranoVio.c_WOffices
 			{
 				string strSubwebPath = Session["System_Subweb_Path"].ToString();
 				string strSubwebSubid = Session["System_Subweb_Subid"].ToString();
-				if (!dsPublics.System_Subweb_Valid(strSubwebPath,strSubwebSubid))
+				if (!dsOffices.System_Subweb_Valid(strSubwebPath,strSubwebSubid))
 					Response.Redirect( "Warning_Subweb.aspx" );	// 跳转无效地址警告页面
 				else
 				{

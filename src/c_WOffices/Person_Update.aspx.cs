@@ -605,7 +605,7 @@ namespace DranoVio.c_WOffices
 				if(BirthMonth.Length.ToString()=="1"){BirthMonth="0"+BirthMonth;}
 				if(BirthDay.Length.ToString()=="1"){BirthDay="0"+BirthDay;}
 
-				if(gIdCode!="" && Publics.IdCode_Validator(gIdCode,BirthYear+BirthMonth+BirthDay,USER_SEX.MALE)==false)
+				if(gIdCode!="" && Publics.IdCode_Validator(gIdCode,BirthYear+BirthMonth+BirthDay,1)==false)
 				{
 					lbl_IdCode.Text="<br>您填写的身份证号码不正确！";
 					return;

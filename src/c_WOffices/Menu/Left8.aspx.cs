@@ -8,7 +8,6 @@ namespace DranoVio.c_WOffices.Menu
 	using System.Web.UI.WebControls.WebParts;
 	using System.Web.UI.HtmlControls;
 	using DranoVio.Components		;
-	using DranoVio.Components.DES	;
 	using Discuz.Common				;
 	using FreeTextBoxControls		;
 	using Discuz.Forum				;
