@@ -28,6 +28,6 @@ namespace DranoVio
 
 	public class SQLString
 	{
-		public const string JobView_Row = "Select j.Comid As Company_ID,c.CompanyName As Company_Name,j.JobName As Content,j.WorkPlace As StudyMonth,j.WorkPlace As JobPlace,j.MonthPay,j.Degree,j.PayType As WageType,j.PublishDate As CreateDate From [bst_Company_Job] As j Inner Join [bst_Company_Basic] As c On j.Comid=c.Comid Where j.Jobid=";
+		public const string JobView_Row = "Select j.Comid As Company_ID,c.CompanyName As Company_Name,j.JobName As Content,j.WorkPlace As StudyMonth,j.WorkPlace As JobPlace,j.MonthPay,j.Degree,j.MonthPay As WageType,j.CreateDate From [bst_Company_Job] As j Inner Join [bst_Company_Account] As c On j.Comid=c.Comid Where j.Jobid=";
 	}
 }
