@@ -1255,7 +1255,7 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Search_Job_HotNew $$
 CREATE PROCEDURE bsp_Search_Job_HotNew(IN Subid INT)
 BEGIN
-  SELECT j.Jobid, j.Comid, j.JobName, j.CreateDate, c.CompanyName, j.UpdateDate
+  SELECT j.Jobid, j.Comid, j.JobName, j.CreateDate, c.CompanyName, j.UpdateDate, j.JobName AS HotJobName
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND j.HotFlag = 1
     AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)

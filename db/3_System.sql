@@ -311,7 +311,7 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Information_HotTop $$
 CREATE PROCEDURE bsp_Information_HotTop(IN `Typeid` INT, IN `Subid` INT)
 BEGIN
-  SELECT i.Nid, i.Title, i.TitleColor, i.Content, i.UpdateDate, i.TypeName, i.TypeSubid FROM bst_Information_Base i
+  SELECT i.Nid, i.Title, i.TitleColor, i.Content, i.UpdateDate, i.TypeName, i.TypeSubid, i.Content AS InfoContent FROM bst_Information_Base i
   WHERE i.Flag = 1 AND i.Hot = 1 AND i.Typeid = Typeid AND i.Subid = Subid ORDER BY i.UpdateDate DESC LIMIT 1;
 END $$
 
