@@ -23,7 +23,7 @@ namespace DranoVio.WebOffices
 		protected Publics           Public  = new Publics();
 		protected Offices           Offices = new Offices();
 		protected Database          data    = new Database();
-		protected Systems           System  = new Systems();
+		private Systems           System  = new Systems();
 		public    string pub_WebName;
 		public    string pub_SendDate;
 

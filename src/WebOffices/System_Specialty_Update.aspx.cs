@@ -29,7 +29,7 @@ namespace DranoVio.WebOffices
 		protected Publics           Public  = new Publics();
 		protected Offices           Offices = new Offices();
 		protected Database          data    = new Database();
-		protected Systems           System  = new Systems();
+		private Systems           System  = new Systems();
 
 
 		private void Page_Load(object sender, System.EventArgs e)

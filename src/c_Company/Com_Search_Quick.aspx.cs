@@ -331,8 +331,8 @@ namespace DranoVio.c_Company
                 string strSex          = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[3].ToString();
                 string strDegree       = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
                 string strClass1       = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[5].ToString();
-                string strClass2       = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[6].ToString();
-                string strJobSub1      = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[7].ToString();
+                string strClass2       = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[7].ToString();
+                string strJobSub1      = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[6].ToString();
                 string strJobSub2      = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[8].ToString();
                 string strWorkYears    = ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[9].ToString();
                 

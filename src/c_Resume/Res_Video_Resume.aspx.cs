@@ -227,7 +227,7 @@ namespace DranoVio.c_Resume
         //取得上传目录中文件的物理路径，不在该目录中时返回 null
         private string MapUploadPath(string folder, string fileName)
         {
-            string basePath = System.IO.Path.GetFullPath(Server.MapPath(folder)).TrimEnd('\\') + "\\";
+            string basePath = System.IO.Path.GetFullPath(Server.MapPath(folder)).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath, fileName));
             if (!fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
                 return null;

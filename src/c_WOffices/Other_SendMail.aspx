@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Other_SendMail.aspx.cs" AutoEventWireup="True" Inherits="DranoVio.c_WOffices.Other_SendMail" %>
+<%@ Page language="c#" Codebehind="Other_SendMail.aspx.cs" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Other_SendMail" %>
 <%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="FreeTextBox" %>
 <html>
 	<head>

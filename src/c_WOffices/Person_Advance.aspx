@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Person_Advance.aspx.cs" AutoEventWireup="True" Inherits="DranoVio.c_WOffices.Person_Advance" %>
+<%@ Page language="c#" Codebehind="Person_Advance.aspx.cs" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Person_Advance" %>
 <html>
 	<head>
 		<title>职位通 >> 优先推荐的简历</title>

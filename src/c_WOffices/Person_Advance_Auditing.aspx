@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="Person_Advance_Auditing.aspx.cs" AutoEventWireup="True" Inherits="DranoVio.c_WOffices.Person_Advance_Auditing" %>
+<%@ Page language="c#" Codebehind="Person_Advance_Auditing.aspx.cs" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Person_Advance_Auditing" %>
 <html>
 	<head>
 		<title>职位通 >> 优先推荐的简历</title>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Plurality_Search" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
+<asp:TextBox id="txt_Key" runat="server"/>
+<asp:DropDownList id="ddl_WorkPlace" runat="server"></asp:DropDownList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

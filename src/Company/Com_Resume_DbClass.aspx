@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Resume_DbClass" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:Label id="lbl_Operate" runat="server"/>
+<asp:TextBox id="txt_ClassName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_ClassName" runat="server" ControlToValidate="txt_ClassName" ErrorMessage="ClassName" Display="Dynamic"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Label id="lbl_Error2" runat="server"/>
+<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:DataList id="lit_DbClass" runat="server" OnItemDataBound="DbClass_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Cid") %> <%# DataBinder.Eval(Container.DataItem, "ClassName") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Resume_Download" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:DataList id="lit_Resume" runat="server" DataKeyField="Resid" OnItemDataBound="Resume_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "Clicks") %> <%# DataBinder.Eval(Container.DataItem, "RealName") %> <%# DataBinder.Eval(Container.DataItem, "Sex") %> <%# DataBinder.Eval(Container.DataItem, "Degree") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlaceArea") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlaceCity") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJobType") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJob") %> <%# DataBinder.Eval(Container.DataItem, "WorkYears") %> <%# DataBinder.Eval(Container.DataItem, "PhotoUrl") %> <%# DataBinder.Eval(Container.DataItem, "PhotoKeep") %> <%# DataBinder.Eval(Container.DataItem, "VideoFlag") %> <asp:Label id="lbl_Realname" runat="server"/> <asp:Label id="lbl_Sex" runat="server"/> <asp:Label id="lbl_Degree" runat="server"/> <asp:Label id="lbl_CurrentJob" runat="server"/> <asp:Label id="lbl_WorkPlace" runat="server"/> <asp:Label id="lbl_WorkYears" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:Label id="lbl_CutPage" runat="server"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:Button id="btn_Browse" runat="server" Text="Browse" OnClick="btn_Browse_Click"/>
+<asp:Button id="btn_Download" runat="server" Text="Download"/>
+<asp:Button id="btn_Apply" runat="server" Text="Apply" OnClick="btn_Apply_Click"/>
+<asp:Button id="btn_ToPersonDB" runat="server" Text="ToPersonDB" OnClick="btn_ToPersonDB_Click"/>
+<asp:Button id="btn_Recycle" runat="server" Text="Recycle" OnClick="btn_Recycle_Click"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<input type="checkbox" id="chk_All" runat="server"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

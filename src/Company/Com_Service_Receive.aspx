@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Service_Receive" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:Panel id="pan_Succeed" runat="server"></asp:Panel>
+<asp:Panel id="pan_Lost" runat="server"></asp:Panel>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

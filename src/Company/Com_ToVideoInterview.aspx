@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_ToVideoInterview" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:CheckBoxList id="chk_Resume" runat="server"></asp:CheckBoxList>
+<asp:RequiredFieldValidator id="rfv_RoomList" runat="server" ControlToValidate="ddl_RoomList" ErrorMessage="RoomList" Display="Dynamic"/>
+<asp:TextBox id="txt_ChatDesc" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_ChatDesc" runat="server" ControlToValidate="txt_ChatDesc" ErrorMessage="ChatDesc" Display="Dynamic"/>
+<asp:CheckBox id="chk_Email" runat="server"/>
+<asp:Button id="btn_Send" runat="server" Text="Send" OnClick="btn_Send_Click"/>
+<asp:DropDownList id="ddl_RoomList" runat="server"></asp:DropDownList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

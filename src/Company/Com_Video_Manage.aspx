@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Video_Manage" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_VideoUrl %></div>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Button id="btn_DelPhoto" runat="server" Text="DelPhoto" OnClick="btn_DelPhoto_Click"/>
+<asp:Label id="lbl_VideoString" runat="server"/>
+<asp:TextBox id="txt_PhotoUrl" runat="server"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<asp:RequiredFieldValidator id="rfv_PhotoUrl" runat="server" ControlToValidate="txt_PhotoUrl" ErrorMessage="PhotoUrl" Display="Dynamic"/>
+<asp:CheckBox id="chk_PhotoKeep" runat="server"/>
+<img id="img_Photo" runat="server" alt=""/>
+<asp:RadioButtonList id="rbl_VideoState" runat="server"><asp:ListItem Value="1">完全公开</asp:ListItem><asp:ListItem Value="2">会员公开</asp:ListItem><asp:ListItem Value="3">完全保密</asp:ListItem></asp:RadioButtonList>
+<asp:Panel id="pan_Video" runat="server"></asp:Panel>
+<asp:Panel id="pan_UnVideo" runat="server"></asp:Panel>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Search" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>
+<input type="hidden" id="hid_JobTypeSub" runat="server"/>
+<asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlaceCity" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
+<input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
+<input type="text" id="txt_Key" runat="server"/>
+<asp:DataList id="lit_Search_JobType" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jid") %> <%# DataBinder.Eval(Container.DataItem, "cnJobName") %> <%# DataBinder.Eval(Container.DataItem, "enJobName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Search_Trade" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Tid") %> <%# DataBinder.Eval(Container.DataItem, "cnName") %> <%# DataBinder.Eval(Container.DataItem, "enName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Search_Place" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pid") %> <%# DataBinder.Eval(Container.DataItem, "cnPlaceName") %> <%# DataBinder.Eval(Container.DataItem, "enPlaceName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Person_Showme" runat="server" OnItemDataBound="Person_Showme_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJobType") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJob") %> <%# DataBinder.Eval(Container.DataItem, "Realname") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeAds") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeDate") %> <asp:Label id="lbl_CurrentJob" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "LinkName") %> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

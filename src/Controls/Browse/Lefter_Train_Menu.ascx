@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="DranoVio.Controls.Browse.Lefter_Train_Menu" %>
+<div><%= pub_Traid %></div>

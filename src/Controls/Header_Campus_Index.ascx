@@ -1,0 +1,3 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="DranoVio.Controls.Header_Campus_Index" %>
+<div><%= pub_WebName %> <%= pub_WebDomain %> <%= pub_WebUrl %></div>
+<asp:DropDownList id="ddl_WebList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="WebList_Changed"></asp:DropDownList>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Controls.Template.Headhunt_PersonContact" %>
+<html><head><title>Headhunt_PersonContact</title></head><body>
+<form id="Form1" runat="server">
+<asp:Label id="lbl_Contact1" runat="server"/>
+<asp:Label id="lbl_Contact2" runat="server"/>
+<asp:Label id="lbl_Contact3" runat="server"/>
+<asp:Label id="lbl_Email" runat="server"/>
+<asp:Label id="lbl_Postcode" runat="server"/>
+<asp:Label id="lbl_Address" runat="server"/>
+<asp:Panel id="pan_Contact" runat="server"></asp:Panel>
+<asp:Panel id="pan_Login" runat="server"></asp:Panel>
+<asp:Panel id="pan_Valid" runat="server"></asp:Panel>
+</form></body></html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Person.Per_Showme" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<asp:Panel id="pan_NoShowme" runat="server"></asp:Panel>
+<asp:Panel id="pan_Showme" runat="server"></asp:Panel>
+<asp:Panel id="pan_ShowmeNoFlag" runat="server"></asp:Panel>
+<asp:Label id="lbl_Username" runat="server"/>
+<asp:Label id="lbl_ShowmeAds" runat="server"/>
+<asp:Label id="lbl_ShowmeName" runat="server"/>
+<asp:Label id="lbl_BeginDate" runat="server"/>
+<asp:Label id="lbl_EndDate" runat="server"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Public.UserAgreement" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_WebDomain %></div>
+</form></body></html>

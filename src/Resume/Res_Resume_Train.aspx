@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Resume.Res_Resume_Train" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<asp:DataList id="lit_MyTrain" runat="server" OnItemDataBound="lit_MyTrain_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "BeginYear") %> <%# DataBinder.Eval(Container.DataItem, "BeginMonth") %> <%# DataBinder.Eval(Container.DataItem, "EndYear") %> <%# DataBinder.Eval(Container.DataItem, "EndMonth") %> <%# DataBinder.Eval(Container.DataItem, "TrainName") %> <%# DataBinder.Eval(Container.DataItem, "TrainPlace") %> <%# DataBinder.Eval(Container.DataItem, "LessonName") %> <%# DataBinder.Eval(Container.DataItem, "CertName") %> <%# DataBinder.Eval(Container.DataItem, "TrainDesc") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Date" runat="server"/></ItemTemplate></asp:DataList>
+<asp:Label id="lbl_Operate" runat="server"/>
+<asp:DropDownList id="ddl_eBeginYear" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_eBeginMonth" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_eEndYear" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_eEndMonth" runat="server"></asp:DropDownList>
+<asp:RequiredFieldValidator id="rfv_eBeginYear" runat="server" ControlToValidate="ddl_eBeginYear" ErrorMessage="eBeginYear" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_eBeginMonth" runat="server" ControlToValidate="ddl_eBeginMonth" ErrorMessage="eBeginMonth" Display="Dynamic"/>
+<asp:TextBox id="txt_TrainName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_TrainName" runat="server" ControlToValidate="txt_TrainName" ErrorMessage="TrainName" Display="Dynamic"/>
+<asp:TextBox id="txt_TrainPlace" runat="server"/>
+<asp:TextBox id="txt_LessonName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_LessonName" runat="server" ControlToValidate="txt_LessonName" ErrorMessage="LessonName" Display="Dynamic"/>
+<asp:TextBox id="txt_CertName" runat="server"/>
+<asp:TextBox id="txt_TrainDesc" runat="server"/>
+<asp:CheckBox id="chk_State" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Label id="lbl_Error2" runat="server"/>
+<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Label id="lbl_DateValid" runat="server"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Resume.Res_Resume_Work" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:Label id="lbl_Error2" runat="server"/>
+<asp:Label id="lbl_Operate" runat="server"/>
+<asp:Label id="lbl_DateValid" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_wBeginYear" runat="server" ControlToValidate="ddl_wBeginYear" ErrorMessage="wBeginYear" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_wBeginMonth" runat="server" ControlToValidate="ddl_wBeginMonth" ErrorMessage="wBeginMonth" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_CompanyName" runat="server" ControlToValidate="txt_CompanyName" ErrorMessage="CompanyName" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_CompanyTrade" runat="server" ControlToValidate="ddl_CompanyTrade" ErrorMessage="CompanyTrade" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_JobName" runat="server" ControlToValidate="txt_JobName" ErrorMessage="JobName" Display="Dynamic"/>
+<asp:TextBox id="txt_CompanyName" runat="server"/>
+<asp:TextBox id="txt_WorkPlace" runat="server"/>
+<asp:TextBox id="txt_Department" runat="server"/>
+<asp:TextBox id="txt_JobName" runat="server"/>
+<asp:TextBox id="txt_JobDesc" runat="server"/>
+<asp:TextBox id="txt_LeaveReason" runat="server"/>
+<asp:DropDownList id="ddl_wBeginYear" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_wBeginMonth" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_wEndYear" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_wEndMonth" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_CompanyTrade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_CompanyProperty" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_CompanyEmployee" runat="server"><asp:ListItem Value="9">10人以下</asp:ListItem><asp:ListItem Value="49">10～50人</asp:ListItem><asp:ListItem Value="199">50～200人</asp:ListItem><asp:ListItem Value="499">200～500人</asp:ListItem><asp:ListItem Value="999">500～1000人</asp:ListItem><asp:ListItem Value="1000">1000人以上</asp:ListItem></asp:DropDownList>
+<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:DataList id="lit_MyWork" runat="server" OnItemDataBound="lit_MyWork_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "BeginYear") %> <%# DataBinder.Eval(Container.DataItem, "BeginMonth") %> <%# DataBinder.Eval(Container.DataItem, "EndYear") %> <%# DataBinder.Eval(Container.DataItem, "EndMonth") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "CompanyTrade") %> <%# DataBinder.Eval(Container.DataItem, "CompanyProperty") %> <%# DataBinder.Eval(Container.DataItem, "CompanyEmployee") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "Department") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobDesc") %> <%# DataBinder.Eval(Container.DataItem, "LeaveReason") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Date" runat="server"/></ItemTemplate></asp:DataList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

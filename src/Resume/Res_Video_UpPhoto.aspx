@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Resume.Res_Video_UpPhoto" %>
+<%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Person_Video" Src="~/Controls/Right_Person_Video.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header id="uc_Header" runat="server"/>
+<uc2:Right_Person_Video id="uc_Right_Person_Video" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:TextBox id="txt_PhotoUrl" runat="server"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete"/>
+<asp:RequiredFieldValidator id="rfv_PhotoUrl" runat="server" ControlToValidate="txt_PhotoUrl" ErrorMessage="PhotoUrl" Display="Dynamic"/>
+<asp:CheckBox id="chk_PhotoKeep" runat="server"/>
+<img id="img_Photo" runat="server" alt=""/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Train.Tra_Apply" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Train_User" Src="~/Controls/Header_Train_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Train_User id="uc_Header_Train_User" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:Label id="lbl_CutPage" runat="server"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<asp:DataList id="lit_Apply" runat="server" DataKeyField="Mid" OnItemDataBound="Apply_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "Title") %> <%# DataBinder.Eval(Container.DataItem, "Property") %> <%# DataBinder.Eval(Container.DataItem, "Type") %> <%# DataBinder.Eval(Container.DataItem, "UserType") %> <%# DataBinder.Eval(Container.DataItem, "Mans") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "BeginDate") %> <%# DataBinder.Eval(Container.DataItem, "EndDate") %> <%# DataBinder.Eval(Container.DataItem, "Linkman") %> <%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Flag" runat="server"/> <asp:Label id="lbl_Mans" runat="server"/> <asp:Label id="lbl_Read" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

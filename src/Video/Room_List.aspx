@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Video.Room_List" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Video_Room" Src="~/Controls/Header_Video_Room.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Video_Room id="uc_Header_Video_Room" runat="server"/>
+<div><%= pub_WebDomain %></div>
+<asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "LinkName") %> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Room_List" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "RoomName") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "BeginTime") %> <%# DataBinder.Eval(Container.DataItem, "EndTime") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
+<asp:Label id="lbl_PageNo" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:TextBox id="txt_PageNo" runat="server"/>
+<asp:Button id="btn_GoPage" runat="server" Text="GoPage" OnClick="btn_GoPage_Click"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

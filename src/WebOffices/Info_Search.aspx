@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Info_Search" %>
+<html><head><title>Info_Search</title></head><body>
+<form id="Form1" runat="server">
+<asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_TypeSubid" runat="server"></asp:DropDownList>
+<input type="hidden" id="hid_TypeSubid" runat="server"/>
+</form></body></html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Job_Search" %>
+<html><head><title>Job_Search</title></head><body>
+<form id="Form1" runat="server">
+<asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlaceCity" runat="server"></asp:DropDownList>
+<input type="hidden" id="hid_JobTypeSub" runat="server"/>
+<asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
+<input type="text" id="txt_Key" runat="server"/>
+<asp:DropDownList id="ddl_JobProperty" runat="server"><asp:ListItem Value="1">全职</asp:ListItem><asp:ListItem Value="2">兼职</asp:ListItem><asp:ListItem Value="3">临时</asp:ListItem><asp:ListItem Value="4">实习</asp:ListItem></asp:DropDownList>
+<input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
+</form></body></html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_Place_Update" %>
+<html><head><title>System_Place_Update</title></head><body>
+<form id="Form1" runat="server">
+<asp:Label id="lbl_Operate" runat="server"/>
+<asp:TextBox id="txt_cnPlaceName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_cnPlaceName" runat="server" ControlToValidate="txt_cnPlaceName" ErrorMessage="cnPlaceName" Display="Dynamic"/>
+<asp:TextBox id="txt_enPlaceName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_enPlaceName" runat="server" ControlToValidate="txt_enPlaceName" ErrorMessage="enPlaceName" Display="Dynamic"/>
+<asp:DropDownList id="ddl_ParentType" runat="server"></asp:DropDownList>
+<asp:TextBox id="txt_Orderid" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
+<asp:RegularExpressionValidator id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/>
+<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<input type="hidden" id="hid_Parentid" runat="server"/>
+</form></body></html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_Trade" %>
+<html><head><title>System_Trade</title></head><body>
+<form id="Form1" runat="server">
+<asp:DataGrid id="grd_Trade" runat="server" DataKeyField="Tid"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chk_Tid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:TextBox id="txt_PageNo" runat="server"/>
+<asp:Button id="btn_GoPage" runat="server" Text="GoPage" OnClick="btn_GoPage_Click"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+</form></body></html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Train_Download_Update" %>
+<html><head><title>Train_Download_Update</title></head><body>
+<form id="Form1" runat="server">
+<asp:TextBox id="txt_Title" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Title" runat="server" ControlToValidate="txt_Title" ErrorMessage="Title" Display="Dynamic"/>
+<asp:TextBox id="txt_Content" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Content" runat="server" ControlToValidate="txt_Content" ErrorMessage="Content" Display="Dynamic"/>
+<asp:TextBox id="txt_Filename" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Filename" runat="server" ControlToValidate="txt_Filename" ErrorMessage="Filename" Display="Dynamic"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+</form></body></html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Campus.Cam_Account_Service" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Campus_User" Src="~/C_Controls/Header_Campus_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Campus_Account" Src="~/C_Controls/Right_Campus_Account.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Campus_User id="uc_Header_Campus_User" runat="server"/>
+<uc2:Right_Campus_Account id="uc_Right_Campus_Account" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_Subid %></div>
+<asp:DataList id="lit_Service" runat="server" OnItemDataBound="Service_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Camid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Property") %> <%# DataBinder.Eval(Container.DataItem, "LocusArea") %> <%# DataBinder.Eval(Container.DataItem, "LocusCity") %> <%# DataBinder.Eval(Container.DataItem, "SchoolName") %> <%# DataBinder.Eval(Container.DataItem, "Email") %> <%# DataBinder.Eval(Container.DataItem, "Linkman") %> <%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "UserLevel") %> <%# DataBinder.Eval(Container.DataItem, "BeginDate") %> <%# DataBinder.Eval(Container.DataItem, "EndDate") %> <%# DataBinder.Eval(Container.DataItem, "UserSetting") %> <%# DataBinder.Eval(Container.DataItem, "StudentNum") %> <asp:Label id="lbl_UserSetting" runat="server"/></ItemTemplate></asp:DataList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

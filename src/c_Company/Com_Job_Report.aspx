@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_Job_Report" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Company_Job" Src="~/C_Controls/Right_Company_Job.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<uc2:Right_Company_Job id="uc_Right_Company_Job" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_Subid %></div>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:Label id="lbl_CutPage" runat="server"/>
+<asp:DataList id="lit_JobList" runat="server" OnItemDataBound="JobList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobNo") %> <%# DataBinder.Eval(Container.DataItem, "ValidityDays") %> <%# DataBinder.Eval(Container.DataItem, "Department") %> <%# DataBinder.Eval(Container.DataItem, "VisitNum") %> <%# DataBinder.Eval(Container.DataItem, "JobFlag") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "SendNum") %> <%# DataBinder.Eval(Container.DataItem, "BestFlag") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "JobType") %> <%# DataBinder.Eval(Container.DataItem, "JobProperty") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_AcceptNum" runat="server"/> <asp:Label id="lbl_Interview" runat="server"/> <asp:Label id="lbl_ChatSign" runat="server"/> <asp:Label id="lbl_ResultSign" runat="server"/></ItemTemplate></asp:DataList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

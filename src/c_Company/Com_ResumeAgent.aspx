@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_ResumeAgent" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Company_ResumeAgent" Src="~/C_Controls/Right_Company_ResumeAgent.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<uc2:Right_Company_ResumeAgent id="uc_Right_Company_ResumeAgent" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_Subid %></div>
+<asp:DataList id="lit_Searcher" runat="server" DataKeyField="Mid" OnItemDataBound="Searcher_ItemDataBound" OnItemCommand="Searcher_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "SearchName") %> <%# DataBinder.Eval(Container.DataItem, "AgentFlag") %> <%# DataBinder.Eval(Container.DataItem, "AcceptMail") %> <%# DataBinder.Eval(Container.DataItem, "MaxNum") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Agent" runat="server"/> <asp:Label id="lbl_Bespeak" runat="server"/> <asp:LinkButton id="btn_Delete" runat="server" Text="Delete" CommandName="Delete" CausesValidation="false"/> <asp:LinkButton id="btn_Quit" runat="server" Text="Quit" CommandName="Quit" CausesValidation="false"/></ItemTemplate></asp:DataList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

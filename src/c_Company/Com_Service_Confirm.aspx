@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_Service_Confirm" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Company_Service" Src="~/C_Controls/Right_Company_Service.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<uc2:Right_Company_Service id="uc_Right_Company_Service" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_Subid %></div>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:DataList id="lit_Service" runat="server" OnItemDataBound="Service_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Levelid") %> <%# DataBinder.Eval(Container.DataItem, "ServiceName") %> <%# DataBinder.Eval(Container.DataItem, "Setting") %> <%# DataBinder.Eval(Container.DataItem, "Terms") %> <%# DataBinder.Eval(Container.DataItem, "TermUnit") %> <%# DataBinder.Eval(Container.DataItem, "Currencys") %> <%# DataBinder.Eval(Container.DataItem, "JobNum") %> <%# DataBinder.Eval(Container.DataItem, "ResumeNum") %> <asp:Label id="lbl_UserTerm" runat="server"/> <asp:Label id="lbl_UserSetting" runat="server"/></ItemTemplate></asp:DataList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

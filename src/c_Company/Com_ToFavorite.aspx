@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_ToFavorite" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<div><%= pub_Subid %></div>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

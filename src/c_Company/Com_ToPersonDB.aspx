@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_ToPersonDB" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_Subid %></div>
+<asp:CheckBoxList id="chk_Resume" runat="server"></asp:CheckBoxList>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:DropDownList id="ddl_DbClass" runat="server"></asp:DropDownList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

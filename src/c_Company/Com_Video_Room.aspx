@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Com_Video_Room" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Company_Video" Src="~/C_Controls/Right_Company_Video.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
+<uc2:Right_Company_Video id="uc_Right_Company_Video" runat="server"/>
+<div><%= pub_WebDomain %> <%= pub_VideoUrl %> <%= pub_Subid %></div>
+<asp:Label id="lbl_Operate" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Label id="lbl_Error2" runat="server"/>
+<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:TextBox id="txt_BeginDate" runat="server"/>
+<asp:TextBox id="txt_EndDate" runat="server"/>
+<asp:DropDownList id="ddl_JobList" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_BeginHour" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_BeginMinute" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_EndHour" runat="server"></asp:DropDownList>
+<asp:TextBox id="txt_Roomname" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Roomname" runat="server" ControlToValidate="txt_Roomname" ErrorMessage="Roomname" Display="Dynamic"/>
+<asp:TextBox id="txt_Password" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_JobList" runat="server" ControlToValidate="ddl_JobList" ErrorMessage="JobList" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_BeginDate" runat="server" ControlToValidate="txt_BeginDate" ErrorMessage="BeginDate" Display="Dynamic"/>
+<asp:RequiredFieldValidator id="rfv_EndDate" runat="server" ControlToValidate="txt_EndDate" ErrorMessage="EndDate" Display="Dynamic"/>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:Label id="lbl_CutPage" runat="server"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:DataList id="lit_RoomList" runat="server" OnItemDataBound="RoomList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "RoomName") %> <%# DataBinder.Eval(Container.DataItem, "Password") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "BeginTime") %> <%# DataBinder.Eval(Container.DataItem, "EndTime") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Type") %> <%# DataBinder.Eval(Container.DataItem, "Typeid") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DropDownList id="ddl_EndMinute" runat="server"></asp:DropDownList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

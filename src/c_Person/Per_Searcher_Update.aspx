@@ -1,0 +1,36 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Person.Per_Searcher_Update" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Person_Search" Src="~/C_Controls/Header_Person_Search.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Person_Search id="uc_Header_Person_Search" runat="server"/>
+<div><%= pub_Subid %></div>
+<asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlaceCity" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobProperty" runat="server"><asp:ListItem Value="1">全职</asp:ListItem><asp:ListItem Value="2">兼职</asp:ListItem><asp:ListItem Value="3">临时</asp:ListItem><asp:ListItem Value="4">实习</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_Degree" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkYears" runat="server"><asp:ListItem Value="-2">在校学生</asp:ListItem><asp:ListItem Value="-1">应届毕业生</asp:ListItem><asp:ListItem Value="1">1年以上</asp:ListItem><asp:ListItem Value="2">2年以上</asp:ListItem><asp:ListItem Value="3">3年以上</asp:ListItem><asp:ListItem Value="4">4年以上</asp:ListItem><asp:ListItem Value="5">5年以上</asp:ListItem><asp:ListItem Value="8">8年以上</asp:ListItem><asp:ListItem Value="10">10年以上</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_Sex" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_MinAge" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_MaxAge" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_MonthPay" runat="server"><asp:ListItem Value="999">1000以下</asp:ListItem><asp:ListItem Value="1999">1000～1999</asp:ListItem><asp:ListItem Value="2999">2000～2999</asp:ListItem><asp:ListItem Value="3999">3000～3999</asp:ListItem><asp:ListItem Value="4999">4000～4999</asp:ListItem><asp:ListItem Value="5999">5000～5999</asp:ListItem><asp:ListItem Value="7999">6000～7999</asp:ListItem><asp:ListItem Value="9999">8000～9999</asp:ListItem><asp:ListItem Value="14999">10000～14999</asp:ListItem><asp:ListItem Value="19999">15000～19999</asp:ListItem><asp:ListItem Value="29999">20000～29999</asp:ListItem><asp:ListItem Value="49999">30000～49999</asp:ListItem><asp:ListItem Value="50000">50000以上</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<input type="hidden" id="hid_JobTypeSub" runat="server"/>
+<input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
+<asp:TextBox id="txt_SearchName" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_SearchName" runat="server" ControlToValidate="txt_SearchName" ErrorMessage="SearchName" Display="Dynamic"/>
+<asp:RadioButtonList id="rbn_AgentFlag" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:DropDownList id="ddl_MaxNum" runat="server"><asp:ListItem Value="10">10</asp:ListItem><asp:ListItem Value="20">20</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="50">50</asp:ListItem><asp:ListItem Value="100">100</asp:ListItem></asp:DropDownList>
+<asp:TextBox id="txt_AcceptMail" runat="server"/>
+<asp:Label id="lbl_AcceptMail" runat="server"/>
+<asp:RangeValidator id="rav_JobType" runat="server" ControlToValidate="ddl_JobType" ErrorMessage="JobType" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
+<asp:RangeValidator id="rav_JobTypeSub" runat="server" ControlToValidate="ddl_JobTypeSub" ErrorMessage="JobTypeSub" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
+<asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_AcceptMail" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
+<asp:TextBox id="txt_Key" runat="server"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Person.Per_Showme" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Person_User" Src="~/C_Controls/Header_Person_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Person_User id="uc_Header_Person_User" runat="server"/>
+<div><%= pub_Subid %></div>
+<asp:Panel id="pan_NoShowme" runat="server"></asp:Panel>
+<asp:Panel id="pan_Showme" runat="server"></asp:Panel>
+<asp:Panel id="pan_ShowmeNoFlag" runat="server"></asp:Panel>
+<asp:Label id="lbl_Username" runat="server"/>
+<asp:Label id="lbl_ShowmeAds" runat="server"/>
+<asp:Label id="lbl_ShowmeName" runat="server"/>
+<asp:Label id="lbl_BeginDate" runat="server"/>
+<asp:Label id="lbl_EndDate" runat="server"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

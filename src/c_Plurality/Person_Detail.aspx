@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Plurality.Person_Detail" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Plurality_Person" Src="~/C_Controls/Header_Plurality_Person.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Plurality_Person id="uc_Header_Plurality_Person" runat="server"/>
+<div><%= pub_Subid %> <%= pub_WebDomain %> <%= pub_JobName %></div>
+<asp:DataList id="lit_Plurality" runat="server" OnItemDataBound="Plurality_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pluid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "JobDesc") %> <%# DataBinder.Eval(Container.DataItem, "Treatment") %> <%# DataBinder.Eval(Container.DataItem, "JobType") %> <%# DataBinder.Eval(Container.DataItem, "ValidityDays") %> <%# DataBinder.Eval(Container.DataItem, "JobProperty") %> <%# DataBinder.Eval(Container.DataItem, "Linkman") %> <%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "Email") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "VisitNum") %> <%# DataBinder.Eval(Container.DataItem, "JobFlag") %> <asp:Label id="lbl_JobType" runat="server"/> <asp:Label id="lbl_JobProperty" runat="server"/> <asp:Label id="lbl_EndDate" runat="server"/> <asp:Label id="lbl_WorkPlace" runat="server"/> <asp:Label id="lbl_JobDesc" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Plurality_New" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pluid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
+<asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkPlace" runat="server"></asp:DropDownList>
+<asp:TextBox id="txt_Key" runat="server"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Resume.Res_MyResume" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Person_User" Src="~/C_Controls/Header_Person_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Person_User id="uc_Header_Person_User" runat="server"/>
+<div><%= pub_Subid %></div>
+<asp:Label id="lbl_ResumeNum" runat="server"/>
+<asp:Label id="lbl_ResumeUpdateDate" runat="server"/>
+<asp:DataList id="lit_Resume" runat="server" DataKeyField="Resid" OnItemDataBound="lit_Resume_ItemDataBound" OnItemCommand="lit_Resume_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "ResumeName") %> <%# DataBinder.Eval(Container.DataItem, "LanguageSign") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "VisitState") %> <%# DataBinder.Eval(Container.DataItem, "DefaultSign") %> <%# DataBinder.Eval(Container.DataItem, "ResumeLevel") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "cnResume") %> <%# DataBinder.Eval(Container.DataItem, "enResume") %> <%# DataBinder.Eval(Container.DataItem, "EnResumeLevel") %> <%# DataBinder.Eval(Container.DataItem, "StateBasic") %> <%# DataBinder.Eval(Container.DataItem, "StateWishJob") %> <%# DataBinder.Eval(Container.DataItem, "EnStateBasic") %> <%# DataBinder.Eval(Container.DataItem, "EnStateWishJob") %> <%# DataBinder.Eval(Container.DataItem, "VisitNum") %> <%# DataBinder.Eval(Container.DataItem, "TemplateID") %> <asp:Label id="lbl_Default" runat="server"/> <asp:Label id="lbl_CnLanguage" runat="server"/> <asp:Label id="lbl_EnLanguage" runat="server"/> <asp:Label id="lbl_CnLevel" runat="server"/> <asp:Label id="lbl_EnLevel" runat="server"/> <asp:Label id="lbl_VisitState" runat="server"/> <asp:Panel id="pan_CnOperate" runat="server"></asp:Panel> <asp:Panel id="pan_EnOperate" runat="server"></asp:Panel> <asp:LinkButton id="lbn_Delete" runat="server" Text="Delete" CommandName="delete" CausesValidation="false"/> <asp:LinkButton id="cmd_refresh" runat="server" CommandName="refresh" Text="refresh" CausesValidation="false"/></ItemTemplate></asp:DataList>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Resume.Res_Video_Upload" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Person_User" Src="~/C_Controls/Header_Person_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Person_Video" Src="~/C_Controls/Right_Person_Video.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Person_User id="uc_Header_Person_User" runat="server"/>
+<uc2:Right_Person_Video id="uc_Right_Person_Video" runat="server"/>
+<div><%= pub_Subid %></div>
+<asp:TextBox id="txt_VideoUrl" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_VideoUrl" runat="server" ControlToValidate="txt_VideoUrl" ErrorMessage="VideoUrl" Display="Dynamic"/>
+<asp:TextBox id="txt_PhotoUrl" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_PhotoUrl" runat="server" ControlToValidate="txt_PhotoUrl" ErrorMessage="PhotoUrl" Display="Dynamic"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

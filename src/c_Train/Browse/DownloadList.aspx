@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Train.Browse.DownloadList" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Train_Index" Src="~/C_Controls/Browse/Header_Train_Index.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Lefter_Train_Menu" Src="~/C_Controls/Browse/Lefter_Train_Menu.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Browse/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Train_Index id="uc_Header_Train_Index" runat="server"/>
+<uc2:Lefter_Train_Menu id="uc_Lefter_Train_Menu" runat="server"/>
+<div><%= pub_Subid %> <%= pub_WebDomain %> <%= pub_TrainName %> <%= pub_Traid %></div>
+<asp:DataList id="lit_DownloadList" runat="server" OnItemDataBound="DownloadList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "Title") %> <%# DataBinder.Eval(Container.DataItem, "Filename") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:Label id="lbl_CutPage" runat="server"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

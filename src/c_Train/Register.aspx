@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Train.Register" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Train_Index" Src="~/C_Controls/Header_Train_Index.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Train_Index id="uc_Header_Train_Index" runat="server"/>
+<div><%= pub_Subid %> <%= pub_WebDomain %></div>
+<asp:TextBox id="txt_Username" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
+<asp:RegularExpressionValidator id="rev_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
+<asp:TextBox id="txt_Password" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:RegularExpressionValidator id="rev_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:TextBox id="txt_Password2" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic"/>
+<asp:CompareValidator id="cov_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic" ControlToCompare="txt_Password"/>
+<asp:TextBox id="txt_Email" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic"/>
+<asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
+<asp:CheckBox id="chk_Agree" runat="server"/>
+<asp:ImageButton id="img_Submit" runat="server" AlternateText="Submit" OnClick="img_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<uc2:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Train.Tra_Account_Logo" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Train_User" Src="~/C_Controls/Header_Train_User.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Right_Train_Account" Src="~/C_Controls/Right_Train_Account.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Train_User id="uc_Header_Train_User" runat="server"/>
+<uc2:Right_Train_Account id="uc_Right_Train_Account" runat="server"/>
+<div><%= pub_Subid %> <%= pub_WebDomain %></div>
+<asp:TextBox id="txt_LogoUrl" runat="server"/>
+<img id="img_Logo" runat="server" alt=""/>
+<asp:CheckBox id="chk_LogoKeep" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_LogoUrl" runat="server" ControlToValidate="txt_LogoUrl" ErrorMessage="LogoUrl" Display="Dynamic"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Video.Train_Play" %>
+<%@ Register TagPrefix="uc1" TagName="Header_Video_Train" Src="~/C_Controls/Header_Video_Train.ascx" %>
+<%@ Register TagPrefix="uc2" TagName="Login_Video_Train" Src="~/C_Controls/Login_Video_Train.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<uc1:Header_Video_Train id="uc_Header_Video_Train" runat="server"/>
+<uc2:Login_Video_Train id="uc_Login_Video_Train" runat="server"/>
+<div><%= pub_Subid %> <%= pub_WebDomain %> <%= pub_WebUrl %> <%= pub_Traid %> <%= pub_TrainName %> <%= pub_VideoUrl %></div>
+<asp:DataList id="lit_Video_Play" runat="server"><ItemTemplate></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_LessonList" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "LessonName") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
+<uc3:Footer id="uc_Footer" runat="server"/>
+</form></body></html>

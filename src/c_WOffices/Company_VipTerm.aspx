@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Company_VipTerm" %>
+<html><head><title>Company_VipTerm</title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_Subid %></div>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:TextBox id="txt_PageNo" runat="server"/>
+<asp:Button id="btn_GoPage" runat="server" Text="GoPage" OnClick="btn_GoPage_Click"/>
+<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<asp:Button id="btn_SendMail" runat="server" Text="SendMail" OnClick="btn_SendMail_Click"/>
+<asp:Button id="btn_NoVip" runat="server" Text="NoVip" OnClick="btn_NoVip_Click"/>
+<asp:Button id="btn_Password" runat="server" Text="Password" OnClick="btn_Password_Click"/>
+<asp:DataGrid id="grd_CompanyList" runat="server" AutoGenerateColumns="false" DataKeyField="Comid" OnItemDataBound="CompanyList_ItemDataBound"><Columns><asp:BoundColumn/><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "Linkman") %> <%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "CertUrl") %> <%# DataBinder.Eval(Container.DataItem, "CertSign") %> <%# DataBinder.Eval(Container.DataItem, "BeginDate") %> <%# DataBinder.Eval(Container.DataItem, "EndDate") %> <%# DataBinder.Eval(Container.DataItem, "RegDate") %> <%# DataBinder.Eval(Container.DataItem, "ServiceName") %> <asp:Label id="lbl_JobCount" runat="server"/> <asp:CheckBox id="chk_Comid" runat="server"/></ItemTemplate></asp:TemplateColumn><asp:BoundColumn/><asp:BoundColumn/><asp:BoundColumn/><asp:BoundColumn/><asp:BoundColumn/><asp:BoundColumn/></Columns></asp:DataGrid>
+</form></body></html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Login" %>
+<html><head><title><%= pub_WebName %></title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_WebDomain %></div>
+<asp:TextBox id="txt_Username" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
+<asp:TextBox id="txt_Password" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:TextBox id="txt_CheckCode" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_CheclCode" runat="server" ControlToValidate="txt_CheckCode" ErrorMessage="CheclCode" Display="Dynamic"/>
+<asp:ImageButton id="ibn_Login" runat="server" AlternateText="Login" OnClick="ibn_Login_Click"/>
+<asp:ValidationSummary id="vas_Login" runat="server"/>
+<asp:DropDownList id="ddl_WebList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="WebList_Changed"></asp:DropDownList>
+</form></body></html>

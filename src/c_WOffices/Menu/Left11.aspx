@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Menu.Left11" %>
+<html><head><title>Left11</title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_Subid %></div>
+</form></body></html>

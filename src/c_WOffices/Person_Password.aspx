@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Person_Password" %>
+<html><head><title>Person_Password</title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_Subid %></div>
+<asp:CheckBoxList id="chk_Person" runat="server"></asp:CheckBoxList>
+<asp:TextBox id="txt_Password" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:CheckBox id="chk_SendMail" runat="server"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+</form></body></html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Person_Showme_Auditing" %>
+<html><head><title>Person_Showme_Auditing</title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_Subid %></div>
+<asp:Label id="lbl_Page" runat="server"/>
+<asp:HyperLink id="hyl_First" runat="server" Text="First"/>
+<asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
+<asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
+<asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
+<asp:TextBox id="txt_PageNo" runat="server"/>
+<asp:Button id="btn_GoPage" runat="server" Text="GoPage" OnClick="btn_GoPage_Click"/>
+<asp:Button id="btn_Showme" runat="server" Text="Showme" OnClick="btn_Showme_Click"/>
+<asp:Button id="btn_SendMail" runat="server" Text="SendMail" OnClick="btn_SendMail_Click"/>
+<asp:Button id="btn_Auditing" runat="server" Text="Auditing"/>
+<asp:Button id="btn_Password" runat="server" Text="Password"/>
+<asp:DataGrid id="grd_PersonList" runat="server" AutoGenerateColumns="false" DataKeyField="Perid" OnItemDataBound="PersonList_ItemDataBound"><Columns><asp:BoundColumn/><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "RegDate") %> <%# DataBinder.Eval(Container.DataItem, "Realname") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeFlag") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeAds") %> <%# DataBinder.Eval(Container.DataItem, "Showmeid") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeDate") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeEndDate") %> <asp:CheckBox id="chk_Perid" runat="server"/></ItemTemplate></asp:TemplateColumn><asp:BoundColumn/><asp:BoundColumn/></Columns></asp:DataGrid>
+</form></body></html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Train_Teacher_Update" %>
+<html><head><title>Train_Teacher_Update</title></head><body>
+<form id="Form1" runat="server">
+<div><%= pub_Subid %></div>
+<asp:TextBox id="txt_Realname" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Realname" runat="server" ControlToValidate="txt_Realname" ErrorMessage="Realname" Display="Dynamic"/>
+<asp:TextBox id="txt_Lessons" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_Lessons" runat="server" ControlToValidate="txt_Lessons" ErrorMessage="Lessons" Display="Dynamic"/>
+<asp:TextBox id="txt_ResumeDesc" runat="server"/>
+<asp:RequiredFieldValidator id="rfv_ResumeDesc" runat="server" ControlToValidate="txt_ResumeDesc" ErrorMessage="ResumeDesc" Display="Dynamic"/>
+<asp:TextBox id="txt_PhotoUrl" runat="server"/>
+<asp:TextBox id="txt_Phone" runat="server"/>
+<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:TextBox id="txt_Email" runat="server"/>
+<asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
+<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
+<asp:Label id="lbl_Error" runat="server"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+</form></body></html>
