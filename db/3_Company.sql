@@ -20,7 +20,7 @@ DROP PROCEDURE IF EXISTS bsp_Company_Account_Login $$
 CREATE PROCEDURE bsp_Company_Account_Login(IN `Username` VARCHAR(30), IN `Password` VARCHAR(64))
 BEGIN
   SELECT c.Comid, c.Username, c.Password, c.Email, c.CompanyName, c.UserLevel, c.UserSetting, c.BeginDate, c.EndDate, c.Subid
-  FROM bst_Company_Account c WHERE c.Username = Username;
+  FROM bst_Company_Account c WHERE c.Username = Username AND c.Password = Password;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Company_Account_LoginUpdate $$
@@ -318,7 +318,10 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Company_Plurality_Read $$
 CREATE PROCEDURE bsp_Company_Plurality_Read(IN `Pluid` INT, IN `Comid` INT, IN `Username` VARCHAR(30))
 BEGIN
-  SELECT p.* FROM bst_Company_Plurality p WHERE p.Pluid = Pluid AND p.Comid = Comid AND p.Username = Username;
+  -- in the order the callers read them (CommandBehavior.SequentialAccess)
+  SELECT p.JobType, p.JobProperty, p.ValidityDays, p.WorkPlace, p.JobName, p.Treatment, p.JobDesc, p.Linkman, p.Phone, p.Email,
+    p.Pluid, p.Comid, p.Username, p.JobFlag, p.VisitNum, p.CreateDate, p.UpdateDate
+  FROM bst_Company_Plurality p WHERE p.Pluid = Pluid AND p.Comid = Comid AND p.Username = Username;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Company_Plurality_Delete $$

@@ -24,11 +24,11 @@ BEGIN
   VALUES (Perid, Username, 0, 0, 0, 0);
 END $$
 
--- The login forms compare the password themselves.
+-- A row only for the right password: Per_Account_Password reads no row as a wrong old password.
 DROP PROCEDURE IF EXISTS bsp_Person_Account_Login $$
 CREATE PROCEDURE bsp_Person_Account_Login(IN Username VARCHAR(30), IN Password VARCHAR(64))
 BEGIN
-  SELECT a.* FROM bst_Person_Account a WHERE a.Username = Username;
+  SELECT a.* FROM bst_Person_Account a WHERE a.Username = Username AND a.Password = Password;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Account_LoginUpdate $$
@@ -1290,7 +1290,7 @@ DROP PROCEDURE IF EXISTS bsp_Search_Resume_Quick $$
 CREATE PROCEDURE bsp_Search_Resume_Quick(IN Comid INT, IN JobType VARCHAR(60), IN WorkPlace VARCHAR(60), IN Trade VARCHAR(60),
   IN PublishDate INT, IN `Key` VARCHAR(200), IN Subid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, b.WorkPlaceArea, r.CurrentJob, b.WorkPlaceCity,
+  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, r.CurrentJob, b.WorkPlaceArea, b.WorkPlaceCity,
     r.WorkYears, b.PhotoUrl, b.PhotoKeep, b.VideoFlag, b.VideoDate, b.VideoDays, r.UpdateDate, r.ResumeName,
     r.WishTrade, r.WishJob, r.WishWorkPlace, r.cnResume, r.enResume
   FROM bst_Person_Resume r INNER JOIN bst_Person_Account a ON a.Perid = r.Perid INNER JOIN bst_Person_Basic b ON b.Perid = r.Perid
@@ -1308,7 +1308,7 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Search_Resume_JobType $$
 CREATE PROCEDURE bsp_Search_Resume_JobType(IN Comid INT, IN JobType VARCHAR(60), IN Subid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, b.WorkPlaceArea, r.CurrentJob, b.WorkPlaceCity,
+  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, r.CurrentJob, b.WorkPlaceArea, b.WorkPlaceCity,
     r.WorkYears, b.PhotoUrl, b.PhotoKeep, b.VideoFlag, b.VideoDate, b.VideoDays, r.UpdateDate, r.ResumeName,
     r.WishTrade, r.WishJob, r.WishWorkPlace, r.cnResume, r.enResume
   FROM bst_Person_Resume r INNER JOIN bst_Person_Account a ON a.Perid = r.Perid INNER JOIN bst_Person_Basic b ON b.Perid = r.Perid
@@ -1321,7 +1321,7 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Search_Resume_Trade $$
 CREATE PROCEDURE bsp_Search_Resume_Trade(IN Comid INT, IN Trade VARCHAR(60), IN Subid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, b.WorkPlaceArea, r.CurrentJob, b.WorkPlaceCity,
+  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, r.CurrentJob, b.WorkPlaceArea, b.WorkPlaceCity,
     r.WorkYears, b.PhotoUrl, b.PhotoKeep, b.VideoFlag, b.VideoDate, b.VideoDays, r.UpdateDate, r.ResumeName,
     r.WishTrade, r.WishJob, r.WishWorkPlace, r.cnResume, r.enResume
   FROM bst_Person_Resume r INNER JOIN bst_Person_Account a ON a.Perid = r.Perid INNER JOIN bst_Person_Basic b ON b.Perid = r.Perid
@@ -1334,7 +1334,7 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Search_Resume_Place $$
 CREATE PROCEDURE bsp_Search_Resume_Place(IN Comid INT, IN WorkPlace VARCHAR(60), IN Subid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, b.WorkPlaceArea, r.CurrentJob, b.WorkPlaceCity,
+  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, r.CurrentJob, b.WorkPlaceArea, b.WorkPlaceCity,
     r.WorkYears, b.PhotoUrl, b.PhotoKeep, b.VideoFlag, b.VideoDate, b.VideoDays, r.UpdateDate, r.ResumeName,
     r.WishTrade, r.WishJob, r.WishWorkPlace, r.cnResume, r.enResume
   FROM bst_Person_Resume r INNER JOIN bst_Person_Account a ON a.Perid = r.Perid INNER JOIN bst_Person_Basic b ON b.Perid = r.Perid
@@ -1351,7 +1351,7 @@ CREATE PROCEDURE bsp_Search_Resume_Advance(IN Comid INT, IN JobType VARCHAR(60),
   IN Trade VARCHAR(60), IN JobProperty INT, IN Degree INT, IN WorkYears INT, IN Sex INT, IN MinAge INT, IN MaxAge INT,
   IN WorkPlace VARCHAR(60), IN PublishDate INT, IN EnResume INT, IN `Key` VARCHAR(200), IN Subid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, b.WorkPlaceArea, r.CurrentJob, b.WorkPlaceCity,
+  SELECT r.Resid, r.Perid, b.Realname, b.Sex, b.Degree, r.CurrentJobType, r.CurrentJob, b.WorkPlaceArea, b.WorkPlaceCity,
     r.WorkYears, b.PhotoUrl, b.PhotoKeep, b.VideoFlag, b.VideoDate, b.VideoDays, r.UpdateDate, r.ResumeName,
     r.WishTrade, r.WishJob, r.WishWorkPlace, r.cnResume, r.enResume
   FROM bst_Person_Resume r INNER JOIN bst_Person_Account a ON a.Perid = r.Perid INNER JOIN bst_Person_Basic b ON b.Perid = r.Perid

@@ -20,7 +20,7 @@ DROP PROCEDURE IF EXISTS bsp_Train_Account_Login $$
 CREATE PROCEDURE bsp_Train_Account_Login(IN `Username` VARCHAR(30), IN `Password` VARCHAR(64))
 BEGIN
   SELECT t.Traid, t.Username, t.Password, t.Email, t.TrainName, t.UserLevel, t.UserSetting, t.BeginDate, t.EndDate, t.Subid
-  FROM bst_Train_Account t WHERE t.Username = Username;
+  FROM bst_Train_Account t WHERE t.Username = Username AND t.Password = Password;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Train_Account_Basic $$
@@ -392,7 +392,7 @@ DROP PROCEDURE IF EXISTS bsp_Campus_Account_Login $$
 CREATE PROCEDURE bsp_Campus_Account_Login(IN `Username` VARCHAR(30), IN `Password` VARCHAR(64))
 BEGIN
   SELECT c.Camid, c.Username, c.Password, c.Email, c.SchoolName, c.UserLevel, c.UserSetting, c.BeginDate, c.EndDate, c.Subid
-  FROM bst_Campus_Account c WHERE c.Username = Username;
+  FROM bst_Campus_Account c WHERE c.Username = Username AND c.Password = Password;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Campus_Account_Basic $$

@@ -20,7 +20,7 @@
 <asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="请输入密码" Display="None"></asp:RequiredFieldValidator>
 <asp:ImageButton id="img_Login" runat="server" AlternateText="登录" OnClick="img_Login_Click"></asp:ImageButton>
 <asp:ValidationSummary id="vas_Login" runat="server" ShowMessageBox="True" ShowSummary="False"></asp:ValidationSummary>
-<a href="Person/Register.aspx">个人注册</a> <a href="Company/Register.aspx">企业注册</a> <a href="Company/Login.aspx">企业登录</a>
+<a href="Resume/Register.aspx">个人注册</a> <a href="Company/Register.aspx">企业注册</a> <a href="Company/Login.aspx">企业登录</a> <a href="Public/GetPassword.aspx">忘记密码</a>
 <h3>职位搜索</h3>
 <asp:DropDownList id="ddl_JobType" runat="server"><asp:ListItem Value="">职位类别</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlace" runat="server"><asp:ListItem Value="">工作地点</asp:ListItem></asp:DropDownList>
@@ -60,6 +60,7 @@
 <asp:DataList id="lit_Friend_New" runat="server" RepeatColumns="6"><ItemTemplate><a href='<%# DataBinder.Eval(Container.DataItem, "WebUrl") %>' target="_blank"><img src='<%# DataBinder.Eval(Container.DataItem, "LogoFile") %>' alt='<%# DataBinder.Eval(Container.DataItem, "LinkName") %>' width="88" height="31"></a></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Link_New" runat="server" RepeatColumns="10"><ItemTemplate><a href='<%# DataBinder.Eval(Container.DataItem, "WebUrl") %>' target="_blank"><%# DataBinder.Eval(Container.DataItem, "LinkName") %></a></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Footer" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "CopyRight") %> <%# DataBinder.Eval(Container.DataItem, "Address") %> <%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "IcpCode") %></ItemTemplate></asp:DataList>
+<div><a href="About/About.aspx">关于我们</a> | <a href="About/Contact.aspx">联系我们</a> | <a href="About/Service.aspx">服务条款</a> | <a href="About/Statement.aspx">法律声明</a> | <a href="About/Friend.aspx">友情链接</a> | <a href="About/Link.aspx">网站链接</a> | <a href="About/Feedback.aspx">意见反馈</a> | <a href="Public/UserAgreement.aspx">用户注册条款</a></div>
 </form>
 </body>
 </html>

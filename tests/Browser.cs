@@ -37,8 +37,9 @@ public class Browser
 
     public Task<string> Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, path)));
 
-    // Posts the page's form back with the given field values; button is the clicked button's name
-    public Task<string> Post(string? button, Dictionary<string, string>? values = null)
+    // Posts the page's form back with the given field values; button is the clicked button's name;
+    // file, if given, is sent as multipart/form-data in the named file field
+    public Task<string> Post(string? button, Dictionary<string, string>? values = null, (string Field, string Name, byte[] Data)? file = null)
     {
         var form = new List<KeyValuePair<string, string>>();
         void Add(string name, string value) => form.Add(new(name, HttpUtility.HtmlDecode(value)));
@@ -50,8 +51,10 @@ public class Browser
                 if (type == "image") { Add(name + ".x", "1"); Add(name + ".y", "1"); }
                 else Add(name, Attr(m.Value, "value") ?? "");
             }
-            else if (type is "hidden" or "text" or "password" || (type is "checkbox" or "radio" && m.Value.Contains("checked")))
+            else if (type is "hidden" or "text" or "password")
                 Add(name, Attr(m.Value, "value") ?? "");
+            else if (type is "checkbox" or "radio" && m.Value.Contains("checked"))
+                Add(name, Attr(m.Value, "value") ?? "on");   // a box without a value sends "on", as browsers do
         }
         foreach (Match m in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
         {
@@ -67,8 +70,15 @@ public class Browser
             form.Add(new(name, value));
         }
         var action = Attr(Regex.Match(Html, @"<form\b[^>]*>", RegexOptions.IgnoreCase).Value, "action") ?? "";
-        return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, HttpUtility.HtmlDecode(action)))
-        { Content = new FormUrlEncodedContent(form) });
+        HttpContent content = new FormUrlEncodedContent(form);
+        if (file is { } f)
+        {
+            var multi = new MultipartFormDataContent();
+            foreach (var (name, value) in form) multi.Add(new StringContent(value), name);
+            multi.Add(new ByteArrayContent(f.Data), f.Field, f.Name);
+            content = multi;
+        }
+        return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, HttpUtility.HtmlDecode(action))) { Content = content });
     }
 
     async Task<string> Send(HttpRequestMessage request)

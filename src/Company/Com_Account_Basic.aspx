@@ -31,7 +31,7 @@
 <asp:Label id="lbl_CompanyName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Property" runat="server" ControlToValidate="ddl_Property" ErrorMessage="Property" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Employee" runat="server" ControlToValidate="ddl_Employee" ErrorMessage="Employee" Display="Dynamic"/>
-<asp:TextBox id="txt_CompanyMemo" runat="server"/>
+<asp:TextBox id="txt_CompanyMemo" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_CompanyMemo" runat="server" ControlToValidate="txt_CompanyMemo" ErrorMessage="CompanyMemo" Display="Dynamic"/>
 <asp:RadioButton id="rbn_Gender1" runat="server"/>
 <asp:RadioButton id="rbn_Gender2" runat="server"/>

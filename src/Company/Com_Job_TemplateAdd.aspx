@@ -12,7 +12,7 @@
 <asp:TextBox id="txt_JobNo" runat="server"/>
 <asp:TextBox id="txt_ValidityDays" runat="server"/>
 <asp:TextBox id="txt_Mans" runat="server"/>
-<asp:TextBox id="txt_JobDesc" runat="server"/>
+<asp:TextBox id="txt_JobDesc" runat="server" TextMode="MultiLine"/>
 <asp:TextBox id="txt_Linkman" runat="server"/>
 <asp:TextBox id="txt_Phone" runat="server"/>
 <asp:TextBox id="txt_Fax" runat="server"/>
@@ -23,15 +23,15 @@
 <asp:TextBox id="txt_TestAddress" runat="server"/>
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlace" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_Department" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Department" runat="server"><asp:ListItem Value="0">不限</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_Degree" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MinAge" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MaxAge" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_LanguageSign" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_MonthPay" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_WorkYears" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_Sex" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_LanguageLevel" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_MonthPay" runat="server"><asp:ListItem Value="999">1000以下</asp:ListItem><asp:ListItem Value="1999">1000～1999</asp:ListItem><asp:ListItem Value="2999">2000～2999</asp:ListItem><asp:ListItem Value="3999">3000～3999</asp:ListItem><asp:ListItem Value="4999">4000～4999</asp:ListItem><asp:ListItem Value="5999">5000～5999</asp:ListItem><asp:ListItem Value="7999">6000～7999</asp:ListItem><asp:ListItem Value="9999">8000～9999</asp:ListItem><asp:ListItem Value="14999">10000～14999</asp:ListItem><asp:ListItem Value="19999">15000～19999</asp:ListItem><asp:ListItem Value="29999">20000～29999</asp:ListItem><asp:ListItem Value="49999">30000～49999</asp:ListItem><asp:ListItem Value="50000">50000以上</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_WorkYears" runat="server"><asp:ListItem Value="-2">在校学生</asp:ListItem><asp:ListItem Value="-1">应届毕业生</asp:ListItem><asp:ListItem Value="1">1年以上</asp:ListItem><asp:ListItem Value="2">2年以上</asp:ListItem><asp:ListItem Value="3">3年以上</asp:ListItem><asp:ListItem Value="4">4年以上</asp:ListItem><asp:ListItem Value="5">5年以上</asp:ListItem><asp:ListItem Value="8">8年以上</asp:ListItem><asp:ListItem Value="10">10年以上</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_Sex" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_LanguageLevel" runat="server"><asp:ListItem Value="1">一般</asp:ListItem><asp:ListItem Value="2">良好</asp:ListItem><asp:ListItem Value="3">熟练</asp:ListItem><asp:ListItem Value="4">精通</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_ResumeLang" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">中文</asp:ListItem><asp:ListItem Value="2">英文</asp:ListItem></asp:DropDownList>
 <asp:ListBox id="lib_JobTypeBox" runat="server"></asp:ListBox>
 <asp:ListBox id="lib_JobType" runat="server"></asp:ListBox>

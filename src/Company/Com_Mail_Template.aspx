@@ -8,7 +8,7 @@
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:TextBox id="txt_Subject" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Subject" runat="server" ControlToValidate="txt_Subject" ErrorMessage="Subject" Display="Dynamic"/>
-<asp:TextBox id="txt_Body" runat="server"/>
+<asp:TextBox id="txt_Body" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_Body" runat="server" ControlToValidate="txt_Body" ErrorMessage="Body" Display="Dynamic"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>

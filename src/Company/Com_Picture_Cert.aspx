@@ -13,6 +13,6 @@
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Licence" runat="server" ControlToValidate="txt_Licence" ErrorMessage="Licence" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_CertUrl" runat="server" ControlToValidate="txt_CertUrl" ErrorMessage="CertUrl" Display="Dynamic"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_CertUrl&amp;ExtName=jpg&amp;UpPath=Company_Cert')"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

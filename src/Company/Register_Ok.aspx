@@ -17,7 +17,7 @@
 <asp:RangeValidator id="rav_LocusArea" runat="server" ControlToValidate="ddl_LocusArea" ErrorMessage="LocusArea" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:RangeValidator id="rav_LocusCity" runat="server" ControlToValidate="ddl_LocusCity" ErrorMessage="LocusCity" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <input type="hidden" id="hid_LocusCity" runat="server"/>
-<asp:TextBox id="txt_CompanyMemo" runat="server"/>
+<asp:TextBox id="txt_CompanyMemo" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_CompanyMemo" runat="server" ControlToValidate="txt_CompanyMemo" ErrorMessage="CompanyMemo" Display="Dynamic"/>
 <asp:TextBox id="txt_Linkman" runat="server"/>
 <asp:RadioButton id="rbn_Gender1" runat="server"/>

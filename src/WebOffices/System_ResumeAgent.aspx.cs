@@ -23,7 +23,7 @@ namespace DranoVio.WebOffices
 		protected Publics           Public  = new Publics();
 		protected Offices           Offices = new Offices();
 		protected Database          data    = new Database();
-		private Systems           System  = new Systems();
+		private Systems           Sys  = new Systems();
 		public    string pub_WebName;
 		public    string pub_SendDate;
 
@@ -136,7 +136,7 @@ namespace DranoVio.WebOffices
 			Subject = Public.ReplaceString(txt_Subject.Text.ToString());
 			Body    = txt_Body. Text.ToString();
 			//邮箱设置
-			SqlDataReader sdr8 = System.System_Parameter_Mail(Subid);
+			SqlDataReader sdr8 = Sys.System_Parameter_Mail(Subid);
 			if (sdr8!=null){
 				MailFrom     = sdr8["MailFrom"].ToString();
 				MailUsername = sdr8["MailUsername"].ToString();
@@ -211,9 +211,9 @@ namespace DranoVio.WebOffices
 					WorkYears3         = MyData2["WorkYears"].ToString();
 					UpdateDate         = Convert.ToDateTime(MyData2["UpdateDate"].ToString()).ToShortDateString();
 					Sex2        = Public.Person_Sex(Sex2);
-					Degree2     = System.System_Degree_Read(Degree2,"1");
-					CurrentJob2 = System.System_JobType_Read(CurrentJobType2,CurrentJob2,"1");
-					WorkPlaceArea2 = System.System_Place_Read(WorkPlaceArea2,WorkPlaceCity2,"1");
+					Degree2     = Sys.System_Degree_Read(Degree2,"1");
+					CurrentJob2 = Sys.System_JobType_Read(CurrentJobType2,CurrentJob2,"1");
+					WorkPlaceArea2 = Sys.System_Place_Read(WorkPlaceArea2,WorkPlaceCity2,"1");
 					WorkYears3     = Public.Public_WorkYears(WorkYears3);
 					MsgStr2    = MsgStr2 + "<tr bgcolor=#FFFFFF>";
 					MsgStr2    = MsgStr2 + "<td width=5% align=center>"+Count+"</td>";

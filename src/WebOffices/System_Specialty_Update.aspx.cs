@@ -29,7 +29,7 @@ namespace DranoVio.WebOffices
 		protected Publics           Public  = new Publics();
 		protected Offices           Offices = new Offices();
 		protected Database          data    = new Database();
-		private Systems           System  = new Systems();
+		private Systems           Sys  = new Systems();
 
 
 		private void Page_Load(object sender, System.EventArgs e)
@@ -112,7 +112,7 @@ namespace DranoVio.WebOffices
 			cnName   = Public.ReplaceString(txt_cnName.Text.ToString());
 			enName   = Public.ReplaceString(txt_enName.Text.ToString());
 			Orderid  = Public.ReplaceString(txt_Orderid.Text.ToString());
-			System.System_Specialty_Add(cnName,enName,Orderid);
+			Sys.System_Specialty_Add(cnName,enName,Orderid);
 			Response.Write("<script>alert('操作成功！');location.href='System_Specialty.aspx';</script>");      
 		}
 
@@ -124,7 +124,7 @@ namespace DranoVio.WebOffices
 			cnName   = Public.ReplaceString(txt_cnName.Text.ToString());
 			enName   = Public.ReplaceString(txt_enName.Text.ToString());
 			Orderid  = Public.ReplaceString(txt_Orderid.Text.ToString());
-			System.System_Specialty_Update(Mid,cnName,enName,Orderid);
+			Sys.System_Specialty_Update(Mid,cnName,enName,Orderid);
 			Response.Write("<script>alert('操作成功！');location.href='System_Specialty.aspx';</script>");    
 		}
 

@@ -12,7 +12,7 @@
 <asp:TextBox id="txt_JobNo" runat="server"/>
 <asp:TextBox id="txt_ValidityDays" runat="server"/>
 <asp:TextBox id="txt_Mans" runat="server"/>
-<asp:TextBox id="txt_JobDesc" runat="server"/>
+<asp:TextBox id="txt_JobDesc" runat="server" TextMode="MultiLine"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_Language" runat="server"/>
@@ -24,7 +24,7 @@
 <asp:ListBox id="lib_WorkPlaceBox" runat="server"></asp:ListBox>
 <asp:ListBox id="lib_WorkPlace" runat="server" SelectionMode="Multiple"></asp:ListBox>
 <input type="hidden" id="hid_WorkPlace" runat="server"/>
-<asp:DropDownList id="ddl_Department" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Department" runat="server"><asp:ListItem Value="0">不限</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_Degree" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MinAge" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MaxAge" runat="server"></asp:DropDownList>
@@ -64,7 +64,7 @@
 <asp:CheckBox id="chk_AllUpdate" runat="server"/>
 <asp:DropDownList id="ddl_ResumeLang" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">中文</asp:ListItem><asp:ListItem Value="2">英文</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_LanguageLevel" runat="server"><asp:ListItem Value="1">一般</asp:ListItem><asp:ListItem Value="2">良好</asp:ListItem><asp:ListItem Value="3">熟练</asp:ListItem><asp:ListItem Value="4">精通</asp:ListItem></asp:DropDownList>
-<asp:DropDownList id="ddl_JobTemplate" runat="server" AutoPostBack="true" OnSelectedIndexChanged="JobTemplate_Changed"></asp:DropDownList>
+<asp:DropDownList id="ddl_JobTemplate" runat="server" AutoPostBack="true" OnSelectedIndexChanged="JobTemplate_Changed"><asp:ListItem Value="0">--</asp:ListItem></asp:DropDownList>
 <asp:CheckBox id="chk_BestFlag" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Right_Company_Job" Src="~/C_Controls/Right_Company_Job.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Right_Company_Report" Src="~/C_Controls/Right_Company_Report.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
@@ -14,5 +15,6 @@
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
 <asp:Label id="lbl_CutPage" runat="server"/>
 <asp:DataList id="lit_JobList" runat="server" OnItemDataBound="JobList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobNo") %> <%# DataBinder.Eval(Container.DataItem, "ValidityDays") %> <%# DataBinder.Eval(Container.DataItem, "Department") %> <%# DataBinder.Eval(Container.DataItem, "VisitNum") %> <%# DataBinder.Eval(Container.DataItem, "JobFlag") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "SendNum") %> <%# DataBinder.Eval(Container.DataItem, "BestFlag") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "JobType") %> <%# DataBinder.Eval(Container.DataItem, "JobProperty") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_AcceptNum" runat="server"/> <asp:Label id="lbl_Interview" runat="server"/> <asp:Label id="lbl_ChatSign" runat="server"/> <asp:Label id="lbl_ResultSign" runat="server"/></ItemTemplate></asp:DataList>
+<uc9:Right_Company_Report id="uc_Right_Company_Report" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

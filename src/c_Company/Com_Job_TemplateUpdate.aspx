@@ -24,9 +24,9 @@
 <asp:TextBox id="txt_JobName" runat="server"/>
 <asp:RadioButtonList id="rbn_JobProperty" runat="server"><asp:ListItem Value="1">全职</asp:ListItem><asp:ListItem Value="2">兼职</asp:ListItem><asp:ListItem Value="3">临时</asp:ListItem><asp:ListItem Value="4">实习</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox id="txt_JobNo" runat="server"/>
-<asp:DropDownList id="ddl_Department" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Department" runat="server"><asp:ListItem Value="0">不限</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_Mans" runat="server"/>
-<asp:TextBox id="txt_JobDesc" runat="server"/>
+<asp:TextBox id="txt_JobDesc" runat="server" TextMode="MultiLine"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_Language" runat="server"/>

@@ -10,12 +10,10 @@
 <asp:Label id="lbl_Operate" runat="server"/>
 <asp:TextBox id="txt_ClassName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_ClassName" runat="server" ControlToValidate="txt_ClassName" ErrorMessage="ClassName" Display="Dynamic"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Label id="lbl_Error2" runat="server"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
-<asp:DataList id="lit_DbClass" runat="server" OnItemDataBound="DbClass_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Cid") %> <%# DataBinder.Eval(Container.DataItem, "ClassName") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/></asp:Panel>
+<asp:DataList id="lit_DbClass" runat="server" OnItemDataBound="DbClass_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Cid") %> <%# DataBinder.Eval(Container.DataItem, "ClassName") %> <asp:Label id="lbl_Orderid" runat="server"/> <a href="Com_Resume_DbClass.aspx?Action=update&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Update</a> <a href="Com_Resume_DbClass.aspx?Action=delete&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Delete</a></ItemTemplate></asp:DataList>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

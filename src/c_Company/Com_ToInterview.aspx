@@ -9,7 +9,7 @@
 <asp:RequiredFieldValidator id="rfv_JobList" runat="server" ControlToValidate="ddl_JobList" ErrorMessage="JobList" Display="Dynamic"/>
 <asp:TextBox id="txt_ChatPhone" runat="server"/>
 <asp:TextBox id="txt_ChatAddr" runat="server"/>
-<asp:TextBox id="txt_ChatDesc" runat="server"/>
+<asp:TextBox id="txt_ChatDesc" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_ChatDesc" runat="server" ControlToValidate="txt_ChatDesc" ErrorMessage="ChatDesc" Display="Dynamic"/>
 <asp:CheckBox id="chk_Email" runat="server"/>
 <asp:Button id="btn_Send" runat="server" Text="Send" OnClick="btn_Send_Click"/>

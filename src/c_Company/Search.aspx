@@ -14,10 +14,12 @@
 <input type="hidden" id="hid_JobTypeSub" runat="server"/>
 <input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
 <input type="text" id="txt_Key" runat="server"/>
-<asp:DataList id="lit_Search_JobType" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jid") %> <%# DataBinder.Eval(Container.DataItem, "cnJobName") %> <%# DataBinder.Eval(Container.DataItem, "enJobName") %></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_Search_Trade" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Tid") %> <%# DataBinder.Eval(Container.DataItem, "cnName") %> <%# DataBinder.Eval(Container.DataItem, "enName") %></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_Search_Place" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pid") %> <%# DataBinder.Eval(Container.DataItem, "cnPlaceName") %> <%# DataBinder.Eval(Container.DataItem, "enPlaceName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Search_JobType" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jid") %> <a href="Com_Search_JobType.aspx?JobType=<%# DataBinder.Eval(Container.DataItem, "Jid") %>"><%# DataBinder.Eval(Container.DataItem, "cnJobName") %></a> <%# DataBinder.Eval(Container.DataItem, "enJobName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Search_Trade" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Tid") %> <a href="Com_Search_Trade.aspx?Trade=<%# DataBinder.Eval(Container.DataItem, "Tid") %>"><%# DataBinder.Eval(Container.DataItem, "cnName") %></a> <%# DataBinder.Eval(Container.DataItem, "enName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Search_Place" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pid") %> <a href="Com_Search_Place.aspx?WorkPlace=<%# DataBinder.Eval(Container.DataItem, "Pid") %>"><%# DataBinder.Eval(Container.DataItem, "cnPlaceName") %></a> <%# DataBinder.Eval(Container.DataItem, "enPlaceName") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Person_Showme" runat="server" OnItemDataBound="Person_Showme_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJobType") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJob") %> <%# DataBinder.Eval(Container.DataItem, "Realname") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeAds") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeDate") %> <asp:Label id="lbl_CurrentJob" runat="server"/></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "LinkName") %> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
 <uc2:Footer id="uc_Footer" runat="server"/>
-</form></body></html>
+</form>
+<form action="Com_Search_Quick.aspx" method="get"><input type="text" name="Key"/><input type="submit" value="搜索"/></form>
+</body></html>

@@ -8,7 +8,7 @@
 <uc2:Login_Video_Person id="uc_Login_Video_Person" runat="server"/>
 <div><%= pub_Subid %> <%= pub_WebDomain %></div>
 <asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "LinkName") %> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_Video_Person" runat="server" OnItemDataBound="Video_Person_ItemDataBound"><ItemTemplate><asp:Label id="lbl_SexNew" runat="server"/> <asp:Label id="lbl_DegreeNew" runat="server"/> <asp:Label id="lbl_WorkPlace" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Video_Person" runat="server" OnItemDataBound="Video_Person_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Realname") %> <%# DataBinder.Eval(Container.DataItem, "Sex") %> <%# DataBinder.Eval(Container.DataItem, "Degree") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlaceArea") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlaceCity") %> <%# DataBinder.Eval(Container.DataItem, "VideoUrl") %> <%# DataBinder.Eval(Container.DataItem, "VideoPhotoUrl") %> <%# DataBinder.Eval(Container.DataItem, "VideoDate") %> <asp:Label id="lbl_SexNew" runat="server"/> <asp:Label id="lbl_DegreeNew" runat="server"/> <asp:Label id="lbl_WorkPlace" runat="server"/></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_PageNo" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

@@ -96,7 +96,7 @@ namespace DranoVio.c_WOffices
 		#region 页面事件
 		protected void WebList_Changed (object sender, System.EventArgs e)
 		{
-			Response.Redirect("Index_City.aspx?City="+ddl_WebList.SelectedValue.ToString());
+			Response.Redirect("../Index_City.aspx?City="+ddl_WebList.SelectedValue.ToString());
 		}
 
 		protected void ibn_Login_Click(object sender, System.Web.UI.ImageClickEventArgs e)

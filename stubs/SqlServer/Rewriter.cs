@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: rewrites the T-SQL idioms that the site's own SQL text uses into
 // MariaDB's dialect ([names], Select Top n, GetDate(), DateDiff, DateAdd, Len, Delete without From,
-// reserved words used as column names). String literals and comments pass through untouched.
+// reserved words used as column names, a number run into And/Or/Order). String literals (but for T-SQL's unseparated date literal) and comments pass through untouched.
 using System.Text;
 
 static class Rewriter
@@ -58,7 +58,9 @@ static class Rewriter
                     i++;
                     if (i == s.Length) break;
                 }
-                list.Add(new Tok { Text = s.Substring(start, Math.Min(i, s.Length) - start) });
+                // T-SQL's unseparated date literal 'yyyyMMdd hh:mm:ss' gets the dashes MariaDB needs
+                list.Add(new Tok { Text = System.Text.RegularExpressions.Regex.Replace(s.Substring(start, Math.Min(i, s.Length) - start),
+                    @"^'(\d{4})(\d\d)(\d\d)( \d\d:\d\d:\d\d)'$", "'$1-$2-$3$4'") });
                 continue;
             }
             if (c == '[')
@@ -83,6 +85,9 @@ static class Rewriter
             else if (char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '#')
             {
                 while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@' || s[i] == '#' || s[i] == '$' || (s[i] == '.' && char.IsDigit(s[start])))) i++;
+                // A number run into And/Or/Order ("Traid=5And Mid=1", "Perid=7Order By"): T-SQL reads two words, MariaDB needs a space.
+                var run = System.Text.RegularExpressions.Regex.Match(s.Substring(start, i - start), @"^\d+(?=(?:and|or|order)$)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                if (run.Success) { list.Add(new Tok { Text = run.Value + " " }); start += run.Length; }
             }
             else i++;
             list.Add(new Tok { Text = s.Substring(start, i - start) });

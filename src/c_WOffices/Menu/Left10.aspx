@@ -1,5 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Menu.Left10" %>
-<html><head><title>Left10</title></head><body>
-<form id="Form1" runat="server">
+<html><head><title>资讯管理</title></head><body>
 <div><%= pub_Subid %></div>
-</form></body></html>
+<div>资讯管理</div>
+<a href="../Info_Add.aspx" target="main">Info_Add</a><br/>
+<a href="../Info_All.aspx" target="main">Info_All</a><br/>
+<a href="../Info_Commend.aspx" target="main">Info_Commend</a><br/>
+<a href="../Info_Hot.aspx" target="main">Info_Hot</a><br/>
+<a href="../Info_Search.aspx" target="main">Info_Search</a><br/>
+</body></html>

@@ -1,5 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Menu.Left8" %>
-<html><head><title>Left8</title></head><body>
-<form id="Form1" runat="server">
+<html><head><title>猎头管理</title></head><body>
 <div><%= pub_Subid %></div>
-</form></body></html>
+<div>猎头管理</div>
+<a href="../Headhunt_Job.aspx" target="main">Headhunt_Job</a><br/>
+<a href="../Headhunt_Job_Add.aspx" target="main">Headhunt_Job_Add</a><br/>
+<a href="../Headhunt_Order.aspx" target="main">Headhunt_Order</a><br/>
+<a href="../Headhunt_Service.aspx" target="main">Headhunt_Service</a><br/>
+</body></html>

@@ -1,0 +1,236 @@
+// C1–C5 company: register, log in/out and user center, account pages, jobs, received resumes and
+// each action on them, on the main site and on the city site (c_* pages).
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+public class CompanyTests
+{
+    // Host, company / person / resume / back-office folders, home page, Subid
+    public record Site(string? Host, string Com, string Per, string Res, string Off, string Home, int Subid);
+    public static readonly TheoryData<Site> Sites = new() {
+        new(null, "/Company/", "/Person/", "/Resume/", "/WebOffices/", "/Index.aspx", 0),
+        new("city1.localhost", "/c_Company/", "/c_Person/", "/c_Resume/", "/c_WOffices/", "/Index_City.aspx", 1) };
+    static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run/mail");
+
+    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
+    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
+    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
+    static object? One(string sql, params (string, object)[] args) => Db.Scalar(sql, args);
+
+    static async Task<Browser> Open(Site s)
+    {
+        var b = new Browser(s.Host);
+        if (s.Subid > 0) await b.Get("/");   // the city home sets the session's Subid that every c_* page reads
+        return b;
+    }
+
+    // A company registered through the form, with its first profile (Register_Ok); the browser stays logged in
+    static async Task<(Browser B, string User, int Comid)> Register(Site s)
+    {
+        var b = await Open(s);
+        var user = Tag("c10");
+        await b.Get(s.Com + "Register.aspx");
+        await b.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123",
+            ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
+        Assert.EndsWith("/Register_Ok.aspx", b.Url.AbsolutePath);
+        await b.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + user, ["txt_CompanyMemo"] = "We build software", ["txt_Linkman"] = "Li Lei",
+            ["txt_Phone"] = "010-5550100", ["txt_Email"] = user + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        Assert.EndsWith("/UserCenter.aspx", b.Url.AbsolutePath);
+        return (b, user, Convert.ToInt32(One("Select Comid From bst_Company_Account Where Username=@u", ("@u", user))));
+    }
+
+    static async Task<string> Login(Browser b, Site s, string user, string password = "pass123")
+    {
+        await b.Get(s.Com + "Login.aspx");
+        return await b.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = password });
+    }
+
+    // The back office sets the company's service level (Company_Level) as an admin would; the company logs in again
+    static async Task Level(Site s, int comid, string level, Browser company, string user)
+    {
+        var a = await Open(s);
+        await a.Get("/Default.aspx");
+        await a.Get(s.Off + "Login.aspx");
+        await a.Post("ibn_Login", new() { ["txt_Username"] = "admin", ["txt_Password"] = "admin888", ["txt_CheckCode"] = a.Cookie("CheckCode")! });
+        await a.Get($"{s.Off}Company_Level.aspx?Comid={comid}");
+        await a.Post(null, new() { ["__EVENTTARGET"] = "ddl_UserLevel", ["ddl_UserLevel"] = level });
+        Assert.Contains("操作成功", await a.Post("btn_Submit"));
+        await Login(company, s, user);
+    }
+
+    static async Task<int> Publish(Browser b, Site s, string name)
+    {
+        await b.Get(s.Com + "Com_Job_Publish.aspx");
+        Assert.Contains("职位发布成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2",
+            ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" }));
+        return Convert.ToInt32(One("Select Jobid From bst_Company_Job Where JobName=@n", ("@n", name)));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C1_register_stores_the_company_mails_it_and_refuses_a_taken_name(Site s)
+    {
+        var (b, user, comid) = await Register(s);
+        var row = Db.Rows("Select Subid,Password,CompanyName,UserLevel,JobNum,Linkman From bst_Company_Account Where Comid=@c", ("@c", comid))[0];
+        Assert.Equal(s.Subid, Convert.ToInt32(row[0]));
+        Assert.Equal(new object[] { Md5("pass123"), "Co " + user, 0, 5, "Li Lei" }, [row[1], row[2], Convert.ToInt32(row[3]), Convert.ToInt32(row[4]), row[5]]);
+        Assert.Contains(Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText), m => m.Contains("To: <" + user + "@example.com>") && m.Contains(user));
+        Assert.Contains("Co " + user, await b.Get($"/Html/Company/{comid}.html"));   // the company's static page
+        Assert.Contains("该用户名已被其他用户使用", await b.Get($"{s.Com}Register_Check.aspx?Type=username&Value={user}"));
+        Assert.Contains("您可以使用该邮箱地址", await b.Get($"{s.Com}Register_Check.aspx?Type=email&Value=free{user}@example.com"));
+        var other = await Open(s);
+        await other.Get(s.Com + "Register.aspx");
+        Assert.Contains("该用户名已经被注册", await other.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "x12345",
+            ["txt_Password2"] = "x12345", ["txt_Email"] = "other" + user + "@example.com", ["chk_Agree"] = "on" }));
+        Assert.Equal(1L, One("Select Count(*) From bst_Company_Account Where Username=@u", ("@u", user)));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C2_login_checks_the_password_opens_user_center_and_logout_ends_it(Site s)
+    {
+        var (_, user, comid) = await Register(s);
+        var b = await Open(s);
+        Assert.Contains("登录失败", await Login(b, s, user, "wrong1"));
+        await b.Get(s.Com + "UserCenter.aspx");
+        Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
+        await b.Get(s.Com + "Index.aspx");   // the company home's login box (Login_Company)
+        Assert.Contains(user, await b.Post("uc_Login_Company$ibn_Login", new() { ["uc_Login_Company$txt_Username"] = user, ["uc_Login_Company$txt_Password"] = "pass123" }));
+        Assert.Contains(user, await b.Get(s.Com + "UserCenter.aspx"));
+        Assert.EndsWith("/UserCenter.aspx", b.Url.AbsolutePath);
+        await Login(b, s, user);
+        Assert.Equal(2, Convert.ToInt32(One("Select LoginNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
+        await b.Get(s.Com + "Logout.aspx");
+        await b.Get(s.Com + "Com_Account.aspx");
+        Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C3_account_pages_save_template_basic_password_department_pictures_and_mail(Site s)
+    {
+        var (b, user, comid) = await Register(s);
+        (string, object) c = ("@c", comid);
+        await b.Get(s.Com + "Com_Template.aspx");
+        Assert.Contains("不具有选择公司模板的功能", b.Html);   // a new company's service level lacks it
+        await Level(s, comid, "2", b, user);
+        await b.Get(s.Com + "Com_Template.aspx");
+        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["rbn_Template"] = "2" }));
+        Assert.Equal(2, Convert.ToInt32(One("Select Templateid From bst_Company_Account Where Comid=@c", c)));
+        await b.Get(s.Com + "Com_Account_Basic.aspx");
+        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_Linkman"] = "Han Mei", ["txt_Phone"] = "010-5550111" }));
+        Assert.Equal("Han Mei", One("Select Linkman From bst_Company_Account Where Comid=@c", c));
+        await b.Get(s.Com + "Com_Account_Password.aspx");
+        Assert.Contains("旧密码不正确", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "wrong1", ["txt_Password"] = "new456", ["txt_Password2"] = "new456" }));
+        Assert.Equal(Md5("pass123"), One("Select Password From bst_Company_Account Where Comid=@c", c));
+        Assert.Contains("密码修改成功", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "pass123", ["txt_Password"] = "new456", ["txt_Password2"] = "new456" }));
+        Assert.Equal(Md5("new456"), One("Select Password From bst_Company_Account Where Comid=@c", c));
+        await b.Get(s.Com + "Com_Department.aspx");
+        Assert.Contains("研发部", await b.Post("btn_Submit", new() { ["txt_DeName"] = "研发部", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-5550101", ["txt_Email"] = "dev@example.com" }));
+        Assert.Equal(1L, One("Select Count(*) From bst_Company_Department Where Comid=@c And DeName='研发部'", c));
+        await b.Get(s.Com + "Com_Picture_Logo.aspx");
+        await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = "logo1.gif", ["chk_LogoKeep"] = "on" });
+        await b.Get(s.Com + "Com_Picture_Cert.aspx");
+        await b.Post("btn_Submit", new() { ["txt_CertUrl"] = "cert1.gif" });
+        await b.Get(s.Com + "Com_Mail_Template.aspx");
+        await b.Post("btn_Submit", new() { ["txt_Subject"] = "Thanks {AppName}", ["txt_Body"] = "We read it" });
+        Assert.Equal(new object[] { "logo1.gif", 1, "cert1.gif", "Thanks {AppName}", "We read it" }, Db.Rows(
+            "Select LogoUrl,LogoKeep+0,CertUrl,AutoReplySubject,AutoReplyBody From bst_Company_Account Where Comid=@c", c)[0].Select(v => v is string ? v : Convert.ToInt32(v)));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C4_published_job_is_found_updated_closed_and_reported_and_templates_are_kept(Site s)
+    {
+        var (b, _, comid) = await Register(s);
+        var name = Tag("Job ");
+        var jobid = await Publish(b, s, name);   // the new company has no department yet
+        Assert.Equal(4, Convert.ToInt32(One("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
+        Assert.Contains(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
+        Assert.Contains(name, await b.Get(s.Home));
+        Assert.Contains(name, await b.Get($"/Html/JobDetail/{jobid}.html"));
+        await b.Get($"{s.Com}Com_Job_Update.aspx?Jobid={jobid}");
+        Assert.Contains("职位修改成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name + " Senior", ["txt_Mans"] = "3" }));
+        Assert.Equal(3, Convert.ToInt32(One("Select Mans From bst_Company_Job Where Jobid=@j And JobName=@n", ("@j", jobid), ("@n", name + " Senior"))));
+        await b.Get($"{s.Com}Com_Job_Update.aspx?Jobid=0");
+        Assert.Contains("没有找到指定的职位信息", b.Html);   // no such job of this company
+        await b.Get(s.Com + "Com_Job_Manage.aspx");
+        await b.Post("btn_Close", new() { ["lit_JobList$ctl00$chk_Jobid"] = "on" });
+        Assert.Equal(2, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
+        Assert.DoesNotContain(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
+        await b.Get(s.Com + "Com_Job_Manage.aspx");
+        await b.Post("btn_Open", new() { ["lit_JobList$ctl00$chk_Jobid"] = "on" });
+        Assert.Equal(1, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
+        Assert.Contains(name + " Senior", await b.Get(s.Com + "Com_Job_Report.aspx"));
+        var tpl = Tag("Tpl ");
+        await b.Get(s.Com + "Com_Job_TemplateAdd.aspx");
+        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_TemplateName"] = tpl, ["txt_JobName"] = "Tester", ["rbn_JobProperty"] = "1",
+            ["txt_Mans"] = "1", ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Tests code" }));
+        var tmpid = One("Select Tmpid From bst_Company_JobTemplate Where Comid=@c And TemplateName=@t", ("@c", comid), ("@t", tpl));
+        Assert.Contains(tpl, await b.Get(s.Com + "Com_Job_Template.aspx"));
+        await b.Get(s.Com + "Com_Job_Publish.aspx");   // choosing the template fills the form
+        Assert.Contains("value=\"Tester\"", await b.Post(null, new() { ["__EVENTTARGET"] = "ddl_JobTemplate", ["ddl_JobTemplate"] = tmpid!.ToString()! }));
+        await b.Get($"{s.Com}Com_Job_TemplateUpdate.aspx?Tmpid={tmpid}");
+        Assert.Contains("职位模板保存成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = "Lead Tester" }));
+        Assert.Equal("Lead Tester", One("Select JobName From bst_Company_JobTemplate Where Tmpid=@t", ("@t", tmpid!)));
+    }
+
+    // A person with one resume who applies to the job: the rows Res_ToApply writes
+    static (int Perid, int Resid, string Name) Apply(int comid, string user, int jobid)
+    {
+        var person = Tag("cp");
+        (string, object)[] p = [("@u", person), ("@c", comid), ("@cu", user), ("@j", jobid)];
+        Db.Rows("Insert Into bst_Person_Account (Username,Password,Email) Values (@u,Upper(Md5('pass123')),Concat(@u,'@example.com'))", p);
+        Db.Rows("Insert Into bst_Person_Basic (Perid,Username,Realname,Sex,Degree,WorkPlaceArea,WorkPlaceCity,BirthDate) " +
+            "Select Perid,Username,Concat('N_',Username),1,5,1001,1101,'1990-01-01' From bst_Person_Account Where Username=@u", p);
+        Db.Rows("Insert Into bst_Person_Resume (Perid,Username,ResumeName,Flag,DefaultSign,StateBasic,StateWishJob) Select Perid,Username,'CV',1,1,1,1 From bst_Person_Account Where Username=@u", p);
+        Db.Rows("Insert Into bst_Company_ResumeAccept (Comid,Username,Jobid,Perid,Resid,LetterDesc,ResumeLanguage,VisitSign,ApplyClick,ApplyDate,UpdateDate) " +
+            "Select @c,@cu,@j,Perid,Resid,'请查阅我的简历',1,0,0,Now(),Now() From bst_Person_Resume Where Username=@u", p);
+        var row = Db.Rows("Select Perid,Resid From bst_Person_Resume Where Username=@u", p)[0];
+        return (Convert.ToInt32(row[0]), Convert.ToInt32(row[1]), "N_" + person);
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C5_received_resume_is_read_invited_kept_downloaded_and_recycled(Site s)
+    {
+        var (b, user, comid) = await Register(s);
+        var jobid = await Publish(b, s, Tag("Job "));
+        var (perid, resid, name) = Apply(comid, user, jobid);
+        (string, object) c = ("@c", comid);
+        var mid = One("Select Mid From bst_Company_ResumeAccept Where Comid=@c", c)!;
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Accept.aspx"));
+        Assert.Contains("请查阅我的简历", await b.Get($"{s.Com}Com_Resume_ReadAccept.aspx?Mid={mid}"));
+        Assert.Equal(1, Convert.ToInt32(One("Select VisitSign From bst_Company_ResumeAccept Where Mid=@m", ("@m", mid))));
+        Assert.Contains("不具有该权限", await b.Get($"{s.Com}Com_ToInterview.aspx?Resid={resid}"));   // not at the new company's level
+        await Level(s, comid, "2", b, user);
+
+        await b.Get($"{s.Com}Com_ToInterview.aspx?Resid={resid}");
+        Assert.Contains("面试邀请发送成功", await b.Post("btn_Send", new() { ["txt_ChatPhone"] = "010-5550199", ["txt_ChatAddr"] = "Room 301", ["chk_Email"] = "on" }));
+        Assert.Equal(1L, One("Select Count(*) From bst_Company_ResumeInterview Where Comid=@c And Perid=@p And Jobid=@j", c, ("@p", perid), ("@j", jobid)));
+        Assert.Equal("Room 301", One("Select ChatAddr From bst_Person_Interview Where Comid=@c And Perid=@p", c, ("@p", perid)));
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Interview.aspx"));
+
+        Assert.Contains("收藏成功", await b.Get($"{s.Com}Com_ToFavorite.aspx?Resid={resid}"));
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Favorite.aspx"));
+
+        await b.Get(s.Com + "Com_Resume_DbClass.aspx");
+        await b.Post("btn_Submit", new() { ["txt_ClassName"] = "Java" });
+        var cid = One("Select Cid From bst_Company_ResumeDbClass Where Comid=@c And ClassName='Java'", c)!;
+        await b.Get($"{s.Com}Com_ToPersonDB.aspx?Resid={resid}");
+        Assert.Contains("加入人才库操作成功", await b.Post("btn_Submit", new() { ["ddl_DbClass"] = cid.ToString()! }));
+        Assert.Equal(cid, One("Select Classid From bst_Company_ResumeDatabase Where Comid=@c And Resid=@r", c, ("@r", resid)));
+        Assert.Contains(name, await b.Get($"{s.Com}Com_Resume_Database.aspx?Classid={cid}"));
+
+        await b.Get($"{s.Res}Browse/CResumeDetail.aspx?Perid={perid}&Resid={resid}");   // the contact part costs one download
+        await b.Post("img_Download");
+        Assert.Equal(1999, Convert.ToInt32(One("Select ResumeNum From bst_Company_Account Where Comid=@c", c)));
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Download.aspx"));
+
+        await b.Get(s.Com + "Com_Resume_Accept.aspx");
+        await b.Post("btn_Recycle", new() { ["lit_Resume$ctl00$chk_Mid"] = "on" });
+        Assert.Equal(0L, One("Select Count(*) From bst_Company_ResumeAccept Where Comid=@c", c));
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Recycle.aspx"));
+        await b.Post("btn_Revert", new() { ["lit_Resume$ctl00$chk_Mid"] = "on" });
+        Assert.Equal(0L, One("Select Count(*) From bst_Company_ResumeRecycle Where Comid=@c", c));
+        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Accept.aspx"));
+    }
+}

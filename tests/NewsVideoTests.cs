@@ -1,0 +1,310 @@
+// F news, G headhunting, H part-time market, I video and video rooms, on the main site (host null) and the city site.
+// Setup rows written straight to the database are marked "setup": memberships, the advance resume, a company job.
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+public class NewsVideoTests
+{
+    const string City = "city1.localhost";
+    static string Uid(string p) => p + Guid.NewGuid().ToString("N")[..8];
+    static string C(string? host) => host == null ? "" : "c_";
+    static string Office(string? host) => host == null ? "WebOffices" : "c_WOffices";
+    static int Subid(string? host) => host == null ? 0 : 1;
+    static int Id(string sql, params (string, object)[] args) => Convert.ToInt32(Db.Scalar(sql, args));
+
+    static async Task<Browser> Open(string? host)
+    {
+        var b = new Browser(host);
+        await b.Get("/");          // the city home puts the city's Subid in the session
+        return b;
+    }
+
+    static async Task<string> Text(Browser b, string path) => HttpUtility.HtmlDecode(await b.Get(path));
+
+    static async Task<Browser> Admin(string? host)
+    {
+        var b = await Open(host);
+        await b.Get("/Default.aspx");
+        await b.Get($"/{Office(host)}/Login.aspx");
+        await b.Post("ibn_Login", new() { ["txt_Username"] = "admin", ["txt_Password"] = "admin888", ["txt_CheckCode"] = b.Cookie("CheckCode")! });
+        return b;
+    }
+
+    // Registers and logs in an account: folders of register / login pages, login button
+    static async Task<Browser> Account(string? host, string name, string register, string login, string button)
+    {
+        var b = await Open(host);
+        await b.Get($"/{C(host)}{register}/Register.aspx");
+        await b.Post("img_Submit", new() { ["txt_Username"] = name, ["txt_Password"] = "pass1234", ["txt_Password2"] = "pass1234", ["txt_Email"] = name + "@example.com", ["chk_Agree"] = "on" });
+        await b.Get($"/{C(host)}{login}/Login.aspx");
+        await b.Post(button, new() { ["txt_Username"] = name, ["txt_Password"] = "pass1234" });
+        return b;
+    }
+    static Task<Browser> Person(string? host, string name) => Account(host, name, "Resume", "Person", "img_Login");
+
+    static async Task<Browser> Company(string? host, string name, bool vip = true)
+    {
+        var b = await Account(host, name, "Company", "Company", "ibn_Submit");
+        if (!vip) return b;
+        // setup: the membership that opens video, rooms and the headhunt person pool (given in the back office's company pages)
+        Db.Rows("Update bst_Company_Account Set UserLevel=2, UserSetting='11,12,13,14,15,16,17,18,19,20,21,22,23,24', CompanyName=@n Where Username=@u", ("@n", name + "公司"), ("@u", name));
+        await b.Get($"/{C(host)}Company/Login.aspx");
+        await b.Post("ibn_Submit", new() { ["txt_Username"] = name, ["txt_Password"] = "pass1234" });
+        return b;
+    }
+
+    // setup: a real name and a passed advance resume (the person pages that write them are another area's)
+    static int Advance(string name, string real)
+    {
+        var perid = Id("Select Perid From bst_Person_Account Where Username=@u", ("@u", name));
+        Db.Rows("Update bst_Person_Basic Set RealName=@r, Sex=1, Degree=5, WorkPlaceArea=1001, WorkPlaceCity=1101 Where Perid=@p", ("@r", real), ("@p", perid));
+        Db.Rows("Insert Into bst_Person_Advance (Perid,Username,WorkYears,WishTrade,WishJob,WishWorkPlace,EduDesc,WorkDesc,Achievement,Appraise,Flag) Values (@p,@u,8,'2','1001-1101','1001-1101','硕士','十年管理',@a,'自评',1)",
+            ("@p", perid), ("@u", name), ("@a", real + "的业绩"));
+        return Id("Select Advid From bst_Person_Advance Where Perid=@p", ("@p", perid));
+    }
+
+    // Ticks the grid row's check box that follows the text and clicks the button
+    static Task<string> Tick(Browser b, string text, string box, string button)
+    {
+        var name = Regex.Match(b.Html[b.Html.IndexOf(text)..], $@"name=""([^""]*{box})""").Groups[1].Value;
+        return b.Post(button, new() { [name] = "on" });
+    }
+
+    [Theory]
+    [InlineData(null, "Employment", "Employment_List", 1001, 1012)]
+    [InlineData(null, "Hr", "Hr_List", 1002, 1020)]
+    [InlineData(null, "Train", "Train_List", 1003, 1029)]
+    [InlineData(null, "Campus", "Campus_List", 1004, 1036)]
+    [InlineData(null, "Headhunt", "Headhunt_List", 1005, 1046)]
+    [InlineData(null, "Public", "Public", 1006, 1043)]
+    [InlineData(City, "Employment", "Employment_List", 1001, 1013)]
+    [InlineData(City, "Hr", "Hr_List", 1002, 1021)]
+    [InlineData(City, "Train", "Train_List", 1003, 1030)]
+    [InlineData(City, "Campus", "Campus_List", 1004, 1037)]
+    [InlineData(City, "Headhunt", "Headhunt_List", 1005, 1047)]
+    [InlineData(City, "Public", "Public", 1006, 1044)]
+    public async Task News_added_in_back_office_shows_in_its_list_search_and_detail(string? host, string channel, string list, int type, int sub)
+    {
+        var title = Uid("新闻");
+        var a = await Admin(host);
+        await a.Get($"/{Office(host)}/Info_Add.aspx");
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = $"{type}", ["hid_TypeSubid"] = $"{sub}", ["txt_Title"] = title,
+            ["txt_Content"] = title + "正文", ["txt_Author"] = "编辑甲", ["chk_Flag"] = "on" }));
+        var nid = Id("Select Nid From bst_Information_Base Where Title=@t And Subid=@s And Typeid=@ty And TypeSubid=@sub", ("@t", title), ("@s", Subid(host)), ("@ty", type), ("@sub", sub));
+
+        var b = await Open(host);
+        var info = $"/{C(host)}Info/";
+        if (channel != "Public") Assert.Contains(title, await Text(b, $"{info}{channel}.aspx"));
+        Assert.Contains(title, await Text(b, $"{info}{list}.aspx?Classid={sub}"));
+        Assert.Contains(title, await Text(b, $"{info}{channel}_Search.aspx?Classid={sub}&Key={HttpUtility.UrlEncode(title[2..])}"));
+        Assert.DoesNotContain(title, await Text(b, $"{info}{channel}_Search.aspx?Key=nothing{nid}"));
+        Assert.Contains(title + "正文", await Text(b, $"{info}{channel}_Detail.aspx?Newid={nid}"));
+        await b.Get($"{info}Info_Detail.aspx?Nid={nid}");
+        Assert.EndsWith($"/{channel}_Detail.aspx", b.Url.AbsolutePath);
+        Assert.Contains(title + "正文", await Text(b, $"/Html/Info/{nid}.html"));
+    }
+
+    [Fact]
+    public async Task News_under_a_subcategory_of_another_category_is_refused()
+    {
+        var title = Uid("错类");
+        var a = await Admin(null);
+        await a.Get("/WebOffices/Info_Add.aspx");
+        Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = "1002", ["hid_TypeSubid"] = "1012", ["txt_Title"] = title, ["txt_Content"] = "x", ["chk_Flag"] = "on" }));
+        Assert.Null(Db.Scalar("Select Nid From bst_Information_Base Where Title=@t", ("@t", title)));
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task Headhunt_job_applied_for_shows_in_the_back_office_list(string? host)
+    {
+        var job = Uid("猎聘");
+        var a = await Admin(host);
+        await a.Get($"/{Office(host)}/Headhunt_Job_Add.aspx");
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
+            ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "2", ["txt_YearPay"] = "50万", ["txt_JobDesc"] = job + "职责", ["txt_Require"] = "十年", ["txt_Email"] = "hh@example.com" }));
+        var heaid = Id("Select Heaid From bst_Headhunt_Job Where JobName=@j And Subid=@s", ("@j", job), ("@s", Subid(host)));
+
+        var hh = $"/{C(host)}Headhunt/";
+        var anon = await Open(host);
+        foreach (var page in new[] { "Index.aspx", "Job.aspx", "Job_List.aspx", $"Job_Search.aspx?Key={HttpUtility.UrlEncode(job)}", $"Job_Detail.aspx?Heaid={heaid}" })
+            Assert.Contains(job, await Text(anon, hh + page));
+        Assert.Contains(job + "职责", await Text(anon, $"/Html/HeadhuntJob/{heaid}.html"));
+        Assert.Contains("请先登录", await anon.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+
+        var name = Uid("hp");
+        var p = await Person(host, name);
+        Assert.Contains("您没有高级人才简历", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        var advid = Advance(name, Uid("高管"));
+        Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        // a second application within a day counts once
+        Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_JobApply Where Heaid=@h And Advid=@a And ApplyClick=1", ("@h", heaid), ("@a", advid)));
+        Assert.Equal(1, Id("Select SendNum From bst_Headhunt_Job Where Heaid=@h", ("@h", heaid)));
+        Assert.Contains(name, await Text(a, $"/{Office(host)}/Headhunt_Job_AppList.aspx?Heaid={heaid}"));
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task Headhunt_persons_are_for_members_and_the_service_is_ordered(string? host)
+    {
+        var hh = $"/{C(host)}Headhunt/";
+        var person = Uid("hq");
+        await Person(host, person);
+        var real = Uid("人才");
+        var advid = Advance(person, real);
+
+        var plain = await Company(host, Uid("hn"), vip: false);
+        await plain.Get($"{hh}Person_List.aspx");
+        Assert.Contains("Param=2912", plain.Url.Query);
+        var member = await Company(host, Uid("hm"));
+        Assert.Contains(real, await Text(member, $"{hh}Person_List.aspx"));
+        Assert.Contains(real, await Text(member, $"{hh}Person_Search.aspx?WorkPlace=1001"));
+        Assert.Contains(real + "的业绩", await Text(member, $"{hh}Person_Detail.aspx?Advid={advid}"));
+
+        foreach (var page in new[] { "Person.aspx", "Service_Intro.aspx", "Service_Fee.aspx", "Service_Flow.aspx", "Service_Order.aspx" }) await member.Get(hh + page);
+        var job = Uid("订单");
+        Assert.Contains("订单信息已成功提交", await member.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
+            ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "1", ["txt_JobDesc"] = "职责", ["txt_Require"] = "要求", ["txt_Linkman"] = "王", ["txt_Phone"] = "123", ["txt_Email"] = "o@example.com" }));
+        Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_Order Where JobName=@j And Subid=@s And YearPay='面议'", ("@j", job), ("@s", Subid(host))));
+        Assert.Contains(job, await Text(await Admin(host), $"/{Office(host)}/Headhunt_Order.aspx"));
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task Part_time_offers_show_in_the_market_once_passed(string? host)
+    {
+        var pl = $"/{C(host)}Plurality/";
+        var offer = Uid("兼职");
+        var com = await Company(host, Uid("pc"), vip: false);
+        await com.Get($"/{C(host)}Company/Com_Plurality_Publish.aspx");
+        Assert.Contains("操作成功", await com.Post("btn_Submit", new() { ["txt_JobName"] = offer, ["ddl_WorkPlaceArea"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["txt_JobDesc"] = offer + "描述",
+            ["ddl_JobType"] = "3", ["rbn_JobProperty"] = "1", ["txt_Linkman"] = "孙", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "p@example.com" }));
+        var comPluid = Id("Select Pluid From bst_Company_Plurality Where JobName=@j", ("@j", offer));
+        // person offers are published on the city site (a main-site person has no publish page); the main market lists every site's
+        var wish = Uid("求兼职");
+        var per = await Person(City, Uid("pp"));
+        await per.Get("/c_Person/Per_Plurality_Publish.aspx");
+        Assert.Contains("操作成功", await per.Post("btn_Submit", new() { ["txt_JobName"] = wish, ["ddl_WorkPlaceArea"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["txt_MyDesc"] = wish + "介绍",
+            ["ddl_JobType"] = "1", ["rbn_JobProperty"] = "1", ["txt_Linkman"] = "周", ["txt_Phone"] = "010-7654321", ["txt_Email"] = "q@example.com" }));
+        var perPluid = Id("Select Pluid From bst_Person_Plurality Where JobName=@j", ("@j", wish));
+
+        var b = await Open(host);
+        Assert.DoesNotContain(offer, await Text(b, $"{pl}Person_List.aspx"));
+        await b.Get($"{pl}Person_Detail.aspx?Pluid={comPluid}");
+        Assert.Contains("Error.aspx", b.Url.AbsolutePath);
+
+        var a = await Admin(host);
+        await a.Get($"/{Office(host)}/Plurality_Company_Auditing.aspx");
+        await Tick(a, offer, "chk_Pluid", "btn_Flag");
+        await a.Get($"/{Office(host)}/Plurality_Person_Auditing.aspx");
+        await Tick(a, wish, "chk_Pluid", "btn_Flag");
+        Assert.Equal(1, Id("Select JobFlag From bst_Company_Plurality Where Pluid=@p", ("@p", comPluid)));
+
+        foreach (var page in new[] { "Person.aspx", "Person_List.aspx", $"Person_Search.aspx?Key={HttpUtility.UrlEncode(offer)}", $"Person_Detail.aspx?Pluid={comPluid}" })
+            Assert.Contains(offer, await Text(b, pl + page));
+        foreach (var page in new[] { "Company.aspx", "Company_List.aspx", $"Company_Search.aspx?Key={HttpUtility.UrlEncode(wish)}", $"Company_Detail.aspx?Pluid={perPluid}" })
+            Assert.Contains(wish, await Text(b, pl + page));
+        Assert.DoesNotContain(offer, await Text(b, $"{pl}Person_Search.aspx?Key=nothing{comPluid}"));
+    }
+
+    // Uploads a video by address, then passes it in the back office's manage page
+    static async Task Video(Browser owner, Browser admin, string upload, string manage, string url)
+    {
+        await owner.Get(upload);
+        Assert.Contains("上传成功", await owner.Post("btn_Submit", new() { ["txt_VideoUrl"] = url, ["txt_PhotoUrl"] = "photo.jpg" }));
+        await admin.Get(manage);
+        Assert.Contains("操作成功", await admin.Post("btn_Submit", new() { ["ddl_VideoFlag"] = "1", ["txt_VideoDate"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"),
+            ["txt_VideoEndDate"] = DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"), ["rbl_VideoState"] = "1" }));
+    }
+
+    // Whether a paged list shows the text on one of its first pages
+    static async Task<bool> Listed(Browser b, string list, string text)
+    {
+        for (var page = 1; page <= 20; page++)
+            if ((await Text(b, $"{list}?PageNo={page}")).Contains(text)) return true;
+        return false;
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task Videos_passed_by_the_back_office_show_in_lists_searches_and_play_pages(string? host)
+    {
+        var v = $"/{C(host)}Video/";
+        var (cname, pname, tname) = (Uid("vc"), Uid("vp"), Uid("vt"));
+        var com = await Company(host, cname);
+        var per = await Person(host, pname);
+        var tra = await Account(host, tname, "Train", "Train", "ibn_Submit");
+        // setup: names shown in the lists and the training membership that opens video upload
+        Db.Rows("Update bst_Person_Basic b Join bst_Person_Account a On a.Perid=b.Perid Set b.RealName=@n Where a.Username=@n", ("@n", pname));
+        Db.Rows("Update bst_Train_Account Set UserLevel=2, UserSetting='11,12,13,14,15,16', TrainName=@n Where Username=@n", ("@n", tname));
+        await tra.Get($"/{C(host)}Train/Login.aspx");
+        await tra.Post("ibn_Submit", new() { ["txt_Username"] = tname, ["txt_Password"] = "pass1234" });
+        var comid = Id("Select Comid From bst_Company_Account Where Username=@u", ("@u", cname));
+        var perid = Id("Select Perid From bst_Person_Account Where Username=@u", ("@u", pname));
+        var traid = Id("Select Traid From bst_Train_Account Where Username=@u", ("@u", tname));
+
+        var b = await Open(host);
+        await b.Get($"{v}Company_Play.aspx?Comid={comid}");
+        Assert.Contains("Error.aspx", b.Url.AbsolutePath);
+
+        var a = await Admin(host);
+        var o = $"/{Office(host)}/";
+        await Video(com, a, $"/{C(host)}Company/Com_Video_Upload.aspx", $"{o}Video_Company_Manage.aspx?Comid={comid}&Username={cname}", $"http://127.0.0.1/{cname}.flv");
+        await Video(per, a, $"/{C(host)}Resume/Res_Video_Upload.aspx", $"{o}Video_Resume_Manage.aspx?Perid={perid}&Username={pname}", $"http://127.0.0.1/{pname}.flv");
+        await Video(tra, a, $"/{C(host)}Train/Tra_Video_Upload.aspx", $"{o}Video_Train_Manage.aspx?Traid={traid}&Username={tname}", $"http://127.0.0.1/{tname}.flv");
+        Assert.Equal(1, Id("Select VideoFlag From bst_Company_Account Where Comid=@c", ("@c", comid)));
+
+        foreach (var (kind, name, play) in new[] { ("Company", cname, $"Comid={comid}"), ("Person", pname, $"Perid={perid}"), ("Train", tname, $"Traid={traid}") })
+        {
+            await b.Get($"{v}{kind}.aspx");    // shows the newest few only
+            Assert.True(await Listed(b, $"{v}{kind}_List.aspx", name));
+            Assert.Contains(name, await Text(b, $"{v}{kind}_Search.aspx?Key={name}"));
+            Assert.Contains($"http://127.0.0.1/{name}.flv", await Text(b, $"{v}{kind}_Play.aspx?{play}"));
+            Assert.DoesNotContain(name, await Text(b, $"{v}{kind}_Search.aspx?Key=nothing"));
+        }
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task Room_log_in_leads_to_the_room_and_its_settings(string? host)
+    {
+        var v = $"/{C(host)}Video/";
+        var (cname, room) = (Uid("vr"), Uid("房间"));
+        var com = await Company(host, cname);
+        var comid = Id("Select Comid From bst_Company_Account Where Username=@u", ("@u", cname));
+        // setup: a passed job for the room (job publishing is another area's)
+        Db.Rows("Insert Into bst_Company_Job (Comid,Username,JobName,JobFlag,ValidityDays,CreateDate,UpdateDate) Values (@c,@u,'面试职位',1,30,Now(),Now())", ("@c", comid), ("@u", cname));
+        await com.Get($"/{C(host)}Company/Com_Video_Room.aspx");
+        Assert.Contains("创建成功", await com.Post("btn_Submit", new() { ["txt_Roomname"] = room, ["txt_Password"] = "rm123",
+            ["txt_BeginDate"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), ["txt_EndDate"] = DateTime.Today.AddDays(2).ToString("yyyy-MM-dd") }));
+        var mid = Id("Select Mid From bst_Video_Room Where RoomName=@r", ("@r", room));
+
+        var b = await Open(host);
+        Assert.Contains(room, await Text(b, $"{v}Room_List.aspx"));
+        Assert.Contains(room, await Text(b, $"{v}Room_Search.aspx?Key={HttpUtility.UrlEncode(room)}"));
+        Assert.Contains("请先登录", await b.Get($"{v}Room/Index.aspx?Roomid={mid}"));
+
+        var pname = Uid("rp");
+        var p = await Person(host, pname);
+        await p.Get($"{v}Room_Login.aspx?Roomid={mid}");
+        Assert.Contains("密码错误", await p.Post("btn_Submit", new() { ["txt_Password"] = "wrong" }));
+        await p.Get($"{v}Room_Login.aspx?Roomid={mid}");
+        var page = HttpUtility.HtmlDecode(await p.Post("btn_Submit", new() { ["txt_Password"] = "rm123" }));
+        Assert.EndsWith("/Room/Index.aspx", p.Url.AbsolutePath);
+        Assert.Contains(room, page);
+        Assert.Contains(cname + "公司", page);
+
+        var fms = (string)Db.Scalar("Select FmsServer From bst_System_Parameter Where Subid=@s", ("@s", Subid(host)))!;
+        var settings = await p.Get($"{v}Room/Avc_Settings.aspx");
+        Assert.Contains($"&username={pname}&", settings);
+        Assert.Matches($@"connectionstring=rtmp://{Regex.Escape(fms)}/[^&]*{mid}/&", settings);
+        Assert.Contains("没有找到您指定的信息", await p.Get($"{v}Room/UserInfo.aspx?Username=nobody{mid}"));
+    }
+}
