@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Person.Per_Advance_Add" %>
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Right_Person_Service" Src="~/Controls/Right_Person_Service.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
@@ -35,5 +36,6 @@
 <asp:RequiredFieldValidator id="rfv_WorkDesc" runat="server" ControlToValidate="txt_WorkDesc" ErrorMessage="WorkDesc" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Achievement" runat="server" ControlToValidate="txt_Achievement" ErrorMessage="Achievement" Display="Dynamic"/>
 <asp:DataList id="lit_Account" runat="server"><ItemTemplate></ItemTemplate></asp:DataList>
+<uc9:Right_Person_Service id="uc_Right_Person_Service" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Person.Per_Showme_Add" %>
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Right_Person_Service" Src="~/Controls/Right_Person_Service.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
@@ -13,5 +14,6 @@
 <asp:DropDownList id="ddl_Showmeid" runat="server"></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_Showmeid" runat="server" ControlToValidate="ddl_Showmeid" ErrorMessage="Showmeid" Display="Dynamic"/>
 <asp:Label id="lbl_Error" runat="server"/>
+<uc9:Right_Person_Service id="uc_Right_Person_Service" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

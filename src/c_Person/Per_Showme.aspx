@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Person.Per_Showme" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Person_User" Src="~/C_Controls/Header_Person_User.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Right_Person_Service" Src="~/C_Controls/Right_Person_Service.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
@@ -14,5 +15,6 @@
 <asp:Label id="lbl_BeginDate" runat="server"/>
 <asp:Label id="lbl_EndDate" runat="server"/>
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<uc9:Right_Person_Service id="uc_Right_Person_Service" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Person.Per_Showme_Add" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Person_User" Src="~/C_Controls/Header_Person_User.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Right_Person_Service" Src="~/C_Controls/Right_Person_Service.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
@@ -14,5 +15,6 @@
 <asp:DropDownList id="ddl_Showmeid" runat="server"></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_Showmeid" runat="server" ControlToValidate="ddl_Showmeid" ErrorMessage="Showmeid" Display="Dynamic"/>
 <asp:Label id="lbl_Error" runat="server"/>
+<uc9:Right_Person_Service id="uc_Right_Person_Service" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
