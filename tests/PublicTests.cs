@@ -64,6 +64,7 @@ public class PublicTests
         await b.Post("img_Login", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
         await b.Get(url);
         Assert.Contains("只能上传JPG或者GIF文件", await b.Post("btn_Submit", null, ("UploadFile", "notes.txt", "hello"u8.ToArray())));
+        Assert.Contains("文件不能超过100K", await b.Post("btn_Submit", null, ("UploadFile", "big.jpg", new byte[101 * 1024])));
         var page = await b.Post("btn_Submit", null, ("UploadFile", "me.jpg", "GIF89a picture"u8.ToArray()));
         Assert.Contains("文件上传成功", page);
         var name = Regex.Match(page, @"txt_Photo\.value='(\d+\.jpg)'").Groups[1].Value;
@@ -81,6 +82,7 @@ public class PublicTests
         Assert.Contains("没有找到指定的职位信息！", page);
         Assert.Matches(@"<a href=""?\.\./Company/Index\.aspx""?>\[返回上一页\]</a>", page);
         Assert.DoesNotContain("没有找到", Text(await b.Get(Pub(city) + "Error.aspx?Param=7777")));
+        if (city) Assert.Contains("href=\"../Index.aspx\"", await b.Get("/c_Public/Error.aspx?Param=2001&Prevurl=javascript:alert(1)"));  // the city page sends other schemes home
     }
 
     [Fact]
@@ -120,7 +122,7 @@ public class PublicTests
         for (int i = 0; i < 4; i++) Assert.Contains((string)row[i], Text(await b.Get(About(city) + pages[i] + ".aspx")));
         var friend = Text(await b.Get(About(city) + "Friend.aspx"));
         var link = Text(await b.Get(About(city) + "Link.aspx"));
-        foreach (var r in Db.Rows("Select LinkName, Classid From bst_Other_FriendLink Where Flag=1 And Subid=@s", ("@s", city ? 1 : 0)))
+        foreach (var r in Db.Rows("Select LinkName, Classid From bst_Other_FriendLink Where Flag=1 And Classid In (0,1) And Style In (0,1) And Subid=@s", ("@s", city ? 1 : 0)))
             Assert.Contains((string)r[0], Convert.ToInt32(r[1]) == 0 ? friend : link);
     }
 

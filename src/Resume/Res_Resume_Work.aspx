@@ -26,7 +26,7 @@
 <asp:DropDownList id="ddl_wEndYear" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_wEndMonth" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_CompanyTrade" runat="server"></asp:DropDownList>
-<asp:DropDownList id="ddl_CompanyProperty" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_CompanyProperty" runat="server"><asp:ListItem Value="1">国有企业</asp:ListItem><asp:ListItem Value="2">外商独资．外企办事处</asp:ListItem><asp:ListItem Value="3">中外合营(合资．合作)</asp:ListItem><asp:ListItem Value="4">私营．民营企业</asp:ListItem><asp:ListItem Value="5">上市公司</asp:ListItem><asp:ListItem Value="6">股份制企业</asp:ListItem><asp:ListItem Value="7">集体企业</asp:ListItem><asp:ListItem Value="8">乡镇企业</asp:ListItem><asp:ListItem Value="9">行政机关</asp:ListItem><asp:ListItem Value="10">社会团体．非盈利机构</asp:ListItem><asp:ListItem Value="11">事业单位</asp:ListItem><asp:ListItem Value="12">跨国企业(集团)</asp:ListItem><asp:ListItem Value="20">其他</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_CompanyEmployee" runat="server"><asp:ListItem Value="9">10人以下</asp:ListItem><asp:ListItem Value="49">10～50人</asp:ListItem><asp:ListItem Value="199">50～200人</asp:ListItem><asp:ListItem Value="499">200～500人</asp:ListItem><asp:ListItem Value="999">500～1000人</asp:ListItem><asp:ListItem Value="1000">1000人以上</asp:ListItem></asp:DropDownList>
 <asp:Panel id="pan_Add" runat="server"></asp:Panel>
 <asp:Panel id="pan_Update" runat="server"></asp:Panel>
