@@ -1,6 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Person.Per_Search_Index" %>
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc8" TagName="Search_Job_BestNew" Src="~/Controls/Search_Job_BestNew.ascx" %>
+<%@ Register TagPrefix="uc9" TagName="Search_Job_HotNew" Src="~/Controls/Search_Job_HotNew.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
@@ -22,4 +24,6 @@
 <asp:DataList id="lit_JobList_Best" runat="server" OnItemDataBound="JobList_Best_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "Trade") %> <%# DataBinder.Eval(Container.DataItem, "Property") %> <%# DataBinder.Eval(Container.DataItem, "Employee") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "MonthPay") %> <%# DataBinder.Eval(Container.DataItem, "AsTalk") %> <%# DataBinder.Eval(Container.DataItem, "Degree") %> <%# DataBinder.Eval(Container.DataItem, "Mans") %> <%# DataBinder.Eval(Container.DataItem, "JobDesc") %> <%# DataBinder.Eval(Container.DataItem, "TopFlag") %> <%# DataBinder.Eval(Container.DataItem, "TopDate") %> <%# DataBinder.Eval(Container.DataItem, "TopDays") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %> <asp:Label id="lbl_Best_WorkPlace" runat="server"/> <asp:Label id="lbl_Best_MonthPay" runat="server"/> <asp:Label id="lbl_Best_CompanyProperty" runat="server"/> <asp:Label id="lbl_Best_CompanyEmployee" runat="server"/> <asp:Label id="lbl_Best_Degree" runat="server"/> <asp:Label id="lbl_Best_Mans" runat="server"/> <asp:Label id="lbl_Best_JobDesc" runat="server"/></ItemTemplate></asp:DataList>
 <input type="checkbox" id="chk_All" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
+<uc8:Search_Job_BestNew id="uc_Search_Job_BestNew" runat="server"/>
+<uc9:Search_Job_HotNew id="uc_Search_Job_HotNew" runat="server"/>
 </form></body></html>

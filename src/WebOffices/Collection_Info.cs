@@ -213,7 +213,7 @@ namespace DranoVio.WebOffices
 				string m_Author;//资讯来源
 
 				//读取页面HTML
-				m_FromAddress="http://content.chinahr.com/Article(" + i.ToString() + ")ArticleInfo.view";
+				m_FromAddress=String.Format(System.Configuration.ConfigurationManager.AppSettings["CollectionInfoUrl"] ?? "http://content.chinahr.com/Article({0})ArticleInfo.view", i);
 				System.Net.WebRequest m_SourceWebrequest;
 				System.Net.WebResponse m_SourceWebresponse=null;
 				try

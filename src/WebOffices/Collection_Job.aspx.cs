@@ -227,7 +227,7 @@ namespace DranoVio.WebOffices
 			for(int i=Convert.ToInt32(IDMin);i<=Convert.ToInt32(IDMax);i++)
 			{
                 //1 赋值
-                url = "http://search.51job.com/jobsearch/show_job_detail.php?id=(" + i.ToString() + ")";
+                url = String.Format(ConfigurationManager.AppSettings["CollectionJobUrl"] ?? "http://search.51job.com/jobsearch/show_job_detail.php?id=({0})", i);
 
 				try
 				{

@@ -222,7 +222,7 @@ namespace DranoVio.c_WOffices
 			// checks throw here.
 			for(int i=Convert.ToInt32(wIDMin);i<=Convert.ToInt32(wIDMax);i++)
 			{
-			wStrURL="http://content.chinahr.com/Article("+(i.ToString())+")ArticleInfo.view";
+			wStrURL=String.Format(System.Configuration.ConfigurationManager.AppSettings["CollectionInfoUrl"] ?? "http://content.chinahr.com/Article({0})ArticleInfo.view", i);
 				try
 				{
 					WebRequest wRequest   = WebRequest.Create(wStrURL);

@@ -230,7 +230,7 @@ namespace DranoVio.c_WOffices
                 int intCount = 0;
                 for(int i=Convert.ToInt32(Get_IDMin);i<=Convert.ToInt32(Get_IDMax);i++)
                 {
-                    Get_IDUrl = "http://search.51job.com/jobsearch/show_job_detail.php?id=("+i.ToString()+")";
+                    Get_IDUrl = String.Format(ConfigurationManager.AppSettings["CollectionJobUrl"] ?? "http://search.51job.com/jobsearch/show_job_detail.php?id=({0})", i);
                     try
                     {
                         WebRequest req = WebRequest.Create(Get_IDUrl);

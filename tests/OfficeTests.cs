@@ -1,0 +1,257 @@
+// J1–J11, K2 back office: the admin logs in to the main site's (WebOffices/) or a city site's (c_WOffices/)
+// back office and manages what the public pages made; the effects show in the database and on the public pages.
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+public class OfficeTests
+{
+    // Host, back office, company / resume / news folders, Subid
+    public record Site(string? Host, string Off, string Com, string Res, string Info, int Subid);
+    public static readonly TheoryData<Site> Sites = new() {
+        new(null, "/WebOffices/", "/Company/", "/Resume/", "/Info/", 0),
+        new("city1.localhost", "/c_WOffices/", "/c_Company/", "/c_Resume/", "/c_Info/", 1) };
+    static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run/mail");
+
+    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
+    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
+    static object? One(string sql, params (string, object)[] args) => Db.Scalar(sql, args);
+    static bool Mailed(string to, string subject) =>
+        Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText).Any(m => m.Contains("To: <" + to + ">") && m.Contains(subject));
+
+    static async Task<Browser> Open(string? host)
+    {
+        var b = new Browser(host);
+        if (host != null) await b.Get("/");   // the city home sets the session's Subid
+        return b;
+    }
+
+    static async Task<Browser> Admin(Site s, string user = "admin", string password = "admin888", string? code = null)
+    {
+        var b = await Open(s.Host);
+        await b.Get("/Default.aspx");   // the verification-code image sets the CheckCode cookie
+        await b.Get(s.Off + "Login.aspx");
+        await b.Post("ibn_Login", new() { ["txt_Username"] = user, ["txt_Password"] = password, ["txt_CheckCode"] = code ?? b.Cookie("CheckCode")! });
+        return b;
+    }
+
+    // The name of the check box in the list row that shows the text
+    static string Box(Browser b, string text) =>
+        Regex.Match(b.Html.Split("<tr").First(r => r.Contains(text)), @"name=""([^""]*\$chk_\w+)""").Groups[1].Value;
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J1_login_checks_code_and_password_opens_frames_and_menus_and_logout_ends_it(Site s)
+    {
+        Assert.Contains("验证码不正确", (await Admin(s, code: "zzzz")).Html);
+        var bad = await Admin(s, password: "wrong1");
+        Assert.Contains("用户名或密码错误", bad.Html);
+        await bad.Get(s.Off + "Company_All.aspx");
+        Assert.EndsWith(s.Off + "Login.aspx", bad.Url.AbsolutePath);
+
+        var b = await Admin(s);
+        Assert.EndsWith(s.Off + "Index.aspx", b.Url.AbsolutePath);
+        Assert.Contains("src=\"Menu/Left1.aspx\"", b.Html);
+        Assert.Contains("href=\"Menu/Left2.aspx\"", await b.Get(s.Off + "Header.aspx"));
+        Assert.Contains("href=\"../Company_All.aspx\"", await b.Get(s.Off + "Menu/Left2.aspx"));
+        Assert.Contains("人才网", Text(await b.Get(s.Off + "Right.aspx")));
+        await b.Get(s.Off + "Logout.aspx");
+        await b.Get(s.Off + "Company_All.aspx");
+        Assert.EndsWith(s.Off + "Login.aspx", b.Url.AbsolutePath);
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J3_J4_auditing_lets_companies_and_persons_in_and_send_mail_reaches_them(Site s)
+    {
+        var c = await Open(s.Host);
+        var com = Tag("c10");
+        await c.Get(s.Com + "Register.aspx");
+        await c.Post("img_Submit", new() { ["txt_Username"] = com, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = com + "@example.com", ["chk_Agree"] = "on" });
+        await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + com, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
+            ["txt_Email"] = com + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        var p = await Open(s.Host);
+        var per = Tag("p8");
+        await p.Get(s.Res + "Register.aspx");
+        await p.Post("img_Submit", new() { ["txt_Username"] = per, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = per + "@example.com", ["chk_Agree"] = "on" });
+        Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Company_Account Where Username=@u", ("@u", com))));
+
+        var a = await Admin(s);
+        await a.Get(s.Off + "Company_All.aspx");
+        Assert.Contains("请选择企业", await a.Post("btn_SendMail"));   // nothing chosen
+        await a.Get(s.Off + "Company_Auditing.aspx");
+        await a.Post("btn_Auditing", new() { [Box(a, com)] = "on" });
+        Assert.Equal(1, Convert.ToInt32(One("Select UserLevel From bst_Company_Account Where Username=@u", ("@u", com))));
+        Assert.DoesNotContain(com, a.Html);
+        await a.Get(s.Off + "Person_Auditing.aspx");
+        await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });
+        Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Account Where Username=@u", ("@u", per))));
+
+        foreach (var (list, user, button) in new[] { ("Company_All", com, "btn_SendMail"), ("Person_All", per, "btn_SendMail") })
+        {
+            await a.Get(s.Off + list + ".aspx");
+            await a.Post(button, new() { [Box(a, user)] = "on" });
+            var subject = Tag("Notice ");
+            await a.Post("btn_Send", new() { ["txt_Subject"] = subject, ["txt_Body"] = "Hello from the office" });
+            Assert.True(Mailed(user + "@example.com", subject));
+        }
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J5_best_and_hot_flags_put_a_job_in_their_lists(Site s)
+    {
+        var user = Tag("c10");
+        var c = await Open(s.Host);
+        await c.Get(s.Com + "Register.aspx");
+        await c.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
+        await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + user, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
+            ["txt_Email"] = user + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        var a = await Admin(s);
+        await a.Get(s.Off + "Company_Auditing.aspx");
+        await a.Post("btn_Auditing", new() { [Box(a, user)] = "on" });
+        c = await Open(s.Host);
+        await c.Get(s.Com + "Login.aspx");
+        await c.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
+        var job = Tag("Job ");
+        await c.Get(s.Com + "Com_Job_Publish.aspx");
+        await c.Post("btn_Submit", new() { ["txt_JobName"] = job, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["txt_ValidityDays"] = "30",
+            ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" });
+
+        Assert.DoesNotContain(job, await a.Get(s.Off + "Job_Best.aspx"));
+        foreach (var button in new[] { "btn_Best", "btn_Hot" })
+        {
+            await a.Get(s.Off + "Job_All.aspx");
+            await a.Post(button, new() { [Box(a, job)] = "on" });
+        }
+        Assert.Equal("1 1", string.Join(" ", Db.Rows("Select BestFlag,HotFlag From bst_Company_Job Where JobName=@n", ("@n", job))[0]));
+        Assert.Contains(job, await a.Get(s.Off + "Job_Best.aspx"));
+        Assert.Contains(job, await a.Get(s.Off + "Job_Hot.aspx"));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J6_news_needs_a_subtype_and_then_shows_on_the_sites_news_page(Site s)
+    {
+        var a = await Admin(s);
+        var title = Tag("News ");
+        await a.Get(s.Off + "Info_Add.aspx");
+        Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "", ["txt_Content"] = "Body" }));
+        Assert.Null(One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title)));
+        await a.Get(s.Off + "Info_Add.aspx");
+        await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Body text", ["chk_Flag"] = "on" });
+        Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Information_Base Where Title=@t", ("@t", title))));
+        Assert.Contains(title, await a.Get(s.Off + "Info_All.aspx"));
+        Assert.Contains(title, await (await Open(s.Host)).Get(s.Info + "Employment.aspx"));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J8_links_and_friend_links_are_added_to_the_sites_lists(Site s)
+    {
+        var a = await Admin(s);
+        foreach (var kind in new[] { "Link", "Friend" })
+        {
+            var name = Tag(kind);
+            await a.Get(s.Off + "Other_" + kind + "_Update.aspx");
+            await a.Post("btn_Submit", new() { ["txt_LinkName"] = name, ["txt_WebUrl"] = "http://127.0.0.1/", ["txt_OrderNum"] = "1", ["ddl_Flag"] = "1" });
+            Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_FriendLink Where LinkName=@n", ("@n", name))));
+            Assert.Contains(name, await a.Get(s.Off + "Other_" + kind + ".aspx"));
+        }
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J2_base_settings_change_the_sites_own_row_and_show_on_its_home(Site s)
+    {
+        var a = await Admin(s);
+        var phone = "021-" + Random.Shared.Next(1000000, 9999999);
+        var other = One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", 1 - s.Subid));
+        await a.Get(s.Off + "System_Base.aspx");
+        Assert.Contains("保存成功", await a.Post("btn_Submit", new() { ["txt_Phone"] = phone }));
+        Assert.Equal(phone, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", s.Subid)));
+        Assert.Equal(other, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", 1 - s.Subid)));
+        Assert.Contains(phone, await (await Open(s.Host)).Get("/"));
+    }
+
+    [Fact]
+    public async Task J2_a_new_trade_is_listed()
+    {
+        var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
+        var trade = Tag("Trade");
+        await a.Get("/WebOffices/System_Trade_Update.aspx");
+        await a.Post("btn_Submit", new() { ["txt_cnName"] = trade, ["txt_enName"] = trade, ["txt_Orderid"] = "99" });
+        Assert.Contains(trade, await a.Get("/WebOffices/System_Trade.aspx"));
+    }
+
+    // Collection reads the page at the address the CollectionInfoUrl setting names (a page this site serves) once
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J11_collection_reads_a_served_page_into_the_news_once(Site s)
+    {
+        var id = Random.Shared.Next(100000000, 999999999);
+        var title = Tag("Collected ");
+        var dir = Path.Combine(AppContext.BaseDirectory, "../../../../src/UpLoadFiles/Collection");
+        Directory.CreateDirectory(dir);
+        var page = Path.Combine(dir, $"Article({id}).html");
+        File.WriteAllText(page, $"<html><body><font size=\"4\">{title}</font><div>来源：Office</div><p>Collected body</p></body></html>");
+        try
+        {
+            var a = await Admin(s);
+            var form = new Dictionary<string, string> { ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["ddl_SourceWeb"] = "1", ["txt_IDMin"] = $"{id}", ["txt_IDMax"] = $"{id - 1}" };
+            await a.Get(s.Off + "Collection_Info.aspx");
+            Assert.Contains("截止ID不能小于起始ID", await a.Post("btn_Submit", form));
+            form["txt_IDMax"] = $"{id}";
+            await a.Get(s.Off + "Collection_Info.aspx");
+            Assert.Contains("共采集到 1 条资讯", await a.Post("btn_Submit", form));
+            Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Information_Base Where Title=@t And SourceNewid=@i", ("@t", title), ("@i", id))));
+            await a.Get(s.Off + "Collection_Info.aspx");
+            Assert.Contains("共采集到 0 条资讯", await a.Post("btn_Submit", form));
+        }
+        finally { File.Delete(page); }
+    }
+
+    [Fact]
+    public async Task J9_an_admin_sees_only_the_pages_his_powers_allow()
+    {
+        var site = new Site(null, "/WebOffices/", "", "", "", 0);
+        var a = await Admin(site);
+        var user = Tag("adm");
+        await a.Get("/WebOffices/Security_Update.aspx");
+        await a.Post("btn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pw1234", ["ddl_Flag"] = "1" });
+        var secid = One("Select Secid From bst_Security_Manage Where Username=@u", ("@u", user));
+        await a.Get($"/WebOffices/Security_Setting.aspx?Secid={secid}");
+        a.Html = a.Html.Replace("checked=\"checked\"", "");   // the admin unticks every power but one
+        var box = Regex.Match(a.Html, @"name=""(chk_Setting\$\d+)""[^>]*value=""0201""").Groups[1].Value;
+        await a.Post("btn_Submit", new() { [box] = "0201" });
+        Assert.StartsWith("0201,0100", (string)One("Select Setting From bst_Security_Manage Where Secid=@s", ("@s", secid!))!);
+
+        var b = await Admin(site, user, "pw1234");
+        await b.Get("/WebOffices/Company_All.aspx");
+        Assert.EndsWith("/Company_All.aspx", b.Url.AbsolutePath);
+        await b.Get("/WebOffices/Person_All.aspx");
+        Assert.Equal("/WebOffices/Error.aspx?Param=9001", b.Url.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task J10_a_new_city_site_opens_at_its_domain_and_a_taken_domain_is_refused()
+    {
+        var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
+        var name = Tag("cz");
+        var form = new Dictionary<string, string> { ["txt_cnName"] = "City " + name, ["txt_enName"] = name, ["txt_SupperName"] = "cadmin", ["txt_Password"] = "cpw123",
+            ["txt_LogoUrl"] = "logo.gif", ["ddl_Flag"] = "1", ["txt_Orderid"] = "9", ["txt_DomainName"] = name + ".localhost" };
+        await a.Get("/WebOffices/Web_Manage_Add.aspx");
+        await a.Post("btn_Submit", form);
+        Assert.Contains("City " + name, await a.Get("/WebOffices/Web_Manage.aspx"));
+        await a.Get("/WebOffices/Web_Manage_Add.aspx");
+        Assert.Contains("该分站域名已经存在", await a.Post("btn_Submit", form));
+        Assert.Equal(1L, Convert.ToInt64(One("Select Count(*) From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"))));
+        Assert.Contains("City " + name, Text(await (await Open(name + ".localhost")).Get("/Index_City.aspx")));
+    }
+
+    [Fact]
+    public async Task K2_html_update_writes_a_static_news_page_that_opens()
+    {
+        var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
+        var title = Tag("Static ");
+        await a.Get("/WebOffices/Info_Add.aspx");
+        await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Static body", ["chk_Flag"] = "on" });
+        var nid = One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title))!.ToString();
+        await a.Get("/WebOffices/System_HtmlUpdate.aspx");
+        await a.Post("btn_Info", new() { ["txt_InfoMin"] = nid!, ["txt_InfoMax"] = nid! });
+        Assert.Contains(title, await new Browser().Get($"/Html/Info/{nid}.html"));
+    }
+}
