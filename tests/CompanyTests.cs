@@ -49,7 +49,7 @@ public class CompanyTests
     }
 
     // The back office sets the company's service level (Company_Level) as an admin would; the company logs in again
-    static async Task Level(Site s, int comid, string level, Browser company, string user)
+    static async Task Level(Site s, int comid, string level, Browser company, string user, string? jobNum = null)
     {
         var a = await Open(s);
         await a.Get("/Default.aspx");
@@ -57,7 +57,7 @@ public class CompanyTests
         await a.Post("ibn_Login", new() { ["txt_Username"] = "admin", ["txt_Password"] = "admin888", ["txt_CheckCode"] = a.Cookie("CheckCode")! });
         await a.Get($"{s.Off}Company_Level.aspx?Comid={comid}");
         await a.Post(null, new() { ["__EVENTTARGET"] = "ddl_UserLevel", ["ddl_UserLevel"] = level });
-        Assert.Contains("操作成功", await a.Post("btn_Submit"));
+        Assert.Contains("操作成功", await a.Post("btn_Submit", jobNum == null ? null : new() { ["txt_JobNum"] = jobNum }));
         await Login(company, s, user);
     }
 
@@ -141,7 +141,7 @@ public class CompanyTests
     [Theory, MemberData(nameof(Sites))]
     public async Task C4_published_job_is_found_updated_closed_and_reported_and_templates_are_kept(Site s)
     {
-        var (b, _, comid) = await Register(s);
+        var (b, user, comid) = await Register(s);
         var name = Tag("Job ");
         var jobid = await Publish(b, s, name);   // the new company has no department yet
         Assert.Equal(4, Convert.ToInt32(One("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
@@ -172,6 +172,9 @@ public class CompanyTests
         await b.Get($"{s.Com}Com_Job_TemplateUpdate.aspx?Tmpid={tmpid}");
         Assert.Contains("职位模板保存成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = "Lead Tester" }));
         Assert.Equal("Lead Tester", One("Select JobName From bst_Company_JobTemplate Where Tmpid=@t", ("@t", tmpid!)));
+        await Level(s, comid, "0", b, user, jobNum: "0");   // no jobs left to publish
+        await b.Get(s.Com + "Com_Job_Publish.aspx");
+        Assert.Contains("发布职位数已达限", Text(b.Html));
     }
 
     // A person with one resume who applies to the job: the rows Res_ToApply writes
@@ -208,6 +211,7 @@ public class CompanyTests
         Assert.Equal(1L, One("Select Count(*) From bst_Company_ResumeInterview Where Comid=@c And Perid=@p And Jobid=@j", c, ("@p", perid), ("@j", jobid)));
         Assert.Equal("Room 301", One("Select ChatAddr From bst_Person_Interview Where Comid=@c And Perid=@p", c, ("@p", perid)));
         Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Interview.aspx"));
+        Assert.Contains(Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText), m => m.Contains("To: <" + name[2..] + "@example.com>") && m.Contains("Room 301"));
 
         Assert.Contains("收藏成功", await b.Get($"{s.Com}Com_ToFavorite.aspx?Resid={resid}"));
         Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Favorite.aspx"));

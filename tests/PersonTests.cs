@@ -287,7 +287,7 @@ public class PersonTests
         var b = await Open(city);
         Assert.Contains(job, await b.Get(Person(city) + "Per_Search_Index.aspx?Key=" + Uri.EscapeDataString(job)));
         Assert.Contains(job, await b.Get(Person(city) + "Per_Search_Quick.aspx?Key=" + Uri.EscapeDataString(job)));
-        Assert.DoesNotContain(job, await b.Get(Person(city) + "Per_Search_Index.aspx?Key=" + Unique("无此职位")));
+        Assert.DoesNotContain(job, await b.Get(Person(city) + "Per_Search_Quick.aspx?Key=" + Unique("无此职位")));
         Assert.Contains(job, await b.Get(Person(city) + "Per_Search_JobType.aspx?JobType=1001"));
         Assert.Contains(job, await b.Get(Person(city) + "Per_Search_Place.aspx?WorkPlace=1001"));
         foreach (var page in new[] { "Index.aspx", "Urgent.aspx", "Urgent_List.aspx" })  // lists of recommended (BestFlag) jobs
