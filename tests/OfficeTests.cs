@@ -35,6 +35,30 @@ public class OfficeTests
         return b;
     }
 
+    // A company registered through the form, with its first profile; the browser stays logged in
+    static async Task<(Browser B, string User)> Company(Site s)
+    {
+        var c = await Open(s.Host);
+        var user = Tag("c10");
+        await c.Get(s.Com + "Register.aspx");
+        await c.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
+        await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + user, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
+            ["txt_Email"] = user + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        return (c, user);
+    }
+
+    // Whether a paged list shows the text on one of its pages (the lists link their next page by ?PageNo=n)
+    static async Task<bool> Listed(Browser b, string list, string text)
+    {
+        for (var page = 1; page < 100; page++)
+        {
+            var html = await b.Get($"{list}?PageNo={page}");
+            if (html.Contains(text)) return true;
+            if (!html.Contains($"PageNo={page + 1}")) return false;
+        }
+        return false;
+    }
+
     // The name of the check box in the list row that shows the text
     static string Box(Browser b, string text) =>
         Regex.Match(b.Html.Split("<tr").First(r => r.Contains(text)), @"name=""([^""]*\$chk_\w+)""").Groups[1].Value;
@@ -60,18 +84,16 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J3_J4_auditing_lets_companies_and_persons_in_and_send_mail_reaches_them(Site s)
+    public async Task J3_J4_auditing_lets_companies_persons_and_resumes_in_and_send_mail_reaches_them(Site s)
     {
-        var c = await Open(s.Host);
-        var com = Tag("c10");
-        await c.Get(s.Com + "Register.aspx");
-        await c.Post("img_Submit", new() { ["txt_Username"] = com, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = com + "@example.com", ["chk_Agree"] = "on" });
-        await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + com, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
-            ["txt_Email"] = com + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        var (_, com) = await Company(s);
         var p = await Open(s.Host);
         var per = Tag("p8");
         await p.Get(s.Res + "Register.aspx");
         await p.Post("img_Submit", new() { ["txt_Username"] = per, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = per + "@example.com", ["chk_Agree"] = "on" });
+        var resume = Tag("Res ");
+        await p.Get(s.Res + "Res_Create_Resume.aspx");
+        await p.Post("btn_Submit", new() { ["txt_ResumeName"] = resume, ["rbn_LanguageSign"] = "1", ["rbn_VisitState"] = "1" });
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Company_Account Where Username=@u", ("@u", com))));
 
         var a = await Admin(s);
@@ -84,6 +106,9 @@ public class OfficeTests
         await a.Get(s.Off + "Person_Auditing.aspx");
         await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Account Where Username=@u", ("@u", per))));
+        await a.Get(s.Off + "Person_Resume_Auditing.aspx");
+        await a.Post("btn_Flag", new() { [Box(a, resume)] = "on" });
+        Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Resume Where ResumeName=@n", ("@n", resume))));
 
         foreach (var (list, user, button) in new[] { ("Company_All", com, "btn_SendMail"), ("Person_All", per, "btn_SendMail") })
         {
@@ -95,15 +120,27 @@ public class OfficeTests
         }
     }
 
+    // A company orders VIP service online (left unpaid); the office raises it to the ordered level by hand
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J3_netpay_up_gives_the_company_the_ordered_level(Site s)
+    {
+        var (c, user) = await Company(s);
+        var form = await c.Get(s.Com + "Com_Service_NetPay.aspx");
+        await c.Post("btn_Submit", new() { [Regex.Match(form, @"name=""([^""]+rbn_Levelid)""").Groups[1].Value] = "rbn_Levelid" });
+        await c.Post("btn_Submit");
+        var comid = One("Select Comid From bst_Company_Account Where Username=@u", ("@u", user))!;
+        var pid = One("Select Pid From bst_Company_ServicePay Where Comid=@c", ("@c", comid))!;
+        var a = await Admin(s);
+        Assert.Contains(user, await a.Get(s.Off + "Company_NetPay.aspx"));
+        await a.Get($"{s.Off}Company_NetPay_Up.aspx?Pid={pid}&Comid={comid}");
+        Assert.Contains("操作成功", await a.Post("btn_Submit"));
+        Assert.Equal("2 1", string.Join(" ", Db.Rows("Select a.UserLevel,p.UpState From bst_Company_Account a Join bst_Company_ServicePay p On p.Comid=a.Comid Where p.Pid=@p", ("@p", pid))[0]));
+    }
+
     [Theory, MemberData(nameof(Sites))]
     public async Task J5_best_and_hot_flags_put_a_job_in_their_lists(Site s)
     {
-        var user = Tag("c10");
-        var c = await Open(s.Host);
-        await c.Get(s.Com + "Register.aspx");
-        await c.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
-        await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + user, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
-            ["txt_Email"] = user + "@example.com", ["txt_Address"] = "1 Road", ["ddl_LocusArea"] = "1001", ["hid_LocusCity"] = "1101" });
+        var (c, user) = await Company(s);
         var a = await Admin(s);
         await a.Get(s.Off + "Company_Auditing.aspx");
         await a.Post("btn_Auditing", new() { [Box(a, user)] = "on" });
@@ -127,7 +164,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J6_news_needs_a_subtype_and_then_shows_on_the_sites_news_page(Site s)
+    public async Task J6_news_needs_a_subtype_then_shows_on_the_sites_news_page_and_can_be_commended(Site s)
     {
         var a = await Admin(s);
         var title = Tag("News ");
@@ -138,11 +175,28 @@ public class OfficeTests
         await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Body text", ["chk_Flag"] = "on" });
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Information_Base Where Title=@t", ("@t", title))));
         Assert.Contains(title, await a.Get(s.Off + "Info_All.aspx"));
+        Assert.DoesNotContain(title, await a.Get(s.Off + "Info_Commend.aspx"));
+        await a.Get(s.Off + "Info_All.aspx");
+        await a.Post("btn_Commend", new() { [Box(a, title)] = "on" });
+        Assert.Contains(title, await a.Get(s.Off + "Info_Commend.aspx"));
         Assert.Contains(title, await (await Open(s.Host)).Get(s.Info + "Employment.aspx"));
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J8_links_and_friend_links_are_added_to_the_sites_lists(Site s)
+    public async Task J7_a_headhunt_job_added_in_the_office_shows_on_that_sites_headhunt_page(Site s)
+    {
+        var a = await Admin(s);
+        var job = Tag("HH ");
+        await a.Get(s.Off + "Headhunt_Job_Add.aspx");
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = "HH Co", ["txt_Mans"] = "2", ["txt_YearPay"] = "30",
+            ["txt_JobDesc"] = "Leads", ["txt_Require"] = "Years", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1", ["txt_Email"] = "hh@example.com", ["hid_WorkPlaceCity"] = "1101" }));
+        Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Headhunt_Job Where JobName=@n", ("@n", job))));
+        Assert.Contains(job, await a.Get(s.Off + "Headhunt_Job.aspx"));
+        Assert.Contains(job, await (await Open(s.Host)).Get(s.Subid == 0 ? "/Headhunt/Index.aspx" : "/c_Headhunt/Index.aspx"));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J8_links_friend_links_and_ads_are_added_to_the_sites_lists_and_an_ad_must_end_after_it_begins(Site s)
     {
         var a = await Admin(s);
         foreach (var kind in new[] { "Link", "Friend" })
@@ -151,8 +205,18 @@ public class OfficeTests
             await a.Get(s.Off + "Other_" + kind + "_Update.aspx");
             await a.Post("btn_Submit", new() { ["txt_LinkName"] = name, ["txt_WebUrl"] = "http://127.0.0.1/", ["txt_OrderNum"] = "1", ["ddl_Flag"] = "1" });
             Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_FriendLink Where LinkName=@n", ("@n", name))));
-            Assert.Contains(name, await a.Get(s.Off + "Other_" + kind + ".aspx"));
-        }
+            Assert.True(await Listed(a, s.Off + "Other_" + kind + ".aspx", name));
+            var ad = Tag("Ad");
+        var form = new Dictionary<string, string> { ["txt_AdName"] = ad, ["ddl_Pageid"] = "1", ["txt_AdUrl"] = "http://127.0.0.1/", ["txt_AdWidth"] = "100", ["txt_AdHeight"] = "50",
+            ["txt_AdFile"] = ad + ".gif", ["txt_BeginDate"] = "2026-12-01", ["txt_EndDate"] = "2026-11-01", ["txt_Orderid"] = "1" };
+        await a.Get(s.Off + "Other_Ads_Update.aspx");
+        Assert.Contains("广告截止时间必须大于开始时间", await a.Post("btn_Submit", form));
+        form["txt_EndDate"] = "2027-12-01";
+        await a.Get(s.Off + "Other_Ads_Update.aspx");
+        await a.Post("btn_Submit", form);
+        Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_Ads Where AdName=@n", ("@n", ad))));
+        Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad));
+    }
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -175,7 +239,7 @@ public class OfficeTests
         var trade = Tag("Trade");
         await a.Get("/WebOffices/System_Trade_Update.aspx");
         await a.Post("btn_Submit", new() { ["txt_cnName"] = trade, ["txt_enName"] = trade, ["txt_Orderid"] = "99" });
-        Assert.Contains(trade, await a.Get("/WebOffices/System_Trade.aspx"));
+        Assert.True(await Listed(a, "/WebOffices/System_Trade.aspx", trade));
     }
 
     // Collection reads the page at the address the CollectionInfoUrl setting names (a page this site serves) once
@@ -205,7 +269,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task J9_an_admin_sees_only_the_pages_his_powers_allow()
+    public async Task J1_J9_an_admin_sees_only_the_pages_his_powers_allow_and_a_new_password_or_a_block_holds()
     {
         var site = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(site);
@@ -224,10 +288,15 @@ public class OfficeTests
         Assert.EndsWith("/Company_All.aspx", b.Url.AbsolutePath);
         await b.Get("/WebOffices/Person_All.aspx");
         Assert.Equal("/WebOffices/Error.aspx?Param=9001", b.Url.PathAndQuery);
+
+        await a.Get($"/WebOffices/Security_Update.aspx?Action=update&Secid={secid}");   // a new password, and the admin blocked
+        await a.Post("btn_Save", new() { ["txt_Password"] = "pw5678", ["ddl_Flag"] = "0" });
+        Assert.Contains("用户名或密码错误", (await Admin(site, user, "pw1234")).Html);
+        Assert.Contains("该用户已被屏蔽", (await Admin(site, user, "pw5678")).Html);
     }
 
     [Fact]
-    public async Task J10_a_new_city_site_opens_at_its_domain_and_a_taken_domain_is_refused()
+    public async Task J10_a_new_city_site_opens_at_its_domain_and_on_the_login_city_list_and_a_taken_domain_is_refused()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
         var name = Tag("cz");
@@ -235,11 +304,16 @@ public class OfficeTests
             ["txt_LogoUrl"] = "logo.gif", ["ddl_Flag"] = "1", ["txt_Orderid"] = "9", ["txt_DomainName"] = name + ".localhost" };
         await a.Get("/WebOffices/Web_Manage_Add.aspx");
         await a.Post("btn_Submit", form);
-        Assert.Contains("City " + name, await a.Get("/WebOffices/Web_Manage.aspx"));
+        Assert.True(await Listed(a, "/WebOffices/Web_Manage.aspx", "City " + name));
         await a.Get("/WebOffices/Web_Manage_Add.aspx");
         Assert.Contains("该分站域名已经存在", await a.Post("btn_Submit", form));
         Assert.Equal(1L, Convert.ToInt64(One("Select Count(*) From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"))));
         Assert.Contains("City " + name, Text(await (await Open(name + ".localhost")).Get("/Index_City.aspx")));
+        var webid = One("Select Webid From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"));
+        var c = await Open("city1.localhost");   // choosing the new city on the city back office's login opens its home
+        await c.Get("/c_WOffices/Login.aspx");
+        await c.Post(null, new() { ["__EVENTTARGET"] = "ddl_WebList", ["ddl_WebList"] = $"{webid}" });
+        Assert.Equal($"/Index_City.aspx?City={webid}", c.Url.PathAndQuery);
     }
 
     [Fact]

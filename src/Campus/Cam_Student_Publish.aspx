@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Campus.Cam_Student_Publish" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Campus_Student" Src="~/Controls/Header_Campus_Student.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Campus_Student id="uc_Header_Campus_Student" runat="server"/>
 <div><%= pub_WebDomain %></div>

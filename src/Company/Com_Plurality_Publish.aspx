@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Company.Com_Plurality_Publish" %>
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <div><%= pub_WebDomain %></div>

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Login_Company" Src="~/Controls/Login_Company.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <uc2:Login_Company id="uc_Login_Company" runat="server"/>

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Login_Person" Src="~/Controls/Login_Person.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <uc2:Login_Person id="uc_Login_Person" runat="server"/>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.Resume.Res_Resume_EnCert" %>
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <asp:DataList id="lit_MyCertificate" runat="server" OnItemDataBound="lit_MyCertificate_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "ObtainYear") %> <%# DataBinder.Eval(Container.DataItem, "ObtainMonth") %> <%# DataBinder.Eval(Container.DataItem, "CertType") %> <%# DataBinder.Eval(Container.DataItem, "CertSub") %> <%# DataBinder.Eval(Container.DataItem, "CertName") %> <%# DataBinder.Eval(Container.DataItem, "Grade") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_ObtainDate" runat="server"/> <asp:Label id="lbl_CertName" runat="server"/></ItemTemplate></asp:DataList>

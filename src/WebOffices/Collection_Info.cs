@@ -222,7 +222,7 @@ namespace DranoVio.WebOffices
 				m_SourceWebrequest = System.Net.WebRequest.Create(m_FromAddress);
 				m_SourceWebresponse = m_SourceWebrequest.GetResponse();
 				System.IO.StreamReader m_SourceWebreader = new System.IO.StreamReader  (m_SourceWebresponse.GetResponseStream(),System.Text.Encoding.Default);
-				m_HTML=m_SourceWebreader.ReadToEnd();
+				m_HTML=m_SourceWebreader.ReadToEnd();m_SourceWebresponse.Close();
 				}
 				catch
 				{

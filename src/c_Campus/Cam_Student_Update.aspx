@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Campus_Student" Src="~/C_Controls/Header_Campus_Student.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Right_Campus_Student" Src="~/C_Controls/Right_Campus_Student.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Campus_Student id="uc_Header_Campus_Student" runat="server"/>
 <uc2:Right_Campus_Student id="uc_Right_Campus_Student" runat="server"/>

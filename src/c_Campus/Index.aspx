@@ -4,7 +4,7 @@
 <%@ Register TagPrefix="uc3" TagName="Login_Campus_Company" Src="~/C_Controls/Login_Campus_Company.ascx" %>
 <%@ Register TagPrefix="uc4" TagName="Login_Campus_Person" Src="~/C_Controls/Login_Campus_Person.ascx" %>
 <%@ Register TagPrefix="uc5" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Campus_Index id="uc_Header_Campus_Index" runat="server"/>
 <uc2:Login_Campus id="uc_Login_Campus" runat="server"/>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Campus.JobSearch" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Campus_JobSearch" Src="~/C_Controls/Header_Campus_JobSearch.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Campus_JobSearch id="uc_Header_Campus_JobSearch" runat="server"/>
 <div><%= pub_WebDomain %> <%= pub_Subid %></div>

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Company_User" Src="~/C_Controls/Header_Company_User.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Right_Company_Job" Src="~/C_Controls/Right_Company_Job.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Company_User id="uc_Header_Company_User" runat="server"/>
 <uc2:Right_Company_Job id="uc_Right_Company_Job" runat="server"/>

@@ -3,7 +3,7 @@
 <%@ Register TagPrefix="uc2" TagName="Login_Company" Src="~/C_Controls/Login_Company.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
 <%@ Register TagPrefix="uc9" TagName="Right_Company_Hr" Src="~/C_Controls/Right_Company_Hr.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Company_Index id="uc_Header_Company_Index" runat="server"/>
 <uc2:Login_Company id="uc_Login_Company" runat="server"/>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Register_Ok" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Company_Index" Src="~/C_Controls/Header_Company_Index.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Company_Index id="uc_Header_Company_Index" runat="server"/>
 <div><%= pub_WebDomain %> <%= pub_Subid %></div>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Person.Per_Searcher_Add" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Person_Search" Src="~/C_Controls/Header_Person_Search.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Person_Search id="uc_Header_Person_Search" runat="server"/>
 <div><%= pub_Subid %></div>

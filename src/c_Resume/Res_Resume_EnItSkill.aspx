@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Person_Resume" Src="~/C_Controls/Header_Person_Resume.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Right_Person_Resume" Src="~/C_Controls/Right_Person_Resume.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Person_Resume id="uc_Header_Person_Resume" runat="server"/>
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>

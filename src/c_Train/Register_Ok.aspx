@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Train.Register_Ok" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Train_Index" Src="~/C_Controls/Header_Train_Index.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Train_Index id="uc_Header_Train_Index" runat="server"/>
 <div><%= pub_Subid %> <%= pub_WebDomain %></div>

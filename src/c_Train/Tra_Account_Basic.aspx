@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Train_User" Src="~/C_Controls/Header_Train_User.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Right_Train_Account" Src="~/C_Controls/Right_Train_Account.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
-<html><head><title><%= pub_WebName %></title></head><body>
+<html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Train_User id="uc_Header_Train_User" runat="server"/>
 <uc2:Right_Train_Account id="uc_Right_Train_Account" runat="server"/>

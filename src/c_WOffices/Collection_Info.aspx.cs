@@ -230,7 +230,7 @@ namespace DranoVio.c_WOffices
 					// Encoding.Default is the server's ANSI code page, so the portal pages are
 					// read in that code page.
 					StreamReader wStreamR= new StreamReader(wResponse.GetResponseStream(),Encoding.Default);
-					wContent = wStreamR.ReadToEnd();
+					wContent = wStreamR.ReadToEnd();wResponse.Close();
 				}
 				catch
 				{continue;}
