@@ -31,7 +31,7 @@ CREATE TABLE bst_Person_Basic (
   WorkPlaceCity INT,
   HomePlaceArea INT,
   HomePlaceCity INT,
-  Degree TINYINT,
+  Degree TINYINT DEFAULT 0,
   Graduate VARCHAR(10),
   IdType TINYINT,
   IdCode VARCHAR(64),

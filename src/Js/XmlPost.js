@@ -62,6 +62,16 @@ window.addEventListener("load", function () {
 	if (!document.Form1) document.Form1 = XmlPost_Get("Form1");
 	var s = document.getElementsByTagName("select");
 	for (var i = 0; i < s.length; i++) if (/^lib_\w+(Box|City)$/.test(s[i].id)) XmlPost_Wire(s[i]);
+	// After the validators passed, entries added here are not posted as list selections (also on a
+	// __doPostBack): the save reads hid_X, and the server's list box fails on a value it did not render.
+	var f = document.Form1, submit = f && f.submit;
+	if (!f) return;
+	var clean = function () {
+		for (var i = 0; i < s.length; i++) if (s[i].multiple || s[i].size > 1)
+			for (var j = 0; j < s[i].options.length; j++) if (!s[i].options[j].defaultSelected) s[i].options[j].selected = false;
+	};
+	f.addEventListener("submit", function (e) { if (!e.defaultPrevented) clean(); });
+	f.submit = function () { clean(); submit.call(f); };
 });
 
 function XmlPost_WorkPlaceCity(s) { XmlPost("WorkPlaceCity", s); }
