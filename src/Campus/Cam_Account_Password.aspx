@@ -9,7 +9,7 @@
 <asp:RequiredFieldValidator id="rfv_oldPassword" runat="server" ControlToValidate="txt_oldPassword" ErrorMessage="oldPassword" Display="Dynamic"/>
 <asp:TextBox id="txt_Password" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\S{6,20}" id="rev_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
 <asp:TextBox id="txt_Password2" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic"/>
 <asp:CompareValidator id="cvr_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic" ControlToCompare="txt_Password"/>

@@ -46,13 +46,13 @@
 <asp:TextBox id="txt_Memo" runat="server"/>
 <asp:TextBox id="txt_Phone" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:TextBox id="txt_Email" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <asp:TextBox id="txt_Mt" runat="server"/>
 <asp:TextBox id="txt_Postcode" runat="server"/>
-<asp:RegularExpressionValidator id="rev_PostCode" runat="server" ControlToValidate="txt_Postcode" ErrorMessage="PostCode" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_Postcode" ErrorMessage="PostCode" Display="Dynamic"/>
 <asp:TextBox id="txt_Address" runat="server"/>
 <asp:TextBox id="txt_PhotoUrl" runat="server"/>
 <input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>

@@ -58,10 +58,10 @@
 <asp:RequiredFieldValidator id="rfv_JobDesc" runat="server" ControlToValidate="txt_JobDesc" ErrorMessage="JobDesc" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Linkman" runat="server" ControlToValidate="txt_Linkman" ErrorMessage="Linkman" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <asp:RangeValidator id="rav_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic" MinimumValue="0" MaximumValue="2147483647" Type="Integer"/>
 <uc2:Footer id="uc_Footer" runat="server"/>

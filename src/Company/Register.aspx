@@ -7,10 +7,10 @@
 <div><%= pub_WebDomain %></div>
 <asp:TextBox id="txt_Username" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\w{4,20}" id="rev_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
 <asp:TextBox id="txt_Password" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\S{6,20}" id="rev_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="Password" Display="Dynamic"/>
 <asp:TextBox id="txt_Password2" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic"/>
 <asp:CompareValidator id="cov_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic" ControlToCompare="txt_Password"/>

@@ -19,7 +19,7 @@
 <asp:RequiredFieldValidator id="rfv_Trade" runat="server" ControlToValidate="ddl_Trade" ErrorMessage="Trade" Display="Dynamic"/>
 <asp:TextBox id="txt_Mans" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
 <asp:TextBox id="txt_YearPay" runat="server"/>
 <asp:RangeValidator id="rav_WorkPlaceArea" runat="server" ControlToValidate="ddl_WorkPlaceArea" ErrorMessage="WorkPlaceArea" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:TextBox id="txt_JobDesc" runat="server"/>

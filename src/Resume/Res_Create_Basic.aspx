@@ -44,10 +44,10 @@
 <asp:RangeValidator id="rav_WorkPlaceArea" runat="server" ControlToValidate="ddl_WorkPlaceArea" ErrorMessage="WorkPlaceArea" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:RangeValidator id="rav_HomePlaceArea" runat="server" ControlToValidate="ddl_HomePlaceArea" ErrorMessage="HomePlaceArea" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:RequiredFieldValidator id="rfv_Contactway1" runat="server" ControlToValidate="txt_Contactway1" ErrorMessage="Contactway1" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Stature" runat="server" ControlToValidate="txt_Stature" ErrorMessage="Stature" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Stature" runat="server" ControlToValidate="txt_Stature" ErrorMessage="Stature" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
 <asp:RangeValidator id="rav_WorkPlaceCity" runat="server" ControlToValidate="ddl_WorkPlaceCity" ErrorMessage="WorkPlaceCity" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:RangeValidator id="rav_HomePlaceCity" runat="server" ControlToValidate="ddl_HomePlaceCity" ErrorMessage="HomePlaceCity" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
-<asp:RegularExpressionValidator id="rev_Contactway1" runat="server" ControlToValidate="txt_Contactway1" ErrorMessage="Contactway1" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\S+" id="rev_Contactway1" runat="server" ControlToValidate="txt_Contactway1" ErrorMessage="Contactway1" Display="Dynamic"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -13,7 +13,7 @@
 <asp:DropDownList id="ddl_OnJobMonth" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_OnJobDay" runat="server"></asp:DropDownList>
 <asp:TextBox id="txt_CurrentPay" runat="server"/>
-<asp:RegularExpressionValidator id="rev_CurrentPay" runat="server" ControlToValidate="txt_CurrentPay" ErrorMessage="CurrentPay" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_CurrentPay" runat="server" ControlToValidate="txt_CurrentPay" ErrorMessage="CurrentPay" Display="Dynamic"/>
 <asp:TextBox id="txt_Require" runat="server"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <input type="hidden" id="hid_CurrentJob" runat="server"/>
@@ -29,7 +29,7 @@
 <asp:DropDownList id="ddl_WishPayCurrency" runat="server"><asp:ListItem Value="1">人民币</asp:ListItem><asp:ListItem Value="2">美元</asp:ListItem><asp:ListItem Value="3">欧元</asp:ListItem><asp:ListItem Value="4">英镑</asp:ListItem><asp:ListItem Value="5">港币</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_WishPay" runat="server"/>
 <asp:CheckBox id="chk_WishConsult" runat="server"/>
-<asp:RegularExpressionValidator id="rev_WishPay" runat="server" ControlToValidate="txt_WishPay" ErrorMessage="WishPay" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_WishPay" runat="server" ControlToValidate="txt_WishPay" ErrorMessage="WishPay" Display="Dynamic"/>
 <asp:DropDownList id="ddl_OnJobType" runat="server"><asp:ListItem Value="7">1周以内</asp:ListItem><asp:ListItem Value="14">2周以内</asp:ListItem><asp:ListItem Value="30">1个月内</asp:ListItem><asp:ListItem Value="60">1～3个月</asp:ListItem><asp:ListItem Value="90">3个月后</asp:ListItem><asp:ListItem Value="99">面谈</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_CurrentTrade" runat="server" ControlToValidate="ddl_CurrentTrade" ErrorMessage="CurrentTrade" Display="Dynamic"/>
 <asp:DropDownList id="ddl_WishWorkPlaceArea" runat="server"></asp:DropDownList>

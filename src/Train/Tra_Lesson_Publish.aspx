@@ -32,7 +32,7 @@
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_LessonName" runat="server" ControlToValidate="txt_LessonName" ErrorMessage="LessonName" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Price" runat="server" ControlToValidate="txt_Price" ErrorMessage="Price" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Price" runat="server" ControlToValidate="txt_Price" ErrorMessage="Price" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+(\.\d+)?" id="rev_Price" runat="server" ControlToValidate="txt_Price" ErrorMessage="Price" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Address" runat="server" ControlToValidate="txt_Address" ErrorMessage="Address" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Objects" runat="server" ControlToValidate="txt_Objects" ErrorMessage="Objects" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Cause" runat="server" ControlToValidate="txt_Cause" ErrorMessage="Cause" Display="Dynamic"/>
@@ -40,10 +40,10 @@
 <asp:RequiredFieldValidator id="rfv_BeginDate" runat="server" ControlToValidate="txt_BeginDate" ErrorMessage="BeginDate" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_EndDate" runat="server" ControlToValidate="txt_EndDate" ErrorMessage="EndDate" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Numbers" runat="server" ControlToValidate="txt_Numbers" ErrorMessage="Numbers" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Numbers" runat="server" ControlToValidate="txt_Numbers" ErrorMessage="Numbers" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Numbers" runat="server" ControlToValidate="txt_Numbers" ErrorMessage="Numbers" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Linkman" runat="server" ControlToValidate="txt_Linkman" ErrorMessage="Linkman" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
 <asp:TextBox id="txt_Languages" runat="server"/>

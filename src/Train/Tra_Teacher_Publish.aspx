@@ -15,7 +15,7 @@
 <asp:RequiredFieldValidator id="rfv_ResumeDesc" runat="server" ControlToValidate="txt_ResumeDesc" ErrorMessage="ResumeDesc" Display="Dynamic"/>
 <asp:TextBox id="txt_PhotoUrl" runat="server"/>
 <asp:TextBox id="txt_Phone" runat="server"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:TextBox id="txt_Email" runat="server"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>

@@ -3,7 +3,7 @@
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_UserLevel" runat="server" AutoPostBack="true" OnSelectedIndexChanged="UserLevel_Changed"></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_StudentNum" runat="server" ControlToValidate="txt_StudentNum" ErrorMessage="StudentNum" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_StudentNum" runat="server" ControlToValidate="txt_StudentNum" ErrorMessage="StudentNum" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_StudentNum" runat="server" ControlToValidate="txt_StudentNum" ErrorMessage="StudentNum" Display="Dynamic"/>
 <asp:CheckBoxList id="chk_Setting" runat="server"><asp:ListItem Value="11">高校联盟推荐</asp:ListItem><asp:ListItem Value="12">发布校园活动</asp:ListItem><asp:ListItem Value="13">显示联系方式</asp:ListItem></asp:CheckBoxList>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>

@@ -14,7 +14,7 @@
 <asp:TextBox id="txt_DateMax" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
 <asp:TextBox id="txt_Key" runat="server"/>
 </form></body></html>

@@ -15,8 +15,8 @@
 <asp:TextBox id="txt_DateMax" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_IDMin" runat="server" ControlToValidate="txt_IDMin" ErrorMessage="IDMin" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_IDMax" runat="server" ControlToValidate="txt_IDMax" ErrorMessage="IDMax" Display="Dynamic"/>
 <asp:RangeValidator id="rav_JobType" runat="server" ControlToValidate="ddl_JobType" ErrorMessage="JobType" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:TextBox id="txt_Key" runat="server"/>
 </form></body></html>

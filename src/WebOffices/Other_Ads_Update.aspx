@@ -7,10 +7,10 @@
 <asp:RequiredFieldValidator id="rfv_Pageid" runat="server" ControlToValidate="ddl_Pageid" ErrorMessage="Pageid" Display="Dynamic"/>
 <asp:TextBox id="txt_AdWidth" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_AdWidth" runat="server" ControlToValidate="txt_AdWidth" ErrorMessage="AdWidth" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_AdWidth" runat="server" ControlToValidate="txt_AdWidth" ErrorMessage="AdWidth" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_AdWidth" runat="server" ControlToValidate="txt_AdWidth" ErrorMessage="AdWidth" Display="Dynamic"/>
 <asp:TextBox id="txt_AdHeight" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_AdHeight" runat="server" ControlToValidate="txt_AdHeight" ErrorMessage="AdHeight" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_AdHeight" runat="server" ControlToValidate="txt_AdHeight" ErrorMessage="AdHeight" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_AdHeight" runat="server" ControlToValidate="txt_AdHeight" ErrorMessage="AdHeight" Display="Dynamic"/>
 <asp:TextBox id="txt_BeginDate" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_BeginDate" runat="server" ControlToValidate="txt_BeginDate" ErrorMessage="BeginDate" Display="Dynamic"/>
 <asp:TextBox id="txt_EndDate" runat="server"/>
@@ -20,7 +20,7 @@
 <asp:TextBox id="txt_AdFile" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_AdFile" runat="server" ControlToValidate="txt_AdFile" ErrorMessage="AdFile" Display="Dynamic"/>
 <asp:TextBox id="txt_Orderid" runat="server"/>
-<asp:RegularExpressionValidator id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_Error2" runat="server"/>

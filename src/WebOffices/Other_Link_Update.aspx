@@ -11,7 +11,7 @@
 <asp:DropDownList id="ddl_Flag" runat="server"><asp:ListItem Value="0">待审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_OrderNum" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>

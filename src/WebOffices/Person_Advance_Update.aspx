@@ -18,7 +18,7 @@
 <asp:DropDownList id="ddl_WishPayCurrency" runat="server"><asp:ListItem Value="1">人民币</asp:ListItem><asp:ListItem Value="2">美元</asp:ListItem><asp:ListItem Value="3">欧元</asp:ListItem><asp:ListItem Value="4">英镑</asp:ListItem><asp:ListItem Value="5">港币</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_WishPay" runat="server"/>
 <asp:CheckBox id="chk_WishConsult" runat="server"/>
-<asp:RegularExpressionValidator id="rev_WishPay" runat="server" ControlToValidate="txt_WishPay" ErrorMessage="WishPay" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_WishPay" runat="server" ControlToValidate="txt_WishPay" ErrorMessage="WishPay" Display="Dynamic"/>
 <asp:TextBox id="txt_EduDesc" runat="server"/>
 <asp:TextBox id="txt_WorkDesc" runat="server"/>
 <asp:TextBox id="txt_Achievement" runat="server"/>

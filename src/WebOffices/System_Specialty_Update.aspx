@@ -8,7 +8,7 @@
 <asp:RequiredFieldValidator id="rfv_enName" runat="server" ControlToValidate="txt_enName" ErrorMessage="enName" Display="Dynamic"/>
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Panel id="pan_Add" runat="server"></asp:Panel>

@@ -15,7 +15,7 @@
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:TextBox id="txt_DomainName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <img id="img_Logo" runat="server" alt=""/>

@@ -25,7 +25,7 @@
 <asp:TextBox id="txt_Phone" runat="server"/>
 <asp:CheckBox id="chk_PhoneKeep" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:TextBox id="txt_Fax" runat="server"/>
 <asp:TextBox id="txt_Email" runat="server"/>
 <asp:CheckBox id="chk_EmailKeep" runat="server"/>
@@ -33,7 +33,7 @@
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <asp:TextBox id="txt_WebSite" runat="server"/>
 <asp:TextBox id="txt_PostCode" runat="server"/>
-<asp:RegularExpressionValidator id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
 <asp:TextBox id="txt_Address" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Address" runat="server" ControlToValidate="txt_Address" ErrorMessage="Address" Display="Dynamic"/>
 <asp:ImageButton id="img_Submit" runat="server" AlternateText="Submit" OnClick="img_Submit_Click"/>

@@ -22,7 +22,7 @@
 <asp:RangeValidator id="rav_SkillName" runat="server" ControlToValidate="ddl_SkillName" ErrorMessage="SkillName" Display="Dynamic" MinimumValue="1" MaximumValue="2147483647" Type="Integer"/>
 <asp:RequiredFieldValidator id="rfv_Mastery" runat="server" ControlToValidate="ddl_Mastery" ErrorMessage="Mastery" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_UseMonth" runat="server" ControlToValidate="txt_UseMonth" ErrorMessage="UseMonth" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_UseMonth" runat="server" ControlToValidate="txt_UseMonth" ErrorMessage="UseMonth" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_UseMonth" runat="server" ControlToValidate="txt_UseMonth" ErrorMessage="UseMonth" Display="Dynamic"/>
 <input type="hidden" id="hid_SkillName" runat="server"/>
 <asp:TextBox id="txt_UseMonth" runat="server"/>
 <asp:CheckBox id="chk_State" runat="server"/>

@@ -26,10 +26,10 @@
 <asp:DropDownList id="ddl_LanguageSign" runat="server"></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_JobName" runat="server" ControlToValidate="txt_JobName" ErrorMessage="JobName" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic"/>
 <asp:RangeValidator id="rav_ValidityDays" runat="server" ControlToValidate="txt_ValidityDays" ErrorMessage="ValidityDays" Display="Dynamic" MinimumValue="0" MaximumValue="2147483647" Type="Integer"/>
 <asp:RequiredFieldValidator id="rfv_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Mans" runat="server" ControlToValidate="txt_Mans" ErrorMessage="Mans" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_JobType" runat="server" ControlToValidate="ddl_JobType" ErrorMessage="JobType" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_WorkPlace" runat="server" ControlToValidate="ddl_WorkPlace" ErrorMessage="WorkPlace" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_JobDesc" runat="server" ControlToValidate="txt_JobDesc" ErrorMessage="JobDesc" Display="Dynamic"/>
@@ -44,14 +44,14 @@
 <asp:TextBox id="txt_Phone" runat="server"/>
 <asp:CheckBox id="chk_PhoneKeep" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
-<asp:RegularExpressionValidator id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:TextBox id="txt_Fax" runat="server"/>
 <asp:TextBox id="txt_Email" runat="server"/>
 <asp:CheckBox id="chk_EmailKeep" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
 <asp:TextBox id="txt_PostCode" runat="server"/>
-<asp:RegularExpressionValidator id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
+<asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_PostCode" ErrorMessage="PostCode" Display="Dynamic"/>
 <asp:TextBox id="txt_Address" runat="server"/>
 <asp:TextBox id="txt_TestAddress" runat="server"/>
 <asp:CheckBox id="chk_Accept" runat="server"/>
