@@ -1072,7 +1072,9 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Person_Plurality_Read $$
 CREATE PROCEDURE bsp_Person_Plurality_Read(IN Pluid INT, IN Perid INT, IN Username VARCHAR(30))
 BEGIN
-  SELECT p.* FROM bst_Person_Plurality p WHERE p.Pluid = Pluid AND p.Perid = Perid AND p.Username = Username;
+  SELECT p.JobType, p.JobProperty, p.ValidityDays, p.WorkPlace, p.JobName, p.Treatment, p.MyDesc, p.Linkman, p.Phone, p.Email,
+    p.Pluid, p.Perid, p.Username, p.Flag, p.VisitNum, p.CreateDate, p.UpdateDate
+  FROM bst_Person_Plurality p WHERE p.Pluid = Pluid AND p.Perid = Perid AND p.Username = Username;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Plurality_Delete $$

@@ -7,7 +7,7 @@
 var XmlPostParams = { WorkPlaceCity: "provinceid", WishWorkPlaceCity: "provinceid", LocusCity: "provinceid",
 	LocusPlaceCity: "provinceid", HomePlaceCity: "homeplaceid", JobTypeSub: "jobtypeid", JobTypeBox: "jobtypeid",
 	WorkPlaceBox: "workplaceid", WishJob: "wishjobid", WishJobBox: "wishjobid", CurrentJob: "currentjobid",
-	Cert: "certid", Skill: "skillid" };
+	Cert: "certid", Skill: "skillid", TypeSubid: "typeid" };
 var XmlPostTargets = { Cert: "CertSub", Skill: "SkillName" };
 
 function XmlPost_Get(id) { return document.getElementById(id); }
@@ -87,3 +87,4 @@ function XmlPost_WishJobBox(s) { XmlPost("WishJobBox", s); }
 function XmlPost_CurrentJob(s) { XmlPost("CurrentJob", s); }
 function XmlPost_Cert(s) { XmlPost("Cert", s); }
 function XmlPost_Skill(s) { XmlPost("Skill", s); }
+function XmlPost_TypeSubid(s) { XmlPost("TypeSubid", s); }

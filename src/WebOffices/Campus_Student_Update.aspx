@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Campus_Student_Update" %>
-<html><head><title>Campus_Student_Update</title></head><body>
+<html><head><title>Campus_Student_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_Realname" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Realname" runat="server" ControlToValidate="txt_Realname" ErrorMessage="Realname" Display="Dynamic"/>

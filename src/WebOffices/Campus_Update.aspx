@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Campus_Update" %>
-<html><head><title>Campus_Update</title></head><body>
+<html><head><title>Campus_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_SchoolName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_SchoolName" runat="server" ControlToValidate="txt_SchoolName" ErrorMessage="SchoolName" Display="Dynamic"/>

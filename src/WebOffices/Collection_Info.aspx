@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Collection_Info" %>
-<html><head><title>Collection_Info</title></head><body>
+<html><head><title>Collection_Info</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_SourceWeb" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:DropDownList>

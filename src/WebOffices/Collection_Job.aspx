@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Collection_Job" %>
-<html><head><title>Collection_Job</title></head><body>
+<html><head><title>Collection_Job</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Headhunt_Job_Add" %>
-<html><head><title>Headhunt_Job_Add</title></head><body>
+<html><head><title>Headhunt_Job_Add</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>

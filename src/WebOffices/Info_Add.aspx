@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Info_Add" %>
 <%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="FreeTextBox" %>
-<html><head><title>Info_Add</title></head><body>
+<html><head><title>Info_Add</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <FTB:FreeTextBox id="txt_Content" runat="server"/>
 <asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>

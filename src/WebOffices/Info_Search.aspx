@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Info_Search" %>
-<html><head><title>Info_Search</title></head><body>
+<html><head><title>Info_Search</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_TypeSubid" runat="server"></asp:DropDownList>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Info_Update" %>
 <%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="FreeTextBox" %>
-<html><head><title>Info_Update</title></head><body>
+<html><head><title>Info_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <FTB:FreeTextBox id="txt_Content" runat="server"/>
 <asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Person_Advance_Update" %>
-<html><head><title>Person_Advance_Update</title></head><body>
+<html><head><title>Person_Advance_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_WorkYears" runat="server"><asp:ListItem Value="-2">在校学生</asp:ListItem><asp:ListItem Value="-1">应届毕业生</asp:ListItem><asp:ListItem Value="1">1年以上</asp:ListItem><asp:ListItem Value="2">2年以上</asp:ListItem><asp:ListItem Value="3">3年以上</asp:ListItem><asp:ListItem Value="4">4年以上</asp:ListItem><asp:ListItem Value="5">5年以上</asp:ListItem><asp:ListItem Value="8">8年以上</asp:ListItem><asp:ListItem Value="10">10年以上</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator id="rfv_WorkYears" runat="server" ControlToValidate="ddl_WorkYears" ErrorMessage="WorkYears" Display="Dynamic"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Person_Resume_Search" %>
-<html><head><title>Person_Resume_Search</title></head><body>
+<html><head><title>Person_Resume_Search</title><script>var XmlPostParam={WishWorkPlaceCity:"wishworkplace"};</script><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Plurality_Company_Update" %>
-<html><head><title>Plurality_Company_Update</title></head><body>
+<html><head><title>Plurality_Company_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>

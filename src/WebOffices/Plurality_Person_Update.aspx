@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Plurality_Person_Update" %>
-<html><head><title>Plurality_Person_Update</title></head><body>
+<html><head><title>Plurality_Person_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_JobName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_JobName" runat="server" ControlToValidate="txt_JobName" ErrorMessage="JobName" Display="Dynamic"/>

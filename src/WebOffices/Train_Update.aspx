@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Train_Update" %>
-<html><head><title>Train_Update</title></head><body>
+<html><head><title>Train_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_TrainName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_TrainName" runat="server" ControlToValidate="txt_TrainName" ErrorMessage="TrainName" Display="Dynamic"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Campus_Student_Update" %>
-<html><head><title>Campus_Student_Update</title></head><body>
+<html><head><title>Campus_Student_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <div><%= pub_Subid %></div>
 <asp:TextBox id="txt_Realname" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Collection_Info" %>
-<html><head><title>Collection_Info</title></head><body>
+<html><head><title>Collection_Info</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <div><%= pub_Subid %></div>
 <asp:DropDownList id="ddl_Typeid" runat="server"></asp:DropDownList>

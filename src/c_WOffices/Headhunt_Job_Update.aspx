@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Headhunt_Job_Update" %>
-<html><head><title>Headhunt_Job_Update</title></head><body>
+<html><head><title>Headhunt_Job_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <div><%= pub_Subid %></div>
 <asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Info_Add" %>
 <%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="FreeTextBox" %>
-<html><head><title>Info_Add</title></head><body>
+<html><head><title>Info_Add</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <div><%= pub_Subid %></div>
 <FTB:FreeTextBox id="txt_Content" runat="server"/>

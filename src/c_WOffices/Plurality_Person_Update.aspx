@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_WOffices.Plurality_Person_Update" %>
-<html><head><title>Plurality_Person_Update</title></head><body>
+<html><head><title>Plurality_Person_Update</title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <div><%= pub_Subid %></div>
 <asp:TextBox id="txt_JobName" runat="server"/>
