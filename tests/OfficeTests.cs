@@ -196,6 +196,21 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
+    public async Task J7_a_persons_part_time_post_opens_in_the_office_with_its_values_and_an_edit_is_saved(Site s)
+    {
+        var user = Tag("pp");
+        Db.Rows("Insert Into bst_Person_Plurality (Perid,Username,JobName,WorkPlace,MyDesc,Treatment,JobType,ValidityDays,JobProperty,Linkman,Phone,Email,Flag) " +
+            "Values (0,@u,@u,'1001-1101','Weekends','面议',2,7,1,'Zhang','13800000000','p@example.com',1)", ("@u", user));
+        var pluid = One("Select Pluid From bst_Person_Plurality Where Username=@u", ("@u", user))!;
+        var a = await Admin(s);
+        var html = await a.Get($"{s.Off}Plurality_Person_Update.aspx?Pluid={pluid}&Perid=0&Username={user}");
+        Assert.Contains($"value=\"{user}\"", html);
+        Assert.Contains("13800000000", html);
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = user + "x" }));
+        Assert.Equal(user + "x", One("Select JobName From bst_Person_Plurality Where Pluid=@p", ("@p", pluid)));
+    }
+
+    [Theory, MemberData(nameof(Sites))]
     public async Task J8_links_friend_links_and_ads_are_added_to_the_sites_lists_and_an_ad_must_end_after_it_begins(Site s)
     {
         var a = await Admin(s);

@@ -128,8 +128,8 @@ namespace DranoVio.Company
                 if (srd != null)
                 {
                     txt_ClassName.Text = srd["ClassName"].ToString();
+                    srd.Close();
                 }
-                srd.Close();
             }
             else
             {

@@ -113,8 +113,8 @@ namespace DranoVio.c_WOffices
 					pan_Video.Visible = false;
 					pan_UnVideo.Visible = true;
 				}
+				dr.Close();
 			}
-			dr.Close();
 		}
 
 		//提交修改
