@@ -4,13 +4,13 @@
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class ApplyTests
 {
     public record Site(string? Host, string Per, string Res, string Pub, int Subid);
     public static readonly TheoryData<Site> Sites = new()
         { new(null, "/Person/", "/Resume/", "/Public/", 0), new("city1.localhost", "/c_Person/", "/c_Resume/", "/c_Public/", 1) };
-    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
     static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", ""));
     static string MailTo(string address) => string.Join("\n", Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../.run"), "*.eml", SearchOption.AllDirectories)
         .Select(File.ReadAllText).Where(m => m.Contains("To: <" + address + ">")));
@@ -22,7 +22,7 @@ public class ApplyTests
     {
         var b = new Browser(s.Host);
         if (s.Host != null) await b.Get("/");
-        var user = Tag("ap");
+        var user = Unique("ap");
         await b.Get(s.Res + "Register.aspx");
         await b.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass99", ["txt_Password2"] = "pass99",
             ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
@@ -38,7 +38,7 @@ public class ApplyTests
     // A company of the site with two open jobs that mail each application (the company's own pages belong to area C)
     static (int Comid, string Email, int[] Jobs) Company(Site s)
     {
-        var user = Tag("ac");
+        var user = Unique("ac");
         Db.Rows("Insert Into bst_Company_Account (Username,Password,Email,Subid,CompanyName,UserLevel,JobNum,ResumeNum,RegDate,AutoReplySubject,AutoReplyBody) " +
             "Values (@u,Upper(Md5('pass99')),Concat(@u,'@example.com'),@s,Concat('公司',@u),1,0,0,Now(),'{AppName}: {JobName}','{CompanyName} 已收到')", ("@u", user), ("@s", s.Subid));
         var comid = Convert.ToInt32(Db.Scalar("Select Comid From bst_Company_Account Where Username=@u", ("@u", user)));
@@ -152,7 +152,7 @@ public class ApplyTests
     public async Task Resume_is_sent_out_by_mail(Site s)
     {
         var (b, _, resid, user) = await Person(s);
-        var to = Tag("hr") + "@example.org";
+        var to = Unique("hr") + "@example.org";
         // an unfinished resume cannot be chosen
         Db.Rows("Update bst_Person_Resume Set StateBasic=0 Where Resid=@r", ("@r", resid));
         await b.Get(s.Res + "Res_Resume_OutSend.aspx");
@@ -209,7 +209,7 @@ public class ApplyTests
         Assert.Equal(new object[] { (sbyte)0, "我很能干", 2 }, Db.Rows("Select ShowmeFlag,ShowmeAds,Showmeid From bst_Person_Basic Where Perid=@p", ("@p", perid)).Single());
 
         var (comid, _, jobs) = Company(s);
-        var friend = Tag("fr") + "@example.net";
+        var friend = Unique("fr") + "@example.net";
         await b.Get(s.Per + "Per_ToFriend.aspx?Comid=0&Jobid=0");
         Assert.EndsWith("Error.aspx", b.Url.AbsolutePath);
         await b.Get(s.Per + $"Per_ToFriend.aspx?Comid={comid}&Jobid={jobs[0]}");

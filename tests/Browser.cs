@@ -126,3 +126,15 @@ public static class Db
 
     public static object? Scalar(string sql, params (string Name, object Value)[] args) => Rows(sql, args).FirstOrDefault()?[0];
 }
+
+// What several test files need besides the browser: unique names, a page's text, the site's password hash,
+// and the messages the mail sink stored (MAIL_DIR, else every mail folder under .run)
+public static class Helpers
+{
+    public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
+    public static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
+    public static string Md5(string s) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(s)));
+    public static IEnumerable<string> Mails => Directory.GetFiles(Environment.GetEnvironmentVariable("MAIL_DIR")
+        ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run"), "*.eml", SearchOption.AllDirectories).Select(File.ReadAllText);
+    public static IEnumerable<string> MailsTo(string address) => Mails.Where(m => m.Contains("To: <" + address + ">"));
+}

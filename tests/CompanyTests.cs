@@ -1,10 +1,9 @@
 // C1–C5 company: register, log in/out and user center, account pages, jobs, received resumes and
 // each action on them, on the main site and on the city site (c_* pages).
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class CompanyTests
 {
@@ -13,11 +12,7 @@ public class CompanyTests
     public static readonly TheoryData<Site> Sites = new() {
         new(null, "/Company/", "/Person/", "/Resume/", "/WebOffices/", "/Index.aspx", 0),
         new("city1.localhost", "/c_Company/", "/c_Person/", "/c_Resume/", "/c_WOffices/", "/Index_City.aspx", 1) };
-    static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run/mail");
 
-    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
-    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
     static object? One(string sql, params (string, object)[] args) => Db.Scalar(sql, args);
 
     static async Task<Browser> Open(Site s)
@@ -31,7 +26,7 @@ public class CompanyTests
     static async Task<(Browser B, string User, int Comid)> Register(Site s)
     {
         var b = await Open(s);
-        var user = Tag("c10");
+        var user = Unique("c10");
         await b.Get(s.Com + "Register.aspx");
         await b.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123",
             ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
@@ -76,7 +71,7 @@ public class CompanyTests
         var row = Db.Rows("Select Subid,Password,CompanyName,UserLevel,JobNum,Linkman From bst_Company_Account Where Comid=@c", ("@c", comid))[0];
         Assert.Equal(s.Subid, Convert.ToInt32(row[0]));
         Assert.Equal(new object[] { Md5("pass123"), "Co " + user, 0, 5, "Li Lei" }, [row[1], row[2], Convert.ToInt32(row[3]), Convert.ToInt32(row[4]), row[5]]);
-        Assert.Contains(Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText), m => m.Contains("To: <" + user + "@example.com>") && m.Contains(user));
+        Assert.Contains(MailsTo(user + "@example.com"), m => m.Contains(user));
         Assert.Contains("Co " + user, await b.Get($"/Html/Company/{comid}.html"));   // the company's static page
         Assert.Contains("该用户名已被其他用户使用", await b.Get($"{s.Com}Register_Check.aspx?Type=username&Value={user}"));
         Assert.Contains("您可以使用该邮箱地址", await b.Get($"{s.Com}Register_Check.aspx?Type=email&Value=free{user}@example.com"));
@@ -142,7 +137,7 @@ public class CompanyTests
     public async Task C4_published_job_is_found_updated_closed_and_reported_and_templates_are_kept(Site s)
     {
         var (b, user, comid) = await Register(s);
-        var name = Tag("Job ");
+        var name = Unique("Job ");
         var jobid = await Publish(b, s, name);   // the new company has no department yet
         Assert.Equal(4, Convert.ToInt32(One("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
         Assert.Contains(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
@@ -161,7 +156,7 @@ public class CompanyTests
         await b.Post("btn_Open", new() { ["lit_JobList$ctl00$chk_Jobid"] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
         Assert.Contains(name + " Senior", await b.Get(s.Com + "Com_Job_Report.aspx"));
-        var tpl = Tag("Tpl ");
+        var tpl = Unique("Tpl ");
         await b.Get(s.Com + "Com_Job_TemplateAdd.aspx");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_TemplateName"] = tpl, ["txt_JobName"] = "Tester", ["rbn_JobProperty"] = "1",
             ["txt_Mans"] = "1", ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Tests code" }));
@@ -180,7 +175,7 @@ public class CompanyTests
     // A person with one resume who applies to the job: the rows Res_ToApply writes
     static (int Perid, int Resid, string Name) Apply(int comid, string user, int jobid)
     {
-        var person = Tag("cp");
+        var person = Unique("cp");
         (string, object)[] p = [("@u", person), ("@c", comid), ("@cu", user), ("@j", jobid)];
         Db.Rows("Insert Into bst_Person_Account (Username,Password,Email) Values (@u,Upper(Md5('pass123')),Concat(@u,'@example.com'))", p);
         Db.Rows("Insert Into bst_Person_Basic (Perid,Username,Realname,Sex,Degree,WorkPlaceArea,WorkPlaceCity,BirthDate) " +
@@ -196,7 +191,7 @@ public class CompanyTests
     public async Task C5_received_resume_is_read_invited_kept_downloaded_and_recycled(Site s)
     {
         var (b, user, comid) = await Register(s);
-        var jobid = await Publish(b, s, Tag("Job "));
+        var jobid = await Publish(b, s, Unique("Job "));
         var (perid, resid, name) = Apply(comid, user, jobid);
         (string, object) c = ("@c", comid);
         var mid = One("Select Mid From bst_Company_ResumeAccept Where Comid=@c", c)!;
@@ -211,7 +206,7 @@ public class CompanyTests
         Assert.Equal(1L, One("Select Count(*) From bst_Company_ResumeInterview Where Comid=@c And Perid=@p And Jobid=@j", c, ("@p", perid), ("@j", jobid)));
         Assert.Equal("Room 301", One("Select ChatAddr From bst_Person_Interview Where Comid=@c And Perid=@p", c, ("@p", perid)));
         Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Interview.aspx"));
-        Assert.Contains(Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText), m => m.Contains("To: <" + name[2..] + "@example.com>") && m.Contains("Room 301"));
+        Assert.Contains(MailsTo(name[2..] + "@example.com"), m => m.Contains("Room 301"));
 
         Assert.Contains("收藏成功", await b.Get($"{s.Com}Com_ToFavorite.aspx?Resid={resid}"));
         Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Favorite.aspx"));

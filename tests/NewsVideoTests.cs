@@ -3,11 +3,11 @@
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class NewsVideoTests
 {
     const string City = "city1.localhost";
-    static string Uid(string p) => p + Guid.NewGuid().ToString("N")[..8];
     static string C(string? host) => host == null ? "" : "c_";
     static string Office(string? host) => host == null ? "WebOffices" : "c_WOffices";
     static int Subid(string? host) => host == null ? 0 : 1;
@@ -86,7 +86,7 @@ public class NewsVideoTests
     [InlineData(City, "Public", "Public", 1006, 1044)]
     public async Task News_added_in_back_office_shows_in_its_list_search_and_detail(string? host, string channel, string list, int type, int sub)
     {
-        var title = Uid("新闻");
+        var title = Unique("新闻");
         var a = await Admin(host);
         await a.Get($"/{Office(host)}/Info_Add.aspx");
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = $"{type}", ["hid_TypeSubid"] = $"{sub}", ["txt_Title"] = title,
@@ -108,7 +108,7 @@ public class NewsVideoTests
     [Fact]
     public async Task News_under_a_subcategory_of_another_category_is_refused()
     {
-        var title = Uid("错类");
+        var title = Unique("错类");
         var a = await Admin(null);
         await a.Get("/WebOffices/Info_Add.aspx");
         Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = "1002", ["hid_TypeSubid"] = "1012", ["txt_Title"] = title, ["txt_Content"] = "x", ["chk_Flag"] = "on" }));
@@ -120,7 +120,7 @@ public class NewsVideoTests
     [InlineData(City)]
     public async Task Headhunt_job_applied_for_shows_in_the_back_office_list(string? host)
     {
-        var job = Uid("猎聘");
+        var job = Unique("猎聘");
         var a = await Admin(host);
         await a.Get($"/{Office(host)}/Headhunt_Job_Add.aspx");
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
@@ -134,10 +134,10 @@ public class NewsVideoTests
         Assert.Contains(job + "职责", await Text(anon, $"/Html/HeadhuntJob/{heaid}.html"));
         Assert.Contains("请先登录", await anon.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
 
-        var name = Uid("hp");
+        var name = Unique("hp");
         var p = await Person(host, name);
         Assert.Contains("您没有高级人才简历", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
-        var advid = Advance(name, Uid("高管"));
+        var advid = Advance(name, Unique("高管"));
         Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
         Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
         // a second application within a day counts once
@@ -152,21 +152,21 @@ public class NewsVideoTests
     public async Task Headhunt_persons_are_for_members_and_the_service_is_ordered(string? host)
     {
         var hh = $"/{C(host)}Headhunt/";
-        var person = Uid("hq");
+        var person = Unique("hq");
         await Person(host, person);
-        var real = Uid("人才");
+        var real = Unique("人才");
         var advid = Advance(person, real);
 
-        var plain = await Company(host, Uid("hn"), vip: false);
+        var plain = await Company(host, Unique("hn"), vip: false);
         await plain.Get($"{hh}Person_List.aspx");
         Assert.Contains("Param=2912", plain.Url.Query);
-        var member = await Company(host, Uid("hm"));
+        var member = await Company(host, Unique("hm"));
         Assert.Contains(real, await Text(member, $"{hh}Person_List.aspx"));
         Assert.Contains(real, await Text(member, $"{hh}Person_Search.aspx?WorkPlace=1001"));
         Assert.Contains(real + "的业绩", await Text(member, $"{hh}Person_Detail.aspx?Advid={advid}"));
 
         foreach (var page in new[] { "Person.aspx", "Service_Intro.aspx", "Service_Fee.aspx", "Service_Flow.aspx", "Service_Order.aspx" }) await member.Get(hh + page);
-        var job = Uid("订单");
+        var job = Unique("订单");
         Assert.Contains("订单信息已成功提交", await member.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "1", ["txt_JobDesc"] = "职责", ["txt_Require"] = "要求", ["txt_Linkman"] = "王", ["txt_Phone"] = "123", ["txt_Email"] = "o@example.com" }));
         Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_Order Where JobName=@j And Subid=@s And YearPay='面议'", ("@j", job), ("@s", Subid(host))));
@@ -179,15 +179,15 @@ public class NewsVideoTests
     public async Task Part_time_offers_show_in_the_market_once_passed(string? host)
     {
         var pl = $"/{C(host)}Plurality/";
-        var offer = Uid("兼职");
-        var com = await Company(host, Uid("pc"), vip: false);
+        var offer = Unique("兼职");
+        var com = await Company(host, Unique("pc"), vip: false);
         await com.Get($"/{C(host)}Company/Com_Plurality_Publish.aspx");
         Assert.Contains("操作成功", await com.Post("btn_Submit", new() { ["txt_JobName"] = offer, ["ddl_WorkPlaceArea"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["txt_JobDesc"] = offer + "描述",
             ["ddl_JobType"] = "3", ["rbn_JobProperty"] = "1", ["txt_Linkman"] = "孙", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "p@example.com" }));
         var comPluid = Id("Select Pluid From bst_Company_Plurality Where JobName=@j", ("@j", offer));
         // person offers are published on the city site (a main-site person has no publish page); the main market lists every site's
-        var wish = Uid("求兼职");
-        var per = await Person(City, Uid("pp"));
+        var wish = Unique("求兼职");
+        var per = await Person(City, Unique("pp"));
         await per.Get("/c_Person/Per_Plurality_Publish.aspx");
         Assert.Contains("操作成功", await per.Post("btn_Submit", new() { ["txt_JobName"] = wish, ["ddl_WorkPlaceArea"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["txt_MyDesc"] = wish + "介绍",
             ["ddl_JobType"] = "1", ["rbn_JobProperty"] = "1", ["txt_Linkman"] = "周", ["txt_Phone"] = "010-7654321", ["txt_Email"] = "q@example.com" }));
@@ -236,7 +236,7 @@ public class NewsVideoTests
     public async Task Videos_passed_by_the_back_office_show_in_lists_searches_and_play_pages(string? host)
     {
         var v = $"/{C(host)}Video/";
-        var (cname, pname, tname) = (Uid("vc"), Uid("vp"), Uid("vt"));
+        var (cname, pname, tname) = (Unique("vc"), Unique("vp"), Unique("vt"));
         var com = await Company(host, cname);
         var per = await Person(host, pname);
         var tra = await Account(host, tname, "Train", "Train", "ibn_Submit");
@@ -276,7 +276,7 @@ public class NewsVideoTests
     public async Task Room_log_in_leads_to_the_room_and_its_settings(string? host)
     {
         var v = $"/{C(host)}Video/";
-        var (cname, room) = (Uid("vr"), Uid("房间"));
+        var (cname, room) = (Unique("vr"), Unique("房间"));
         var com = await Company(host, cname);
         var comid = Id("Select Comid From bst_Company_Account Where Username=@u", ("@u", cname));
         // setup: a passed job for the room (job publishing is another area's)
@@ -291,7 +291,7 @@ public class NewsVideoTests
         Assert.Contains(room, await Text(b, $"{v}Room_Search.aspx?Key={HttpUtility.UrlEncode(room)}"));
         Assert.Contains("请先登录", await b.Get($"{v}Room/Index.aspx?Roomid={mid}"));
 
-        var pname = Uid("rp");
+        var pname = Unique("rp");
         var p = await Person(host, pname);
         await p.Get($"{v}Room_Login.aspx?Roomid={mid}");
         Assert.Contains("密码错误", await p.Post("btn_Submit", new() { ["txt_Password"] = "wrong" }));

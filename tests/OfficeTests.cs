@@ -3,6 +3,7 @@
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class OfficeTests
 {
@@ -11,13 +12,10 @@ public class OfficeTests
     public static readonly TheoryData<Site> Sites = new() {
         new(null, "/WebOffices/", "/Company/", "/Resume/", "/Info/", 0),
         new("city1.localhost", "/c_WOffices/", "/c_Company/", "/c_Resume/", "/c_Info/", 1) };
-    static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run/mail");
 
-    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
-    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
     static object? One(string sql, params (string, object)[] args) => Db.Scalar(sql, args);
     static bool Mailed(string to, string subject) =>
-        Directory.GetFiles(MailDir, "*.eml").Select(File.ReadAllText).Any(m => m.Contains("To: <" + to + ">") && m.Contains(subject));
+        MailsTo(to).Any(m => m.Contains(subject));
 
     static async Task<Browser> Open(string? host)
     {
@@ -39,7 +37,7 @@ public class OfficeTests
     static async Task<(Browser B, string User)> Company(Site s)
     {
         var c = await Open(s.Host);
-        var user = Tag("c10");
+        var user = Unique("c10");
         await c.Get(s.Com + "Register.aspx");
         await c.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
         await c.Post("img_Submit", new() { ["txt_CompanyName"] = "Co " + user, ["txt_CompanyMemo"] = "We build", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-5550100",
@@ -88,10 +86,10 @@ public class OfficeTests
     {
         var (_, com) = await Company(s);
         var p = await Open(s.Host);
-        var per = Tag("p8");
+        var per = Unique("p8");
         await p.Get(s.Res + "Register.aspx");
         await p.Post("img_Submit", new() { ["txt_Username"] = per, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = per + "@example.com", ["chk_Agree"] = "on" });
-        var resume = Tag("Res ");
+        var resume = Unique("Res ");
         await p.Get(s.Res + "Res_Create_Resume.aspx");
         await p.Post("btn_Submit", new() { ["txt_ResumeName"] = resume, ["rbn_LanguageSign"] = "1", ["rbn_VisitState"] = "1" });
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Company_Account Where Username=@u", ("@u", com))));
@@ -114,7 +112,7 @@ public class OfficeTests
         {
             await a.Get(s.Off + list + ".aspx");
             await a.Post(button, new() { [Box(a, user)] = "on" });
-            var subject = Tag("Notice ");
+            var subject = Unique("Notice ");
             await a.Post("btn_Send", new() { ["txt_Subject"] = subject, ["txt_Body"] = "Hello from the office" });
             Assert.True(Mailed(user + "@example.com", subject));
         }
@@ -147,7 +145,7 @@ public class OfficeTests
         c = await Open(s.Host);
         await c.Get(s.Com + "Login.aspx");
         await c.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
-        var job = Tag("Job ");
+        var job = Unique("Job ");
         await c.Get(s.Com + "Com_Job_Publish.aspx");
         await c.Post("btn_Submit", new() { ["txt_JobName"] = job, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["txt_ValidityDays"] = "30",
             ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" });
@@ -167,7 +165,7 @@ public class OfficeTests
     public async Task J6_news_needs_a_subtype_then_shows_on_the_sites_news_page_and_can_be_commended(Site s)
     {
         var a = await Admin(s);
-        var title = Tag("News ");
+        var title = Unique("News ");
         await a.Get(s.Off + "Info_Add.aspx");
         Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "", ["txt_Content"] = "Body" }));
         Assert.Null(One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title)));
@@ -186,7 +184,7 @@ public class OfficeTests
     public async Task J7_a_headhunt_job_added_in_the_office_shows_on_that_sites_headhunt_page(Site s)
     {
         var a = await Admin(s);
-        var job = Tag("HH ");
+        var job = Unique("HH ");
         await a.Get(s.Off + "Headhunt_Job_Add.aspx");
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = "HH Co", ["txt_Mans"] = "2", ["txt_YearPay"] = "30",
             ["txt_JobDesc"] = "Leads", ["txt_Require"] = "Years", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1", ["txt_Email"] = "hh@example.com", ["hid_WorkPlaceCity"] = "1101" }));
@@ -198,7 +196,7 @@ public class OfficeTests
     [Theory, MemberData(nameof(Sites))]
     public async Task J7_a_persons_part_time_post_opens_in_the_office_with_its_values_and_an_edit_is_saved(Site s)
     {
-        var user = Tag("pp");
+        var user = Unique("pp");
         Db.Rows("Insert Into bst_Person_Plurality (Perid,Username,JobName,WorkPlace,MyDesc,Treatment,JobType,ValidityDays,JobProperty,Linkman,Phone,Email,Flag) " +
             "Values (0,@u,@u,'1001-1101','Weekends','面议',2,7,1,'Zhang','13800000000','p@example.com',1)", ("@u", user));
         var pluid = One("Select Pluid From bst_Person_Plurality Where Username=@u", ("@u", user))!;
@@ -216,12 +214,12 @@ public class OfficeTests
         var a = await Admin(s);
         foreach (var kind in new[] { "Link", "Friend" })
         {
-            var name = Tag(kind);
+            var name = Unique(kind);
             await a.Get(s.Off + "Other_" + kind + "_Update.aspx");
             await a.Post("btn_Submit", new() { ["txt_LinkName"] = name, ["txt_WebUrl"] = "http://127.0.0.1/", ["txt_OrderNum"] = "1", ["ddl_Flag"] = "1" });
             Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_FriendLink Where LinkName=@n", ("@n", name))));
             Assert.True(await Listed(a, s.Off + "Other_" + kind + ".aspx", name));
-            var ad = Tag("Ad");
+            var ad = Unique("Ad");
         var form = new Dictionary<string, string> { ["txt_AdName"] = ad, ["ddl_Pageid"] = "1", ["txt_AdUrl"] = "http://127.0.0.1/", ["txt_AdWidth"] = "100", ["txt_AdHeight"] = "50",
             ["txt_AdFile"] = ad + ".gif", ["txt_BeginDate"] = "2026-12-01", ["txt_EndDate"] = "2026-11-01", ["txt_Orderid"] = "1" };
         await a.Get(s.Off + "Other_Ads_Update.aspx");
@@ -251,7 +249,7 @@ public class OfficeTests
     public async Task J2_a_new_trade_is_listed()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
-        var trade = Tag("Trade");
+        var trade = Unique("Trade");
         await a.Get("/WebOffices/System_Trade_Update.aspx");
         await a.Post("btn_Submit", new() { ["txt_cnName"] = trade, ["txt_enName"] = trade, ["txt_Orderid"] = "99" });
         Assert.True(await Listed(a, "/WebOffices/System_Trade.aspx", trade));
@@ -262,7 +260,7 @@ public class OfficeTests
     public async Task J11_collection_reads_a_served_page_into_the_news_once(Site s)
     {
         var id = Random.Shared.Next(100000000, 999999999);
-        var title = Tag("Collected ");
+        var title = Unique("Collected ");
         var dir = Path.Combine(AppContext.BaseDirectory, "../../../../src/UpLoadFiles/Collection");
         Directory.CreateDirectory(dir);
         var page = Path.Combine(dir, $"Article({id}).html");
@@ -288,7 +286,7 @@ public class OfficeTests
     {
         var site = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(site);
-        var user = Tag("adm");
+        var user = Unique("adm");
         await a.Get("/WebOffices/Security_Update.aspx");
         await a.Post("btn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pw1234", ["ddl_Flag"] = "1" });
         var secid = One("Select Secid From bst_Security_Manage Where Username=@u", ("@u", user));
@@ -314,7 +312,7 @@ public class OfficeTests
     public async Task J10_a_new_city_site_opens_at_its_domain_and_on_the_login_city_list_and_a_taken_domain_is_refused()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
-        var name = Tag("cz");
+        var name = Unique("cz");
         var form = new Dictionary<string, string> { ["txt_cnName"] = "City " + name, ["txt_enName"] = name, ["txt_SupperName"] = "cadmin", ["txt_Password"] = "cpw123",
             ["txt_LogoUrl"] = "logo.gif", ["ddl_Flag"] = "1", ["txt_Orderid"] = "9", ["txt_DomainName"] = name + ".localhost" };
         await a.Get("/WebOffices/Web_Manage_Add.aspx");
@@ -335,7 +333,7 @@ public class OfficeTests
     public async Task K2_html_update_writes_a_static_news_page_that_opens()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
-        var title = Tag("Static ");
+        var title = Unique("Static ");
         await a.Get("/WebOffices/Info_Add.aspx");
         await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Static body", ["chk_Flag"] = "on" });
         var nid = One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title))!.ToString();

@@ -1,15 +1,12 @@
 // B1–B8 job seeker: register, log in/out, account, create and edit resumes, resume settings,
 // job search and browse, each on the main site and on the city site (c_* pages).
-using System.Security.Cryptography;
-using System.Text;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class PersonTests
 {
     const string CityHost = "city1.localhost";
-    static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
     static string Person(bool city) => city ? "/c_Person/" : "/Person/";
     static string Resume(bool city) => city ? "/c_Resume/" : "/Resume/";
 
@@ -45,8 +42,7 @@ public class PersonTests
         return Convert.ToInt32(Db.Scalar("Select Resid From bst_Person_Resume Where ResumeName=@n", ("@n", name)));
     }
 
-    static string? MailTo(string address) => Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../.run"), "*.eml", SearchOption.AllDirectories)
-        .Select(File.ReadAllText).FirstOrDefault(m => m.Contains("To: <" + address + ">"));
+    static string? MailTo(string address) => MailsTo(address).FirstOrDefault();
 
     [Theory, InlineData(false), InlineData(true)]
     public async Task Register_creates_pending_account_sends_welcome_mail_and_refuses_a_taken_name(bool city)

@@ -1,17 +1,13 @@
 // A3 public utilities (get password, upload, user agreement, error page, ReadClick), A4 about pages and
 // feedback, A5 the company's map page, and the shared header, footer and login boxes, on the main site
 // and on the city site (c_Public/, C_About/, C_Controls/).
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class PublicTests
 {
-    static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
-    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
     static string Pub(bool city) => city ? "/c_Public/" : "/Public/";
     static string About(bool city) => city ? "/C_About/" : "/About/";
 
@@ -22,8 +18,7 @@ public class PublicTests
         return b;
     }
 
-    static string? MailTo(string address) => Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../.run"), "*.eml", SearchOption.AllDirectories)
-        .Select(File.ReadAllText).FirstOrDefault(m => m.Contains("To: <" + address + ">"));
+    static string? MailTo(string address) => MailsTo(address).FirstOrDefault();
 
     // A person account made for the test, approved, with password pass123
     static string NewPerson(bool city)

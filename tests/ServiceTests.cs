@@ -3,6 +3,7 @@
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class ServiceTests
 {
@@ -11,15 +12,13 @@ public class ServiceTests
     public record Site(string Host, string Com, string Res, int Subid);
     static readonly Site Main = new("localhost", "/Company/", "/Resume/", 0);
     public static readonly TheoryData<Site> Sites = new() { Main, new("city1.localhost", "/c_Company/", "/c_Resume/", 1) };
-    static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(AppContext.BaseDirectory, "../../../../.run/mail");
     const string All = "11,12,13,14,15,16,17,18,19,20,21,22,23,24";
 
-    static string Tag(string prefix) => prefix + Guid.NewGuid().ToString("N")[..10];
 
     // A company of the site, logged in through its login page
     static async Task<(Browser B, int Comid)> Company(Site s, string setting = All)
     {
-        var user = Tag("sc");
+        var user = Unique("sc");
         Db.Rows("Insert Into bst_Company_Account (Username,Password,Email,Subid,CompanyName,UserLevel,UserSetting,BeginDate,EndDate,JobNum,ResumeNum,JobTotal,ResumeTotal,Linkman,Phone) " +
             "Values (@u,Upper(Md5('pass11')),Concat(@u,'@example.com'),@s,@u,0,@set,Now(),Date_Add(Now(),Interval 1 Year),5,10,5,10,'Li','010-1234567')",
             ("@u", user), ("@s", s.Subid), ("@set", setting));
@@ -34,7 +33,7 @@ public class ServiceTests
     // A person of the given site with one open resume (software engineer in Beijing Haidian) and a showcase
     static (int Perid, int Resid, string Name) Resume(int subid, string tag)
     {
-        var user = Tag("sp");
+        var user = Unique("sp");
         (string, object)[] p = [("@u", user), ("@s", subid), ("@t", tag)];
         Db.Rows("Insert Into bst_Person_Account (Username,Password,Email,Subid) Values (@u,Upper(Md5('pass11')),Concat(@u,'@example.com'),@s)", p);
         Db.Rows("Insert Into bst_Person_Basic (Perid,Username,Realname,Sex,Degree,WorkPlaceArea,WorkPlaceCity,BirthDate,ShowmeFlag,ShowmeAds,ShowmeDate,ShowmeEndDate) " +
@@ -50,7 +49,7 @@ public class ServiceTests
     [Theory, MemberData(nameof(Sites))]
     public async Task C6_resume_search_finds_the_sites_resumes_and_opens_them(Site s)
     {
-        var tag = Tag("rk");
+        var tag = Unique("rk");
         var main = Resume(0, tag);
         var city = Resume(1, tag);
         var (b, _) = await Company(s);
@@ -140,7 +139,7 @@ public class ServiceTests
     public async Task C8_company_publishes_and_updates_part_time_work(Site s)
     {
         var (b, comid) = await Company(s);
-        var name = Tag("pt");
+        var name = Unique("pt");
         await b.Get(s.Com + "Com_Plurality_Publish.aspx");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name, ["ddl_JobType"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["rbn_JobProperty"] = "1", ["txt_JobDesc"] = "weekend", ["txt_Email"] = "pt@example.com" }));
@@ -157,7 +156,7 @@ public class ServiceTests
     public async Task C9_company_opens_a_video_room_and_invites_resumes(Site s)
     {
         var (b, comid) = await Company(s);
-        var person = Resume(s.Subid, Tag("vk"));
+        var person = Resume(s.Subid, Unique("vk"));
         Db.Rows("Insert Into bst_Company_Job (Comid,Username,JobName,JobFlag,ValidityDays,CreateDate,UpdateDate) Select Comid,Username,'Video job',1,30,Now(),Now() From bst_Company_Account Where Comid=@c", ("@c", comid));
         var form = await b.Get(s.Com + "Com_Video_Room.aspx");
         var today = DateTime.Today;
@@ -172,14 +171,14 @@ public class ServiceTests
         Assert.Equal("Come to Room1", Db.Scalar("Select ChatDesc From bst_Person_VideoInterview Where Comid=@c And Resid=@r", ("@c", comid), ("@r", person.Resid)));
         Assert.Equal(1L, Db.Scalar("Select Count(*) From bst_Company_VideoInterview Where Comid=@c And Resid=@r", ("@c", comid), ("@r", person.Resid)));
         Assert.Contains(person.Name, await b.Get(s.Com + "Com_Video_Invite.aspx"));
-        Assert.Contains(Directory.GetFiles(MailDir), f => File.ReadAllText(f).Contains(person.Name[2..] + "@example.com"));
+        Assert.Contains(Mails, m => m.Contains(person.Name[2..] + "@example.com"));
     }
 
     [Theory, MemberData(nameof(Sites))]
     public async Task C10_saved_search_is_bespoken_to_the_resume_agent_and_quit(Site s)
     {
         var (b, comid) = await Company(s);
-        var name = Tag("sr");
+        var name = Unique("sr");
         var form = await b.Get(s.Com + "Com_Searcher_Add.aspx");
         var fields = new Dictionary<string, string> { ["txt_SearchName"] = name, ["hid_JobTypeSub"] = "1101", ["hid_WishWorkPlaceCity"] = "1001", ["rbn_AgentFlag"] = "1", ["txt_AcceptMail"] = "" };
         Assert.Contains("请输入接收邮件地址", await b.Post("btn_Submit", fields));
@@ -200,7 +199,7 @@ public class ServiceTests
     [Theory, MemberData(nameof(Sites))]
     public async Task C11_showcases_list_and_search_persons(Site s)
     {
-        var tag = Tag("sm");
+        var tag = Unique("sm");
         var person = Resume(s.Subid, tag);
         var (b, _) = await Company(s);
         Assert.Contains(person.Name, await b.Get(s.Com + "Showme.aspx"));

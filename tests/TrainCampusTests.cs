@@ -2,12 +2,11 @@
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
+using static Helpers;
 
 public class TrainCampusTests
 {
-    static string Uid(string p) => p + Guid.NewGuid().ToString("N")[..8];
     static string Id(string sql, string name) => Db.Scalar(sql, ("@n", name))!.ToString()!;
-    static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " "));
     static string Field(Browser b, string end) => Regex.Match(b.Html, @"name=""([^""]*" + Regex.Escape(end) + @")""").Groups[1].Value;
 
     // A visitor comes in through the home page (the city home keeps the city in the session)
@@ -56,7 +55,7 @@ public class TrainCampusTests
     static async Task<(Browser b, string user, string traid, string T)> Institution(bool city)
     {
         var b = await Visitor(city);
-        string user = Uid("tr"), T = city ? "/c_Train/" : "/Train/";
+        string user = Unique("tr"), T = city ? "/c_Train/" : "/Train/";
         await Register(b, city ? "c_Train" : "Train", user, "txt_TrainName", user + "培训学校");
         return (b, user, Id("Select Traid From bst_Train_Account Where Username=@n", user), T);
     }
@@ -64,7 +63,7 @@ public class TrainCampusTests
     static async Task<(Browser b, string user, string camid, string C)> School(bool city)
     {
         var b = await Visitor(city);
-        string user = Uid("ca"), C = city ? "/c_Campus/" : "/Campus/";
+        string user = Unique("ca"), C = city ? "/c_Campus/" : "/Campus/";
         await Register(b, city ? "c_Campus" : "Campus", user, "txt_SchoolName", user + "大学");
         return (b, user, Id("Select Camid From bst_Campus_Account Where Username=@n", user), C);
     }
@@ -79,7 +78,7 @@ public class TrainCampusTests
 
         var other = await Visitor(city);   // the same name again
         await other.Get(T + "Register.aspx");
-        Assert.Contains("该用户名已经被注册", await other.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "x12345", ["txt_Password2"] = "x12345", ["txt_Email"] = Uid("m") + "@x.com", ["chk_Agree"] = "on" }));
+        Assert.Contains("该用户名已经被注册", await other.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "x12345", ["txt_Password2"] = "x12345", ["txt_Email"] = Unique("m") + "@x.com", ["chk_Agree"] = "on" }));
 
         await b.Get(T + "Tra_Account_Basic.aspx");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_TrainName"] = user + "新名", ["hid_LocusCity"] = "1102" }));
@@ -137,7 +136,7 @@ public class TrainCampusTests
     public async Task Job_seekers_application_to_a_lesson_shows_in_the_institutions_list(bool city)
     {
         var (b, user, traid, T) = await Institution(city);
-        string lesson = user + "课程", person = Uid("pe");
+        string lesson = user + "课程", person = Unique("pe");
         await Lesson(b, T, lesson);
         var mid = Id("Select Mid From bst_Train_Lesson Where LessonName=@n", lesson);
 
@@ -255,7 +254,7 @@ public class TrainCampusTests
     public async Task Campus_job_search_finds_a_job_a_company_published(bool city)
     {
         var b = await Visitor(city);
-        string user = Uid("co"), job = user + "校招", Co = city ? "/c_Company/" : "/Company/";
+        string user = Unique("co"), job = user + "校招", Co = city ? "/c_Company/" : "/Company/";
         await Register(b, Co.Trim('/'), user, "txt_CompanyName", user + "公司");
         await b.Get(Co + "Com_Department.aspx");
         await b.Post("btn_Submit", new() { ["txt_DeName"] = "人事部", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "d@x.com" });
