@@ -6,7 +6,7 @@
 <uc1:Header_Headhunt_Index id="uc_Header_Headhunt_Index" runat="server"/>
 <div><%= pub_WebDomain %> <%= pub_Subid %></div>
 <asp:DataList id="lit_Contact" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Phone") %> <%# DataBinder.Eval(Container.DataItem, "Fax") %> <%# DataBinder.Eval(Container.DataItem, "Email") %></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_Job_New" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Heaid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Job_New" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Heaid") %> <a href='Job_Detail.aspx?Heaid=<%# DataBinder.Eval(Container.DataItem, "Heaid") %>'><%# DataBinder.Eval(Container.DataItem, "JobName") %></a> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_ServiceDesc" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Headhunt_Flow") %></ItemTemplate></asp:DataList>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
