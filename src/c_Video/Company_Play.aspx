@@ -8,6 +8,6 @@
 <uc2:Login_Video_Company id="uc_Login_Video_Company" runat="server"/>
 <div><%= pub_Subid %> <%= pub_WebDomain %> <%= pub_WebUrl %> <%= pub_Comid %> <%= pub_CompanyName %> <%= pub_VideoUrl %></div>
 <asp:DataList id="lit_Video_Play" runat="server"><ItemTemplate></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_JobList" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_JobList" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <a href='../c_Company/Browse/JobDetail.aspx?Comid=<%# DataBinder.Eval(Container.DataItem, "Comid") %>&amp;Jobid=<%# DataBinder.Eval(Container.DataItem, "Jobid") %>'><%# DataBinder.Eval(Container.DataItem, "JobName") %></a> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %></ItemTemplate></asp:DataList>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
