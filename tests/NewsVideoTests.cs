@@ -20,7 +20,6 @@ public class NewsVideoTests
         return b;
     }
 
-    static async Task<string> Text(Browser b, string path) => HttpUtility.HtmlDecode(await b.Get(path));
 
     static async Task<Browser> Admin(string? host)
     {
@@ -71,13 +70,30 @@ public class NewsVideoTests
         return b.Post(button, new() { [name] = "on" });
     }
 
+    // Clicks a search button: its onclick builds the address from the form's fields, as the browser's script does
+    // (values names the fields; a list not named keeps its first item, 0 不限)
+    static Task<string> Search(Browser b, string button, Dictionary<string, string> values)
+    {
+        var script = HttpUtility.HtmlDecode(Regex.Match(b.Html, $@"id=""{button}""[^>]*onclick=""location.href=([^""]*)""").Groups[1].Value);
+        Assert.NotEmpty(script);
+        script = Regex.Replace(script, @"(?:encodeURIComponent\()?document\.Form1\.(\w+)\.value\)?", m => "'" + Uri.EscapeDataString(values.GetValueOrDefault(m.Groups[1].Value, "0")) + "'");
+        return b.Get(string.Concat(Regex.Matches(script, "'([^']*)'").Select(m => m.Groups[1].Value)));
+    }
+
+    // Follows the paged list's Next link until a link matches, then clicks it
+    static async Task<string> Find(Browser b, string pattern)
+    {
+        while (!Regex.IsMatch(b.Html, $@"href=[""'][^""']*{pattern.TrimEnd('$')}[""']")) await b.Follow("^Next$");
+        return await b.Follow(pattern);
+    }
+
     [Theory]
     [InlineData(null, "Employment", "Employment_List", 1001, 1012)]
     [InlineData(null, "Hr", "Hr_List", 1002, 1020)]
     [InlineData(null, "Train", "Train_List", 1003, 1029)]
     [InlineData(null, "Campus", "Campus_List", 1004, 1036)]
     [InlineData(null, "Headhunt", "Headhunt_List", 1005, 1046)]
-    [InlineData(null, "Public", "Public", 1006, 1043)]
+    [InlineData(null, "Public", "Public", 1006, 1044)]
     [InlineData(City, "Employment", "Employment_List", 1001, 1013)]
     [InlineData(City, "Hr", "Hr_List", 1002, 1021)]
     [InlineData(City, "Train", "Train_List", 1003, 1030)]
@@ -93,16 +109,18 @@ public class NewsVideoTests
             ["txt_Content"] = title + "正文", ["txt_Author"] = "编辑甲", ["chk_Flag"] = "on" }));
         var nid = Id("Select Nid From bst_Information_Base Where Title=@t And Subid=@s And Typeid=@ty And TypeSubid=@sub", ("@t", title), ("@s", Subid(host)), ("@ty", type), ("@sub", sub));
 
+        // the channel's index, its box of the subcategory (public news: the 招聘信息 box of any channel), the item
         var b = await Open(host);
         var info = $"/{C(host)}Info/";
-        if (channel != "Public") Assert.Contains(title, await Text(b, $"{info}{channel}.aspx"));
-        Assert.Contains(title, await Text(b, $"{info}{list}.aspx?Classid={sub}"));
-        Assert.Contains(title, await Text(b, $"{info}{channel}_Search.aspx?Classid={sub}&Key={HttpUtility.UrlEncode(title[2..])}"));
-        Assert.DoesNotContain(title, await Text(b, $"{info}{channel}_Search.aspx?Key=nothing{nid}"));
-        Assert.Contains(title + "正文", await Text(b, $"{info}{channel}_Detail.aspx?Newid={nid}"));
+        var index = Text(await b.Get($"{info}{(channel == "Public" ? "Employment" : channel)}.aspx"));
+        if (channel != "Public") Assert.Contains(title, index);
+        await b.Follow($@"{list}\.aspx\?Classid={sub}$");
+        Assert.Contains(title + "正文", Text(await b.Follow($@"{channel}_Detail\.aspx\?Newid={nid}$")));
+        Assert.Contains(title, Text(await Search(b, "btn_Search", new() { ["ddl_Classid"] = $"{sub}", ["Key"] = title[2..] })));
+        Assert.DoesNotContain(title, Text(await Search(b, "btn_Search", new() { ["Key"] = $"nothing{nid}" })));
         await b.Get($"{info}Info_Detail.aspx?Nid={nid}");
         Assert.EndsWith($"/{channel}_Detail.aspx", b.Url.AbsolutePath);
-        Assert.Contains(title + "正文", await Text(b, $"/Html/Info/{nid}.html"));
+        Assert.Contains(title + "正文", Text(await b.Get($"/Html/Info/{nid}.html")));
     }
 
     [Fact]
@@ -126,24 +144,30 @@ public class NewsVideoTests
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "2", ["txt_YearPay"] = "50万", ["txt_JobDesc"] = job + "职责", ["txt_Require"] = "十年", ["txt_Email"] = "hh@example.com" }));
         var heaid = Id("Select Heaid From bst_Headhunt_Job Where JobName=@j And Subid=@s", ("@j", job), ("@s", Subid(host)));
+        Assert.Contains(job + "职责", Text(await a.Get($"/Html/HeadhuntJob/{heaid}.html")));
 
+        // a visitor: the area's index, its job list, the job, the search box; applying asks for a login
         var hh = $"/{C(host)}Headhunt/";
+        var detail = $@"Job_Detail\.aspx\?Heaid={heaid}$";
         var anon = await Open(host);
-        foreach (var page in new[] { "Index.aspx", "Job.aspx", "Job_List.aspx", $"Job_Search.aspx?Key={HttpUtility.UrlEncode(job)}", $"Job_Detail.aspx?Heaid={heaid}" })
-            Assert.Contains(job, await Text(anon, hh + page));
-        Assert.Contains(job + "职责", await Text(anon, $"/Html/HeadhuntJob/{heaid}.html"));
-        Assert.Contains("请先登录", await anon.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        Assert.Contains(job, Text(await anon.Get(hh + "Index.aspx")));
+        await anon.Follow("Job_List");
+        Assert.Contains(job, Text(await Search(anon, "btn_SearchJob", new() { ["Key"] = job })));
+        Assert.Contains(job + "职责", Text(await anon.Follow(detail)));
+        Assert.Contains("请先登录", await anon.Follow("Job_Apply"));
 
+        // a person applies from the job's page: without an advance resume first (refused), then twice
         var name = Unique("hp");
         var p = await Person(host, name);
-        Assert.Contains("您没有高级人才简历", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        async Task<string> Apply() { await p.Get(hh + "Index.aspx"); await p.Follow(detail); return await p.Follow("Job_Apply"); }
+        Assert.Contains("您没有高级人才简历", await Apply());
         var advid = Advance(name, Unique("高管"));
-        Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
-        Assert.Contains("猎聘职位申请成功", await p.Get($"{hh}Job_Apply.aspx?Heaid={heaid}"));
+        Assert.Contains("猎聘职位申请成功", await Apply());
+        Assert.Contains("猎聘职位申请成功", await Apply());
         // a second application within a day counts once
         Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_JobApply Where Heaid=@h And Advid=@a And ApplyClick=1", ("@h", heaid), ("@a", advid)));
         Assert.Equal(1, Id("Select SendNum From bst_Headhunt_Job Where Heaid=@h", ("@h", heaid)));
-        Assert.Contains(name, await Text(a, $"/{Office(host)}/Headhunt_Job_AppList.aspx?Heaid={heaid}"));
+        Assert.Contains(name, Text(await a.Get($"/{Office(host)}/Headhunt_Job_AppList.aspx?Heaid={heaid}")));
     }
 
     [Theory]
@@ -158,19 +182,22 @@ public class NewsVideoTests
         var advid = Advance(person, real);
 
         var plain = await Company(host, Unique("hn"), vip: false);
-        await plain.Get($"{hh}Person_List.aspx");
+        await plain.Get(hh + "Index.aspx");
+        await plain.Follow("Person_List");
         Assert.Contains("Param=2912", plain.Url.Query);
         var member = await Company(host, Unique("hm"));
-        Assert.Contains(real, await Text(member, $"{hh}Person_List.aspx"));
-        Assert.Contains(real, await Text(member, $"{hh}Person_Search.aspx?WorkPlace=1001"));
-        Assert.Contains(real + "的业绩", await Text(member, $"{hh}Person_Detail.aspx?Advid={advid}"));
+        await member.Get(hh + "Index.aspx");
+        Assert.Contains(real, Text(await member.Follow("Person_List")));
+        Assert.Contains(real, Text(await Search(member, "btn_SearchPerson", new() { ["ddl_WorkPlace"] = "1001", ["Key"] = "" })));
+        Assert.Contains(real + "的业绩", Text(await member.Follow($@"Person_Detail\.aspx\?Advid={advid}$")));
 
+        // the service pages are named by no link of the code: the order page is the job's start
         foreach (var page in new[] { "Person.aspx", "Service_Intro.aspx", "Service_Fee.aspx", "Service_Flow.aspx", "Service_Order.aspx" }) await member.Get(hh + page);
         var job = Unique("订单");
         Assert.Contains("订单信息已成功提交", await member.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "1", ["txt_JobDesc"] = "职责", ["txt_Require"] = "要求", ["txt_Linkman"] = "王", ["txt_Phone"] = "123", ["txt_Email"] = "o@example.com" }));
         Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_Order Where JobName=@j And Subid=@s And YearPay='面议'", ("@j", job), ("@s", Subid(host))));
-        Assert.Contains(job, await Text(await Admin(host), $"/{Office(host)}/Headhunt_Order.aspx"));
+        Assert.Contains(job, Text(await (await Admin(host)).Get($"/{Office(host)}/Headhunt_Order.aspx")));
     }
 
     [Theory]
@@ -194,7 +221,8 @@ public class NewsVideoTests
         var perPluid = Id("Select Pluid From bst_Person_Plurality Where JobName=@j", ("@j", wish));
 
         var b = await Open(host);
-        Assert.DoesNotContain(offer, await Text(b, $"{pl}Person_List.aspx"));
+        await b.Get(pl + "Person.aspx");
+        Assert.DoesNotContain(offer, Text(await b.Follow("Person_List")));
         await b.Get($"{pl}Person_Detail.aspx?Pluid={comPluid}");
         Assert.Contains("Error.aspx", b.Url.AbsolutePath);
 
@@ -205,11 +233,16 @@ public class NewsVideoTests
         await Tick(a, wish, "chk_Pluid", "btn_Flag");
         Assert.Equal(1, Id("Select JobFlag From bst_Company_Plurality Where Pluid=@p", ("@p", comPluid)));
 
-        foreach (var page in new[] { "Person.aspx", "Person_List.aspx", $"Person_Search.aspx?Key={HttpUtility.UrlEncode(offer)}", $"Person_Detail.aspx?Pluid={comPluid}" })
-            Assert.Contains(offer, await Text(b, pl + page));
-        foreach (var page in new[] { "Company.aspx", "Company_List.aspx", $"Company_Search.aspx?Key={HttpUtility.UrlEncode(wish)}", $"Company_Detail.aspx?Pluid={perPluid}" })
-            Assert.Contains(wish, await Text(b, pl + page));
-        Assert.DoesNotContain(offer, await Text(b, $"{pl}Person_Search.aspx?Key=nothing{comPluid}"));
+        // the market's pages for persons (company offers) and for companies (person offers): index, list, search box, offer
+        foreach (var (side, name, pluid, desc) in new[] { ("Person", offer, comPluid, offer + "描述"), ("Company", wish, perPluid, wish + "介绍") })
+        {
+            await b.Get($"{pl}{side}.aspx");
+            Assert.Contains(name, Text(await b.Follow($"{side}_List")));
+            Assert.Contains(name, Text(await Search(b, "btn_Search", new() { ["txt_Key"] = name })));
+            Assert.DoesNotContain(name, Text(await Search(b, "btn_Search", new() { ["txt_Key"] = "nothing" + name })));
+            await Search(b, "btn_Search", new() { ["txt_Key"] = name });
+            Assert.Contains(desc, Text(await b.Follow($@"{side}_Detail\.aspx\?Pluid={pluid}$")));
+        }
     }
 
     // Uploads a video by address, then passes it in the back office's manage page
@@ -220,14 +253,6 @@ public class NewsVideoTests
         await admin.Get(manage);
         Assert.Contains("操作成功", await admin.Post("btn_Submit", new() { ["ddl_VideoFlag"] = "1", ["txt_VideoDate"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"),
             ["txt_VideoEndDate"] = DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"), ["rbl_VideoState"] = "1" }));
-    }
-
-    // Whether a paged list shows the text on one of its first pages
-    static async Task<bool> Listed(Browser b, string list, string text)
-    {
-        for (var page = 1; page <= 20; page++)
-            if ((await Text(b, $"{list}?PageNo={page}")).Contains(text)) return true;
-        return false;
     }
 
     [Theory]
@@ -260,13 +285,16 @@ public class NewsVideoTests
         await Video(tra, a, $"/{C(host)}Train/Tra_Video_Upload.aspx", $"{o}Video_Train_Manage.aspx?Traid={traid}&Username={tname}", $"http://127.0.0.1/{tname}.flv");
         Assert.Equal(1, Id("Select VideoFlag From bst_Company_Account Where Comid=@c", ("@c", comid)));
 
+        // the video area's index, the kind's list (paged), the search box, the play page
         foreach (var (kind, name, play) in new[] { ("Company", cname, $"Comid={comid}"), ("Person", pname, $"Perid={perid}"), ("Train", tname, $"Traid={traid}") })
         {
-            await b.Get($"{v}{kind}.aspx");    // shows the newest few only
-            Assert.True(await Listed(b, $"{v}{kind}_List.aspx", name));
-            Assert.Contains(name, await Text(b, $"{v}{kind}_Search.aspx?Key={name}"));
-            Assert.Contains($"http://127.0.0.1/{name}.flv", await Text(b, $"{v}{kind}_Play.aspx?{play}"));
-            Assert.DoesNotContain(name, await Text(b, $"{v}{kind}_Search.aspx?Key=nothing"));
+            await b.Get(v + "Index.aspx");
+            await b.Follow($"{kind}_List");
+            Assert.Contains(name, Text(await Search(b, "btn_Search", new() { ["Key"] = name })));
+            Assert.DoesNotContain(name, Text(await Search(b, "btn_Search", new() { ["Key"] = "nothing" })));
+            await b.Get(v + "Index.aspx");
+            await b.Follow($"{kind}_List");
+            Assert.Contains($"http://127.0.0.1/{name}.flv", Text(await Find(b, $@"{kind}_Play\.aspx\?{play}$")));
         }
     }
 
@@ -285,18 +313,24 @@ public class NewsVideoTests
         Assert.Contains("创建成功", await com.Post("btn_Submit", new() { ["txt_Roomname"] = room, ["txt_Password"] = "rm123",
             ["txt_BeginDate"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), ["txt_EndDate"] = DateTime.Today.AddDays(2).ToString("yyyy-MM-dd") }));
         var mid = Id("Select Mid From bst_Video_Room Where RoomName=@r", ("@r", room));
+        var login = $@"Room_Login\.aspx\?Roomid={mid}$";
 
         var b = await Open(host);
-        Assert.Contains(room, await Text(b, $"{v}Room_List.aspx"));
-        Assert.Contains(room, await Text(b, $"{v}Room_Search.aspx?Key={HttpUtility.UrlEncode(room)}"));
+        await b.Get(v + "Index.aspx");
+        await b.Follow("Room_List");
+        Assert.Contains(room, Text(await Search(b, "btn_Search", new() { ["Key"] = room })));
+        Assert.Contains("请先登录", await b.Follow(login));
         Assert.Contains("请先登录", await b.Get($"{v}Room/Index.aspx?Roomid={mid}"));
 
+        // a person: the room list, the room's log in, a wrong password once, then the right one
         var pname = Unique("rp");
         var p = await Person(host, pname);
-        await p.Get($"{v}Room_Login.aspx?Roomid={mid}");
+        await p.Get(v + "Index.aspx");
+        await p.Follow("Room_List");
+        await Find(p, login);
         Assert.Contains("密码错误", await p.Post("btn_Submit", new() { ["txt_Password"] = "wrong" }));
-        await p.Get($"{v}Room_Login.aspx?Roomid={mid}");
-        var page = HttpUtility.HtmlDecode(await p.Post("btn_Submit", new() { ["txt_Password"] = "rm123" }));
+        await p.Get(p.Url.PathAndQuery);    // the page's script goes back to the log in form
+        var page = Text(await p.Post("btn_Submit", new() { ["txt_Password"] = "rm123" }));
         Assert.EndsWith("/Room/Index.aspx", p.Url.AbsolutePath);
         Assert.Contains(room, page);
         Assert.Contains(cname + "公司", page);
