@@ -508,14 +508,15 @@ BEGIN
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Person_ResumeSearch $$
+-- Type and place 1000 (不限, the search form's first item) match any.
 CREATE PROCEDURE bsp_Offices_Person_ResumeSearch(IN `JobType` VARCHAR(60), IN `WishWorkPlace` VARCHAR(60), IN `Trade` VARCHAR(60), IN `JobProperty` INT, IN `Degree` INT, IN `WorkYears` INT, IN `Sex` INT, IN `MinAge` INT, IN `MaxAge` INT, IN `Language` INT, IN `PublishDate` INT, IN `VisitState` INT, IN `Key` VARCHAR(200), IN `Subid` INT)
 BEGIN
   SELECT r.Resid, r.Perid, r.Username, r.ResumeName, b.RealName, r.UpdateDate, r.VisitState, r.Flag, r.cnResume, r.enResume,
     r.ResumeLevel, r.enResumeLevel, r.VisitNum
   FROM bst_Person_Resume r LEFT JOIN bst_Person_Basic b ON b.Perid = r.Perid LEFT JOIN bst_Person_Account a ON a.Perid = r.Perid
   WHERE (IFNULL(Subid, 0) = 0 OR a.Subid = Subid)
-    AND (IFNULL(JobType, '') IN ('', '0') OR r.WishJob LIKE CONCAT('%', JobType, '%') OR r.CurrentJobType = JobType)
-    AND (IFNULL(WishWorkPlace, '') IN ('', '0') OR r.WishWorkPlace LIKE CONCAT('%', WishWorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '0', '1000') OR r.WishJob LIKE CONCAT('%', JobType, '%') OR r.CurrentJobType = JobType)
+    AND (IFNULL(WishWorkPlace, '') IN ('', '0', '1000') OR r.WishWorkPlace LIKE CONCAT('%', WishWorkPlace, '%'))
     AND (IFNULL(Trade, '') IN ('', '0') OR r.WishTrade LIKE CONCAT('%', Trade, '%') OR r.CurrentTrade = Trade)
     AND (IFNULL(JobProperty, 0) = 0 OR r.WishJobProperty = JobProperty)
     AND (IFNULL(Degree, 0) = 0 OR b.Degree >= Degree) AND (IFNULL(WorkYears, 0) = 0 OR r.WorkYears >= WorkYears)
@@ -683,14 +684,15 @@ BEGIN
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Job_Search $$
+-- Type and place 1000 (不限, the search form's first item) match any.
 CREATE PROCEDURE bsp_Offices_Job_Search(IN `JobType` VARCHAR(60), IN `WorkPlace` VARCHAR(60), IN `Trade` INT, IN `JobProperty` INT, IN `PublishDate` INT, IN `Key` VARCHAR(200), IN `Subid` INT)
 BEGIN
   SELECT j.Jobid, j.Comid, j.JobName, c.CompanyName, j.Username, j.JobProperty, j.JobFlag, j.BestFlag, j.TopFlag, j.HotFlag,
     j.CreateDate, j.ValidityDays, j.TopDate, j.TopDays, j.UpdateDate, j.VisitNum, c.Subid
   FROM bst_Company_Job j LEFT JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
-    AND (IFNULL(JobType, '') IN ('', '0') OR j.JobType LIKE CONCAT('%', JobType, '%'))
-    AND (IFNULL(WorkPlace, '') IN ('', '0') OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '0', '1000') OR j.JobType LIKE CONCAT('%', JobType, '%'))
+    AND (IFNULL(WorkPlace, '') IN ('', '0', '1000') OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Trade, 0) = 0 OR c.Trade = Trade) AND (IFNULL(JobProperty, 0) = 0 OR j.JobProperty = JobProperty)
     AND (IFNULL(PublishDate, 0) = 0 OR j.UpdateDate >= NOW() - INTERVAL PublishDate DAY)
     AND (IFNULL(`Key`, '') = '' OR j.JobName LIKE CONCAT('%', `Key`, '%') OR c.CompanyName LIKE CONCAT('%', `Key`, '%'))

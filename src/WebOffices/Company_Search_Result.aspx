@@ -8,7 +8,7 @@
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
 <asp:TextBox id="txt_PageNo" runat="server"/>
 <asp:Button id="btn_GoPage" runat="server" Text="GoPage" OnClick="btn_GoPage_Click"/>
-<asp:DataGrid id="grd_CompanyList" runat="server" DataKeyField="Comid" OnItemDataBound="CompanyList_ItemDataBound"><Columns><asp:TemplateColumn><ItemTemplate><asp:Label id="lbl_JobCount" runat="server"/> <asp:CheckBox id="chk_Comid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<asp:DataGrid id="grd_CompanyList" runat="server" DataKeyField="Comid" OnItemDataBound="CompanyList_ItemDataBound"><Columns><asp:TemplateColumn><ItemTemplate><asp:Label id="lbl_JobCount" runat="server"/> <a href='Company_Level.aspx?Comid=<%# DataBinder.Eval(Container.DataItem, "Comid") %>'>Level</a> <asp:CheckBox id="chk_Comid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
 <asp:Button id="btn_SendMail" runat="server" Text="SendMail" OnClick="btn_SendMail_Click"/>
 <asp:Button id="btn_Auditing" runat="server" Text="Auditing" OnClick="btn_Auditing_Click"/>

@@ -3,7 +3,7 @@
 <html><head><title>Other_SendMail</title></head><body>
 <form id="Form1" runat="server">
 <asp:Button id="btn_Send" runat="server" Text="Send" OnClick="btn_Send_Click"/>
-<asp:DropDownList id="ddl_UserType" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_UserType" runat="server"><asp:ListItem Value="Person">个人账户</asp:ListItem><asp:ListItem Value="Company">企业账户</asp:ListItem><asp:ListItem Value="Train">培训账户</asp:ListItem><asp:ListItem Value="Campus">教育账户</asp:ListItem></asp:DropDownList>
 <asp:Label id="lbl_Error" runat="server"/>
 <FTB:FreeTextBox id="txt_Body" runat="server"/>
 <asp:TextBox id="txt_Subject" runat="server"/>

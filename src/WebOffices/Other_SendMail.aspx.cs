@@ -61,7 +61,7 @@ namespace DranoVio.WebOffices
                 this.Publics.SendMail(toaddress, subject, body, from, username, password, smtp, "html");
             }
             objRead.Close();
-            base.Response.Write("<script>alert('邮件群发成功！');location.href='System_SendMail.aspx';</script>");
+            base.Response.Write("<script>alert('邮件群发成功！');location.href='Other_SendMail.aspx';</script>");
         }
 
         private void Page_Load(object sender, EventArgs e)

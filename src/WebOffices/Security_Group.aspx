@@ -1,7 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.Security_Group" %>
 <html><head><title>Security_Group</title></head><body>
 <form id="Form1" runat="server">
-<asp:DataGrid id="grd_GroupList" runat="server" AutoGenerateColumns="false" DataKeyField="Mid" OnItemDataBound="GroupList_ItemDataBound"><Columns><asp:BoundColumn/><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "GroupName") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<a href='Security_Group_Update.aspx'>Add</a>
+<asp:DataGrid id="grd_GroupList" runat="server" AutoGenerateColumns="false" DataKeyField="Mid" OnItemDataBound="GroupList_ItemDataBound"><Columns><asp:BoundColumn/><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "GroupName") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <a href='Security_Group_Update.aspx?Action=update&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'>Update</a> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

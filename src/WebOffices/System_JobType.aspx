@@ -1,7 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_JobType" %>
 <html><head><title>System_JobType</title></head><body>
 <form id="Form1" runat="server">
-<asp:DataGrid id="grd_JobType" runat="server" DataKeyField="Jid"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chk_Jid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<a href='System_JobType_Update.aspx'>Add</a>
+<asp:DataGrid id="grd_JobType" runat="server" DataKeyField="Jid"><Columns><asp:TemplateColumn><ItemTemplate><a href='System_JobType_Two.aspx?Parentid=<%# DataBinder.Eval(Container.DataItem, "Jid") %>'>Sub</a> <a href='System_JobType_Update.aspx?Action=update&amp;Jid=<%# DataBinder.Eval(Container.DataItem, "Jid") %>'>Update</a> <asp:CheckBox id="chk_Jid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

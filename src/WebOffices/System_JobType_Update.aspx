@@ -6,7 +6,7 @@
 <asp:RequiredFieldValidator id="rfv_cnJobName" runat="server" ControlToValidate="txt_cnJobName" ErrorMessage="cnJobName" Display="Dynamic"/>
 <asp:TextBox id="txt_enJobName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_enJobName" runat="server" ControlToValidate="txt_enJobName" ErrorMessage="enJobName" Display="Dynamic"/>
-<asp:DropDownList id="ddl_ParentType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_ParentType" runat="server"><asp:ListItem Value="0">顶级</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>

@@ -1,8 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_Place_Two" %>
 <html><head><title>System_Place_Two</title></head><body>
 <form id="Form1" runat="server">
+<a href='System_Place_Update.aspx?Parentid=<%= pub_Parentid %>'>Add</a>
 <div><%= pub_Parentid %> <%= pub_ParentName %></div>
-<asp:DataGrid id="grd_Place" runat="server" DataKeyField="Pid"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chk_Pid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<asp:DataGrid id="grd_Place" runat="server" DataKeyField="Pid"><Columns><asp:TemplateColumn><ItemTemplate><a href='System_Place_Update.aspx?Action=update&amp;Pid=<%# DataBinder.Eval(Container.DataItem, "Pid") %>'>Update</a> <asp:CheckBox id="chk_Pid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

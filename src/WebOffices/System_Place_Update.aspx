@@ -6,7 +6,7 @@
 <asp:RequiredFieldValidator id="rfv_cnPlaceName" runat="server" ControlToValidate="txt_cnPlaceName" ErrorMessage="cnPlaceName" Display="Dynamic"/>
 <asp:TextBox id="txt_enPlaceName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_enPlaceName" runat="server" ControlToValidate="txt_enPlaceName" ErrorMessage="enPlaceName" Display="Dynamic"/>
-<asp:DropDownList id="ddl_ParentType" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_ParentType" runat="server"><asp:ListItem Value="0">顶级</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>

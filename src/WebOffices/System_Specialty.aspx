@@ -1,7 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_Specialty" %>
 <html><head><title>System_Specialty</title></head><body>
 <form id="Form1" runat="server">
-<asp:DataGrid id="grd_Specialty" runat="server" DataKeyField="Mid"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<a href='System_Specialty_Update.aspx'>Add</a>
+<asp:DataGrid id="grd_Specialty" runat="server" DataKeyField="Mid"><Columns><asp:TemplateColumn><ItemTemplate><a href='System_Specialty_Update.aspx?Action=update&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'>Update</a> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

@@ -1,7 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.WebOffices.System_Trade" %>
 <html><head><title>System_Trade</title></head><body>
 <form id="Form1" runat="server">
-<asp:DataGrid id="grd_Trade" runat="server" DataKeyField="Tid"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chk_Tid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<a href='System_Trade_Update.aspx'>Add</a>
+<asp:DataGrid id="grd_Trade" runat="server" DataKeyField="Tid"><Columns><asp:TemplateColumn><ItemTemplate><a href='System_Trade_Update.aspx?Action=update&amp;Tid=<%# DataBinder.Eval(Container.DataItem, "Tid") %>'>Update</a> <asp:CheckBox id="chk_Tid" runat="server"/></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

@@ -19,7 +19,7 @@
 <asp:ListBox id="lib_WorkPlaceBox" runat="server"></asp:ListBox>
 <asp:ListBox id="lib_WorkPlace" runat="server" SelectionMode="Multiple"></asp:ListBox>
 <input type="hidden" id="hid_WorkPlace" runat="server"/>
-<asp:DropDownList id="ddl_Department" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Department" runat="server"><asp:ListItem Value="0">不限</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_Degree" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MinAge" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MaxAge" runat="server"></asp:DropDownList>

@@ -50,6 +50,7 @@
 																					<font color="#ff0000">*</font>
 																					<asp:dropdownlist id="ddl_UserType" runat="server" Width="150px" AutoPostBack="false">
 																						<asp:ListItem Value="Person" Selected="True">个人账户</asp:ListItem>
+																						<asp:ListItem Value="Company">企业账户</asp:ListItem>
 																						<asp:ListItem Value="Train">培训账户</asp:ListItem>
 																						<asp:ListItem Value="Campus">教育账户</asp:ListItem>
 																					</asp:dropdownlist></td>

@@ -136,7 +136,7 @@ namespace DranoVio.c_WOffices
 			}
 			myReader.Close();
 			// Shown after the loop ends, whatever each SendMail call returned.
-			Response.Write("<script>alert('邮件群发成功！');location.href='System_SendMail.aspx';</script>");
+			Response.Write("<script>alert('邮件群发成功！');location.href='Other_SendMail.aspx';</script>");
 		}
 	}
 }

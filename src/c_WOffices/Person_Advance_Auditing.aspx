@@ -95,7 +95,7 @@
 																			<asp:CheckBox id="chk_All" runat="server"></asp:CheckBox>
 																		</HeaderTemplate>
 																		<ItemTemplate>
-																			<asp:CheckBox id="chk_Advid" runat="server"></asp:CheckBox>
+																			<a href='Person_Advance_Update.aspx?Advid=<%# DataBinder.Eval(Container.DataItem, "Advid") %>&amp;Perid=<%# DataBinder.Eval(Container.DataItem, "Perid") %>&amp;Username=<%# DataBinder.Eval(Container.DataItem, "Username") %>'>Update</a> <asp:CheckBox id="chk_Advid" runat="server"></asp:CheckBox>
 																		</ItemTemplate>
 																	</asp:TemplateColumn>
 																	<asp:BoundColumn ReadOnly="True" HeaderText="审核">
