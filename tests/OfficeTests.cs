@@ -59,7 +59,41 @@ public class OfficeTests
 
     // The name of the check box in the list row that shows the text
     static string Box(Browser b, string text) =>
-        Regex.Match(b.Html.Split("<tr").First(r => r.Contains(text)), @"name=""([^""]*\$chk_\w+)""").Groups[1].Value;
+        Regex.Match(b.Html.Split("<tr").Skip(1).First(r => r.Contains(text)), @"name=""([^""]*\$chk_\w+)""").Groups[1].Value;
+
+    // The back office's menus: the header (the top frame of Index.aspx) opens a menu, the menu opens the page
+    static async Task<string> Menu(Browser b, Site s, string menu, string page)
+    {
+        await b.Get(s.Off + "Header.aspx");
+        await b.Follow(menu);
+        return await b.Follow($"/{page}\\.aspx$");
+    }
+
+    // A search page's button: its script sends the page's lists and box to the results page under the names that
+    // page reads; values the test gives replace what the lists hold first (the "0 不限" item)
+    static Task<string> Search(Browser b, string result, Dictionary<string, string> values)
+    {
+        var js = HttpUtility.HtmlDecode(Regex.Match(b.Html, @"id=""btn_Search""[^>]*onclick=""([^""]*)""").Groups[1].Value);
+        Assert.StartsWith($"location.href='{result}.aspx?", js);
+        var sent = Regex.Matches(js, @"(\w+)='\+encodeURIComponent\((.*?)\)(?=\+'|;)").ToDictionary(m => m.Groups[1].Value, m =>
+            Regex.Match(m.Groups[2].Value, @"\.checked\?\w+:(\w+)") is { Success: true } box ? box.Groups[1].Value :   // a box left unticked
+            Regex.Matches(m.Groups[2].Value, @"Form1\.(\w+)").Select(c => Regex.Match(b.Html, $@"<(?:select|input)\b[^>]*id=""{c.Groups[1].Value}""[^>]*>(?:\s*<option\b[^>]*value=""([^""]*)"")?").Groups[1].Value)
+                .FirstOrDefault(v => v != "") ?? "");
+        Assert.Empty(values.Keys.Except(sent.Keys));
+        foreach (var (k, v) in values) sent[k] = v;
+        return b.Get(result + ".aspx?" + string.Join("&", sent.Select(p => p.Key + "=" + Uri.EscapeDataString(p.Value))));
+    }
+
+    static async Task<string> Person(Site s)
+    {
+        var p = await Open(s.Host);
+        var per = Unique("p8");
+        await p.Get(s.Res + "Register.aspx");
+        await p.Post("img_Submit", new() { ["txt_Username"] = per, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = per + "@example.com", ["chk_Agree"] = "on" });
+        await p.Get(s.Res + "Res_Create_Resume.aspx");
+        await p.Post("btn_Submit", new() { ["txt_ResumeName"] = "Res " + per, ["rbn_LanguageSign"] = "1", ["rbn_VisitState"] = "1" });
+        return per;
+    }
 
     [Theory, MemberData(nameof(Sites))]
     public async Task J1_login_checks_code_and_password_opens_frames_and_menus_and_logout_ends_it(Site s)
@@ -72,46 +106,66 @@ public class OfficeTests
 
         var b = await Admin(s);
         Assert.EndsWith(s.Off + "Index.aspx", b.Url.AbsolutePath);
-        Assert.Contains("src=\"Menu/Left1.aspx\"", b.Html);
-        Assert.Contains("href=\"Menu/Left2.aspx\"", await b.Get(s.Off + "Header.aspx"));
-        Assert.Contains("href=\"../Company_All.aspx\"", await b.Get(s.Off + "Menu/Left2.aspx"));
+        Assert.Contains("src=\"Header.aspx\"", b.Html);
+        Assert.Contains("Company_All", await Menu(b, s, "企业管理", "Company_All"));
         Assert.Contains("人才网", Text(await b.Get(s.Off + "Right.aspx")));
-        await b.Get(s.Off + "Logout.aspx");
+        await b.Get(s.Off + "Header.aspx");
+        await b.Follow("^Logout$");
         await b.Get(s.Off + "Company_All.aspx");
         Assert.EndsWith(s.Off + "Login.aspx", b.Url.AbsolutePath);
+    }
+
+    // Found by the search, the company gets its level, and its application for a service is granted from the list
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J3_a_company_found_by_the_search_gets_a_level_and_its_service_application_is_granted(Site s)
+    {
+        var (c, user) = await Company(s);
+        var form = await c.Get(s.Com + "Com_Service_Apply.aspx");
+        await c.Post("btn_Apply", new() { [Regex.Match(form, @"name=""([^""]+rbn_Levelid)""").Groups[1].Value] = "rbn_Levelid" });
+        var comid = One("Select Comid From bst_Company_Account Where Username=@u", ("@u", user))!;
+        var mid = One("Select Mid From bst_Company_ServiceApply Where Comid=@c", ("@c", comid))!;
+
+        var a = await Admin(s);
+        await Menu(a, s, "企业管理", "Company_All");
+        Assert.Contains("请选择企业", await a.Post("btn_SendMail"));   // nothing chosen
+        await Menu(a, s, "企业管理", "Company_Search");
+        Assert.Contains(user, await Search(a, "Company_Search_Result", new() { ["Key"] = user }));
+        await a.Follow($"Company_Level\\.aspx\\?Comid={comid}$");
+        await a.Post(null, new() { ["__EVENTTARGET"] = "ddl_UserLevel", ["ddl_UserLevel"] = "2" });   // the level's totals fill in
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_BeginDate"] = "2026-12-01" }));
+        Assert.Equal("2 100", string.Join(" ", Db.Rows("Select UserLevel,JobTotal From bst_Company_Account Where Comid=@c", ("@c", comid))[0]));
+
+        await Menu(a, s, "企业管理", "Company_Service_Apply");
+        await a.Follow($"Company_Service_Up\\.aspx\\?Mid={mid}&Comid={comid}$");
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_BeginDate"] = "2026-12-01" }));
+        Assert.Equal(1, Convert.ToInt32(One("Select UpFlag From bst_Company_ServiceApply Where Mid=@m", ("@m", mid))));
     }
 
     [Theory, MemberData(nameof(Sites))]
     public async Task J3_J4_auditing_lets_companies_persons_and_resumes_in_and_send_mail_reaches_them(Site s)
     {
         var (_, com) = await Company(s);
-        var p = await Open(s.Host);
-        var per = Unique("p8");
-        await p.Get(s.Res + "Register.aspx");
-        await p.Post("img_Submit", new() { ["txt_Username"] = per, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = per + "@example.com", ["chk_Agree"] = "on" });
-        var resume = Unique("Res ");
-        await p.Get(s.Res + "Res_Create_Resume.aspx");
-        await p.Post("btn_Submit", new() { ["txt_ResumeName"] = resume, ["rbn_LanguageSign"] = "1", ["rbn_VisitState"] = "1" });
+        var per = await Person(s);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Company_Account Where Username=@u", ("@u", com))));
 
         var a = await Admin(s);
-        await a.Get(s.Off + "Company_All.aspx");
-        Assert.Contains("请选择企业", await a.Post("btn_SendMail"));   // nothing chosen
-        await a.Get(s.Off + "Company_Auditing.aspx");
+        await Menu(a, s, "企业管理", "Company_Auditing");
         await a.Post("btn_Auditing", new() { [Box(a, com)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select UserLevel From bst_Company_Account Where Username=@u", ("@u", com))));
         Assert.DoesNotContain(com, a.Html);
-        await a.Get(s.Off + "Person_Auditing.aspx");
+        await Menu(a, s, "个人管理", "Person_Search");
+        await Search(a, "Person_Search_Result", new() { ["Key"] = per });
         await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Account Where Username=@u", ("@u", per))));
-        await a.Get(s.Off + "Person_Resume_Auditing.aspx");
-        await a.Post("btn_Flag", new() { [Box(a, resume)] = "on" });
-        Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Resume Where ResumeName=@n", ("@n", resume))));
+        await Menu(a, s, "个人管理", "Person_Resume_Search");
+        await Search(a, "Person_Resume_SearchResult", new() { ["Key"] = "Res " + per });
+        await a.Post("btn_Flag", new() { [Box(a, "Res " + per)] = "on" });
+        Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Resume Where ResumeName=@n", ("@n", "Res " + per))));
 
-        foreach (var (list, user, button) in new[] { ("Company_All", com, "btn_SendMail"), ("Person_All", per, "btn_SendMail") })
+        foreach (var (menu, list, user) in new[] { ("企业管理", "Company_All", com), ("个人管理", "Person_All", per) })
         {
-            await a.Get(s.Off + list + ".aspx");
-            await a.Post(button, new() { [Box(a, user)] = "on" });
+            await Menu(a, s, menu, list);
+            await a.Post("btn_SendMail", new() { [Box(a, user)] = "on" });
             var subject = Unique("Notice ");
             await a.Post("btn_Send", new() { ["txt_Subject"] = subject, ["txt_Body"] = "Hello from the office" });
             Assert.True(Mailed(user + "@example.com", subject));
@@ -129,18 +183,19 @@ public class OfficeTests
         var comid = One("Select Comid From bst_Company_Account Where Username=@u", ("@u", user))!;
         var pid = One("Select Pid From bst_Company_ServicePay Where Comid=@c", ("@c", comid))!;
         var a = await Admin(s);
-        Assert.Contains(user, await a.Get(s.Off + "Company_NetPay.aspx"));
-        await a.Get($"{s.Off}Company_NetPay_Up.aspx?Pid={pid}&Comid={comid}");
+        Assert.Contains(user, await Menu(a, s, "企业管理", "Company_NetPay"));
+        await a.Follow($"Company_NetPay_Up\\.aspx\\?Pid={pid}&Comid={comid}$");
         Assert.Contains("操作成功", await a.Post("btn_Submit"));
         Assert.Equal("2 1", string.Join(" ", Db.Rows("Select a.UserLevel,p.UpState From bst_Company_Account a Join bst_Company_ServicePay p On p.Comid=a.Comid Where p.Pid=@p", ("@p", pid))[0]));
     }
 
+    // The job of a company without departments is found, updated (department "0 不限"), commended, made best and hot
     [Theory, MemberData(nameof(Sites))]
-    public async Task J5_best_and_hot_flags_put_a_job_in_their_lists(Site s)
+    public async Task J5_a_job_found_by_the_search_is_updated_commended_and_made_best_and_hot(Site s)
     {
         var (c, user) = await Company(s);
         var a = await Admin(s);
-        await a.Get(s.Off + "Company_Auditing.aspx");
+        await Menu(a, s, "企业管理", "Company_Auditing");
         await a.Post("btn_Auditing", new() { [Box(a, user)] = "on" });
         c = await Open(s.Host);
         await c.Get(s.Com + "Login.aspx");
@@ -149,16 +204,30 @@ public class OfficeTests
         await c.Get(s.Com + "Com_Job_Publish.aspx");
         await c.Post("btn_Submit", new() { ["txt_JobName"] = job, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["txt_ValidityDays"] = "30",
             ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" });
+        var jobid = One("Select Jobid From bst_Company_Job Where JobName=@n", ("@n", job))!;
 
-        Assert.DoesNotContain(job, await a.Get(s.Off + "Job_Best.aspx"));
+        await Menu(a, s, "职位管理", "Job_Search");
+        Assert.Contains(job, await Search(a, "Job_Search_Result", new() { ["Key"] = job }));
+        await a.Follow($"Job_Update\\.aspx\\?Jobid={jobid}&");
+        Assert.DoesNotContain("保存失败", await a.Post("btn_Submit", new() { ["txt_JobName"] = job + "x", ["txt_Mans"] = "5" }));
+        Assert.Equal(job + "x 5", string.Join(" ", Db.Rows("Select JobName,Mans From bst_Company_Job Where Jobid=@j", ("@j", jobid))[0]));
+        job += "x";
+        await Menu(a, s, "职位管理", "Job_Search");
+        await Search(a, "Job_Search_Result", new() { ["Key"] = job });
+        await a.Follow($"Job_Commend_Manage\\.aspx\\?Jobid={jobid}&");
+        await a.Post("btn_Submit", new() { ["rbn_TopFlag"] = "1", ["txt_TopDate"] = "2026-12-01", ["txt_TopDays"] = "30" });
+        Assert.Equal(1, Convert.ToInt32(One("Select TopFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
+        Assert.Contains(job, await Menu(a, s, "职位管理", "Job_Commend"));
+
+        Assert.DoesNotContain(job, await Menu(a, s, "职位管理", "Job_Best"));
         foreach (var button in new[] { "btn_Best", "btn_Hot" })
         {
-            await a.Get(s.Off + "Job_All.aspx");
+            await Menu(a, s, "职位管理", "Job_All");
             await a.Post(button, new() { [Box(a, job)] = "on" });
         }
-        Assert.Equal("1 1", string.Join(" ", Db.Rows("Select BestFlag,HotFlag From bst_Company_Job Where JobName=@n", ("@n", job))[0]));
-        Assert.Contains(job, await a.Get(s.Off + "Job_Best.aspx"));
-        Assert.Contains(job, await a.Get(s.Off + "Job_Hot.aspx"));
+        Assert.Equal("1 1", string.Join(" ", Db.Rows("Select BestFlag,HotFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))[0]));
+        Assert.Contains(job, await Menu(a, s, "职位管理", "Job_Best"));
+        Assert.Contains(job, await Menu(a, s, "职位管理", "Job_Hot"));
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -166,17 +235,18 @@ public class OfficeTests
     {
         var a = await Admin(s);
         var title = Unique("News ");
-        await a.Get(s.Off + "Info_Add.aspx");
+        await Menu(a, s, "资讯管理", "Info_All");
+        await a.Follow("Info_Add\\.aspx$");
         Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "", ["txt_Content"] = "Body" }));
         Assert.Null(One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title)));
-        await a.Get(s.Off + "Info_Add.aspx");
+        await Menu(a, s, "资讯管理", "Info_All");
+        await a.Follow("Info_Add\\.aspx$");
         await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Body text", ["chk_Flag"] = "on" });
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Information_Base Where Title=@t", ("@t", title))));
-        Assert.Contains(title, await a.Get(s.Off + "Info_All.aspx"));
-        Assert.DoesNotContain(title, await a.Get(s.Off + "Info_Commend.aspx"));
-        await a.Get(s.Off + "Info_All.aspx");
+        Assert.DoesNotContain(title, await Menu(a, s, "资讯管理", "Info_Commend"));
+        await Menu(a, s, "资讯管理", "Info_All");
         await a.Post("btn_Commend", new() { [Box(a, title)] = "on" });
-        Assert.Contains(title, await a.Get(s.Off + "Info_Commend.aspx"));
+        Assert.Contains(title, await Menu(a, s, "资讯管理", "Info_Commend"));
         Assert.Contains(title, await (await Open(s.Host)).Get(s.Info + "Employment.aspx"));
     }
 
@@ -185,11 +255,12 @@ public class OfficeTests
     {
         var a = await Admin(s);
         var job = Unique("HH ");
-        await a.Get(s.Off + "Headhunt_Job_Add.aspx");
+        await Menu(a, s, "猎头管理", "Headhunt_Job");
+        await a.Follow("Headhunt_Job_Add\\.aspx$");
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = "HH Co", ["txt_Mans"] = "2", ["txt_YearPay"] = "30",
             ["txt_JobDesc"] = "Leads", ["txt_Require"] = "Years", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1", ["txt_Email"] = "hh@example.com", ["hid_WorkPlaceCity"] = "1101" }));
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Headhunt_Job Where JobName=@n", ("@n", job))));
-        Assert.Contains(job, await a.Get(s.Off + "Headhunt_Job.aspx"));
+        Assert.Contains(job, await Menu(a, s, "猎头管理", "Headhunt_Job"));
         Assert.Contains(job, await (await Open(s.Host)).Get(s.Subid == 0 ? "/Headhunt/Index.aspx" : "/c_Headhunt/Index.aspx"));
     }
 
@@ -197,11 +268,13 @@ public class OfficeTests
     public async Task J7_a_persons_part_time_post_opens_in_the_office_with_its_values_and_an_edit_is_saved(Site s)
     {
         var user = Unique("pp");
+        Db.Rows("Insert Into bst_Person_Account (Username,Email,Subid) Values (@u,'p@example.com',@s)", ("@u", user), ("@s", s.Subid));
         Db.Rows("Insert Into bst_Person_Plurality (Perid,Username,JobName,WorkPlace,MyDesc,Treatment,JobType,ValidityDays,JobProperty,Linkman,Phone,Email,Flag) " +
-            "Values (0,@u,@u,'1001-1101','Weekends','面议',2,7,1,'Zhang','13800000000','p@example.com',1)", ("@u", user));
+            "Values ((Select Perid From bst_Person_Account Where Username=@u),@u,@u,'1001-1101','Weekends','面议',2,7,1,'Zhang','13800000000','p@example.com',1)", ("@u", user));
         var pluid = One("Select Pluid From bst_Person_Plurality Where Username=@u", ("@u", user))!;
         var a = await Admin(s);
-        var html = await a.Get($"{s.Off}Plurality_Person_Update.aspx?Pluid={pluid}&Perid=0&Username={user}");
+        await Menu(a, s, "兼职管理", "Plurality_Person");
+        var html = await a.Follow($"Plurality_Person_Update\\.aspx\\?Pluid={pluid}&");
         Assert.Contains($"value=\"{user}\"", html);
         Assert.Contains("13800000000", html);
         Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_JobName"] = user + "x" }));
@@ -215,21 +288,53 @@ public class OfficeTests
         foreach (var kind in new[] { "Link", "Friend" })
         {
             var name = Unique(kind);
-            await a.Get(s.Off + "Other_" + kind + "_Update.aspx");
+            await Menu(a, s, "其他管理", "Other_" + kind);
+            await a.Follow($"Other_{kind}_Update\\.aspx$");
             await a.Post("btn_Submit", new() { ["txt_LinkName"] = name, ["txt_WebUrl"] = "http://127.0.0.1/", ["txt_OrderNum"] = "1", ["ddl_Flag"] = "1" });
             Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_FriendLink Where LinkName=@n", ("@n", name))));
             Assert.True(await Listed(a, s.Off + "Other_" + kind + ".aspx", name));
-            var ad = Unique("Ad");
+        }
+        var ad = Unique("Ad");
         var form = new Dictionary<string, string> { ["txt_AdName"] = ad, ["ddl_Pageid"] = "1", ["txt_AdUrl"] = "http://127.0.0.1/", ["txt_AdWidth"] = "100", ["txt_AdHeight"] = "50",
             ["txt_AdFile"] = ad + ".gif", ["txt_BeginDate"] = "2026-12-01", ["txt_EndDate"] = "2026-11-01", ["txt_Orderid"] = "1" };
-        await a.Get(s.Off + "Other_Ads_Update.aspx");
+        await Menu(a, s, "其他管理", "Other_Ads");
+        await a.Follow("Other_Ads_Update\\.aspx$");
         Assert.Contains("广告截止时间必须大于开始时间", await a.Post("btn_Submit", form));
         form["txt_EndDate"] = "2027-12-01";
-        await a.Get(s.Off + "Other_Ads_Update.aspx");
+        await Menu(a, s, "其他管理", "Other_Ads");
+        await a.Follow("Other_Ads_Update\\.aspx$");
         await a.Post("btn_Submit", form);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_Ads Where AdName=@n", ("@n", ad))));
         Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad));
     }
+
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J8_a_feedback_is_read_from_the_list(Site s)
+    {
+        var memo = Unique("Feedback ");
+        Db.Rows("Insert Into bst_Other_Feedback (Realname,Phone,Email,QQ,Typeid,Memo,Flag,UpdateDate,Subid) Values ('Zhao','010-2','f@example.com','1',1,@m,0,Now(),@s)", ("@m", memo), ("@s", s.Subid));
+        var mid = One("Select Mid From bst_Other_Feedback Where Memo=@m", ("@m", memo));
+        var a = await Admin(s);
+        await Menu(a, s, "其他管理", "Other_Feedback");
+        Assert.Contains(memo, await a.Follow($"Other_Feedback_Detail\\.aspx\\?Mid={mid}$"));
+    }
+
+    // Group mail goes to every account of the chosen kind (of this site on a city) and to no other, then back to the mail page
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J8_group_mail_reaches_only_the_chosen_kind_and_returns_to_the_mail_page(Site s)
+    {
+        var tag = Unique("g");
+        foreach (var kind in new[] { "Person", "Company", "Train", "Campus" })
+            Db.Rows($"Insert Into bst_{kind}_Account (Username,Email,Subid) Values (@u,@e,@s)", ("@u", kind + tag), ("@e", kind + tag + "@example.com"), ("@s", s.Subid));
+        var a = await Admin(s);
+        foreach (var kind in new[] { "Person", "Company", "Train", "Campus" })
+        {
+            var subject = Unique("Group ");
+            await Menu(a, s, "其他管理", "Other_SendMail");
+            Assert.Contains("location.href='Other_SendMail.aspx'", await a.Post("btn_Send", new() { ["ddl_UserType"] = kind, ["txt_Subject"] = subject, ["txt_Body"] = "To all" }));
+            foreach (var other in new[] { "Person", "Company", "Train", "Campus" })
+                Assert.Equal(other == kind, Mailed(other + tag + "@example.com", subject));
+        }
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -238,21 +343,63 @@ public class OfficeTests
         var a = await Admin(s);
         var phone = "021-" + Random.Shared.Next(1000000, 9999999);
         var other = One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", 1 - s.Subid));
-        await a.Get(s.Off + "System_Base.aspx");
+        await Menu(a, s, "系统设置", "System_Base");
         Assert.Contains("保存成功", await a.Post("btn_Submit", new() { ["txt_Phone"] = phone }));
         Assert.Equal(phone, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", s.Subid)));
         Assert.Equal(other, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", 1 - s.Subid)));
         Assert.Contains(phone, await (await Open(s.Host)).Get("/"));
     }
 
+    // A top-level job type and place, then one under it, are added from their lists, the second renamed; a type with
+    // sub-types cannot be moved under another; the public search lists show them
     [Fact]
-    public async Task J2_a_new_trade_is_listed()
+    public async Task J2_top_level_and_second_level_job_types_and_places_are_added_renamed_and_listed()
     {
-        var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
-        var trade = Unique("Trade");
-        await a.Get("/WebOffices/System_Trade_Update.aspx");
-        await a.Post("btn_Submit", new() { ["txt_cnName"] = trade, ["txt_enName"] = trade, ["txt_Orderid"] = "99" });
-        Assert.True(await Listed(a, "/WebOffices/System_Trade.aspx", trade));
+        var s = new Site(null, "/WebOffices/", "", "", "", 0);
+        var a = await Admin(s);
+        foreach (var (list, id, name, table, query) in new[] { ("System_JobType", "Jid", "JobName", "bst_System_JobType", "jobtypeid"), ("System_Place", "Pid", "PlaceName", "bst_System_Place", "provinceid") })
+        {
+            var top = Unique("Top");
+            await Menu(a, s, "系统设置", list);
+            await a.Follow($"{list}_Update\\.aspx$");
+            Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_cn" + name] = top, ["txt_en" + name] = top, ["txt_Orderid"] = "1" }));
+            var topid = One($"Select {id} From {table} Where cn{name}=@n And Parentid=0", ("@n", top))!;
+            await Menu(a, s, "系统设置", list);
+            await a.Follow($"{list}_Two\\.aspx\\?Parentid={topid}$");
+            await a.Follow($"{list}_Update\\.aspx\\?Parentid={topid}$");
+            var sub = Unique("Sub");
+            await a.Post("btn_Submit", new() { ["txt_cn" + name] = sub, ["txt_en" + name] = sub, ["txt_Orderid"] = "1" });
+            var subid = One($"Select {id} From {table} Where cn{name}=@n And Parentid=@p", ("@n", sub), ("@p", topid))!;
+            await Menu(a, s, "系统设置", list);
+            await a.Follow($"{list}_Two\\.aspx\\?Parentid={topid}$");
+            await a.Follow($"{list}_Update\\.aspx\\?Action=update&{id}={subid}$");
+            await a.Post("btn_Save", new() { ["txt_cn" + name] = sub + "r" });
+            Assert.Equal(sub + "r", One($"Select cn{name} From {table} Where {id}=@i", ("@i", subid)));
+            await Menu(a, s, "系统设置", list);
+            await a.Follow($"{list}_Update\\.aspx\\?Action=update&{id}={topid}$");
+            Assert.Contains("不能被转移到其他类别", await a.Post("btn_Save", new() { ["ddl_ParentType"] = "1001" }));
+            var p = await Open(null);
+            Assert.Contains(top, await p.Get("/Person/ClassSearch.aspx"));
+            Assert.Contains(sub + "r", await p.Get($"/Person/AdvanceSearch.aspx?{query}={topid}"));   // the sub-list its script asks for
+        }
+    }
+
+    [Fact]
+    public async Task J10_a_city_site_is_updated_from_the_city_list()
+    {
+        var s = new Site(null, "/WebOffices/", "", "", "", 0);
+        var a = await Admin(s);
+        var name = Unique("cu");
+        await Menu(a, s, "分站管理", "Web_Manage");
+        await a.Follow("Web_Manage_Add\\.aspx$");
+        await a.Post("btn_Submit", new() { ["txt_cnName"] = "City " + name, ["txt_enName"] = name, ["txt_SupperName"] = "cadmin", ["txt_Password"] = "cpw123",
+            ["txt_LogoUrl"] = "logo.gif", ["ddl_Flag"] = "1", ["txt_Orderid"] = "9", ["txt_DomainName"] = name + ".localhost" });
+        var webid = One("Select Webid From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"))!;
+        await Menu(a, s, "分站管理", "Web_Manage");
+        await a.Follow($"Web_Manage_Update\\.aspx\\?Webid={webid}$");
+        await a.Post("btn_Submit", new() { ["txt_cnName"] = "Town " + name, ["txt_Password"] = "cpw123" });
+        Assert.Equal("Town " + name, One("Select cnName From bst_System_Subweb Where Webid=@w", ("@w", webid)));
+        Assert.Contains("Town " + name, Text(await (await Open(name + ".localhost")).Get("/Index_City.aspx")));
     }
 
     // Collection reads the page at the address the CollectionInfoUrl setting names (a page this site serves) once
@@ -287,10 +434,12 @@ public class OfficeTests
         var site = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(site);
         var user = Unique("adm");
-        await a.Get("/WebOffices/Security_Update.aspx");
+        await Menu(a, site, "安全管理", "Security_Manage");
+        await a.Follow("Security_Update\\.aspx$");
         await a.Post("btn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pw1234", ["ddl_Flag"] = "1" });
         var secid = One("Select Secid From bst_Security_Manage Where Username=@u", ("@u", user));
-        await a.Get($"/WebOffices/Security_Setting.aspx?Secid={secid}");
+        await Menu(a, site, "安全管理", "Security_Manage");
+        await a.Follow($"Security_Setting\\.aspx\\?Secid={secid}$");
         a.Html = a.Html.Replace("checked=\"checked\"", "");   // the admin unticks every power but one
         var box = Regex.Match(a.Html, @"name=""(chk_Setting\$\d+)""[^>]*value=""0201""").Groups[1].Value;
         await a.Post("btn_Submit", new() { [box] = "0201" });
@@ -302,7 +451,8 @@ public class OfficeTests
         await b.Get("/WebOffices/Person_All.aspx");
         Assert.Equal("/WebOffices/Error.aspx?Param=9001", b.Url.PathAndQuery);
 
-        await a.Get($"/WebOffices/Security_Update.aspx?Action=update&Secid={secid}");   // a new password, and the admin blocked
+        await Menu(a, site, "安全管理", "Security_Manage");   // a new password, and the admin blocked
+        await a.Follow($"Security_Update\\.aspx\\?Action=update&Secid={secid}$");
         await a.Post("btn_Save", new() { ["txt_Password"] = "pw5678", ["ddl_Flag"] = "0" });
         Assert.Contains("用户名或密码错误", (await Admin(site, user, "pw1234")).Html);
         Assert.Contains("该用户已被屏蔽", (await Admin(site, user, "pw5678")).Html);

@@ -21,12 +21,10 @@
 <asp:RequiredFieldValidator id="rfv_AdFile" runat="server" ControlToValidate="txt_AdFile" ErrorMessage="AdFile" Display="Dynamic"/>
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_Error2" runat="server"/>
 <input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
 <asp:Label id="lbl_Operate" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>
 </form></body></html>

@@ -12,12 +12,10 @@
 <asp:TextBox id="txt_OrderNum" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>
 <asp:Label id="lbl_Operate" runat="server"/>
 <img id="img_Logo" runat="server" alt=""/>
 </form></body></html>

@@ -10,10 +10,8 @@
 <asp:TextBox id="txt_Orderid" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>
 <input type="hidden" id="hid_Parentid" runat="server"/>
 </form></body></html>

@@ -2,7 +2,7 @@
 <html><head><title>Train_Group_Update</title></head><body>
 <form id="Form1" runat="server">
 <asp:Label id="lbl_Operate" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:TextBox id="txt_ServiceName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_ServiceName" runat="server" ControlToValidate="txt_ServiceName" ErrorMessage="ServiceName" Display="Dynamic"/>
 <asp:TextBox id="txt_Terms" runat="server"/>
@@ -17,9 +17,7 @@
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_LessonNum" runat="server" ControlToValidate="txt_LessonNum" ErrorMessage="LessonNum" Display="Dynamic"/>
 <asp:TextBox id="txt_Memo" runat="server"/>
 <asp:CheckBoxList id="chk_Setting" runat="server"><asp:ListItem Value="11">知名机构推荐</asp:ListItem><asp:ListItem Value="12">发布课件信息</asp:ListItem><asp:ListItem Value="13">发布培训讲师</asp:ListItem><asp:ListItem Value="14">发布培训视频</asp:ListItem><asp:ListItem Value="15">查看报名信息</asp:ListItem><asp:ListItem Value="16">查看培训需求</asp:ListItem><asp:ListItem Value="17">显示联系方式</asp:ListItem></asp:CheckBoxList>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
-<asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>
 <asp:Label id="lbl_Error2" runat="server"/>
 <asp:Label id="lbl_Error" runat="server"/>
 </form></body></html>
