@@ -22,6 +22,6 @@
 <asp:RequiredFieldValidator id="rfv_UserLevel" runat="server" ControlToValidate="ddl_UserLevel" ErrorMessage="UserLevel" Display="Dynamic"/>
 <asp:RequiredFieldValidator id="rfv_BeginDate" runat="server" ControlToValidate="txt_BeginDate" ErrorMessage="BeginDate" Display="Dynamic"/>
 <asp:TextBox id="txt_LogoIndexUrl" runat="server"/>
-<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_LogoIndexUrl&amp;ExtName=jpg&amp;UpPath=Company_LogoIndex')"/>
 <asp:Label id="lbl_CompanyName" runat="server"/>
 </form></body></html>

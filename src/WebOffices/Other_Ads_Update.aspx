@@ -23,7 +23,7 @@
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_Orderid" runat="server" ControlToValidate="txt_Orderid" ErrorMessage="Orderid" Display="Dynamic"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_Error2" runat="server"/>
-<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_AdFile&amp;ExtName=jpg&amp;UpPath=AdFile_Picture')"/>
 <asp:Label id="lbl_Operate" runat="server"/>
 <asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>

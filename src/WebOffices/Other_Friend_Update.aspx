@@ -13,7 +13,7 @@
 <asp:RequiredFieldValidator id="rfv_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\d+" id="rev_OrderNum" runat="server" ControlToValidate="txt_OrderNum" ErrorMessage="OrderNum" Display="Dynamic"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_LogoFile&amp;ExtName=jpg&amp;UpPath=Link_Logo')"/>
 <asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Save" runat="server" Text="Save" OnClick="btn_Save_Click"/></asp:Panel>
 <asp:Label id="lbl_Operate" runat="server"/>
