@@ -482,12 +482,14 @@ public class OfficeTests
     [Fact]
     public async Task K2_html_update_writes_a_static_news_page_that_opens()
     {
-        var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
+        var s = new Site(null, "/WebOffices/", "", "", "", 0);
+        var a = await Admin(s);
         var title = Unique("Static ");
-        await a.Get("/WebOffices/Info_Add.aspx");
+        await Menu(a, s, "资讯管理", "Info_All");
+        await a.Follow("Info_Add\\.aspx$");
         await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["txt_Content"] = "Static body", ["chk_Flag"] = "on" });
         var nid = One("Select Nid From bst_Information_Base Where Title=@t", ("@t", title))!.ToString();
-        await a.Get("/WebOffices/System_HtmlUpdate.aspx");
+        await Menu(a, s, "系统设置", "System_HtmlUpdate");
         await a.Post("btn_Info", new() { ["txt_InfoMin"] = nid!, ["txt_InfoMax"] = nid! });
         Assert.Contains(title, await new Browser().Get($"/Html/Info/{nid}.html"));
     }
