@@ -77,7 +77,7 @@ public class OfficeTests
         Assert.StartsWith($"location.href='{result}.aspx?", js);
         var sent = Regex.Matches(js, @"(\w+)='\+encodeURIComponent\((.*?)\)(?=\+'|;)").ToDictionary(m => m.Groups[1].Value, m =>
             Regex.Match(m.Groups[2].Value, @"\.checked\?\w+:(\w+)") is { Success: true } box ? box.Groups[1].Value :   // a box left unticked
-            Regex.Matches(m.Groups[2].Value, @"Form1\.(\w+)").Select(c => Regex.Match(b.Html, $@"<(?:select|input)\b[^>]*id=""{c.Groups[1].Value}""[^>]*>(?:\s*<option\b[^>]*value=""([^""]*)"")?").Groups[1].Value)
+            Regex.Matches(m.Groups[2].Value, @"getElementById\('(\w+)'\)").Select(c => Regex.Match(b.Html, $@"<(?:select|input)\b[^>]*id=""{c.Groups[1].Value}""[^>]*>(?:\s*<option\b[^>]*value=""([^""]*)"")?").Groups[1].Value)
                 .FirstOrDefault(v => v != "") ?? "");
         Assert.Empty(values.Keys.Except(sent.Keys));
         foreach (var (k, v) in values) sent[k] = v;

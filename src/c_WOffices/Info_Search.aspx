@@ -6,5 +6,5 @@
 <asp:DropDownList id="ddl_TypeSubid" runat="server"></asp:DropDownList>
 <input type="hidden" id="hid_TypeSubid" runat="server"/>
 <input type="text" id="txt_Key" name="txt_Key"/>
-<input type="button" id="btn_Search" value="Search" onclick="location.href='Info_Search_Result.aspx?Typeid='+encodeURIComponent((document.Form1.hid_TypeSubid.value||document.Form1.ddl_Typeid.value))+'&amp;Key='+encodeURIComponent(document.Form1.txt_Key.value);"/>
+<input type="button" id="btn_Search" value="Search" onclick="location.href='Info_Search_Result.aspx?Typeid='+encodeURIComponent((document.getElementById('hid_TypeSubid').value||document.getElementById('ddl_Typeid').value))+'&amp;Key='+encodeURIComponent(document.getElementById('txt_Key').value);"/>
 </form></body></html>
