@@ -1224,7 +1224,7 @@ BEGIN
   ORDER BY j.UpdateDate DESC;
 END $$
 
--- Campus job search: jobs open to graduates (no work years asked, or internships).
+-- Campus job search: graduate jobs, marked with WorkYears below 0 (students -2, graduates -1).
 DROP PROCEDURE IF EXISTS bsp_Search_Job_CampusNew $$
 CREATE PROCEDURE bsp_Search_Job_CampusNew(IN Subid INT)
 BEGIN
@@ -1232,7 +1232,7 @@ BEGIN
     j.MonthPay, j.AsTalk, j.Degree, j.Mans, j.JobDesc, j.TopFlag, j.TopDate, j.TopDays, j.CreateDate, j.UpdateDate
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
-    AND (IFNULL(j.WorkYears, 0) = 0 OR j.JobProperty = 4)
+    AND j.WorkYears < 0
   ORDER BY j.UpdateDate DESC;
 END $$
 
@@ -1244,7 +1244,7 @@ BEGIN
     j.MonthPay, j.AsTalk, j.Degree, j.Mans, j.JobDesc, j.TopFlag, j.TopDate, j.TopDays, j.CreateDate, j.UpdateDate
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
-    AND (IFNULL(j.WorkYears, 0) = 0 OR j.JobProperty = 4)
+    AND j.WorkYears < 0
     AND (IFNULL(JobType, '') = '' OR j.JobType LIKE CONCAT('%', JobType, '%'))
     AND (IFNULL(WorkPlace, '') = '' OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Trade, 0) = 0 OR c.Trade = Trade)
