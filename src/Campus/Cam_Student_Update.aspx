@@ -55,7 +55,7 @@
 <asp:RegularExpressionValidator ValidationExpression="\d{6}" id="rev_PostCode" runat="server" ControlToValidate="txt_Postcode" ErrorMessage="PostCode" Display="Dynamic"/>
 <asp:TextBox id="txt_Address" runat="server"/>
 <asp:TextBox id="txt_PhotoUrl" runat="server"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PhotoUrl&amp;ExtName=jpg&amp;UpPath=Campus_Student')"/>
 <input type="hidden" id="hid_HomePlaceCity" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

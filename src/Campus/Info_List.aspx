@@ -5,8 +5,8 @@
 <form id="Form1" runat="server">
 <uc1:Header_Campus_Info id="uc_Header_Campus_Info" runat="server"/>
 <div><%= pub_WebDomain %></div>
-<asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "LinkName") %> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
-<asp:DataList id="lit_Info_List" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Camid") %> <%# DataBinder.Eval(Container.DataItem, "Title") %> <%# DataBinder.Eval(Container.DataItem, "TitleColor") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "SchoolName") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <a href='<%# DataBinder.Eval(Container.DataItem, "WebUrl") %>' target="_blank"><%# DataBinder.Eval(Container.DataItem, "LinkName") %></a> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Info_List" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Camid") %> <a href='Browse/InfoDetail.aspx?Camid=<%# DataBinder.Eval(Container.DataItem, "Camid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "Title") %></a> <%# DataBinder.Eval(Container.DataItem, "TitleColor") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "SchoolName") %></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_PageNo" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

@@ -14,6 +14,6 @@
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_LogoUrl" runat="server" ControlToValidate="txt_LogoUrl" ErrorMessage="LogoUrl" Display="Dynamic"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_LogoUrl&amp;ExtName=jpg&amp;UpPath=Train_Logo')"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -15,6 +15,6 @@
 <asp:RequiredFieldValidator id="rfv_Filename" runat="server" ControlToValidate="txt_Filename" ErrorMessage="Filename" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_Filename&amp;ExtName=rar&amp;UpPath=Train_Download')"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -7,7 +7,7 @@
 <uc1:Header_Train_Teacher id="uc_Header_Train_Teacher" runat="server"/>
 <uc2:Right_Train_Teacher id="uc_Right_Train_Teacher" runat="server"/>
 <div><%= pub_WebDomain %></div>
-<asp:DataList id="lit_Teacher" runat="server" DataKeyField="Mid" OnItemDataBound="Teacher_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "RealName") %> <%# DataBinder.Eval(Container.DataItem, "Lessons") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Comment") %> <asp:Label id="lbl_Flag" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Teacher" runat="server" DataKeyField="Mid" OnItemDataBound="Teacher_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='Tra_Teacher_Update.aspx?Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "RealName") %></a> <%# DataBinder.Eval(Container.DataItem, "Lessons") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Comment") %> <asp:Label id="lbl_Flag" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>

@@ -14,6 +14,6 @@
 <asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
-<asp:DataList id="lit_Info" runat="server" DataKeyField="Mid" OnItemDataBound="Info_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Camid") %> <%# DataBinder.Eval(Container.DataItem, "Title") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Commend") %> <%# DataBinder.Eval(Container.DataItem, "TitleColor") %> <asp:Label id="lbl_Flag" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_Info" runat="server" DataKeyField="Mid" OnItemDataBound="Info_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Camid") %> <a href='Cam_Info_Update.aspx?Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "Title") %></a> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Commend") %> <%# DataBinder.Eval(Container.DataItem, "TitleColor") %> <asp:Label id="lbl_Flag" runat="server"/> <asp:CheckBox id="chk_Mid" runat="server"/></ItemTemplate></asp:DataList>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -13,7 +13,7 @@
 <asp:TextBox id="txt_Content" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_Content" runat="server" ControlToValidate="txt_Content" ErrorMessage="Content" Display="Dynamic"/>
 <asp:TextBox id="txt_PictureUrl" runat="server"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../c_Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PictureUrl&amp;ExtName=jpg&amp;UpPath=Campus_Info')"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>

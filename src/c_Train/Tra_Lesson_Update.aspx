@@ -45,7 +45,7 @@
 <asp:RequiredFieldValidator id="rfv_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="[\d\-\+\(\) ]+" id="rev_Phone" runat="server" ControlToValidate="txt_Phone" ErrorMessage="Phone" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
-<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto" onclick="window.open('../c_Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PictureUrl&amp;ExtName=jpg&amp;UpPath=Train_Lesson')"/>
 <asp:TextBox id="txt_Languages" runat="server"/>
 <input type="hidden" id="hid_LocusPlaceCity" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>

@@ -9,7 +9,7 @@
 <div><%= pub_WebDomain %> <%= pub_TrainName %> <%= pub_Traid %></div>
 <asp:Label id="lbl_CutPage" runat="server"/>
 <asp:Label id="lbl_Page" runat="server"/>
-<asp:DataList id="lit_DownloadList" runat="server" OnItemDataBound="DownloadList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "Title") %> <%# DataBinder.Eval(Container.DataItem, "Filename") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_DownloadList" runat="server" OnItemDataBound="DownloadList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='DownloadDetail.aspx?Traid=<%# DataBinder.Eval(Container.DataItem, "Traid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "Title") %></a> <%# DataBinder.Eval(Container.DataItem, "Filename") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
 <asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>

@@ -7,7 +7,7 @@
 <uc1:Header_Train_Index id="uc_Header_Train_Index" runat="server"/>
 <uc2:Lefter_Train_Menu id="uc_Lefter_Train_Menu" runat="server"/>
 <div><%= pub_Subid %> <%= pub_WebDomain %> <%= pub_TrainName %> <%= pub_Traid %></div>
-<asp:DataList id="lit_TeacherList" runat="server" OnItemDataBound="TeacherList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <%# DataBinder.Eval(Container.DataItem, "RealName") %> <%# DataBinder.Eval(Container.DataItem, "Lessons") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "PhotoUrl") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_TeacherList" runat="server" OnItemDataBound="TeacherList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='TeacherDetail.aspx?Traid=<%# DataBinder.Eval(Container.DataItem, "Traid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "RealName") %></a> <%# DataBinder.Eval(Container.DataItem, "Lessons") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <%# DataBinder.Eval(Container.DataItem, "PhotoUrl") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_Page" runat="server"/>
 <asp:HyperLink id="hyl_First" runat="server" Text="First"/>
 <asp:HyperLink id="hyl_Prev" runat="server" Text="Prev"/>
