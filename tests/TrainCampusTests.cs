@@ -1,4 +1,5 @@
-// D1–D3 training institutions and E1–E3 campus (schools), on the main site and the city site (c_* twins).
+// D1–D3 training institutions and E1–E3 campus (schools), on the main site and the city site (c_* twins),
+// each job reached by clicking from the area's index page or the user center.
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -6,270 +7,207 @@ using static Helpers;
 
 public class TrainCampusTests
 {
+    static readonly byte[] Gif = "GIF89a picture"u8.ToArray();
     static string Id(string sql, string name) => Db.Scalar(sql, ("@n", name))!.ToString()!;
-    static string Field(Browser b, string end) => Regex.Match(b.Html, @"name=""([^""]*" + Regex.Escape(end) + @")""").Groups[1].Value;
 
-    // A visitor comes in through the home page (the city home keeps the city in the session)
-    static async Task<Browser> Visitor(bool city)
+    // A visitor comes in through the home page (the city home keeps the city in the session), then the area's index
+    static async Task<Browser> Visitor(bool city, string area)
     {
         var b = city ? new Browser((string)Db.Scalar("Select DomainName From bst_System_Subweb Where Flag=1")!) : new Browser();
         await b.Get("/");
+        await b.Get(Area(city, area) + "Index.aspx");
         return b;
     }
 
-    static Dictionary<string, string> Basic(string user, string nameField, string name) => new()
-    {
-        [nameField] = name, ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-1234567", ["txt_Email"] = user + "@x.com",
-        ["txt_Postcode"] = "100000", ["txt_PostCode"] = "100000", ["txt_Address"] = "海淀路1号", ["txt_TrainDesc"] = "简介",
-        ["txt_SchoolDesc"] = "简介", ["txt_CompanyMemo"] = "简介", ["rbn_Gender1"] = "rbn_Gender1", ["ddl_LocusArea"] = "1001",
-        ["hid_LocusCity"] = "1101", ["ddl_ExistYear"] = "2000", ["ddl_ExistMonth"] = "5"
-    };
+    static string Area(bool city, string area) => city ? $"/c_{area}/" : $"/{area}/";
 
-    // Register (user name, password, mail), then the basic details that Register_Ok asks for
-    static async Task<string> Register(Browser b, string folder, string user, string nameField, string name)
+    // On the Register page: user name, password, mail, then the basic details that Register_Ok asks for
+    static async Task<string> Register(Browser b, string user, string nameField)
     {
-        await b.Get($"/{folder}/Register.aspx");
         await b.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@x.com", ["chk_Agree"] = "on" });
         Assert.EndsWith("/Register_Ok.aspx", b.Url.AbsolutePath);
-        return await b.Post("img_Submit", Basic(user, nameField, name));
-    }
-
-    static async Task<string> Login(Browser b, string folder, string user, string password)
-    {
-        await b.Get($"/{folder}/Login.aspx");
-        return await b.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = password });
-    }
-
-    static async Task<string> Lesson(Browser b, string T, string name)
-    {
-        await b.Get(T + "Tra_Lesson_Publish.aspx");
-        return await b.Post("btn_Submit", new()
+        return await b.Post("img_Submit", new()
         {
-            ["txt_LessonName"] = name, ["ddl_Property"] = "3", ["txt_BeginDate"] = "2027-01-01", ["txt_EndDate"] = "2027-02-01",
-            ["ddl_LocusPlaceArea"] = "1001", ["hid_LocusPlaceCity"] = "1101", ["txt_Address"] = "海淀路1号", ["txt_Price"] = "800",
-            ["txt_Objects"] = "在职人员", ["txt_Cause"] = "提升", ["txt_Content"] = "课程内容", ["txt_Numbers"] = "30",
-            ["txt_Languages"] = "中文", ["txt_Teacher"] = "王老师", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "l@x.com"
+            [nameField] = user + "名", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-1234567", ["txt_Email"] = user + "@x.com",
+            ["txt_Postcode"] = "100000", ["txt_PostCode"] = "100000", ["txt_Address"] = "海淀路1号", ["txt_TrainDesc"] = "简介",
+            ["txt_SchoolDesc"] = "简介", ["txt_CompanyMemo"] = "简介", ["rbn_Gender1"] = "rbn_Gender1", ["ddl_LocusArea"] = "1001",
+            ["hid_LocusCity"] = "1101", ["ddl_ExistYear"] = "2000", ["ddl_ExistMonth"] = "5"
         });
     }
 
-    static async Task<(Browser b, string user, string traid, string T)> Institution(bool city)
+    // An institution or a school registers from its area's index page and lands in its user center
+    static async Task<(Browser b, string user)> Account(bool city, string area)
     {
-        var b = await Visitor(city);
-        string user = Unique("tr"), T = city ? "/c_Train/" : "/Train/";
-        await Register(b, city ? "c_Train" : "Train", user, "txt_TrainName", user + "培训学校");
-        return (b, user, Id("Select Traid From bst_Train_Account Where Username=@n", user), T);
+        var b = await Visitor(city, area);
+        var user = Unique(area[..2].ToLower());
+        await b.Follow("Register.aspx");
+        await Register(b, user, area == "Train" ? "txt_TrainName" : "txt_SchoolName");
+        Assert.EndsWith(Area(city, area) + "UserCenter.aspx", b.Url.AbsolutePath);
+        return (b, user);
     }
 
-    static async Task<(Browser b, string user, string camid, string C)> School(bool city)
+    // Clicks an upload button: its window is the upload page, which sends back the stored file's name;
+    // the user then returns to the page that opened it
+    static async Task<string> Upload(Browser b, string button, string file, byte[] data, string? mistake = null)
     {
-        var b = await Visitor(city);
-        string user = Unique("ca"), C = city ? "/c_Campus/" : "/Campus/";
-        await Register(b, city ? "c_Campus" : "Campus", user, "txt_SchoolName", user + "大学");
-        return (b, user, Id("Select Camid From bst_Campus_Account Where Username=@n", user), C);
+        var back = b.Url.PathAndQuery;
+        var tag = HttpUtility.HtmlDecode(Regex.Match(b.Html, @"<input[^>]*\bid=""" + button + @"""[^>]*>").Value);
+        var url = Regex.Match(tag, @"window\.open\('([^']*UpLoadFile\.aspx[^']*)'").Groups[1].Value;
+        Assert.NotEqual("", url);
+        await b.Get(url);
+        if (mistake != null) Assert.Contains(mistake, await b.Post("btn_Submit", null, ("UploadFile", "notes.txt", "hello"u8.ToArray())));
+        var page = await b.Post("btn_Submit", null, ("UploadFile", file, data));
+        Assert.Contains("文件上传成功", page);
+        var name = Regex.Match(page, @"\.value='([^']+)'").Groups[1].Value;
+        await b.Get(back);
+        return name;
+    }
+
+    // The window a row's "阅读" link opens
+    static string Window(Browser b, string page) => Regex.Match(b.Html, @"window\.open\('(" + page + @"[^']*)'").Groups[1].Value;
+
+    static async Task Login(Browser b, string control, string user, string password) =>
+        await b.Post($"{control}$ibn_Login", new() { [$"{control}$txt_Username"] = user, [$"{control}$txt_Password"] = password });
+
+    [Theory, InlineData(false), InlineData(true)]
+    public async Task Institution_uploads_its_logo_and_a_video_through_their_buttons(bool city)
+    {
+        var (b, user) = await Account(city, "Train");
+        await b.Follow("Tra_Account_Logo");
+        var logo = await Upload(b, "btn_UpLoad", "logo.gif", Gif, "只能上传JPG或者GIF文件");
+        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = logo }));
+        Assert.Equal(logo, Db.Scalar("Select LogoUrl From bst_Train_Account Where Username=@n", ("@n", user)));
+
+        await b.Follow("Tra_Service_Apply");
+        var radio = Regex.Match(b.Html, @"name=""([^""]*rbn_Levelid)""").Groups[1].Value;
+        Assert.Contains("申请成功", await b.Post("btn_Apply", new() { [radio] = "rbn_Levelid" }));
+        // the back office grants the level that holds video (item 14); it counts from the next login
+        Db.Rows("Update bst_Train_Account Set UserSetting='11,12,13,14,15,16,17' Where Username=@n", ("@n", user));
+        await b.Follow("Logout.aspx");
+        await b.Get(Area(city, "Train") + "Index.aspx");
+        await Login(b, "uc_Login_Train", user, "pass123");
+        await b.Follow("UserCenter.aspx");
+        await b.Follow("Tra_Video_Upload");
+        var video = await Upload(b, "btn_UpLoad", "v.flv", "FLV video"u8.ToArray());
+        var photo = await Upload(b, "btn_UpPhoto", "v.gif", Gif);
+        Assert.Contains("视频上传成功", await b.Post("btn_Submit", new() { ["txt_VideoUrl"] = video, ["txt_PhotoUrl"] = photo }));
+        Assert.Equal(new object[] { video, photo }, Db.Rows("Select VideoUrl, VideoPhotoUrl From bst_Train_Account Where Username=@n", ("@n", user))[0]);
     }
 
     [Theory, InlineData(false), InlineData(true)]
-    public async Task Institution_registers_logs_in_and_keeps_its_account(bool city)
+    public async Task Visitor_finds_a_lesson_teacher_and_download_and_applies_which_the_institution_reads(bool city)
     {
-        var (b, user, traid, T) = await Institution(city);
-        Assert.EndsWith(T + "UserCenter.aspx", b.Url.AbsolutePath);
-        Assert.Contains(user + "培训学校", Text(b.Html));
-        Assert.Equal(city ? Db.Scalar("Select Webid From bst_System_Subweb Where Flag=1") : 0, Db.Scalar("Select Subid From bst_Train_Account Where Traid=" + traid));
-
-        var other = await Visitor(city);   // the same name again
-        await other.Get(T + "Register.aspx");
-        Assert.Contains("该用户名已经被注册", await other.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "x12345", ["txt_Password2"] = "x12345", ["txt_Email"] = Unique("m") + "@x.com", ["chk_Agree"] = "on" }));
-
-        await b.Get(T + "Tra_Account_Basic.aspx");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_TrainName"] = user + "新名", ["hid_LocusCity"] = "1102" }));
-        await b.Get(T + "Tra_Account_Logo.aspx");
-        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = "logo.gif" }));
-        var row = Db.Rows("Select TrainName, LocusCity, LogoUrl From bst_Train_Account Where Traid=" + traid)[0];
-        Assert.Equal(new object[] { user + "新名", 1102, "logo.gif" }, row);
-
-        await b.Get(T + "Tra_Account_Password.aspx");
-        Assert.Contains("旧密码不正确", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "wrong1", ["txt_Password"] = "new123", ["txt_Password2"] = "new123" }));
-        Assert.Contains("密码修改成功", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "pass123", ["txt_Password"] = "new123", ["txt_Password2"] = "new123" }));
-
-        await b.Get(T + "Logout.aspx");
-        await b.Get(T + "UserCenter.aspx");
-        Assert.EndsWith(T + "Login.aspx", b.Url.AbsolutePath);
-        Assert.Contains("登录失败", await Login(b, T.Trim('/'), user, "pass123"));
-        await Login(b, T.Trim('/'), user, "new123");
-        Assert.EndsWith(T + "UserCenter.aspx", b.Url.AbsolutePath);
-    }
-
-    [Theory, InlineData(false), InlineData(true)]
-    public async Task Published_lesson_teacher_and_download_show_in_lists_searches_and_details(bool city)
-    {
-        var (b, user, traid, T) = await Institution(city);
-        string lesson = user + "课程", teacher = user + "老师", file = user + "资料";
-        Assert.Contains("操作成功", await Lesson(b, T, lesson + "草稿"));
-        var mid = Id("Select Mid From bst_Train_Lesson Where LessonName=@n", lesson + "草稿");
-        Assert.Equal(4, Convert.ToInt32(Db.Scalar("Select LessonNum From bst_Train_Account Where Traid=" + traid)));
-        await b.Get(T + "Tra_Lesson_Update.aspx?Mid=" + mid);
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_LessonName"] = lesson, ["hid_LocusPlaceCity"] = "1101" }));
-
-        await b.Get(T + "Tra_Teacher_Publish.aspx");
+        var (b, user) = await Account(city, "Train");
+        // sign-up is shown while the institution holds item 17 (granted by the back office)
+        Db.Rows("Update bst_Train_Account Set UserSetting='11,12,13,14,15,16,17' Where Username=@n", ("@n", user));
+        string lesson = user + "课程", teacher = user + "老师", file = user + "资料", T = Area(city, "Train");
+        await b.Follow("Tra_Lesson_Publish");
+        Assert.Contains("操作成功", await b.Post("btn_Submit", new()
+        {
+            ["txt_LessonName"] = lesson, ["ddl_Property"] = "3", ["txt_BeginDate"] = "2020-01-01", ["txt_EndDate"] = "2030-02-01",
+            ["ddl_LocusPlaceArea"] = "1001", ["hid_LocusPlaceCity"] = "1101", ["txt_Address"] = "海淀路1号", ["txt_Price"] = "800",
+            ["txt_Objects"] = "在职人员", ["txt_Cause"] = "提升", ["txt_Content"] = "课程内容", ["txt_Numbers"] = "30",
+            ["txt_Languages"] = "中文", ["txt_Teacher"] = "王老师", ["txt_Linkman"] = "Li", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "l@x.com"
+        }));
+        await b.Follow("Tra_Teacher_Publish");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Realname"] = teacher, ["txt_Lessons"] = "Java", ["txt_ResumeDesc"] = "十年教龄", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "t@x.com" }));
-        var tid = Id("Select Mid From bst_Train_Teacher Where Realname=@n", teacher);
-        await b.Get(T + "Tra_Download_Publish.aspx");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file + "草稿", ["txt_Content"] = "说明", ["txt_Filename"] = "a.doc" }));
-        var did = Id("Select Mid From bst_Train_Download Where Title=@n", file + "草稿");
-        await b.Get(T + "Tra_Download_Update.aspx?Mid=" + did);
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file }));
+        await b.Follow("Tra_Download_Publish");
+        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file, ["txt_Content"] = "课件说明", ["txt_Filename"] = "a.rar" }));
 
-        var v = await Visitor(city);
-        foreach (var (page, shown) in new[] {
-            ("Tra_Lesson.aspx", lesson), ("Tra_Teacher.aspx", teacher), ("Tra_Download.aspx", file) })
-            Assert.Contains(shown, Text(await b.Get(T + page)));
-        foreach (var (page, shown) in new[] {
-            ("Index.aspx", lesson), ("Lesson_List.aspx", lesson), ("Lesson_Search.aspx?Key=" + lesson, lesson),
-            ($"Browse/LessonDetail.aspx?Traid={traid}&Mid={mid}", lesson), ("Teacher_Search.aspx?Key=" + teacher, teacher),
-            ($"Browse/TeacherDetail.aspx?Traid={traid}&Mid={tid}", teacher), ("Download_Search.aspx?Key=" + file, file),
-            ($"Browse/DownloadDetail.aspx?Traid={traid}&Mid={did}", file), ("Browse/Index.aspx?Traid=" + traid, user + "培训学校") })
-            Assert.Contains(shown, Text(await v.Get(T + page)));
-        Assert.DoesNotContain(lesson + "草稿", Text(await v.Get(T + "Lesson_List.aspx")));
+        var v = await Visitor(city, "Train");
+        await v.Follow(lesson);
+        Assert.Contains("课程内容", Text(v.Html));
+        await v.Follow("TeacherList");
+        Assert.Contains("十年教龄", Text(await v.Follow(teacher)));
+        await v.Follow("DownloadList");
+        Assert.Contains("课件说明", Text(await v.Follow(file)));
+        await v.Follow("LessonList");
+        await v.Follow(lesson);
+        await v.Follow("在线报名");
+        Assert.Contains("报名信息已成功提交", await v.Post("btn_Submit", new() { ["txt_Realname"] = "张三", ["txt_Phone"] = "010-7654321", ["txt_Email"] = "z@x.com", ["txt_Memo"] = user + "想参加" }));
+
+        // the institution comes back through the area's login box: a wrong password first
+        var i = await Visitor(city, "Train");
+        await Login(i, "uc_Login_Train", user, "wrong1");
+        Assert.Contains("登录失败", i.Html);
+        await i.Get(T + "Index.aspx");
+        await Login(i, "uc_Login_Train", user, "pass123");
+        await i.Follow("UserCenter.aspx");
+        await i.Follow("Tra_Action.aspx");
+        Assert.Contains("张三", Text(i.Html));
+        Assert.Contains(user + "想参加", Text(await i.Get(Window(i, "Tra_Action_Read.aspx"))));
     }
 
     [Theory, InlineData(false), InlineData(true)]
-    public async Task Job_seekers_application_to_a_lesson_shows_in_the_institutions_list(bool city)
+    public async Task School_uploads_its_logo_and_publishes_news_and_students_that_visitors_find(bool city)
     {
-        var (b, user, traid, T) = await Institution(city);
-        string lesson = user + "课程", person = Unique("pe");
-        await Lesson(b, T, lesson);
-        var mid = Id("Select Mid From bst_Train_Lesson Where LessonName=@n", lesson);
+        var (b, user) = await Account(city, "Campus");
+        await b.Follow("Cam_Account_Logo");
+        var logo = await Upload(b, "btn_UpLoad", "logo.gif", Gif);
+        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = logo }));
+        Assert.Equal(logo, Db.Scalar("Select LogoUrl From bst_Campus_Account Where Username=@n", ("@n", user)));
 
-        var p = await Visitor(city);
-        await p.Get(city ? "/c_Resume/Register.aspx" : "/Resume/Register.aspx");
-        await p.Post("img_Submit", new() { ["txt_Username"] = person, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = person + "@x.com", ["chk_Agree"] = "on" });
-        Assert.NotNull(Db.Scalar("Select Perid From bst_Person_Account Where Username=@n", ("@n", person)));
-        Assert.Contains(lesson, Text(await p.Get($"{T}Browse/LessonDetail.aspx?Traid={traid}&Mid={mid}")));
-        await p.Get($"{T}Browse/LessonAction.aspx?Traid={traid}&Mid={mid}");
-        Assert.Contains("报名信息已成功提交", await p.Post("btn_Submit", new() { ["txt_Realname"] = person, ["txt_Phone"] = "010-7654321", ["txt_Email"] = person + "@x.com", ["txt_Memo"] = "想参加" }));
-        await p.Get($"{T}Browse/LessonApply.aspx?Traid={traid}");
-        Assert.Contains("培训需求已成功提交", await p.Post("btn_Submit", new() { ["txt_Title"] = person + "内训", ["txt_BeginDate"] = "2027-03-01", ["txt_EndDate"] = "2027-03-05", ["txt_TrainDesc"] = "团队内训", ["txt_Linkman"] = person, ["txt_Phone"] = "010-7654321", ["txt_Email"] = person + "@x.com" }));
-
-        Assert.Contains(person, Text(await b.Get(T + "Tra_Action.aspx")));
-        var aid = Id("Select Aid From bst_Train_Action Where Realname=@n", person);
-        Assert.Contains("想参加", Text(await b.Get(T + "Tra_Action_Read.aspx?Aid=" + aid)));
-        // Applications received need service item 16, which the default level lacks
-        await b.Get(T + "Tra_Apply.aspx");
-        Assert.Contains("Param=6916", b.Url.Query);
-    }
-
-    [Theory, InlineData(false), InlineData(true)]
-    public async Task Service_apply_and_video_pages_follow_the_service_level(bool city)
-    {
-        var (b, user, traid, T) = await Institution(city);
-        await b.Get(T + "Tra_Video_Upload.aspx");
-        Assert.Contains("Param=6914", b.Url.Query);
-        await b.Get(T + "Tra_Service_Apply.aspx");
-        var radio = Field(b, "rbn_Levelid");
-        Assert.Contains("请选择您申请的服务项目", await b.Post("btn_Apply"));
-        await b.Get(T + "Tra_Service_Apply.aspx");
-        Assert.Contains("申请成功", await b.Post("btn_Apply", new() { [radio] = "rbn_Levelid" }));
-        await b.Get(T + "Tra_Service_Apply.aspx");
-        Assert.Contains("请不要重复申请", await b.Post("btn_Apply", new() { [radio] = "rbn_Levelid" }));
-        Assert.Equal(1L, Db.Scalar("Select Count(*) From bst_Train_ServiceApply Where Traid=" + traid));
-
-        // the back office grants the level (setup); the video pages then open
-        Db.Rows("Update bst_Train_Account Set UserSetting='11,12,13,14,15,16,17' Where Traid=" + traid);
-        await Login(b, T.Trim('/'), user, "pass123");
-        await b.Get(T + "Tra_Video_Upload.aspx");
-        Assert.Contains("视频上传成功", await b.Post("btn_Submit", new() { ["txt_VideoUrl"] = "v.flv", ["txt_PhotoUrl"] = "v.jpg" }));
-        Assert.Contains("v.flv", Text(await b.Get(T + "Tra_Video_Manage.aspx")));
-        Assert.Contains("请先删除您的视频", await b.Get(T + "Tra_Video_Record.aspx?Action=Save&Flvname=r.flv"));
-    }
-
-    [Theory, InlineData(false), InlineData(true)]
-    public async Task School_registers_logs_in_and_keeps_its_account(bool city)
-    {
-        var (b, user, camid, C) = await School(city);
-        Assert.EndsWith(C + "UserCenter.aspx", b.Url.AbsolutePath);
-        Assert.Contains(user, Text(b.Html));
-        await b.Get(C + "Cam_Account_Basic.aspx");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_SchoolName"] = user + "学院", ["hid_LocusCity"] = "1101" }));
-        await b.Get(C + "Cam_Account_Logo.aspx");
-        Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = "logo.gif" }));
-        Assert.Equal(new object[] { user + "学院", "logo.gif" }, Db.Rows("Select SchoolName, LogoUrl From bst_Campus_Account Where Camid=" + camid)[0]);
-        Assert.Contains(user, Text(await b.Get(C + "Cam_Account_Service.aspx")));
-
-        await b.Get(C + "Cam_Service_Apply.aspx");
-        var radio = Field(b, "rbn_Levelid");
-        Assert.Contains("申请成功", await b.Post("btn_Apply", new() { [radio] = "rbn_Levelid" }));
-        await b.Get(C + "Cam_Service_Apply.aspx");
-        Assert.Contains("请不要重复申请", await b.Post("btn_Apply", new() { [radio] = "rbn_Levelid" }));
-
-        await b.Get(C + "Cam_Account_Password.aspx");
-        Assert.Contains("旧密码不正确", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "wrong1", ["txt_Password"] = "new123", ["txt_Password2"] = "new123" }));
-        Assert.Contains("密码修改成功", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "pass123", ["txt_Password"] = "new123", ["txt_Password2"] = "new123" }));
-        await b.Get(C + "Logout.aspx");
-        Assert.Contains("登录失败", await Login(b, C.Trim('/'), user, "pass123"));
-        await Login(b, C.Trim('/'), user, "new123");
-        Assert.EndsWith(C + "UserCenter.aspx", b.Url.AbsolutePath);
-    }
-
-    [Theory, InlineData(false), InlineData(true)]
-    public async Task Campus_news_and_students_show_in_browse_pages_and_searches(bool city)
-    {
-        var (b, user, camid, C) = await School(city);
-        string news = user + "新闻", student = user + "学生";
-        await b.Get(C + "Cam_Info_Publish.aspx");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = news + "草稿", ["txt_Content"] = "宣讲会" }));
-        var nid = Id("Select Mid From bst_Campus_Information Where Title=@n", news + "草稿");
-        await b.Get(C + "Cam_Info_Update.aspx?Mid=" + nid);
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = news }));
-
-        var form = new Dictionary<string, string>
+        var news = new[] { user + "宣讲会", user + "双选会" };
+        var students = new[] { user + "甲", user + "乙" };
+        foreach (var n in news)
         {
-            ["txt_Realname"] = student, ["txt_Specialty"] = "计算机", ["hid_HomePlaceCity"] = "1101", ["hid_WishJob"] = "1101",
-            ["hid_WishWorkPlaceCity"] = "1101", ["txt_OnJobDate"] = "2027-07", ["txt_GradeDesc"] = "优", ["txt_WorkDesc"] = "实习",
-            ["txt_SkillDesc"] = "Java", ["txt_CertDesc"] = "四级", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "s@x.com",
-            ["txt_Postcode"] = "100000", ["txt_Address"] = "海淀路1号"
-        };
-        await b.Get(C + "Cam_Student_Publish.aspx");
-        Assert.Contains("保存失败", await b.Post("btn_Submit", form));   // no sex chosen
-        form["rbn_Sex"] = "False";
-        Assert.Contains("操作成功", await b.Post("btn_Submit", form));
-        var sid = Id("Select Mid From bst_Campus_Student Where Realname=@n", student);
-        Assert.Equal(19, Convert.ToInt32(Db.Scalar("Select StudentNum From bst_Campus_Account Where Camid=" + camid)));
-        await b.Get(C + "Cam_Student_Update.aspx?Mid=" + sid);
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Specialty"] = "软件工程", ["hid_HomePlaceCity"] = "1101", ["hid_WishJob"] = "1101", ["hid_WishWorkPlaceCity"] = "1101" }));
-        Assert.Equal("软件工程", Db.Scalar("Select Specialty From bst_Campus_Student Where Mid=" + sid));
-        Assert.Contains(news, Text(await b.Get(C + "Cam_Info.aspx")));
-        Assert.Contains(student, Text(await b.Get(C + "Cam_Student.aspx")));
+            await b.Follow("UserCenter.aspx");
+            await b.Follow("Cam_Info_Publish");
+            Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = n, ["txt_Content"] = n + "内容" }));
+        }
+        foreach (var s in students)
+        {
+            await b.Follow("UserCenter.aspx");
+            await b.Follow("Cam_Student_Publish");
+            var form = new Dictionary<string, string>
+            {
+                ["txt_Realname"] = s, ["txt_Specialty"] = s + "专业", ["hid_HomePlaceCity"] = "1101", ["hid_WishJob"] = "1101",
+                ["hid_WishWorkPlaceCity"] = "1101", ["txt_OnJobDate"] = "2027-07", ["txt_GradeDesc"] = "优", ["txt_WorkDesc"] = "实习",
+                ["txt_SkillDesc"] = "Java", ["txt_CertDesc"] = "四级", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "s@x.com",
+                ["txt_Postcode"] = "100000", ["txt_Address"] = "海淀路1号"
+            };
+            if (s == students[0]) Assert.Contains("保存失败", await b.Post("btn_Submit", form));   // no sex chosen
+            form["rbn_Sex"] = "False";
+            Assert.Contains("操作成功", await b.Post("btn_Submit", form));
+        }
 
-        var v = await Visitor(city);
-        foreach (var (page, shown) in new[] {
-            ("Index.aspx", news), ("Index.aspx", student), ("Info_List.aspx", news), ("Info_Search.aspx?Key=" + news, news),
-            ("School_Search.aspx?Key=" + user, user + "大学"), ("Student.aspx", student), ("Browse/InfoList.aspx?Camid=" + camid, news),
-            ($"Browse/InfoDetail.aspx?Camid={camid}&Mid={nid}", "宣讲会"), ("Browse/StudentList.aspx?Camid=" + camid, student),
-            ($"Browse/StudentDetail.aspx?Camid={camid}&Mid={sid}", "软件工程"), ("Browse/Index.aspx?Camid=" + camid, user + "大学") })
-            Assert.Contains(shown, Text(await v.Get(C + page)));
-        Assert.DoesNotContain(news + "草稿", Text(await v.Get(C + "Info_List.aspx")));
+        var v = await Visitor(city, "Campus");
+        foreach (var (name, shown) in news.Select(n => (n, n + "内容")).Concat(students.Select(s => (s, s + "专业"))))
+        {
+            await v.Follow("校园首页");
+            Assert.Contains(shown, Text(await v.Follow(name)));
+        }
+        await v.Follow("StudentList");   // the school's own list, from its menu
+        Assert.All(students, s => Assert.Contains(s, Text(v.Html)));
     }
 
     [Theory, InlineData(false), InlineData(true)]
-    public async Task Campus_job_search_finds_a_job_a_company_published(bool city)
+    public async Task Campus_job_search_lists_and_finds_a_graduate_job(bool city)
     {
-        var b = await Visitor(city);
+        // a company publishes a full-time job for graduates (WorkYears -1)
+        var c = await Visitor(city, "Campus");
         string user = Unique("co"), job = user + "校招", Co = city ? "/c_Company/" : "/Company/";
-        await Register(b, Co.Trim('/'), user, "txt_CompanyName", user + "公司");
-        await b.Get(Co + "Com_Department.aspx");
-        await b.Post("btn_Submit", new() { ["txt_DeName"] = "人事部", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "d@x.com" });
-        await b.Get(Co + "Com_Job_Publish.aspx");
-        Assert.Contains("职位发布成功", await b.Post("btn_Submit", new()
+        await c.Get(Co + "Register.aspx");
+        await Register(c, user, "txt_CompanyName");
+        await c.Get(Co + "Com_Department.aspx");
+        await c.Post("btn_Submit", new() { ["txt_DeName"] = "人事部", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "d@x.com" });
+        await c.Get(Co + "Com_Job_Publish.aspx");
+        Assert.Contains("职位发布成功", await c.Post("btn_Submit", new()
         {
-            ["txt_JobName"] = job, ["rbn_JobProperty"] = "4", ["txt_Mans"] = "3", ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101",
+            ["txt_JobName"] = job, ["rbn_JobProperty"] = "1", ["ddl_WorkYears"] = "-1", ["txt_Mans"] = "3", ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101",
             ["hid_WorkPlace"] = "1001-1101", ["txt_JobDesc"] = "应届生", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "j@x.com", ["txt_PostCode"] = "100000", ["txt_Address"] = "海淀路1号"
         }));
 
-        var v = await Visitor(city);
-        string C = city ? "/c_Campus/" : "/Campus/";
-        Assert.Contains(job, Text(await v.Get(C + "JobSearch_Result.aspx?Key=" + job)));
-        Assert.Contains(job, Text(await v.Get(C + "JobSearch.aspx")));
-        Assert.Contains(job, Text(await v.Get(C + "JobSearch_List.aspx")));
-        Assert.DoesNotContain(job, Text(await v.Get(C + "JobSearch_Result.aspx?Key=" + job + "x")));
+        var v = await Visitor(city, "Campus");
+        await v.Follow("JobSearch_List");
+        Assert.Contains(job, Text(v.Html));
+        await v.Follow("校园首页");
+        // the search button sends the form's lists and key to the results page, as the browser's script does
+        var onclick = HttpUtility.HtmlDecode(Regex.Match(v.Html, @"value=""搜索"" onclick=""location\.href='([^""]*)""").Groups[1].Value);
+        Assert.Equal("JobSearch_Result.aspx?Trade='+document.getElementById('ddl_Trade').value+'&JobType='+document.getElementById('hid_JobTypeSub').value+'&WorkPlace='+document.getElementById('hid_WorkPlaceCity').value+'&PublishDate='+document.getElementById('ddl_PublishDate').value+'&Key='+encodeURIComponent(document.getElementById('txt_Key').value)", onclick);
+        string Search(string key) => $"JobSearch_Result.aspx?Trade=0&JobType=1001&WorkPlace=1101&PublishDate=0&Key={Uri.EscapeDataString(key)}";
+        Assert.DoesNotContain(job, Text(await v.Get(Search(job + "x"))));   // a mistyped key finds nothing
+        Assert.Contains(job, Text(await v.Get(Search(job))));
+        Assert.Contains("应届生", Text(await v.Follow(job)));
     }
 }

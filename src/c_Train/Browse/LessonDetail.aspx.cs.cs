@@ -180,10 +180,10 @@ namespace DranoVio.c_Train.Browse
 				}
 
 				string tdel="0";
-				// The promotion counts only when the property list contains "17" and now falls
-				// between the start and end dates inclusive; dates that do not parse make
+				// The promotion counts only when the account's service items contain "17" and now
+				// falls between the start and end dates inclusive; dates that do not parse make
 				// Convert.ToDateTime throw.
-				if ((tproperty.IndexOf("17")>=0)&&(Convert.ToDateTime(tstartdate)<=DateTime.Now)&&(Convert.ToDateTime(tenddate)>=DateTime.Now))
+				if ((tdegree.IndexOf("17")>=0)&&(Convert.ToDateTime(tstartdate)<=DateTime.Now)&&(Convert.ToDateTime(tenddate)>=DateTime.Now))
 				{
 					tdel="1";       	
 				}
