@@ -63,6 +63,14 @@ public class TrainCampusTests
         return name;
     }
 
+    // The address a search button's script sends the browser to, with the form's values filled in
+    static string Search(Browser b, string page, Dictionary<string, string> values)
+    {
+        var js = HttpUtility.HtmlDecode(Regex.Match(b.Html, @"onclick=""location\.href='([^""]*" + page + @"[^""]*)""").Groups[1].Value);
+        Assert.NotEqual("", js);
+        return Regex.Replace(js, @"'\+(?:encodeURIComponent\()?document\.getElementById\('(\w+)'\)\.value\)?(?:\+'|$)", m => Uri.EscapeDataString(values[m.Groups[1].Value]));
+    }
+
     // The window a row's "阅读" link opens
     static string Window(Browser b, string page) => Regex.Match(b.Html, @"window\.open\('(" + page + @"[^']*)'").Groups[1].Value;
 
@@ -121,7 +129,8 @@ public class TrainCampusTests
         Assert.Contains("十年教龄", Text(await v.Follow(teacher)));
         await v.Follow("DownloadList");
         Assert.Contains("课件说明", Text(await v.Follow(file)));
-        await v.Follow("LessonList");
+        await v.Follow("Lesson.aspx");
+        await v.Get(Search(v, "Lesson_Search", new() { ["sch_Property"] = "3", ["sch_Key"] = lesson }));
         await v.Follow(lesson);
         await v.Follow("在线报名");
         Assert.Contains("报名信息已成功提交", await v.Post("btn_Submit", new() { ["txt_Realname"] = "张三", ["txt_Phone"] = "010-7654321", ["txt_Email"] = "z@x.com", ["txt_Memo"] = user + "想参加" }));
@@ -202,12 +211,12 @@ public class TrainCampusTests
         await v.Follow("JobSearch_List");
         Assert.Contains(job, Text(v.Html));
         await v.Follow("校园首页");
-        // the search button sends the form's lists and key to the results page, as the browser's script does
-        var onclick = HttpUtility.HtmlDecode(Regex.Match(v.Html, @"value=""搜索"" onclick=""location\.href='([^""]*)""").Groups[1].Value);
-        Assert.Equal("JobSearch_Result.aspx?Trade='+document.getElementById('ddl_Trade').value+'&JobType='+document.getElementById('hid_JobTypeSub').value+'&WorkPlace='+document.getElementById('hid_WorkPlaceCity').value+'&PublishDate='+document.getElementById('ddl_PublishDate').value+'&Key='+encodeURIComponent(document.getElementById('txt_Key').value)", onclick);
-        string Search(string key) => $"JobSearch_Result.aspx?Trade=0&JobType=1001&WorkPlace=1101&PublishDate=0&Key={Uri.EscapeDataString(key)}";
-        Assert.DoesNotContain(job, Text(await v.Get(Search(job + "x"))));   // a mistyped key finds nothing
-        Assert.Contains(job, Text(await v.Get(Search(job))));
+        // the search button sends the form's lists and key to the results page
+        string Find(string key) => Search(v, "JobSearch_Result", new() { ["ddl_Trade"] = "0", ["hid_JobTypeSub"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["ddl_PublishDate"] = "0", ["txt_Key"] = key });
+        string found = Find(job), mistyped = Find(job + "x");
+        Assert.Equal($"JobSearch_Result.aspx?Trade=0&JobType=1001&WorkPlace=1101&PublishDate=0&Key={Uri.EscapeDataString(job)}", found);
+        Assert.DoesNotContain(job, Text(await v.Get(mistyped)));   // a mistyped key finds nothing
+        Assert.Contains(job, Text(await v.Get(found)));
         Assert.Contains("应届生", Text(await v.Follow(job)));
     }
 }
