@@ -1224,7 +1224,8 @@ BEGIN
   ORDER BY j.UpdateDate DESC;
 END $$
 
--- Campus job search: graduate jobs, marked with WorkYears below 0 (students -2, graduates -1).
+-- Campus job search: graduate jobs, marked with WorkYears below 0 (students -2, graduates -1);
+-- the search form's job type and place 1000 are its "不限" entries.
 DROP PROCEDURE IF EXISTS bsp_Search_Job_CampusNew $$
 CREATE PROCEDURE bsp_Search_Job_CampusNew(IN Subid INT)
 BEGIN
@@ -1245,8 +1246,8 @@ BEGIN
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
     AND j.WorkYears < 0
-    AND (IFNULL(JobType, '') = '' OR j.JobType LIKE CONCAT('%', JobType, '%'))
-    AND (IFNULL(WorkPlace, '') = '' OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '1000') OR j.JobType LIKE CONCAT('%', JobType, '%'))
+    AND (IFNULL(WorkPlace, '') IN ('', '1000') OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Trade, 0) = 0 OR c.Trade = Trade)
     AND (IFNULL(PublishDate, 0) = 0 OR DATEDIFF(NOW(), j.CreateDate) < PublishDate)
     AND (IFNULL(`Key`, '') = '' OR j.JobName LIKE CONCAT('%', `Key`, '%') OR c.CompanyName LIKE CONCAT('%', `Key`, '%'))

@@ -595,8 +595,8 @@ BEGIN
   SELECT s.Mid, s.Camid, s.Realname, s.Sex, s.Degree, s.WishJob, s.WishWorkPlace, s.Specialty, s.Graduate, c.SchoolName, s.UpdateDate
   FROM bst_Campus_Student s INNER JOIN bst_Campus_Account c ON c.Camid = s.Camid
   WHERE s.Flag = 1 AND c.Subid = Subid
-    AND (IFNULL(JobType, '') IN ('', '0') OR s.WishJob LIKE CONCAT('%', JobType, '%'))
-    AND (IFNULL(WorkPlace, '') IN ('', '0') OR s.WishWorkPlace LIKE CONCAT('%', WorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '0', '1000') OR s.WishJob LIKE CONCAT('%', JobType, '%'))
+    AND (IFNULL(WorkPlace, '') IN ('', '0', '1000') OR s.WishWorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Degree, 0) = 0 OR s.Degree = Degree)
     AND (IFNULL(PublishDate, 0) = 0 OR s.UpdateDate >= NOW() - INTERVAL PublishDate DAY)
     AND (IFNULL(`Key`, '') = '' OR s.Specialty LIKE CONCAT('%', `Key`, '%') OR c.SchoolName LIKE CONCAT('%', `Key`, '%'))

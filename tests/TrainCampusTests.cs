@@ -212,9 +212,9 @@ public class TrainCampusTests
         Assert.Contains(job, Text(v.Html));
         await v.Follow("校园首页");
         // the search button sends the form's lists and key to the results page
-        string Find(string key) => Search(v, "JobSearch_Result", new() { ["ddl_Trade"] = "0", ["hid_JobTypeSub"] = "1001", ["hid_WorkPlaceCity"] = "1101", ["ddl_PublishDate"] = "0", ["txt_Key"] = key });
+        string Find(string key) => Search(v, "JobSearch_Result", new() { ["ddl_Trade"] = "0", ["hid_JobTypeSub"] = "1000", ["hid_WorkPlaceCity"] = "1101", ["ddl_PublishDate"] = "0", ["txt_Key"] = key });
         string found = Find(job), mistyped = Find(job + "x");
-        Assert.Equal($"JobSearch_Result.aspx?Trade=0&JobType=1001&WorkPlace=1101&PublishDate=0&Key={Uri.EscapeDataString(job)}", found);
+        Assert.Equal($"JobSearch_Result.aspx?Trade=0&JobType=1000&WorkPlace=1101&PublishDate=0&Key={Uri.EscapeDataString(job)}", found);
         Assert.DoesNotContain(job, Text(await v.Get(mistyped)));   // a mistyped key finds nothing
         Assert.Contains(job, Text(await v.Get(found)));
         Assert.Contains("应届生", Text(await v.Follow(job)));
