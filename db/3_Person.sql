@@ -541,7 +541,7 @@ END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Item_Add $$
 CREATE PROCEDURE bsp_Person_Item_Add(OUT Mid INT, IN Perid INT, IN Username VARCHAR(30), IN Resid INT,
-  IN BeginYear VARCHAR(2), IN BeginMonth CHAR(1), IN EndYear VARCHAR(2), IN EndMonth CHAR(1), IN ItemName VARCHAR(100),
+  IN BeginYear SMALLINT, IN BeginMonth TINYINT, IN EndYear SMALLINT, IN EndMonth TINYINT, IN ItemName VARCHAR(100),
   IN Software VARCHAR(200), IN Hardware VARCHAR(200), IN ToolName VARCHAR(200), IN ItemDesc VARCHAR(1000),
   IN BurdenDesc VARCHAR(600), IN Lang CHAR(1), IN State CHAR(1))
 BEGIN
@@ -584,7 +584,7 @@ END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Item_Update $$
 CREATE PROCEDURE bsp_Person_Item_Update(IN Mid INT, IN Perid INT, IN Username VARCHAR(30), IN Resid INT,
-  IN BeginYear VARCHAR(2), IN BeginMonth CHAR(1), IN EndYear VARCHAR(2), IN EndMonth CHAR(1), IN ItemName VARCHAR(100),
+  IN BeginYear SMALLINT, IN BeginMonth TINYINT, IN EndYear SMALLINT, IN EndMonth TINYINT, IN ItemName VARCHAR(100),
   IN Software VARCHAR(200), IN Hardware VARCHAR(200), IN ToolName VARCHAR(200), IN ItemDesc VARCHAR(1000),
   IN BurdenDesc VARCHAR(600), IN State CHAR(1))
 BEGIN
@@ -596,7 +596,7 @@ END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Certificate_Add $$
 CREATE PROCEDURE bsp_Person_Certificate_Add(OUT Mid INT, IN Perid INT, IN Username VARCHAR(30), IN Resid INT,
-  IN ObtainYear VARCHAR(2), IN ObtainMonth CHAR(1), IN CertType INT, IN CertSub INT, IN CertName VARCHAR(100),
+  IN ObtainYear SMALLINT, IN ObtainMonth TINYINT, IN CertType INT, IN CertSub INT, IN CertName VARCHAR(100),
   IN Grade VARCHAR(100), IN Lang CHAR(1), IN State CHAR(1))
 BEGIN
   INSERT INTO bst_Person_Certificate (Perid, Resid, ObtainYear, ObtainMonth, CertType, CertSub, CertName, Grade, Lang, State)
@@ -634,7 +634,7 @@ END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Certificate_Update $$
 CREATE PROCEDURE bsp_Person_Certificate_Update(IN Mid INT, IN Perid INT, IN Username VARCHAR(30), IN Resid INT,
-  IN ObtainYear VARCHAR(2), IN ObtainMonth CHAR(1), IN CertType INT, IN CertSub INT, IN CertName VARCHAR(100),
+  IN ObtainYear SMALLINT, IN ObtainMonth TINYINT, IN CertType INT, IN CertSub INT, IN CertName VARCHAR(100),
   IN Grade VARCHAR(100), IN State CHAR(1))
 BEGIN
   UPDATE bst_Person_Certificate c SET c.ObtainYear = ObtainYear, c.ObtainMonth = ObtainMonth, c.CertType = CertType,

@@ -134,13 +134,10 @@ namespace DranoVio.Components
             myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@Username", SqlDbType.NVarChar, 30));
             myCommand.Parameters.Add(new SqlParameter("@Resid", SqlDbType.Int, 4));
-            // Year fields are limited to two characters and month fields to one, so the values
-            // passed here are codes of that length and not full dates; longer input is truncated
-            // to the declared size.
-            myCommand.Parameters.Add(new SqlParameter("@BeginYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@BeginMonth", SqlDbType.NChar, 1));
-            myCommand.Parameters.Add(new SqlParameter("@EndYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@EndMonth", SqlDbType.NChar, 1));
+            myCommand.Parameters.Add(new SqlParameter("@BeginYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@BeginMonth", SqlDbType.TinyInt, 1));
+            myCommand.Parameters.Add(new SqlParameter("@EndYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@EndMonth", SqlDbType.TinyInt, 1));
             myCommand.Parameters.Add(new SqlParameter("@ItemName", SqlDbType.NVarChar, 100));
             myCommand.Parameters.Add(new SqlParameter("@Software", SqlDbType.NVarChar, 200));
             myCommand.Parameters.Add(new SqlParameter("@Hardware", SqlDbType.NVarChar, 200));
@@ -293,10 +290,10 @@ namespace DranoVio.Components
             myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@Username", SqlDbType.NVarChar, 30));
             myCommand.Parameters.Add(new SqlParameter("@Resid", SqlDbType.Int, 4));
-            myCommand.Parameters.Add(new SqlParameter("@BeginYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@BeginMonth", SqlDbType.NChar, 1));
-            myCommand.Parameters.Add(new SqlParameter("@EndYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@EndMonth", SqlDbType.NChar, 1));
+            myCommand.Parameters.Add(new SqlParameter("@BeginYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@BeginMonth", SqlDbType.TinyInt, 1));
+            myCommand.Parameters.Add(new SqlParameter("@EndYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@EndMonth", SqlDbType.TinyInt, 1));
             myCommand.Parameters.Add(new SqlParameter("@ItemName", SqlDbType.NVarChar, 100));
             myCommand.Parameters.Add(new SqlParameter("@Software", SqlDbType.NVarChar, 200));
             myCommand.Parameters.Add(new SqlParameter("@Hardware", SqlDbType.NVarChar, 200));
@@ -354,8 +351,8 @@ namespace DranoVio.Components
             myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@Username", SqlDbType.NVarChar, 30));
             myCommand.Parameters.Add(new SqlParameter("@Resid", SqlDbType.Int, 4));
-            myCommand.Parameters.Add(new SqlParameter("@ObtainYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@ObtainMonth", SqlDbType.NChar, 1));
+            myCommand.Parameters.Add(new SqlParameter("@ObtainYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@ObtainMonth", SqlDbType.TinyInt, 1));
             // CertType and CertSub are Int codes, so they must be numeric strings; anything else
             // makes the call fail and return "0".
             myCommand.Parameters.Add(new SqlParameter("@CertType", SqlDbType.Int, 4));
@@ -486,8 +483,8 @@ namespace DranoVio.Components
             myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@Username", SqlDbType.NVarChar, 30));
             myCommand.Parameters.Add(new SqlParameter("@Resid", SqlDbType.Int, 4));
-            myCommand.Parameters.Add(new SqlParameter("@ObtainYear", SqlDbType.NVarChar, 2));
-            myCommand.Parameters.Add(new SqlParameter("@ObtainMonth", SqlDbType.NChar, 1));
+            myCommand.Parameters.Add(new SqlParameter("@ObtainYear", SqlDbType.SmallInt, 2));
+            myCommand.Parameters.Add(new SqlParameter("@ObtainMonth", SqlDbType.TinyInt, 1));
             myCommand.Parameters.Add(new SqlParameter("@CertType", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@CertSub", SqlDbType.Int, 4));
             myCommand.Parameters.Add(new SqlParameter("@CertName", SqlDbType.NVarChar, 100));

@@ -12,7 +12,6 @@
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
 <asp:Button id="btn_Refresh" runat="server" Text="Refresh" OnClick="btn_Refresh_Click"/>
-<asp:Button id="btn_Publish" runat="server" Text="Publish"/>
 <asp:Button id="btn_Open" runat="server" Text="Open"/>
 <asp:Button id="btn_Close" runat="server" Text="Close"/>
 <asp:DataList id="lit_JobList" runat="server" DataKeyField="Pluid" OnItemDataBound="JobList_ItemDataBound" OnItemCommand="JobList_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pluid") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobType") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "ValidityDays") %> <%# DataBinder.Eval(Container.DataItem, "VisitNum") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "CreateDate") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_JobFlag" runat="server"/> <asp:Label id="lbl_EndDate" runat="server"/> <asp:LinkButton id="lbn_Delete" runat="server" Text="Delete" CommandName="Delete" CausesValidation="false"/> <asp:CheckBox id="chk_Pluid" runat="server"/></ItemTemplate></asp:DataList>

@@ -5,6 +5,7 @@
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <asp:TextBox id="txt_Realname" runat="server"/>
+<a href="Res_Create_Work.aspx?Resid=<%= Server.UrlEncode(Request["Resid"]) %>">下一步</a>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:DropDownList id="ddl_Marriage" runat="server"><asp:ListItem Value="1">保密</asp:ListItem><asp:ListItem Value="2">未婚</asp:ListItem><asp:ListItem Value="3">已婚</asp:ListItem><asp:ListItem Value="4">离异</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_BirthYear" runat="server"></asp:DropDownList>

@@ -113,13 +113,13 @@ namespace DranoVio.Resume
 				{
 					//中文
 					pub_UpdateUrl = "../Resume/Res_Resume_Update.aspx?Resid="+Resid;
-					pub_PreviewUrl = "../Resume/Browse/Index.aspx?Resid="+Resid+"&Lang=1";
+					pub_PreviewUrl = "../Resume/Browse/Index.aspx?Perid="+perid+"&Resid="+Resid+"&Lang=1";
 				}
 				else
 				{
 					//非中文
 					pub_UpdateUrl = "../Resume/Res_Resume_EnUpdate.aspx?Resid="+Resid;
-					pub_PreviewUrl = "../Resume/Browse/Index.aspx?Resid="+Resid+"&Lang=2";
+					pub_PreviewUrl = "../Resume/Browse/Index.aspx?Perid="+perid+"&Resid="+Resid+"&Lang=2";
 				}
 				dr_Reader.Close();
 			}

@@ -4,13 +4,11 @@
 <html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Label id="lbl_Error2" runat="server"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
-<asp:DataList id="lit_MyItSkill" runat="server" OnItemDataBound="lit_MyItSkill_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "SkillType") %> <%# DataBinder.Eval(Container.DataItem, "SkillName") %> <%# DataBinder.Eval(Container.DataItem, "Mastery") %> <%# DataBinder.Eval(Container.DataItem, "UseMonth") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Mastery" runat="server"/> <asp:Label id="lbl_SkillName" runat="server"/></ItemTemplate></asp:DataList>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/></asp:Panel>
+<asp:DataList id="lit_MyItSkill" runat="server" OnItemDataBound="lit_MyItSkill_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "SkillType") %> <%# DataBinder.Eval(Container.DataItem, "SkillName") %> <%# DataBinder.Eval(Container.DataItem, "Mastery") %> <%# DataBinder.Eval(Container.DataItem, "UseMonth") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Mastery" runat="server"/> <asp:Label id="lbl_SkillName" runat="server"/> <a href="Res_Resume_EnItSkill.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=update">修改</a> <a href="Res_Resume_EnItSkill.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=delete">删除</a></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_Operate" runat="server"/>
 <asp:DropDownList id="ddl_Mastery" runat="server"><asp:ListItem Value="1">一般</asp:ListItem><asp:ListItem Value="2">良好</asp:ListItem><asp:ListItem Value="3">熟练</asp:ListItem><asp:ListItem Value="4">精通</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_SkillType" runat="server"></asp:DropDownList>

@@ -4,8 +4,6 @@
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
-<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <asp:Label id="lbl_wDateValid" runat="server"/>
 <asp:Label id="lbl_DateValid" runat="server"/>
@@ -28,9 +26,9 @@
 <asp:RequiredFieldValidator id="rfv_JobName" runat="server" ControlToValidate="txt_JobName" ErrorMessage="JobName" Display="Dynamic"/>
 <asp:TextBox id="txt_JobDesc" runat="server"/>
 <asp:TextBox id="txt_LeaveReason" runat="server"/>
-<asp:DataList id="lit_MyWork" runat="server" OnItemDataBound="lit_MyWork_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "BeginYear") %> <%# DataBinder.Eval(Container.DataItem, "BeginMonth") %> <%# DataBinder.Eval(Container.DataItem, "EndYear") %> <%# DataBinder.Eval(Container.DataItem, "EndMonth") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "CompanyTrade") %> <%# DataBinder.Eval(Container.DataItem, "CompanyProperty") %> <%# DataBinder.Eval(Container.DataItem, "CompanyEmployee") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "Department") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobDesc") %> <%# DataBinder.Eval(Container.DataItem, "LeaveReason") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Date" runat="server"/></ItemTemplate></asp:DataList>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:DataList id="lit_MyWork" runat="server" OnItemDataBound="lit_MyWork_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "BeginYear") %> <%# DataBinder.Eval(Container.DataItem, "BeginMonth") %> <%# DataBinder.Eval(Container.DataItem, "EndYear") %> <%# DataBinder.Eval(Container.DataItem, "EndMonth") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <%# DataBinder.Eval(Container.DataItem, "CompanyTrade") %> <%# DataBinder.Eval(Container.DataItem, "CompanyProperty") %> <%# DataBinder.Eval(Container.DataItem, "CompanyEmployee") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "Department") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobDesc") %> <%# DataBinder.Eval(Container.DataItem, "LeaveReason") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Date" runat="server"/> <a href="Res_Resume_EnWork.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=update">修改</a> <a href="Res_Resume_EnWork.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=delete">删除</a></ItemTemplate></asp:DataList>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/></asp:Panel>
 <asp:Label id="lbl_Operate" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

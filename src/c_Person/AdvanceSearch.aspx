@@ -15,13 +15,14 @@
 <asp:DropDownList id="ddl_Degree" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MinAge" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_MaxAge" runat="server"></asp:DropDownList>
-<asp:RadioButton id="rbn_Class1" runat="server"/>
-<asp:RadioButton id="rbn_Class2" runat="server"/>
+<asp:RadioButton id="rbn_Class1" runat="server" GroupName="KeyClass" Checked="true"/>
+<asp:RadioButton id="rbn_Class2" runat="server" GroupName="KeyClass"/>
 <input type="text" id="txt_Key" runat="server"/>
 <asp:DropDownList id="ddl_JobProperty" runat="server"><asp:ListItem Value="1">全职</asp:ListItem><asp:ListItem Value="2">兼职</asp:ListItem><asp:ListItem Value="3">临时</asp:ListItem><asp:ListItem Value="4">实习</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkYears" runat="server"><asp:ListItem Value="-2">在校学生</asp:ListItem><asp:ListItem Value="-1">应届毕业生</asp:ListItem><asp:ListItem Value="1">1年以上</asp:ListItem><asp:ListItem Value="2">2年以上</asp:ListItem><asp:ListItem Value="3">3年以上</asp:ListItem><asp:ListItem Value="4">4年以上</asp:ListItem><asp:ListItem Value="5">5年以上</asp:ListItem><asp:ListItem Value="8">8年以上</asp:ListItem><asp:ListItem Value="10">10年以上</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_Sex" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_MonthPay" runat="server"><asp:ListItem Value="999">1000以下</asp:ListItem><asp:ListItem Value="1999">1000～1999</asp:ListItem><asp:ListItem Value="2999">2000～2999</asp:ListItem><asp:ListItem Value="3999">3000～3999</asp:ListItem><asp:ListItem Value="4999">4000～4999</asp:ListItem><asp:ListItem Value="5999">5000～5999</asp:ListItem><asp:ListItem Value="7999">6000～7999</asp:ListItem><asp:ListItem Value="9999">8000～9999</asp:ListItem><asp:ListItem Value="14999">10000～14999</asp:ListItem><asp:ListItem Value="19999">15000～19999</asp:ListItem><asp:ListItem Value="29999">20000～29999</asp:ListItem><asp:ListItem Value="49999">30000～49999</asp:ListItem><asp:ListItem Value="50000">50000以上</asp:ListItem></asp:DropDownList>
 <input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
+<input type="button" value="搜索" onclick="location.href='Per_Search_Quick.aspx?Trade='+document.getElementById('ddl_Trade').value+'&amp;JobType='+(document.getElementById('hid_JobTypeSub').value||document.getElementById('ddl_JobType').value)+'&amp;WorkPlace='+(document.getElementById('hid_WorkPlaceCity').value||document.getElementById('ddl_WorkPlaceArea').value)+'&amp;PublishDate='+document.getElementById('ddl_PublishDate').value+'&amp;KeyClass='+(document.getElementById('rbn_Class2').checked?'2':'1')+'&amp;Key='+encodeURIComponent(document.getElementById('txt_Key').value)">
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -8,6 +8,7 @@
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>
 <div><%= pub_Subid %></div>
 <asp:TextBox id="txt_Realname" runat="server"/>
+<a href="Res_Create_Wish.aspx?Resid=<%= Server.UrlEncode(Request["Resid"]) %>">下一步</a>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:DropDownList id="ddl_Marriage" runat="server"><asp:ListItem Value="1">保密</asp:ListItem><asp:ListItem Value="2">未婚</asp:ListItem><asp:ListItem Value="3">已婚</asp:ListItem><asp:ListItem Value="4">离异</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_BirthYear" runat="server"></asp:DropDownList>

@@ -7,6 +7,7 @@
 <uc1:Header_Person_Resume id="uc_Header_Person_Resume" runat="server"/>
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>
 <div><%= pub_Subid %></div>
+<a href="Res_Create_EnWish.aspx?Resid=<%= Server.UrlEncode(Request["Resid"]) %>">下一步</a>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:DropDownList id="ddl_BirthDay" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_BirthMonth" runat="server"></asp:DropDownList>

@@ -104,12 +104,12 @@ namespace DranoVio.c_Resume
 				if (dr["LanguageSign"].ToString()=="1")
 				{
 					pub_UpdateUrl="../c_Resume/Res_Resume_Update.aspx?Resid=" + pub_Resid;
-					pub_PreviewUrl="../c_Resume/Browse/Index.aspx?Resid=" + pub_Resid + "&Lang=1";
+					pub_PreviewUrl="../c_Resume/Browse/Index.aspx?Perid=" + pub_Sign + "&Resid=" + pub_Resid + "&Lang=1";
 				}
 				else
 				{
 					pub_UpdateUrl="../c_Resume/Res_Resume_EnUpdate.aspx?Resid=" + pub_Resid;
-					pub_PreviewUrl="../c_Resume/Browse/Index.aspx?Resid=" + pub_Resid + "&Lang=2";
+					pub_PreviewUrl="../c_Resume/Browse/Index.aspx?Perid=" + pub_Sign + "&Resid=" + pub_Resid + "&Lang=2";
 				}
 				dr.Close();
 			}

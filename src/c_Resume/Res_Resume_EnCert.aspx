@@ -7,7 +7,7 @@
 <uc1:Header_Person_Resume id="uc_Header_Person_Resume" runat="server"/>
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>
 <div><%= pub_Subid %></div>
-<asp:DataList id="lit_MyCertificate" runat="server" OnItemDataBound="lit_MyCertificate_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "ObtainYear") %> <%# DataBinder.Eval(Container.DataItem, "ObtainMonth") %> <%# DataBinder.Eval(Container.DataItem, "CertType") %> <%# DataBinder.Eval(Container.DataItem, "CertSub") %> <%# DataBinder.Eval(Container.DataItem, "CertName") %> <%# DataBinder.Eval(Container.DataItem, "Grade") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_ObtainDate" runat="server"/> <asp:Label id="lbl_CertName" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_MyCertificate" runat="server" OnItemDataBound="lit_MyCertificate_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "ObtainYear") %> <%# DataBinder.Eval(Container.DataItem, "ObtainMonth") %> <%# DataBinder.Eval(Container.DataItem, "CertType") %> <%# DataBinder.Eval(Container.DataItem, "CertSub") %> <%# DataBinder.Eval(Container.DataItem, "CertName") %> <%# DataBinder.Eval(Container.DataItem, "Grade") %> <%# DataBinder.Eval(Container.DataItem, "Lang") %> <%# DataBinder.Eval(Container.DataItem, "State") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_ObtainDate" runat="server"/> <asp:Label id="lbl_CertName" runat="server"/> <a href="Res_Resume_EnCert.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=update">修改</a> <a href="Res_Resume_EnCert.aspx?Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>&amp;Action=delete">删除</a></ItemTemplate></asp:DataList>
 <asp:Label id="lbl_Operate" runat="server"/>
 <asp:DropDownList id="ddl_BeginYear" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_BeginMonth" runat="server"></asp:DropDownList>
@@ -20,12 +20,10 @@
 <asp:TextBox id="txt_CertName" runat="server"/>
 <asp:TextBox id="txt_Grade" runat="server"/>
 <asp:CheckBox id="chk_State" runat="server"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Label id="lbl_Error2" runat="server"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/></asp:Panel>
 <asp:RequiredFieldValidator id="rfv_BeginYear" runat="server" ControlToValidate="ddl_BeginYear" ErrorMessage="BeginYear" Display="Dynamic"/>
 <input type="hidden" id="hid_CertSub" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>

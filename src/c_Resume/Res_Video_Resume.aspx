@@ -18,6 +18,6 @@
 <asp:RadioButtonList id="rbl_VideoState" runat="server"><asp:ListItem Value="1">完全公开</asp:ListItem><asp:ListItem Value="2">会员公开</asp:ListItem><asp:ListItem Value="3">完全保密</asp:ListItem></asp:RadioButtonList>
 <asp:Panel id="pan_Video" runat="server"></asp:Panel>
 <asp:Panel id="pan_UnVideo" runat="server"></asp:Panel>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../c_Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PhotoUrl&amp;ExtName=jpg&amp;UpPath=Person_VideoPhoto')"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
