@@ -4,7 +4,7 @@
 <html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
-<asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Trade" runat="server"><asp:ListItem Value="0">行业不限</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>
@@ -22,6 +22,6 @@
 <asp:DropDownList id="ddl_Sex" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_MonthPay" runat="server"><asp:ListItem Value="999">1000以下</asp:ListItem><asp:ListItem Value="1999">1000～1999</asp:ListItem><asp:ListItem Value="2999">2000～2999</asp:ListItem><asp:ListItem Value="3999">3000～3999</asp:ListItem><asp:ListItem Value="4999">4000～4999</asp:ListItem><asp:ListItem Value="5999">5000～5999</asp:ListItem><asp:ListItem Value="7999">6000～7999</asp:ListItem><asp:ListItem Value="9999">8000～9999</asp:ListItem><asp:ListItem Value="14999">10000～14999</asp:ListItem><asp:ListItem Value="19999">15000～19999</asp:ListItem><asp:ListItem Value="29999">20000～29999</asp:ListItem><asp:ListItem Value="49999">30000～49999</asp:ListItem><asp:ListItem Value="50000">50000以上</asp:ListItem></asp:DropDownList>
 <input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
-<input type="button" value="搜索" onclick="location.href='Per_Search_Quick.aspx?Trade='+document.getElementById('ddl_Trade').value+'&amp;JobType='+(document.getElementById('hid_JobTypeSub').value||document.getElementById('ddl_JobType').value)+'&amp;WorkPlace='+(document.getElementById('hid_WorkPlaceCity').value||document.getElementById('ddl_WorkPlaceArea').value)+'&amp;PublishDate='+document.getElementById('ddl_PublishDate').value+'&amp;KeyClass='+(document.getElementById('rbn_Class2').checked?'2':'1')+'&amp;Key='+encodeURIComponent(document.getElementById('txt_Key').value)">
+<input type="button" value="搜索" onclick="var g=function(i){var e=document.getElementById(i);var v=e?e.value:'';return v=='1000'?'':v;};location.href='Per_Search_Quick.aspx?Trade='+g('ddl_Trade')+'&amp;JobType='+(g('hid_JobTypeSub')||g('ddl_JobType'))+'&amp;WorkPlace='+(g('hid_WorkPlaceCity')||g('ddl_WorkPlaceArea'))+'&amp;PublishDate='+g('ddl_PublishDate')+'&amp;KeyClass='+(document.getElementById('rbn_Class2')&amp;&amp;document.getElementById('rbn_Class2').checked?'2':'1')+'&amp;Key='+encodeURIComponent(g('txt_Key'))">
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -6,15 +6,15 @@
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <uc2:Login_Person id="uc_Login_Person" runat="server"/>
-<asp:DropDownList id="ddl_Trade" runat="server"></asp:DropDownList>
+<asp:DropDownList id="ddl_Trade" runat="server"><asp:ListItem Value="0">行业不限</asp:ListItem></asp:DropDownList>
 <asp:DropDownList id="ddl_JobType" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_JobTypeSub" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlaceArea" runat="server"></asp:DropDownList>
 <asp:DropDownList id="ddl_WorkPlaceCity" runat="server"></asp:DropDownList>
 <input type="hidden" id="hid_JobTypeSub" runat="server"/>
 <asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
-<asp:RadioButton id="rbn_Class1" runat="server"/>
-<asp:RadioButton id="rbn_Class2" runat="server"/>
+<asp:RadioButton id="rbn_Class1" runat="server" GroupName="KeyClass" Checked="true"/>
+<asp:RadioButton id="rbn_Class2" runat="server" GroupName="KeyClass"/>
 <input type="text" id="txt_Key" runat="server"/>
 <input type="hidden" id="hid_WorkPlaceCity" runat="server"/>
 <asp:DataList id="lit_Search_JobType" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Jid") %> <%# DataBinder.Eval(Container.DataItem, "cnJobName") %> <%# DataBinder.Eval(Container.DataItem, "enJobName") %></ItemTemplate></asp:DataList>
@@ -27,5 +27,6 @@
 <asp:DataList id="lit_AdsList_185" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "AdUrl") %> <%# DataBinder.Eval(Container.DataItem, "AdWidth") %> <%# DataBinder.Eval(Container.DataItem, "AdHeight") %> <%# DataBinder.Eval(Container.DataItem, "AdFile") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_AdsList_192" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "AdUrl") %> <%# DataBinder.Eval(Container.DataItem, "AdWidth") %> <%# DataBinder.Eval(Container.DataItem, "AdHeight") %> <%# DataBinder.Eval(Container.DataItem, "AdFile") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_AdsList_198" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "AdUrl") %> <%# DataBinder.Eval(Container.DataItem, "AdWidth") %> <%# DataBinder.Eval(Container.DataItem, "AdHeight") %> <%# DataBinder.Eval(Container.DataItem, "AdFile") %></ItemTemplate></asp:DataList>
+<input type="button" value="搜索" onclick="var g=function(i){var e=document.getElementById(i);var v=e?e.value:'';return v=='1000'?'':v;};location.href='Per_Search_Quick.aspx?Trade='+g('ddl_Trade')+'&amp;JobType='+(g('hid_JobTypeSub')||g('ddl_JobType'))+'&amp;WorkPlace='+(g('hid_WorkPlaceCity')||g('ddl_WorkPlaceArea'))+'&amp;PublishDate='+g('ddl_PublishDate')+'&amp;KeyClass='+(document.getElementById('rbn_Class2')&amp;&amp;document.getElementById('rbn_Class2').checked?'2':'1')+'&amp;Key='+encodeURIComponent(g('txt_Key'))">
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

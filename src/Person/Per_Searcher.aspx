@@ -5,5 +5,6 @@
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <asp:DataList id="lit_Searcher" runat="server" DataKeyField="Mid" OnItemDataBound="Searcher_ItemDataBound" OnItemCommand="Searcher_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "SearchName") %> <%# DataBinder.Eval(Container.DataItem, "AgentFlag") %> <%# DataBinder.Eval(Container.DataItem, "AcceptMail") %> <%# DataBinder.Eval(Container.DataItem, "MaxNum") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/> <asp:Label id="lbl_Agent" runat="server"/> <asp:LinkButton id="btn_Delete" runat="server" Text="Delete" CommandName="Delete" CausesValidation="false"/> <a href="Per_Searcher_Update.aspx?Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>">Update</a></ItemTemplate></asp:DataList>
+<a href="Per_Searcher_Add.aspx">新增搜索器</a>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

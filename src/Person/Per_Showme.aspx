@@ -5,15 +5,9 @@
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
-<asp:Panel id="pan_NoShowme" runat="server"></asp:Panel>
-<asp:Panel id="pan_Showme" runat="server"></asp:Panel>
-<asp:Panel id="pan_ShowmeNoFlag" runat="server"></asp:Panel>
-<asp:Label id="lbl_Username" runat="server"/>
-<asp:Label id="lbl_ShowmeAds" runat="server"/>
-<asp:Label id="lbl_ShowmeName" runat="server"/>
-<asp:Label id="lbl_BeginDate" runat="server"/>
-<asp:Label id="lbl_EndDate" runat="server"/>
-<asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<asp:Panel id="pan_NoShowme" runat="server"><a href="Per_Showme_Add.aspx">申请自荐人才</a></asp:Panel>
+<asp:Panel id="pan_Showme" runat="server"><asp:Label id="lbl_Username" runat="server"/><asp:Label id="lbl_ShowmeAds" runat="server"/><asp:Label id="lbl_ShowmeName" runat="server"/><asp:Label id="lbl_BeginDate" runat="server"/><asp:Label id="lbl_EndDate" runat="server"/><asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/></asp:Panel>
+<asp:Panel id="pan_ShowmeNoFlag" runat="server">您的自荐申请正在等待审核</asp:Panel>
 <uc9:Right_Person_Service id="uc_Right_Person_Service" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

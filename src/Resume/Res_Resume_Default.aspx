@@ -4,10 +4,7 @@
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
-<asp:RadioButtonList id="rbn_Resume" runat="server"></asp:RadioButtonList>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
-<asp:Panel id="pan_Resume" runat="server"></asp:Panel>
-<asp:RequiredFieldValidator id="rfv_Resume" runat="server" ControlToValidate="rbn_Resume" ErrorMessage="Resume" Display="Dynamic"/>
-<asp:Panel id="pan_UnResume" runat="server"></asp:Panel>
+<asp:Panel id="pan_Resume" runat="server"><asp:RadioButtonList id="rbn_Resume" runat="server"></asp:RadioButtonList><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/><asp:RequiredFieldValidator id="rfv_Resume" runat="server" ControlToValidate="rbn_Resume" ErrorMessage="Resume" Display="Dynamic"/></asp:Panel>
+<asp:Panel id="pan_UnResume" runat="server"><a href="Res_Create_Resume.aspx">创建简历</a></asp:Panel>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -7,14 +7,12 @@
 <uc1:Header_Person_Resume id="uc_Header_Person_Resume" runat="server"/>
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>
 <div><%= pub_Subid %></div>
-<asp:Panel id="pan_CompanySearch" runat="server"></asp:Panel>
+<asp:Panel id="pan_CompanySearch" runat="server"><asp:DataList id="lit_CompanySearch" runat="server" DataKeyField="Comid"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <asp:CheckBox id="chk_Comid" runat="server"/></ItemTemplate></asp:DataList><asp:Button id="btn_Filter" runat="server" Text="Filter" OnClick="btn_Filter_Click"/></asp:Panel>
 <asp:TextBox id="txt_Key" runat="server"/>
 <asp:Button id="btn_Search" runat="server" Text="Search" OnClick="btn_Search_Click"/>
-<asp:Button id="btn_Filter" runat="server" Text="Filter" OnClick="btn_Filter_Click"/>
 <asp:Button id="btn_NoFilter" runat="server" Text="NoFilter" OnClick="btn_NoFilter_Click"/>
 <asp:RequiredFieldValidator id="rfv_Key" runat="server" ControlToValidate="txt_Key" ErrorMessage="Key" Display="Dynamic"/>
 <asp:ValidationSummary id="vas_Search" runat="server"/>
-<asp:DataList id="lit_CompanySearch" runat="server" DataKeyField="Comid"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <asp:CheckBox id="chk_Comid" runat="server"/></ItemTemplate></asp:DataList>
 <input type="checkbox" id="chk_All" runat="server"/>
 <asp:DataList id="lit_CompanyFilter" runat="server" DataKeyField="Mid" OnItemCommand="CompanyFilter_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "CompanyName") %> <asp:CheckBox id="chk_Mid" runat="server"/> <asp:LinkButton id="cmd_Delete" runat="server" CommandName="Delete" Text="Delete" CausesValidation="false"/></ItemTemplate></asp:DataList>
 <uc3:Footer id="uc_Footer" runat="server"/>

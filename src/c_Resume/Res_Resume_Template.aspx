@@ -7,11 +7,7 @@
 <uc1:Header_Person_Resume id="uc_Header_Person_Resume" runat="server"/>
 <uc2:Right_Person_Resume id="uc_Right_Person_Resume" runat="server"/>
 <div><%= pub_Subid %></div>
-<asp:DropDownList id="ddl_Resume" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddl_Resume_SelectedIndexChanged"></asp:DropDownList>
-<asp:RadioButtonList id="rbn_Template" runat="server"></asp:RadioButtonList>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
-<asp:Panel id="pan_Resume" runat="server"></asp:Panel>
-<asp:Panel id="pan_UnResume" runat="server"></asp:Panel>
-<asp:Label id="lbl_CutResume" runat="server"/>
+<asp:Panel id="pan_Resume" runat="server"><asp:DropDownList id="ddl_Resume" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddl_Resume_SelectedIndexChanged"></asp:DropDownList><asp:RadioButtonList id="rbn_Template" runat="server"></asp:RadioButtonList><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/><asp:Label id="lbl_CutResume" runat="server"/></asp:Panel>
+<asp:Panel id="pan_UnResume" runat="server"><a href="Res_Create_Resume.aspx">创建简历</a></asp:Panel>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
