@@ -5,5 +5,6 @@
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
 <div><%= pub_Subid %></div>
+<a href="../c_Person/UserCenter.aspx">会员中心</a> <a href="Res_Create_Resume.aspx">创建简历</a>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
