@@ -1104,7 +1104,7 @@ END $$
 -- ---------------------------------------------------------------- Job search (persons)
 -- Every list reads 0 Jobid, 1 Comid, 5 Property, 6 Employee, 8 WorkPlace, 9 MonthPay, 10 AsTalk,
 -- 11 Degree, 12 Mans, 13 JobDesc: the column order of the pages' own job-list SQL. Only published
--- jobs still within their validity days are listed. JobType/WorkPlace match as the pages' LIKE.
+-- jobs still within their validity days are listed. JobType/WorkPlace match as the pages' LIKE; 1000 (不限) matches any.
 DROP PROCEDURE IF EXISTS bsp_Search_Job_Quick $$
 CREATE PROCEDURE bsp_Search_Job_Quick(IN JobType VARCHAR(60), IN WorkPlace VARCHAR(60), IN Trade INT, IN PublishDate INT,
   IN KeyClass TINYINT, IN `Key` VARCHAR(200), IN Subid INT)
@@ -1113,8 +1113,8 @@ BEGIN
     j.MonthPay, j.AsTalk, j.Degree, j.Mans, j.JobDesc, j.TopFlag, j.TopDate, j.TopDays, j.CreateDate, j.UpdateDate
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
-    AND (IFNULL(JobType, '') = '' OR j.JobType LIKE CONCAT('%', JobType, '%'))
-    AND (IFNULL(WorkPlace, '') = '' OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '1000') OR j.JobType LIKE CONCAT('%', JobType, '%'))
+    AND (IFNULL(WorkPlace, '') IN ('', '1000') OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Trade, 0) = 0 OR c.Trade = Trade)
     AND (IFNULL(PublishDate, 0) = 0 OR DATEDIFF(NOW(), j.CreateDate) < PublishDate)
     AND (IFNULL(`Key`, '') = '' OR (KeyClass = 2 AND c.CompanyName LIKE CONCAT('%', `Key`, '%'))
@@ -1131,8 +1131,8 @@ BEGIN
     j.MonthPay, j.AsTalk, j.Degree, j.Mans, j.JobDesc, j.TopFlag, j.TopDate, j.TopDays, j.CreateDate, j.UpdateDate
   FROM bst_Company_Job j INNER JOIN bst_Company_Account c ON c.Comid = j.Comid
   WHERE j.JobFlag = 1 AND DATEDIFF(NOW(), j.CreateDate) <= j.ValidityDays AND (IFNULL(Subid, 0) = 0 OR c.Subid = Subid)
-    AND (IFNULL(JobType, '') = '' OR j.JobType LIKE CONCAT('%', JobType, '%'))
-    AND (IFNULL(WorkPlace, '') = '' OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
+    AND (IFNULL(JobType, '') IN ('', '1000') OR j.JobType LIKE CONCAT('%', JobType, '%'))
+    AND (IFNULL(WorkPlace, '') IN ('', '1000') OR j.WorkPlace LIKE CONCAT('%', WorkPlace, '%'))
     AND (IFNULL(Trade, 0) = 0 OR c.Trade = Trade)
     AND (IFNULL(JobProperty, 0) = 0 OR j.JobProperty = JobProperty)
     AND (IFNULL(Degree, 0) = 0 OR j.Degree = Degree)
