@@ -685,17 +685,17 @@ BEGIN
 END $$
 
 -- ---------------------------------------------------------------- Resume as companies see it
--- ResumeDetail reads 0 Resid, 1 Perid, 2 name, 4 Sex, 5 Marriage, 8 Nation, 9 Polity, 10..13 places,
+-- ResumeDetail reads 0 Resid, 1 Perid, 2 e-mail (28 the name), 4 Sex, 5 Marriage, 8 Nation, 9 Polity, 10..13 places,
 -- 14 Degree, 15 Graduate, 17..19 contact values, 20..22 contact kinds, 23 PostCode, 24 Address,
 -- 25 HomePage, 31 appraise, 32 work object, 33..51 current/wish, 52 skill, 55/56 photo,
 -- 57 Require, 61 the wish-section flag; the preview page reads the same row by name.
 DROP PROCEDURE IF EXISTS bsp_Person_Browse_CResumeDetail $$
 CREATE PROCEDURE bsp_Person_Browse_CResumeDetail(IN Perid INT, IN Resid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.Realname, r.ResumeName, b.Sex, b.Marriage, b.BirthDate, b.Stature, b.Nation, b.Polity,
+  SELECT r.Resid, r.Perid, a.Email, r.ResumeName, b.Sex, b.Marriage, b.BirthDate, b.Stature, b.Nation, b.Polity,
     b.WorkPlaceArea, b.WorkPlaceCity, b.HomePlaceArea, b.HomePlaceCity, b.Degree, b.Graduate, b.Country,
     b.Contactway1, b.Contactway2, b.Contactway3, b.Contact1, b.Contact2, b.Contact3, b.PostCode, b.Address,
-    b.HomePage, b.IdType, b.IdCode, a.Email, a.Username, r.VisitState, r.Appraise, r.WorkObject, r.CurrentTrade,
+    b.HomePage, b.IdType, b.IdCode, b.Realname, a.Username, r.VisitState, r.Appraise, r.WorkObject, r.CurrentTrade,
     r.CurrentJobType, r.CurrentJob, r.CurrentJobLevel, r.WorkYears, r.Abroad, r.CurrentPayType, r.CurrentPayCurrency,
     r.CurrentPay, r.WishJobProperty, r.WishTrade, r.WishJob, r.WishWorkPlace, r.WishPayType, r.WishPayCurrency,
     r.WishPay, r.WishConsult, r.OnJobType, r.OnJobDate, r.SkillDesc, r.SkillKeep, r.TemplateID, b.PhotoUrl,
@@ -1029,7 +1029,7 @@ BEGIN
     INNER JOIN bst_Person_Basic b ON r.Perid = b.Perid
   WHERE r.Flag = 1 AND r.VisitState = 1 AND r.cnResume = 1 AND b.ShowmeFlag = 1 AND DATEDIFF(NOW(), b.ShowmeEndDate) <= 0
     AND (IFNULL(Subid, 0) = 0 OR a.Subid = Subid)
-  ORDER BY b.ShowmeDate DESC;
+  ORDER BY b.ShowmeDate DESC, r.Resid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Person_Showme_Search $$
@@ -1044,7 +1044,7 @@ BEGIN
     AND (IFNULL(Trade, 0) = 0 OR r.CurrentTrade = Trade OR r.WishTrade LIKE CONCAT('%', Trade, '%'))
     AND (IFNULL(PublishDate, 0) = 0 OR DATEDIFF(NOW(), b.ShowmeDate) < PublishDate)
     AND (IFNULL(`Key`, '') = '' OR b.Realname LIKE CONCAT('%', `Key`, '%') OR r.ResumeName LIKE CONCAT('%', `Key`, '%'))
-  ORDER BY b.ShowmeDate DESC;
+  ORDER BY b.ShowmeDate DESC, r.Resid DESC;
 END $$
 
 -- ---------------------------------------------------------------- Person part-time offers

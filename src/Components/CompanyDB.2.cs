@@ -36,8 +36,8 @@ namespace DranoVio.Components
             objCommand.Parameters.Add(new SqlParameter("@Degree", System.Data.SqlDbType.NChar, 1));
             objCommand.Parameters.Add(new SqlParameter("@WorkYears", System.Data.SqlDbType.SmallInt, 2));
             objCommand.Parameters.Add(new SqlParameter("@Sex", System.Data.SqlDbType.NChar, 1));
-            objCommand.Parameters.Add(new SqlParameter("@MinAge", System.Data.SqlDbType.NChar, 1));
-            objCommand.Parameters.Add(new SqlParameter("@MaxAge", System.Data.SqlDbType.NChar, 1));
+            objCommand.Parameters.Add(new SqlParameter("@MinAge", System.Data.SqlDbType.TinyInt, 1));
+            objCommand.Parameters.Add(new SqlParameter("@MaxAge", System.Data.SqlDbType.TinyInt, 1));
             objCommand.Parameters.Add(new SqlParameter("@LanguageSign", System.Data.SqlDbType.Int, 4));
             objCommand.Parameters.Add(new SqlParameter("@LanguageLevel", System.Data.SqlDbType.NChar, 1));
             objCommand.Parameters.Add(new SqlParameter("@Linkman", System.Data.SqlDbType.NVarChar, 60));
@@ -290,8 +290,8 @@ namespace DranoVio.Components
 			objCommand.Parameters.Add(new SqlParameter("@Degree", System.Data.SqlDbType.NChar, 1));
 			objCommand.Parameters.Add(new SqlParameter("@WorkYears", System.Data.SqlDbType.SmallInt, 2));
 			objCommand.Parameters.Add(new SqlParameter("@Sex", System.Data.SqlDbType.NChar, 1));
-			objCommand.Parameters.Add(new SqlParameter("@MinAge", System.Data.SqlDbType.NChar, 1));
-			objCommand.Parameters.Add(new SqlParameter("@MaxAge", System.Data.SqlDbType.NChar, 1));
+			objCommand.Parameters.Add(new SqlParameter("@MinAge", System.Data.SqlDbType.TinyInt, 1));
+			objCommand.Parameters.Add(new SqlParameter("@MaxAge", System.Data.SqlDbType.TinyInt, 1));
 			objCommand.Parameters.Add(new SqlParameter("@LanguageSign", System.Data.SqlDbType.Int, 4));
 			objCommand.Parameters.Add(new SqlParameter("@LanguageLevel", System.Data.SqlDbType.NChar, 1));
 			objCommand.Parameters.Add(new SqlParameter("@Linkman", System.Data.SqlDbType.NVarChar, 60));
