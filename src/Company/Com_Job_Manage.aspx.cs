@@ -279,6 +279,7 @@ namespace DranoVio.Company
 				  	 // race past the check above.
 				  	 string sqlJobString="Update [bst_Company_Account] Set JobNum=JobNum-1 Where Comid="+Comid+" And Username='"+Username.Replace("'","''")+"' And JobNum>0";
     		       	 cDatabase.UpdateData(sqlJobString);
+				 	 cCompanyDB.Build_HtmlJobDetail(Comid,Backstr,"0");
 				 }
 				 dr.Close();
     		}

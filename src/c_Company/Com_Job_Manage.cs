@@ -294,6 +294,7 @@ namespace DranoVio.c_Company
 					{
 						strSql = "Update [bst_Company_Account] Set JobNum=JobNum-1 Where Comid="+strComid.ToString()+" And Username='"+strUsername.ToString().Replace("'","''")+"' And JobNum>0";
 						usbll.UpdateData(strSql);
+						dsbll.Build_HtmlJobDetail(strComid,tmp_Result,pub_Subid);
 					}
 					dr.Close();
 				}

@@ -127,7 +127,7 @@ namespace DranoVio.c_Company
 			v_mid = strMID;
 
 			//v_rurl：GB2312编码格式URL地址
-			v_url = strWebUrl+"Company/Com_Service_Receive.aspx";
+			v_url = strWebUrl+"c_Company/Com_Service_Receive.aspx";
 
 			//v_oid:商户订单号
 			string strKey = strKEY;
