@@ -11,7 +11,7 @@
 <asp:RequiredFieldValidator id="rfv_PhotoUrl" runat="server" ControlToValidate="txt_PhotoUrl" ErrorMessage="PhotoUrl" Display="Dynamic"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
-<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_VideoUrl&amp;ExtName=flv&amp;UpPath=Company_Video')"/>
+<input type="button" id="btn_UpPhoto" runat="server" value="UpPhoto" onclick="window.open('../Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PhotoUrl&amp;ExtName=jpg&amp;UpPath=Company_VideoPhoto')"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -8,12 +8,8 @@
 <uc2:Right_Company_Video id="uc_Right_Company_Video" runat="server"/>
 <div><%= pub_WebDomain %> <%= pub_VideoUrl %> <%= pub_Subid %></div>
 <asp:Label id="lbl_Operate" runat="server"/>
-<asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>
-<asp:Label id="lbl_Error" runat="server"/>
-<asp:Panel id="pan_Add" runat="server"></asp:Panel>
-<asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/>
-<asp:Label id="lbl_Error2" runat="server"/>
-<asp:Panel id="pan_Update" runat="server"></asp:Panel>
+<asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/> <asp:Label id="lbl_Error" runat="server"/></asp:Panel>
+<asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/> <asp:Label id="lbl_Error2" runat="server"/></asp:Panel>
 <asp:TextBox id="txt_BeginDate" runat="server"/>
 <asp:TextBox id="txt_EndDate" runat="server"/>
 <asp:DropDownList id="ddl_JobList" runat="server"></asp:DropDownList>
@@ -32,7 +28,7 @@
 <asp:Label id="lbl_CutPage" runat="server"/>
 <asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
-<asp:DataList id="lit_RoomList" runat="server" OnItemDataBound="RoomList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "RoomName") %> <%# DataBinder.Eval(Container.DataItem, "Password") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "BeginTime") %> <%# DataBinder.Eval(Container.DataItem, "EndTime") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Type") %> <%# DataBinder.Eval(Container.DataItem, "Typeid") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_RoomList" runat="server" OnItemDataBound="RoomList_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Jobid") %> <%# DataBinder.Eval(Container.DataItem, "RoomName") %> <%# DataBinder.Eval(Container.DataItem, "Password") %> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "BeginTime") %> <%# DataBinder.Eval(Container.DataItem, "EndTime") %> <%# DataBinder.Eval(Container.DataItem, "Flag") %> <%# DataBinder.Eval(Container.DataItem, "Type") %> <%# DataBinder.Eval(Container.DataItem, "Typeid") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %> <asp:Label id="lbl_Orderid" runat="server"/> <a href="Com_Video_Room.aspx?Action=update&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>">修改</a> <a href="Com_Video_Room.aspx?Action=delete&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>">删除</a></ItemTemplate></asp:DataList>
 <asp:DropDownList id="ddl_EndMinute" runat="server"></asp:DropDownList>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

@@ -14,6 +14,6 @@
 <asp:RequiredFieldValidator id="rfv_PhotoUrl" runat="server" ControlToValidate="txt_PhotoUrl" ErrorMessage="PhotoUrl" Display="Dynamic"/>
 <asp:CheckBox id="chk_PhotoKeep" runat="server"/>
 <img id="img_Photo" runat="server" alt=""/>
-<input type="button" id="btn_UpLoad" runat="server" value="UpLoad"/>
+<input type="button" id="btn_UpLoad" runat="server" value="UpLoad" onclick="window.open('../c_Public/UpLoadFile.aspx?FormName=Form1&amp;EditName=txt_PhotoUrl&amp;ExtName=jpg&amp;UpPath=Company_VideoPhoto')"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
