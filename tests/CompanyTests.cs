@@ -37,6 +37,36 @@ public class CompanyTests
         return (b, user, Convert.ToInt32(One("Select Comid From bst_Company_Account Where Username=@u", ("@u", user))));
     }
 
+    // The user center, then the link of its menu to the page
+    static async Task<string> Menu(Browser b, Site s, string page)
+    {
+        await b.Get(s.Com + "UserCenter.aspx");
+        return await b.Follow("^" + Regex.Escape(page) + "$");
+    }
+
+    // Clicks an upload button: opens the window its onclick names, sends the file there, and gives back the
+    // name that the window writes into the form's box; the browser is back on the form
+    public static async Task<string> Upload(Browser b, string button, string box, string name, byte[] data)
+    {
+        var (form, url) = (b.Html, b.Url);
+        var tag = Regex.Match(form, $@"<input[^>]*id=""{button}""[^>]*>").Value;
+        var open = Regex.Match(HttpUtility.HtmlDecode(tag), @"window\.open\('([^']+)'").Groups[1].Value;
+        Assert.Contains("EditName=" + box, open);
+        await b.Get(open);
+        await b.Post("btn_Submit", null, ("UploadFile", name, data));
+        var file = Regex.Match(b.Html, box + @"\.value='([^']+)'").Groups[1].Value;
+        Assert.NotEqual("", file);
+        (b.Html, b.Url) = (form, url);
+        return file;
+    }
+
+    // Clicks a link whose address matches pattern, also one that the code writes without quotes (href=a.aspx)
+    public static Task<string> Click(Browser b, string pattern) =>
+        b.Get(HttpUtility.HtmlDecode(Regex.Matches(b.Html, @"href=[""']?([^""'\s>]+)").Select(m => m.Groups[1].Value).First(h => Regex.IsMatch(h, pattern))));
+
+    // The naming of the list row (DataList item, one table cell) that holds mark, e.g. "ctl01"
+    public static string Item(string html, string mark) => Regex.Match(html.Split("<td>").First(t => t.Contains(mark)), @"\$(ctl\d+)\$").Groups[1].Value;
+
     static async Task<string> Login(Browser b, Site s, string user, string password = "pass123")
     {
         await b.Get(s.Com + "Login.aspx");
@@ -56,10 +86,10 @@ public class CompanyTests
         await Login(company, s, user);
     }
 
-    static async Task<int> Publish(Browser b, Site s, string name)
+    static async Task<int> Publish(Browser b, Site s, string name, string minAge = "22", string maxAge = "35")
     {
-        await b.Get(s.Com + "Com_Job_Publish.aspx");
-        Assert.Contains("职位发布成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2",
+        await Menu(b, s, "Com_Job_Publish.aspx");
+        Assert.Contains("职位发布成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["ddl_MinAge"] = minAge, ["ddl_MaxAge"] = maxAge,
             ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" }));
         return Convert.ToInt32(One("Select Jobid From bst_Company_Job Where JobName=@n", ("@n", name)));
     }
@@ -106,69 +136,80 @@ public class CompanyTests
     {
         var (b, user, comid) = await Register(s);
         (string, object) c = ("@c", comid);
-        await b.Get(s.Com + "Com_Template.aspx");
+        await Menu(b, s, "Com_Template.aspx");
         Assert.Contains("不具有选择公司模板的功能", b.Html);   // a new company's service level lacks it
         await Level(s, comid, "2", b, user);
-        await b.Get(s.Com + "Com_Template.aspx");
+        await Menu(b, s, "Com_Template.aspx");
         Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["rbn_Template"] = "2" }));
         Assert.Equal(2, Convert.ToInt32(One("Select Templateid From bst_Company_Account Where Comid=@c", c)));
-        await b.Get(s.Com + "Com_Account_Basic.aspx");
+        await Menu(b, s, "Com_Account_Basic.aspx");
         Assert.Contains("保存成功", await b.Post("btn_Submit", new() { ["txt_Linkman"] = "Han Mei", ["txt_Phone"] = "010-5550111" }));
         Assert.Equal("Han Mei", One("Select Linkman From bst_Company_Account Where Comid=@c", c));
-        await b.Get(s.Com + "Com_Account_Password.aspx");
+        await Menu(b, s, "Com_Account_Password.aspx");
         Assert.Contains("旧密码不正确", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "wrong1", ["txt_Password"] = "new456", ["txt_Password2"] = "new456" }));
         Assert.Equal(Md5("pass123"), One("Select Password From bst_Company_Account Where Comid=@c", c));
         Assert.Contains("密码修改成功", await b.Post("btn_Submit", new() { ["txt_oldPassword"] = "pass123", ["txt_Password"] = "new456", ["txt_Password2"] = "new456" }));
         Assert.Equal(Md5("new456"), One("Select Password From bst_Company_Account Where Comid=@c", c));
-        await b.Get(s.Com + "Com_Department.aspx");
+        await Menu(b, s, "Com_Department.aspx");
         Assert.Contains("研发部", await b.Post("btn_Submit", new() { ["txt_DeName"] = "研发部", ["txt_Linkman"] = "Wang", ["txt_Phone"] = "010-5550101", ["txt_Email"] = "dev@example.com" }));
         Assert.Equal(1L, One("Select Count(*) From bst_Company_Department Where Comid=@c And DeName='研发部'", c));
-        await b.Get(s.Com + "Com_Picture_Logo.aspx");
-        await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = "logo1.gif", ["chk_LogoKeep"] = "on" });
-        await b.Get(s.Com + "Com_Picture_Cert.aspx");
+        await Menu(b, s, "Com_Picture_Logo.aspx");
+        var logo = await Upload(b, "btn_UpLoad", "txt_LogoUrl", "logo.gif", "GIF89a"u8.ToArray());   // the upload window's button
+        await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = logo, ["chk_LogoKeep"] = "on" });
+        await Menu(b, s, "Com_Picture_Cert.aspx");
         await b.Post("btn_Submit", new() { ["txt_CertUrl"] = "cert1.gif" });
-        await b.Get(s.Com + "Com_Mail_Template.aspx");
+        await Menu(b, s, "Com_Mail_Template.aspx");
         await b.Post("btn_Submit", new() { ["txt_Subject"] = "Thanks {AppName}", ["txt_Body"] = "We read it" });
-        Assert.Equal(new object[] { "logo1.gif", 1, "cert1.gif", "Thanks {AppName}", "We read it" }, Db.Rows(
+        Assert.Equal(new object[] { logo, 1, "cert1.gif", "Thanks {AppName}", "We read it" }, Db.Rows(
             "Select LogoUrl,LogoKeep+0,CertUrl,AutoReplySubject,AutoReplyBody From bst_Company_Account Where Comid=@c", c)[0].Select(v => v is string ? v : Convert.ToInt32(v)));
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C4_published_job_is_found_updated_closed_and_reported_and_templates_are_kept(Site s)
+    public async Task C4_published_job_is_found_updated_copied_closed_and_reported_and_templates_are_kept(Site s)
     {
         var (b, user, comid) = await Register(s);
         var name = Unique("Job ");
         var jobid = await Publish(b, s, name);   // the new company has no department yet
-        Assert.Equal(4, Convert.ToInt32(One("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
+        await Publish(b, s, name + " Two", "25", "40");
+        Assert.Equal(3, Convert.ToInt32(One("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
+        Assert.Equal(new[] { 22, 35 }, Db.Rows("Select MinAge,MaxAge From bst_Company_Job Where Jobid=@j", ("@j", jobid))[0].Select(Convert.ToInt32));
         Assert.Contains(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
-        Assert.Contains(name, await b.Get(s.Home));
-        Assert.Contains(name, await b.Get($"/Html/JobDetail/{jobid}.html"));
-        await b.Get($"{s.Com}Com_Job_Update.aspx?Jobid={jobid}");
+        await b.Get(s.Home);
+        Assert.Matches("22.{0,3}35", Text(await Click(b, $"JobDetail/{jobid}\\.html")));   // the whole age range on the job page
+        await Menu(b, s, "Com_Job_Manage.aspx");
+        await b.Follow($"Com_Job_Update\\.aspx\\?Jobid={jobid}$");
+        Assert.Contains("value=\"22\" selected", Regex.Replace(b.Html, "selected=\"selected\" value=\"(\\d+)\"", "value=\"$1\" selected"));
         Assert.Contains("职位修改成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name + " Senior", ["txt_Mans"] = "3" }));
-        Assert.Equal(3, Convert.ToInt32(One("Select Mans From bst_Company_Job Where Jobid=@j And JobName=@n", ("@j", jobid), ("@n", name + " Senior"))));
+        Assert.Equal(new[] { 3, 22, 35 }, Db.Rows("Select Mans,MinAge,MaxAge From bst_Company_Job Where Jobid=@j And JobName=@n", ("@j", jobid), ("@n", name + " Senior"))[0].Select(Convert.ToInt32));
         await b.Get($"{s.Com}Com_Job_Update.aspx?Jobid=0");
         Assert.Contains("没有找到指定的职位信息", b.Html);   // no such job of this company
-        await b.Get(s.Com + "Com_Job_Manage.aspx");
-        await b.Post("btn_Close", new() { ["lit_JobList$ctl00$chk_Jobid"] = "on" });
+        await Menu(b, s, "Com_Job_Manage.aspx");   // the copy gets its own job page, linked from the home page
+        await b.Post(null, new() { ["__EVENTTARGET"] = $"lit_JobList${Item(b.Html, $"Jobid={jobid}\"")}$cmd_Copy" });
+        var copy = Convert.ToInt32(One("Select Max(Jobid) From bst_Company_Job Where Comid=@c And JobName=@n", ("@c", comid), ("@n", name + " Senior")));
+        Assert.NotEqual(jobid, copy);
+        await Menu(b, s, "Com_Job_Manage.aspx");   // the home list shows a company's first open job: close the others
+        var others = Db.Rows("Select Jobid From bst_Company_Job Where Comid=@c And Jobid<>@j", ("@c", comid), ("@j", copy)).Select(r => $"lit_JobList${Item(b.Html, $"Jobid={r[0]}\"")}$chk_Jobid").ToList();
+        await b.Post("btn_Close", others.ToDictionary(x => x, _ => "on"));
         Assert.Equal(2, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
-        Assert.DoesNotContain(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
-        await b.Get(s.Com + "Com_Job_Manage.aspx");
-        await b.Post("btn_Open", new() { ["lit_JobList$ctl00$chk_Jobid"] = "on" });
+        await b.Get(s.Home);
+        Assert.Contains(name + " Senior", await Click(b, $"JobDetail/{copy}\\.html"));
+        await Menu(b, s, "Com_Job_Manage.aspx");
+        await b.Post("btn_Open", new() { [$"lit_JobList${Item(b.Html, $"Jobid={jobid}\"")}$chk_Jobid"] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
-        Assert.Contains(name + " Senior", await b.Get(s.Com + "Com_Job_Report.aspx"));
+        Assert.Contains(name + " Senior", await Menu(b, s, "Com_Job_Report.aspx"));
         var tpl = Unique("Tpl ");
-        await b.Get(s.Com + "Com_Job_TemplateAdd.aspx");
+        await Menu(b, s, "Com_Job_TemplateAdd.aspx");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_TemplateName"] = tpl, ["txt_JobName"] = "Tester", ["rbn_JobProperty"] = "1",
             ["txt_Mans"] = "1", ["txt_ValidityDays"] = "30", ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Tests code" }));
         var tmpid = One("Select Tmpid From bst_Company_JobTemplate Where Comid=@c And TemplateName=@t", ("@c", comid), ("@t", tpl));
-        Assert.Contains(tpl, await b.Get(s.Com + "Com_Job_Template.aspx"));
-        await b.Get(s.Com + "Com_Job_Publish.aspx");   // choosing the template fills the form
+        await Menu(b, s, "Com_Job_Publish.aspx");   // choosing the template fills the form
         Assert.Contains("value=\"Tester\"", await b.Post(null, new() { ["__EVENTTARGET"] = "ddl_JobTemplate", ["ddl_JobTemplate"] = tmpid!.ToString()! }));
-        await b.Get($"{s.Com}Com_Job_TemplateUpdate.aspx?Tmpid={tmpid}");
+        await Menu(b, s, "Com_Job_Template.aspx");
+        await b.Follow($"Com_Job_TemplateUpdate\\.aspx\\?Tmpid={tmpid}$");
         Assert.Contains("职位模板保存成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = "Lead Tester" }));
         Assert.Equal("Lead Tester", One("Select JobName From bst_Company_JobTemplate Where Tmpid=@t", ("@t", tmpid!)));
         await Level(s, comid, "0", b, user, jobNum: "0");   // no jobs left to publish
-        await b.Get(s.Com + "Com_Job_Publish.aspx");
+        await Menu(b, s, "Com_Job_Publish.aspx");
         Assert.Contains("发布职位数已达限", Text(b.Html));
     }
 
@@ -195,23 +236,25 @@ public class CompanyTests
         var (perid, resid, name) = Apply(comid, user, jobid);
         (string, object) c = ("@c", comid);
         var mid = One("Select Mid From bst_Company_ResumeAccept Where Comid=@c", c)!;
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Accept.aspx"));
-        Assert.Contains("请查阅我的简历", await b.Get($"{s.Com}Com_Resume_ReadAccept.aspx?Mid={mid}"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Accept.aspx"));
+        Assert.Contains("请查阅我的简历", await b.Follow($"Com_Resume_ReadAccept\\.aspx\\?Mid={mid}$"));
         Assert.Equal(1, Convert.ToInt32(One("Select VisitSign From bst_Company_ResumeAccept Where Mid=@m", ("@m", mid))));
-        Assert.Contains("不具有该权限", await b.Get($"{s.Com}Com_ToInterview.aspx?Resid={resid}"));   // not at the new company's level
+        await Menu(b, s, "Com_Resume_Accept.aspx");
+        Assert.Contains("不具有该权限", await b.Follow($"Com_ToInterview\\.aspx\\?Resid={resid}$"));   // not at the new company's level
         await Level(s, comid, "2", b, user);
 
-        await b.Get($"{s.Com}Com_ToInterview.aspx?Resid={resid}");
+        await Menu(b, s, "Com_Resume_Accept.aspx");
+        await b.Follow($"Com_ToInterview\\.aspx\\?Resid={resid}$");
         Assert.Contains("面试邀请发送成功", await b.Post("btn_Send", new() { ["txt_ChatPhone"] = "010-5550199", ["txt_ChatAddr"] = "Room 301", ["chk_Email"] = "on" }));
         Assert.Equal(1L, One("Select Count(*) From bst_Company_ResumeInterview Where Comid=@c And Perid=@p And Jobid=@j", c, ("@p", perid), ("@j", jobid)));
         Assert.Equal("Room 301", One("Select ChatAddr From bst_Person_Interview Where Comid=@c And Perid=@p", c, ("@p", perid)));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Interview.aspx"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Interview.aspx"));
         Assert.Contains(MailsTo(name[2..] + "@example.com"), m => m.Contains("Room 301"));
 
         Assert.Contains("收藏成功", await b.Get($"{s.Com}Com_ToFavorite.aspx?Resid={resid}"));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Favorite.aspx"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Favorite.aspx"));
 
-        await b.Get(s.Com + "Com_Resume_DbClass.aspx");
+        await Menu(b, s, "Com_Resume_DbClass.aspx");
         await b.Post("btn_Submit", new() { ["txt_ClassName"] = "Java" });
         var cid = One("Select Cid From bst_Company_ResumeDbClass Where Comid=@c And ClassName='Java'", c)!;
         await b.Get($"{s.Com}Com_ToPersonDB.aspx?Resid={resid}");
@@ -219,17 +262,19 @@ public class CompanyTests
         Assert.Equal(cid, One("Select Classid From bst_Company_ResumeDatabase Where Comid=@c And Resid=@r", c, ("@r", resid)));
         Assert.Contains(name, await b.Get($"{s.Com}Com_Resume_Database.aspx?Classid={cid}"));
 
-        await b.Get($"{s.Res}Browse/CResumeDetail.aspx?Perid={perid}&Resid={resid}");   // the contact part costs one download
-        await b.Post("img_Download");
+        await Menu(b, s, "Com_Resume_Accept.aspx");   // the name opens the resume; its contacts cost one download
+        var email = name[2..] + "@example.com";
+        Assert.DoesNotContain(email, await Click(b, "Browse/Index\\.aspx\\?Perid="));
+        Assert.Contains("mailto:" + email, await b.Post("img_Download"));   // the person's e-mail, not the name
         Assert.Equal(1999, Convert.ToInt32(One("Select ResumeNum From bst_Company_Account Where Comid=@c", c)));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Download.aspx"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Download.aspx"));
 
-        await b.Get(s.Com + "Com_Resume_Accept.aspx");
+        await Menu(b, s, "Com_Resume_Accept.aspx");
         await b.Post("btn_Recycle", new() { ["lit_Resume$ctl00$chk_Mid"] = "on" });
         Assert.Equal(0L, One("Select Count(*) From bst_Company_ResumeAccept Where Comid=@c", c));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Recycle.aspx"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Recycle.aspx"));
         await b.Post("btn_Revert", new() { ["lit_Resume$ctl00$chk_Mid"] = "on" });
         Assert.Equal(0L, One("Select Count(*) From bst_Company_ResumeRecycle Where Comid=@c", c));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Resume_Accept.aspx"));
+        Assert.Contains(name, await Menu(b, s, "Com_Resume_Accept.aspx"));
     }
 }
