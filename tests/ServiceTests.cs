@@ -46,26 +46,50 @@ public class ServiceTests
 
     static string Text(string html) => HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", ""));
 
+    // The user center, then the link of its menu to the page
+    static async Task<string> Menu(Browser b, Site s, string page)
+    {
+        await b.Get(s.Com + "UserCenter.aspx");
+        return await b.Follow("^" + Regex.Escape(page) + "$");
+    }
+
+    // The address that a search button (btn_Search) builds: its page and query names, with the values the form holds
+    static string Search(string html, string page, string values)
+    {
+        var click = HttpUtility.HtmlDecode(Regex.Match(html, @"<input[^>]*id=""btn_Search""[^>]*>").Value);
+        Assert.Contains(page + "?", click);
+        foreach (Match m in Regex.Matches(values, @"(\w+)=")) Assert.Contains((m.Index == 0 ? "?" : "&") + m.Groups[1].Value + "=", click);
+        return page + "?" + values;
+    }
+
     [Theory, MemberData(nameof(Sites))]
-    public async Task C6_resume_search_finds_the_sites_resumes_and_opens_them(Site s)
+    public async Task C6_resume_search_sends_every_criterion_and_opens_the_resumes(Site s)
     {
         var tag = Unique("rk");
         var main = Resume(0, tag);
         var city = Resume(1, tag);
         var (b, _) = await Company(s);
-        Assert.Contains("<form action=\"Com_Search_Quick.aspx\" method=\"get\">", await b.Get(s.Com + "Search.aspx"));
-        var html = await b.Get($"{s.Com}Com_Search_Quick.aspx?Key={tag}");   // the search box sends Key
+        await Menu(b, s, "Search.aspx");   // job type, place and trade chosen, the key typed
+        var html = await b.Get(Search(b.Html, "Com_Search_Quick.aspx", $"JobType=1001-1101&WorkPlace=1001-1101&Trade=1&PublishDate=0&Key={tag}"));
         var page = Text(html);
         Assert.Contains(city.Name, page);
         Assert.Equal(s.Subid == 0, page.Contains(main.Name));   // a city site searches its own persons only
         Assert.Contains("软件工程师", page);
         Assert.Contains("北京海淀区", page);
-        Assert.Contains(city.Name, await b.Get($"{s.Com}Com_Search_Place.aspx?WorkPlace=1001"));
-        Assert.Contains("显示0条", Text(await b.Get($"{s.Com}Com_Search_Quick.aspx?Key=none{tag}")));
-        Assert.Contains(city.Name, await b.Get($"{s.Res}Browse/ResumeMultiList.aspx?Param={city.Resid}"));
-        var link = Regex.Match(html, $@"href=""([^""]+Resid={city.Resid})""").Groups[1].Value;
-        Assert.Contains(city.Name, await b.Get(s.Com + HttpUtility.HtmlDecode(link)));
-        Assert.EndsWith("/Browse/ResumeDetail.aspx", b.Url.AbsolutePath);
+        Assert.Contains("显示0条", Text(await b.Get("Com_Search_Quick.aspx?JobType=1002&WorkPlace=&Trade=0&PublishDate=0&Key=" + tag)));   // another job type
+        await Menu(b, s, "AdvanceSearch.aspx");   // sex and degree too
+        var adv = $"JobType=1001&WishWorkPlace=1001&Trade=0&JobProperty=0&Degree=5&WorkYears=0&Sex=1&MinAge=0&MaxAge=0&WorkPlace=1001&PublishDate=0&EnResume=0&Key={tag}";
+        Assert.Contains(city.Name, await b.Get(Search(b.Html, "Com_Search_Advance.aspx", adv)));
+        Assert.DoesNotContain(city.Name, await b.Get("Com_Search_Advance.aspx?" + adv.Replace("Sex=1", "Sex=2")));
+        b.Html = html;
+        foreach (var r in s.Subid == 0 ? new[] { main, city } : [city])   // each row opens its resume
+        {
+            await CompanyTests.Click(b, $"Browse/Index\\.aspx\\?Perid={r.Perid}&(amp;)?Resid={r.Resid}");
+            Assert.Contains(r.Name, b.Html);
+            Assert.Matches("/Browse/C?ResumeDetail.aspx", b.Url.AbsolutePath);
+            b.Html = html;
+            b.Url = new Uri(b.Url, s.Com + "Com_Search_Quick.aspx");
+        }
     }
 
     // What the page holds inside the form that posts the order to the gateway
@@ -76,13 +100,14 @@ public class ServiceTests
     static async Task<(Browser B, int Comid, string Page)> Order(Site s, bool paid)
     {
         var (b, comid) = await Company(s, "11,15,22");
-        var form = await b.Get(s.Com + "Com_Service_NetPay.aspx");
+        var form = await Menu(b, s, "Com_Service_NetPay.aspx");
         Assert.Contains("请选择您购买的服务项目", await b.Post("btn_Submit"));   // nothing chosen
         b.Html = form;
         Assert.Contains("VIP会员", await b.Post("btn_Submit", new() { [Regex.Match(form, @"name=""([^""]+rbn_Levelid)""").Groups[1].Value] = "rbn_Levelid" }));
         await b.Post("btn_Submit");   // confirmed
         Assert.EndsWith("Com_Service_Send.aspx", b.Url.AbsolutePath);
         Assert.Equal("已提交到网银网关，未支付", Db.Scalar("Select Memo From bst_Company_ServicePay Where Comid=@c And PayState=0", ("@c", comid)));
+        Assert.Equal(new Uri(b.Url, s.Com + "Com_Service_Receive.aspx").ToString(), PayFields(b.Html).Single(f => f.Key == "v_url").Value);   // the site's own return
         var gate = Regex.Match(b.Html, @"id=""PayForm"" method=""post"" action=""([^""]+)""").Groups[1].Value;
         using var http = new HttpClient();
         var answer = await http.PostAsync(gate + (paid ? "?paid=1" : ""), new FormUrlEncodedContent(PayFields(b.Html)));
@@ -94,7 +119,7 @@ public class ServiceTests
     public async Task C7_service_order_comes_back_unpaid_from_the_gateway(Site s)
     {
         var (b, comid, page) = await Order(s, false);
-        Assert.EndsWith("Com_Service_Receive.aspx", b.Url.AbsolutePath);
+        Assert.Equal(s.Com + "Com_Service_Receive.aspx", b.Url.AbsolutePath);
         Assert.Contains("支付未完成", page);
         var row = Db.Rows("Select PayState,UpState,Memo From bst_Company_ServicePay Where Comid=@c", ("@c", comid)).Single();
         Assert.Equal(new object[] { (sbyte)0, (sbyte)0, "已提交到网银网关，未支付" }, row);
@@ -136,20 +161,26 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C8_company_publishes_and_updates_part_time_work(Site s)
+    public async Task C8_company_publishes_updates_and_searches_part_time_work(Site s)
     {
         var (b, comid) = await Company(s);
         var name = Unique("pt");
-        await b.Get(s.Com + "Com_Plurality_Publish.aspx");
+        await Menu(b, s, "Com_Plurality_Publish.aspx");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_JobName"] = name, ["ddl_JobType"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["rbn_JobProperty"] = "1", ["txt_JobDesc"] = "weekend", ["txt_Email"] = "pt@example.com" }));
         var pluid = Db.Scalar("Select Pluid From bst_Company_Plurality Where Comid=@c And JobName=@n And WorkPlace='1001-1101' And Treatment='面议'", ("@c", comid), ("@n", name));
-        Assert.Contains(name, await b.Get(s.Com + "Com_Plurality_Manage.aspx"));
         await b.Get(s.Com + "Com_Plurality_Update.aspx");   // no offer named
         Assert.Contains("Param=2003", b.Url.Query);
-        Assert.Contains(name, await b.Get($"{s.Com}Com_Plurality_Update.aspx?Pluid={pluid}"));
+        Assert.Contains(name, await Menu(b, s, "Com_Plurality_Manage.aspx"));
+        Assert.Contains(name, await b.Follow($"Com_Plurality_Update\\.aspx\\?Pluid={pluid}$"));
         await b.Post("btn_Submit", new() { ["txt_JobName"] = name + "x", ["hid_WorkPlaceCity"] = "1101" });
         Assert.Equal(name + "x", Db.Scalar("Select JobName From bst_Company_Plurality Where Pluid=@p", ("@p", pluid!)));
+        var person = Resume(s.Subid, Unique("pk"));   // a person's offer, found by the company's search
+        Db.Rows("Insert Into bst_Person_Plurality (Perid,Username,JobName,WorkPlace,JobType,Flag) Select Perid,Username,@n,'1001-1101',2,1 From bst_Person_Account Where Perid=@p", ("@n", name + "p"), ("@p", person.Perid));
+        await Menu(b, s, "Com_Plurality_Search.aspx");
+        var plu = s.Subid == 0 ? "../Plurality/Company_Search.aspx" : "../c_Plurality/Company_Search.aspx";
+        Assert.Contains(name + "p", await b.Get(Search(b.Html, plu, $"JobType=2&WorkPlace=1001&PublishDate=0&Key={name}")));
+        Assert.DoesNotContain(name + "p", await b.Get($"{plu}?JobType=3&WorkPlace=1001&PublishDate=0&Key={name}"));
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -158,7 +189,12 @@ public class ServiceTests
         var (b, comid) = await Company(s);
         var person = Resume(s.Subid, Unique("vk"));
         Db.Rows("Insert Into bst_Company_Job (Comid,Username,JobName,JobFlag,ValidityDays,CreateDate,UpdateDate) Select Comid,Username,'Video job',1,30,Now(),Now() From bst_Company_Account Where Comid=@c", ("@c", comid));
-        var form = await b.Get(s.Com + "Com_Video_Room.aspx");
+        await Menu(b, s, "Com_Video_Upload.aspx");   // the video and its picture through the upload windows
+        var video = await CompanyTests.Upload(b, "btn_UpLoad", "txt_VideoUrl", "v.flv", "FLV\x01"u8.ToArray());
+        var photo = await CompanyTests.Upload(b, "btn_UpPhoto", "txt_PhotoUrl", "p.jpg", "JPEG"u8.ToArray());
+        await b.Post("btn_Submit", new() { ["txt_VideoUrl"] = video, ["txt_PhotoUrl"] = photo });
+        Assert.Equal(new object[] { video, photo }, Db.Rows("Select VideoUrl,VideoPhotoUrl From bst_Company_Account Where Comid=@c", ("@c", comid)).Single());
+        var form = await Menu(b, s, "Com_Video_Room.aspx");
         var today = DateTime.Today;
         var room = new Dictionary<string, string> { ["txt_Roomname"] = "Room1", ["txt_Password"] = "pw", ["txt_BeginDate"] = today.AddDays(2).ToString("yyyy-MM-dd"), ["txt_EndDate"] = today.ToString("yyyy-MM-dd") };
         Assert.Contains("面试结束时间必须大于开始时间", await b.Post("btn_Submit", room));
@@ -166,11 +202,19 @@ public class ServiceTests
         room["txt_BeginDate"] = room["txt_EndDate"];
         room["txt_EndDate"] = today.AddDays(2).ToString("yyyy-MM-dd");
         Assert.Contains("视频面试房间创建成功", await b.Post("btn_Submit", room));
+        var mid = Db.Scalar("Select Mid From bst_Video_Room Where Comid=@c", ("@c", comid));
+        await Menu(b, s, "Com_Video_Room.aspx");   // the row's update and delete links
+        Assert.Contains("value=\"Room1\"", await b.Follow($"Action=update&Mid={mid}$"));
+        await b.Post("btn_Update", new() { ["txt_Roomname"] = "Room2" });
+        Assert.Equal("Room2", Db.Scalar("Select RoomName From bst_Video_Room Where Mid=@m", ("@m", mid!)));
         await b.Get($"{s.Com}Com_ToVideoInterview.aspx?Resid={person.Resid}");
         Assert.Contains("视频面试邀请发送成功", await b.Post("btn_Send", new() { ["txt_ChatDesc"] = "Come to {面试房间}", ["chk_Email"] = "on" }));
-        Assert.Equal("Come to Room1", Db.Scalar("Select ChatDesc From bst_Person_VideoInterview Where Comid=@c And Resid=@r", ("@c", comid), ("@r", person.Resid)));
+        Assert.Equal("Come to Room2", Db.Scalar("Select ChatDesc From bst_Person_VideoInterview Where Comid=@c And Resid=@r", ("@c", comid), ("@r", person.Resid)));
         Assert.Equal(1L, Db.Scalar("Select Count(*) From bst_Company_VideoInterview Where Comid=@c And Resid=@r", ("@c", comid), ("@r", person.Resid)));
-        Assert.Contains(person.Name, await b.Get(s.Com + "Com_Video_Invite.aspx"));
+        Assert.Contains(person.Name, await Menu(b, s, "Com_Video_Invite.aspx"));
+        await Menu(b, s, "Com_Video_Room.aspx");
+        await b.Follow($"Action=delete&Mid={mid}$");
+        Assert.Equal(0L, Db.Scalar("Select Count(*) From bst_Video_Room Where Mid=@m", ("@m", mid!)));
         Assert.Contains(Mails, m => m.Contains(person.Name[2..] + "@example.com"));
     }
 
@@ -197,15 +241,24 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C11_showcases_list_and_search_persons(Site s)
+    public async Task C11_showcases_search_and_page_without_gap_or_repeat(Site s)
     {
         var tag = Unique("sm");
-        var person = Resume(s.Subid, tag);
+        var people = Enumerable.Range(0, 25).Select(_ => Resume(s.Subid, tag)).ToList();
+        Db.Rows("Update bst_Person_Basic Set ShowmeDate=Date_Add(CurDate(),Interval 1 Day) Where ShowmeAds=@t", ("@t", tag));   // one day, no time: the newest
         var (b, _) = await Company(s);
-        Assert.Contains(person.Name, await b.Get(s.Com + "Showme.aspx"));
-        Assert.Contains(person.Name, await b.Get(s.Com + "Showme_List.aspx"));
-        Assert.Contains(person.Name, await b.Get($"{s.Com}Showme_Search.aspx?Key={tag}"));
-        Assert.DoesNotContain(person.Name, await b.Get($"{s.Com}Showme_Search.aspx?Key=none{tag}"));
+        Assert.Contains(tag, await Menu(b, s, "Showme.aspx"));
+        Assert.Contains(people[0].Name, await b.Get(Search(b.Html, "Showme_Search.aspx", $"Trade=0&PublishDate=0&Key={people[0].Name}")));
+        Assert.DoesNotContain(people[0].Name, await b.Get($"Showme_Search.aspx?Trade=0&PublishDate=0&Key=none{tag}"));
+        await Menu(b, s, "Showme_List.aspx");   // 20 a page: the same date, in a fixed order across the pages
+        var seen = new List<string>();
+        for (var n = 1; ; n++)
+        {
+            seen.AddRange(Regex.Matches(b.Html, @"N_sp\w{8}").Select(m => m.Value).Where(v => people.Any(p => p.Name == v)).Distinct());
+            if (!Regex.IsMatch(b.Html, $@"href=""[^""]*PageNo={n + 1}""[^>]*>Next<")) break;
+            await b.Follow("^Next$");
+        }
+        Assert.Equal(people.Select(p => p.Name).Reverse(), seen);
     }
 
     [Theory, MemberData(nameof(Sites))]

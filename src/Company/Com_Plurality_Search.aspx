@@ -9,6 +9,6 @@
 <asp:DropDownList id="ddl_PublishDate" runat="server"><asp:ListItem Value="0">不限</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="15">15</asp:ListItem><asp:ListItem Value="30">30</asp:ListItem><asp:ListItem Value="60">60</asp:ListItem><asp:ListItem Value="90">90</asp:ListItem></asp:DropDownList>
 <asp:TextBox id="txt_Key" runat="server"/>
 <asp:DropDownList id="ddl_WorkPlace" runat="server"><asp:ListItem Value="0">不限</asp:ListItem></asp:DropDownList>
-<input type="button" id="btn_Search" value="搜索" onclick="var f=document.Form1;location.href='../Plurality/Person_Search.aspx?JobType='+f.ddl_JobType.value+'&WorkPlace='+f.ddl_WorkPlace.value+'&PublishDate='+f.ddl_PublishDate.value+'&Key='+encodeURIComponent(f.txt_Key.value)"/>
+<input type="button" id="btn_Search" value="搜索" onclick="var f=document.Form1;location.href='../Plurality/Company_Search.aspx?JobType='+f.ddl_JobType.value+'&WorkPlace='+f.ddl_WorkPlace.value+'&PublishDate='+f.ddl_PublishDate.value+'&Key='+encodeURIComponent(f.txt_Key.value)"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
