@@ -27,7 +27,8 @@ public class CompanyTests
     {
         var b = await Open(s);
         var user = Unique("c10");
-        await b.Get(s.Com + "Register.aspx");
+        await b.Get(s.Com + "Index.aspx");   // the company home's login box links to the register page
+        await b.Follow("Register\\.aspx$");
         await b.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123",
             ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
         Assert.EndsWith("/Register_Ok.aspx", b.Url.AbsolutePath);
@@ -122,11 +123,11 @@ public class CompanyTests
         Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
         await b.Get(s.Com + "Index.aspx");   // the company home's login box (Login_Company)
         Assert.Contains(user, await b.Post("uc_Login_Company$ibn_Login", new() { ["uc_Login_Company$txt_Username"] = user, ["uc_Login_Company$txt_Password"] = "pass123" }));
-        Assert.Contains(user, await b.Get(s.Com + "UserCenter.aspx"));
+        Assert.Contains(user, await b.Follow("UserCenter\\.aspx$"));   // its link to the user center
         Assert.EndsWith("/UserCenter.aspx", b.Url.AbsolutePath);
         await Login(b, s, user);
         Assert.Equal(2, Convert.ToInt32(One("Select LoginNum From bst_Company_Account Where Comid=@c", ("@c", comid))));
-        await b.Get(s.Com + "Logout.aspx");
+        await b.Follow("^Logout\\.aspx$");   // from the user center's menu
         await b.Get(s.Com + "Com_Account.aspx");
         Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);
     }
