@@ -258,10 +258,12 @@ public class CompanyTests
         await Menu(b, s, "Com_Resume_DbClass.aspx");
         await b.Post("btn_Submit", new() { ["txt_ClassName"] = "Java" });
         var cid = One("Select Cid From bst_Company_ResumeDbClass Where Comid=@c And ClassName='Java'", c)!;
-        await b.Get($"{s.Com}Com_ToPersonDB.aspx?Resid={resid}");
+        await Menu(b, s, "Com_Resume_Accept.aspx");   // the row chosen, its button
+        await b.Post("btn_ToPersonDB", new() { [$"lit_Resume${Item(b.Html, $"Resid={resid}\"")}$chk_Mid"] = "on" });
         Assert.Contains("加入人才库操作成功", await b.Post("btn_Submit", new() { ["ddl_DbClass"] = cid.ToString()! }));
         Assert.Equal(cid, One("Select Classid From bst_Company_ResumeDatabase Where Comid=@c And Resid=@r", c, ("@r", resid)));
-        Assert.Contains(name, await b.Get($"{s.Com}Com_Resume_Database.aspx?Classid={cid}"));
+        await Menu(b, s, "Com_Resume_DbClass.aspx");
+        Assert.Contains(name, await b.Follow($"Com_Resume_Database\\.aspx\\?Classid={cid}$"));
 
         await Menu(b, s, "Com_Resume_Accept.aspx");   // the name opens the resume; its contacts cost one download
         var email = name[2..] + "@example.com";

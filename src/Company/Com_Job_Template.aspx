@@ -12,6 +12,7 @@
 <asp:HyperLink id="hyl_Next" runat="server" Text="Next"/>
 <asp:HyperLink id="hyl_Last" runat="server" Text="Last"/>
 <asp:Button id="btn_Delete" runat="server" Text="Delete" OnClick="btn_Delete_Click"/>
+<a href="Com_Job_TemplateAdd.aspx">新增职位模板</a>
 <asp:DataList id="lit_TemplateList" runat="server" DataKeyField="Tmpid" OnItemDataBound="TemplateList_ItemDataBound" OnItemCommand="TemplateList_ItemCommand"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Tmpid") %> <a href="Com_Job_TemplateUpdate.aspx?Tmpid=<%# DataBinder.Eval(Container.DataItem, "Tmpid") %>"><%# DataBinder.Eval(Container.DataItem, "TemplateName") %></a> <%# DataBinder.Eval(Container.DataItem, "JobName") %> <%# DataBinder.Eval(Container.DataItem, "JobType") %> <%# DataBinder.Eval(Container.DataItem, "WorkPlace") %> <%# DataBinder.Eval(Container.DataItem, "Comid") %> <%# DataBinder.Eval(Container.DataItem, "Username") %> <asp:LinkButton id="lbn_Delete" runat="server" Text="Delete" CommandName="Delete" CausesValidation="false"/> <asp:CheckBox id="chk_Tmpid" runat="server"/></ItemTemplate></asp:DataList>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

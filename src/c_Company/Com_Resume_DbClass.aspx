@@ -14,6 +14,6 @@
 <asp:Panel id="pan_Add" runat="server"><asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/></asp:Panel>
 <asp:Label id="lbl_Error2" runat="server"/>
 <asp:Panel id="pan_Update" runat="server"><asp:Button id="btn_Update" runat="server" Text="Update" OnClick="btn_Update_Click"/></asp:Panel>
-<asp:DataList id="lit_DbClass" runat="server" OnItemDataBound="DbClass_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Cid") %> <%# DataBinder.Eval(Container.DataItem, "ClassName") %> <asp:Label id="lbl_Orderid" runat="server"/> <a href="Com_Resume_DbClass.aspx?Action=update&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Update</a> <a href="Com_Resume_DbClass.aspx?Action=delete&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Delete</a></ItemTemplate></asp:DataList>
+<asp:DataList id="lit_DbClass" runat="server" OnItemDataBound="DbClass_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Cid") %> <a href="Com_Resume_Database.aspx?Classid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>"><%# DataBinder.Eval(Container.DataItem, "ClassName") %></a> <asp:Label id="lbl_Orderid" runat="server"/> <a href="Com_Resume_DbClass.aspx?Action=update&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Update</a> <a href="Com_Resume_DbClass.aspx?Action=delete&amp;Cid=<%# DataBinder.Eval(Container.DataItem, "Cid") %>">Delete</a></ItemTemplate></asp:DataList>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
