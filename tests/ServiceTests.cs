@@ -68,6 +68,7 @@ public class ServiceTests
         var tag = Unique("rk");
         var main = Resume(0, tag);
         var city = Resume(1, tag);
+        var city2 = Resume(1, tag);
         var (b, _) = await Company(s);
         await Menu(b, s, "Search.aspx");   // job type, place and trade chosen, the key typed
         var html = await b.Get(Search(b.Html, "Com_Search_Quick.aspx", $"JobType=1001-1101&WorkPlace=1001-1101&Trade=1&PublishDate=0&Key={tag}"));
@@ -82,7 +83,7 @@ public class ServiceTests
         Assert.Contains(city.Name, await b.Get(Search(b.Html, "Com_Search_Advance.aspx", adv)));
         Assert.DoesNotContain(city.Name, await b.Get("Com_Search_Advance.aspx?" + adv.Replace("Sex=1", "Sex=2")));
         b.Html = html;
-        foreach (var r in s.Subid == 0 ? new[] { main, city } : [city])   // each row opens its resume
+        foreach (var r in s.Subid == 0 ? new[] { main, city } : [city, city2])   // two rows, each opens its resume
         {
             await CompanyTests.Click(b, $"Browse/Index\\.aspx\\?Perid={r.Perid}&(amp;)?Resid={r.Resid}");
             Assert.Contains(r.Name, b.Html);
