@@ -709,10 +709,10 @@ END $$
 DROP PROCEDURE IF EXISTS bsp_Person_Browse_EResumeDetail $$
 CREATE PROCEDURE bsp_Person_Browse_EResumeDetail(IN Perid INT, IN Resid INT)
 BEGIN
-  SELECT r.Resid, r.Perid, b.enRealname, r.ResumeName, b.Sex, b.Marriage, b.BirthDate, b.Stature, b.Nation, b.Polity,
+  SELECT r.Resid, r.Perid, a.Email, r.ResumeName, b.Sex, b.Marriage, b.BirthDate, b.Stature, b.Nation, b.Polity,
     b.WorkPlaceArea, b.WorkPlaceCity, b.HomePlaceArea, b.HomePlaceCity, b.Degree, b.Graduate, b.enCountry,
     b.Contactway1, b.Contactway2, b.Contactway3, b.Contact1, b.Contact2, b.Contact3, b.PostCode, b.enAddress,
-    b.HomePage, b.IdType, b.IdCode, a.Email, a.Username, r.VisitState, r.EnAppraise, r.EnWorkObject, r.enCurrentTrade,
+    b.HomePage, b.IdType, b.IdCode, b.enRealname, a.Username, r.VisitState, r.EnAppraise, r.EnWorkObject, r.enCurrentTrade,
     r.enCurrentJobType, r.enCurrentJob, r.enCurrentJobLevel, r.enWorkYears, r.enAbroad, r.enCurrentPayType,
     r.enCurrentPayCurrency, r.enCurrentPay, r.enWishJobProperty, r.enWishTrade, r.enWishJob, r.enWishWorkPlace,
     r.enWishPayType, r.enWishPayCurrency, r.enWishPay, r.enWishConsult, r.enOnJobType, r.enOnJobDate, r.enSkillDesc,
