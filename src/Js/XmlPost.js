@@ -57,9 +57,7 @@ function XmlPost_Wire(src) {
 	};
 }
 
-// The pages' own handlers write document.Form1.hid_X; the form is rendered with an id only.
 window.addEventListener("load", function () {
-	if (!document.Form1) document.Form1 = XmlPost_Get("Form1");
 	var s = document.getElementsByTagName("select");
 	for (var i = 0; i < s.length; i++) if (/^lib_\w+(Box|City)$/.test(s[i].id)) XmlPost_Wire(s[i]);
 	// After the validators passed, entries added here are not posted as list selections (also on a
