@@ -3,7 +3,7 @@
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 RUN=${RUN:-$ROOT/.run}
 # TDS_PORT is the one src/Web.config's ConnectionString names; Mono's System.Web.Mail sends to port 25
-WEB_PORT=8080 DB_PORT=3307 TDS_PORT=1433 MAIL_PORT=25 FCGI_PORT=9080 PAY_PORT=8093
+WEB_PORT=8080 DB_PORT=3307 TDS_PORT=1433 MAIL_PORT=25 FCGI_PORT=9080 PAY_PORT=8093 COLLECT_PORT=8094
 MAIL_DIR=$RUN/mail
 export MARIADB_CS="Server=127.0.0.1;Port=$DB_PORT;Database=dranovio;User ID=dranovio;Password=dranovio;"
 export TDS_PORT MAIL_DIR
@@ -64,17 +64,17 @@ start_mariadb() {
 
 start_services() {
     mkdir -p "$RUN/log" "$RUN/pids" "$MAIL_DIR" "$RUN/nginx"
-    for p in "$WEB_PORT" "$DB_PORT" "$TDS_PORT" "$MAIL_PORT" "$FCGI_PORT" "$PAY_PORT"; do port_free "$p" || return 1; done
+    for p in "$WEB_PORT" 80 "$DB_PORT" "$TDS_PORT" "$MAIL_PORT" "$FCGI_PORT" "$PAY_PORT" "$COLLECT_PORT"; do port_free "$p" || return 1; done
     start_mariadb || return 1
     run sqlserver dotnet "$ROOT/.run/bin/SqlServer/SqlServer.dll"
     run mailsink python3 "$ROOT/stubs/MailSink/mailsink.py" "$MAIL_DIR" "$MAIL_PORT"
     run paygate python3 "$ROOT/stubs/PayGate/paygate.py" "$PAY_PORT"   # Web.config's PayGateUrl names it
     MONO_IOMAP=all LANG=C.UTF-8 run fastcgi fastcgi-mono-server4 --applications=/:"$ROOT/src" \
         --socket=tcp:127.0.0.1:"$FCGI_PORT" --printlog --loglevels=Standard
-    sed -e "s|@SRC@|$ROOT/src|g" -e "s|@RUN@|$RUN|g" -e "s|@WEB_PORT@|$WEB_PORT|g" \
-        -e "s|@FCGI_PORT@|$FCGI_PORT|g" "$ROOT/scripts/nginx.conf" >"$RUN/nginx/nginx.conf"
+    sed -e "s|@SRC@|$ROOT/src|g" -e "s|@RUN@|$RUN|g" -e "s|@WEB_PORT@|$WEB_PORT|g" -e "s|@ROOT@|$ROOT|g" \
+        -e "s|@FCGI_PORT@|$FCGI_PORT|g" -e "s|@COLLECT_PORT@|$COLLECT_PORT|g" "$ROOT/scripts/nginx.conf" >"$RUN/nginx/nginx.conf"
     nginx -p "$RUN/nginx" -e "$RUN/log/nginx.err" -c "$RUN/nginx/nginx.conf" || return 1
-    wait_port "$TDS_PORT" && wait_port "$MAIL_PORT" && wait_port "$PAY_PORT" && wait_port "$FCGI_PORT" && wait_port "$WEB_PORT"
+    wait_port "$TDS_PORT" && wait_port "$MAIL_PORT" && wait_port "$PAY_PORT" && wait_port "$FCGI_PORT" && wait_port "$WEB_PORT" && wait_port 80 && wait_port "$COLLECT_PORT"
 }
 
 stop_services() {
