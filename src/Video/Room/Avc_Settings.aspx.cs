@@ -53,7 +53,7 @@ namespace DranoVio.Video.Room
                     roomPath=RS["VideoRoomPath"].ToString();
                     if (roomPath.Length > 0)
                     {
-                        string[] path = roomPath.Split('\\');
+                        string[] path = roomPath.Split('\\', '/');
                         folder = path[path.Length - 1].Trim().ToString();
                     }
                 }

@@ -30,7 +30,7 @@ namespace DranoVio.c_Video.Room {
                         string[] str_Array;
                         tmpstr = dr["VideoRoomPath"].ToString();
                         if (tmpstr.Length > 0) {
-                            str_Array = tmpstr.Split('\\');
+                            str_Array = tmpstr.Split('\\', '/');
                             pub_VideoRoomPath = str_Array[str_Array.Length - 1].Trim().ToString();
                         }
                     }
