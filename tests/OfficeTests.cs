@@ -255,30 +255,42 @@ public class OfficeTests
         Assert.True(await Listed(a, "/WebOffices/System_Trade.aspx", trade));
     }
 
-    // Collection reads the page at the address the CollectionInfoUrl setting names (a page this site serves) once
+    // Collection reads the outside sites' pages at the CollectionJobUrl / CollectionInfoUrl settings (stubs/Collection,
+    // ids 1-2) into jobs, their companies and news of the admin's site, once
     [Theory, MemberData(nameof(Sites))]
-    public async Task J11_collection_reads_a_served_page_into_the_news_once(Site s)
+    public async Task J11_collection_stores_the_jobs_and_news_of_the_source_pages_once(Site s)
     {
-        var id = Random.Shared.Next(100000000, 999999999);
-        var title = Unique("Collected ");
-        var dir = Path.Combine(AppContext.BaseDirectory, "../../../../src/UpLoadFiles/Collection");
-        Directory.CreateDirectory(dir);
-        var page = Path.Combine(dir, $"Article({id}).html");
-        File.WriteAllText(page, $"<html><body><font size=\"4\">{title}</font><div>来源：Office</div><p>Collected body</p></body></html>");
-        try
-        {
-            var a = await Admin(s);
-            var form = new Dictionary<string, string> { ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["ddl_SourceWeb"] = "1", ["txt_IDMin"] = $"{id}", ["txt_IDMax"] = $"{id - 1}" };
-            await a.Get(s.Off + "Collection_Info.aspx");
-            Assert.Contains("截止ID不能小于起始ID", await a.Post("btn_Submit", form));
-            form["txt_IDMax"] = $"{id}";
-            await a.Get(s.Off + "Collection_Info.aspx");
-            Assert.Contains("共采集到 1 条资讯", await a.Post("btn_Submit", form));
-            Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Information_Base Where Title=@t And SourceNewid=@i", ("@t", title), ("@i", id))));
-            await a.Get(s.Off + "Collection_Info.aspx");
-            Assert.Contains("共采集到 0 条资讯", await a.Post("btn_Submit", form));
-        }
-        finally { File.Delete(page); }
+        // setup: what an earlier run collected from these pages goes, so that this run collects it anew
+        Db.Rows("Delete From bst_Information_Base Where SourceWeb=1 And SourceNewid In (1,2)");
+        Db.Rows("Delete From bst_Company_Job Where SourceWeb=1 And SourceJobid In (1,2)");
+        Db.Rows("Delete From bst_Company_Account Where SourceWeb=1 And SourceComid In (7001,7002)");
+        var a = await Admin(s);
+        await a.Get(s.Off + "Header.aspx");   // the top frame
+        var (menu, menuUrl) = (await a.Follow($@"Menu/Left{(s.Host == null ? 13 : 11)}\.aspx$"), a.Url);
+        var form = await a.Follow("Collection_Info");
+        var values = new Dictionary<string, string> { ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "1011", ["ddl_SourceWeb"] = "1", ["txt_IDMin"] = "2", ["txt_IDMax"] = "1" };
+        Assert.Contains("截止ID不能小于起始ID", await a.Post("btn_Submit", values));
+        Assert.Null(One("Select Nid From bst_Information_Base Where SourceWeb=1 And SourceNewid=1"));
+        (a.Html, values["txt_IDMin"], values["txt_IDMax"]) = (form, "1", "2");   // back to the form
+        Assert.Contains("共采集到 2 条资讯", await a.Post("btn_Submit", values));
+        var news = Db.Rows("Select Title, Author, Subid, TypeSubid From bst_Information_Base Where SourceWeb=1 And SourceNewid In (1,2) Order By SourceNewid");
+        Assert.Equal([["2026年秋季校园招聘会日程公布", "人才市场报", s.Subid, 1011], ["求职者如何准备第一次面试", "职场周刊", s.Subid, 1011]],
+            news.Select(r => new object[] { r[0], r[1], Convert.ToInt32(r[2]), Convert.ToInt32(r[3]) }));
+        a.Html = form;
+        Assert.Contains("共采集到 0 条资讯", await a.Post("btn_Submit", values));
+
+        (a.Html, a.Url) = (menu, menuUrl);
+        form = await a.Follow("Collection_Job");
+        values = new() { ["ddl_JobType"] = "1001", ["hid_JobTypeSub"] = "1101", ["ddl_SourceWeb"] = "1", ["txt_IDMin"] = "2", ["txt_IDMax"] = "1" };
+        Assert.Contains("截止ID不能小于起始ID", await a.Post("btn_Submit", values));
+        (a.Html, values["txt_IDMin"], values["txt_IDMax"]) = (form, "1", "2");
+        Assert.Contains("共采集到 2 条职位", await a.Post("btn_Submit", values));
+        var jobs = Db.Rows("Select j.JobName, c.CompanyName, c.Subid From bst_Company_Job As j Inner Join bst_Company_Account As c On j.Comid=c.Comid " +
+            "Where j.SourceWeb=1 And j.SourceJobid In (1,2) Order By j.SourceJobid");
+        Assert.Equal([["Java开发工程师", "星海软件有限公司", s.Subid], ["销售代表", "东方贸易有限公司", s.Subid]],
+            jobs.Select(r => new object[] { r[0], r[1], Convert.ToInt32(r[2]) }));
+        a.Html = form;
+        Assert.Contains("共采集到 0 条职位", await a.Post("btn_Submit", values));
     }
 
     [Fact]
