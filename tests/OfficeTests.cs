@@ -321,7 +321,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task J10_a_new_city_site_opens_at_its_domain_and_on_the_login_city_list_and_a_taken_domain_is_refused()
+    public async Task J10_a_new_city_site_opens_at_its_domain_and_its_admin_logs_into_its_back_office_and_a_taken_domain_is_refused()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
         var name = Unique("cz");
@@ -335,10 +335,16 @@ public class OfficeTests
         Assert.Equal(1L, Convert.ToInt64(One("Select Count(*) From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"))));
         Assert.Contains("City " + name, Text(await (await Open(name + ".localhost")).Get("/Index_City.aspx")));
         var webid = One("Select Webid From bst_System_Subweb Where DomainName=@d", ("@d", name + ".localhost"));
-        var c = await Open("city1.localhost");   // choosing the new city on the city back office's login opens its home
+        var c = await Open("city1.localhost");   // the new city's admin chooses it on the city back office's login
+        await c.Get("/Default.aspx");
         await c.Get("/c_WOffices/Login.aspx");
-        await c.Post(null, new() { ["__EVENTTARGET"] = "ddl_WebList", ["ddl_WebList"] = $"{webid}" });
-        Assert.Equal($"/Index_City.aspx?City={webid}", c.Url.PathAndQuery);
+        var login = new Dictionary<string, string> { ["txt_Username"] = "cadmin", ["txt_Password"] = "cpw123", ["txt_CheckCode"] = c.Cookie("CheckCode")!, ["ddl_WebList"] = "1" };
+        Assert.Contains("用户名或密码错误", await c.Post("ibn_Login", login));   // not city1's admin
+        await c.Get("/c_WOffices/Login.aspx");
+        login["ddl_WebList"] = $"{webid}";
+        await c.Post("ibn_Login", login);
+        Assert.EndsWith("/c_WOffices/Index.aspx", c.Url.AbsolutePath);
+        Assert.Contains("City " + name, await c.Get("/c_WOffices/Right.aspx"));   // its own back office
     }
 
     [Fact]
