@@ -304,7 +304,7 @@ public class NewsVideoTests
         var fms = (string)Db.Scalar("Select FmsServer From bst_System_Parameter Where Subid=@s", ("@s", Subid(host)))!;
         var settings = await p.Get($"{v}Room/Avc_Settings.aspx");
         Assert.Contains($"&username={pname}&", settings);
-        Assert.Matches($@"connectionstring=rtmp://{Regex.Escape(fms)}/[^&]*{mid}/&", settings);
+        Assert.Contains($"&connectionstring=rtmp://{fms}/{mid}/&", settings);   // rtmp://127.0.0.1/<room>/
         Assert.Contains("没有找到您指定的信息", await p.Get($"{v}Room/UserInfo.aspx?Username=nobody{mid}"));
     }
 }

@@ -20,12 +20,22 @@ public class PublicTests
 
     static string? MailTo(string address) => MailsTo(address).FirstOrDefault();
 
-    // A person account made for the test, approved, with password pass123
+    // The first bytes of the picture that the page's <img src=...> matching pattern names, loaded as the browser would
+    static async Task<string> Picture(Browser b, string pattern)
+    {
+        var src = Regex.Match(b.Html, $@"<img src=({pattern})[\s>]").Groups[1].Value;
+        var c = new Browser(b.Url.Host);
+        await c.Get(new Uri(b.Url, src).AbsolutePath);
+        return System.Text.Encoding.ASCII.GetString(c.Body[..4]);
+    }
+
+    // A person account made for the test, approved, with password pass123 and its basic record
     static string NewPerson(bool city)
     {
         var user = Unique("a7");
         Db.Rows("Insert Into bst_Person_Account (Username, Password, Email, Flag, Subid, RegDate) Values (@u, @p, @e, 1, @s, Now())",
             ("@u", user), ("@p", Md5("pass123")), ("@e", user + "@example.com"), ("@s", city ? 1 : 0));
+        Db.Rows("Insert Into bst_Person_Basic (Perid, Username, Realname) Select Perid, Username, Username From bst_Person_Account Where Username=@u", ("@u", user));
         return user;
     }
 
@@ -57,6 +67,7 @@ public class PublicTests
         var user = NewPerson(city);
         await b.Get((city ? "/c_Person/" : "/Person/") + "Login.aspx");
         await b.Post("img_Login", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
+        Assert.Equal("GIF8", await Picture(b, @"\.\./Uploadfiles/default/PersonPhoto\.gif"));   // the user center's default photo
         await b.Get(url);
         Assert.Contains("只能上传JPG或者GIF文件", await b.Post("btn_Submit", null, ("UploadFile", "notes.txt", "hello"u8.ToArray())));
         Assert.Contains("文件不能超过100K", await b.Post("btn_Submit", null, ("UploadFile", "big.jpg", new byte[101 * 1024])));
@@ -151,9 +162,10 @@ public class PublicTests
             ("@u", user), ("@p", Md5("pass123")), ("@set", "|21|24|"), ("@s", city ? 1 : 0));
         var b = await Open(city);
         var map = "/EMap/" + (city ? "Com_Account_CMap.aspx" : "Com_Account_Map.aspx");
-        await b.Get(map);
-        Assert.EndsWith("/Login.aspx", b.Url.AbsolutePath);   // the login page first
+        await b.Follow(@"Company/Login\.aspx");   // 企业登录 on the home page
         await b.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
+        Assert.Equal("GIF8", await Picture(b, @"\.\./Uploadfiles/default/CompanyLogo\.gif"));   // the user center's default logo
+        await b.Get(Regex.Match(b.Html, @"<a href=(\.\./Emap/Com_Account_C?Map\.aspx)>").Groups[1].Value);   // its map link (unquoted)
         Assert.EndsWith(map, b.Url.AbsolutePath, StringComparison.OrdinalIgnoreCase);
         Assert.Contains("Old Road", b.Html);
         Assert.Contains((string)Db.Scalar("Select cnPlaceName From bst_System_Place Where Pid=1101")!, b.Html);
