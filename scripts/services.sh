@@ -56,7 +56,8 @@ start_mariadb() {
             echo "loading $f"
             mariadb --socket="$sock" -uroot --default-character-set=utf8mb4 dranovio <"$f" || return 1
         done
-        # the video server's folders (settings in bst_System_Parameter) go into this run's folder
+        # the video server's folders (settings in bst_System_Parameter) go into this run's folder, empty with the new data
+        rm -rf "$RUN/fms"
         mariadb --socket="$sock" -uroot dranovio -e "UPDATE bst_System_Parameter SET VideoRecordPath='$RUN/fms/record/', VideoRoomPath='$RUN/fms/room/'" || return 1
         touch "$data/.loaded"
     fi
