@@ -20,6 +20,7 @@
 <asp:RequiredFieldValidator id="rfv_Password" runat="server" ControlToValidate="txt_Password" ErrorMessage="请输入密码" Display="None"></asp:RequiredFieldValidator>
 <asp:ImageButton id="img_Login" runat="server" AlternateText="登录" OnClick="img_Login_Click"></asp:ImageButton>
 <asp:ValidationSummary id="vas_Login" runat="server" ShowMessageBox="True" ShowSummary="False"></asp:ValidationSummary>
+<div><a href="Person/Index.aspx">求职</a> | <a href="Company/Index.aspx">招聘</a> | <a href="Train/Index.aspx">培训</a> | <a href="Campus/Index.aspx">校园</a> | <a href="Info/Employment.aspx">资讯</a> | <a href="Headhunt/Index.aspx">猎头</a> | <a href="Plurality/Person.aspx">兼职</a> | <a href="Video/Index.aspx">视频</a></div>
 <a href="Resume/Register.aspx">个人注册</a> <a href="Company/Register.aspx">企业注册</a> <a href="Company/Login.aspx">企业登录</a> <a href="Public/GetPassword.aspx">忘记密码</a>
 <h3>职位搜索</h3>
 <asp:DropDownList id="ddl_JobType" runat="server"><asp:ListItem Value="">职位类别</asp:ListItem></asp:DropDownList>

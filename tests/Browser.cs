@@ -95,10 +95,10 @@ public class Browser
     // Clicks the first link whose address or text matches pattern (a regular expression), as a user would
     public Task<string> Follow(string pattern)
     {
-        foreach (Match m in Regex.Matches(Html, @"<a\b[^>]*?\bhref\s*=\s*[""']([^""']*)[""'][^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+        foreach (Match m in Regex.Matches(Html, @"<a\b[^>]*?\bhref\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+))[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
         {
-            var href = HttpUtility.HtmlDecode(m.Groups[1].Value);
-            if (!href.StartsWith("javascript:") && (Regex.IsMatch(href, pattern) || Regex.IsMatch(Helpers.Text(m.Groups[2].Value), pattern)))
+            var href = HttpUtility.HtmlDecode(m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value);
+            if (!href.StartsWith("javascript:") && (Regex.IsMatch(href, pattern) || Regex.IsMatch(Helpers.Text(m.Groups[4].Value), pattern)))
                 return Get(href);
         }
         throw new Xunit.Sdk.XunitException($"{Url}: no link matches {pattern}");

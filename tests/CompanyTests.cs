@@ -61,10 +61,6 @@ public class CompanyTests
         return file;
     }
 
-    // Clicks a link whose address matches pattern, also one that the code writes without quotes (href=a.aspx)
-    public static Task<string> Click(Browser b, string pattern) =>
-        b.Get(HttpUtility.HtmlDecode(Regex.Matches(b.Html, @"href=[""']?([^""'\s>]+)").Select(m => m.Groups[1].Value).First(h => Regex.IsMatch(h, pattern))));
-
     // The naming of the list row (DataList item, one table cell) that holds mark, e.g. "ctl01"
     public static string Item(string html, string mark) => Regex.Match(html.Split("<td>").First(t => t.Contains(mark)), @"\$(ctl\d+)\$").Groups[1].Value;
 
@@ -176,7 +172,7 @@ public class CompanyTests
         Assert.Equal(new[] { 22, 35 }, Db.Rows("Select MinAge,MaxAge From bst_Company_Job Where Jobid=@j", ("@j", jobid))[0].Select(Convert.ToInt32));
         Assert.Contains(name, await b.Get($"{s.Per}Per_Search_Quick.aspx?Keyword={Uri.EscapeDataString(name)}"));
         await b.Get(s.Home);
-        Assert.Matches("22.{0,3}35", Text(await Click(b, $"JobDetail/{jobid}\\.html")));   // the whole age range on the job page
+        Assert.Matches("22.{0,3}35", Text(await b.Follow($"JobDetail/{jobid}\\.html")));   // the whole age range on the job page
         await Menu(b, s, "Com_Job_Manage.aspx");
         await b.Follow($"Com_Job_Update\\.aspx\\?Jobid={jobid}$");
         Assert.Contains("value=\"22\" selected", Regex.Replace(b.Html, "selected=\"selected\" value=\"(\\d+)\"", "value=\"$1\" selected"));
@@ -193,7 +189,7 @@ public class CompanyTests
         await b.Post("btn_Close", others.ToDictionary(x => x, _ => "on"));
         Assert.Equal(2, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
         await b.Get(s.Home);
-        Assert.Contains(name + " Senior", await Click(b, $"JobDetail/{copy}\\.html"));
+        Assert.Contains(name + " Senior", await b.Follow($"JobDetail/{copy}\\.html"));
         await Menu(b, s, "Com_Job_Manage.aspx");
         await b.Post("btn_Open", new() { [$"lit_JobList${Item(b.Html, $"Jobid={jobid}\"")}$chk_Jobid"] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select JobFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
@@ -267,7 +263,7 @@ public class CompanyTests
 
         await Menu(b, s, "Com_Resume_Accept.aspx");   // the name opens the resume; its contacts cost one download
         var email = name[2..] + "@example.com";
-        Assert.DoesNotContain(email, await Click(b, "Browse/Index\\.aspx\\?Perid="));
+        Assert.DoesNotContain(email, await b.Follow("Browse/Index\\.aspx\\?Perid="));
         Assert.Contains("mailto:" + email, await b.Post("img_Download"));   // the person's e-mail, not the name
         Assert.Equal(1999, Convert.ToInt32(One("Select ResumeNum From bst_Company_Account Where Comid=@c", c)));
         Assert.Contains(name, await Menu(b, s, "Com_Resume_Download.aspx"));

@@ -150,7 +150,7 @@ public class NewsVideoTests
         var hh = $"/{C(host)}Headhunt/";
         var detail = $@"Job_Detail\.aspx\?Heaid={heaid}$";
         var anon = await Open(host);
-        Assert.Contains(job, Text(await anon.Get(hh + "Index.aspx")));
+        Assert.Contains(job, Text(await anon.Follow(@"Headhunt/Index\.aspx$")));   // from the home page
         await anon.Follow("Job_List");
         Assert.Contains(job, Text(await Search(anon, "btn_SearchJob", new() { ["Key"] = job })));
         Assert.Contains(job + "职责", Text(await anon.Follow(detail)));
@@ -316,7 +316,7 @@ public class NewsVideoTests
         var login = $@"Room_Login\.aspx\?Roomid={mid}$";
 
         var b = await Open(host);
-        await b.Get(v + "Index.aspx");
+        await b.Follow(@"Video/Index\.aspx$");   // from the home page
         await b.Follow("Room_List");
         Assert.Contains(room, Text(await Search(b, "btn_Search", new() { ["Key"] = room })));
         Assert.Contains("请先登录", await b.Follow(login));

@@ -453,8 +453,8 @@ public class OfficeTests
         await Menu(a, site, "安全管理", "Security_Manage");
         await a.Follow($"Security_Setting\\.aspx\\?Secid={secid}$");
         a.Html = a.Html.Replace("checked=\"checked\"", "");   // the admin unticks every power but one
-        var box = Regex.Match(a.Html, @"name=""(chk_Setting\$\d+)""[^>]*value=""0201""").Groups[1].Value;
-        await a.Post("btn_Submit", new() { [box] = "0201" });
+        var box = "chk_Setting$" + Regex.Match(a.Html, @"<label for=""chk_Setting_(\d+)"">Company_All<").Groups[1].Value;   // item 0201
+        await a.Post("btn_Submit", new() { [box] = "on" });
         Assert.StartsWith("0201,0100", (string)One("Select Setting From bst_Security_Manage Where Secid=@s", ("@s", secid!))!);
 
         var b = await Admin(site, user, "pw1234");

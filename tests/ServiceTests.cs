@@ -85,7 +85,7 @@ public class ServiceTests
         b.Html = html;
         foreach (var r in s.Subid == 0 ? new[] { main, city } : [city, city2])   // two rows, each opens its resume
         {
-            await CompanyTests.Click(b, $"Browse/Index\\.aspx\\?Perid={r.Perid}&(amp;)?Resid={r.Resid}");
+            await b.Follow($"Browse/Index\\.aspx\\?Perid={r.Perid}&(amp;)?Resid={r.Resid}");
             Assert.Contains(r.Name, b.Html);
             Assert.Matches("/Browse/C?ResumeDetail.aspx", b.Url.AbsolutePath);
             b.Html = html;

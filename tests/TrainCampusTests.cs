@@ -15,7 +15,7 @@ public class TrainCampusTests
     {
         var b = city ? new Browser((string)Db.Scalar("Select DomainName From bst_System_Subweb Where Flag=1")!) : new Browser();
         await b.Get("/");
-        await b.Get(Area(city, area) + "Index.aspx");
+        await b.Follow($@"{area}/Index\.aspx$");
         return b;
     }
 

@@ -236,7 +236,7 @@ namespace DranoVio.c_WOffices
                         WebRequest req = WebRequest.Create(Get_IDUrl);
                         WebResponse response = req.GetResponse();
                         StreamReader sr = new StreamReader(response.GetResponseStream(),System.Text.Encoding.Default);
-                        Get_Html = sr.ReadToEnd();
+                        Get_Html = sr.ReadToEnd(); response.Close();
                     }
                     catch
                     {
