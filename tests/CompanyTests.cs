@@ -248,7 +248,8 @@ public class CompanyTests
         Assert.Contains(name, await Menu(b, s, "Com_Resume_Interview.aspx"));
         Assert.Contains(MailsTo(name[2..] + "@example.com"), m => m.Contains("Room 301"));
 
-        Assert.Contains("收藏成功", await b.Get($"{s.Com}Com_ToFavorite.aspx?Resid={resid}"));
+        await Menu(b, s, "Com_Resume_Accept.aspx");
+        Assert.Contains("收藏成功", await b.Follow($"Com_ToFavorite\\.aspx\\?Resid={resid}&Prev=1$"));
         Assert.Contains(name, await Menu(b, s, "Com_Resume_Favorite.aspx"));
 
         await Menu(b, s, "Com_Resume_DbClass.aspx");

@@ -191,8 +191,8 @@ public class NewsVideoTests
         Assert.Contains(real, Text(await Search(member, "btn_SearchPerson", new() { ["ddl_WorkPlace"] = "1001", ["Key"] = "" })));
         Assert.Contains(real + "的业绩", Text(await member.Follow($@"Person_Detail\.aspx\?Advid={advid}$")));
 
-        // the service pages are named by no link of the code: the order page is the job's start
-        foreach (var page in new[] { "Person.aspx", "Service_Intro.aspx", "Service_Fee.aspx", "Service_Flow.aspx", "Service_Order.aspx" }) await member.Get(hh + page);
+        // the service pages, from the area's index
+        foreach (var page in new[] { "Person", "Service_Intro", "Service_Fee", "Service_Flow", "Service_Order" }) { await member.Get(hh + "Index.aspx"); await member.Follow($@"^{page}\.aspx$"); }
         var job = Unique("订单");
         Assert.Contains("订单信息已成功提交", await member.Post("btn_Submit", new() { ["txt_JobName"] = job, ["txt_CompanyName"] = job + "公司", ["ddl_Trade"] = "2", ["ddl_WorkPlaceArea"] = "1001",
             ["hid_WorkPlaceCity"] = "1101", ["txt_Mans"] = "1", ["txt_JobDesc"] = "职责", ["txt_Require"] = "要求", ["txt_Linkman"] = "王", ["txt_Phone"] = "123", ["txt_Email"] = "o@example.com" }));

@@ -359,10 +359,12 @@ public class PersonTests
         // the lists of recommended (BestFlag) jobs
         await Center(b, user);
         Assert.Contains(job, await b.Follow("找工作"));
-        foreach (var page in new[] { "Urgent.aspx", "Urgent_List.aspx" })  // no page of the code links to these lists
+        foreach (var page in new[] { "Urgent", "Urgent_List" })  // each from the list before it
         {
-            await b.Get(Person(city) + page);
+            await b.Follow($@"^{page}\.aspx$");
+            var list = b.Url;
             Assert.Contains("职位描述", await b.Follow(job));
+            await b.Get(list.PathAndQuery);
         }
     }
 }
