@@ -104,6 +104,20 @@ public class Browser
         throw new Xunit.Sdk.XunitException($"{Url}: no link matches {pattern}");
     }
 
+    // Clicks an upload button: opens the upload window that its onclick names, sends the file there and gives back
+    // the window's address and answer; the browser is then on the form again, as the window's opener still is
+    public async Task<(Uri Window, string Page)> Upload(string button, string name, byte[] data)
+    {
+        var (form, url) = (Html, Url);
+        var tag = HttpUtility.HtmlDecode(Regex.Match(form, @"<input\b[^>]*\bid=""" + button + @"""[^>]*>").Value);
+        var open = Regex.Match(tag, @"window\.open\('([^']*UpLoadFile\.aspx[^']*)'").Groups[1].Value;
+        if (open == "") throw new Xunit.Sdk.XunitException($"{Url}: {button} opens no upload window");
+        await Get(open);
+        var (window, page) = (Url, await Post("btn_Submit", null, ("UploadFile", name, data)));
+        (Html, Url) = (form, url);
+        return (window, page);
+    }
+
     public string? Cookie(string name) => Cookies.GetCookies(Url)[name]?.Value;
 
     static string? Attr(string tag, string name)

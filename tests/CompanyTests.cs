@@ -45,19 +45,13 @@ public class CompanyTests
         return await b.Follow("^" + Regex.Escape(page) + "$");
     }
 
-    // Clicks an upload button: opens the window its onclick names, sends the file there, and gives back the
-    // name that the window writes into the form's box; the browser is back on the form
+    // Clicks an upload button and gives back the name that the window writes into the form's box
     public static async Task<string> Upload(Browser b, string button, string box, string name, byte[] data)
     {
-        var (form, url) = (b.Html, b.Url);
-        var tag = Regex.Match(form, $@"<input[^>]*id=""{button}""[^>]*>").Value;
-        var open = Regex.Match(HttpUtility.HtmlDecode(tag), @"window\.open\('([^']+)'").Groups[1].Value;
-        Assert.Contains("EditName=" + box, open);
-        await b.Get(open);
-        await b.Post("btn_Submit", null, ("UploadFile", name, data));
-        var file = Regex.Match(b.Html, box + @"\.value='([^']+)'").Groups[1].Value;
+        var (window, page) = await b.Upload(button, name, data);
+        Assert.Contains("EditName=" + box, window.Query);
+        var file = Regex.Match(page, box + @"\.value='([^']+)'").Groups[1].Value;
         Assert.NotEqual("", file);
-        (b.Html, b.Url) = (form, url);
         return file;
     }
 

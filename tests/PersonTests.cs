@@ -57,17 +57,13 @@ public class PersonTests
     public static string OnClick(Browser b, string button) =>
         HttpUtility.HtmlDecode(Regex.Match(b.Html, $@"<input\b[^>]*\b(?:id|value)=""{button}""[^>]*\bonclick=""([^""]*)""").Groups[1].Value);
 
-    // Uploads a file in the window that the button opens and returns the name the window hands back to
-    // the form; the browser then shows the form again, as its window still does
+    // Uploads a file in the window that the button opens and returns the name the window hands back to the form
     public static async Task<string> Upload(Browser b, string button, string kind, string name, byte[] data)
     {
-        var (url, html) = (b.Url, b.Html);
-        await b.Get(Opens(b, button, "UpLoadFile.aspx?FormName=Form1&EditName=") + "");
-        Assert.Contains("UpPath=" + kind, b.Url.Query);
-        await b.Post("btn_Submit", file: ("UploadFile", name, data));
-        var value = Regex.Match(b.Html, @"\.value='([^']*)'").Groups[1].Value;
-        var page = b.Html;
-        (b.Url, b.Html) = (url, html);
+        var (window, page) = await b.Upload(button, name, data);
+        Assert.Contains("UpLoadFile.aspx?FormName=Form1&EditName=", window.PathAndQuery);
+        Assert.Contains("UpPath=" + kind, window.Query);
+        var value = Regex.Match(page, @"\.value='([^']*)'").Groups[1].Value;
         return value == "" ? "error:" + Text(page) : value;
     }
 

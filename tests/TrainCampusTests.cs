@@ -46,21 +46,13 @@ public class TrainCampusTests
         return (b, user);
     }
 
-    // Clicks an upload button: its window is the upload page, which sends back the stored file's name;
-    // the user then returns to the page that opened it
+    // Clicks an upload button (a wrong file first where mistake is given) and gives back the stored file's name
     static async Task<string> Upload(Browser b, string button, string file, byte[] data, string? mistake = null)
     {
-        var back = b.Url.PathAndQuery;
-        var tag = HttpUtility.HtmlDecode(Regex.Match(b.Html, @"<input[^>]*\bid=""" + button + @"""[^>]*>").Value);
-        var url = Regex.Match(tag, @"window\.open\('([^']*UpLoadFile\.aspx[^']*)'").Groups[1].Value;
-        Assert.NotEqual("", url);
-        await b.Get(url);
-        if (mistake != null) Assert.Contains(mistake, await b.Post("btn_Submit", null, ("UploadFile", "notes.txt", "hello"u8.ToArray())));
-        var page = await b.Post("btn_Submit", null, ("UploadFile", file, data));
+        if (mistake != null) Assert.Contains(mistake, (await b.Upload(button, "notes.txt", "hello"u8.ToArray())).Page);
+        var (_, page) = await b.Upload(button, file, data);
         Assert.Contains("文件上传成功", page);
-        var name = Regex.Match(page, @"\.value='([^']+)'").Groups[1].Value;
-        await b.Get(back);
-        return name;
+        return Regex.Match(page, @"\.value='([^']+)'").Groups[1].Value;
     }
 
     // The address a search button's script sends the browser to, with the form's values filled in
