@@ -240,7 +240,7 @@ CREATE PROCEDURE bsp_Information_Base_Search(IN `Typeid` INT, IN `PublishDate` I
 BEGIN
   SELECT i.Nid, i.Title, i.TitleColor, i.TypeName, i.Author, i.UpdateDate, i.Flag, i.Best, i.Hot, i.Hits, i.Typeid, i.TypeSubid, i.Subid
   FROM bst_Information_Base i
-  WHERE (IFNULL(Subid, 0) = 0 OR i.Subid = Subid) AND (IFNULL(Typeid, 0) = 0 OR i.Typeid = Typeid)
+  WHERE (IFNULL(Subid, 0) = 0 OR i.Subid = Subid) AND (IFNULL(Typeid, 0) IN (0, 1000) OR i.Typeid = Typeid OR i.TypeSubid = Typeid)
     AND (IFNULL(PublishDate, 0) = 0 OR i.UpdateDate >= NOW() - INTERVAL PublishDate DAY)
     AND (IFNULL(`Key`, '') = '' OR i.Title LIKE CONCAT('%', `Key`, '%'))
   ORDER BY i.UpdateDate DESC;

@@ -77,7 +77,7 @@ public class OfficeTests
         Assert.StartsWith($"location.href='{result}.aspx?", js);
         var sent = Regex.Matches(js, @"(\w+)='\+encodeURIComponent\((.*?)\)(?=\+'|;)").ToDictionary(m => m.Groups[1].Value, m =>
             Regex.Match(m.Groups[2].Value, @"\.checked\?\w+:(\w+)") is { Success: true } box ? box.Groups[1].Value :   // a box left unticked
-            Regex.Matches(m.Groups[2].Value, @"getElementById\('(\w+)'\)").Select(c => Regex.Match(b.Html, $@"<(?:select|input)\b[^>]*id=""{c.Groups[1].Value}""[^>]*>(?:\s*<option\b[^>]*value=""([^""]*)"")?").Groups[1].Value)
+            Regex.Matches(m.Groups[2].Value, @"getElementById\('(\w+)'\)").Select(c => Regex.Match(b.Html, $@"<(?:select|input)\b[^>]*id=""{c.Groups[1].Value}""(?:[^>]*value=""([^""]*)"")?[^>]*>(?:\s*<option\b[^>]*value=""([^""]*)"")?") is var e ? e.Groups[1].Value + e.Groups[2].Value : "")
                 .FirstOrDefault(v => v != "") ?? "");
         Assert.Empty(values.Keys.Except(sent.Keys));
         foreach (var (k, v) in values) sent[k] = v;
@@ -248,6 +248,28 @@ public class OfficeTests
         await a.Post("btn_Commend", new() { [Box(a, title)] = "on" });
         Assert.Contains(title, await Menu(a, s, "资讯管理", "Info_Commend"));
         Assert.Contains(title, await (await Open(s.Host)).Get(s.Info + "Employment.aspx"));
+    }
+
+    // J6 search: the sub-type list stands at "-" (1000) until a type is chosen; a chosen id matches the type or the sub-type
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J6_news_search_finds_by_type_sub_type_and_key(Site s)
+    {
+        var a = await Admin(s);
+        var title = Unique("Find ");
+        await Menu(a, s, "资讯管理", "Info_All");
+        await a.Follow("Info_Add\\.aspx$");
+        await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1002", ["hid_TypeSubid"] = "1020", ["txt_Content"] = "Body", ["chk_Flag"] = "on" });
+        async Task<string> Find(Dictionary<string, string> values)
+        {
+            await Menu(a, s, "资讯管理", "Info_Search");
+            return await Search(a, "Info_Search_Result", values);
+        }
+        Assert.Contains(title, await Find(new()));
+        Assert.Contains(title, await Find(new() { ["Typeid"] = "1002" }));
+        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1001" }));
+        Assert.Contains(title, await Find(new() { ["Typeid"] = "1020", ["Key"] = "Find" }));
+        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1019" }));
+        Assert.Contains("共<font color=#ff0000>0</font>条", await Find(new() { ["Key"] = Unique("None ") }));
     }
 
     [Theory, MemberData(nameof(Sites))]
