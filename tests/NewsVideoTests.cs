@@ -236,7 +236,9 @@ public class NewsVideoTests
         // the market's pages for persons (company offers) and for companies (person offers): index, list, search box, offer
         foreach (var (side, name, pluid, desc) in new[] { ("Person", offer, comPluid, offer + "描述"), ("Company", wish, perPluid, wish + "介绍") })
         {
-            await b.Get($"{pl}{side}.aspx");
+            await b.Get("/");
+            await b.Follow(@"Plurality/Person\.aspx$");      // the home page's 兼职, then the market's header
+            Assert.Contains(name, Text(await b.Follow($@"Plurality/{side}\.aspx$")));
             Assert.Contains(name, Text(await b.Follow($"{side}_List")));
             Assert.Contains(name, Text(await Search(b, "btn_Search", new() { ["txt_Key"] = name })));
             Assert.DoesNotContain(name, Text(await Search(b, "btn_Search", new() { ["txt_Key"] = "nothing" + name })));
@@ -285,10 +287,13 @@ public class NewsVideoTests
         await Video(tra, a, $"/{C(host)}Train/Tra_Video_Upload.aspx", $"{o}Video_Train_Manage.aspx?Traid={traid}&Username={tname}", $"http://127.0.0.1/{tname}.flv");
         Assert.Equal(1, Id("Select VideoFlag From bst_Company_Account Where Comid=@c", ("@c", comid)));
 
-        // the video area's index, the kind's list (paged), the search box, the play page
+        // the video area's index, the kind's channel, the kind's list (paged), the search box, the play page
         foreach (var (kind, name, play) in new[] { ("Company", cname, $"Comid={comid}"), ("Person", pname, $"Perid={perid}"), ("Train", tname, $"Traid={traid}") })
         {
-            await b.Get(v + "Index.aspx");
+            await b.Get("/");
+            await b.Follow(@"Video/Index\.aspx$");           // the home page's 视频, then the kind's channel from the header
+            Assert.Contains(name, Text(await b.Follow($@"Video/{kind}\.aspx$")));
+            await b.Follow(@"Video/Index\.aspx$");
             await b.Follow($"{kind}_List");
             Assert.Contains(name, Text(await Search(b, "btn_Search", new() { ["Key"] = name })));
             Assert.DoesNotContain(name, Text(await Search(b, "btn_Search", new() { ["Key"] = "nothing" })));
