@@ -118,6 +118,19 @@ public class Browser
         return (window, page);
     }
 
+    // Clicks a button whose window takes a box's value (window.open('...'+encodeURIComponent(document.Form1.box.value),...)),
+    // the box holding value; gives back the window's answer; the browser is then on the form again
+    public async Task<string> Window(string button, string box, string value)
+    {
+        var (form, url) = (Html, Url);
+        var tag = HttpUtility.HtmlDecode(Regex.Match(form, @"<input\b[^>]*\bid=""" + button + @"""[^>]*>").Value);
+        var open = Regex.Match(tag, @"window\.open\('([^']*)'\+encodeURIComponent\(document\.Form1\." + box + @"\.value\)").Groups[1].Value;
+        if (open == "") throw new Xunit.Sdk.XunitException($"{Url}: {button} opens no window with {box}");
+        var page = await Get(open + Uri.EscapeDataString(value));
+        (Html, Url) = (form, url);
+        return page;
+    }
+
     public string? Cookie(string name) => Cookies.GetCookies(Url)[name]?.Value;
 
     static string? Attr(string tag, string name)

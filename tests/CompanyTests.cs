@@ -104,6 +104,16 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
+    public async Task C1_register_check_buttons_tell_a_taken_name_and_mail_from_free_ones(Site s)
+    {
+        var (_, user, _) = await Register(s);
+        var b = await Open(s);
+        await b.Get("/");
+        await b.Follow("企业注册");
+        await PersonTests.NameCheck(b, user, user + "@example.com");
+    }
+
+    [Theory, MemberData(nameof(Sites))]
     public async Task C2_login_checks_the_password_opens_user_center_and_logout_ends_it(Site s)
     {
         var (_, user, comid) = await Register(s);

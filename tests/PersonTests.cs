@@ -96,6 +96,27 @@ public class PersonTests
         Assert.Equal(1L, Db.Scalar("Select Count(*) From bst_Person_Account Where Email=@e", ("@e", user + "@example.com")));
     }
 
+    // On a register page: the check buttons' windows answer taken / free for the name and the mail; the agree box links the agreement
+    internal static async Task NameCheck(Browser b, string user, string email)
+    {
+        Assert.Contains("该用户名已被其他用户使用", await b.Window("btn_CheckUsername", "txt_Username", user));
+        Assert.Contains("该邮箱地址已被其他用户使用", await b.Window("btn_CheckEmail", "txt_Email", email));
+        Assert.Contains("您可以使用该用户名", await b.Window("btn_CheckUsername", "txt_Username", Unique("free")));
+        Assert.Contains("您可以使用该邮箱地址", await b.Window("btn_CheckEmail", "txt_Email", Unique("free") + "@example.com"));
+        var city = b.Url.AbsolutePath.StartsWith("/c_");
+        Assert.Contains("用户注册条款", await b.Follow("UserAgreement"));
+        Assert.EndsWith((city ? "/c_Public/" : "/Public/") + "UserAgreement.aspx", b.Url.AbsolutePath);
+    }
+
+    [Theory, InlineData(false), InlineData(true)]
+    public async Task Register_check_buttons_tell_a_taken_name_and_mail_from_free_ones(bool city)
+    {
+        var (_, user, _) = await Register(city);
+        var b = await Home(city);
+        await b.Follow("个人注册");
+        await NameCheck(b, user, user + "@example.com");
+    }
+
     [Fact]
     public async Task With_the_forum_flag_on_register_and_login_also_sign_in_to_the_forum()
     {

@@ -69,6 +69,15 @@ public class TrainCampusTests
     static async Task Login(Browser b, string control, string user, string password) =>
         await b.Post($"{control}$ibn_Login", new() { [$"{control}$txt_Username"] = user, [$"{control}$txt_Password"] = password });
 
+    [Theory, InlineData(false, "Train"), InlineData(true, "Train"), InlineData(false, "Campus"), InlineData(true, "Campus")]
+    public async Task Register_check_buttons_tell_a_taken_name_and_mail_from_free_ones(bool city, string area)
+    {
+        var (_, user) = await Account(city, area);
+        var b = await Visitor(city, area);
+        await b.Follow("Register.aspx");
+        await PersonTests.NameCheck(b, user, user + "@x.com");
+    }
+
     [Theory, InlineData(false), InlineData(true)]
     public async Task Institution_uploads_its_logo_and_a_video_through_their_buttons(bool city)
     {

@@ -6,6 +6,7 @@
 <uc1:Header_Campus_Index id="uc_Header_Campus_Index" runat="server"/>
 <div><%= pub_WebDomain %></div>
 <asp:TextBox id="txt_Username" runat="server"/>
+<input type="button" id="btn_CheckUsername" value="检测用户名" onclick="window.open('Register_Check.aspx?Type=username&amp;Value='+encodeURIComponent(document.Form1.txt_Username.value),'Register_Check','width=320,height=160')"/>
 <asp:RequiredFieldValidator id="rfv_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
 <asp:RegularExpressionValidator ValidationExpression="\w{4,20}" id="rev_Username" runat="server" ControlToValidate="txt_Username" ErrorMessage="Username" Display="Dynamic"/>
 <asp:TextBox id="txt_Password" runat="server"/>
@@ -15,9 +16,10 @@
 <asp:RequiredFieldValidator id="rfv_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic"/>
 <asp:CompareValidator id="cov_Password2" runat="server" ControlToValidate="txt_Password2" ErrorMessage="Password2" Display="Dynamic" ControlToCompare="txt_Password"/>
 <asp:TextBox id="txt_Email" runat="server"/>
+<input type="button" id="btn_CheckEmail" value="检测邮箱" onclick="window.open('Register_Check.aspx?Type=email&amp;Value='+encodeURIComponent(document.Form1.txt_Email.value),'Register_Check','width=320,height=160')"/>
 <asp:RequiredFieldValidator id="rfv_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic"/>
 <asp:RegularExpressionValidator id="rev_Email" runat="server" ControlToValidate="txt_Email" ErrorMessage="Email" Display="Dynamic" ValidationExpression="\w+([-+.\']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"/>
-<asp:CheckBox id="chk_Agree" runat="server"/>
+<asp:CheckBox id="chk_Agree" runat="server" Text="我已阅读并同意"/><a href="../Public/UserAgreement.aspx" target="_blank">《用户注册条款》</a>
 <asp:ImageButton id="img_Submit" runat="server" AlternateText="Submit" OnClick="img_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <uc2:Footer id="uc_Footer" runat="server"/>
