@@ -94,23 +94,14 @@ public class CompanyTests
         Assert.Equal(new object[] { Md5("pass123"), "Co " + user, 0, 5, "Li Lei" }, [row[1], row[2], Convert.ToInt32(row[3]), Convert.ToInt32(row[4]), row[5]]);
         Assert.Contains(MailsTo(user + "@example.com"), m => m.Contains(user));
         Assert.Contains("Co " + user, await b.Get($"/Html/Company/{comid}.html"));   // the company's static page
-        Assert.Contains("该用户名已被其他用户使用", await b.Get($"{s.Com}Register_Check.aspx?Type=username&Value={user}"));
-        Assert.Contains("您可以使用该邮箱地址", await b.Get($"{s.Com}Register_Check.aspx?Type=email&Value=free{user}@example.com"));
         var other = await Open(s);
+        await other.Get("/");
+        await other.Follow("企业注册");
+        await PersonTests.NameCheck(other, user, user + "@example.com");   // the register page's check buttons
         await other.Get(s.Com + "Register.aspx");
         Assert.Contains("该用户名已经被注册", await other.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "x12345",
             ["txt_Password2"] = "x12345", ["txt_Email"] = "other" + user + "@example.com", ["chk_Agree"] = "on" }));
         Assert.Equal(1L, One("Select Count(*) From bst_Company_Account Where Username=@u", ("@u", user)));
-    }
-
-    [Theory, MemberData(nameof(Sites))]
-    public async Task C1_register_check_buttons_tell_a_taken_name_and_mail_from_free_ones(Site s)
-    {
-        var (_, user, _) = await Register(s);
-        var b = await Open(s);
-        await b.Get("/");
-        await b.Follow("企业注册");
-        await PersonTests.NameCheck(b, user, user + "@example.com");
     }
 
     [Theory, MemberData(nameof(Sites))]
