@@ -87,40 +87,43 @@ public class NewsVideoTests
         return await b.Follow(pattern);
     }
 
+    // Each channel's index is reached from the home page's 职场资讯 through the channels' links; the area pages that
+    // list a channel's newest items (Train/Index; on the city c_Person, c_Train, c_Campus, c_Headhunt) link them too
     [Theory]
-    [InlineData(null, "Employment", "Employment_List", 1001, 1012)]
-    [InlineData(null, "Hr", "Hr_List", 1002, 1020)]
-    [InlineData(null, "Train", "Train_List", 1003, 1029)]
-    [InlineData(null, "Campus", "Campus_List", 1004, 1036)]
-    [InlineData(null, "Headhunt", "Headhunt_List", 1005, 1046)]
-    [InlineData(null, "Public", "Public", 1006, 1044)]
-    [InlineData(City, "Employment", "Employment_List", 1001, 1013)]
-    [InlineData(City, "Hr", "Hr_List", 1002, 1021)]
-    [InlineData(City, "Train", "Train_List", 1003, 1030)]
-    [InlineData(City, "Campus", "Campus_List", 1004, 1037)]
-    [InlineData(City, "Headhunt", "Headhunt_List", 1005, 1047)]
-    [InlineData(City, "Public", "Public", 1006, 1044)]
-    public async Task News_added_in_back_office_shows_in_its_list_search_and_detail(string? host, string channel, string list, int type, int sub)
+    [InlineData(null)]
+    [InlineData(City)]
+    public async Task News_added_in_back_office_shows_in_its_list_search_and_detail(string? host)
     {
-        var title = Unique("新闻");
         var a = await Admin(host);
-        await a.Get($"/{Office(host)}/Info_Add.aspx");
-        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = $"{type}", ["hid_TypeSubid"] = $"{sub}", ["txt_Title"] = title,
-            ["txt_Content"] = title + "正文", ["txt_Author"] = "编辑甲", ["chk_Flag"] = "on" }));
-        var nid = Id("Select Nid From bst_Information_Base Where Title=@t And Subid=@s And Typeid=@ty And TypeSubid=@sub", ("@t", title), ("@s", Subid(host)), ("@ty", type), ("@sub", sub));
+        foreach (var (channel, list, type, sub) in new[] { ("Employment", "Employment_List", 1001, host == null ? 1012 : 1013), ("Hr", "Hr_List", 1002, host == null ? 1020 : 1021),
+            ("Train", "Train_List", 1003, host == null ? 1029 : 1030), ("Campus", "Campus_List", 1004, host == null ? 1036 : 1037),
+            ("Headhunt", "Headhunt_List", 1005, 1046), ("Public", "Public", 1006, 1044) })
+        {
+            var title = Unique("新闻");
+            await a.Get($"/{Office(host)}/Info_Add.aspx");
+            Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["ddl_Typeid"] = $"{type}", ["hid_TypeSubid"] = $"{sub}", ["txt_Title"] = title,
+                ["txt_Content"] = title + "正文", ["txt_Author"] = "编辑甲", ["chk_Flag"] = "on" }));
+            var nid = Id("Select Nid From bst_Information_Base Where Title=@t And Subid=@s And Typeid=@ty And TypeSubid=@sub", ("@t", title), ("@s", Subid(host)), ("@ty", type), ("@sub", sub));
 
-        // the channel's index, its box of the subcategory (public news: the 招聘信息 box of any channel), the item
-        var b = await Open(host);
-        var info = $"/{C(host)}Info/";
-        var index = Text(await b.Get($"{info}{(channel == "Public" ? "Employment" : channel)}.aspx"));
-        if (channel != "Public") Assert.Contains(title, index);
-        await b.Follow($@"{list}\.aspx\?Classid={sub}$");
-        Assert.Contains(title + "正文", Text(await b.Follow($@"{channel}_Detail\.aspx\?Newid={nid}$")));
-        Assert.Contains(title, Text(await Search(b, "btn_Search", new() { ["ddl_Classid"] = $"{sub}", ["Key"] = title[2..] })));
-        Assert.DoesNotContain(title, Text(await Search(b, "btn_Search", new() { ["Key"] = $"nothing{nid}" })));
-        await b.Get($"{info}Info_Detail.aspx?Nid={nid}");
-        Assert.EndsWith($"/{channel}_Detail.aspx", b.Url.AbsolutePath);
-        Assert.Contains(title + "正文", Text(await b.Get($"/Html/Info/{nid}.html")));
+            // the channel's index, its box of the subcategory (public news: the 招聘信息 box of any channel), the item
+            var b = await Open(host);
+            await b.Follow(@"Info/Employment\.aspx$");
+            var index = Text(await b.Follow($@"(^|/){(channel == "Public" ? "Employment" : channel)}\.aspx$"));
+            if (channel != "Public") Assert.Contains(title, index);
+            await b.Follow($@"{list}\.aspx\?Classid={sub}$");
+            Assert.Contains(title + "正文", Text(await b.Follow($@"{channel}_Detail\.aspx\?Newid={nid}$")));
+            Assert.Contains(title, Text(await Search(b, "btn_Search", new() { ["ddl_Classid"] = $"{sub}", ["Key"] = title[2..] })));
+            Assert.DoesNotContain(title, Text(await Search(b, "btn_Search", new() { ["Key"] = $"nothing{nid}" })));
+            await b.Get($"/{C(host)}Info/Info_Detail.aspx?Nid={nid}");
+            Assert.EndsWith($"/{channel}_Detail.aspx", b.Url.AbsolutePath);
+            Assert.Contains(title + "正文", Text(await b.Get($"/Html/Info/{nid}.html")));
+
+            var area = (host, channel) switch { (null, "Train") => "Train", (City, "Employment") => "c_Person", (City, "Train" or "Campus" or "Headhunt") => "c_" + channel, _ => null };
+            if (area == null) continue;
+            await b.Get("/");
+            await b.Follow($@"{area}/Index\.aspx$");
+            Assert.Contains(title + "正文", Text(await b.Follow($@"{C(host)}Info/{channel}_Detail\.aspx\?Newid={nid}$")));
+        }
     }
 
     [Fact]

@@ -200,6 +200,9 @@ public class TrainCampusTests
         }));
 
         var v = await Visitor(city, "Campus");
+        Assert.Contains("应届生", Text(await v.Follow(job)));   // the index's graduate job opens its own site's job page
+        Assert.Equal(Co + "Browse/JobDetail.aspx", v.Url.AbsolutePath);
+        v = await Visitor(city, "Campus");
         await v.Follow("JobSearch_List");
         Assert.Contains(job, Text(v.Html));
         await v.Follow("校园首页");

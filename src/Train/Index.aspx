@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header_Train_Index" Src="~/Controls/Header_Train_Index.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Login_Train" Src="~/Controls/Login_Train.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc4" TagName="Right_Train_Info" Src="~/Controls/Right_Train_Info.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Train_Index id="uc_Header_Train_Index" runat="server"/>
@@ -16,5 +17,6 @@
 <asp:DataList id="lit_Teacher_Commend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='Browse/TeacherDetail.aspx?Traid=<%# DataBinder.Eval(Container.DataItem, "Traid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "RealName") %></a> <%# DataBinder.Eval(Container.DataItem, "Lessons") %> <%# DataBinder.Eval(Container.DataItem, "ResumeDesc") %> <%# DataBinder.Eval(Container.DataItem, "PhotoUrl") %> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Lesson_New" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='Browse/LessonDetail.aspx?Traid=<%# DataBinder.Eval(Container.DataItem, "Traid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "LessonName") %></a> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList> <a href="Lesson_List.aspx">更多</a>
 <asp:DataList id="lit_Download_New" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "Traid") %> <a href='Browse/DownloadDetail.aspx?Traid=<%# DataBinder.Eval(Container.DataItem, "Traid") %>&amp;Mid=<%# DataBinder.Eval(Container.DataItem, "Mid") %>'><%# DataBinder.Eval(Container.DataItem, "Title") %></a> <%# DataBinder.Eval(Container.DataItem, "UpdateDate") %></ItemTemplate></asp:DataList> <a href="Download_List.aspx">更多</a>
+<uc4:Right_Train_Info id="uc_Right_Train_Info" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

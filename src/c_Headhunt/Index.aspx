@@ -3,6 +3,7 @@
 <%@ Register TagPrefix="uc2" TagName="Login_Headhunt_Company" Src="~/C_Controls/Login_Headhunt_Company.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Login_Headhunt_Person" Src="~/C_Controls/Login_Headhunt_Person.ascx" %>
 <%@ Register TagPrefix="uc4" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc5" TagName="Right_Headhunt_Info" Src="~/C_Controls/Right_Headhunt_Info.ascx" %>
 <html><head><title><%= pub_WebName %></title></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Headhunt_Index id="uc_Header_Headhunt_Index" runat="server"/>
@@ -21,5 +22,6 @@
 <input type="text" id="Key" name="Key"/> <input type="button" id="btn_SearchJob" value="搜索职位" onclick="location.href='Job_Search.aspx?Trade='+document.Form1.ddl_Trade.value+'&amp;WorkPlace='+document.Form1.ddl_WorkPlace.value+'&amp;PublishDate='+document.Form1.ddl_PublishDate.value+'&amp;Key='+encodeURIComponent(document.Form1.Key.value)"/> <input type="button" id="btn_SearchPerson" value="搜索人才" onclick="location.href='Person_Search.aspx?Trade='+document.Form1.ddl_Trade.value+'&amp;WorkPlace='+document.Form1.ddl_WorkPlace.value+'&amp;PublishDate='+document.Form1.ddl_PublishDate.value+'&amp;Key='+encodeURIComponent(document.Form1.Key.value)"/>
 <asp:DataList id="lit_AdsList_185" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <a href='<%# DataBinder.Eval(Container.DataItem, "AdUrl") %>' target="_blank"><img src='<%# DataBinder.Eval(Container.DataItem, "AdFile") %>' width='<%# DataBinder.Eval(Container.DataItem, "AdWidth") %>' height='<%# DataBinder.Eval(Container.DataItem, "AdHeight") %>'></a></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_AdsList_192" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <a href='<%# DataBinder.Eval(Container.DataItem, "AdUrl") %>' target="_blank"><img src='<%# DataBinder.Eval(Container.DataItem, "AdFile") %>' width='<%# DataBinder.Eval(Container.DataItem, "AdWidth") %>' height='<%# DataBinder.Eval(Container.DataItem, "AdHeight") %>'></a></ItemTemplate></asp:DataList>
+<uc5:Right_Headhunt_Info id="uc_Right_Headhunt_Info" runat="server"/>
 <uc4:Footer id="uc_Footer" runat="server"/>
 </form></body></html>

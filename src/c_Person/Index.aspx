@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="uc1" TagName="Header" Src="~/C_Controls/Header.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Login_Person" Src="~/C_Controls/Login_Person.ascx" %>
 <%@ Register TagPrefix="uc3" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc4" TagName="Right_Person_Employment" Src="~/C_Controls/Right_Person_Employment.ascx" %>
 <html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header id="uc_Header" runat="server"/>
@@ -29,5 +30,6 @@
 <asp:DataList id="lit_AdsList_192" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "AdUrl") %> <%# DataBinder.Eval(Container.DataItem, "AdWidth") %> <%# DataBinder.Eval(Container.DataItem, "AdHeight") %> <%# DataBinder.Eval(Container.DataItem, "AdFile") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_AdsList_198" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <%# DataBinder.Eval(Container.DataItem, "AdUrl") %> <%# DataBinder.Eval(Container.DataItem, "AdWidth") %> <%# DataBinder.Eval(Container.DataItem, "AdHeight") %> <%# DataBinder.Eval(Container.DataItem, "AdFile") %></ItemTemplate></asp:DataList>
 <input type="button" value="搜索" onclick="var g=function(i){var e=document.getElementById(i);var v=e?e.value:'';return v=='1000'?'':v;};location.href='Per_Search_Quick.aspx?Trade='+g('ddl_Trade')+'&amp;JobType='+(g('hid_JobTypeSub')||g('ddl_JobType'))+'&amp;WorkPlace='+(g('hid_WorkPlaceCity')||g('ddl_WorkPlaceArea'))+'&amp;PublishDate='+g('ddl_PublishDate')+'&amp;KeyClass='+(document.getElementById('rbn_Class2')&amp;&amp;document.getElementById('rbn_Class2').checked?'2':'1')+'&amp;Key='+encodeURIComponent(g('txt_Key'))">
+<uc4:Right_Person_Employment id="uc_Right_Person_Employment" runat="server"/>
 <uc3:Footer id="uc_Footer" runat="server"/>
 </form></body></html>
