@@ -256,6 +256,25 @@ public class ApplyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
+    public async Task Menu_opens_the_passed_recommendation_and_showcase_and_the_best_and_hot_jobs(Site s)
+    {
+        var (b, perid, _, user) = await Person(s);
+        Db.Rows("Insert Into bst_Person_Advance (Perid,Username,WorkYears,WishTrade,WishJob,WishWorkPlace,WishPayType,WishPayCurrency,WishPay,EduDesc,WorkDesc,Achievement,Appraise,Flag) " +
+            "Values (@p,@u,3,'1|','1001-1101|','1001-1101|',1,1,'20000','北大','十年','多项','踏实',1)", ("@p", perid), ("@u", user));   // setup: both passed
+        Db.Rows("Update bst_Person_Basic Set ShowmeFlag=1,Showmeid=2,ShowmeAds='我很能干',ShowmeDate=Now(),ShowmeEndDate=Date_Add(Now(),Interval 30 Day) Where Perid=@p", ("@p", perid));
+        var (comid, _, jobs, names) = Company(s);
+        Db.Rows("Update bst_Company_Job Set BestFlag=(Jobid=@j),HotFlag=(Jobid=@k) Where Comid=@c", ("@c", comid), ("@j", jobs[0]), ("@k", jobs[1]));   // setup: the company's best job, the office's hot job
+        var center = await Center(b, user);
+        Assert.Contains("您目前是自荐人才", center);
+        Assert.Contains("已通过网站审核", await b.Follow("^高级人才$"));
+        b.Html = center;
+        Assert.Contains("我很能干", await b.Follow("^自荐人才$"));
+        b.Html = center;
+        await b.Follow("^全部职位$");
+        foreach (var n in new[] { 0, 1 }) Assert.Contains($"/{jobs[n]}.html\">{names[n]}</a>", b.Html);   // Search_Job_BestNew, Search_Job_HotNew
+    }
+
+    [Theory, MemberData(nameof(Sites))]
     public async Task Part_time_offers_are_published_searched_listed_and_deleted(Site s)
     {
         var (b, perid, _, user) = await Person(s);

@@ -93,6 +93,19 @@ public class ServiceTests
         }
     }
 
+    [Theory, MemberData(nameof(Sites))]
+    public async Task C6_class_search_and_the_search_page_showcase_open_the_resume(Site s)
+    {
+        var r = Resume(s.Subid, Unique("cl"));
+        Db.Rows("Update bst_Person_Basic Set ShowmeDate=Date_Add(Now(),Interval 2 Day) Where Perid=@p", ("@p", r.Perid));   // setup: the newest passed showcase
+        var (b, _) = await Company(s);
+        await Menu(b, s, "ClassSearch.aspx");
+        Assert.Contains(r.Name, await b.Follow("^计算机/互联网$"));   // the resume's job type
+        Assert.Contains(r.Name, await b.Follow($"Browse/Index\\.aspx\\?Perid={r.Perid}&(amp;)?Resid={r.Resid}"));
+        await Menu(b, s, "Search.aspx");   // the page's own showcase list and Search_Person_Showme
+        Assert.Equal(2, Regex.Matches(b.Html, $"Browse/Index\\.aspx\\?Perid={r.Perid}&amp;Resid={r.Resid}\"").Count);
+    }
+
     // What the page holds inside the form that posts the order to the gateway
     static List<KeyValuePair<string, string>> PayFields(string html) =>
         Regex.Matches(html[html.IndexOf("id=\"PayForm\"")..], @"<input type=""hidden"" name=""(\w+)"" value=""([^""]*)""")

@@ -4,7 +4,7 @@
 <div><a href="Com_Department.aspx">部门管理</a> <a href="Com_Picture_Logo.aspx">企业标志</a> <a href="Com_Picture_Cert.aspx">营业执照</a> <a href="Com_Mail_Template.aspx">回复邮件模板</a> <a href="Com_Template.aspx">企业模板</a></div>
 <div><a href="Com_Job_Publish.aspx">发布职位</a> <a href="Com_Job_Manage.aspx">职位管理</a> <a href="Com_Job_Template.aspx">职位模板</a> <a href="Com_Job_TemplateAdd.aspx">新增职位模板</a> <a href="Com_Job_Report.aspx">职位统计</a></div>
 <div><a href="Com_Resume_Accept.aspx">收到的简历</a> <a href="Com_Resume_Interview.aspx">面试邀请</a> <a href="Com_Resume_Favorite.aspx">收藏的简历</a> <a href="Com_Resume_Database.aspx">人才库</a> <a href="Com_Resume_DbClass.aspx">人才库分类</a> <a href="Com_Resume_Download.aspx">下载的简历</a> <a href="Com_Resume_Recycle.aspx">回收站</a></div>
-<div><a href="Search.aspx">搜索简历</a> <a href="AdvanceSearch.aspx">高级搜索</a> <a href="Showme.aspx">人才展示</a> <a href="Showme_List.aspx">全部人才展示</a></div>
+<div><a href="Search.aspx">搜索简历</a> <a href="AdvanceSearch.aspx">高级搜索</a> <a href="ClassSearch.aspx">分类搜索</a> <a href="Showme.aspx">人才展示</a> <a href="Showme_List.aspx">全部人才展示</a></div>
 <div><a href="Com_ResumeAgent.aspx">简历订阅</a> <a href="Com_Searcher.aspx">搜索器</a> <a href="Com_Searcher_Add.aspx">新增搜索器</a></div>
 <div><a href="Com_Service.aspx">会员服务</a> <a href="Com_Service_Apply.aspx">申请服务</a> <a href="Com_Service_NetPay.aspx">在线支付</a></div>
 <div><a href="Com_Plurality_Publish.aspx">发布兼职</a> <a href="Com_Plurality_Manage.aspx">兼职管理</a> <a href="Com_Plurality_Search.aspx">搜索兼职</a></div>

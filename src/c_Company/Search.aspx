@@ -1,6 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="DranoVio.c_Company.Search" %>
 <%@ Register TagPrefix="uc1" TagName="Header_Company_Search" Src="~/C_Controls/Header_Company_Search.ascx" %>
 <%@ Register TagPrefix="uc2" TagName="Footer" Src="~/C_Controls/Footer.ascx" %>
+<%@ Register TagPrefix="uc3" TagName="Search_Person_Showme" Src="~/C_Controls/Search_Person_Showme.ascx" %>
 <html><head><title><%= pub_WebName %></title><script src="../Js/XmlPost.js"></script></head><body>
 <form id="Form1" runat="server">
 <uc1:Header_Company_Search id="uc_Header_Company_Search" runat="server"/>
@@ -19,6 +20,7 @@
 <asp:DataList id="lit_Search_Trade" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Tid") %> <a href="Com_Search_Trade.aspx?Trade=<%# DataBinder.Eval(Container.DataItem, "Tid") %>"><%# DataBinder.Eval(Container.DataItem, "cnName") %></a> <%# DataBinder.Eval(Container.DataItem, "enName") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Search_Place" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Pid") %> <a href="Com_Search_Place.aspx?WorkPlace=<%# DataBinder.Eval(Container.DataItem, "Pid") %>"><%# DataBinder.Eval(Container.DataItem, "cnPlaceName") %></a> <%# DataBinder.Eval(Container.DataItem, "enPlaceName") %></ItemTemplate></asp:DataList>
 <asp:DataList id="lit_Person_Showme" runat="server" OnItemDataBound="Person_Showme_ItemDataBound"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Resid") %> <%# DataBinder.Eval(Container.DataItem, "Perid") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJobType") %> <%# DataBinder.Eval(Container.DataItem, "CurrentJob") %> <a href="../c_Resume/Browse/Index.aspx?Perid=<%# DataBinder.Eval(Container.DataItem, "Perid") %>&amp;Resid=<%# DataBinder.Eval(Container.DataItem, "Resid") %>"><%# DataBinder.Eval(Container.DataItem, "Realname") %></a> <%# DataBinder.Eval(Container.DataItem, "ShowmeAds") %> <%# DataBinder.Eval(Container.DataItem, "ShowmeDate") %> <asp:Label id="lbl_CurrentJob" runat="server"/></ItemTemplate></asp:DataList>
+<uc3:Search_Person_Showme id="uc_Search_Person_Showme" runat="server"/>
 <asp:DataList id="lit_Friend" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Mid") %> <a href='<%# DataBinder.Eval(Container.DataItem, "WebUrl") %>' target="_blank"><%# DataBinder.Eval(Container.DataItem, "LinkName") %></a> <%# DataBinder.Eval(Container.DataItem, "WebUrl") %></ItemTemplate></asp:DataList>
 <uc2:Footer id="uc_Footer" runat="server"/>
 </form>
