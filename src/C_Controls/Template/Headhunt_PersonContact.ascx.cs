@@ -48,8 +48,7 @@ namespace DranoVio.c_Controls.Template
 			if(Request.Params["Advid"] !=null && MyPublic.IsNumeric(Request.Params["Advid"].ToString()))	      
 				Advid = MyPublic.ReplaceString(Request.Params["Advid"].ToString());	
 
-			// An admin session (SuperName) always sees the contact details, and only this branch
-			// loads them.
+			// An admin session (SuperName) always sees the contact details.
 			if(Session["SuperName"] != null)
 			{
 				this.pan_Contact.Visible = true;
@@ -69,13 +68,14 @@ namespace DranoVio.c_Controls.Template
 				{	
 					string comSetting = Session["comSetting"].ToString();
 					string comTerm = Session["comTerm"].ToString();
-					// Contact panel shows only when comSetting does not start with "12" and
-					// comTerm is not "0". Otherwise the validity panel shows.
-					if(comSetting.IndexOf("12") != 0 && comTerm != "0")
+					// Contact panel shows only when comSetting holds right "12" and comTerm is
+					// not "0", as on c_Headhunt/Person_Detail. Otherwise the validity panel shows.
+					if(comSetting.IndexOf("12") >= 0 && comTerm != "0")
 					{
 						this.pan_Contact.Visible = true;
 						this.pan_Login.Visible = false;
 						this.pan_Valid.Visible = false;
+						Advid_Load(Advid);
 					}
 					else
 					{

@@ -61,11 +61,12 @@ namespace DranoVio.Controls.Template
                     string p0 = Session["comSetting"].ToString();
                     string p1 = Session["comTerm"].ToString();
 
-                    if (p0.IndexOf("12") != 0 && p1 != "0")
+                    if (p0.IndexOf("12") >= 0 && p1 != "0")
                     {
                         pan_Contact.Visible = true;
                         pan_Login.Visible = false;
                         pan_Valid.Visible = false;
+                        ContactInfo_Bind(strAdvert);
                     }
                     else
                     {
