@@ -164,13 +164,16 @@ public class NewsVideoTests
         var p = await Person(host, name);
         async Task<string> Apply() { await p.Get(hh + "Index.aspx"); await p.Follow(detail); return await p.Follow("Job_Apply"); }
         Assert.Contains("您没有高级人才简历", await Apply());
-        var advid = Advance(name, Unique("高管"));
+        var real = Unique("高管");
+        var advid = Advance(name, real);
         Assert.Contains("猎聘职位申请成功", await Apply());
         Assert.Contains("猎聘职位申请成功", await Apply());
         // a second application within a day counts once
         Assert.Equal(1, Id("Select Count(*) From bst_Headhunt_JobApply Where Heaid=@h And Advid=@a And ApplyClick=1", ("@h", heaid), ("@a", advid)));
         Assert.Equal(1, Id("Select SendNum From bst_Headhunt_Job Where Heaid=@h", ("@h", heaid)));
-        Assert.Contains(name, Text(await a.Get($"/{Office(host)}/Headhunt_Job_AppList.aspx?Heaid={heaid}")));
+        await a.Get($"/{Office(host)}/Headhunt_Job.aspx");
+        Assert.Contains(name, Text(await a.Follow($@"Headhunt_Job_AppList\.aspx\?Heaid={heaid}$")));
+        Assert.Contains(real + "的业绩", await a.Follow($@"Person_Advance_Update\.aspx\?Advid={advid}&"));   // the applicant's row
     }
 
     [Theory]
