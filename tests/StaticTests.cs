@@ -55,6 +55,7 @@ public class StaticTests
         var v = new Browser(s.Host);   // a visitor: the contact needs a login
         await v.Get("/");
         await v.Follow(jobs[0]);
+        Assert.StartsWith("/Html/JobDetail/", v.Url.AbsolutePath);
         var page = await Parts(v);
         Assert.Contains("登录后查看联系方式", page);
         Assert.DoesNotContain("010-5550001", page);
