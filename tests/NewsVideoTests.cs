@@ -5,7 +5,7 @@ using System.Web;
 using Xunit;
 using static Helpers;
 
-public class NewsVideoTests
+public partial class NewsVideoTests
 {
     const string City = "city1.localhost";
     static string C(string? host) => host == null ? "" : "c_";

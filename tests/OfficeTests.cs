@@ -231,7 +231,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J6_news_needs_a_subtype_then_shows_on_the_sites_news_page_and_can_be_commended(Site s)
+    public async Task J6_news_needs_a_subtype_then_shows_on_the_sites_news_page_can_be_commended_and_is_found_by_the_search(Site s)
     {
         var a = await Admin(s);
         var title = Unique("News ");
@@ -248,27 +248,17 @@ public class OfficeTests
         await a.Post("btn_Commend", new() { [Box(a, title)] = "on" });
         Assert.Contains(title, await Menu(a, s, "资讯管理", "Info_Commend"));
         Assert.Contains(title, await (await Open(s.Host)).Get(s.Info + "Employment.aspx"));
-    }
-
-    // J6 search: the sub-type list stands at "-" (1000) until a type is chosen; a chosen id matches the type or the sub-type
-    [Theory, MemberData(nameof(Sites))]
-    public async Task J6_news_search_finds_by_type_sub_type_and_key(Site s)
-    {
-        var a = await Admin(s);
-        var title = Unique("Find ");
-        await Menu(a, s, "资讯管理", "Info_All");
-        await a.Follow("Info_Add\\.aspx$");
-        await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1002", ["hid_TypeSubid"] = "1020", ["txt_Content"] = "Body", ["chk_Flag"] = "on" });
+        // the search: the sub-type list stands at "-" (1000, any) until a type is chosen; an id matches the type or the sub-type
         async Task<string> Find(Dictionary<string, string> values)
         {
             await Menu(a, s, "资讯管理", "Info_Search");
             return await Search(a, "Info_Search_Result", values);
         }
         Assert.Contains(title, await Find(new()));
-        Assert.Contains(title, await Find(new() { ["Typeid"] = "1002" }));
-        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1001" }));
-        Assert.Contains(title, await Find(new() { ["Typeid"] = "1020", ["Key"] = "Find" }));
-        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1019" }));
+        Assert.Contains(title, await Find(new() { ["Typeid"] = "1001" }));
+        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1002" }));
+        Assert.Contains(title, await Find(new() { ["Typeid"] = "1011", ["Key"] = "News" }));
+        Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1012" }));
         Assert.Contains("共<font color=#ff0000>0</font>条", await Find(new() { ["Key"] = Unique("None ") }));
     }
 

@@ -2,47 +2,16 @@
 // their live parts from Controls/Template (C_Controls/Template on the city) and count visits by Public/ReadClick.aspx,
 // on the main site (host null) and the city site. No page links these static pages: the tests click to the record's row
 // from the home page, then open the page where Build_Html* writes it, and load its frames and scripts as a browser does.
-// Setup rows written straight to the database are marked "setup": the passed advance resume, the headhunt membership.
+// Setup rows written straight to the database are marked "setup": the passed advance resume.
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
 using static Helpers;
 
-public class StaticInfoTests
+// The same class as NewsVideoTests, whose helpers (Open, Admin, Person, Company ...) these tests use
+public partial class NewsVideoTests
 {
-    const string City = "city1.localhost";
-    static string C(string? host) => host == null ? "" : "c_";
-    static string Office(string? host) => host == null ? "WebOffices" : "c_WOffices";
-    static int Subid(string? host) => host == null ? 0 : 1;
-    static int Id(string sql, params (string, object)[] args) => Convert.ToInt32(Db.Scalar(sql, args));
     static string WebName(string? host) => (string)Db.Scalar("Select WebName From bst_System_Parameter Where Subid=@s", ("@s", Subid(host)))!;
-
-    static async Task<Browser> Open(string? host)
-    {
-        var b = new Browser(host);
-        await b.Get("/");          // the city home puts the city's Subid in the session
-        return b;
-    }
-
-    static async Task<Browser> Admin(string? host)
-    {
-        var b = await Open(host);
-        await b.Get("/Default.aspx");
-        await b.Get($"/{Office(host)}/Login.aspx");
-        await b.Post("ibn_Login", new() { ["txt_Username"] = "admin", ["txt_Password"] = "admin888", ["txt_CheckCode"] = b.Cookie("CheckCode")! });
-        return b;
-    }
-
-    // Registers and logs in an account (person: Resume/Register, Person/Login; company: Company/...)
-    static async Task<Browser> Account(string? host, string name, bool company)
-    {
-        var b = await Open(host);
-        await b.Get($"/{C(host)}{(company ? "Company" : "Resume")}/Register.aspx");
-        await b.Post("img_Submit", new() { ["txt_Username"] = name, ["txt_Password"] = "pass1234", ["txt_Password2"] = "pass1234", ["txt_Email"] = name + "@example.com", ["chk_Agree"] = "on" });
-        await b.Get($"/{C(host)}{(company ? "Company" : "Person")}/Login.aspx");
-        await b.Post(company ? "ibn_Submit" : "img_Login", new() { ["txt_Username"] = name, ["txt_Password"] = "pass1234" });
-        return b;
-    }
 
     // Loads the frame (iframe) or script of the page whose address matches, from the page's address; the browser stays
     // in the frame when stay, else it is on the page again
@@ -57,7 +26,7 @@ public class StaticInfoTests
     }
 
     // Clicks a framed search button: its window.open builds the results address from the form's fields
-    static Task<string> Search(Browser b, string button, Dictionary<string, string> values)
+    static Task<string> FramedSearch(Browser b, string button, Dictionary<string, string> values)
     {
         var js = HttpUtility.HtmlDecode(Regex.Match(b.Html, $@"id=""{button}""[^>]*onclick=""window\.open\(([^""]*)\)""").Groups[1].Value);
         Assert.NotEmpty(js);
@@ -122,7 +91,7 @@ public class StaticInfoTests
         // the framed search box: its newest jobs link the job, its search finds it
         await Load(b, "iframe", @"/Template/Headhunt_JobSearch\.aspx", stay: true);
         Assert.Matches($@"{C(host)}Headhunt/Job_Detail\.aspx\?Heaid={heaid}'", b.Html);
-        Assert.Contains(job, Text(await Search(b, "btn_SearchJob", new() { ["Key"] = job })));
+        Assert.Contains(job, Text(await FramedSearch(b, "btn_SearchJob", new() { ["Key"] = job })));
         Assert.EndsWith($"/{C(host)}Headhunt/Job_Search.aspx", b.Url.AbsolutePath);
     }
 
@@ -132,7 +101,7 @@ public class StaticInfoTests
     public async Task Static_priority_person_page_shows_search_box_and_contact_to_members(string? host)
     {
         var name = Unique("sp");
-        await Account(host, name, company: false);
+        await Person(host, name);
         var real = Unique("静才");
         // setup: a contact, a real name and a passed advance resume
         var perid = Id("Select Perid From bst_Person_Account Where Username=@u", ("@u", name));
@@ -146,11 +115,8 @@ public class StaticInfoTests
 
         // a member company (setup: the membership with right 12) and a free one
         var member = Unique("sm");
-        var m = await Account(host, member, company: true);
-        Db.Rows("Update bst_Company_Account Set UserLevel=2, UserSetting='11,12,13,14,15,16,17,18,19,20,21,22,23,24' Where Username=@u", ("@u", member));
-        await m.Get($"/{C(host)}Company/Login.aspx");
-        await m.Post("ibn_Submit", new() { ["txt_Username"] = member, ["txt_Password"] = "pass1234" });
-        var free = await Account(host, Unique("sf"), company: true);
+        var m = await Company(host, member);
+        var free = await Company(host, Unique("sf"), vip: false);
 
         await m.Get("/");
         await m.Follow(@"Headhunt/Index\.aspx$");
@@ -160,7 +126,7 @@ public class StaticInfoTests
         await Load(m, "iframe", "/Template/Footer.aspx");
         Assert.Contains("手机：13900001111", Text(await Load(m, "iframe", $@"/Template/Headhunt_PersonContact\.aspx\?Advid={advid}$")));
         await Load(m, "iframe", @"/Template/Headhunt_PersonSearch\.aspx", stay: true);
-        Assert.Contains(real, Text(await Search(m, "btn_SearchPerson", new() { ["Key"] = real })));
+        Assert.Contains(real, Text(await FramedSearch(m, "btn_SearchPerson", new() { ["Key"] = real })));
 
         // a free member sees no contact
         await free.Get($"/Html/AdvancePerson/{advid}.html");
