@@ -44,6 +44,7 @@ namespace DranoVio.About
                 if (rdr["WebState"].ToString() == "False")
                 {
                     Response.Write(rdr["CloseInfo"].ToString());
+                    rdr.Close();
                     Response.End();
                 }
 
