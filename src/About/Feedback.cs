@@ -52,7 +52,9 @@ namespace DranoVio.About
                 // the form is never shown.
                 if (rdr["WebState"].ToString() == "False")
                 {
-                    Response.Write(rdr["CloseInfo"].ToString());
+                    string closeInfo = rdr["CloseInfo"].ToString();
+                    rdr.Close();
+                    Response.Write(closeInfo);
                     Response.End();
                 }
 
