@@ -45,8 +45,9 @@ namespace DranoVio.About
 				if(dr["WebState"].ToString()== "False") 
 				{
 					Response.Write(dr["CloseInfo"].ToString());
-					// Response.End stops the page after the closure notice, so the reader is not
-					// closed here.
+					// Response.End stops the page after the closure notice, so the reader is
+					// closed here first.
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName  = dr["WebName"].ToString() ;
