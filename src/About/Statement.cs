@@ -47,6 +47,7 @@ namespace DranoVio.About
 				if(DR["WebState"].ToString()=="False")
 				{
 					Response.Write(DR["CloseInfo"].ToString());
+					DR.Close();
 					Response.End();
 				}
 				

@@ -53,6 +53,7 @@ namespace DranoVio.C_About
 					if(DR["WebState"].ToString()=="False")
 					{
 						Response.Write(DR["CloseInfo"].ToString());
+						DR.Close();
 						Response.End();
 					}
 				
