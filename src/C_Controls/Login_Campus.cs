@@ -94,6 +94,7 @@ namespace DranoVio.C_Controls
 					cam_Setting=dr["UserSetting"].ToString();
 					cam_BeginDate=dr["BeginDate"].ToString();
 					cam_EndDate=dr["EndDate"].ToString();
+					dr.Close();
 					
 					//更新登录次数
 					strSql="Update [bst_Campus_Account] Set LoginDate=Getdate(),LoginNum=LoginNum+1,ClientIp='"+strClientIP.Replace("'","''")+"' Where Camid="+Convert.ToInt32(cam_Id)+" And Username='"+Username.Replace("'","''")+"'";
@@ -113,12 +114,14 @@ namespace DranoVio.C_Controls
 				else
 				{
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+					dr.Close();
 					return ;
 				}
 				dr.Close();
 			}
 			else
 			{
+				dr.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}
