@@ -96,6 +96,7 @@ namespace DranoVio.C_Controls
 						com_Setting=dr["UserSetting"].ToString();
 						com_BeginDate=dr["BeginDate"].ToString();
 						com_EndDate=dr["EndDate"].ToString();
+						dr.Close();
 
 						//更新登录次数
 						comp.Company_Account_LoginUpdate(Convert.ToInt32(com_Id),Username,strClientIP);
@@ -113,6 +114,7 @@ namespace DranoVio.C_Controls
 					}
 					else
 					{
+						dr.Close();
 						Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 						return ;
 					}
@@ -120,6 +122,7 @@ namespace DranoVio.C_Controls
 				}
 				else
 				{
+					dr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 				}
 			}
