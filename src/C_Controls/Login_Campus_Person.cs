@@ -89,6 +89,7 @@ namespace DranoVio.C_Controls
 				if(Password==dr["Password"].ToString())
 				{
 					Perid=dr["Perid"].ToString();
+					dr.Close();
 					
 					//更新登录次数
 					person.Person_Account_LoginUpdate(Convert.ToInt32(Perid),Username,strClientIP);
@@ -108,6 +109,7 @@ namespace DranoVio.C_Controls
 				}
 				else
 				{
+					dr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return ;
 				}
@@ -115,6 +117,7 @@ namespace DranoVio.C_Controls
 			}
 			else
 			{
+				dr.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}
