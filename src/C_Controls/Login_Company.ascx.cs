@@ -109,17 +109,20 @@ namespace DranoVio.C_Controls
                     else
                         Session["comTerm"] = "0"; //检测当前用户的服务是否过期
 
+                    dr.Close();
                     Response.Redirect(Request.CurrentExecutionFilePath.ToString());
                 }
                 else
                 {
                     Response.Write(@"<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+                    dr.Close();
                     return;
                 }
                 dr.Close();
             }
             else
             {
+                dr.Close();
                 Response.Write(@"<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
             }
             #endregion
