@@ -89,7 +89,8 @@ namespace DranoVio.C_Controls
             else
             {
 
-                SqlDataReader dr = CDB.Company_Account_Login(sUsername, sPassword);
+                using (SqlDataReader dr = CDB.Company_Account_Login(sUsername, sPassword))
+                {
                 #region Login
                 if (dr.Read())
                 {
@@ -124,6 +125,7 @@ namespace DranoVio.C_Controls
                     Response.Write(@"<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
                 }
                 #endregion
+                }
             }
         }
         #endregion
