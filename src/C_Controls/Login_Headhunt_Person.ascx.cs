@@ -86,7 +86,8 @@ namespace DranoVio.C_Controls
             sPassword = FormsAuthentication.HashPasswordForStoringInConfigFile(sPassword.ToString(), "MD5");
             sLastIP = Request.UserHostAddress.ToString();
 
-            SqlDataReader dr = PDB.Person_Account_Login(sUsername, sPassword);
+            using (SqlDataReader dr = PDB.Person_Account_Login(sUsername, sPassword))
+            {
             #region Login
             if (dr.Read())
             {
@@ -118,6 +119,7 @@ namespace DranoVio.C_Controls
                 Response.Write(@"<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
             }
             #endregion
+            }
         }
         #endregion
     }
