@@ -91,6 +91,8 @@ namespace DranoVio.C_Controls
             sLastIP = Request.UserHostAddress.ToString();
 
             SqlDataReader dr = TDB.Train_Account_Login(sUsername, sPassword);
+            try
+            {
             #region Login
             if (dr.Read())
             {
@@ -127,6 +129,11 @@ namespace DranoVio.C_Controls
                 Response.Write(@"<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
             }
             #endregion
+            }
+            finally
+            {
+                dr.Close();
+            }
         }
         #endregion
     }
