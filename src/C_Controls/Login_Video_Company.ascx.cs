@@ -89,6 +89,8 @@ namespace DranoVio.C_Controls
 				// 查询用户
 				SqlDataReader dr;
 				dr = companyDB.Company_Account_Login(varUsername, varPassword);
+				try
+				{
 				if (dr.Read())
 				{
 					if (varPassword == dr["Password"].ToString())
@@ -122,6 +124,11 @@ namespace DranoVio.C_Controls
 				else
 				{
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+				}
+				}
+				finally
+				{
+					dr.Close();
 				}
 			}
 		}
