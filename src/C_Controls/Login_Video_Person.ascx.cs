@@ -96,6 +96,7 @@ namespace DranoVio.C_Controls
 				if (varPassword == dr["Password"].ToString())
 				{
 					varPerid = dr["Perid"].ToString();
+					dr.Close();
 
 					// 更新登录参数
 					personDB.Person_Account_LoginUpdate(Convert.ToInt32(varPerid), varUsername, varClientIp);
@@ -115,6 +116,7 @@ namespace DranoVio.C_Controls
 				}
 				else
 				{
+					dr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return;
 				}
@@ -122,6 +124,7 @@ namespace DranoVio.C_Controls
 			}
 			else
 			{
+				dr.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}
