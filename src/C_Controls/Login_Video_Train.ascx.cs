@@ -100,6 +100,7 @@ namespace DranoVio.C_Controls
 					string varUserSetting = dr["UserSetting"].ToString();
 					string varBeginDate = dr["BeginDate"].ToString();
 					string varEndDate = dr["EndDate"].ToString();
+					dr.Close();
 
 					sqlCmd = "Update [bst_Train_Account] Set LoginDate=Getdate(),LoginNum=LoginNum+1,ClientIp='" + varClientIp.Replace("'", "''") + "'" + 
 						" Where Traid=" + Convert.ToInt32(varTraid) + " And Username='"+varUsername.Replace("'", "''")+"'";
@@ -119,6 +120,7 @@ namespace DranoVio.C_Controls
 				else
 				{
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+					dr.Close();
 					return;
 				}
 				dr.Close();
@@ -126,6 +128,7 @@ namespace DranoVio.C_Controls
 			else
 			{
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+				dr.Close();
 			}
 		}
 	}
