@@ -112,7 +112,7 @@ namespace DranoVio.Campus.Browse
 				}
 				if(p_Content != System.DBNull.Value.ToString() && p_Content !="")
 				{
-					p_Content =p_Content.Replace("\n","<br>");
+					p_Content =Server.HtmlEncode(p_Content).Replace("\n","<br>");
 					p_Content =p_Content.Replace(" ","&nbsp;");					
 					lbl_Content.Text=  p_Content;
 				}
