@@ -196,7 +196,8 @@ namespace DranoVio.Campus
 				if((picurl!=System.DBNull.Value.ToString())&&(picurl!=""))
 				{	
 					FileInfo	fi		= new FileInfo(Server.MapPath("../UpLoadFiles/Campus/LogoFile/"+picurl));
-					if(fi.Exists==true)
+					string	logodir	= Path.GetFullPath(Server.MapPath("../UpLoadFiles/Campus/LogoFile/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+					if(fi.Exists==true && fi.FullName.StartsWith(logodir, StringComparison.OrdinalIgnoreCase))
 					{
 						fi.Delete();
 					}
