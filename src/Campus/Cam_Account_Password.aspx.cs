@@ -120,6 +120,7 @@ namespace DranoVio.Campus
 			}
 			else
 			{
+				sdr.Close();
 				lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
 			}
 		}

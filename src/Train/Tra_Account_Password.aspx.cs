@@ -133,6 +133,7 @@ namespace DranoVio.Train
 			}
 			else
 			{
+                loginSR.Close();
                 lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
 			}
 			#endregion

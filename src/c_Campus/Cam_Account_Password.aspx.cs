@@ -106,7 +106,10 @@ namespace DranoVio.c_Campus
 				Response.Write("<script>alert('密码修改成功！');location.href='" + Request.CurrentExecutionFilePath.ToString() + "';</script>");
 			}
 			else
+			{
+				dr.Close();
 				lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
+			}
 		}
 		#endregion
 

@@ -115,7 +115,7 @@ namespace DranoVio.c_Train
 				rdr.Close();
 				Response.Write("<script>alert('密码修改成功！');location.href='" + Request.CurrentExecutionFilePath.ToString() +"';</script>");
 			}
-			else lbl_Error.Text ="<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
+			else { rdr.Close(); lbl_Error.Text ="<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！"; }
 		}
 		#endregion
 	}
