@@ -97,6 +97,7 @@ namespace DranoVio.Campus
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
 			///////////////////////////////////////////////Session处理//////////////////////////////////
+			Check_User();                                                             //检测用户是否合法
 			if(Session["Camid"]==null || Session["camUsername"]==null)                 //Session值为空跳转至用户登陆页面
 				Response.Redirect("Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());
 			

@@ -89,6 +89,7 @@ namespace DranoVio.c_Campus
 		//操作
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
+			PresentPage_Verify();
 			if (Session["Camid"]==null || Session["camUsername"]==null)
 				Response.Redirect("Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());			
 			string Camid = Session["Camid"].ToString();
