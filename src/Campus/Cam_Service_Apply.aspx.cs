@@ -53,7 +53,8 @@ namespace DranoVio.Campus
 			{
                 if (sdrSys["WebState"].ToString() == "False")
                 {                                                                 //当系统关闭时始终关闭
-                    Response.Write(sdrSys["CloseInfo"].ToString()); Response.End();
+                    string closeInfo = sdrSys["CloseInfo"].ToString(); sdrSys.Close();
+                    Response.Write(closeInfo); Response.End();
                 }
                 pub_WebName             = sdrSys["WebName"].ToString();           //从系统参数表获得网站名
                 pub_WebDomain           = sdrSys["WebDomain"].ToString();
