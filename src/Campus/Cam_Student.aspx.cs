@@ -76,7 +76,7 @@ namespace DranoVio.Campus
 			{
 				// When the site is switched off, the close message is written and Response.End
 				// stops the page, so nothing below this line runs.
-				if(dr["WebState"].ToString() == "False") {Response.Write(dr["CloseInfo"].ToString());Response.End();}
+				if(dr["WebState"].ToString() == "False") {Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();}
 				pub_WebName		=	dr["WebName"].ToString();
 				pub_WebDomain		=	dr["WebDomain"].ToString();
 				dr.Close();
