@@ -208,9 +208,9 @@ namespace DranoVio.Campus
 		if(dr!=null)
 		{
 			// When the site is closed, the close message is written and the response ends. The
-			// reader is not closed on that path.
+			// reader is closed before the response ends.
 			if (dr["WebState"].ToString()=="False")
-			{ Response.Write(dr["CloseInfo"].ToString()); Response.End(); }
+			{ Response.Write(dr["CloseInfo"].ToString()); dr.Close(); Response.End(); }
 			if(dr!=null)
 			{
 				pub_WebName=dr["WebName"].ToString();
