@@ -54,7 +54,7 @@ namespace DranoVio.Campus
             {
                 if (dr["WebState"].ToString() == "False")
                 {
-                    Response.Write(dr["CloseInfo"].ToString()); Response.End();
+                    Response.Write(dr["CloseInfo"].ToString()); dr.Close(); Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
                 pub_WebDomain = dr["WebDomain"].ToString();
