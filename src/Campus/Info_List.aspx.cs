@@ -65,7 +65,9 @@ namespace DranoVio.Campus
 				// Response.End stops the rest of the page.
 				if (myReader["WebState"].ToString()=="False")
 				{
-					Response.Write(myReader["CloseInfo"].ToString());
+					string par_CloseInfo = myReader["CloseInfo"].ToString();
+					myReader.Close();
+					Response.Write(par_CloseInfo);
 					Response.End();
 				}
 				
