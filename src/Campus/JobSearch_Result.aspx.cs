@@ -230,9 +230,9 @@ namespace DranoVio.Campus
 					strJobDesc = strJobDesc.Replace("\n","");
 					strJobDesc = strJobDesc.Replace(" ","");
 					if(strJobDesc.Length > 110)
-						lbl_JobDesc.Text = strJobDesc.Substring(0,110)+" <a href=../Company/Browse/JobDetail.aspx?Comid="+strComid+"&Jobid="+strComjobid+" target=_blank><u>更详细</u></a>...";
+						lbl_JobDesc.Text = HttpUtility.HtmlEncode(strJobDesc.Substring(0,110))+" <a href=../Company/Browse/JobDetail.aspx?Comid="+strComid+"&Jobid="+strComjobid+" target=_blank><u>更详细</u></a>...";
 					else
-						lbl_JobDesc.Text = strJobDesc;
+						lbl_JobDesc.Text = HttpUtility.HtmlEncode(strJobDesc);
 				}
 			}
 		}

@@ -268,9 +268,9 @@ namespace DranoVio.c_Campus
 					StrJobDesc  = StrJobDesc.Replace(" ",""); 
 
 					if (StrJobDesc.Length>110)
-						lbl_JobDesc.Text = StrJobDesc.Substring(0,110) + " <a href=../Company/Browse/JobDetail.aspx?Comid=" + StrComid + "&Jobid=" + StrJobid + " target=_blank><u>更详细</u></a>...";
+						lbl_JobDesc.Text = HttpUtility.HtmlEncode(StrJobDesc.Substring(0,110)) + " <a href=../Company/Browse/JobDetail.aspx?Comid=" + StrComid + "&Jobid=" + StrJobid + " target=_blank><u>更详细</u></a>...";
 					else
-						lbl_JobDesc.Text = StrJobDesc;
+						lbl_JobDesc.Text = HttpUtility.HtmlEncode(StrJobDesc);
 				}
 
 			}
