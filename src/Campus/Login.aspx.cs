@@ -112,21 +112,35 @@ namespace DranoVio.Campus
 					else 
 						Session["camTerm"] = "0";
 					//转向页地址
-					if(Request.Params["Prevurl"]!=null)
+					if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
 						PrevUrl = Request.Params["Prevurl"].ToString();
 					else
 						PrevUrl="UserCenter.aspx";
+					dr.Close();
 					Response.Redirect(PrevUrl);
 				}
 				else
 				{
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+					dr.Close();
 					return;
 				}
 				dr.Close();
 			}
 			else
+			{
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+				dr.Close();
+			}
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			Uri uri;
+			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			return Uri.TryCreate(u, UriKind.Relative, out uri);
 		}
 		#endregion
 	}

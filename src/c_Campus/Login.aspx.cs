@@ -113,7 +113,7 @@ namespace DranoVio.c_Campus
 						Session["camTerm"] = "0";
 
 					string PrevUrl;
-					if (Request.Params["Prevurl"]!=null)
+					if (Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
 						PrevUrl = Request.Params["Prevurl"].ToString();
 					else
 						PrevUrl = "UserCenter.aspx";
@@ -133,5 +133,13 @@ namespace DranoVio.c_Campus
 			}
 		}
 
+		private static bool IsLocalUrl(string url)
+		{
+			Uri uri;
+			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			return Uri.TryCreate(u, UriKind.Relative, out uri);
+		}
 	}
 }
