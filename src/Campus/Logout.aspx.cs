@@ -18,12 +18,27 @@ namespace DranoVio.Campus
 				Session["camUsername"]=null;
 
 				string strPrevUrl;
-				if(Request.Params["Prevurl"]!=null)
+				if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
 					strPrevUrl = Request.Params["Prevurl"].ToString();
 				else
 					strPrevUrl="../Campus/";
 				Response.Redirect(strPrevUrl);
 			}
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			foreach(char c in url)
+			{
+				if(char.IsControl(c))
+					return false;
+			}
+			string trimmed = url.Trim();
+			if(trimmed.StartsWith("//") || trimmed.StartsWith("/\\") || trimmed.StartsWith("\\"))
+				return false;
+			int end = trimmed.IndexOfAny(new char[]{'/','\\','?','#'});
+			string head = end<0 ? trimmed : trimmed.Substring(0,end);
+			return head.IndexOf(':')<0;
 		}
 
 		#region Web 窗体设计器生成的代码

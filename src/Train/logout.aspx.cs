@@ -36,7 +36,7 @@ namespace DranoVio.Train {
 
 				//跳转URL
 				string RedirectUrl;
-				if(Request.Params["Prevurl"]!=null) {
+				if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString())) {
 					RedirectUrl		= Request.Params["Prevurl"].ToString();
 				}else {
 					RedirectUrl		= "../Train/";
@@ -45,5 +45,13 @@ namespace DranoVio.Train {
 			}
 		}
 
+		private static bool IsLocalUrl(string url)
+		{
+			Uri uri;
+			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			return Uri.TryCreate(u, UriKind.Relative, out uri);
+		}
 	}
 }
