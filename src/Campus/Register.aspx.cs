@@ -113,11 +113,13 @@ namespace DranoVio.Campus
 					if(campusUsername==dr["Username"].ToString())
 					{
 						Response.Write("<script>alert('该用户名已经被注册，请使用其他用户名！');history.back(-1);</script>");
+						dr.Close();
 						return;
 					}
 					if(campusEmail==dr["Email"].ToString())
 					{
 						Response.Write("<script>alert('该邮件地址已被其他用户使用，请使用其他邮件地址！');history.back(-1);</script>");
+						dr.Close();
 						return;
 					}
 					dr.Close();

@@ -115,11 +115,13 @@ namespace DranoVio.Train
 					if (Username==sdrAccount["Username"].ToString()) 
 					{
 						Response.Write("<script>alert('该用户名已经被注册，请使用其他用户名！');history.back(-1);</script>");
+						sdrAccount.Close();
 						return;
 					}			
 					else if (Email==sdrAccount["Email"].ToString())
 					{
 						Response.Write("<script>alert('该邮件地址已被其他用户使用，请使用其他邮件地址！');history.back(-1);</script>");
+						sdrAccount.Close();
 						return;
 					}
 					sdrAccount.Close();
