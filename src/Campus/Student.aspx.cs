@@ -170,6 +170,7 @@ namespace DranoVio.Campus
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
 

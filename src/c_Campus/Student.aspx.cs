@@ -141,6 +141,7 @@ namespace DranoVio.c_Campus
 					// When the site is switched off, only the closing notice is sent, and
 					// Response.End stops the rest of the page from running.
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 
