@@ -302,7 +302,15 @@ namespace DranoVio.Company.Browse
 				//公司网站
 				if(WebSite!=System.DBNull.Value.ToString() && WebSite!="")
 				{
-					lbl_WebSite.Text = "公司网站：<a href=\"" + HttpUtility.HtmlEncode(WebSite) + "\" target=_blank class=uline><font color=#FF6600>" + HttpUtility.HtmlEncode(WebSite) + "</font></a><br>";
+					string WebSiteLower = WebSite.Trim().ToLower();
+					if(WebSiteLower.StartsWith("http://") || WebSiteLower.StartsWith("https://") || WebSite.IndexOf(':') < 0)
+					{
+						lbl_WebSite.Text = "公司网站：<a href=\"" + HttpUtility.HtmlEncode(WebSite) + "\" target=_blank class=uline><font color=#FF6600>" + HttpUtility.HtmlEncode(WebSite) + "</font></a><br>";
+					}
+					else
+					{
+						lbl_WebSite.Text = "公司网站：<font color=#FF6600>" + HttpUtility.HtmlEncode(WebSite) + "</font><br>";
+					}
 				}
 
 				//邮政编码
