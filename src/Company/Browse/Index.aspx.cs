@@ -67,12 +67,14 @@ namespace DranoVio.Company.Browse
 			if(dr!=null)
 			{
 				strUrlSign = dr["UrlSign"].ToString();
+				string strWebUrl = dr["WebUrl"].ToString();
 
 				if(Admin_Comid != dr["Comid"].ToString())
 				{
 					strDomainExecute = "Update [bst_Company_Account] Set VisitNum=VisitNum+1 Where Comid=" + strComid.ToString();
 					bst_Database.UpdateData(strDomainExecute);
 				}
+				dr.Close();
 
 				if(strUrlSign=="1")
 				{
@@ -80,9 +82,8 @@ namespace DranoVio.Company.Browse
 				}
 				else
 				{
-					Response.Redirect(dr["WebUrl"].ToString());
+					Response.Redirect(strWebUrl);
 				}
-				dr.Close();
 			}
 			else
 			{

@@ -66,20 +66,21 @@ namespace DranoVio.c_Company.Browse
 			if (dr!=null)
 			{
 				UrlSign=dr["UrlSign"].ToString();
+				string WebUrl=dr["WebUrl"].ToString();
 				if (sComid!=dr["Comid"].ToString())
 				{
 					strRow="Update [bst_Company_Account] Set VisitNum=VisitNum+1 Where Comid=" + Comid.ToString();
 					ds.UpdateData(strRow);
 				}			
+				dr.Close();
 				if (UrlSign=="1")
 					//自动生成页面地址
 					Response.Redirect("CompanyDetail.aspx?Comid=" + Comid.ToString());
 				else
 				{
 					//用户导入
-					Response.Redirect(dr["WebUrl"].ToString());
+					Response.Redirect(WebUrl);
 				}
-				dr.Close();
 			}
 			else
 			{
