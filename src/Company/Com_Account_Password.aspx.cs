@@ -103,6 +103,12 @@ namespace DranoVio.Company
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
 			}
 			
+			Page.Validate();
+			if(!Page.IsValid)
+			{
+				return;
+			}
+
 			string Comid=Session["Comid"].ToString();
 			string Username=Session["comUsername"].ToString();
 			string oldPassword=ClassPublic.ReplaceString(txt_oldPassword.Text.ToString());

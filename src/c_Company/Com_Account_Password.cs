@@ -106,6 +106,8 @@ namespace DranoVio.c_Company
 			{
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
 			}
+			if (!Page.IsValid)
+				return;
 			strComid = Session["Comid"].ToString();
 			strUsername = Session["comUsername"].ToString();
 			old_Password = dobll.ReplaceString(txt_oldPassword.Text.ToString());
