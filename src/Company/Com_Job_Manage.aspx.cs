@@ -49,6 +49,7 @@ namespace DranoVio.Company
     		if (dr["WebState"].ToString() == "False")
     		{
     		Response.Write(dr["CloseInfo"].ToString());
+    		dr.Close();
     		Response.End();
     		}
     	pub_WebName=dr["WebName"].ToString();
@@ -182,10 +183,11 @@ namespace DranoVio.Company
     		{
     			OldJobNum=dr["JobNum"].ToString();
     			// A company with zero or negative remaining posting quota is sent to the error
-    			// page before any copy is made; Redirect ends the request, so the reader is not
-    			// closed here.
+    			// page before any copy is made; Redirect ends the request, so the reader is
+    			// closed first.
     			if (Convert.ToInt32(OldJobNum)<=0)
     			{
+					dr.Close();
 					Response.Redirect("../Public/Error.aspx?Param=2923&PrevUrl=../Company/UserCenter.aspx");
     
     		    }

@@ -95,6 +95,7 @@ namespace DranoVio.c_Company
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
@@ -248,6 +249,7 @@ namespace DranoVio.c_Company
 					tmp_MonthPublish = dr["JobNum"].ToString();
 					if (Convert.ToInt32(tmp_MonthPublish) <= 0)
 					{
+						dr.Close();
 						Response.Redirect("../c_Public/Error.aspx?Param=2923&PrevUrl=../c_Company/UserCenter.aspx");
 					}
 					dr.Close();
