@@ -119,6 +119,10 @@ namespace DranoVio.Company
 				CurrentPage = 1;
 			// PageNo counts from 1 and CurrentPageIndex counts from 0, so PageNo=1 shows rows 1 to
 			// 20.
+			if(CurrentPage > objPds.PageCount)
+				CurrentPage = objPds.PageCount;
+			if(CurrentPage < 1)
+				CurrentPage = 1;
 			objPds.CurrentPageIndex = CurrentPage-1;  //当前页,从0开始
 
 			lbl_Page.Text = "职位："+lit_JobList_dv.Count.ToString()+" 条，共 "+objPds.PageCount+" 页";
