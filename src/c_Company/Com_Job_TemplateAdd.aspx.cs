@@ -208,6 +208,7 @@ namespace DranoVio.c_Company
                 if (reader["WebState"].ToString() == "False")
                 {
                     base.Response.Write(reader["CloseInfo"].ToString());
+                    reader.Close();
                     base.Response.End();
                 }
                 this.pub_WebName = reader["WebName"].ToString();
