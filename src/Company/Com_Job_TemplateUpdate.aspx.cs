@@ -638,6 +638,9 @@ namespace DranoVio.Company
 			string Comid,Username;
 			string UpdateReturn;
 
+			if(!Page.IsValid)
+				return;
+
 			//传递参数安全检查
 			string Tmpid = "0";
 			if(Request.Params["Tmpid"]!=null && Request.Params["Tmpid"].ToString()!="" && dsmete.IsNumeric(Request.Params["Tmpid"].ToString()))

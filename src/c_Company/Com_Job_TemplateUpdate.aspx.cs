@@ -562,6 +562,9 @@ namespace DranoVio.c_Company
         //写数据；
         protected void btn_Submit_Click(object sender, System.EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
+
             string comid="0";
             if (Request.Params["Tmpid"] != null && Request.Params["Tmpid"].ToString() != "" && _bll_CmP.IsNumeric(Request.Params["Tmpid"].ToString())) { comid = _bll_CmP.ReplaceString(Request.Params["Tmpid"].ToString()); }
 
