@@ -141,6 +141,14 @@ namespace DranoVio.Company
 			{
 				CurrentPage = 1;
 			}
+			if (CurrentPage > myPageDataSource.PageCount)
+			{
+				CurrentPage = myPageDataSource.PageCount;
+			}
+			if (CurrentPage < 1)
+			{
+				CurrentPage = 1;
+			}
 			// PagedDataSource counts pages from 0, so PageNo=3 becomes index 2.
 			myPageDataSource.CurrentPageIndex = CurrentPage - 1;
 			lbl_Page.Text = "简历： " + myDataView.Count.ToString() + " 份，共 " + myPageDataSource.PageCount.ToString() + " 页";

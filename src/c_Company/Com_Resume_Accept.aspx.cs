@@ -164,6 +164,10 @@ namespace DranoVio.c_Company
 				CurrentPage=1;
 			// PagedDataSource counts pages from zero while PageNo counts from one, so PageNo=3
 			// gives index 2. A missing or non-numeric PageNo falls back to page 1.
+			if(CurrentPage>PDS.PageCount)
+				CurrentPage=PDS.PageCount;
+			if(CurrentPage<1)
+				CurrentPage=1;
 			PDS.CurrentPageIndex = CurrentPage-1;
 			lbl_Page.Text="简历： "+myDataView.Count+" 份，共 "+PDS.PageCount+" 页";
 			// Shows the current page number in bold between angle brackets, for example <3>.
