@@ -180,7 +180,7 @@ namespace DranoVio.Company
                 Statefine = ((DataRowView)e.Item.DataItem).Row.ItemArray[16].ToString();
                 Video = ((DataRowView)e.Item.DataItem).Row.ItemArray[17].ToString();
                 lbl_Realname = (System.Web.UI.WebControls.Label)e.Item.FindControl("lbl_Realname");
-                lbl_Realname.Text = "<a href=../Html/Resume/" + HtmlId + ".html target=_blank>" + Realname + "</a>";
+                lbl_Realname.Text = "<a href=../Html/Resume/" + HtmlId + ".html target=_blank>" + Server.HtmlEncode(Realname) + "</a>";
                 if ((Statefine == "1") && (Photo.Length > 0))
                 {
                     lbl_Realname.Text += "<img src=../Images/Company/Search/Icon_Photo.gif width=17 height=13 align=absMiddle alt=照片>";
@@ -228,6 +228,7 @@ namespace DranoVio.Company
                     {
                         Param = Param + "," + myDR["Resid"].ToString();
                     }
+                    myDR.Close();
                 }
             }
             if (Param.Length > 0)
@@ -263,6 +264,7 @@ namespace DranoVio.Company
                     {
                         Param = Param + "," + myDR["Resid"].ToString();
                     }
+                    myDR.Close();
                 }
             }
             if (Param.Length > 0)
@@ -298,6 +300,7 @@ namespace DranoVio.Company
                     {
                         Param = Param + "," + myDR["Resid"].ToString();
                     }
+                    myDR.Close();
                 }
             }
             if (Param.Length > 0)

@@ -261,7 +261,7 @@ namespace DranoVio.c_Company
 				{
 					lbl_Filter.Text = "<img src=../Images/Company/Icon1_FilterNo.gif width=12 height=12 alt=未筛选>";
 				}
-				lbl_Realname.Text = "<a href=../Html/Resume/"+Resumeid +".html target=_blank>"+Realname +"</a>";
+				lbl_Realname.Text = "<a href=../Html/Resume/"+Resumeid +".html target=_blank>"+Server.HtmlEncode(Realname) +"</a>";
 				if (Privacy == "1" && Photo.Length>0)
 				{
 					lbl_Realname.Text = lbl_Realname.Text + "<img src=../Images/Company/Search/Icon_Photo.gif width=17 height=13 align=absMiddle alt=照片>";

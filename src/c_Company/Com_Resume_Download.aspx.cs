@@ -200,7 +200,7 @@ namespace DranoVio.c_Company
 				string strClasspro=((DataRowView)item.DataItem).Row.ItemArray[16].ToString();
 				string strVideo=((DataRowView)item.DataItem).Row.ItemArray[17].ToString();
 
-				lbl_Realname.Text="<a href=../Html/Resume/"+strStaticPath+".html target=_blank>"+strQuickName+"</a>";
+				lbl_Realname.Text="<a href=../Html/Resume/"+strStaticPath+".html target=_blank>"+Server.HtmlEncode(strQuickName)+"</a>";
 				if(strClasspro=="1" && strPhoto.Length>0)
 					lbl_Realname.Text+="<img src=../Images/Company/Search/Icon_Photo.gif width=17 height=13 align=absMiddle alt=照片>";
 				if(strVideo!="0")
