@@ -220,6 +220,12 @@ namespace DranoVio.Company
             // reloads the same page.
             txt_HeadPageNo.Text = CurPage.ToString();
             txt_FootPageNo.Text = CurPage.ToString();
+            // From here the text filters are only written into links, so they are encoded once.
+            n_JobType = Server.UrlEncode(n_JobType);
+            n_WishWorkPlace = Server.UrlEncode(n_WishWorkPlace);
+            n_WorkYears = Server.UrlEncode(n_WorkYears);
+            n_WorkPlace = Server.UrlEncode(n_WorkPlace);
+            n_Key = Server.UrlEncode(n_Key);
 
             //首页&前页控制
             if (!pds.IsFirstPage)
@@ -367,9 +373,9 @@ namespace DranoVio.Company
 
             // Redirecting turns the postback into a GET, so the result is a bookmarkable URL
             // handled by the first-request path in Page_Load.
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + n_JobType + "&WishWorkPlace=" + n_WishWorkPlace + "&Trade=" + n_Trade + "&JobProperty=" + n_JobProperty
-                    + "&Degree=" + n_Degree + "&WorkYears=" + n_WorkYears + "&Sex=" + n_Sex + "&MinAge=" + n_MinAge + "&MaxAge=" + n_MaxAge + "&WorkPlace=" + n_WorkPlace
-                    + "&PublishDate=" + n_PublishDate + "&EnResume=" + n_EnResume + "&Key=" + n_Key + "&PageNo=" + n_PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + Server.UrlEncode(n_JobType) + "&WishWorkPlace=" + Server.UrlEncode(n_WishWorkPlace) + "&Trade=" + n_Trade + "&JobProperty=" + n_JobProperty
+                    + "&Degree=" + n_Degree + "&WorkYears=" + Server.UrlEncode(n_WorkYears) + "&Sex=" + n_Sex + "&MinAge=" + n_MinAge + "&MaxAge=" + n_MaxAge + "&WorkPlace=" + Server.UrlEncode(n_WorkPlace)
+                    + "&PublishDate=" + n_PublishDate + "&EnResume=" + n_EnResume + "&Key=" + Server.UrlEncode(n_Key) + "&PageNo=" + Server.UrlEncode(n_PageNo.ToString()));
         }
 
         /// <summary>
@@ -398,9 +404,9 @@ namespace DranoVio.Company
             if (Request.Params["Key"] != null) n_Key = fun.ReplaceString(Request.Params["Key"].ToString());
             n_PageNo = fun.ReplaceString(txt_FootPageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + n_JobType + "&WishWorkPlace=" + n_WishWorkPlace + "&Trade=" + n_Trade + "&JobProperty=" + n_JobProperty
-                    + "&Degree=" + n_Degree + "&WorkYears=" + n_WorkYears + "&Sex=" + n_Sex + "&MinAge=" + n_MinAge + "&MaxAge=" + n_MaxAge + "&WorkPlace=" + n_WorkPlace
-                    + "&PublishDate=" + n_PublishDate + "&EnResume=" + n_EnResume + "&Key=" + n_Key + "&PageNo=" + n_PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + Server.UrlEncode(n_JobType) + "&WishWorkPlace=" + Server.UrlEncode(n_WishWorkPlace) + "&Trade=" + n_Trade + "&JobProperty=" + n_JobProperty
+                    + "&Degree=" + n_Degree + "&WorkYears=" + Server.UrlEncode(n_WorkYears) + "&Sex=" + n_Sex + "&MinAge=" + n_MinAge + "&MaxAge=" + n_MaxAge + "&WorkPlace=" + Server.UrlEncode(n_WorkPlace)
+                    + "&PublishDate=" + n_PublishDate + "&EnResume=" + n_EnResume + "&Key=" + Server.UrlEncode(n_Key) + "&PageNo=" + Server.UrlEncode(n_PageNo.ToString()));
         }
  
     }

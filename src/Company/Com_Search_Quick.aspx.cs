@@ -166,12 +166,16 @@ namespace DranoVio.Company
             lbl_FootPage.Text = "显示<font color=#FF3300>" + mList.Count.ToString() + "</font>条，第<font color=#FF3300>" + stBegin.ToString() + "-" + stEnd.ToString() + "</font>条，共<font color=#FF3300>" + moList.PageCount.ToString() + "</font>页";
             txt_HeadPageNo.Text = ii.ToString();
             txt_FootPageNo.Text = ii.ToString();
+            // From here the text filters are only written into links, so they are encoded once.
+            stJobType = Server.UrlEncode(stJobType);
+            stWorkPlace = Server.UrlEncode(stWorkPlace);
+            stKey = Server.UrlEncode(stKey);
             // On the first page, First and Prev get no URL and are shown grey, so they render
             // without a target instead of pointing at page 0.
             if (moList.IsFirstPage == false)
             {
                 // The filters are added back into every navigation URL so that the search stays
-                // the same across pages. They are joined exactly as read, with no URL encoding.
+                // the same across pages.
                 hyl_HeadFirst.NavigateUrl = base.Request.CurrentExecutionFilePath + "?JobType=" + stJobType + "&WorkPlace=" + stWorkPlace + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + stKey + "&PageNo=1";
                 hyl_FootFirst.NavigateUrl = base.Request.CurrentExecutionFilePath + "?JobType=" + stJobType + "&WorkPlace=" + stWorkPlace + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + stKey + "&PageNo=1";
                 hyl_HeadPrev.NavigateUrl = base.Request.CurrentExecutionFilePath + "?JobType=" + stJobType + "&WorkPlace=" + stWorkPlace + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + stKey + "&PageNo=" + System.Convert.ToString(ii - 1);
@@ -274,7 +278,7 @@ namespace DranoVio.Company
             if (base.Request.Params["PublishDate"] != null && Bll_Publ.IsNumeric(base.Request.Params["PublishDate"].ToString())) stPublishDate = Bll_Publ.ReplaceString(base.Request.Params["PublishDate"].ToString());
             if (base.Request.Params["Key"] != null) stKey = Bll_Publ.ReplaceString(base.Request.Params["Key"].ToString());
             stPageNo = Bll_Publ.ReplaceString(txt_HeadPageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + stJobType + "&WorkPlace=" + stWorkPlace + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + stKey + "&PageNo=" + stPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + Server.UrlEncode(stJobType) + "&WorkPlace=" + Server.UrlEncode(stWorkPlace) + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + Server.UrlEncode(stKey) + "&PageNo=" + Server.UrlEncode(stPageNo.ToString()));
         }
         /// <summary>
         /// Same as the header Go button, but it reads the footer's page box.
@@ -291,7 +295,7 @@ namespace DranoVio.Company
             if (base.Request.Params["PublishDate"] != null && Bll_Publ.IsNumeric(base.Request.Params["PublishDate"].ToString())) stPublishDate = Bll_Publ.ReplaceString(base.Request.Params["PublishDate"].ToString());
             if (base.Request.Params["Key"] != null) stKey = Bll_Publ.ReplaceString(base.Request.Params["Key"].ToString());
             stPageNo = Bll_Publ.ReplaceString(txt_FootPageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + stJobType + "&WorkPlace=" + stWorkPlace + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + stKey + "&PageNo=" + stPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + Server.UrlEncode(stJobType) + "&WorkPlace=" + Server.UrlEncode(stWorkPlace) + "&Trade=" + stTrade + "&PublishDate=" + stPublishDate + "&Key=" + Server.UrlEncode(stKey) + "&PageNo=" + Server.UrlEncode(stPageNo.ToString()));
         }
         #endregion
     }

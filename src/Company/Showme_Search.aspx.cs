@@ -141,6 +141,7 @@ namespace DranoVio.Company
 			ps.CurrentPageIndex=currentPage-1;
 			lbl_PageNo.Text="共<font color=#ff0000>" + myDataSet.Count.ToString() + "</font>条 分<font color=#ff0000>" + ps.PageCount.ToString() + "</font>页 | 当前第<font color=#ff0000>"+currentPage+"</font>页";
 			txt_PageNo.Text=currentPage.ToString();
+			Key=Server.UrlEncode(Key);
 
 			if(!ps.IsFirstPage)
 			{
@@ -197,7 +198,7 @@ namespace DranoVio.Company
 			if(Request.Params["PublishDate"]!=null && ConfigPublic.IsNumeric(Request.Params["PublishDate"].ToString())) PublishDate = ConfigPublic.ReplaceString(Request.Params["PublishDate"].ToString());
 			if(Request.Params["Key"]!=null) Key = ConfigPublic.ReplaceString(Request.Params["Key"].ToString());
 			string strPageNo=ConfigPublic.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Trade="+Trade+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Trade="+Trade+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+strPageNo.ToString());
 		}	
 		#endregion
 	}

@@ -246,6 +246,10 @@ namespace DranoVio.c_Company
 
             txt_HeadPageNo.Text = intPageNo.ToString();
             txt_FootPageNo.Text = intPageNo.ToString();
+            // From here the text filters are only written into links, so they are encoded once.
+            strJobType = Server.UrlEncode(strJobType);
+            strPlace = Server.UrlEncode(strPlace);
+            strKey = Server.UrlEncode(strKey);
 
             // The first and previous links get a URL only when there is an earlier page. On page 1
             // they are only greyed and keep no target.
@@ -429,8 +433,8 @@ namespace DranoVio.c_Company
             strPageNo = fbase_Conn.ReplaceString(txt_HeadPageNo.Text.ToString());
 
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() 
-                + "?JobType=" + strJobType + "&WorkPlace=" + strPlace + "&Trade=" + strTrade 
-                + "&PublishDate=" + strPublist + "&Key=" + strKey + "&PageNo=" + strPageNo);
+                + "?JobType=" + Server.UrlEncode(strJobType) + "&WorkPlace=" + Server.UrlEncode(strPlace) + "&Trade=" + strTrade 
+                + "&PublishDate=" + strPublist + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Server.UrlEncode(strPageNo));
             #endregion
         }
     
@@ -477,8 +481,8 @@ namespace DranoVio.c_Company
             strPageNo = fbase_Conn.ReplaceString(txt_FootPageNo.Text.ToString());
 
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() 
-                + "?JobType=" + strJobType + "&WorkPlace=" + strPlace + "&Trade=" + strTrade 
-                + "&PublishDate=" + strPublist + "&Key=" + strKey + "&PageNo=" + strPageNo);
+                + "?JobType=" + Server.UrlEncode(strJobType) + "&WorkPlace=" + Server.UrlEncode(strPlace) + "&Trade=" + strTrade 
+                + "&PublishDate=" + strPublist + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Server.UrlEncode(strPageNo));
             #endregion
         }
      #endregion

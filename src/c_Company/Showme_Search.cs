@@ -172,6 +172,7 @@ namespace DranoVio.c_Company{
 
             lbl_PageNo.Text = "共<font color=#ff0000>" + dvList.Count + "</font>条 分<font color=#ff0000>" + pdsData.PageCount.ToString() + "</font>页 | 当前第<font color=#ff0000>" + intPageNo + "</font>页";
             txt_PageNo.Text = intPageNo.ToString();
+            strKey = Server.UrlEncode(strKey);
 
             if (!pdsData.IsFirstPage)
             {
@@ -252,7 +253,7 @@ namespace DranoVio.c_Company{
             }
 
             strPageNo = cls_Publics.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&PublishDate=" + strPubDate + "&Key=" + strKey + "&PageNo=" + strPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&PublishDate=" + strPubDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + strPageNo.ToString());
         }
 
 
