@@ -102,7 +102,8 @@ namespace DranoVio.Company
 				if (pub_Row["WebState"].ToString() == "False" )
 				{
 					Response.Write(pub_Row["CloseInfo"].ToString());
-					// Response.End stops the page here, so the reader is not closed on this path.
+					// Response.End stops the page here, so the reader is closed before it.
+					pub_Row.Close();
 					Response.End();
 				}
 				pub_WebName = pub_Row["WebName"].ToString();
