@@ -112,7 +112,7 @@ namespace DranoVio.Company
 				{
 					pan_Succeed.Visible=true;
 					pan_Lost.Visible=false;
-					sql="Select Pid,Levelid,v_amount From [bst_Company_ServicePay] Where Comid="+v_comid+" And v_oid='"+v_oidsql+"'";
+					sql="Select Pid,Levelid,v_amount From [bst_Company_ServicePay] Where Comid="+v_comid+" And v_oid='"+v_oidsql+"' And UpState<>1";
 					dr = data.ReaderRows(sql);
 					if(dr.Read())
 					{

@@ -143,7 +143,7 @@ namespace DranoVio.c_Company
                     pan_Succeed.Visible=true;                   
                     pan_Lost.Visible=false;
                     string oid=(v_oid==null ? "" : v_oid.Replace("'","''"));
-                    strSql="Select Pid,Levelid,v_amount From [bst_Company_ServicePay] Where Comid="+Comid+" And v_oid='"+oid+"'";
+                    strSql="Select Pid,Levelid,v_amount From [bst_Company_ServicePay] Where Comid="+Comid+" And v_oid='"+oid+"' And UpState<>1";
                     sdr=data.ReaderRows(strSql);                    
                     if (sdr.Read())
                     {
