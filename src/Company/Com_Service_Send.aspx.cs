@@ -87,7 +87,7 @@ namespace DranoVio.Company
 			DateTime dt = DateTime.Now;
       string strOid = dt.ToString("yyyyMMdd");
       string strRandNum = dt.ToString("HHmmss");
-      v_oid = strOid + v_mid + strRandNum;
+      v_oid = strOid + v_mid + strRandNum + strComid;
 			v_amount = strCurrencys;
 			v_moneytype = "CNY";
 						

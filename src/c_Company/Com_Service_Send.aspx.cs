@@ -134,7 +134,7 @@ namespace DranoVio.c_Company
 			DateTime Day = System.DateTime.Now;
 			string strtoday=Day.ToString("yyyyMMdd");
 			string strnowtime = Day.ToString("HHmmss");
-			v_oid=strtoday+v_mid+strnowtime;
+			v_oid=strtoday+v_mid+strnowtime+strComId;
 			v_amount=strCurrencys;
 			v_moneytype="CNY";
 
