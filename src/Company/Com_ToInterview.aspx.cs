@@ -223,6 +223,11 @@ namespace DranoVio.Company
       	if (inResidid.Length > 0)
 	        inResidid = inResidid.Substring(1);
 	      inJobid = Cbpub.ReplaceString(ddl_JobList.SelectedValue.ToString());
+	      if (inJobid == "" || !Cbpub.IsNumeric(inJobid))
+	      {
+	        Response.Write("<script>alert('请选择职位！');history.back(-1);</script>");
+	        return;
+	      }
 				inInterviewDate = Cbpub.ReplaceString(txt_InterviewDate.Value.ToString());
 				inChatAddr = Cbpub.ReplaceString(txt_ChatAddr.Text.ToString());
 				inChatPhone = Cbpub.ReplaceString(txt_ChatPhone.Text.ToString());
@@ -285,7 +290,7 @@ namespace DranoVio.Company
 				  {
   				  if (System.Convert.ToDateTime(drSend["UpdateDate"].ToString()).AddHours(24) < DateTime.Now)
   				  {
-              strSql = "Update [bst_Person_Interview] Set InterviewDate='" + inInterviewDate + "',ChatAddr='" + inChatAddr + "',ChatPhone='" + inChatPhone +"',ChatDesc='" + inChatDesc + "',UpdateDate=Getdate(),VisitSign=0 Where Mid=" + drSend["Mid"].ToString() + " And Perid=" + inPerid;
+              strSql = "Update [bst_Person_Interview] Set InterviewDate='" + inInterviewDate + "',ChatAddr='" + inChatAddr + "',ChatPhone='" + inChatPhone +"',ChatDesc='" + inChatDesc.Replace("'", "''") + "',UpdateDate=Getdate(),VisitSign=0 Where Mid=" + drSend["Mid"].ToString() + " And Perid=" + inPerid;
               Cbdata.UpdateData(strSql);
               intInter = 1;
 				    }

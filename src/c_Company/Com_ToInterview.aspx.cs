@@ -278,6 +278,11 @@ namespace DranoVio.c_Company
 					if (strResumeId.Length>0) 
 						strResumeId = strResumeId.Substring(1);
 					strJobId = dsoPub.ReplaceString(ddl_JobList.SelectedValue.ToString());
+					if (strJobId=="" || !dsoPub.IsNumeric(strJobId)) 
+					{
+						Response.Write("<script>alert('请选择职位！');history.back(-1);</script>");
+						return;
+					}
 					strInterviewDate = dsoPub.ReplaceString(txt_InterviewDate.Value.ToString());
 					strChatAddr = dsoPub.ReplaceString(txt_ChatAddr.Text.ToString());
 					strChatPhone = dsoPub.ReplaceString(txt_ChatPhone.Text.ToString());
@@ -349,7 +354,7 @@ namespace DranoVio.c_Company
 							if (Convert.ToDateTime(dr2["UpdateDate"].ToString()).AddHours(24)<System.DateTime.Now) 
 							{
 								strSQL = "Update [bst_Person_Interview] Set InterviewDate='"+strInterviewDate+"',ChatAddr='"+strChatAddr+"',ChatPhone='"+strChatPhone
-									+"',ChatDesc='"+strChatDesc+"',UpdateDate=Getdate(),VisitSign=0 Where Mid="+dr2["Mid"].ToString()+" And Perid="+strPerid;
+									+"',ChatDesc='"+strChatDesc.Replace("'","''")+"',UpdateDate=Getdate(),VisitSign=0 Where Mid="+dr2["Mid"].ToString()+" And Perid="+strPerid;
 								dsoData.UpdateData(strSQL);
 								iInter = 1;
 							}
