@@ -342,7 +342,7 @@ namespace DranoVio.Company
                 {
                     if ((Convert.ToDateTime(MyReader3["UpdateDate"].ToString())).AddHours(24) < System.DateTime.Now)
                     {
-                        strSql = "Update [bst_Person_VideoInterview] Set ChatDesc='" + ChatDesc + "',UpdateDate=Getdate(),VisitSign=0 Where Mid=" + MyReader3["Mid"].ToString() + " And Perid=" + Perid;
+                        strSql = "Update [bst_Person_VideoInterview] Set ChatDesc='" + ChatDesc.Replace("'", "''") + "',UpdateDate=Getdate(),VisitSign=0 Where Mid=" + MyReader3["Mid"].ToString() + " And Perid=" + Perid;
                         Bst_DB.UpdateData(strSql);
 
                         VisitSign = 1;

@@ -291,7 +291,7 @@ namespace DranoVio.c_Company
 					{	//如果存在
 						if (Convert.ToDateTime(cRead2["UpdateDate"].ToString()).AddHours(24)<System.DateTime.Now)
 						{	//如果已超过24小时则更新
-							strExec="Update [bst_Person_VideoInterview] Set ChatDesc='"+Content+"',UpdateDate=Getdate(),VisitSign=0 Where Mid="+cRead2["Mid"].ToString()+" And Perid="+PerId+"";
+							strExec="Update [bst_Person_VideoInterview] Set ChatDesc='"+Content.Replace("'","''")+"',UpdateDate=Getdate(),VisitSign=0 Where Mid="+cRead2["Mid"].ToString()+" And Perid="+PerId+"";
 							cSqlConn.UpdateData(strExec);
                             ReturnFlag = "1";
 						}
