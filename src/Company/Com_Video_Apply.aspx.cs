@@ -144,6 +144,10 @@ namespace DranoVio.Company
 					CurrentPage		=1;
 			else
 				CurrentPage			=1;
+			if(CurrentPage>objPDS.PageCount)
+				CurrentPage			=objPDS.PageCount;
+			if(CurrentPage<1)
+				CurrentPage			=1;
 			// PageNo is 1-based in the URL and 0-based in PagedDataSource; page 3 becomes index 2,
 			// rows 41 to 60.
 			objPDS.CurrentPageIndex	=CurrentPage-1;
@@ -234,6 +238,7 @@ namespace DranoVio.Company
 					// only a record that reads back contributes its resume id.
 					SqlDataReader dr=Com_Cls.Company_VideoAccept_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){paramvalue=paramvalue+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			// Every id is added with a leading comma, so the first character is dropped: ",12,15"
@@ -264,6 +269,7 @@ namespace DranoVio.Company
 				{
 					SqlDataReader dr=Com_Cls.Company_VideoAccept_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){Resid=Resid+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			if(Resid.Length>0)
@@ -292,6 +298,7 @@ namespace DranoVio.Company
 				{
 					SqlDataReader dr=Com_Cls.Company_VideoAccept_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){Resid=Resid+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			if(Resid.Length>0)
@@ -320,6 +327,7 @@ namespace DranoVio.Company
 				{
 					SqlDataReader dr=Com_Cls.Company_VideoAccept_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){paramvalue=paramvalue+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			if(paramvalue.Length>0)

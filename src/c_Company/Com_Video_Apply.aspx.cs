@@ -167,6 +167,10 @@ namespace DranoVio.c_Company
 					curpage=1;
 			else
 				curpage=1;
+			if(curpage>objPds.PageCount)
+				curpage=objPds.PageCount;
+			if(curpage<1)
+				curpage=1;
 			// PageNo is 1-based and CurrentPageIndex is 0-based: PageNo=3 gives index 2, which
 			// shows rows 41 to 60.
 			objPds.CurrentPageIndex=curpage-1;
@@ -255,6 +259,7 @@ namespace DranoVio.c_Company
 					// comma.
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			// This drops the leading comma: ",12,37" becomes "12,37". With nothing ticked the
@@ -288,6 +293,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if (Resid.Length>0)
@@ -322,6 +328,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if (Resid.Length>0)
@@ -355,6 +362,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if (Resid.Length>0)
