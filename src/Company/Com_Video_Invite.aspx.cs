@@ -219,6 +219,7 @@ namespace DranoVio.Company
 				{
 					SqlDataReader dr=Com_Cls.Company_VideoInterview_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){paramvalue=paramvalue+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			// Drops the leading comma; nothing checked leaves the list empty.
@@ -250,6 +251,7 @@ namespace DranoVio.Company
 					// resume id is added.
 					SqlDataReader dr=Com_Cls.Company_VideoInterview_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){Resid=Resid+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			if(Resid.Length>0)
@@ -278,6 +280,7 @@ namespace DranoVio.Company
 				{
 					SqlDataReader dr=Com_Cls.Company_VideoInterview_Read(Mid.ToString(),Comid,Username);
 					if(dr.Read()){paramvalue=paramvalue+","+dr["Resid"].ToString();}
+					dr.Close();
 				}
 			}
 			if(paramvalue.Length>0)

@@ -233,6 +233,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			// The leading comma is removed; with no match the target page gets an empty parameter.
@@ -265,6 +266,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if (Resid.Length>0)
@@ -296,6 +298,7 @@ namespace DranoVio.c_Company
 
 					if (dr.Read())
 						Resid = Resid + ","+ dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if (Resid.Length>0)
