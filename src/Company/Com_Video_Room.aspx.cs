@@ -177,10 +177,13 @@ public partial class Com_Video_Room : System.Web.UI.Page
             if (dr != null)
                 Video_Path = dr["VideoRoomPath"].ToString() + Mid.ToString();
             dr.Close();
-            if (File.Exists(Video_Path + "\\main.asc"))
+            SqlDataReader drRoom = Obj.Video_Room_Read(Mid, Comid, Username);
+            bool Is_Owner = drRoom.Read();
+            drRoom.Close();
+            if (Is_Owner && File.Exists(Video_Path + "\\main.asc"))
                 File.Delete(Video_Path + "\\main.asc");                     //删除面试房间核心执行程序
-            if (Directory.Exists(Video_Path))
-                Directory.Delete(Video_Path);                               //删除面试房间文件夹
+            if (Is_Owner && Directory.Exists(Video_Path))
+                Directory.Delete(Video_Path, true);                         //删除面试房间文件夹
             Obj.Video_Room_Delete(Comid, Username, Mid);
             Response.Redirect(Request.CurrentExecutionFilePath.ToString());
         }

@@ -152,11 +152,15 @@ namespace DranoVio.c_Company
 
 				myReader.Close();
 
-				if(System.IO.File.Exists(strPath + "\\main.asc"))
+				myReader = Vid.Video_Room_Read(Mid, Comid, Username);
+				bool isOwner = myReader.Read();
+				myReader.Close();
+
+				if(isOwner && System.IO.File.Exists(strPath + "\\main.asc"))
 					System.IO.File.Delete(strPath + "\\main.asc");
 
-				if(System.IO.Directory.Exists(strPath))
-					System.IO.Directory.Delete(strPath);
+				if(isOwner && System.IO.Directory.Exists(strPath))
+					System.IO.Directory.Delete(strPath, true);
 
 				Vid.Video_Room_Delete(Comid, Username, Mid);
 
