@@ -106,6 +106,8 @@ namespace DranoVio.Company
 			Password =  FormsAuthentication.HashPasswordForStoringInConfigFile(Password.ToString(), "MD5");
 
 			SqlDataReader dr = bll_Com.Company_Account_Login(Username,Password);
+			try
+			{
 			if (dr.Read())
 			{
 				if (Password == dr["Password"].ToString())
@@ -148,6 +150,11 @@ namespace DranoVio.Company
 			else
 			{
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+			}
+			}
+			finally
+			{
+				dr.Close();
 			}
 		}
 		#endregion

@@ -115,10 +115,12 @@ namespace DranoVio.c_Company
                     {
                         strReturnPage = "UserCenter.aspx" ;
                     }
+                    sdrAccount.Close () ;
                     Response.Redirect(strReturnPage);
                 }
                 else // 密码不匹配
                 {
+                    sdrAccount.Close () ;
                     Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>") ;
                     return ;
                 }
@@ -126,6 +128,7 @@ namespace DranoVio.c_Company
             }
             else // 密码不匹配
             {
+                sdrAccount.Close () ;
                 Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>") ;
             }
         }
