@@ -281,6 +281,7 @@ namespace DranoVio.Company
                         SqlDataReader sdr = comBases.Company_ResumeDatabase_Read(ResNo.ToString(),Comid.ToString(),Username.ToString());
                         if (sdr.Read())
                             paraList =paraList+ ","+ sdr["Resid"].ToString();
+                        sdr.Close();
                    }
             }
             if (paraList.Length > 0) paraList = paraList.Substring(1);
@@ -312,6 +313,7 @@ namespace DranoVio.Company
                         SqlDataReader sdr = comBases.Company_ResumeDatabase_Read(ResNo.ToString(),Comid.ToString(),Username.ToString());
                         if (sdr.Read())
                             paraList =paraList+ ","+ sdr["Resid"].ToString();
+                        sdr.Close();
                    }
             }
             if (paraList.Length > 0) paraList = paraList.Substring(1);

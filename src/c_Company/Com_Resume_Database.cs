@@ -300,6 +300,7 @@ namespace DranoVio.c_Company
 					{
 						Param = Param + ","+myReader["Resid"].ToString();
 					}
+					myReader.Close();
 				}
 			}
 			if (Param.Length>0)
@@ -329,6 +330,7 @@ namespace DranoVio.c_Company
 					{
 						Param = Param + ","+myReader["Resid"].ToString();
 					}
+					myReader.Close();
 				}
 			}
 			if (Param.Length>0)
