@@ -122,6 +122,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                Connection.Close();
                 return ("0");
             }
         }
@@ -149,7 +150,16 @@ namespace DranoVio.Components
             Connection.Open();
             // CloseConnection ties the connection's lifetime to the reader. The caller must close
             // or dispose the returned reader, or the connection stays open.
-            SqlDataReader sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
+            SqlDataReader sdr;
+            try
+            {
+                sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                Connection.Close();
+                throw;
+            }
             return (sdr);
         }
 
@@ -294,6 +304,7 @@ namespace DranoVio.Components
             {
                 // Any exception, whether from conversion, connection or the procedure, comes back
                 // as "0".
+                Connection.Close();
                 return ("0");
             }
         }
@@ -323,7 +334,7 @@ namespace DranoVio.Components
             }
             catch
             {
-
+                Connection.Close();
             }
         }
 
@@ -401,7 +412,16 @@ namespace DranoVio.Components
 
             Connection.Open();
             // CloseConnection releases the connection only when the reader is closed.
-            SqlDataReader sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
+            SqlDataReader sdr;
+            try
+            {
+                sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                Connection.Close();
+                throw;
+            }
             return (sdr);
         }
 
