@@ -32,7 +32,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     /// <summary>
@@ -83,7 +85,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     public SqlDataReader Company_ResumeDatabase_Read(string Mid, string Comid, string Username) {
@@ -146,7 +150,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     /// <summary>
@@ -171,7 +177,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     //简历下载
@@ -252,7 +260,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     //简历面试
@@ -283,7 +293,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     /// <summary>
@@ -339,7 +351,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     /// <summary>
@@ -364,7 +378,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
     
     /// <summary>
@@ -388,7 +404,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     //简历回收站
@@ -433,7 +451,9 @@ namespace DranoVio.Components {
         sqlcommand.ExecuteNonQuery();
         sqlconnect.Close();
       }
-      catch {}
+      finally {
+        sqlconnect.Close();
+      }
     }
 
     /// <summary>
