@@ -65,7 +65,7 @@ namespace DranoVio.Components
 				sVideoState=dr["VideoState"].ToString();	
 				sSubid=dr["Subid"].ToString();
 				sTemplateid=dr["Templateid"].ToString();	
-				sMapid=dr["Mapid"].ToString();	
+				sMapid=HttpUtility.UrlEncode(dr["Mapid"].ToString());	
 				SqlDataReader drsub=f000004.System_Paramter_Header(sSubid);
 				if (drsub!=null)
 				{
@@ -73,7 +73,7 @@ namespace DranoVio.Components
 					sSite_Domain=drsub["WebDomain"].ToString();
 					sSite_Url=drsub["WebUrl"].ToString();
 				}
-				drsub.Close();
+				if (drsub!=null) drsub.Close();
 				path="../Public/Template/Company.html";
 				if (sTemplateid!="0") {path="../Public/Company_" + sTemplateid + "/Company.html";}
 				if (sSubid!="0")
@@ -104,7 +104,7 @@ namespace DranoVio.Components
 									html_CompanyVideo+="<param name=quality value=high>";
 									html_CompanyVideo+="<param name=allowFullScreen value=true />";
 									html_CompanyVideo+="<param name=FlashVars value='vcastr_file=../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1'>";
-									html_CompanyVideo+="<embed src=../../Flash/Player.swf width=190 height=160 allowFullScreen=true FlashVars='../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1' quality=high pluginspage=http://www.macromedia.com/go/getflashplayer type=application/x-shockwave-flash></embed>";
+									html_CompanyVideo+="<embed src=../../Flash/Player.swf width=190 height=160 allowFullScreen=true FlashVars='vcastr_file=../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1' quality=high pluginspage=http://www.macromedia.com/go/getflashplayer type=application/x-shockwave-flash></embed>";
 									html_CompanyVideo+="</object>";
 									html_CompanyVideo+="</td>";
 									html_CompanyVideo+="</tr>";
@@ -123,7 +123,7 @@ namespace DranoVio.Components
 									html_CompanyVideo+="<param name=quality value=high>";
 									html_CompanyVideo+="<param name=allowFullScreen value=true />";
 									html_CompanyVideo+="<param name=FlashVars value='vcastr_file=../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1'>";
-									html_CompanyVideo+="<embed src=../../Flash/Player.swf width=178 height=140 allowFullScreen=true FlashVars='../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1' quality=high pluginspage=http://www.macromedia.com/go/getflashplayer type=application/x-shockwave-flash></embed>";
+									html_CompanyVideo+="<embed src=../../Flash/Player.swf width=178 height=140 allowFullScreen=true FlashVars='vcastr_file=../UploadFiles/Company/VideoFile/" + HttpUtility.UrlEncode(sVideoUrl) + "&vcastr_title=&LogoText=" + sSite_Domain + "&BarTransparent=10&BarColor=0xffffff&IsAutoPlay=1' quality=high pluginspage=http://www.macromedia.com/go/getflashplayer type=application/x-shockwave-flash></embed>";
 									html_CompanyVideo+="</object>";
 									html_CompanyVideo+="</td>";
 									html_CompanyVideo+="</tr>";
@@ -327,7 +327,7 @@ namespace DranoVio.Components
 					sSite_Domain=drsub["WebDomain"].ToString();
 					sSite_Url=drsub["WebUrl"].ToString();
 				}
-				drsub.Close();
+				if (drsub!=null) drsub.Close();
 				path="../Public/Template/JobDetail.html";
 				if (sTemplateid!="0") {path="../Public/Company_" + sTemplateid + "/JobDetail.html";}
 				if (sSubid!="0")
