@@ -82,6 +82,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                MyConnection.Close();
                 return 0;
             }
 
@@ -189,7 +190,15 @@ namespace DranoVio.Components
             MyCommand.Parameters["@Username"].Value = Username;
             MyConnection.Open();
             SqlDataReader MyReader;
-            MyReader = MyCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                MyReader = MyCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                MyConnection.Close();
+                throw;
+            }
             return MyReader;
         }
 
@@ -262,6 +271,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                MyConnection.Close();
                 return "0";
             }
         }
@@ -320,6 +330,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                MyConnection.Close();
                 return "0";
             }
         }
@@ -401,17 +412,23 @@ namespace DranoVio.Components
             MyCommand.Parameters["@Comid"].Value = Comid;
 
             MyConnection.Open();
-            SqlDataReader MyData;
-            // This reader is opened without CloseConnection, so the connection is closed
-            // explicitly below, after the reader.
-            MyData = MyCommand.ExecuteReader();
+            try
+            {
+                SqlDataReader MyData;
+                // This reader is opened without CloseConnection, so the connection is closed
+                // explicitly below, after the reader.
+                MyData = MyCommand.ExecuteReader();
 
-            // The column must be named DeName in the procedure's result, or the indexer throws.
-            if (MyData.Read())
-                result = MyData["DeName"].ToString();
+                // The column must be named DeName in the procedure's result, or the indexer throws.
+                if (MyData.Read())
+                    result = MyData["DeName"].ToString();
 
-            MyData.Close();
-            MyConnection.Close();
+                MyData.Close();
+            }
+            finally
+            {
+                MyConnection.Close();
+            }
             
             return result;
         }
@@ -433,8 +450,14 @@ namespace DranoVio.Components
             MyCommand.Parameters["@Comid"].Value = Comid;
             MyCommand.Parameters["@Username"].Value = Username;
             MyConnection.Open();
-            MyCommand.ExecuteNonQuery();
-            MyConnection.Close();
+            try
+            {
+                MyCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                MyConnection.Close();
+            }
         }
 
         //修改公司账户部门资料
@@ -470,6 +493,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                MyConnection.Close();
                 return "0";
             }
         }
