@@ -43,7 +43,8 @@ namespace DranoVio.Components
             }
             catch
             {
-                // An error on Open or Execute leaves the connection open.
+                // Close is safe here even when Open did not succeed.
+                myConn.Close();
                 return "0";
             }                        
 
@@ -108,6 +109,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConn.Close();
                 return "0";
             }            
         }
@@ -159,6 +161,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConn.Close();
                 return "0";
             }
         }
