@@ -163,7 +163,7 @@ namespace DranoVio.Components
             // Because of SequentialAccess, columns must be read in ascending ordinal order, and a
             // column already passed cannot be read again. Reading an earlier column after a later
             // one throws.
-            SqlDataReader objReader = objCommand.ExecuteReader(CommandBehavior.SequentialAccess);
+            SqlDataReader objReader = objCommand.ExecuteReader(CommandBehavior.SequentialAccess | CommandBehavior.CloseConnection);
             return objReader;
         }
 
@@ -488,7 +488,7 @@ namespace DranoVio.Components
             objConnection.Open();
             // SequentialAccess requires reading the columns in ordinal order, and each one only
             // once.
-            SqlDataReader objReader = objCommand.ExecuteReader(CommandBehavior.SequentialAccess);
+            SqlDataReader objReader = objCommand.ExecuteReader(CommandBehavior.SequentialAccess | CommandBehavior.CloseConnection);
             return objReader;
         }
         /// <summary>
