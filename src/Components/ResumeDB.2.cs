@@ -48,6 +48,7 @@ namespace DranoVio.Components
 			{
 				// Every failure collapses into "0", whether it is a connection error, a conversion
 				// error or an error raised by the procedure.
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -73,8 +74,17 @@ namespace DranoVio.Components
 			myConnection.Open();
 			// The returned reader owns the open connection, and CommandBehavior.CloseConnection
 			// releases it only when the caller closes the reader. Any exception from Open or
-			// ExecuteReader is not caught here and reaches the caller.
-			SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			// ExecuteReader still reaches the caller.
+			SqlDataReader dr;
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 		
@@ -108,6 +118,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -138,6 +149,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -220,6 +232,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -275,7 +288,16 @@ namespace DranoVio.Components
 			// The caller must close this reader to release the connection, because CloseConnection
 			// ties the connection's lifetime to the reader. Errors from Open or ExecuteReader go
 			// to the caller.
-			SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			SqlDataReader dr;
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 		
@@ -307,6 +329,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -379,6 +402,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -448,6 +472,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -507,6 +532,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -531,8 +557,17 @@ namespace DranoVio.Components
 			myCommand.Parameters["@Mid"].Value = Mid;
 			myConnection.Open();
 			// As with the other readers, closing the returned reader also closes the connection.
-			// Open and ExecuteReader errors are not caught and reach the caller.
-			SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			// Open and ExecuteReader errors reach the caller.
+			SqlDataReader dr;
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 		#endregion
