@@ -79,6 +79,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -127,6 +128,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -158,6 +160,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		} 
@@ -176,14 +179,22 @@ namespace DranoVio.Components
 			myCommand.Parameters["@Resid"].Value = Resid;
 			myCommand.Parameters["@Mid"].Value = Mid;
 
-			// This method has no try block. A failed open, or a value that does not convert to
+			// This method does not catch errors. A failed open, or a value that does not convert to
 			// Int, throws to the caller instead of giving "0".
 			myConnection.Open();
 			SqlDataReader dr;
 			// CloseConnection ties the connection to the reader, so the caller must close or
 			// dispose the returned reader to release it. The connection stays open while rows are
 			// read.
-			dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 
@@ -219,6 +230,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -271,7 +283,15 @@ namespace DranoVio.Components
 
 			myConnection.Open();
 			SqlDataReader dr;
-			dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 		#endregion
@@ -332,6 +352,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -385,6 +406,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -409,7 +431,15 @@ namespace DranoVio.Components
 
 			myConnection.Open();
 			SqlDataReader dr;
-			dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			try
+			{
+				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			return dr;
 		}
 
@@ -465,6 +495,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
@@ -516,6 +547,7 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
 				return "0";
 			}
 		}
