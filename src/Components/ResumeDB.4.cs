@@ -29,8 +29,8 @@ namespace DranoVio.Components
             {
                 myConnection.Open();
                 myCommand.ExecuteNonQuery();
-                // Close is reached only on success; if ExecuteNonQuery throws, the catch returns
-                // without closing, leaving the connection to be reclaimed later.
+                // Close is reached here only on success; if ExecuteNonQuery throws, the catch
+                // closes the connection before returning.
                 myConnection.Close();
                 // "1" means only that the procedure ran without error; it does not show that any
                 // row matched the three ids and was deleted.
@@ -40,6 +40,7 @@ namespace DranoVio.Components
             {
                 // Every exception, including a bad id format, a missing procedure or a connection
                 // failure, is reduced to "0", and no detail of the cause is kept.
+                myConnection.Close();
                 return "0";
             }
         }
@@ -58,14 +59,23 @@ namespace DranoVio.Components
             myCommand.Parameters["@Resid"].Value = Resid;
             myCommand.Parameters["@Mid"].Value = Mid;
 
-            // Open and ExecuteReader sit outside any try block, so a failed connection or
+            // Open sits outside any try block and ExecuteReader rethrows, so a failed connection or
             // procedure error reaches the caller as an exception, unlike the Add, Update and
             // Delete methods, which turn every failure into "0".
             myConnection.Open();
             // CommandBehavior.CloseConnection ties the connection's life to the reader, so the
             // caller must close or dispose the returned reader; that is the only point at which
-            // this connection is released, since the method itself never closes it.
-            SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            // this connection is released, since the method closes it only when execution fails.
+            SqlDataReader myReader;
+            try
+            {
+                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
 
             return myReader;
         }
@@ -114,6 +124,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConnection.Close();
                 return "0";
             }
 
@@ -191,6 +202,7 @@ namespace DranoVio.Components
             {
                 // Failure returns "0", the same form as a new entry number, so a caller must treat
                 // "0" as an error and never as a real id.
+                myConnection.Close();
                 return "0";
             }
             
@@ -250,6 +262,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConnection.Close();
                 return "0";
             }
         }
@@ -271,7 +284,16 @@ namespace DranoVio.Components
             myConnection.Open();
             // The returned reader owns the open connection through CloseConnection, and the caller
             // must close it or the pooled connection stays checked out until garbage collection.
-            SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            SqlDataReader myReader;
+            try
+            {
+                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
 
             return myReader;
         }
@@ -331,6 +353,7 @@ namespace DranoVio.Components
             {
                 // Any failure is reported as "0", with no distinction between bad input and a
                 // database error.
+                myConnection.Close();
                 return "0";
             }
 
@@ -393,6 +416,7 @@ namespace DranoVio.Components
             {
                 // "0" on failure shares its form with a real id, so callers must treat it as an
                 // error.
+                myConnection.Close();
                 return "0";
             }
 
@@ -421,6 +445,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConnection.Close();
                 return "0";
             }
         }
@@ -465,7 +490,16 @@ namespace DranoVio.Components
             myConnection.Open();
             // The caller owns the returned reader and must close it, because closing the reader is
             // what closes this connection.
-            SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            SqlDataReader myReader;
+            try
+            {
+                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
 
             return myReader;
         }
@@ -513,6 +547,7 @@ namespace DranoVio.Components
             }
             catch
             {
+                myConnection.Close();
                 return "0";
             }
 
@@ -568,6 +603,7 @@ namespace DranoVio.Components
             catch
             {
                 // Failure returns "0", which callers must not confuse with an entry number.
+                myConnection.Close();
                 return "0";
             }
 
