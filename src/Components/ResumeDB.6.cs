@@ -22,7 +22,7 @@ namespace DranoVio.Components
 		{
 			// The caller must close or dispose the returned reader.
 			// CommandBehavior.CloseConnection ties this connection's lifetime to the reader, and
-			// no other code closes it.
+			// no other code closes it once the reader is returned.
 			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Browse_Addons", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
@@ -38,15 +38,24 @@ namespace DranoVio.Components
 			oCommand.Parameters["@Lang"].Value = Lang;
 			conn.Open();
 			// Int parameters get their string values converted only when the command runs. A
-			// non-numeric Perid or Resid therefore fails here and the error reaches the caller,
-			// because this method has no catch.
-			SqlDataReader myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			// non-numeric Perid or Resid therefore fails here and the error reaches the caller
+			// after the connection is closed.
+			SqlDataReader myReader;
+			try
+			{
+				myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				conn.Close();
+				throw;
+			}
 			return myReader;
 		}
 
 		/// <summary>
-		/// The insert runs inside a catch-all. Any failure, including a Perid, Jobid or Comid that
-		/// is not numeric, returns normally, and the caller cannot tell whether a row was written.
+		/// Any failure of the insert, including a Perid, Jobid or Comid that
+		/// is not numeric, closes the connection and is passed to the caller.
 		/// </summary>
 		public void Person_Favorite_Add(string Perid,string Username,string Jobid,string Comid)
 		{ 
@@ -63,8 +72,8 @@ namespace DranoVio.Components
 			oCommand.Parameters["@Username"].Value = Username;
 			oCommand.Parameters["@Jobid"].Value = Jobid;
 			oCommand.Parameters["@Comid"].Value = Comid;
-			// Value conversion happens at ExecuteNonQuery, so bad numeric strings are also
-			// swallowed by the empty catch below.
+			// Value conversion happens at ExecuteNonQuery, so bad numeric strings also fail
+			// there and reach the caller through the catch below.
 			try
 			{
 				conn.Open();
@@ -72,7 +81,7 @@ namespace DranoVio.Components
 				// Close is reached only when Open and the execute both succeed.
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 
 		/// <summary>
@@ -102,7 +111,7 @@ namespace DranoVio.Components
 
 		/// <summary>
 		/// Perid and Username are passed along with Mid, so the procedure can match the record
-		/// against its owner. Failures are swallowed, as in the add methods.
+		/// against its owner. Failures are passed to the caller.
 		/// </summary>
 		public void Person_Favorite_Delete(string Perid,string Username,string Mid)
 		{ 
@@ -121,7 +130,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 	
 		/// <summary>
@@ -140,7 +149,16 @@ namespace DranoVio.Components
 			oCommand.Parameters["@Username"].Value = Username;
 			oCommand.Parameters["@Mid"].Value = Mid;
 			conn.Open();
-			SqlDataReader myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			SqlDataReader myReader;
+			try
+			{
+				myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}
+			catch
+			{
+				conn.Close();
+				throw;
+			}
 			return myReader;
 		}
 
@@ -166,7 +184,7 @@ namespace DranoVio.Components
 
 		/// <summary>
 		/// ResumeLanguage is sent as a single Char, so only its first character reaches the
-		/// procedure. Any failure is swallowed and the caller gets no signal.
+		/// procedure. Any failure is passed to the caller.
 		/// </summary>
 		public void Person_JobApply_Add(string Perid,string Username,string Resid,string Comid,string Jobid,string ResumeLanguage)
 		{ 
@@ -192,7 +210,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 
 		/// <summary>
@@ -216,8 +234,8 @@ namespace DranoVio.Components
 		}
 
 		/// <summary>
-		/// Removes the application record with id Mid, scoped by Perid and Username. Errors are not
-		/// reported.
+		/// Removes the application record with id Mid, scoped by Perid and Username. Errors are
+		/// passed to the caller.
 		/// </summary>
 		public void Person_JobApply_Delete(string Perid,string Username,string Mid)
 		{ 
@@ -236,7 +254,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 	
 		/// <summary>
@@ -294,7 +312,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 
 		/// <summary>
@@ -317,7 +335,7 @@ namespace DranoVio.Components
 		}
 
 		/// <summary>
-		/// Deletes the interview record Mid for this person. Failures are swallowed.
+		/// Deletes the interview record Mid for this person. Failures are passed to the caller.
 		/// </summary>
 		public void Person_Interview_Delete(string Perid,string Username,string Mid)
 		{ 
@@ -336,7 +354,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 	
 		/// <summary>
@@ -381,7 +399,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); }
 		}
 
 		/// <summary>
@@ -405,7 +423,7 @@ namespace DranoVio.Components
 		}
 
 		/// <summary>
-		/// Deletes the view record Mid for this person. Errors are not reported to the caller.
+		/// Deletes the view record Mid for this person. Errors are passed to the caller.
 		/// </summary>
 		public void Person_ViewList_Delete(string Perid,string Username,string Mid)
 		{ 
@@ -424,13 +442,13 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch{}
+			catch{ conn.Close(); throw; }
 		}
 
 
 		/// <summary>
 		/// Roomid is an Int parameter, so a non-numeric room value fails at execution and is then
-		/// swallowed like every other failure here.
+		/// passed to the caller.
 		/// </summary>
 		public void Person_VideoInterview_Add(string Perid,string Username,string Resid,string Comid,string Roomid,string Jobid,string ChatDesc)
 		{ 
@@ -458,7 +476,7 @@ namespace DranoVio.Components
 				oCommand.ExecuteNonQuery();
 				conn.Close();
 			}
-			catch {  }
+			catch { conn.Close(); throw; }
 		}
 
 		/// <summary>
