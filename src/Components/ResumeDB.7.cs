@@ -26,18 +26,18 @@ namespace DranoVio.Components
 				BeginMonth=cRead["BeginMonth"].ToString();
 				EndYear=cRead["EndYear"].ToString();
 				EndMonth=cRead["EndMonth"].ToString();
-				Software=cRead["Software"].ToString();
-				Hardware=cRead["Hardware"].ToString();
-				ToolName=cRead["ToolName"].ToString();
-				ItemDesc=cRead["ItemDesc"].ToString();
-				BurdenDesc=cRead["BurdenDesc"].ToString();
+				Software=System.Web.HttpUtility.HtmlEncode(cRead["Software"].ToString());
+				Hardware=System.Web.HttpUtility.HtmlEncode(cRead["Hardware"].ToString());
+				ToolName=System.Web.HttpUtility.HtmlEncode(cRead["ToolName"].ToString());
+				ItemDesc=System.Web.HttpUtility.HtmlEncode(cRead["ItemDesc"].ToString());
+				BurdenDesc=System.Web.HttpUtility.HtmlEncode(cRead["BurdenDesc"].ToString());
                 
 				strDate=BeginYear+"/"+BeginMonth+" - ";
 				if (EndYear=="0") strDate+="Present";
 				else strDate=strDate+EndYear+"/"+EndMonth+"";
 			
                 StrView += "<table width=100% border=0 cellpadding=4 cellspacing=1 bgcolor=#EAEAEA>"; 
-                StrView += "<tr bgcolor=#f3f3f3><td>Project Name:</td><td width=86%><b>" + cRead["ItemName"].ToString() + "</b> ( " + strDate + " )</td></tr>";
+                StrView += "<tr bgcolor=#f3f3f3><td>Project Name:</td><td width=86%><b>" + System.Web.HttpUtility.HtmlEncode(cRead["ItemName"].ToString()) + "</b> ( " + System.Web.HttpUtility.HtmlEncode(strDate) + " )</td></tr>";
 				if (Software.Length>0)
                     StrView +="<tr bgcolor=#FFFFFF><td width=14%>Software:</td><td width=86%>" + Software + "</td></tr>";
 				if (Hardware.Length>0)
@@ -91,9 +91,9 @@ namespace DranoVio.Components
                     CertName = f000004.System_Certificate_Read(CertType, CertSub, "2");
 				
 				StrView +="<tr bgcolor=#FFFFFF>";
-				StrView+="<td width=65%>"+CertName+"</td>";
-				StrView+="<td width=15%>"+strDate+"</td>";
-				StrView+="<td>"+cRead["Grade"].ToString()+"</td>";
+				StrView+="<td width=65%>"+System.Web.HttpUtility.HtmlEncode(CertName)+"</td>";
+				StrView+="<td width=15%>"+System.Web.HttpUtility.HtmlEncode(strDate)+"</td>";
+				StrView+="<td>"+System.Web.HttpUtility.HtmlEncode(cRead["Grade"].ToString())+"</td>";
 				StrView+="</tr>";
 			}
 			cRead.Close();
@@ -110,7 +110,7 @@ namespace DranoVio.Components
             cRead = Person_Browse_Addons_Read(Perid, Resid, "2");
 			while (cRead.Read())
 			{	// 显示列表              
-				strAddons=cRead["AddonsDesc"].ToString();
+				strAddons=System.Web.HttpUtility.HtmlEncode(cRead["AddonsDesc"].ToString());
                 TopicName = f000002.Person_EnAddonsTopic(cRead["Topic"].ToString());
 				if (strAddons.Length>0)
 				{
