@@ -93,6 +93,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		public SqlDataReader System_Parameter_Read(string Subid)
@@ -126,6 +127,7 @@ namespace DranoVio.Components
 				return MyReader;
 			} else {
 				DataCmd.Dispose();
+				MyReader.Close();
 				return null;
 			}
 		}
@@ -187,6 +189,7 @@ namespace DranoVio.Components
 				return MyReader;
 			} else {
 				DataCmd.Dispose();
+				MyReader.Close();
 				return null;
 			}
 		}
@@ -206,6 +209,7 @@ namespace DranoVio.Components
 				return MyReader;
 			} else {
 				DataCmd.Dispose();
+				MyReader.Close();
 				return null;
 			}
 		}
@@ -281,6 +285,7 @@ namespace DranoVio.Components
 				DataConn.Close();
 				return "1";
 			} catch {
+				DataConn.Close();
 				return "0";
 			}
 		}
@@ -298,9 +303,12 @@ namespace DranoVio.Components
 			// which callers must distinguish from a stored value.
 			if(MyReader.Read()) {
 				DataCmd.Dispose();
-				return MyReader["BbsFlag"].ToString();
+				string BbsFlag = MyReader["BbsFlag"].ToString();
+				MyReader.Close();
+				return BbsFlag;
 			} else {
 				DataCmd.Dispose();
+				MyReader.Close();
 				return "";
 			}
 		}
@@ -338,6 +346,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//输出职业分类
@@ -399,6 +408,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//增加地区分类
@@ -421,6 +431,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//输出地区分类
@@ -495,6 +506,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}		
 		//增加行业分类
@@ -515,6 +527,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//输出行业分类
@@ -563,6 +576,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//输出学历参数
@@ -632,6 +646,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//更新实习专业
@@ -654,6 +669,7 @@ namespace DranoVio.Components
 				DataCmd.ExecuteNonQuery();
 				DataConn.Close();
 			} catch {
+				DataConn.Close();
 			}
 		}
 		//输出语言参数
@@ -820,6 +836,7 @@ namespace DranoVio.Components
 				// on the command. "0" on failure means no id.
 				return DataCmd.Parameters["@Webid"].Value.ToString();
 			} catch {
+				DataConn.Close();
 				return "0";
 			}
 		}
@@ -878,6 +895,7 @@ namespace DranoVio.Components
 				DataConn.Close();
 				return "1";
 			} catch {
+				DataConn.Close();
 				return "0";
 			}
 		}
