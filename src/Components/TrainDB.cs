@@ -85,6 +85,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return 0;
     }
    }
@@ -106,7 +107,16 @@ namespace DranoVio.Components
     conn.Open();
     // With CloseConnection, closing the reader also closes conn. conn.Open sits outside any try,
     // so connection errors reach the caller.
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -151,7 +161,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -212,6 +231,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -323,7 +343,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Traid"].Value = Traid;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -403,6 +432,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -447,7 +477,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -516,6 +555,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -573,6 +613,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
     }
    }
 
@@ -689,6 +730,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -733,7 +775,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -777,6 +828,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -896,6 +948,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -940,7 +993,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -979,6 +1041,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -1244,6 +1307,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -1327,6 +1391,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -1394,6 +1459,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -1411,7 +1477,16 @@ namespace DranoVio.Components
     cmd.Parameters["@Levelid"].Value = Levelid;
 
     conn.Open();
-    SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    SqlDataReader reader;
+    try
+    {
+     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+    }
+    catch
+    {
+     conn.Close();
+     throw;
+    }
     
     return reader;
    }
@@ -1453,6 +1528,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
      return "0";
     }
    }
@@ -1482,6 +1558,7 @@ namespace DranoVio.Components
     }
     catch
     {
+     conn.Close();
     }
    }
    //培训系统管理[END]
