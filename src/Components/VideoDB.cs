@@ -179,7 +179,7 @@ namespace DranoVio.Components
 		public void Video_Room_Update(string Mid,string Comid,string Username,string Roomname,string Password,string Jobid,string BeginTime,string EndTime)
 		{
 			// Type and Typeid are set only when a room is opened; this call does not change them.
-			// As in Delete, any error is swallowed without a signal.
+			// Unlike Delete, any error is passed on to the caller after the connection is closed.
 			SqlConnection myConnection = new SqlConnection(chk.ConnectionString);
 			SqlCommand myCommand = new SqlCommand("bsp_Video_Room_Update", myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
@@ -207,6 +207,8 @@ namespace DranoVio.Components
 			}
 			catch
 			{
+				myConnection.Close();
+				throw;
 			}
 		}
 
