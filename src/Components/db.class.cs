@@ -120,6 +120,8 @@ namespace DranoVio.Components
 				{
 					period=period+endYear+"年"+endMonth+"月";
 				}
+				trade="";
+				property="";
 				// A database null is compared by its ToString form, so the trade lookup is called
 				// only when a value is stored.
 				if(dr["CompanyTrade"].ToString()!=System.DBNull.Value.ToString())
@@ -519,6 +521,8 @@ namespace DranoVio.Components
 				{
 					period=period+endYear+"/"+endMonth+"";
 				}
+				trade="";
+				property="";
 				if(dr["CompanyTrade"].ToString()!=System.DBNull.Value.ToString())
 				{
 					trade=f000004.System_Trade_Read(dr["CompanyTrade"].ToString(),"2");

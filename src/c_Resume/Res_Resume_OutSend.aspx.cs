@@ -1223,6 +1223,7 @@ namespace DranoVio.c_Resume
             SqlDataReader dr = res_obj.Person_Browse_Work_Read(p0, p1, "1");
             while (dr.Read())
             {
+                pub_TradeCn = ""; pub_TypeCn = "";
                 pub_BeginYear = dr["BeginYear"].ToString();
                 pub_BeginMonth = dr["BeginMonth"].ToString();
                 pub_EndYear = dr["EndYear"].ToString();
@@ -1574,6 +1575,7 @@ namespace DranoVio.c_Resume
             SqlDataReader dr = res_obj.Person_Browse_Work_Read(p0, p1, "2");
             while (dr.Read())
             {
+                pub_TradeEn = ""; pub_TypeEn = "";
                 pub_BeginYear = dr["BeginYear"].ToString();
                 pub_BeginMonth = dr["BeginMonth"].ToString();
                 pub_EndYear = dr["EndYear"].ToString();

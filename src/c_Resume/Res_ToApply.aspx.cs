@@ -1483,6 +1483,7 @@ namespace DranoVio.c_Resume
 			sdr = bll_res.Person_Browse_Work_Read(vPerid,vResid,"1");
 			while (sdr.Read())
 			{
+				vCompanyTrade = "";vCompanyProperty = "";
 				vYearStart			= sdr["BeginYear"].ToString();
 				vMonthStart			= sdr["BeginMonth"].ToString();
 				vYearEnd			= sdr["EndYear"].ToString();
@@ -1844,6 +1845,7 @@ namespace DranoVio.c_Resume
 			sdr = bll_res.Person_Browse_Work_Read(vPerid,vResid,"2");
 			while (sdr.Read())
 			{
+				vCompanyTrade = "";vCompanyProperty = "";
 				vYearStart			= sdr["BeginYear"].ToString();
 				vMonthStart			= sdr["BeginMonth"].ToString();
 				vYearEnd			= sdr["EndYear"].ToString();
