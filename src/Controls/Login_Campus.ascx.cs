@@ -97,6 +97,7 @@ namespace DranoVio.Controls
 					strSetting=sdr["UserSetting"].ToString();
 					strBeginDate=sdr["BeginDate"].ToString();
 					strEndDate=sdr["EndDate"].ToString();
+					sdr.Close();
 
 					strSql=@"Update [bst_Campus_Account] Set LoginDate=Getdate(),LoginNum=LoginNum+1,ClientIp='"+strClientIp.Replace("'","''")+"' Where Camid="+Convert.ToInt32(strCamid).ToString()+" And Username='"+strUsername.Replace("'","''")+"'";
 					dab.UpdateData(strSql);
@@ -114,6 +115,7 @@ namespace DranoVio.Controls
 				}
 				else
 				{
+					sdr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return;
 				}
@@ -121,6 +123,7 @@ namespace DranoVio.Controls
 			}
 			else
 			{
+				sdr.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 				return;
 			}
