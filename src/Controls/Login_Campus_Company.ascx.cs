@@ -96,6 +96,7 @@ namespace DranoVio.Controls
 						strSetting=sdr["UserSetting"].ToString();
 						strBeginDate=sdr["BeginDate"].ToString();
 						strEndDate=sdr["EndDate"].ToString();
+						sdr.Close();
 
 						coma.Company_Account_LoginUpdate(Convert.ToInt32(strComid),strUsername,strClientIp);
 
@@ -112,6 +113,7 @@ namespace DranoVio.Controls
 					}
 					else
 					{
+						sdr.Close();
 						Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 						return;
 					}
@@ -119,6 +121,7 @@ namespace DranoVio.Controls
 				}
 				else
 				{
+					sdr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return;
 				}
