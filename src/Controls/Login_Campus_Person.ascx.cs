@@ -75,6 +75,7 @@ namespace DranoVio.Controls
 				if (Password==rs["Password"].ToString())
 				{
 					id=rs["Perid"].ToString();
+					rs.Close();
 					personDB.Person_Account_LoginUpdate(Convert.ToInt32(id),UserName,ClientIp);
 					Session["Perid"]=id;
 					Session["perUsername"]=UserName;
@@ -88,6 +89,7 @@ namespace DranoVio.Controls
 				}
 				else
 				{
+					rs.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return;
 				}
@@ -95,6 +97,7 @@ namespace DranoVio.Controls
 			}
 			else
 			{
+				rs.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}
