@@ -76,6 +76,7 @@ namespace DranoVio.Controls
 						comSetting=rs["UserSetting"].ToString();
 						BeginDate=rs["BeginDate"].ToString();
 						EndDate=rs["EndDate"].ToString();
+						rs.Close();
 						companyDB.Company_Account_LoginUpdate(Convert.ToInt32(id),UserName,ClientIp);
 						Session["Comid"]=id;
 						Session["comUsername"]=UserName;
@@ -88,6 +89,7 @@ namespace DranoVio.Controls
 					}
 					else
 					{
+						rs.Close();
 						Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 						return;
 					}
@@ -95,6 +97,7 @@ namespace DranoVio.Controls
 				}
 				else
 				{
+					rs.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 				}
 			}
