@@ -70,6 +70,8 @@ namespace DranoVio.Controls
 			ClientIp=Request.UserHostAddress.ToString();
 			SqlDataReader rs;
 			rs=personDB.Person_Account_Login(UserName,Password);
+			try
+			{
 			if (rs.Read() == true)
 			{
 				if (Password==rs["Password"].ToString())
@@ -96,6 +98,11 @@ namespace DranoVio.Controls
 			else
 			{
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+			}
+			}
+			finally
+			{
+				rs.Close();
 			}
 		}
 		#endregion
