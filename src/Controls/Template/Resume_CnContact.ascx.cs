@@ -242,6 +242,11 @@ namespace DranoVio.Controls.Template
                 }
                 dr.Close();
             }
+            else
+            {
+                Response.Write("<script>alert('您的帐号下载简历数已达限，暂时不能下载简历！');history.back(-1);</script>");
+                Response.End();
+            }
             
             //检测记录是否存在
             strSql = "Select Mid From [bst_Company_ResumeDownload] Where Comid=" + strComid + " And Perid=" + strJobid + " And Resid=" + strResid;
