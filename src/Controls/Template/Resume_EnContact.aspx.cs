@@ -227,6 +227,11 @@ namespace DranoVio.Controls.Template {
 					}
 					drCheck.Close();
 				}
+				else
+				{
+					Response.Write("<script>alert('您的帐号下载简历数已达限，暂时不能下载简历！');history.back(-1);</script>");
+					Response.End();
+				}
 				SQLString = "Select Mid From [bst_Company_ResumeDownload] Where Comid=" + Comid + " And Perid=" + Perid + " And Resid=" + Resid;
 				// A repeat download only adds a click and does not use quota; the quota is charged
 				// only on the first download of a resume.
