@@ -55,6 +55,7 @@ namespace DranoVio.Headhunt
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 

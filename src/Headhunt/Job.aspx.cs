@@ -46,6 +46,7 @@ namespace DranoVio.Headhunt
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 

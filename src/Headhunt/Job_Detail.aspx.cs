@@ -56,6 +56,7 @@
                     if (SystemReader["WebState"].ToString() == "False")
                     {
                         Response.Write(SystemReader["CloseInfo"].ToString());
+                        SystemReader.Close();
                         Response.End();
                     }
                     pub_WebName   = SystemReader["WebName"].ToString();

@@ -114,6 +114,7 @@ namespace DranoVio.Headhunt
 				if ( bsReader["WebState"].ToString() == "False" )
 				{
 					Response.Write(bsReader["CloseInfo"].ToString());
+					bsReader.Close();
 					Response.End();
 				}
 				this.pub_WebName	= bsReader["WebName"].ToString();

@@ -88,10 +88,11 @@ namespace DranoVio.Headhunt
 			if(dr!=null)
 			{
 				// When the site is switched off, the close message is written and Response.End
-				// stops the page. No later step runs, and this reader is not closed on that path.
+				// stops the page. No later step runs; the reader is closed just before.
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName     =dr["WebName"].ToString();

@@ -80,13 +80,14 @@ namespace DranoVio.Headhunt
 			int iSubid=0;
 			Systems TorvevoSys =new Systems();
 			// The title reader is assumed to be already on its row. When the site is closed,
-			// Response.End stops the page and this reader is not closed on that path.
+			// the reader is closed and Response.End stops the page.
 			SqlDataReader dr=TorvevoSys.System_Parameter_Title(iSubid.ToString());
 			if(dr!=null)
 			{
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName     =dr["WebName"].ToString();

@@ -129,6 +129,7 @@ namespace DranoVio.Headhunt
                 {
                     Response.Write(dr["CloseInfo"].ToString());
 
+                    dr.Close();
                     Response.End();
                 }
 

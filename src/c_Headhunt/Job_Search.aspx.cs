@@ -81,7 +81,7 @@ namespace DranoVio.c_Headhunt
             {
                 if (_Reader["WebState"].ToString() == "False")
                 {
-                    Response.Write(_Reader["CloseInfo"].ToString()); Response.End();//关闭网站
+                    Response.Write(_Reader["CloseInfo"].ToString()); _Reader.Close(); Response.End();//关闭网站
                 }
 
                 pub_WebName = _Reader["WebName"].ToString();

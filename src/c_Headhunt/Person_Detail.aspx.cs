@@ -97,10 +97,11 @@ namespace DranoVio.c_Headhunt
 			if(objRead!=null)
 			{			
 				// When the site is closed, only the closing notice is written and Response.End
-				// stops the page, so the reader is not closed on this path.
+				// stops the page; the reader is closed just before.
 				if(objRead["WebState"].ToString() == "False")
 				{
 					Response.Write(objRead["CloseInfo"].ToString());																																										
+					objRead.Close();
 					Response.End();   
 				}
 				pub_WebName=objRead["WebName"].ToString();						   

@@ -92,6 +92,7 @@ namespace DranoVio.c_Headhunt
 				if(objRead["WebState"].ToString() == "False")
 				{
 					Response.Write(objRead["CloseInfo"].ToString());																																										
+					objRead.Close();
 					Response.End();   
 				}
 				pub_WebName=objRead["WebName"].ToString();						   

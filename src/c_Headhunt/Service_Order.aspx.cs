@@ -102,6 +102,7 @@ namespace DranoVio.c_Headhunt
 				if (reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				
