@@ -56,7 +56,9 @@ namespace DranoVio.Headhunt
 			{
 				if(dr["WebState"].ToString()=="False")
 				{
-					Response.Write(dr["CloseInfo"].ToString());
+					string sCloseInfo=dr["CloseInfo"].ToString();
+					dr.Close();
+					Response.Write(sCloseInfo);
 					Response.End();
 				}
 				pub_WebName     =dr["WebName"].ToString();
