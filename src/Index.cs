@@ -115,16 +115,19 @@ namespace DranoVio
 			if (datacity.Read())
 			{
 				Session["Subid"]=datacity["Webid"].ToString();
+				datacity.Close();
 				Response.Redirect("Index_City.aspx");
 			}
 			else
 			{
+				datacity.Close();
 				datacity=da.ReaderRows("Select WebName,WebDomain,WebTitle,WebUrl,WebState,CloseInfo,MetaKeyWord,MetaDesc From [bst_System_Parameter] Where Subid="+Subid);
 				if (datacity.Read())
 				{
 					if (datacity["WebState"].ToString()=="False")
 					{
 						Response.Write(datacity["CloseInfo"]);
+						datacity.Close();
 						Response.End();
 					}
 					pub_WebName=datacity["WebName"].ToString();
@@ -201,17 +204,22 @@ namespace DranoVio
 						pub_syn.Login(UserName,bc.ReplaceString(txt_Password.Text.ToString()),false);
 					}
 					//论坛同步登陆结束
+					datalogin.Close();
 					Response.Redirect("Person/UserCenter.aspx");
 				}
 				else
 				{
 					Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+					datalogin.Close();
 					return;
 				}
 				datalogin.Close();
 			}
 			else
+			{
+				datalogin.Close();
 				Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+			}
 		}
 		#endregion
 
