@@ -78,8 +78,9 @@ namespace DranoVio.Info
 				if(rdr["WebState"].ToString()=="False")
 				{
 					Response.Write(rdr["CloseInfo"].ToString());
-					// Response.End stops the request here, so pub_WebName is never set and the
-					// reader is not closed on this path.
+					rdr.Close();
+					// Response.End stops the request here, so pub_WebName is never set; the
+					// reader is closed just before it.
 					Response.End();
 				}
 				pub_WebName = rdr["WebName"].ToString() ;
@@ -186,7 +187,12 @@ namespace DranoVio.Info
 					// Cuts to 99 characters plus "...". For example, 150 characters becomes 102. A
 					// text of exactly 100 characters is kept whole.
 					if(Groups.Length>100)
-						Groups = Groups.Substring(0,99) + "...";
+					{
+						Groups = Groups.Substring(0,99);
+						if(Groups.LastIndexOf('<')>Groups.LastIndexOf('>'))
+							Groups = Groups.Substring(0,Groups.LastIndexOf('<'));
+						Groups = Groups + "...";
+					}
 					//自动转换.
 					Groups = Groups.Replace("\n","");
 					// Stripping happens after the cut, so the final text can be shorter than 102

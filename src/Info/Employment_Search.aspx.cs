@@ -53,6 +53,7 @@ namespace DranoVio.Info
                 if (MyRead["WebState"].ToString() == "False")
                 {
                     Response.Write(MyRead["CloseInfo"].ToString());
+                    MyRead.Close();
                     Response.End();
                 }
 

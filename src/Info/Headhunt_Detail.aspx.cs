@@ -46,6 +46,7 @@ namespace DranoVio.Info
                 if (MyRead["WebState"].ToString() == "False")
                 {
                     Response.Write(MyRead["CloseInfo"].ToString());
+                    MyRead.Close();
                     Response.End();
                 }
 

@@ -89,6 +89,7 @@ namespace DranoVio.Info {
 					Response.Write(sdr["CloseInfo"].ToString());
 					// Response.End stops the request here, so a closed site shows only the notice
 					// and none of the lists load.
+					sdr.Close();
 					Response.End();
 				}
 				pub_WebName=sdr["WebName"].ToString();

@@ -62,6 +62,7 @@ namespace DranoVio.Info {
 			if(sdr!=null) {
 				if(sdr["WebState"].ToString()=="False") {
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 				pub_WebName=sdr["WebName"].ToString();

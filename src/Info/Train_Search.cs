@@ -291,6 +291,7 @@ namespace DranoVio.Info
 
 					// Response.End stops the page here, so pub_WebName stays unset for a closed
 					// site.
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();

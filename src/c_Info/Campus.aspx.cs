@@ -77,6 +77,7 @@ namespace DranoVio.c_Info
 				if (reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName = reader["WebName"].ToString();

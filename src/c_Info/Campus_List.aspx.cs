@@ -98,6 +98,7 @@ namespace DranoVio.c_Info
 					Response.Write(BFD["CloseInfo"].ToString());
 					// Response.End stops the request here, so a closed sub-site gets only its
 					// notice text and none of the later loaders run.
+					BFD.Close();
 					Response.End();
 				}
 

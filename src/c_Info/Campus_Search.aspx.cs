@@ -101,6 +101,7 @@ namespace DranoVio.c_Info
 					Response.Write(BFD["CloseInfo"].ToString());
 					// Response.End stops the request, so a closed sub-site shows only its notice
 					// text and the search never runs.
+					BFD.Close();
 					Response.End();
 				}
 

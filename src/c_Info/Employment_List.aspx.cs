@@ -91,6 +91,7 @@ namespace DranoVio.c_Info
                 if (Reader["WebState"].ToString() == "False")
                 {
                     Response.Write(Reader["CloseInfo"].ToString());
+                    Reader.Close();
                     Response.End();
                 }
                 else

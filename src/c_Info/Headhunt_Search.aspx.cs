@@ -103,6 +103,7 @@ namespace DranoVio.c_Info
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				// When the site is closed, Response.End ends the request before this line is

@@ -70,6 +70,7 @@ namespace DranoVio.c_Info
 				if(dr["WebState"].ToString() == "False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
