@@ -56,6 +56,7 @@ namespace DranoVio.Info
 				if(rdr["WebState"].ToString()=="False")
 				{
 					Response.Write(rdr["CloseInfo"].ToString());
+					rdr.Close();
 					Response.End();
 				}
 				pub_WebName = rdr["WebName"].ToString() ;

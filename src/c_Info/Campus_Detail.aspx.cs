@@ -62,6 +62,7 @@ namespace DranoVio.c_Info
 				if (reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				// 网站名称
