@@ -67,6 +67,7 @@
 			if (dr != null){
 				if (dr["WebState"].ToString() == "False") {
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
@@ -171,9 +172,12 @@
 				// An empty summary leaves the label with its markup default.
 				if (Content.Length > 0){
 					// Text over 100 characters keeps 99 plus "...", so a 150-character summary
-					// becomes 102 characters; the tag stripping runs after the cut, so a tag split
-					// at the cut is not removed.
-					if (Content.Length > 100) Content = Content.Substring(0,99)+"...";
+					// becomes 102 characters; a tag split at the cut is dropped.
+					if (Content.Length > 100) {
+						Content = Content.Substring(0,99);
+						if (Content.LastIndexOf('<') > Content.LastIndexOf('>')) Content = Content.Substring(0,Content.LastIndexOf('<'));
+						Content = Content+"...";
+					}
 					Content = Content.Replace("\n","");
 					// Removes every space, not just line breaks.
 					Content = Content.Replace(" ","");

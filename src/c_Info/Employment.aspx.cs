@@ -112,6 +112,7 @@ namespace DranoVio.c_Info
 					Response.Write(BFD["CloseInfo"].ToString());
 					// Response.End stops the request, so a closed sub-site shows only its notice
 					// and none of the list loaders below run.
+					BFD.Close();
 					Response.End();
 				}
 
