@@ -91,6 +91,7 @@ namespace DranoVio.c_Info
                     Response.Write(Reader["CloseInfo"].ToString());
                     // Ends the response, so nothing after this point runs and the reader is never
                     // closed on this path.
+                    Reader.Close();
                     Response.End();
                 }
                 else
