@@ -140,10 +140,10 @@
                 {
                     hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + strTrade +
                                             "&WorkPlace=" + strWorkPlace + "&PublishDate=" + strPublishDate +
-                                            "&Key=" + strKey + "&PageNo=1";
+                                            "&Key=" + Server.UrlEncode(strKey) + "&PageNo=1";
                     hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + strTrade +
                                            "&WorkPlace=" + strWorkPlace + "&PublishDate=" + strPublishDate +
-                                           "&Key=" + strKey + "&PageNo=" + Convert.ToString(intCurrentPage - 1);
+                                           "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intCurrentPage - 1);
                 }
                 else
                 {
@@ -154,10 +154,10 @@
                 {
                     hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + strTrade +
                                            "&WorkPlace=" + strWorkPlace + "&PublishDate=" + strPublishDate +
-                                           "&Key=" + strKey + "&PageNo=" + Convert.ToString(intCurrentPage + 1);
+                                           "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intCurrentPage + 1);
                     hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + strTrade +
                                            "&WorkPlace=" + strWorkPlace + "&PublishDate=" + strPublishDate +
-                                           "&Key=" + strKey + "&PageNo=" + objPds.PageCount;
+                                           "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + objPds.PageCount;
                 }
                 else
                 {
@@ -208,7 +208,7 @@
                 strPage = bsp.ReplaceString(txt_PageNo.Text.ToString());
                 Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade +
                                            "&WorkPlace=" + strWorkPlace + "&PublishDate=" + strPublishDate +
-                                           "&Key=" + strKey + "&PageNo=" + strPage.ToString());
+                                           "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + strPage.ToString());
             }
             #endregion
         }

@@ -215,8 +215,8 @@ namespace DranoVio.Headhunt
 				// Every pager link repeats all four filters, so paging stays inside the same
 				// search. A new filter must be added here, in the three other links, and in
 				// btn_GoPage_Click.
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+sKey+"&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+sKey+"&PageNo="+Convert.ToString(iPageNo-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+Server.UrlEncode(sKey)+"&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+Convert.ToString(iPageNo-1);
 			}
 			else
 			{
@@ -225,8 +225,8 @@ namespace DranoVio.Headhunt
 			}
 			if(!objPDS.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+sKey+"&PageNo="+Convert.ToString(iPageNo+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+sKey+"&PageNo="+objPDS.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+Convert.ToString(iPageNo+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+objPDS.PageCount.ToString();
 			}
 			else
 			{
@@ -312,7 +312,7 @@ namespace DranoVio.Headhunt
 				sKey=TorvevoCls.ReplaceString(Request.Params["Key"].ToString());
 			}
 			string sPageNo=TorvevoCls.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+sKey+"&PageNo="+sPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Trade="+sTrade+"&WorkPlace="+sWorkPlace+"&PublishDate="+sPublishDate+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+sPageNo.ToString());
 		}
 
 	}

@@ -114,9 +114,9 @@ namespace DranoVio.Info {
 			// On the first page the First and Prev links get no NavigateUrl and are only greyed.
 			if (!objPds.IsFirstPage) {
 				// Links carry Classid and Key so the next request reruns the same search; Key goes
-				// in as cleaned by ReplaceString and is not URL-encoded here.
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + key + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + key + "&PageNo=" + Convert.ToString(PageNo-1);
+				// in as cleaned by ReplaceString and URL-encoded.
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + Server.UrlEncode(key) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + Server.UrlEncode(key) + "&PageNo=" + Convert.ToString(PageNo-1);
 			}else{ 
 				hyl_First.ForeColor = Color.Gray;
 				hyl_Prev.ForeColor = Color.Gray;
@@ -124,8 +124,8 @@ namespace DranoVio.Info {
 			// With no matches there is one page that is both first and last, so all four links
 			// stay grey.
 			if (!objPds.IsLastPage){
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + key + "&PageNo=" + Convert.ToString(PageNo+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + key + "&PageNo=" + objPds.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + Server.UrlEncode(key) + "&PageNo=" + Convert.ToString(PageNo+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + classid + "&Key=" + Server.UrlEncode(key) + "&PageNo=" + objPds.PageCount.ToString();
 			}else{
 				hyl_Next.ForeColor = Color.Gray;
 				hyl_Last.ForeColor = Color.Gray;
@@ -150,7 +150,7 @@ namespace DranoVio.Info {
 			PageNo = dz.ReplaceString(txt_PageNo.Text.ToString());
 			// Redirects instead of rebinding, so paging always goes through Lit_Info_List's range
 			// check on the next GET.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + classid + "&Key=" + key + "&PageNo=" + PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + classid + "&Key=" + Server.UrlEncode(key) + "&PageNo=" + PageNo.ToString());
 		}
 		
 		/// <summary>

@@ -125,8 +125,8 @@ namespace DranoVio.Info
 
             if (!PageData.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Key + "&PageNo=" + Convert.ToString(i - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Server.UrlEncode(Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(i - 1);
             }
             else
             {
@@ -136,8 +136,8 @@ namespace DranoVio.Info
 
             if (!PageData.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Key + "&PageNo=" + Convert.ToString(i + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Key + "&PageNo=" + PageData.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(i + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Condition + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + PageData.PageCount.ToString();
             }
             else
             {
@@ -168,7 +168,7 @@ namespace DranoVio.Info
             }
 
             string Rid = MyPage.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Condition + "&Key=" + Key + "&PageNo=" + Rid.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Condition + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Rid.ToString());
         }
 
         #endregion

@@ -69,6 +69,7 @@ namespace DranoVio.Info
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
@@ -142,8 +143,8 @@ namespace DranoVio.Info
             // Links on an edge page are greyed out and get no URL.
             if (!pds.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Keys + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Keys + "&PageNo=" + Convert.ToString(CurPage - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Keys) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Keys) + "&PageNo=" + Convert.ToString(CurPage - 1);
             }
             else
             {
@@ -153,8 +154,8 @@ namespace DranoVio.Info
 
             if (!pds.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Keys + "&PageNo=" + Convert.ToString(CurPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Keys + "&PageNo=" + pds.PageCount;
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Keys) + "&PageNo=" + Convert.ToString(CurPage + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Keys) + "&PageNo=" + pds.PageCount;
             }
             else
             {
@@ -189,7 +190,7 @@ namespace DranoVio.Info
                 Key = bll.ReplaceString(Request.Params["Key"].ToString());
             
             Pageno = bll.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Classid + "&Key=" + Key + "&PageNo=" + Pageno.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Server.UrlEncode(Pageno.ToString()));
         }
         #endregion
 

@@ -104,8 +104,8 @@ namespace DranoVio.Info
 
             if (!MyPageData.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Keywords + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Keywords + "&PageNo=" + Convert.ToString(CurrentPage - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Server.UrlEncode(Keywords) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Server.UrlEncode(Keywords) + "&PageNo=" + Convert.ToString(CurrentPage - 1);
             }
             else
             {
@@ -115,8 +115,8 @@ namespace DranoVio.Info
 
             if (!MyPageData.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Keywords + "&PageNo=" + Convert.ToString(CurrentPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Keywords + "&PageNo=" + MyPageData.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Server.UrlEncode(Keywords) + "&PageNo=" + Convert.ToString(CurrentPage + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Typeid + "&Key=" + Server.UrlEncode(Keywords) + "&PageNo=" + MyPageData.PageCount.ToString();
             }
             else
             {
@@ -138,7 +138,7 @@ namespace DranoVio.Info
 
             PageNo = ETS1.ReplaceString(txt_PageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + NID + "&Key=" + Keywords + "&PageNo=" + PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + NID + "&Key=" + Server.UrlEncode(Keywords) + "&PageNo=" + PageNo.ToString());
         }
 
         void Classid_list()

@@ -122,8 +122,8 @@ namespace DranoVio.Info
 
 			if( !objPage.IsFirstPage ) 
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + strKey + "&PageNo=1";	
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + strKey + "&PageNo=" + Convert.ToString(intCurrentPage-1);			
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=1";	
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intCurrentPage-1);			
 			}
 			else			
 			{
@@ -133,8 +133,8 @@ namespace DranoVio.Info
 						
 			if( !objPage.IsLastPage ) 
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + strKey + "&PageNo=" + Convert.ToString(intCurrentPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + strKey + "&PageNo=" + objPage.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intCurrentPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + strClassid + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + objPage.PageCount;
 			}
 			else			
 			{
@@ -159,7 +159,7 @@ namespace DranoVio.Info
 			if (Request.Params["Key"] != null) strKey = DataRequest.ReplaceString(Request.Params["Key"].ToString());
 	
 			strPageNo = DataRequest.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + strClassid + "&Key=" + strKey + "&PageNo=" + strPageNo.ToString());	
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + strClassid + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + strPageNo.ToString());	
 		}
 
 		private void InfomationBestList()

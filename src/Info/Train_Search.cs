@@ -210,8 +210,8 @@ namespace DranoVio.Info
 			{
 				
 				// Links repeat Classid and Key so paging stays inside the same search.
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Key +"&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Key +"&PageNo=" + Convert.ToString(intPage - 1) ;
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Server.UrlEncode(Key) +"&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Server.UrlEncode(Key) +"&PageNo=" + Convert.ToString(intPage - 1) ;
 			}
 			else
 			{
@@ -222,8 +222,8 @@ namespace DranoVio.Info
 			if(!ps.IsLastPage)
 			{
 				
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Key +"&PageNo=" + Convert.ToString(intPage + 1) ;
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Key +"&PageNo=" + ps.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Server.UrlEncode(Key) +"&PageNo=" + Convert.ToString(intPage + 1) ;
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Classid +  "&Key="+ Server.UrlEncode(Key) +"&PageNo=" + ps.PageCount;
 			}
 			else
 			{
@@ -262,7 +262,7 @@ namespace DranoVio.Info
 
 			PageNo = sp.ReplaceString(this.txt_PageNo.Text.ToString());
 			
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid=" + Classid + "&Key=" + Key + "&PageNo=" + PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid=" + Classid + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + PageNo.ToString());
 			
 		}
 

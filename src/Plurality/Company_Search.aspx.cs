@@ -126,8 +126,8 @@ namespace DranoVio.Plurality
 			txt_PageNo.Text		 = CurPage.ToString();
 			if (! pds.IsFirstPage)
 			{
-				hyl_First.NavigateUrl =Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Key + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Key + "&PageNo=" + Convert.ToString(CurPage-1);
+				hyl_First.NavigateUrl =Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Key) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Key) + "&PageNo=" + Convert.ToString(CurPage-1);
 			}
 			else
 			{
@@ -137,8 +137,8 @@ namespace DranoVio.Plurality
 						
 			if (! pds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Key + "&PageNo=" + Convert.ToString(CurPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Key + "&PageNo=" + pds.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Key) + "&PageNo=" + Convert.ToString(CurPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Key) + "&PageNo=" + pds.PageCount;
 			}
 			else
 			{
@@ -197,7 +197,7 @@ namespace DranoVio.Plurality
 			
 			string	str_PageNo = cls_Pub.ReplaceString(txt_PageNo.Text.ToString());
 			
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Key + "&PageNo=" + str_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + str_JobType + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Key) + "&PageNo=" + str_PageNo.ToString());
 		}
 		
 

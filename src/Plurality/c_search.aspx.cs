@@ -192,9 +192,9 @@ namespace DranoVio.Plurality
 			if(myPage.IsFirstPage!=true)
 			{
 				//首页设置
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo=1";
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo=1";
 				//前一页设置
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(currentPageNo-1);
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(currentPageNo-1);
 			}
 			else
 			{
@@ -205,9 +205,9 @@ namespace DranoVio.Plurality
 			if(myPage.IsLastPage!=true)
 			{
 				//下一页设置
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(currentPageNo+1);
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(currentPageNo+1);
 				//尾页设置
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+myPage.PageCount;
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath +"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+myPage.PageCount;
 			}
 			else
 			{
@@ -274,7 +274,7 @@ namespace DranoVio.Plurality
 			
 			PageNo=bll.ReplaceString(txt_PageNo.Text.ToString());
 			
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+PageNo.ToString());						
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+PageNo.ToString());						
 		}
 	}
 }

@@ -208,9 +208,9 @@ namespace DranoVio.c_Headhunt
                 // The filters are written back in full each time so the next request rebuilds the
                 // same search; for example Trade=5 with page 2 of 4 gives links to pages 1, 1, 3
                 // and 4.
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + _sqlword;
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + Server.UrlEncode(_sqlword);
                 hyl_First.NavigateUrl = hyl_First.NavigateUrl + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + _sqlword;
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + Server.UrlEncode(_sqlword);
                 hyl_Prev.NavigateUrl = hyl_Prev.NavigateUrl + "&PageNo=" + Convert.ToString(CurPage - 1);
             }
             else
@@ -220,9 +220,9 @@ namespace DranoVio.c_Headhunt
             }
             if (!pds.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + _sqlword;
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + Server.UrlEncode(_sqlword);
                 hyl_Next.NavigateUrl = hyl_Next.NavigateUrl + "&PageNo=" + Convert.ToString(CurPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + _sqlword;
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + Server.UrlEncode(_sqlword);
                 hyl_Last.NavigateUrl = hyl_Last.NavigateUrl + "&PageNo=" + pds.PageCount.ToString();
             }
             else
@@ -299,7 +299,7 @@ namespace DranoVio.c_Headhunt
             MyPage = _Publics.ReplaceString(txt_PageNo.Text.ToString());
             // Redirecting turns the button postback into a plain GET, so the result is built by
             // subDataBind on the next request.
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + _sqlword + "&PageNo=" + MyPage.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + _classid_1 + "&WorkPlace=" + _classid_2 + "&PublishDate=" + _classid_3 + "&Key=" + Server.UrlEncode(_sqlword) + "&PageNo=" + MyPage.ToString());
 
         }
     }

@@ -202,8 +202,8 @@ namespace DranoVio.c_Headhunt
 			this.txt_PageNo.Text = intPos.ToString();
 			if (!ps.IsFirstPage)
 			{
-				this.hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Keys + "&PageNo=1";
-				this.hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Keys + "&PageNo=" + Convert.ToString((intPos-1));
+				this.hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Keys) + "&PageNo=1";
+				this.hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Keys) + "&PageNo=" + Convert.ToString((intPos-1));
 			}
 			else
 			{
@@ -212,8 +212,8 @@ namespace DranoVio.c_Headhunt
 			}
 			if (!ps.IsLastPage)
 			{
-				this.hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Keys + "&PageNo=" + Convert.ToString((intPos+1));
-				this.hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Keys + "&PageNo=" + ps.PageCount.ToString();
+				this.hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Keys) + "&PageNo=" + Convert.ToString((intPos+1));
+				this.hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Keys) + "&PageNo=" + ps.PageCount.ToString();
 			}
 			else
 			{
@@ -250,7 +250,7 @@ namespace DranoVio.c_Headhunt
 			}
 			if (Request.Params["Key"] != null) str_Keys = bll.ReplaceString(Request.Params["Key"].ToString());
 			str_PageNo = bll.ReplaceString(this.txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + str_Keys + "&PageNo=" + str_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + str_Trade + "&WorkPlace=" + str_WorkPlace + "&PublishDate=" + str_PublishDate + "&Key=" + Server.UrlEncode(str_Keys) + "&PageNo=" + str_PageNo.ToString());
 		}
 		
 		/// <summary>

@@ -162,8 +162,8 @@ namespace DranoVio.c_Info
 			{
 					// Every pager link repeats Classid and Key so that paging keeps the same
 					// search.
-					hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+SearchKey+"&PageNo=1";
-					hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+SearchKey+"&PageNo="+Convert.ToString(intCurrenpage-1)+"";
+					hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+Server.UrlEncode(SearchKey)+"&PageNo=1";
+					hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+Server.UrlEncode(SearchKey)+"&PageNo="+Convert.ToString(intCurrenpage-1)+"";
 			}
 			else
 			{
@@ -173,8 +173,8 @@ namespace DranoVio.c_Info
 
 			if(!objPds.IsLastPage)
 			{
-					hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+SearchKey+"&PageNo="+Convert.ToString(intCurrenpage+1)+"";
-					hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+SearchKey+"&PageNo="+objPds.PageCount.ToString()+"";
+					hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+Server.UrlEncode(SearchKey)+"&PageNo="+Convert.ToString(intCurrenpage+1)+"";
+					hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Classid="+Classid+"&Key="+Server.UrlEncode(SearchKey)+"&PageNo="+objPds.PageCount.ToString()+"";
 			}
 			else
 			{
@@ -203,7 +203,7 @@ namespace DranoVio.c_Info
 			string PageNo=Public.ReplaceString(txt_PageNo.Text.ToString());
 			// Classid and Key come from the current URL, not from the form, so the page jump keeps
 			// the search it was shown for; the page number is validated after the redirect.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+Classid+"&Key="+SearchKey+"&PageNo="+PageNo.ToString()+"");
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+Classid+"&Key="+Server.UrlEncode(SearchKey)+"&PageNo="+PageNo.ToString()+"");
 		}
 
 		/// <summary>

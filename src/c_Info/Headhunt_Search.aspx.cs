@@ -171,8 +171,8 @@ namespace DranoVio.c_Info
 			{
 				// Every paging link repeats Classid and Key so that moving between pages keeps the
 				// same filter.
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+pub_Key+"&PageNo=1";
-				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+pub_Key+"&PageNo="+Convert.ToString(intPageNo-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo=1";
+				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+Convert.ToString(intPageNo-1);
 			}
 			else
 			{
@@ -184,8 +184,8 @@ namespace DranoVio.c_Info
 			// 是否尾页，否则创建“下页”和“尾页”链接
 			if (objPage.IsLastPage == false)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+pub_Key+"&PageNo="+Convert.ToString(intPageNo+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+pub_Key+"&PageNo="+objPage.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+Convert.ToString(intPageNo+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath+"?Classid="+pub_Classid+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+objPage.PageCount.ToString();
 			}
 			else
 			{
@@ -224,7 +224,7 @@ namespace DranoVio.c_Info
 			
 			// Redirecting with a GET query string puts "go to page" on the same URL path as the
 			// paging links.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+pub_Classid+"&Key="+pub_Key+"&PageNo="+pub_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+pub_Classid+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+pub_PageNo.ToString());
 		}
 		#endregion
 

@@ -146,8 +146,8 @@ namespace DranoVio.c_Info
 			{
 				// The pager links carry Classid and Key so that moving between pages keeps the
 				// same search.
-				this.hyl_First.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+str_Key+"&PageNo=1";
-				this.hyl_Prev.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+str_Key+"&PageNo="+Convert.ToString(Page_Now-1);
+				this.hyl_First.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+Server.UrlEncode(str_Key)+"&PageNo=1";
+				this.hyl_Prev.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+Server.UrlEncode(str_Key)+"&PageNo="+Convert.ToString(Page_Now-1);
 			}
 			else
 			{
@@ -157,8 +157,8 @@ namespace DranoVio.c_Info
 			//下页末页控制
 			if(pds.IsLastPage==false)
 			{
-				this.hyl_Next.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+str_Key+"&PageNo="+Convert.ToString(Page_Now+1);
-				this.hyl_Last.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+str_Key+"&PageNo="+pds.PageCount.ToString();
+				this.hyl_Next.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+Server.UrlEncode(str_Key)+"&PageNo="+Convert.ToString(Page_Now+1);
+				this.hyl_Last.NavigateUrl=this.Request.CurrentExecutionFilePath+"?Classid="+str_Typeid+"&Key="+Server.UrlEncode(str_Key)+"&PageNo="+pds.PageCount.ToString();
 			}
 			else
 			{
@@ -186,7 +186,7 @@ namespace DranoVio.c_Info
 			// The typed page number is passed on unchecked. BindSearchList limits it to
 			// 1..PageCount on the next load.
 			str=su.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+str_Typeid+"&Key="+str_Key+"&PageNo="+str.ToString()+"");
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+str_Typeid+"&Key="+Server.UrlEncode(str_Key)+"&PageNo="+str.ToString()+"");
 		}
 
 		private void BindClassList()

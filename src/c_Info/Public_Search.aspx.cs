@@ -154,8 +154,8 @@ namespace DranoVio.c_Info
 			{
 				// First and previous get a link only when not on page 1. On page 1 they are just
 				// greyed and keep no NavigateUrl.
-				hyl_First.NavigateUrl  = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+sKey+"&PageNo=1";
-				hyl_Prev.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+sKey+"&PageNo="+Convert.ToString(pageNo-1);
+				hyl_First.NavigateUrl  = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+Server.UrlEncode(sKey)+"&PageNo=1";
+				hyl_Prev.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+Convert.ToString(pageNo-1);
 			}
 			else
 			{
@@ -167,8 +167,8 @@ namespace DranoVio.c_Info
 			{
 				// Next and last get a link only before the final page. When there are no matches,
 				// page 1 is also the last, so all four links are greyed.
-				hyl_Next.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+sKey+"&PageNo="+Convert.ToString(pageNo+1);
-				hyl_Last.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+sKey+"&PageNo="+ps.PageCount.ToString();
+				hyl_Next.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+Convert.ToString(pageNo+1);
+				hyl_Last.NavigateUrl   = Request.CurrentExecutionFilePath+"?Classid="+sClassid+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+ps.PageCount.ToString();
 			}
 			else
 			{
@@ -205,7 +205,7 @@ namespace DranoVio.c_Info
 			str = VelraNex.ReplaceString(txt_PageNo.Text.ToString());
 			// The typed page number is passed on unchecked. Show_ListInfo checks it on the next
 			// load, and a value out of range shows page 1.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+sClassid+"&Key="+sKey+"&PageNo="+str.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Classid="+sClassid+"&Key="+Server.UrlEncode(sKey)+"&PageNo="+str.ToString());
 		}
 
 		#endregion

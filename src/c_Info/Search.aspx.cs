@@ -146,8 +146,8 @@ namespace DranoVio.c_Info
 			//首页  上一页  下一页  尾页
 			if(!pdsPages.IsFirstPage)
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Class_key + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Class_key + "&PageNo=" + (Convert.ToString(PageNo - 1));
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Server.UrlEncode(Class_key) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Server.UrlEncode(Class_key) + "&PageNo=" + (Convert.ToString(PageNo - 1));
 			}
 			else
 			{
@@ -157,8 +157,8 @@ namespace DranoVio.c_Info
 			//判断隐藏下一页
 			if(!pdsPages.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Class_key + "&PageNo=" + (Convert.ToString(PageNo + 1));
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Class_key + "&PageNo=" + pdsPages.PageCount;	
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Server.UrlEncode(Class_key) + "&PageNo=" + (Convert.ToString(PageNo + 1));
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Classid=" + Class_sid + "&Key=" + Server.UrlEncode(Class_key) + "&PageNo=" + pdsPages.PageCount;	
 			}
 			else
 			{
@@ -194,7 +194,7 @@ namespace DranoVio.c_Info
 			}
 			//跳转页数
 			string PageNo = PulicsDB.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Classid + "&Key=" + Key + "&PageNo=" + PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Classid=" + Classid + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + PageNo.ToString());
 		}
 		#endregion
 

@@ -185,8 +185,8 @@ namespace DranoVio.c_Plurality
             txt_PageNo.Text = PageNo.ToString();
             if (!pds.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + Convert.ToString(PageNo - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + Convert.ToString(PageNo - 1);
             }
             else
             {
@@ -195,8 +195,8 @@ namespace DranoVio.c_Plurality
             }
             if (!pds.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + Convert.ToString(PageNo + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + pds.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + Convert.ToString(PageNo + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + pds.PageCount.ToString();
             }
             else
             {
@@ -286,7 +286,7 @@ namespace DranoVio.c_Plurality
             }
 
             string gotoPageNo = myPub.ReplaceString((string)txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + myJobType.ToString() + "&WorkPlace=" + myWorkPlace.ToString() + "&PublishDate=" + myPublishDate.ToString() + "&Key=" + myKey.ToString() + "&PageNo=" + gotoPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + myJobType.ToString() + "&WorkPlace=" + myWorkPlace.ToString() + "&PublishDate=" + myPublishDate.ToString() + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + gotoPageNo.ToString());
 
         }
         #endregion

@@ -156,8 +156,8 @@ namespace DranoVio.c_Plurality
 			txt_PageNo.Text=intCurrentPageNumber.ToString();
 			if(!Bst_Pager.IsFirstPage)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+"1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(intCurrentPageNumber-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+"1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(intCurrentPageNumber-1);
 			}
 			else
 			{
@@ -166,8 +166,8 @@ namespace DranoVio.c_Plurality
 			}
 			if(!Bst_Pager.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(intCurrentPageNumber+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Bst_Pager.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(intCurrentPageNumber+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Bst_Pager.PageCount.ToString();
 			}
 			else
 			{
@@ -227,7 +227,7 @@ namespace DranoVio.c_Plurality
 				Key=Bst_Publics.ReplaceString(Request.Params["Key"].ToString());
 			}
 			CurrentPageNumber=Bst_Publics.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+CurrentPageNumber.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+JobType+"&WorkPlace="+WorkPlace+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+CurrentPageNumber.ToString());
 		}
 	}
 }
