@@ -153,7 +153,10 @@ namespace DranoVio.Info
                 {
                     if (Content.Length > 100)
                     {
-                        Content = Content.Substring(0, 99) + "...";
+                        Content = Content.Substring(0, 99);
+                        if (Content.LastIndexOf('<') > Content.LastIndexOf('>'))
+                            Content = Content.Substring(0, Content.LastIndexOf('<'));
+                        Content = Content + "...";
                     }
                     Content = Content.Replace("\n", "");	//删除换行
                     Content = Content.Replace(" ", "");		//删除空格

@@ -79,6 +79,7 @@ namespace DranoVio.Info
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
@@ -192,10 +193,15 @@ namespace DranoVio.Info
                 // Empty content leaves the label as the template set it.
                 if (Content.Length > 0)
                 {
-                    // Text longer than 100 characters keeps its first 99 plus "...", so a
-                    // 150-character text becomes 102. Text of exactly 100 is kept whole.
+                    // Text longer than 100 characters keeps at most its first 99 plus "...",
+                    // dropping a tag the cut splits. Text of exactly 100 is kept whole.
                     if (Content.Length > 100)
-                        Content = Content.Substring(0, 99) + "...";
+                    {
+                        Content = Content.Substring(0, 99);
+                        if (Content.LastIndexOf('<') > Content.LastIndexOf('>'))
+                            Content = Content.Substring(0, Content.LastIndexOf('<'));
+                        Content = Content + "...";
+                    }
                     // Stripping runs after cutting, so the shown excerpt can be shorter than 99
                     // characters. Only these exact lowercase tags, spaces and line feeds are
                     // removed.

@@ -167,10 +167,13 @@ namespace DranoVio.Info {
 					// Text over 100 characters keeps its first 99 and gains "...", giving 102
 					// characters; a 100-character text stays as it is.
 					if(sContent.Length>100) {
-						sContent=sContent.Substring(0,99)+"...";
+						sContent=sContent.Substring(0,99);
+						if(sContent.LastIndexOf('<')>sContent.LastIndexOf('>'))
+							sContent=sContent.Substring(0,sContent.LastIndexOf('<'));
+						sContent=sContent+"...";
 					}
 					// The trimming runs before tags are removed, so the final text can be shorter
-					// than 99 characters, and a tag cut in half is left in place.
+					// than 99 characters; a tag cut in half is dropped above.
 					sContent=sContent.Replace("\n","");
 					sContent=sContent.Replace(" ","");
 					sContent=sContent.Replace("<br>","");

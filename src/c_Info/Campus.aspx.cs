@@ -176,7 +176,11 @@ namespace DranoVio.c_Info
 				string Content	= ((System.Data.DataRowView)e.Item.DataItem).Row.ItemArray[3].ToString();
 				//截断过滤
 				if(Content.Length>0){
-					if (Content.Length>100) {Content=Content.Substring(0,99)+"...";}
+					if (Content.Length>100) {
+						Content=Content.Substring(0,99);
+						if (Content.LastIndexOf('<')>Content.LastIndexOf('>')) Content=Content.Substring(0,Content.LastIndexOf('<'));
+						Content=Content+"...";
+					}
 					Content = Content.Replace("\n", "");
 					Content = Content.Replace(" ", "");
 					Content = Content.Replace("<br>", "");

@@ -230,7 +230,12 @@ namespace DranoVio.c_Info
 					// Text longer than 100 characters keeps its first 99 and gets "..."; a
 					// 150-character text becomes 99 characters plus "...", 102 in all.
 					if(Contents.Length>100)
-						Contents=Contents.Substring(0,99)+"...";
+					{
+						Contents=Contents.Substring(0,99);
+						if(Contents.LastIndexOf('<')>Contents.LastIndexOf('>'))
+							Contents=Contents.Substring(0,Contents.LastIndexOf('<'));
+						Contents=Contents+"...";
+					}
 					// Newlines, spaces and the br and p tags are removed after the cut, so the
 					// shown text can end up shorter than 99 characters.
 					Contents=Contents.Replace("\n","");

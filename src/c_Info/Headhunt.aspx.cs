@@ -162,7 +162,12 @@ namespace DranoVio.c_Info
 				if (sTitle.Length > 0)
 				{
 					if (sTitle.Length > 100)
-						sTitle=sTitle.Substring(0,99) + "...";				
+					{
+						sTitle=sTitle.Substring(0,99);
+						if (sTitle.LastIndexOf('<') > sTitle.LastIndexOf('>'))
+							sTitle=sTitle.Substring(0,sTitle.LastIndexOf('<'));
+						sTitle=sTitle + "...";
+					}
 					sTitle=sTitle.Replace("\n","");
 					sTitle=sTitle.Replace(" ","");
 					sTitle=sTitle.Replace("<br>","");

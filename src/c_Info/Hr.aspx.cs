@@ -205,10 +205,13 @@ namespace DranoVio.c_Info
 					// becomes 102 characters.
 					if (UrlStr.Length>100)
 					{
-						UrlStr = UrlStr.Substring(0, 99)+"...";
+						UrlStr = UrlStr.Substring(0, 99);
+						if (UrlStr.LastIndexOf('<')>UrlStr.LastIndexOf('>'))
+							UrlStr = UrlStr.Substring(0, UrlStr.LastIndexOf('<'));
+						UrlStr = UrlStr+"...";
 					}
-					// The cut is made before tags are removed, so a tag broken by the cut can stay
-					// in the text, and the teaser can end up shorter than 99 characters.
+					// The cut is made before tags are removed (a tag broken by the cut is dropped),
+					// so the teaser can end up shorter than 99 characters.
 					UrlStr = UrlStr.Replace("\n","");
 					// All spaces are removed, not just doubled ones.
 					UrlStr = UrlStr.Replace(" ","");

@@ -194,9 +194,14 @@ namespace DranoVio.c_Info
 				{
 					// Text over 100 characters is cut to 99 plus "...". For example, 150
 					// characters become 102. The cut comes before tags and spaces are removed, so
-					// the shown text may be shorter, and a tag split by the cut is not removed.
+					// the shown text may be shorter; a tag split by the cut is dropped.
 					if(sContent.Length>100)
-						sContent = sContent.Substring(0,99)+"...";
+					{
+						sContent = sContent.Substring(0,99);
+						if(sContent.LastIndexOf('<')>sContent.LastIndexOf('>'))
+							sContent = sContent.Substring(0,sContent.LastIndexOf('<'));
+						sContent = sContent+"...";
+					}
 					sContent = sContent.Replace("\n", "");
 					sContent = sContent.Replace(" ", "");
 					sContent = sContent.Replace("<br>", "");
