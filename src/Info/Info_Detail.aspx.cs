@@ -31,6 +31,7 @@ namespace DranoVio.Info
                 if (dr.Read()) TypeNID = dr["Typeid"].ToString();
                 else
                 {
+                    dr.Close();
                     Response.Redirect("../Public/Error.aspx?Param=9001&PrevUrl=../Index.aspx");
                     return;
                 }

@@ -45,6 +45,7 @@ namespace DranoVio.c_Info
 				if(Reader.Read())	str_Tpae = Reader["Typeid"].ToString();
 				else
 				{
+					Reader.Close();
 					Response.Redirect("../c_Public/Error.aspx?Param=9001&PrevUrl=../Index.aspx");return;
 				}
 				Reader.Close();
