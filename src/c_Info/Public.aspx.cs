@@ -96,6 +96,7 @@ namespace DranoVio.c_Info
 				if(se["WebState"].ToString()=="False")
 				{
 					Response.Write(se["CloseInfo"].ToString());
+					se.Close();
 					Response.End();
 				}
 				pub_WebName=se["WebName"].ToString();
