@@ -50,6 +50,7 @@ namespace DranoVio.Info
 				if(dr["WebState"].ToString()=="False") 
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();

@@ -64,6 +64,7 @@ namespace DranoVio.c_Info
 				if(sdr["WebState"].ToString()=="False")
 				{
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 				pub_WebName            = sdr["WebName"].ToString();
