@@ -72,17 +72,22 @@ namespace DranoVio.Person
 						returnUrl="UserCenter.aspx"; 
 					}
 								
+					Rows.Close();
 					Response.Redirect(returnUrl);
 				}
 				else
 				{
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+					Rows.Close();
 					return;
 				}
 				Rows.Close();
 			}	
 			else
-				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");				
+			{
+				Rows.Close();
+				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+			}
 		}
 
 		#endregion 结束

@@ -110,17 +110,22 @@ namespace DranoVio.c_Person
                     {
                         urlreferrer = "UserCenter.aspx";
                     }
+                    myReader.Close();
                     Response.Redirect(urlreferrer); //转向上页面
                 }
                 else
                 {
                     Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+                    myReader.Close();
                     return;
                 }
                 myReader.Close();
             }
             else
+            {
+                myReader.Close();
                 Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+            }
         }
 
         private static bool IsLocalUrl(string url)
