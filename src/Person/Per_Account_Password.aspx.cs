@@ -119,6 +119,7 @@ namespace DranoVio.Person
 			}
 			else
 			{
+			    dr.Close();
 			    lbl_Error.Text="<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
 			}
 			return;

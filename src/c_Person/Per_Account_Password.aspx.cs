@@ -121,6 +121,7 @@ namespace DranoVio.c_Person
 			}
 			else
 			{
+				dr.Close();
 				lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
 			}
 			
