@@ -141,6 +141,25 @@ namespace DranoVio.Person
 
 			//取得会员输入的数据
 			string strPhotoUrl=cmsPublic.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(strPhotoUrl!="")
+			{
+				bool blnInvalid=Path.GetFileName(strPhotoUrl)!=strPhotoUrl||strPhotoUrl.TrimEnd('.',' ')!=strPhotoUrl;
+				if(!blnInvalid)
+				{
+					SqlConnection connPhoto=new SqlConnection(cmsPublic.ConnectionString);
+					SqlCommand cmdPhoto=new SqlCommand("Select Count(*) From [bst_Person_Basic] Where PhotoUrl=@PhotoUrl And Perid<>@Perid",connPhoto);
+					cmdPhoto.Parameters.AddWithValue("@PhotoUrl",strPhotoUrl);
+					cmdPhoto.Parameters.AddWithValue("@Perid",strPerid);
+					connPhoto.Open();
+					blnInvalid=Convert.ToInt32(cmdPhoto.ExecuteScalar())>0;
+					connPhoto.Close();
+				}
+				if(blnInvalid)
+				{
+					lbl_Error.Text="照片文件名无效！";
+					return;
+				}
+			}
 			string strChkPhoto="1";			//1:隐藏照片 0:显示照片
 			if(chk_PhotoKeep.Checked==false) strChkPhoto="0";
 

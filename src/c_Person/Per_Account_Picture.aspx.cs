@@ -135,6 +135,21 @@ namespace DranoVio.c_Person
 
 			//Accept Parameters
 			string vPhotoUrl = pf.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(vPhotoUrl!="")
+			{
+				bool vInvalid = Path.GetFileName(vPhotoUrl)!=vPhotoUrl || vPhotoUrl.TrimEnd('.',' ')!=vPhotoUrl;
+				if(!vInvalid)
+				{
+					SqlConnection connPhoto = new SqlConnection(pf.ConnectionString);
+					SqlCommand cmdPhoto = new SqlCommand("Select Count(*) From [bst_Person_Basic] Where PhotoUrl=@PhotoUrl And Perid<>@Perid",connPhoto);
+					cmdPhoto.Parameters.AddWithValue("@PhotoUrl",vPhotoUrl);
+					cmdPhoto.Parameters.AddWithValue("@Perid",Perid);
+					connPhoto.Open();
+					vInvalid = Convert.ToInt32(cmdPhoto.ExecuteScalar())>0;
+					connPhoto.Close();
+				}
+				if(vInvalid){lbl_Error.Text = "照片文件名无效！"; return;}
+			}
 			string vPhotoKeep = "1";
 			if(chk_PhotoKeep.Checked==false){vPhotoKeep = "0";}
 			
