@@ -407,6 +407,15 @@ namespace DranoVio.Person
 			if(flag!="0")
 			{
 				string _htmlInfo="";
+				if(_Advid=="")
+				{
+					drAdv=dsql.ReaderRow("Select Advid From [bst_Person_Advance] Where Perid="+perid+" And Username='"+perName.Replace("'","''")+"'");
+					if(drAdv!=null)
+					{
+						_Advid=drAdv["Advid"].ToString();
+						drAdv.Close();
+					}
+				}
 				_htmlInfo=dop.Build_HtmlAdvacnePerson(_Advid);
 				Response.Write("<script>alert('操作成功！');location.href='Per_Advance.aspx';</script>");
 			}
