@@ -191,6 +191,7 @@ namespace DranoVio.Person
 				dr=data.ReaderRow(strTSQL);
 				if (dr!=null) {
 					if (dr["RealName"].ToString().Length <= 0) {
+						dr.Close();
 						Response.Redirect("../Person/Per_Account_Basic.aspx?PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
 					} else {
 						dr.Close();

@@ -205,7 +205,10 @@ namespace DranoVio.c_Person
                 if (dr != null)
                 {
                     if (dr["RealName"].ToString().Length <= 0)
+                    {
+                        dr.Close();
                         Response.Redirect("../c_Person/Per_Account_Basic.aspx?PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+                    }
                     else
                         dr.Close();
                 }
