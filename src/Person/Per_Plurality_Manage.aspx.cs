@@ -47,11 +47,12 @@ namespace DranoVio.Person
                 if (oSDR["WebState"].ToString() == "False")
                 {
                     Response.Write(oSDR["CloseInfo"].ToString());
+                    oSDR.Close();
                     Response.End();
                 }
                 pub_WebName = oSDR["WebName"].ToString();
-                // The reader is closed only when it was returned, and only after the site is
-                // confirmed open, since Response.End stops the page before this line.
+                // The reader is closed only when it was returned; a closed site closes it above,
+                // before Response.End stops the page.
                 oSDR.Close();
             }
         } 

@@ -59,6 +59,7 @@ namespace DranoVio.c_Person
 				if(registerReader["WebState"].ToString()=="False")
 				{
 					Response.Write(registerReader["CloseInfo"].ToString());
+					registerReader.Close();
 					// When the site is switched off, only CloseInfo is sent and page processing
 					// stops here.
 					Response.End();
