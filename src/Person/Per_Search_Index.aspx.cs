@@ -258,6 +258,13 @@ namespace DranoVio.Person
             txt_HeadPageNo.Text = CurPage.ToString();
             txt_FootPageNo.Text = CurPage.ToString();
 
+            // The filters are only used in the paging links from here on, so they are URL-encoded
+            // once for all of them.
+            JobType = HttpUtility.UrlEncode(JobType, Request.ContentEncoding);
+            WorkPlace = HttpUtility.UrlEncode(WorkPlace, Request.ContentEncoding);
+            PublishDate = HttpUtility.UrlEncode(PublishDate, Request.ContentEncoding);
+            SearchKey = HttpUtility.UrlEncode(SearchKey, Request.ContentEncoding);
+
             // On the first page, First and Prev get no URL and are only greyed out, so they do not
             // navigate.
             if (!ps00.IsFirstPage)
@@ -403,7 +410,7 @@ namespace DranoVio.Person
             PageNo = DsMan00.ReplaceString(txt_HeadPageNo.Text.ToString());
             // The filters are rebuilt from the current query string so that the redirect keeps the
             // search. Only PageNo comes from the text box.
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + JobType + "&WorkPlace=" + WorkPlace + "&PublishDate=" + PublishDate + "&Key=" + SearchKey + "&PageNo=" + PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(JobType, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(WorkPlace, Request.ContentEncoding) + "&PublishDate=" + HttpUtility.UrlEncode(PublishDate, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(SearchKey, Request.ContentEncoding) + "&PageNo=" + PageNo.ToString());
         }
         /// <summary>
         /// This works the same as the header Go button but reads the footer page box.
@@ -425,7 +432,7 @@ namespace DranoVio.Person
             if (Request.Params["Key"] != null)
                 SearchKey = DsMan00.ReplaceString(Request.Params["Key"].ToString());
             PageNo = DsMan00.ReplaceString(txt_FootPageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + JobType + "&WorkPlace=" + WorkPlace + "&PublishDate=" + PublishDate + "&Key=" + SearchKey + "&PageNo=" + PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(JobType, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(WorkPlace, Request.ContentEncoding) + "&PublishDate=" + HttpUtility.UrlEncode(PublishDate, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(SearchKey, Request.ContentEncoding) + "&PageNo=" + PageNo.ToString());
         }
         #endregion
     }

@@ -173,7 +173,7 @@ namespace DranoVio.c_Person
 			txt_HeadPageNo.Text = PageNo.ToString();
 			txt_FootPageNo.Text = PageNo.ToString();
 			
-			string ParaUrl = Request.CurrentExecutionFilePath + "?JobType=" + ParaJobType + "&WorkPlace=" + ParaWorkPlace + "&PublishDate=" + ParaPublishDate + "&Key=" + ParaKey;
+			string ParaUrl = Request.CurrentExecutionFilePath + "?JobType=" + HttpUtility.UrlEncode(ParaJobType, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(ParaWorkPlace, Request.ContentEncoding) + "&PublishDate=" + HttpUtility.UrlEncode(ParaPublishDate, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(ParaKey, Request.ContentEncoding);
 			
 			if(!PageDpds.IsFirstPage)
 			{
@@ -409,7 +409,7 @@ namespace DranoVio.c_Person
 			}
 			
 			PageNoGoto = bll.ReplaceString(txt_HeadPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + ParaJobType + "&WorkPlace=" + ParaWorkPlace + "&PublishDate=" + ParaPublishDate + "&Key=" + ParaKey + "&PageNo=" + PageNoGoto);
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(ParaJobType, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(ParaWorkPlace, Request.ContentEncoding) + "&PublishDate=" + HttpUtility.UrlEncode(ParaPublishDate, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(ParaKey, Request.ContentEncoding) + "&PageNo=" + PageNoGoto);
 		}
 		
 		//上底部页码跳转
@@ -439,7 +439,7 @@ namespace DranoVio.c_Person
 			}
 			
 			PageNoGoto = bll.ReplaceString(txt_FootPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + ParaJobType + "&WorkPlace=" + ParaWorkPlace + "&PublishDate=" + ParaPublishDate + "&Key=" + ParaKey + "&PageNo=" + PageNoGoto);
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(ParaJobType, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(ParaWorkPlace, Request.ContentEncoding) + "&PublishDate=" + HttpUtility.UrlEncode(ParaPublishDate, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(ParaKey, Request.ContentEncoding) + "&PageNo=" + PageNoGoto);
 		}
 	}
 }
