@@ -219,9 +219,9 @@ namespace DranoVio.Person
                     if (_WorkPlace.Length > 0)
                     {
                         // Only the first place before '|' is shown, split on '-' into two parts; a
-                        // value without '-' would leave index 1 out of range.
+                        // value without '-' leaves the label blank.
                         string[] _strWorkPlace = _WorkPlace.Split('|')[0].Split('-');
-                        lbl_WorkPlace.Text = bcsystems.System_Place_Read(_strWorkPlace[0], _strWorkPlace[1], "1");
+                        if (_strWorkPlace.Length > 1) lbl_WorkPlace.Text = bcsystems.System_Place_Read(_strWorkPlace[0], _strWorkPlace[1], "1");
                     }
                 }
 

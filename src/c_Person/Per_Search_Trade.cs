@@ -279,11 +279,11 @@ namespace DranoVio.c_Person
   				// keeps empty places out.
   				if ((str_Workplace!=DBNull.Value.ToString())&&(str_Workplace.Length>0))
 				{
-					// The place is read from the part before the first '|', which has to be in the
-					// form "big-small" or indexing TwoPlace[1] throws.
+					// The place is read from the part before the first '|'; a value not in the form
+					// "big-small" leaves the label blank.
 					string[] BigSmall =str_Workplace.Split('|');
 					string[] TwoPlace = BigSmall[0].Split('-');
-					lbl_WorkPlace.Text =sysFunction.System_Place_Read(TwoPlace[0],TwoPlace[1],"1");
+					if (TwoPlace.Length>1) lbl_WorkPlace.Text =sysFunction.System_Place_Read(TwoPlace[0],TwoPlace[1],"1");
 			    }
 
 			    // A pay state of "1" means pay is negotiable and takes precedence over any stored
