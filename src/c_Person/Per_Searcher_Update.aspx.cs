@@ -210,6 +210,7 @@ namespace DranoVio.c_Person
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					// When the site is closed, only its CloseInfo text is sent.
 					Response.End();
 				}
