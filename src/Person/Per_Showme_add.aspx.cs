@@ -168,7 +168,7 @@ namespace DranoVio.Person
 				reader.Close();
 			}
 			//更新基本信息
-			Sql = "Update [bst_Person_Basic] Set ShowmeFlag=0,Showmeid=" + Showmeid + ",ShowmeAds='" + ShowmeAds + "',ShowmeDate='" + ShowmeDate + "',ShowmeEndDate='" + ShowmeEndDate + "' Where Perid=" + Perid.ToString() + " And Username='" + Username.ToString() + "'";
+			Sql = "Update [bst_Person_Basic] Set ShowmeFlag=0,Showmeid=" + Showmeid + ",ShowmeAds='" + ShowmeAds + "',ShowmeDate='" + ShowmeDate + "',ShowmeEndDate='" + ShowmeEndDate + "' Where Perid=" + Perid.ToString() + " And Username='" + Username.Replace("'", "''") + "'";
 			Data.UpdateData(Sql);
 			Response.Write("<script>alert('您的自荐信息已成功提交到网站，请等待审核！');location.href='Per_Showme.aspx';</script>");
 		}

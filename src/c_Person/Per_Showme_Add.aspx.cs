@@ -128,7 +128,7 @@ namespace DranoVio.c_Person {
 				ShowmeEndDate=bll.Public_ToDate(Per_Format,Convert.ToInt32(Pre_Terms));
 				dr.Close();
 			}
-			sql = "Update [bst_Person_Basic] Set ShowmeFlag=0,Showmeid="+Showmeid+",ShowmeAds='"+ShowmeAds+"',ShowmeDate='"+ShowmeDate+"',ShowmeEndDate='"+ShowmeEndDate+"' Where Perid="+Perid.ToString()+" And Username='"+perUsername.ToString()+"'";
+			sql = "Update [bst_Person_Basic] Set ShowmeFlag=0,Showmeid="+Showmeid+",ShowmeAds='"+ShowmeAds+"',ShowmeDate='"+ShowmeDate+"',ShowmeEndDate='"+ShowmeEndDate+"' Where Perid="+Perid.ToString()+" And Username='"+perUsername.Replace("'","''")+"'";
 			dal.UpdateData(sql);
 			Response.Write("<script>alert('您的自荐信息已成功提交到网站，请等待审核！');location.href='Per_Showme.aspx';</script>");
 		}	
