@@ -49,6 +49,7 @@ namespace DranoVio.Plurality
 				if (dr["WebState"].ToString() == "False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				

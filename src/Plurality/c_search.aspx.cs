@@ -71,6 +71,7 @@ namespace DranoVio.Plurality
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 

@@ -78,6 +78,7 @@ namespace DranoVio.c_Plurality
                 if (r["WebState"].ToString()=="False")
                 {
                     Response.Write(r["CloseInfo"].ToString());
+                    r.Close();
                     Response.End();
                 }
                 this.pub_WebName = r["WebName"].ToString();

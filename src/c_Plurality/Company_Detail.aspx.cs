@@ -67,6 +67,7 @@ namespace DranoVio.c_Plurality
                 if (myReader["WebState"].ToString() == "False")
                 {
                     Response.Write(myReader["CloseInfo"].ToString());
+                    myReader.Close();
                     Response.End();
                 }
                 pub_WebName = myReader["WebName"].ToString();

@@ -55,6 +55,7 @@ namespace DranoVio.c_Plurality
 				if(Bst_Data["WebState"].ToString()=="False")
 				{
 					Response.Write(Bst_Data["CloseInfo"].ToString());
+					Bst_Data.Close();
 					Response.End();
 				}
 				pub_WebName=Bst_Data["WebName"].ToString();
