@@ -25,13 +25,10 @@ namespace DranoVio.Public
 
         private void Page_Load(object sender, System.EventArgs e)
         {
-            if (!this.Page.IsPostBack)
+            if (Session["Comid"] == null && Session["Perid"] == null && Session["Traid"] == null && Session["Camid"] == null && Session["SuperName"] == null)
             {
-                if (Session["Comid"] == null && Session["Perid"] == null && Session["Traid"] == null && Session["Camid"] == null && Session["SuperName"] == null)
-                {
-                    Response.Write("<script>window.alert('上传失败！必须先登录到网站');window.close();</script>");
-                    Response.End();
-                }
+                Response.Write("<script>window.alert('上传失败！必须先登录到网站');window.close();</script>");
+                Response.End();
             }
         }
 
@@ -344,15 +341,28 @@ namespace DranoVio.Public
                 //执行Javascript
                 if (PubImageName.Length > 0)
                 {
-                    Response.Write("<script>window.opener.document." + PubFormName + "." + PubImageName + ".src='" + UpFilePath + UpFileNewName + "'</script>");
+                    Response.Write("<script>window.opener.document." + JsEncode(PubFormName) + "." + JsEncode(PubImageName) + ".src='" + UpFilePath + UpFileNewName + "'</script>");
                 }
-                Response.Write("<script>window.opener.document." + PubFormName + "." + PubEditName + ".value='" + UpFileNewName + "'</script>");
+                Response.Write("<script>window.opener.document." + JsEncode(PubFormName) + "." + JsEncode(PubEditName) + ".value='" + UpFileNewName + "'</script>");
                 Response.Write("<script>window.alert('文件上传成功！');window.close();</script>");
             }
             else
             {
                 lbl_Error.Text = "上传失败！请选择文件";
             }
+        }
+
+        private static string JsEncode(string value)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in value)
+            {
+                if (char.IsLetterOrDigit(c) || c == '_')
+                    sb.Append(c);
+                else
+                    sb.Append("\\u" + ((int)c).ToString("x4"));
+            }
+            return sb.ToString();
         }
     }
 }

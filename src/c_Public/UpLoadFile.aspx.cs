@@ -41,8 +41,7 @@ namespace DranoVio.c_Public
 		private void UpLoadFile_Load(object sender, System.EventArgs e)
 		{
 			//页面安全验证
-			if(!this.Page.IsPostBack)            
-				if(Session["Comid"]==null && Session["Perid"]==null && Session["Traid"]==null && Session["Camid"]==null && Session["SuperName"]==null)            
+			if(Session["Comid"]==null && Session["Perid"]==null && Session["Traid"]==null && Session["Camid"]==null && Session["SuperName"]==null)            
 				{                
 					Response.Write("<script>window.alert('上传失败！必须先登录到网站');window.close();</script>");                
 					Response.End();			
@@ -318,14 +317,27 @@ namespace DranoVio.c_Public
 
 				if(strImageName.Length>0)
 				{
-					Response.Write("<script>window.opener.document."+strFormName.ToString()+"."+strImageName.ToString()+".src='"+strFilePath.ToString()+strNewFile.ToString()+"'</script>");
+					Response.Write("<script>window.opener.document."+JsEncode(strFormName)+"."+JsEncode(strImageName)+".src='"+strFilePath.ToString()+strNewFile.ToString()+"'</script>");
 				}
 
-				Response.Write("<script>window.opener.document."+strFormName.ToString()+"."+strEditName.ToString()+".value='"+strNewFile.ToString()+"'</script>");
+				Response.Write("<script>window.opener.document."+JsEncode(strFormName)+"."+JsEncode(strEditName)+".value='"+strNewFile.ToString()+"'</script>");
 				Response.Write("<script>window.alert('文件上传成功！');window.close();</script>");                
 			}
 			else
 				lbl_Error.Text="上传失败！请选择文件";
+		}
+
+		private static string JsEncode(string Value)
+		{
+			System.Text.StringBuilder sb=new System.Text.StringBuilder();
+			foreach(char c in Value)
+			{
+				if(char.IsLetterOrDigit(c) || c=='_')
+					sb.Append(c);
+				else
+					sb.Append("\\u"+((int)c).ToString("x4"));
+			}
+			return sb.ToString();
 		}
 	}
 }
