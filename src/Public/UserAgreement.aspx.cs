@@ -44,6 +44,7 @@ namespace DranoVio.Public
 				if (SqlReader["WebState"].ToString() == "False")
 				{
 					Response.Write(SqlReader["CloseInfo"].ToString());
+					SqlReader.Close();
 					Response.End();
 				}
 				//传递参数

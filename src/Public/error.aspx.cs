@@ -46,6 +46,7 @@ namespace DranoVio.Public
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 
@@ -82,7 +83,7 @@ namespace DranoVio.Public
 				 Param=Request.Params["Param"].ToString();
 
 			//获取参数
-			if(Request.Params["Prevurl"] != null)
+			if(Request.Params["Prevurl"] != null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
 				strURL=Request.Params["Prevurl"].ToString();
 			
 			switch(Param)
@@ -132,7 +133,17 @@ namespace DranoVio.Public
 			}
 			
 			//返回设置
-			lbl_Back.Text="<a href="+strURL+">[返回上一页]</a>";
+			lbl_Back.Text="<a href=\""+Server.HtmlEncode(strURL)+"\">[返回上一页]</a>";
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			string u=url.Trim().Replace('\\','/');
+			if(u.StartsWith("//"))
+				return false;
+			int end=u.IndexOfAny(new char[]{'/','?','#'});
+			int colon=u.IndexOf(':');
+			return colon<0 || (end>=0 && colon>end);
 		}
 	}
 }

@@ -36,6 +36,7 @@ namespace DranoVio.c_Public
 				if(Bst_Data["WebState"].ToString()=="False")
 				{
 					Response.Write(Bst_Data["CloseInfo"].ToString());
+					Bst_Data.Close();
 					Response.End();
 				}
 				pub_WebName=Bst_Data["WebName"].ToString();
