@@ -61,6 +61,7 @@ namespace DranoVio.Public
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 
@@ -133,22 +134,6 @@ namespace DranoVio.Public
 					
 			if(bllDB.ReaderFlag(strSql)==true)
 			{
-				switch(strType)
-				{
-					case "person":
-						bllDB.UpdateData("Update [bst_Person_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
-						break;
-					case "company":
-						bllDB.UpdateData("Update [bst_Company_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
-						break;
-					case "train":
-						bllDB.UpdateData("Update [bst_Train_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
-						break;
-					case "campus":
-						bllDB.UpdateData("Update [bst_Campus_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
-						break;				
-				}	
-			
 				//邮件设置
 				SqlDataReader myReader=bllSystem.System_Parameter_Mail(boardid);
 				if(myReader!=null)
@@ -180,8 +165,33 @@ namespace DranoVio.Public
 					string strMsg=bll.SendMail(strEmail, strMailTitle, strMailBody, strMailFrom, strMailUsername, strMailPassword, strMailSmtp, "html");        
 	
 					myReader.Close();	
+
+					if(strMsg!="1")
+					{
+						Response.Write("<script>alert('邮件发送失败，请稍后再试！');history.back(-1);</script>");
+						return;
+					}
+					switch(strType)
+					{
+						case "person":
+							bllDB.UpdateData("Update [bst_Person_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
+							break;
+						case "company":
+							bllDB.UpdateData("Update [bst_Company_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
+							break;
+						case "train":
+							bllDB.UpdateData("Update [bst_Train_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
+							break;
+						case "campus":
+							bllDB.UpdateData("Update [bst_Campus_Account] Set Password='"+strMD5+"' Where Username='"+strUser+"' And Email='"+strEmail+"'");
+							break;				
+					}	
+					Response.Write("<script>alert('您已成功取回密码，请登录到您的邮箱获取新密码！');history.back(-1);</script>");	
 				}	
-				Response.Write("<script>alert('您已成功取回密码，请登录到您的邮箱获取新密码！');history.back(-1);</script>");	
+				else
+				{
+					Response.Write("<script>alert('邮件设置读取失败，请稍后再试！');history.back(-1);</script>");
+				}
 			}
 			else
 			{

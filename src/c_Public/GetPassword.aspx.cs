@@ -47,6 +47,7 @@ namespace DranoVio.c_Public
 				if(Bst_Data["WebState"].ToString()=="False")
 				{
 					Response.Write(Bst_Data["CloseInfo"].ToString());
+					Bst_Data.Close();
 					Response.End();
 				}
 				pub_WebName=Bst_Data["WebName"].ToString();
@@ -113,23 +114,6 @@ namespace DranoVio.c_Public
 			}
 			if(Bst_Database.ReaderFlag(sqlStr))
 			{
-				switch(UserType)
-				{
-					case "person":
-						Bst_Database.UpdateData("Update [bst_Person_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
-						break;
-					case "company":
-						Bst_Database.UpdateData("Update [bst_Company_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
-						break;
-					case "train":
-						Bst_Database.UpdateData("Update [bst_Train_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
-						break;
-					case "campus":
-						Bst_Database.UpdateData("Update [bst_Campus_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
-						break;
-					default:
-						break;
-				}
 				SqlDataReader Bst_Data=Bst_Systems.System_Parameter_Mail(Pid);
 				if(Bst_Data!=null)
 				{
@@ -151,8 +135,34 @@ namespace DranoVio.c_Public
 					MailBody=MailBody.Replace("Html_Password",TempPaawword);
 					string Result=Bst_Publcis.SendMail(Email,MailSubject,MailBody,MailFrom,MailUsername,MailPassword,MailSmtp,"html");
 					Bst_Data.Close();
+					if(Result!="1")
+					{
+						Response.Write("<script>alert('邮件发送失败，请稍后再试！');history.back(-1);</script>");
+						return;
+					}
+					switch(UserType)
+					{
+						case "person":
+							Bst_Database.UpdateData("Update [bst_Person_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
+							break;
+						case "company":
+							Bst_Database.UpdateData("Update [bst_Company_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
+							break;
+						case "train":
+							Bst_Database.UpdateData("Update [bst_Train_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
+							break;
+						case "campus":
+							Bst_Database.UpdateData("Update [bst_Campus_Account] Set Password='"+RePassword+"' Where Username='"+Username+"' And Email='"+Email+"'");
+							break;
+						default:
+							break;
+					}
+					Response.Write("<script>alert('您已成功取回密码，请登录到您的邮箱获取新密码！');history.back(-1);</script>");
 				}
-				Response.Write("<script>alert('您已成功取回密码，请登录到您的邮箱获取新密码！');history.back(-1);</script>");
+				else
+				{
+					Response.Write("<script>alert('邮件设置读取失败，请稍后再试！');history.back(-1);</script>");
+				}
 			}
 			else
 			{
