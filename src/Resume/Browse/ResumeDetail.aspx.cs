@@ -181,6 +181,17 @@ namespace DranoVio.Resume.Browse
 		}
 		
 		/// <summary>
+		/// Returns the homepage as an http(s) address; values without that prefix get "http://".
+		/// </summary>
+		private string Homepage_Href(string url)
+		{
+			string s = url.Trim();
+			if(s.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || s.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+				return s;
+			return "http://" + s;
+		}
+		
+		/// <summary>
 		/// Loads the résumé header row, applies the template colours, and enables and binds each
 		/// section per language according to its state flags.
 		/// </summary>
@@ -659,8 +670,8 @@ namespace DranoVio.Resume.Browse
 				if(Person_Homepage.Length>0)
 				{
 					lbl_HomePage.Text = lbl_HomePage.Text + "<tr><td width=14% style=PADDING-LEFT:5px>个人主页：</td>";
-					// The homepage is used as the link href after attribute encoding only.
-					lbl_HomePage.Text = lbl_HomePage.Text + "<td width=86%><a href=\""+HttpUtility.HtmlAttributeEncode(Person_Homepage) + "\" target=_blank>"+HttpUtility.HtmlEncode(Person_Homepage)+"</a></td>";
+					// The homepage is used as the link href as an http(s) address, after attribute encoding.
+					lbl_HomePage.Text = lbl_HomePage.Text + "<td width=86%><a href=\""+HttpUtility.HtmlAttributeEncode(Homepage_Href(Person_Homepage)) + "\" target=_blank>"+HttpUtility.HtmlEncode(Person_Homepage)+"</a></td>";
 					lbl_HomePage.Text = lbl_HomePage.Text + "</tr>";
 					lbl_HomePage.Text = lbl_HomePage.Text + "<tr><td colspan=2 height=1 bgcolor=#eaeaea></td></tr>";
 				}
@@ -1440,7 +1451,7 @@ namespace DranoVio.Resume.Browse
 				if(Person_Homepage.Length>0)
 				{
 					lbl_EnHomePage.Text = lbl_EnHomePage.Text + "<tr><td width=14% style=PADDING-LEFT:5px>Web Page:</td>";
-					lbl_EnHomePage.Text = lbl_EnHomePage.Text + "<td width=86%><a href=\""+HttpUtility.HtmlAttributeEncode(Person_Homepage) + "\" target=_blank>"+HttpUtility.HtmlEncode(Person_Homepage)+"</a></td>";
+					lbl_EnHomePage.Text = lbl_EnHomePage.Text + "<td width=86%><a href=\""+HttpUtility.HtmlAttributeEncode(Homepage_Href(Person_Homepage)) + "\" target=_blank>"+HttpUtility.HtmlEncode(Person_Homepage)+"</a></td>";
 					lbl_EnHomePage.Text = lbl_EnHomePage.Text + "</tr>";
 					lbl_EnHomePage.Text = lbl_EnHomePage.Text + "<tr><td colspan=2 height=1 bgcolor=#eaeaea></td></tr>";
 				}
