@@ -517,7 +517,7 @@ namespace DranoVio.Resume.Browse
                     lbl_Graduate.Text = HttpUtility.HtmlEncode(graduate.Replace("-", "年") + "月");
                 lbl_Polity.Text = bsPublics.Person_Polity(polity);
                 if (photoview == "1" && photofile.Length > 0)
-                    lbl_Photo.Text = "<img src=../../UpLoadfiles/Person/PhotoFile/" + photofile.ToString() + " width=100 height=120>";
+                    lbl_Photo.Text = "<img src=\"../../UpLoadfiles/Person/PhotoFile/" + HttpUtility.HtmlAttributeEncode(photofile.ToString()) + "\" width=100 height=120>";
                 else
                     lbl_Photo.Text = "<img src=../../UpLoadfiles/Default/PersonPhoto.gif width=100 height=120>";
 

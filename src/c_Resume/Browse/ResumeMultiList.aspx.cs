@@ -490,7 +490,7 @@ namespace DranoVio.c_Resume.Browse
                 Label7.Text = Cls_Systems.System_Degree_Read(pub_Degree, "1");
                 if (pub_GraduateDate.Length > 0) Label9.Text = pub_GraduateDate.Replace("-", "年") + "月";
                 Label8.Text = Cls_Publics.Person_Polity(pub_Polity);
-                if (pub_PhotoSign == "1" && pub_PhotoUrl.Length > 0) Label10.Text = "<img src=../../UpLoadfiles/Person/PhotoFile/" + pub_PhotoUrl.ToString() + " width=100 height=120>";
+                if (pub_PhotoSign == "1" && pub_PhotoUrl.Length > 0) Label10.Text = "<img src=\"../../UpLoadfiles/Person/PhotoFile/" + HttpUtility.HtmlAttributeEncode(pub_PhotoUrl.ToString()) + "\" width=100 height=120>";
                 else Label10.Text = "<img src=../../UpLoadfiles/Default/PersonPhoto.gif width=100 height=120>";
 
                 System.Web.UI.WebControls.Panel Pan_Show = (System.Web.UI.WebControls.Panel)e.Item.FindControl("pan_CnWish");
@@ -1121,7 +1121,7 @@ namespace DranoVio.c_Resume.Browse
                 Label7.Text = Cls_Systems.System_Degree_Read(pub_Degree, "2");
                 if (pub_GraduateDate.Length > 0) Label9.Text = pub_GraduateDate;
                 Label8.Text = Cls_Publics.Person_EnPolity(pub_Polity);
-                if (pub_PhotoSign == "1" && pub_PhotoUrl.Length > 0) Label10.Text = "<img src=../../UpLoadfiles/Person/PhotoFile/" + pub_PhotoUrl.ToString() + " width=100 height=120>";
+                if (pub_PhotoSign == "1" && pub_PhotoUrl.Length > 0) Label10.Text = "<img src=\"../../UpLoadfiles/Person/PhotoFile/" + HttpUtility.HtmlAttributeEncode(pub_PhotoUrl.ToString()) + "\" width=100 height=120>";
                 else Label10.Text = "<img src=../../UpLoadfiles/Default/PersonPhoto.gif width=100 height=120>";
 
                 System.Web.UI.WebControls.Panel Pan_Show = (System.Web.UI.WebControls.Panel)e.Item.FindControl("pan_EnWish");
