@@ -116,6 +116,14 @@ namespace DranoVio.Resume
             return "0";
         }
 
+        // 只允许站内地址 ---------------------------------------------------------
+        private bool IsLocalUrl(string p_Url)
+        {
+            if (string.IsNullOrEmpty(p_Url)) return false;
+            if (p_Url.StartsWith("//") || p_Url.StartsWith("/\\") || p_Url.StartsWith("\\")) return false;
+            return Uri.IsWellFormedUriString(p_Url, UriKind.Relative);
+        }
+
         // 选择简历作为默认简历 ---------------------------------------------------
         protected void btn_Submit_Click(object sender, EventArgs e)		//提交按钮事件
         {
@@ -134,7 +142,7 @@ namespace DranoVio.Resume
             sqlstr = "Update [bst_Person_Resume] Set DefaultSign=1 Where Perid=" + pub_Perid.ToString() + " And Resid=" + pub_Resid.ToString();
             ss_Data.UpdateData(sqlstr);
 
-            if (Request.Params["Prevurl"] != null)
+            if (Request.Params["Prevurl"] != null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
             {
                 Response.Redirect(Request.Params["Prevurl"].ToString());
             }
