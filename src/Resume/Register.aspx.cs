@@ -123,12 +123,14 @@ namespace DranoVio.Resume
 					if(pub_Username==sr["Username"].ToString())
 					{
 						Response.Write("<script>alert('该用户名已经被注册，请使用其他用户名！');history.back(-1);</script>");
+						sr.Close();
 						return;
 					}
 
 					if(pub_Email==sr["Email"].ToString())
 					{
 						Response.Write("<script>alert('该邮件地址已被其他用户使用，请使用其他邮件地址！');history.back(-1);</script>");
+						sr.Close();
 						return;
 					}
 				}

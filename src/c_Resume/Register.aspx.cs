@@ -131,11 +131,13 @@ namespace DranoVio.c_Resume
 				if (strUsername==reader["Username"].ToString())
 				{
 					Response.Write("<script>alert('该用户名已经被注册，请使用其他用户名！');history.back(-1);</script>");
+					reader.Close();
 					return;
 				}
 				else if (strEmail==reader["Email"].ToString())
 				{
 					Response.Write("<script>alert('该邮件地址已被其他用户使用，请使用其他邮件地址！');history.back(-1);</script>");
+					reader.Close();
 					return;
 				}
 				reader.Close();
