@@ -86,6 +86,7 @@ namespace DranoVio.Resume
 				if(rsSys["WebState"].ToString() == "False")
 				{
 					Response.Write(rsSys["CloseInfo"].ToString());
+					rsSys.Close();
 					Response.End();
 				}
 				pub_WebName = rsSys["WebName"].ToString();
@@ -236,6 +237,7 @@ namespace DranoVio.Resume
 					// Selected job ids are joined with a leading comma, which is then removed, so
 					// "1,2,3" is passed on. When nothing is selected, Param is empty.
 					if (rsPerson.Read()) strParam = strParam + "," + rsPerson["Jobid"].ToString();
+					rsPerson.Close();
 				}
 			}
 			if(strParam.Length > 0) strParam = strParam.Substring(1);
