@@ -227,6 +227,7 @@ namespace DranoVio.Resume
                     SqlDataReader dr = res.Person_Favorite_Read(Perid, Username, key.ToString());
 					if (dr.Read())
 						jobid_str = jobid_str + "," + dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if (jobid_str.Length > 0)
@@ -252,6 +253,7 @@ namespace DranoVio.Resume
                     SqlDataReader dr = res.Person_Favorite_Read(Perid, Username, key.ToString());
 					if (dr.Read())
 						jobid_str = jobid_str + "," + dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if (jobid_str.Length > 0)

@@ -241,6 +241,7 @@ namespace DranoVio.c_Resume
 					SqlDataReader dr = resData.Person_Favorite_Read(perid,username,mid.ToString());
 					if(dr.Read())
 						param = param+","+dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if(param.Length>0)
@@ -268,6 +269,7 @@ namespace DranoVio.c_Resume
 					SqlDataReader dr = resData.Person_Favorite_Read(perid,username,mid.ToString());
 					if(dr.Read())
 						param = param+","+dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if(param.Length>0)
