@@ -168,6 +168,7 @@ namespace DranoVio.Resume
                     SqlDataReader dr = res.Person_Interview_Read(Perid, Username, key.ToString());
 					if (dr.Read())
 						jobid_str = jobid_str + "," + dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if (jobid_str.Length > 0)

@@ -182,6 +182,7 @@ namespace DranoVio.c_Resume
 					SqlDataReader dr = resData.Person_Interview_Read(perid,username,mid.ToString());
 					if(dr.Read())
 						param = param+","+dr["Jobid"].ToString();
+					dr.Close();
 				}
 			}
 			if(param.Length>0)
