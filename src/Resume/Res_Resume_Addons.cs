@@ -192,6 +192,7 @@ namespace DranoVio.Resume
 					if (dr["Topic"].ToString()!=DBNull.Value.ToString())
 						ddl_Topic.SelectedValue = dr["Topic"].ToString() ;
 					txt_AddonsDesc.Text = dr["AddonsDesc"].ToString() ;
+					chk_State.Checked = (dr["State"].ToString()=="1" || dr["State"].ToString()=="True") ;
 					dr.Close() ;
 				}
 			}

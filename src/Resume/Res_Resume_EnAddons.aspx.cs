@@ -251,6 +251,7 @@ namespace DranoVio.Resume
 							if(M_Read["Topic"].ToString()!=System.DBNull.Value.ToString())
 								ddl_Topic.SelectedValue = M_Read["Topic"].ToString();
 							txt_AddonsDesc.Text = M_Read["AddonsDesc"].ToString();
+							chk_State.Checked = (M_Read["State"].ToString()=="1" || M_Read["State"].ToString()=="True");
 							// The reader is closed only when a row was found.
 							M_Read.Close();
 						}

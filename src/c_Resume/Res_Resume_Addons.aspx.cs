@@ -194,6 +194,7 @@ namespace DranoVio.c_Resume
 						ddl_Topic.SelectedValue = dr_List["Topic"].ToString();
 
 					txt_AddonsDesc.Text= dr_List["AddonsDesc"].ToString();
+					chk_State.Checked = (dr_List["State"].ToString()=="1" || dr_List["State"].ToString()=="True");
 
 					dr_List.Close();
 				}

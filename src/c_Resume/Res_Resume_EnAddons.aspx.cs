@@ -253,6 +253,7 @@ namespace DranoVio.c_Resume
                     if (dr["Topic"].ToString() != System.DBNull.Value.ToString())
                         ddl_Topic.SelectedValue = dr["Topic"].ToString();
                     txt_AddonsDesc.Text = dr["AddonsDesc"].ToString();
+                    chk_State.Checked = (dr["State"].ToString() == "1" || dr["State"].ToString() == "True");
                     dr.Close();
                 }
             }
