@@ -96,6 +96,7 @@ namespace DranoVio.c_Resume
 			  // Nothing else on the page runs.
 			  if(dr["WebState"].ToString()=="False") {
 			    Response.Write(dr["CloseInfo"].ToString());
+				dr.Close();
 				Response.End();			  
 			  }
 				
