@@ -248,6 +248,7 @@ namespace DranoVio.Resume
 					pan_Addons_List();
 				}
 			}
+			SysteEntity.Close();
 
 		}
 		#endregion

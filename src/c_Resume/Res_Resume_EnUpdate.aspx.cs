@@ -221,6 +221,7 @@ namespace DranoVio.c_Resume
                     Resume_MyReadAddons();
                 }
             }
+            State.Close();
         }
         //==============================简历基本信息资料====================================
         void Content_Read()
