@@ -82,6 +82,7 @@ namespace DranoVio.Resume
                     base.Response.Write(reader["CloseInfo"].ToString());
                     // A closed site writes its closing notice and stops here, so the page never
                     // binds its lists.
+                    reader.Close();
                     base.Response.End();
                 }
                 this.pub_WebName = reader["WebName"].ToString();
