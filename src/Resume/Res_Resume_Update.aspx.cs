@@ -285,6 +285,9 @@ namespace DranoVio.Resume
 				  AddonsListShow();
 			  }
 		  }
+
+			//调用完毕，释放资源
+			dr.Close();
 		}
 		#endregion
 
