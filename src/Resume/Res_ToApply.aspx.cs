@@ -871,8 +871,8 @@ namespace DranoVio.Resume
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_Polity}", myPub.Person_Polity(myReaderBasic["Polity"].ToString()));
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_Degree}", html_Degree);
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_Graduate}", html_Graduate);
-                                html_ResumeFlag = html_ResumeFlag.Replace("{html_HomePlace}", html_WorkPlace);
-                                html_ResumeFlag = html_ResumeFlag.Replace("{html_WorkPlace}", html_HomePlace);
+                                html_ResumeFlag = html_ResumeFlag.Replace("{html_HomePlace}", html_HomePlace);
+                                html_ResumeFlag = html_ResumeFlag.Replace("{html_WorkPlace}", html_WorkPlace);
 
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_Photo}", html_Photo);
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_CurrentTrade}", html_CurrentTrade);
@@ -1211,8 +1211,8 @@ namespace DranoVio.Resume
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_EnPolity}", myPub.Person_EnPolity(myReaderBasic["Polity"].ToString()));
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_EnDegree}", html_Degree);
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_EnGraduate}", html_Graduate);
-                                html_ResumeFlag = html_ResumeFlag.Replace("{html_EnHomePlace}", html_WorkPlace);
-                                html_ResumeFlag = html_ResumeFlag.Replace("{html_EnWorkPlace}", html_HomePlace);
+                                html_ResumeFlag = html_ResumeFlag.Replace("{html_EnHomePlace}", html_HomePlace);
+                                html_ResumeFlag = html_ResumeFlag.Replace("{html_EnWorkPlace}", html_WorkPlace);
 
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_EnPhoto}", html_Photo);
                                 html_ResumeFlag = html_ResumeFlag.Replace("{html_EnCurrentTrade}", html_CurrentTrade);

@@ -896,8 +896,8 @@ namespace DranoVio.c_Resume
 								vEmailTemplete = vEmailTemplete.Replace("{html_Polity}",bll_pub.Person_Polity(sdr["Polity"].ToString()));
 								vEmailTemplete = vEmailTemplete.Replace("{html_Degree}",vDegree );
 								vEmailTemplete = vEmailTemplete.Replace("{html_Graduate}",vGraduate);
-								vEmailTemplete = vEmailTemplete.Replace("{html_HomePlace}",vWorkPlace);
-								vEmailTemplete = vEmailTemplete.Replace("{html_WorkPlace}",vHomePlace );
+								vEmailTemplete = vEmailTemplete.Replace("{html_HomePlace}",vHomePlace);
+								vEmailTemplete = vEmailTemplete.Replace("{html_WorkPlace}",vWorkPlace );
 								vEmailTemplete = vEmailTemplete.Replace("{html_Photo}",vPhotoUrl);
 								vEmailTemplete = vEmailTemplete.Replace("{html_CurrentTrade}",vCurrentIndustry);
 								vEmailTemplete = vEmailTemplete.Replace("{html_CurrentJob}",bll_sys.System_JobType_Read(sdr["CurrentJobType"].ToString(),sdr["CurrentJob"].ToString(),"1"));
@@ -1296,8 +1296,8 @@ namespace DranoVio.c_Resume
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnPolity}",bll_pub.Person_EnPolity(sdr["Polity"].ToString()));
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnDegree}",vDegree );
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnGraduate}",vGraduate);
-								vEmailTemplete = vEmailTemplete.Replace("{html_EnHomePlace}",vWorkPlace);
-								vEmailTemplete = vEmailTemplete.Replace("{html_EnWorkPlace}",vHomePlace );
+								vEmailTemplete = vEmailTemplete.Replace("{html_EnHomePlace}",vHomePlace);
+								vEmailTemplete = vEmailTemplete.Replace("{html_EnWorkPlace}",vWorkPlace );
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnPhoto}",vPhotoUrl);
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnCurrentTrade}",vCurrentIndustry);
 								vEmailTemplete = vEmailTemplete.Replace("{html_EnCurrentJob}",bll_sys.System_JobType_Read(sdr["EnCurrentJobType"].ToString(),sdr["EnCurrentJob"].ToString(),"2"));
