@@ -259,10 +259,10 @@ namespace DranoVio.Resume
 				sSql="Select Mid,UpdateDate From [bst_Company_VideoAccept] Where Comid="+Comid+" And Jobid="+Jobidm+" And Perid="+Perid+" And Resid="+Resid.ToString();
 				System.Data.SqlClient.SqlDataReader	rSqlm = DB.ReaderRow(sSql);
 				if (rSqlm != null){
-					// A repeat application counts at most once in 24 hours after the last
+					// A repeat application refreshes the record at most once in 24 hours after the last
 					// UpdateDate.
 					if (Convert.ToDateTime(rSqlm["UpdateDate"].ToString()).AddHours(24) < System.DateTime.Now){
-						sSql="Update [bst_Company_ResumeAccept] Set ApplyClick=ApplyClick+1,UpdateDate=Getdate() Where Mid="+rSqlm["Mid"].ToString()+" And Perid="+Perid;
+						sSql="Update [bst_Company_VideoAccept] Set UpdateDate=Getdate() Where Mid="+rSqlm["Mid"].ToString()+" And Perid="+Perid;
 						DB.UpdateData(sSql);
 					}
 					rSqlm.Close();

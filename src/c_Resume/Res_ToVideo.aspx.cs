@@ -296,7 +296,7 @@ namespace DranoVio.c_Resume
                             //判断上次操作是否已超过24小时
                             if (System.Convert.ToDateTime(sdr["UpdateDate"].ToString()).AddHours(24) < System.DateTime.Now)
                             {
-                                strsql = "Update [bst_Company_ResumeAccept] Set ApplyClick=ApplyClick+1,UpdateDate=Getdate() Where Mid=" + sdr["Mid"].ToString() + " And Perid=" + Perid;
+                                strsql = "Update [bst_Company_VideoAccept] Set UpdateDate=Getdate() Where Mid=" + sdr["Mid"].ToString() + " And Perid=" + Perid;
                                 DBcon.UpdateData(strsql);
                             }
                             sdr.Close();
