@@ -104,13 +104,13 @@ namespace DranoVio.Resume
             }
             else
             {//检测
-                mySqlString = "Select VideoUrl From [bst_Person_Basic] Where Perid=" + Perid + " And Username='" + Username + "'";
+                mySqlString = "Select VideoUrl From [bst_Person_Basic] Where Perid=" + Perid + " And Username='" + Username.Replace("'", "''") + "'";
                 SqlDataReader dr = DBO.ReaderRow(mySqlString);
                 if (dr != null)
                 {
                     VideoState = dr["VideoUrl"].ToString();
+                    dr.Close();
                 }
-                dr.Close();
                 if (VideoState != "")
                 {
                     Response.Write("<script>alert('请先删除您的视频简历再重新录制！');history.back(-1);</script>");
@@ -140,7 +140,7 @@ namespace DranoVio.Resume
             SqlDataReader dr = DBO.ReaderRow(readSQL);
             if (dr != null)
                 readPath = dr["VideoRecordPath"].ToString() + @"streams\_definst_\" + Flvname;
-            dr.Close();
+            if (dr != null) dr.Close();
             //转移录制视频到UpLoadFiles/Person/VideoFile存放
             string savePath = Server.MapPath("../UploadFiles/Person/VideoFile/" + Flvname);
 

@@ -104,11 +104,13 @@ namespace DranoVio.c_Resume
 			else
 			{
 				SqlDataReader dr;
-				sqlStr="Select VideoUrl From [bst_Person_Basic] Where Perid="+Perid+" And Username='"+perUsername+"'";
+				sqlStr="Select VideoUrl From [bst_Person_Basic] Where Perid="+Perid+" And Username='"+perUsername.Replace("'","''")+"'";
 				dr=data.ReaderRow(sqlStr);
 				if (dr!=null)
+				{
 					VideoUrl=dr["VideoUrl"].ToString();
-				dr.Close();
+					dr.Close();
+				}
 				if (VideoUrl!="")
 					Response.Write("<script>alert('请先删除您的视频简历再重新录制！');history.back(-1);</script>");
 			}
@@ -124,7 +126,7 @@ namespace DranoVio.c_Resume
 			dr=data.ReaderRow(sqlStr);
 			if (dr!=null)
 				SourceFile=dr["VideoRecordPath"].ToString()+"streams\\_definst_\\"+Flvname;
-			dr.Close();
+			if (dr!=null) dr.Close();
 			string DestFile=Server.MapPath("../UploadFiles/Person/VideoFile/"+Flvname);
 			if (!File.Exists(SourceFile))
 				Response.Write("<script>alert('您的视频简历没有录制成功，请联系网站客服人员！');history.back(-1);</script>");
