@@ -156,7 +156,7 @@ namespace DranoVio.Resume
                     this.pan_UnVideo.Visible = true;
                 }
             }
-            rd.Close();
+            if (rd != null) rd.Close();
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace DranoVio.Resume
                     }
                 }
             }
-            dr.Close();
+            if (dr != null) dr.Close();
             //更新数据库
             mySqlString = "Update [bst_Person_Basic] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Perid='" + Perid.ToString() + "' And Username='" + Username.ToString() + "'";
             DBO.UpdateData(mySqlString);

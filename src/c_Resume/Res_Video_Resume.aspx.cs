@@ -151,7 +151,7 @@ namespace DranoVio.c_Resume
 					pan_UnVideo.Visible=true;
 				}
 			}
-			dr.Close();
+			if (dr!=null) dr.Close();
 		}
 
         protected void btn_DelPhoto_Click(object sender, System.EventArgs e)
@@ -217,7 +217,7 @@ namespace DranoVio.c_Resume
                 if (PhotoFile != null && System.IO.File.Exists(PhotoFile))
                     System.IO.File.Delete(PhotoFile);
             }
-            dr.Close();
+            if (dr != null) dr.Close();
             sqlStr = "Update [bst_Person_Basic] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Perid='" + Perid.ToString() + "' And Username='" + perUsername.ToString() + "'";
             data.UpdateData(sqlStr);
             
