@@ -455,7 +455,7 @@ namespace DranoVio.Resume
                         tplModlueColor = "#226995";
                         tplModlueFontColor = "#1F6087";
                     }
-                    m_DR1.Close();
+                    if (m_DR1 != null) m_DR1.Close();
 
 
                     // 读取简历模版
@@ -864,8 +864,8 @@ namespace DranoVio.Resume
                             myEltter = myEltter.Replace("{html_Polity}", bll_Pub.Person_Polity(DR["Polity"].ToString()));
                             myEltter = myEltter.Replace("{html_Degree}", DegreeName);
                             myEltter = myEltter.Replace("{html_Graduate}", strGraduate);
-                            myEltter = myEltter.Replace("{html_HomePlace}", strWorkPlace);
-                            myEltter = myEltter.Replace("{html_WorkPlace}", strHomePlace);
+                            myEltter = myEltter.Replace("{html_HomePlace}", strHomePlace);
+                            myEltter = myEltter.Replace("{html_WorkPlace}", strWorkPlace);
                             myEltter = myEltter.Replace("{html_Photo}", strPhoto);
                             myEltter = myEltter.Replace("{html_CurrentTrade}", strCurrentTrade);
                             myEltter = myEltter.Replace("{html_CurrentJob}", bll_Sys.System_JobType_Read(DR["CurrentJobType"].ToString(), DR["CurrentJob"].ToString(), "1"));
@@ -1248,8 +1248,8 @@ namespace DranoVio.Resume
                             myEltter = myEltter.Replace("{html_EnPolity}", bll_Pub.Person_EnPolity(DR["Polity"].ToString()));
                             myEltter = myEltter.Replace("{html_EnDegree}", DegreeName);
                             myEltter = myEltter.Replace("{html_EnGraduate}", strGraduate);
-                            myEltter = myEltter.Replace("{html_EnHomePlace}", strWorkPlace);
-                            myEltter = myEltter.Replace("{html_EnWorkPlace}", strHomePlace);
+                            myEltter = myEltter.Replace("{html_EnHomePlace}", strHomePlace);
+                            myEltter = myEltter.Replace("{html_EnWorkPlace}", strWorkPlace);
                             myEltter = myEltter.Replace("{html_EnPhoto}", strPhoto);
                             myEltter = myEltter.Replace("{html_EnCurrentTrade}", strEnCurrentTrade);
                             myEltter = myEltter.Replace("{html_EnCurrentJob}", bll_Sys.System_JobType_Read(DR["EnCurrentJobType"].ToString(), DR["EnCurrentJob"].ToString(), "2"));

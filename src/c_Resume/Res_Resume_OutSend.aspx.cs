@@ -703,8 +703,8 @@ namespace DranoVio.c_Resume
                         pub_Body = pub_Body.Replace("{html_Polity}", bll_public.Person_Polity(dr_resume["Polity"].ToString()));
                         pub_Body = pub_Body.Replace("{html_Degree}", pub_Degree);
                         pub_Body = pub_Body.Replace("{html_Graduate}", pub_Graduate);
-                        pub_Body = pub_Body.Replace("{html_HomePlace}", pub_WorkPlaceCn);
-                        pub_Body = pub_Body.Replace("{html_WorkPlace}", pub_HomePlaceCn);
+                        pub_Body = pub_Body.Replace("{html_HomePlace}", pub_HomePlaceCn);
+                        pub_Body = pub_Body.Replace("{html_WorkPlace}", pub_WorkPlaceCn);
                         pub_Body = pub_Body.Replace("{html_Photo}", pub_Photo);
                         pub_Body = pub_Body.Replace("{html_CurrentTrade}", pub_TradeCn);
                         pub_Body = pub_Body.Replace("{html_CurrentJob}", bll_system.System_JobType_Read(dr_resume["CurrentJobType"].ToString(), dr_resume["CurrentJob"].ToString(), "1"));
@@ -1082,8 +1082,8 @@ namespace DranoVio.c_Resume
                         pub_Body = pub_Body.Replace("{html_EnPolity}", bll_public.Person_EnPolity(dr_resume["Polity"].ToString()));
                         pub_Body = pub_Body.Replace("{html_EnDegree}", pub_Degree);
                         pub_Body = pub_Body.Replace("{html_EnGraduate}", pub_Graduate);
-                        pub_Body = pub_Body.Replace("{html_EnHomePlace}", pub_WorkPlaceCn);
-                        pub_Body = pub_Body.Replace("{html_EnWorkPlace}", pub_HomePlaceCn);
+                        pub_Body = pub_Body.Replace("{html_EnHomePlace}", pub_HomePlaceCn);
+                        pub_Body = pub_Body.Replace("{html_EnWorkPlace}", pub_WorkPlaceCn);
                         pub_Body = pub_Body.Replace("{html_EnPhoto}", pub_Photo);
                         pub_Body = pub_Body.Replace("{html_EnCurrentTrade}", pub_TradeCn);
                         pub_Body = pub_Body.Replace("{html_EnCurrentJob}", bll_system.System_JobType_Read(dr_resume["EnCurrentJobType"].ToString(), dr_resume["EnCurrentJob"].ToString(), "2"));
