@@ -76,12 +76,11 @@ namespace DranoVio.Train.Browse
                 if (TorvevoDataRead["WebState"].ToString() == "False")
                 {
                     Response.Write(TorvevoDataRead["CloseInfo"].ToString());
+                    TorvevoDataRead.Close();
                     Response.End();
                 }
                 this.pub_WebName = TorvevoDataRead["WebName"].ToString();
                 this.pub_WebDomain = TorvevoDataRead["WebDomain"].ToString();
-                // The reader is closed only on this path; Response.End above leaves the page
-                // before reaching it.
                 TorvevoDataRead.Close();
             }
         }
@@ -136,10 +135,14 @@ namespace DranoVio.Train.Browse
                     intPageNo = 1;
             else
                 intPageNo = 1;
+            if (intPageNo > TorvevoDataPage.PageCount)
+                intPageNo = TorvevoDataPage.PageCount;
+            if (intPageNo < 1)
+                intPageNo = 1;
             TorvevoDataPage.CurrentPageIndex = intPageNo - 1;
 
             lbl_Page.Text = "课件：" + TorvevoDataView.Count.ToString() + " 条，共 " + TorvevoDataPage.PageCount.ToString() + " 页";
-            // The page number is shown as typed in PageNo, not taken from PagedDataSource.
+            // The page number is shown from PageNo kept within the page range, not taken from PagedDataSource.
             lbl_CutPage.Text = "<<b>" + intPageNo.ToString() + "</b>>";
 
             // Links are only set when there is somewhere to go; otherwise NavigateUrl stays empty

@@ -129,6 +129,8 @@ namespace DranoVio.c_Train.Browse
 					CurPage = (Request.Params["PageNo"].ToString()!="" && bjpub.IsNumeric(Request.Params["PageNo"].ToString()))?System.Convert.ToInt32(Request.Params["PageNo"].ToString()):1;
 				else
 					CurPage=1;
+				if (CurPage>pds.PageCount) CurPage=pds.PageCount;
+				if (CurPage<1) CurPage=1;
 				pds.CurrentPageIndex = CurPage-1;
 
 				//页数信息
