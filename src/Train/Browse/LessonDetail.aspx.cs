@@ -161,28 +161,28 @@ namespace DranoVio.Train.Browse
                 {
                     // Line breaks become <br> and spaces become &nbsp;, so the text keeps its
                     // layout inside the Label.
-                    strObjects = strObjects.Replace("\n", "<br>");
+                    strObjects = Server.HtmlEncode(strObjects).Replace("\n", "<br>");
                     strObjects = strObjects.Replace(" ", "&nbsp;");
                     lbl_Objects.Text = strObjects;
                 }
 
                 if (strCause != System.DBNull.Value.ToString() && strCause != "")
                 {
-                    strCause = strCause.Replace("\n", "<br>");
+                    strCause = Server.HtmlEncode(strCause).Replace("\n", "<br>");
                     strCause = strCause.Replace(" ", "&nbsp;");
                     lbl_Cause.Text = strCause;
                 }
 
                 if (strContent != System.DBNull.Value.ToString() && strContent != "")
                 {
-                    strContent = strContent.Replace("\n", "<br>");
+                    strContent = Server.HtmlEncode(strContent).Replace("\n", "<br>");
                     strContent = strContent.Replace(" ", "&nbsp;");
                     lbl_Content.Text = strContent;
                 }
 
                 if (strMemo != System.DBNull.Value.ToString() && strMemo != "")
                 {
-                    strMemo = strMemo.Replace("\n", "<br>");
+                    strMemo = Server.HtmlEncode(strMemo).Replace("\n", "<br>");
                     strMemo = strMemo.Replace(" ", "&nbsp;");
                     lbl_Memo.Text = strMemo;
                 }
