@@ -155,6 +155,11 @@ namespace DranoVio.Train.Browse
 			else
 				CurrentPage =1;
 
+			if (CurrentPage > tempPage.PageCount)
+				CurrentPage = tempPage.PageCount;
+			if (CurrentPage < 1)
+				CurrentPage = 1;
+
 			// PageNo in the URL counts from 1, while CurrentPageIndex counts from 0.
 			tempPage.CurrentPageIndex = CurrentPage-1; 
 

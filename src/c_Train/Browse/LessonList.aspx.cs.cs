@@ -127,6 +127,8 @@ namespace DranoVio.c_Train.Browse
 			else pubPageNo=1;
 			// PageNo is 1-based in the URL and CurrentPageIndex is 0-based; PageNo=3 gives index
 			// 2, which covers rows 41 to 60.
+			if (pubPageNo>dv_Opt.PageCount) pubPageNo=dv_Opt.PageCount;
+			if (pubPageNo<1) pubPageNo=1;
 			dv_Opt.CurrentPageIndex=pubPageNo-1;
 			lbl_Page.Text="课程："+dv_Pro.Count.ToString()+" 条，共 "+dv_Opt.PageCount.ToString() + " 页";
 			// Renders the current page number as <3> in bold, for example.
