@@ -74,6 +74,7 @@ namespace DranoVio.Train.Browse
                 if (SysDr["WebState"].ToString() == "False")
                 {
                     Response.Write(SysDr["CloseInfo"].ToString());
+                    SysDr.Close();
                     Response.End();
                 }
 

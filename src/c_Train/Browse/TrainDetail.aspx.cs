@@ -72,6 +72,7 @@ namespace DranoVio.c_Train.Browse
                 if (rdm["WebState"].ToString() == "False")
                 {
                     Response.Write(rdm["CloseInfo"].ToString());
+                    rdm.Close();
                     Response.End();
                 }
 
