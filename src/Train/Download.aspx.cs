@@ -66,17 +66,23 @@ namespace DranoVio.Train
             SqlDataReader SysDr = Sys.System_Parameter_Title(Subid);
             if (SysDr != null)
             {
-                // When the site is closed, Response.End stops the request here and the rest of
-                // Page_Load never runs.
-                if (SysDr["WebState"].ToString() == "False")
+                try
                 {
-                    Response.Write(SysDr["CloseInfo"].ToString());
-                    Response.End();
-                }
+                    // When the site is closed, Response.End stops the request here and the rest of
+                    // Page_Load never runs.
+                    if (SysDr["WebState"].ToString() == "False")
+                    {
+                        Response.Write(SysDr["CloseInfo"].ToString());
+                        Response.End();
+                    }
 
-                pub_WebName = SysDr["WebName"].ToString();
-                pub_WebDomain = SysDr["WebDomain"].ToString();
-                SysDr.Close();
+                    pub_WebName = SysDr["WebName"].ToString();
+                    pub_WebDomain = SysDr["WebDomain"].ToString();
+                }
+                finally
+                {
+                    SysDr.Close();
+                }
             }
         }
         #endregion

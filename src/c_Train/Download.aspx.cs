@@ -67,6 +67,7 @@ namespace DranoVio.c_Train
                 if (rdm["WebState"].ToString() == "False")
                 {
                     Response.Write(rdm["CloseInfo"].ToString());
+                    rdm.Close();
                     Response.End();
                 }
 
