@@ -75,15 +75,21 @@ namespace DranoVio.Train
             SqlDataReader SysDr = Sys.System_Parameter_Title(Subid);
             if (SysDr != null)
             {
-                if (SysDr["WebState"].ToString() == "False")
+                try
                 {
-                    Response.Write(SysDr["CloseInfo"].ToString());
-                    Response.End();
-                }
+                    if (SysDr["WebState"].ToString() == "False")
+                    {
+                        Response.Write(SysDr["CloseInfo"].ToString());
+                        Response.End();
+                    }
 
-                pub_WebName = SysDr["WebName"].ToString();
-                pub_WebDomain = SysDr["WebDomain"].ToString();
-                SysDr.Close();
+                    pub_WebName = SysDr["WebName"].ToString();
+                    pub_WebDomain = SysDr["WebDomain"].ToString();
+                }
+                finally
+                {
+                    SysDr.Close();
+                }
             }
         }
         #endregion

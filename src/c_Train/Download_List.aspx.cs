@@ -74,6 +74,7 @@ namespace DranoVio.c_Train
                 if (rdm["WebState"].ToString() == "False")
                 {
                     Response.Write(rdm["CloseInfo"].ToString());
+                    rdm.Close();
                     Response.End();
                 }
 
