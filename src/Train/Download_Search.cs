@@ -87,6 +87,7 @@ namespace DranoVio.Train
 				if (Reader["WebState"].ToString()=="False")
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					// Response.End stops the page, so the name fields and the lists are never
 					// filled for a closed site.
 					Response.End();

@@ -86,6 +86,7 @@ namespace DranoVio.c_Train
                     // When WebState reads "False", the closing message is written and Response.End
                     // stops the request, so no list below is loaded.
                     Response.Write(pub_Reader["CloseInfo"].ToString());
+                    pub_Reader.Close();
                     Response.End();
                 }
 
@@ -93,8 +94,6 @@ namespace DranoVio.c_Train
                 pub_WebName = pub_Reader["WebName"].ToString();
                 pub_WebDomain = pub_Reader["WebDomain"].ToString();
 
-                // The reader is closed only on the normal path. Response.End above leaves this
-                // method without reaching the close.
                 pub_Reader.Close();
             }
         }

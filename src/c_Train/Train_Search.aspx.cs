@@ -59,10 +59,11 @@ namespace DranoVio.c_Train
 			if(reader != null)
 			{
 				// When the site is marked closed, only its CloseInfo text is sent and the request
-				// ends. The reader is not closed on that path.
+				// ends.
 				if(reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName    = reader["WebName"].ToString();
