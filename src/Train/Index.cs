@@ -79,6 +79,7 @@ namespace DranoVio.Train
 				if (Reader["WebState"].ToString()=="False")
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 

@@ -99,6 +99,7 @@ namespace DranoVio.c_Train
                 if (pub_Reader["WebState"].ToString() == "False")
                 {
                     Response.Write(pub_Reader["CloseInfo"].ToString());
+                    pub_Reader.Close();
                     // Response.End stops the request when the site is switched off, so none of the
                     // nine lists below is loaded.
                     Response.End();
