@@ -82,6 +82,7 @@ namespace DranoVio.Train
 					// Writes the closing notice and ends the response, so no list below is
 					// queried.
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 

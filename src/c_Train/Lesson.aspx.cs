@@ -92,6 +92,7 @@ namespace DranoVio.c_Train
                     Response.Write(pub_Reader["CloseInfo"].ToString());
                     // A closed site ends the response here, so none of the lesson lists is
                     // queried.
+                    pub_Reader.Close();
                     Response.End();
                 }
 
