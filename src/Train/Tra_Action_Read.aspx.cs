@@ -157,6 +157,7 @@ namespace DranoVio.Train
 				//留言信息处理
 				if (Memo != DBNull.Value.ToString() && Memo != "")
 				{
+					Memo = HttpUtility.HtmlEncode(Memo);
 					Memo = Memo.Replace("\n", "<br>");
 					Memo = Memo.Replace(" ", "&nbsp;");
 					

@@ -140,7 +140,7 @@ namespace DranoVio.c_Train
 				
 				if(Memo != System.DBNull.Value.ToString() && Memo !="")
 				{
-					Memo				= Memo.Replace("\n","<br>");
+					Memo				= HttpUtility.HtmlEncode(Memo).Replace("\n","<br>");
 					Memo				= Memo.Replace(" ","&nbsp;");
 					lbl_Memo.Text		= Memo;
 				}
