@@ -77,16 +77,20 @@ namespace DranoVio.Train
 
 			if(dr!=null)
 			{
-
-				if(dr["WebState"].ToString() == "False")
+				try
 				{
-					Response.Write(dr["CloseInfo"].ToString());
-					Response.End();
+					if(dr["WebState"].ToString() == "False")
+					{
+						Response.Write(dr["CloseInfo"].ToString());
+						Response.End();
+					}
+					pub_WebName		= dr["WebName"].ToString();
+					pub_WebDomain	= dr["WebDomain"].ToString();
 				}
-				pub_WebName		= dr["WebName"].ToString();
-				pub_WebDomain	= dr["WebDomain"].ToString();
-
-				dr.Close();
+				finally
+				{
+					dr.Close();
+				}
 			}
 		}
 
