@@ -169,8 +169,8 @@ namespace DranoVio.Train
 			if(reader!=null)
 			{
 				url=reader["VideoPhotoUrl"].ToString();
-				if(url!=System.DBNull.Value.ToString() && url!="" && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+url)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+url));
+				if(url!=System.DBNull.Value.ToString() && url!="" && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(url))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(url)));
 				reader.Close();
 			}
 			strSql="Update [bst_Train_Account] Set VideoPhotoUrl='' Where Traid='"+SqlEscape(traId)+"' And Username='"+SqlEscape(traUsername)+"'";
@@ -209,10 +209,10 @@ namespace DranoVio.Train
 			{
 				strUrl=reader["VideoUrl"].ToString();
 				strPhotoUrl=reader["VideoPhotoUrl"].ToString();
-				if(strUrl.Length>0 && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+strUrl)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+strUrl));
-				if(strPhotoUrl.Length>0 && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strPhotoUrl)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strPhotoUrl));
+				if(strUrl.Length>0 && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+Path.GetFileName(strUrl))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+Path.GetFileName(strUrl)));
+				if(strPhotoUrl.Length>0 && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strPhotoUrl))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strPhotoUrl)));
 			}
 			if(reader!=null)
 				reader.Close();

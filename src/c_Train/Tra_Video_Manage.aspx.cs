@@ -180,8 +180,8 @@ namespace DranoVio.c_Train
 			{
 				strVideoPhtoUrl     =readrow["VideoPhotoUrl"].ToString();
 
-				if (strVideoPhtoUrl!=DBNull.Value.ToString() && strVideoPhtoUrl!="" && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strVideoPhtoUrl)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strVideoPhtoUrl));
+				if (strVideoPhtoUrl!=DBNull.Value.ToString() && strVideoPhtoUrl!="" && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strVideoPhtoUrl))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strVideoPhtoUrl)));
 				readrow.Close();
 			}
 
@@ -233,10 +233,10 @@ namespace DranoVio.c_Train
 			{
 				strVideoUrl     =readrow["VideoUrl"].ToString();
 				strVideoPhotoUrl=readrow["VideoPhotoUrl"].ToString();
-				if (strVideoUrl.Length>0  && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+strVideoUrl)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+strVideoUrl));
-				if (strVideoPhotoUrl.Length>0  && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strVideoPhotoUrl)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+strVideoPhotoUrl));
+				if (strVideoUrl.Length>0  && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+Path.GetFileName(strVideoUrl))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/"+Path.GetFileName(strVideoUrl)));
+				if (strVideoPhotoUrl.Length>0  && File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strVideoPhotoUrl))))
+					File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/"+Path.GetFileName(strVideoPhotoUrl)));
 			}
 			readrow.Close();
 
