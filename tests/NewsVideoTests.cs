@@ -124,6 +124,18 @@ public partial class NewsVideoTests
             await b.Follow($@"{area}/Index\.aspx$");
             Assert.Contains(title + "正文", Text(await b.Follow($@"{C(host)}Info/{channel}_Detail\.aspx\?Newid={nid}$")));
         }
+
+        // a keyword with '+' keeps its search on the next page (setup: 21 passed headhunt news that hold it)
+        var key = "C++" + Unique("k");
+        for (int i = 0; i < 21; i++)
+            Db.Rows("Insert Into bst_Information_Base (Subid, Typeid, TypeSubid, Title, Content, Flag) Values (@s, 1005, 1046, @t, @t, 1)", ("@s", Subid(host)), ("@t", "高级" + key + "工程师"));
+        var h = await Open(host);
+        await h.Follow(@"Info/Employment\.aspx$");
+        await h.Follow(@"(^|/)Headhunt\.aspx$");
+        Assert.Contains("共<font color=#ff0000>21</font>条", await Search(h, "btn_Search", new() { ["Key"] = key }));
+        var next = await h.Follow("^Next$");
+        Assert.Contains("共<font color=#ff0000>21</font>条", next);
+        Assert.Contains("当前第<font color=#ff0000>2</font>页", next);
     }
 
     [Fact]
