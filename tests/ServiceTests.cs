@@ -82,6 +82,12 @@ public class ServiceTests
         var adv = $"JobType=1001&WishWorkPlace=1001&Trade=0&JobProperty=0&Degree=5&WorkYears=0&Sex=1&MinAge=0&MaxAge=0&WorkPlace=1001&PublishDate=0&EnResume=0&Key={tag}";
         Assert.Contains(city.Name, await b.Get(Search(b.Html, "Com_Search_Advance.aspx", adv)));
         Assert.DoesNotContain(city.Name, await b.Get("Com_Search_Advance.aspx?" + adv.Replace("Sex=1", "Sex=2")));
+        var plus = tag + "+C";   // 31 resumes for a key with a plus: the next page searches the same key
+        for (var i = 0; i < 31; i++) Resume(s.Subid, plus);
+        await b.Get("Com_Search_Advance.aspx?" + adv.Replace("Key=" + tag, "Key=" + Uri.EscapeDataString(plus)));
+        Assert.Contains("第31-31条", Text(await b.Follow("^HeadNext$")));
+        await b.Get("Com_Search_Quick.aspx?JobType=1001-1101&WorkPlace=1001-1101&Trade=1&PublishDate=0&Key=" + Uri.EscapeDataString(plus));
+        Assert.Contains("第31-31条", Text(await b.Follow("^HeadNext$")));
         b.Html = html;
         foreach (var r in s.Subid == 0 ? new[] { main, city } : [city, city2])   // two rows, each opens its resume
         {
@@ -150,6 +156,13 @@ public class ServiceTests
         Assert.Equal(new object[] { (sbyte)1, (sbyte)1, "支付成功，升级成功，服务项目：VIP会员，支付金额：5000.00元" }, row);
         Assert.Equal(new object[] { 2, 100, 2000 }, Db.Rows("Select UserLevel,JobNum,ResumeNum From bst_Company_Account Where Comid=@c", ("@c", comid)).Single());
         Assert.Contains("发布视频招聘", Text(await b.Get(s.Com + "Com_Service.aspx")));
+        var oid = Db.Scalar("Select v_oid From bst_Company_ServicePay Where Comid=@c", ("@c", comid));
+        var key = Db.Scalar("Select Paykey From bst_System_Parameter Where Subid=@s", ("@s", s.Subid));
+        Db.Rows("Update bst_Company_Account Set JobNum=99 Where Comid=@c", ("@c", comid));   // one job published since
+        b.Html = $"<form action=\"{s.Com}Com_Service_Receive.aspx\"><input type=hidden name=v_oid value={oid}><input type=hidden name=v_pstatus value=20>" +
+            $"<input type=hidden name=v_amount value=5000.00><input type=hidden name=v_moneytype value=CNY><input type=hidden name=v_md5str value={Md5($"{oid}205000.00CNY{key}")}></form>";
+        Assert.Contains("支付成功", Text(await b.Post(null)));   // the gateway's answer posted again (a reload): no second upgrade
+        Assert.Equal(99, Db.Scalar("Select JobNum From bst_Company_Account Where Comid=@c", ("@c", comid)));
     }
 
     [Fact]
