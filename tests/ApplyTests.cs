@@ -66,6 +66,7 @@ public class ApplyTests
     {
         var (b, perid, resid, user) = await Person(s);
         var (comid, email, jobs, names) = Company(s);
+        Db.Rows("Update bst_Person_Basic Set HomePlaceArea=1001,HomePlaceCity=1101,WorkPlaceArea=1002,WorkPlaceCity=1201 Where Perid=@p", ("@p", perid));
         await OpenJob(b, user, names[1]);
         await b.Follow("申请该职位");
         Assert.Contains("请选择职位", await b.Post("btn_Apply"));
@@ -75,6 +76,8 @@ public class ApplyTests
         var mail = MailTo(email);
         Assert.Contains("收到应聘简历", mail);
         Assert.Contains("我的求职信", mail);
+        Assert.Contains(">HomePlace</td><td>北京", mail);  // home and work place each in its own row
+        Assert.Contains(">WorkPlace</td><td>上海", mail);
         Assert.Contains("已收到", MailTo(user + "@example.com"));  // the job's automatic reply to the applicant
         // a second application within 24 hours is not counted again
         await OpenJob(b, user, names[1]);
@@ -173,7 +176,8 @@ public class ApplyTests
     [Theory, MemberData(nameof(Sites))]
     public async Task Resume_is_sent_out_by_mail(Site s)
     {
-        var (b, _, resid, user) = await Person(s);
+        var (b, perid, resid, user) = await Person(s);
+        Db.Rows("Update bst_Person_Basic Set HomePlaceArea=1001,HomePlaceCity=1101,WorkPlaceArea=1002,WorkPlaceCity=1201 Where Perid=@p", ("@p", perid));
         var to = Unique("hr") + "@example.org";
         // an unfinished resume cannot be chosen
         Db.Rows("Update bst_Person_Resume Set StateBasic=0 Where Resid=@r", ("@r", resid));
@@ -187,6 +191,8 @@ public class ApplyTests
         var mail = MailTo(to);
         Assert.Contains("简历" + user, mail);
         Assert.Contains("您好", mail);
+        Assert.Contains(">HomePlace</td><td>北京", mail);  // home and work place each in its own row
+        Assert.Contains(">WorkPlace</td><td>上海", mail);
     }
 
     [Theory, MemberData(nameof(Sites))]
