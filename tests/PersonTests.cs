@@ -284,6 +284,13 @@ public class PersonTests
         Assert.Equal(new object[] { 2013, 12 }, Db.Rows("Select ObtainYear, ObtainMonth From bst_Person_Certificate Where Resid=@r", ("@r", resid))
             .Single().Select(Convert.ToInt32).Cast<object>().ToArray());
 
+        await Section("附加信息");  // editing an item keeps its shown/hidden flag
+        await b.Post("btn_Submit", new() { ["txt_AddonsDesc"] = "爱好", ["chk_State"] = "on" });
+        await b.Follow("修改");
+        await b.Post("btn_Update", new() { ["txt_AddonsDesc"] = "爱好读书" });
+        Assert.Equal(new object[] { "爱好读书", 1 }, Db.Rows("Select AddonsDesc, State From bst_Person_Addons Where Resid=@r", ("@r", resid))
+            .Single().Select(v => v is string ? v : Convert.ToInt32(v)).ToArray());
+
         object? One(string sql) => Db.Scalar(sql, ("@r", resid));
         Assert.Equal(2L, One("Select Count(*) From bst_Person_Educate Where Resid=@r And SchoolName In ('复旦大学','清华大学','北京大学')"));
         Assert.Equal(1L, One("Select Count(*) From bst_Person_Educate Where Resid=@r And SchoolName='复旦大学'"));
