@@ -268,6 +268,7 @@ public class PersonTests
             await b.Post("btn_Submit", new() { ["txt_CompanyName"] = company, ["txt_JobName"] = "程序员", ["ddl_wBeginYear"] = "2012", ["ddl_wEndYear"] = "2015" });
         await b.Follow("修改");
         await b.Post("btn_Update", new() { ["txt_JobName"] = "架构师" });
+        Db.Rows("Update bst_Person_Work Set CompanyProperty=0 Where Resid=@r And CompanyName='乙公司'", ("@r", resid));   // a work without company type
 
         await Section("项目经验");
         var item = new Dictionary<string, string> { ["txt_ItemName"] = "系统A", ["txt_ItemDesc"] = "描述", ["txt_BurdenDesc"] = "负责",
@@ -298,6 +299,7 @@ public class PersonTests
         Assert.Equal(1L, One("Select Count(*) From bst_Person_Work Where Resid=@r And JobName='架构师'"));
         var html = HttpUtility.HtmlDecode(await b.Get("/Html/Resume/" + resid + ".html"));
         foreach (var text in new[] { "复旦大学", "架构师", "系统B" }) Assert.Contains(text, html);
+        Assert.Single(Regex.Matches(html, "国有企业"));   // the company type of 甲公司 only, not carried to 乙公司
     }
 
     [Theory, InlineData(false), InlineData(true)]

@@ -49,6 +49,7 @@ public class StaticTests
     public async Task K1_job_and_company_pages_show_contacts_jobs_and_visits_in_both_templates(Site s)
     {
         var (comid, user, jobs) = Company(s);
+        Db.Rows("Update bst_Company_Account Set VideoFlag=1,VideoUrl='v1.flv',VideoState=1,VideoDate=Now(),VideoDays=30 Where Comid=@c", ("@c", comid));   // an open company video
         var c = new Browser(s.Host);
         await CompanyMenu(c, user, "Com_Account_Basic.aspx");
         Assert.Contains("保存成功", await c.Post("btn_Submit"));   // saving writes the company's and its jobs' pages
@@ -77,6 +78,7 @@ public class StaticTests
             Assert.Equal(visits + 1, Count("Select VisitNum From bst_Company_Job Where JobName=@n", ("@n", jobs[0])));
             await p.Follow($"Company/{comid}\\.html");   // the company's page: its jobs, newest jobs, contact
             Assert.Contains(template == "2" ? "Company_JobList2.aspx" : "Company_JobList.aspx", p.Html);
+            Assert.Equal(2, Regex.Matches(p.Html, "FlashVars[ =](value=)?'vcastr_file=../UploadFiles/Company/VideoFile/v1.flv&").Count);   // the player's object and embed both name the video
             page = await Parts(p);
             Assert.Equal(2, Regex.Matches(page, jobs[1]).Count);
             Assert.Contains("联系电话：010-5550123", page);
