@@ -112,7 +112,7 @@ namespace DranoVio.Campus
 					else 
 						Session["camTerm"] = "0";
 					//转向页地址
-					if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
+					if(Request.Params["Prevurl"]!=null && Publics.IsLocalUrl(Request.Params["Prevurl"].ToString()))
 						PrevUrl = Request.Params["Prevurl"].ToString();
 					else
 						PrevUrl="UserCenter.aspx";
@@ -132,15 +132,6 @@ namespace DranoVio.Campus
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 				dr.Close();
 			}
-		}
-
-		private static bool IsLocalUrl(string url)
-		{
-			Uri uri;
-			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-				return false;
-			return Uri.TryCreate(u, UriKind.Relative, out uri);
 		}
 		#endregion
 	}

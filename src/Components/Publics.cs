@@ -218,6 +218,35 @@ namespace DranoVio.Components
             return true;
         }
 
+        /// <summary>
+        /// Whether a back address (Prevurl) stays on this site: relative, not //host or \host.
+        /// Tabs and line breaks, which browsers drop, are removed before the check.
+        /// </summary>
+        public static bool IsLocalUrl(string url)
+        {
+            Uri uri;
+            string u = url.Trim().Replace("\t", "").Replace("\r", "").Replace("\n", "");
+            if (u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+                return false;
+            return Uri.TryCreate(u, UriKind.Relative, out uri);
+        }
+
+        /// <summary>
+        /// A form or field name as a script identifier: letters, digits and _ kept, anything else as \uXXXX.
+        /// </summary>
+        public static string JsEncode(string value)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in value)
+            {
+                if (char.IsLetterOrDigit(c) || c == '_')
+                    sb.Append(c);
+                else
+                    sb.Append("\\u" + ((int)c).ToString("x4"));
+            }
+            return sb.ToString();
+        }
+
         public bool IdCode_Validator(string Param, string BirthString, int Sign)
         {
             if (Param.Length.ToString() == "15")

@@ -341,28 +341,15 @@ namespace DranoVio.Public
                 //执行Javascript
                 if (PubImageName.Length > 0)
                 {
-                    Response.Write("<script>window.opener.document." + JsEncode(PubFormName) + "." + JsEncode(PubImageName) + ".src='" + UpFilePath + UpFileNewName + "'</script>");
+                    Response.Write("<script>window.opener.document." + DranoVio.Components.Publics.JsEncode(PubFormName) + "." + DranoVio.Components.Publics.JsEncode(PubImageName) + ".src='" + UpFilePath + UpFileNewName + "'</script>");
                 }
-                Response.Write("<script>window.opener.document." + JsEncode(PubFormName) + "." + JsEncode(PubEditName) + ".value='" + UpFileNewName + "'</script>");
+                Response.Write("<script>window.opener.document." + DranoVio.Components.Publics.JsEncode(PubFormName) + "." + DranoVio.Components.Publics.JsEncode(PubEditName) + ".value='" + UpFileNewName + "'</script>");
                 Response.Write("<script>window.alert('文件上传成功！');window.close();</script>");
             }
             else
             {
                 lbl_Error.Text = "上传失败！请选择文件";
             }
-        }
-
-        private static string JsEncode(string value)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in value)
-            {
-                if (char.IsLetterOrDigit(c) || c == '_')
-                    sb.Append(c);
-                else
-                    sb.Append("\\u" + ((int)c).ToString("x4"));
-            }
-            return sb.ToString();
         }
     }
 }

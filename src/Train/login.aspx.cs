@@ -97,7 +97,7 @@ namespace DranoVio.Train {
 					}
 					
 					//取直接跳转路径
-					if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString())) {
+					if(Request.Params["Prevurl"]!=null && DranoVio.Components.Publics.IsLocalUrl(Request.Params["Prevurl"].ToString())) {
 						RedirectUrl		= Request.Params["Prevurl"].ToString();
 					}else {
 						RedirectUrl		= "UserCenter.aspx";
@@ -115,13 +115,5 @@ namespace DranoVio.Train {
 
 
 
-		private static bool IsLocalUrl(string url)
-		{
-			Uri uri;
-			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-				return false;
-			return Uri.TryCreate(u, UriKind.Relative, out uri);
-		}
 	}
 }

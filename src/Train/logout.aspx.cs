@@ -36,22 +36,13 @@ namespace DranoVio.Train {
 
 				//跳转URL
 				string RedirectUrl;
-				if(Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString())) {
+				if(Request.Params["Prevurl"]!=null && DranoVio.Components.Publics.IsLocalUrl(Request.Params["Prevurl"].ToString())) {
 					RedirectUrl		= Request.Params["Prevurl"].ToString();
 				}else {
 					RedirectUrl		= "../Train/";
 				}
 				Response.Redirect(RedirectUrl);
 			}
-		}
-
-		private static bool IsLocalUrl(string url)
-		{
-			Uri uri;
-			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-				return false;
-			return Uri.TryCreate(u, UriKind.Relative, out uri);
 		}
 	}
 }

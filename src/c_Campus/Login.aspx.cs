@@ -113,7 +113,7 @@ namespace DranoVio.c_Campus
 						Session["camTerm"] = "0";
 
 					string PrevUrl;
-					if (Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
+					if (Request.Params["Prevurl"]!=null && Publics.IsLocalUrl(Request.Params["Prevurl"].ToString()))
 						PrevUrl = Request.Params["Prevurl"].ToString();
 					else
 						PrevUrl = "UserCenter.aspx";
@@ -131,15 +131,6 @@ namespace DranoVio.c_Campus
 			{
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
-		}
-
-		private static bool IsLocalUrl(string url)
-		{
-			Uri uri;
-			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-				return false;
-			return Uri.TryCreate(u, UriKind.Relative, out uri);
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace DranoVio.c_Campus
 				Session["camUsername"] = null;
 
 				string PrevUrl;
-				if (Request.Params["Prevurl"]!=null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
+				if (Request.Params["Prevurl"]!=null && DranoVio.Components.Publics.IsLocalUrl(Request.Params["Prevurl"].ToString()))
 					PrevUrl = Request.Params["Prevurl"].ToString();
 				else
 					PrevUrl = "../c_Campus/";
@@ -47,15 +47,6 @@ namespace DranoVio.c_Campus
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
-
-		private static bool IsLocalUrl(string url)
-		{
-			Uri uri;
-			string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-				return false;
-			return Uri.TryCreate(u, UriKind.Relative, out uri);
-		}
 	}
 
 }

@@ -317,27 +317,14 @@ namespace DranoVio.c_Public
 
 				if(strImageName.Length>0)
 				{
-					Response.Write("<script>window.opener.document."+JsEncode(strFormName)+"."+JsEncode(strImageName)+".src='"+strFilePath.ToString()+strNewFile.ToString()+"'</script>");
+					Response.Write("<script>window.opener.document."+Publics.JsEncode(strFormName)+"."+Publics.JsEncode(strImageName)+".src='"+strFilePath.ToString()+strNewFile.ToString()+"'</script>");
 				}
 
-				Response.Write("<script>window.opener.document."+JsEncode(strFormName)+"."+JsEncode(strEditName)+".value='"+strNewFile.ToString()+"'</script>");
+				Response.Write("<script>window.opener.document."+Publics.JsEncode(strFormName)+"."+Publics.JsEncode(strEditName)+".value='"+strNewFile.ToString()+"'</script>");
 				Response.Write("<script>window.alert('文件上传成功！');window.close();</script>");                
 			}
 			else
 				lbl_Error.Text="上传失败！请选择文件";
-		}
-
-		private static string JsEncode(string Value)
-		{
-			System.Text.StringBuilder sb=new System.Text.StringBuilder();
-			foreach(char c in Value)
-			{
-				if(char.IsLetterOrDigit(c) || c=='_')
-					sb.Append(c);
-				else
-					sb.Append("\\u"+((int)c).ToString("x4"));
-			}
-			return sb.ToString();
 		}
 	}
 }

@@ -119,7 +119,7 @@ namespace DranoVio.c_Train
                     else
                         Session["traTerm"]      = "0" ;
                     
-                    if (Request.Params["Prevurl"] != null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
+                    if (Request.Params["Prevurl"] != null && Publics.IsLocalUrl(Request.Params["Prevurl"].ToString()))
                         Url = Request.Params["Prevurl"].ToString();
                     else
                         Url = "UserCenter.aspx";
@@ -136,15 +136,6 @@ namespace DranoVio.c_Train
             else
                 Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>"); 
             #endregion
-        }
-
-        private static bool IsLocalUrl(string url)
-        {
-            Uri uri;
-            string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-            if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-                return false;
-            return Uri.TryCreate(u, UriKind.Relative, out uri);
         }
     }
     #endregion

@@ -23,7 +23,7 @@ namespace DranoVio.c_Train
                 Session["Traid"]    = null;
                 Session["traUsername"] = null;
                 string Prevurl;
-                if (Request.Params["Prevurl"] != null && IsLocalUrl(Request.Params["Prevurl"].ToString()))
+                if (Request.Params["Prevurl"] != null && Publics.IsLocalUrl(Request.Params["Prevurl"].ToString()))
                     Prevurl = Request.Params["Prevurl"].ToString();
                 else
                     Prevurl = "../c_Train/";
@@ -44,15 +44,6 @@ namespace DranoVio.c_Train
         private void InitializeComponent()
         {
             this.Load += new System.EventHandler(this.Page_Load);
-        }
-
-        private static bool IsLocalUrl(string url)
-        {
-            Uri uri;
-            string u = url.Trim().Replace("\t","").Replace("\r","").Replace("\n","");
-            if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
-                return false;
-            return Uri.TryCreate(u, UriKind.Relative, out uri);
         }
     }
     #endregion
