@@ -46,6 +46,7 @@ namespace DranoVio.Video
 				if(srd_Read["WebState"].ToString() == "False") 
 				{
 					Response.Write(srd_Read["CloseInfo"].ToString());
+					srd_Read.Close();
 					Response.End();
 				}
 				pub_WebName = srd_Read["WebName"].ToString();
@@ -77,6 +78,7 @@ namespace DranoVio.Video
 				if(Convert.ToDateTime(VideoDate).AddDays(Convert.ToInt32(VideoDays))<DateTime.Now)
 				{
 					Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+					srd_Read.Close();
 					Response.End();
 				}
 
@@ -84,12 +86,14 @@ namespace DranoVio.Video
 				if(VideoState == "3")
 				{
 					Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+					srd_Read.Close();
 					Response.End();
 				}
 				//对外屏蔽验证
 				else if(VideoState == "2" && Session["Perid"]==null && Session["Comid"]==null && Session["Traid"]==null)
 				{
 					Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+					srd_Read.Close();
 					Response.End();
 				}
 				
