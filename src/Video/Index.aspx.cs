@@ -54,6 +54,7 @@ namespace DranoVio.Video
 				if(srd_Read["WebState"].ToString() == "False") 
 				{
 					Response.Write(srd_Read["CloseInfo"].ToString());
+					srd_Read.Close();
 					Response.End();
 				}
 				pub_WebName = srd_Read["WebName"].ToString();

@@ -53,10 +53,11 @@ namespace DranoVio.Video
             if (dr != null)
             {
                 // WebState reads as the text "False" when the site is switched off; Response.End
-                // stops the page here, so the reader is never closed on this path.
+                // stops the page here, so the reader is closed before it.
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
