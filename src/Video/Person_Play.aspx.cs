@@ -51,6 +51,7 @@ namespace DranoVio.Video
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
@@ -103,6 +104,7 @@ namespace DranoVio.Video
                 if (Convert.ToDateTime(Var_VideoDate).AddDays(Convert.ToInt32(Var_VideoDays)) < DateTime.Now)
                 {
                     Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+                    dr.Close();
                     Response.End();
                 }
                 // VideoState 3 blocks everyone; 2 allows any logged-in session that has a Perid or
@@ -110,6 +112,7 @@ namespace DranoVio.Video
                 if (Var_VideoState == "3")
                 {
                     Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+                    dr.Close();
                     Response.End();
                 }
                 else
@@ -119,6 +122,7 @@ namespace DranoVio.Video
                         if (Session["Perid"] == null && Session["Perid"] == null && Session["Traid"] == null)
                         {
                             Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+                            dr.Close();
                             Response.End();
                         }
                     }
