@@ -60,6 +60,7 @@ namespace DranoVio.Video.Room
                 if (RS["WebState"].ToString() == "False")
                 {
                     Response.Write(RS["CloseInfo"].ToString());
+                    RS.Close();
                     Response.End();
                 }
                 pub_WebName = RS["WebName"].ToString();

@@ -56,16 +56,18 @@ namespace DranoVio.Video.Room
             SqlDataReader RS = bdo.ReaderRow(strSql);
             if (RS != null)
             {
-                Response.Redirect("../../Resume/Browse/ResumeFind.aspx?Perid=" + RS["Perid"].ToString() + "");
+                string perid = RS["Perid"].ToString();
                 RS.Close();
+                Response.Redirect("../../Resume/Browse/ResumeFind.aspx?Perid=" + perid + "");
             }
 
             strSql ="Select Comid From [bst_Company_Account] Where Username='" + username + "'";
             RS = bdo.ReaderRow(strSql);
             if (RS != null)
             {
-                Response.Redirect("../../Html/Company/" + RS["Comid"].ToString() + ".html");
+                string comid = RS["Comid"].ToString();
                 RS.Close();
+                Response.Redirect("../../Html/Company/" + comid + ".html");
             }
             else
             {

@@ -39,6 +39,7 @@ namespace DranoVio.c_Video.Room {
             if (dr != null) {
                 if (dr["WebState"].ToString() == "False") {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();

@@ -47,16 +47,18 @@ namespace DranoVio.c_Video.Room {
             SqlDataReader dr;
             dr = DatabaseFunc.ReaderRow(strSql);
             if (dr != null) {
-                Response.Redirect("../../c_Resume/Browse/ResumeFind.aspx?Perid=" + dr["Perid"].ToString());
+                string prm_Perid = dr["Perid"].ToString();
                 dr.Close();
+                Response.Redirect("../../c_Resume/Browse/ResumeFind.aspx?Perid=" + prm_Perid);
             }
 
             /* 企业 */
             strSql = "Select Comid From [bst_Company_Account] Where Username='" + sql_Username + "'";
             dr = DatabaseFunc.ReaderRow(strSql);
             if (dr != null) {
-                Response.Redirect("../../Html/Company/" + dr["Comid"].ToString() + ".html");
+                string prm_Comid = dr["Comid"].ToString();
                 dr.Close();
+                Response.Redirect("../../Html/Company/" + prm_Comid + ".html");
             } else {
                 Response.Write("<script>alert('没有找到您指定的信息！');window.close();</script>");
                 Response.End();
