@@ -71,6 +71,7 @@ namespace DranoVio.Video
 				if (RS["WebState"].ToString() == "False" )
 				{
 					Response.Write(RS["CloseInfo"].ToString());
+					RS.Close();
 					Response.End();
 				}
 				pub_WebName = RS["WebName"].ToString();
@@ -115,6 +116,8 @@ namespace DranoVio.Video
 				endTime = RS["EndTime"].ToString();
 				txt_RoomName.Text = RS["RoomName"].ToString();
 				txt_JobName.Text = RS["JobName"].ToString();
+				bool isOwner = comid == RS["Comid"].ToString() && username == RS["Username"].ToString();
+				RS.Close();
 				if (Convert.ToDateTime(beginTime) > DateTime.Now)
 				{
 					Response.Write("<script>alert('本次视频面试没有开始，按指定的面试时间再登录！');window.close();</script>");
@@ -128,7 +131,7 @@ namespace DranoVio.Video
 				}
 
 				//如果访问者是面试房间的公司和指定的委托人，则直接进入视频面试房间
-                if (comid == RS["Comid"].ToString() && username == RS["Username"].ToString())
+                if (isOwner)
 				{
 					Response.Redirect("Room/Index.aspx?Roomid=" + Subid.ToString() + "");
 				}
@@ -138,7 +141,6 @@ namespace DranoVio.Video
 				{
 					Response.Redirect("Room/Index.aspx?Roomid=" + Subid.ToString() + "");
 				}
-				RS.Close();
 			}
 			else
 			{

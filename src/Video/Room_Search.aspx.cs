@@ -68,6 +68,7 @@ namespace DranoVio.Video
 				if (RS["WebState"].ToString() == "False" )
 				{
 					Response.Write(RS["CloseInfo"].ToString());
+					RS.Close();
 					Response.End();
 				}
 				pub_WebName = RS["WebName"].ToString();

@@ -96,6 +96,7 @@ namespace DranoVio.c_Video
 				if(Reader["WebState"].ToString()=="False")         //判断系统是否关闭(True为开启,False为关闭)
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 				pub_WebName =  Reader["WebName"].ToString();	   //网站名称
@@ -134,6 +135,8 @@ namespace DranoVio.c_Video
 
 				txt_RoomName.Text = Reader["RoomName"].ToString();
 				txt_JobName.Text = Reader["JobName"].ToString();
+				bool isOwner = Comid==Reader["Comid"].ToString() && comUsername==Reader["Username"].ToString();
+				Reader.Close();
 				if (Convert.ToDateTime(BeginTime) > DateTime.Now)
 				{
 					Response.Write("<script>alert('本次视频面试没有开始，按指定的面试时间再登录！');window.close();</script>");
@@ -145,7 +148,7 @@ namespace DranoVio.c_Video
 					Response.End();
 				}
 
-				if(Comid==Reader["Comid"].ToString() && comUsername==Reader["Username"].ToString())
+				if(isOwner)
 				{
 					Response.Redirect("Room/Index.aspx?Roomid=" + Roomid.ToString());
 				}
@@ -154,8 +157,6 @@ namespace DranoVio.c_Video
 				{
 					Response.Redirect("Room/Index.aspx?Roomid=" + Roomid.ToString());
 				}
-
-				Reader.Close();
 			}
 			else
 			{
