@@ -83,14 +83,14 @@ namespace DranoVio.Video
                 if (SqlRow["WebState"].ToString() == "False")
                 {
                     Response.Write(SqlRow["CloseInfo"].ToString());
+                    SqlRow.Close();
                     Response.End();
                 }
 
                 pub_WebName = SqlRow["WebName"].ToString();
                 pub_WebDomain = SqlRow["WebDomain"].ToString();                
 
-                // The reader is closed only on this path, after all needed columns have been
-                // copied out.
+                // The reader is closed here, after all needed columns have been copied out.
                 SqlRow.Close();
             }
         }

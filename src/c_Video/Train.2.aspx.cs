@@ -89,6 +89,7 @@ namespace DranoVio.c_Video
 				if(Reader["WebState"].ToString()=="False")         //判断系统是否关闭(True为开启,False为关闭)
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 				pub_WebName =  Reader["WebName"].ToString();	   //网站名称

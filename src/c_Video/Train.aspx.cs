@@ -52,6 +52,7 @@ namespace DranoVio.c_Video
 				if(reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName    = reader["WebName"].ToString();	
