@@ -73,6 +73,7 @@ namespace DranoVio.Video
                 if (SqlRow["WebState"].ToString() == "False")
                 {
                     Response.Write(SqlRow["CloseInfo"].ToString());
+                    SqlRow.Close();
                     Response.End();
                 }
 
@@ -118,6 +119,7 @@ namespace DranoVio.Video
                 if (Convert.ToDateTime(VideoDate).AddDays(Convert.ToInt32(VideoDays)) < DateTime.Now)
                 {
                     Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+                    SqlRow.Close();
                     Response.End();
                 }
                 
@@ -126,11 +128,13 @@ namespace DranoVio.Video
                 if (VideoState=="3")    // 完全屏蔽
                 {
                     Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+                    SqlRow.Close();
                     Response.End();
                 }                
                 else if (VideoState=="2" && Session["Perid"]==null && Session["Traid"]==null && Session["Traid"]==null)    // 会员屏蔽
                 {
                     Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+                    SqlRow.Close();
                     Response.End();
                 }                
                 

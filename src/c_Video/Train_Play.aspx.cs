@@ -82,6 +82,7 @@ namespace DranoVio.c_Video
         if (dr["WebState"].ToString() == "False")
         {
           Response.Write(dr["CloseInfo"].ToString());
+          dr.Close();
           Response.End();
         }
         this.pub_WebName = dr["WebName"].ToString();                                                //网站名称
@@ -110,16 +111,19 @@ namespace DranoVio.c_Video
         if (Convert.ToDateTime(videoDate).AddDays(Convert.ToInt32(videoDays)) < System.DateTime.Now)
         {
           Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+          dr.Close();
           Response.End();
         }
         if (videoState == "3")
         {
           Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+          dr.Close();
           Response.End();
         }
         else if (videoState == "2" && Session["Perid"] == null && Session["Traid"] == null && Session["Traid"] == null)
         {
           Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+          dr.Close();
           Response.End();
         }
         this.pub_Traid = reqTraid;                                                                          //播放员自动编号
