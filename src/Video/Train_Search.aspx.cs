@@ -83,6 +83,7 @@ namespace DranoVio.Video
                 if (SqlRow["WebState"].ToString() == "False")
                 {
                     Response.Write(SqlRow["CloseInfo"].ToString());
+                    SqlRow.Close();
                     Response.End();
                 }
 

@@ -89,6 +89,7 @@ namespace DranoVio.c_Video
         if (dr["WebState"].ToString() == "False")
         {
           Response.Write(dr["CloseInfo"].ToString());
+          dr.Close();
           Response.End();
         }
         this.pub_WebName = dr["WebName"].ToString();                                                //网站名称
