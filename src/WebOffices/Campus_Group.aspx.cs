@@ -151,6 +151,7 @@ namespace DranoVio.WebOffices
 		//删除
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
+			Security_ManageName();
 			for(int i=0;i<grd_ServiceList.Items.Count;i++)
 			{
 				int idKey = Convert.ToInt32(grd_ServiceList.DataKeys[i].ToString());
