@@ -31,9 +31,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			User_Validation();
 			if (!this.Page.IsPostBack)
 			{
-				User_Validation();
 				Campus_Information_Read();
 			}
 		}
@@ -158,8 +158,9 @@ namespace DranoVio.WebOffices
 		private String Return_Url(String Url, String DefaultUrl)
 		{
 			Uri MyUri;
-			if (Uri.TryCreate(Url, UriKind.Relative, out MyUri)) return Url;
-			if (Uri.TryCreate(Url, UriKind.Absolute, out MyUri) && (MyUri.Scheme == Uri.UriSchemeHttp || MyUri.Scheme == Uri.UriSchemeHttps)) return Url;
+			String TrimUrl = Url.Trim();
+			if (Uri.IsWellFormedUriString(Url, UriKind.Relative) && !TrimUrl.StartsWith("//") && !TrimUrl.StartsWith("/\\") && !TrimUrl.StartsWith("\\")) return Url;
+			if (Uri.TryCreate(Url, UriKind.Absolute, out MyUri) && (MyUri.Scheme == Uri.UriSchemeHttp || MyUri.Scheme == Uri.UriSchemeHttps) && String.Equals(MyUri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase)) return Url;
 			return DefaultUrl;
 		}
 	}
