@@ -181,7 +181,8 @@ namespace DranoVio.WebOffices
                             +" Where Camid="+Camid.ToString();
                         dll_sql.UpdateData(SQL_Setting);
                     }
-                    myrd.Close();
+                    if(myrd!=null)
+                        myrd.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());

@@ -228,7 +228,8 @@ namespace DranoVio.WebOffices
 						sql="Update [bst_Campus_Account] Set UserLevel="+levelid+",UserSetting='"+setting.Replace("'","''")+"',BeginDate=Getdate(),EndDate=DateAdd("+termUnit+","+terms+",Getdate()),StudentNum="+studentNum+" Where Camid="+idKey.ToString();
 						SqlRow.UpdateData(sql);
 					}
-					sdr1.Close();
+					if(sdr1!=null)
+						sdr1.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());

@@ -35,9 +35,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            Security_Valid();
             if (!Page.IsPostBack)
             {
-                Security_Valid();
                 Data_Bound();
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }
@@ -236,7 +236,8 @@ namespace DranoVio.WebOffices
                         _Sql = "Update [bst_Campus_Account] Set UserLevel=" + iLevel.ToString() + ",UserSetting='" + _setting + "',BeginDate=Getdate(),EndDate=DateAdd(" + _TermUnit + "," + iTerms.ToString() + ",Getdate()),StudentNum=" + iNum.ToString() + " Where Camid=" + _Camid.ToString();
                         Torvevo_Database.UpdateData(_Sql);
                     }
-                    _DataReader.Close();
+                    if (_DataReader != null)
+                        _DataReader.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

@@ -227,7 +227,8 @@ namespace DranoVio.WebOffices
 						var_SQL="Update [bst_Campus_Account] Set UserLevel=" + var_Level.ToString() + ",UserSetting='" + var_Setting + "',BeginDate=Getdate(),EndDate=DateAdd(" + var_TermUnit + "," + var_Terms.ToString() + ",Getdate()),StudentNum=" + var_StudentNum.ToString() + " Where Camid=" + var_Camid.ToString();
 						database.UpdateData(var_SQL);
 					}
-					var_Agent.Close();
+					if (var_Agent!=null)
+						var_Agent.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

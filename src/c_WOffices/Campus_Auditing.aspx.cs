@@ -209,7 +209,8 @@ namespace DranoVio.c_WOffices
 						WebData.UpdateData(sSql);
 					
 					}
-					objDR.Close();
+					if(objDR!=null)
+						objDR.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

@@ -234,7 +234,8 @@ namespace DranoVio.c_WOffices
 						sql = "Update [bst_Campus_Account] Set UserLevel="+pub_UserLevel.ToString()+",UserSetting='"+pub_Setting.Replace("'","''")+"',BeginDate=Getdate(),EndDate=DateAdd("+pub_Class+","+pub_Valid+",Getdate()),StudentNum="+pub_StudentNum+" Where Camid="+Camid.ToString();
 						DataBase.UpdateData(sql);
 					}
-					reader.Close();
+					if(reader != null)
+						reader.Close();
 				}
 			}
 			//页面定向跳转

@@ -58,9 +58,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			CheckAdminLogined();
 			if(!Page.IsPostBack)
 			{
-				CheckAdminLogined();
 				BindGrid();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}
@@ -211,7 +211,8 @@ namespace DranoVio.c_WOffices
 						sql="Update [bst_Campus_Account] Set UserLevel="+Levelid.ToString()+",UserSetting='"+Setting+"',BeginDate=Getdate(),EndDate=DateAdd("+TermUnit+","+Terms.ToString()+",Getdate()),StudentNum="+StudentNum+" Where Camid="+Camid.ToString();
 						data.UpdateData(sql);
 					}
-					dr.Close();
+					if(dr != null)
+						dr.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());

@@ -223,7 +223,8 @@ namespace DranoVio.c_WOffices
 						tmp="Update [bst_Campus_Account] Set UserLevel="+p_UserLevel.ToString()+",UserSetting='"+CampusSetting+"',BeginDate=Getdate(),EndDate=DateAdd("+p_TermUnit+","+p_Terms+",Getdate()),StudentNum="+p_StudentNum.ToString()+" Where Camid="+p_Camid.ToString();
 						_db.UpdateData(tmp);
 					}
-					cDR.Close();
+					if (cDR!=null)
+						cDR.Close();
 					#endregion
 				}				
 			}
