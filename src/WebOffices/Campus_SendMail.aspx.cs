@@ -33,9 +33,9 @@ namespace DranoVio.WebOffices
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Validate_Admin_Valid();
             if (!this.Page.IsPostBack)
             {
-                Validate_Admin_Valid();
                 txt_Body.AutoConfigure = (FreeTextBoxControls.AutoConfigure)3;
                 r_Campus_Init();
             }
@@ -126,7 +126,7 @@ namespace DranoVio.WebOffices
             string S_MailUsername = "";
             string S_MailPassword = "";
             string S_MailSmtp = "";
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && Uri.IsWellFormedUriString(Request.Params["PrevUrl"].ToString(), UriKind.Relative) && !Request.Params["PrevUrl"].ToString().StartsWith("//"))
                 S_Prev = Request.Params["PrevUrl"].ToString();
             int S_OK = 0;
             for (int i = 0; i < chk_Campus.Items.Count; i++)
@@ -168,7 +168,7 @@ namespace DranoVio.WebOffices
                     string S_Val1 = M_Pub.SendMail(S_To, S_Subject, S_Body, S_MailFrom, S_MailUsername, S_MailPassword, S_MailSmtp, "html");
                 }
                 DR.Close();
-                Response.Write("<script>alert('邮件发送成功！');location.href='" + S_Prev + "';</script>");
+                Response.Write("<script>alert('邮件发送成功！');location.href='" + HttpUtility.JavaScriptStringEncode(S_Prev) + "';</script>");
             }
         }
     }

@@ -50,9 +50,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			CheckAdminLogined();
 			if(!Page.IsPostBack)
 			{
-				CheckAdminLogined();
 				txt_Body.AutoConfigure=FreeTextBoxControls.AutoConfigure.Alternate;
 				GetCampus();
 			}
