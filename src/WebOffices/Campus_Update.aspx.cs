@@ -87,8 +87,9 @@ namespace DranoVio.WebOffices
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
+			verify_User();
 			if (!this.Page.IsPostBack)
-			{verify_User();str_Year_Month_Day();Location_Country();
+			{str_Year_Month_Day();Location_Country();
 				////--绑定校区
 				ddl_LocusArea.Attributes.Add("onchange","XmlPost_LocusCity(this);");
 				ddl_LocusCity.Attributes.Add("onchange","javascript:document.Form1.hid_LocusCity.value=this.options[this.selectedIndex].value;");
@@ -282,6 +283,18 @@ namespace DranoVio.WebOffices
 		}
 		#endregion
 
+		////--本站地址判断
+		private bool IsLocalUrl(string url)
+		{
+			string s=url.TrimStart();
+			if (s.StartsWith("//") || s.StartsWith("\\") || s.StartsWith("/\\")) return false;
+			if (s.IndexOfAny(new char[]{'\'','"','\\','<','>','\r','\n','\t'})>=0) return false;
+			foreach (char c in s) if (c<' ') return false;
+			int i=s.IndexOfAny(new char[]{'/','?','#'});
+			string head=(i<0)?s:s.Substring(0,i);
+			return head.IndexOf(':')<0;
+		}
+
 		////--提交数据
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
@@ -292,6 +305,7 @@ namespace DranoVio.WebOffices
 			if (Request.Params["Camid"]!=null && publics.IsNumeric(Request.Params["Camid"].ToString())) var_Camid=publics.ReplaceString(Request.Params["Camid"].ToString());
 			if (Request.Params["Username"]!=null) var_Username=publics.ReplaceString(Request.Params["Username"].ToString());
 			if (Request.Params["PrevUrl"]!=null) var_PrevUrl=publics.ReplaceString(Request.Params["PrevUrl"].ToString());
+			if (!IsLocalUrl(var_PrevUrl)) var_PrevUrl=Request.CurrentExecutionFilePath.ToString();
 			string var_SchoolName = publics.ReplaceString(txt_SchoolName.Text.ToString());
 			string var_Email = publics.ReplaceString(txt_Email.Text.ToString());
 			string var_Property = publics.ReplaceString(ddl_Property.SelectedValue.ToString());

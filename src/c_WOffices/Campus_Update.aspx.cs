@@ -71,9 +71,9 @@ namespace DranoVio.c_WOffices
 			pub_Subid =Session["Subid"].ToString();
 
 			//检查管理员是否登录
+			Check_Administrator ();
 			if (!this.Page.IsPostBack) 
 			{
-				Check_Administrator ();
 				Load_YearMonth ();
 				Load_LocusArea ();
 				ddl_LocusArea.Attributes.Add("onchange","XmlPost_LocusCity(this);");
@@ -262,6 +262,17 @@ namespace DranoVio.c_WOffices
 		#endregion
 		#endregion
 
+		#region 本站地址判断
+		private bool IsLocalUrl (string url)
+		{
+			string s = url.TrimStart();
+			if (s.StartsWith("//")) return false;
+			foreach (char c in s) if (c<' ' || c=='\'' || c=='"' || c=='\\' || c=='<' || c=='>') return false;
+			int i = s.IndexOfAny(new char[]{'/','?','#'});
+			return (i<0 ? s : s.Substring(0,i)).IndexOf(':')<0;
+		}
+		#endregion
+
 		#region 保存学校信息
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{	
@@ -276,6 +287,7 @@ namespace DranoVio.c_WOffices
 				tmp_Username = _pub.ReplaceString (Request.Params["Username"].ToString());
 			if (Request.Params["PrevUrl"]!=null )
 				tmp_PrevUrl = _pub.ReplaceString (Request.Params["PrevUrl"].ToString());
+			if (!IsLocalUrl (tmp_PrevUrl)) tmp_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 
 			string txt_schoolname = _pub.ReplaceString(txt_SchoolName.Text.ToString());
 			string txt_email = _pub.ReplaceString(txt_Email.Text.ToString());
