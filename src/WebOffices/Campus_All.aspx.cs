@@ -38,9 +38,9 @@ namespace DranoVio.WebOffices
         //加载页面时初始化数据
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Manage_Login();
             if (!this.Page.IsPostBack) 
             {
-                Manage_Login();
                 Campus_Show();
                 btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
             }

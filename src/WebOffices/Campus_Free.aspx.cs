@@ -40,10 +40,9 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_ManageName();
 			if (Page.IsPostBack==false)
 			{
-				Security_ManageName();
-				
 				Campus_List();
 				((WebControl)btn_NoAuditing).Attributes.Add("onclick","return confirm('确认取消选中会员的试用资格？');");
 				((WebControl)btn_Delete).Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

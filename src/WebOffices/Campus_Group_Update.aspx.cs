@@ -41,10 +41,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_ManageName();
 			if (Page.IsPostBack==false)
 			{
-				Security_ManageName();
-				
 				Campus_Opera();
 			}
 		}

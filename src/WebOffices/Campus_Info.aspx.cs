@@ -35,9 +35,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			User_Validation();
 			if (!this.Page.IsPostBack)
 			{
-				User_Validation();
 				Campus_Information_Read();
 
 				btn_NoFlag.Attributes.Add("onclick" , "return confirm('确认取消选中记录的审核资格？');");

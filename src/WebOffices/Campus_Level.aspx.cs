@@ -33,9 +33,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			User_Validation();
 			if (!this.Page.IsPostBack)
 			{
-				User_Validation();
 				Service_Level_Read();
 				Campus_Read();
 			}

@@ -27,9 +27,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            Security_Valid();
             if (!Page.IsPostBack)
             {
-                Security_Valid();
                 Param_Valid();
             }
         }

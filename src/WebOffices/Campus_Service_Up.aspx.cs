@@ -39,9 +39,9 @@ namespace DranoVio.WebOffices
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Validate_Admin_Valid();
             if (!this.Page.IsPostBack)
             {
-                Validate_Admin_Valid();
                 r_Level_Init();
                 r_Service_Read();
             }

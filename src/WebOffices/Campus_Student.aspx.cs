@@ -41,9 +41,9 @@ namespace DranoVio.WebOffices
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Validate_Admin_Valid();
             if (!this.Page.IsPostBack)
             {
-                Validate_Admin_Valid();
                 r_Student_Page();
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中记录的审核资格？');");
                 btn_NoCommend.Attributes.Add("onclick", "return confirm('确认取消选中记录的推荐资格？');");

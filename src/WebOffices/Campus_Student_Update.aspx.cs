@@ -124,9 +124,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 验证管理员是否正确登录
+			Manage_Valid();
 			if (!this.Page.IsPostBack)
 			{
-				Manage_Valid();
 				EduBind();
 				WorkBind();
 				DegreeBind();

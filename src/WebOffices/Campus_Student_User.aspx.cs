@@ -59,14 +59,14 @@ namespace DranoVio.WebOffices
         #endregion
 
         /// <summary>
-        /// Setup runs only on the first request. Button postbacks skip CheckLogin and the grid
-        /// rebind, and rely on the grid rows and DataKeys restored from view state.
+        /// CheckLogin runs on every request. Setup runs only on the first request: button postbacks
+        /// skip the grid rebind, and rely on the grid rows and DataKeys restored from view state.
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            CheckLogin();
             if(!Page.IsPostBack)
             {
-                CheckLogin();
                 Campus_List_Use();
                 // The confirm dialogs are added only on the first load; they persist because
                 // control attributes are kept in view state across postbacks.

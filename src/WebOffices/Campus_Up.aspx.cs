@@ -57,14 +57,14 @@ namespace DranoVio.WebOffices
         #endregion
 
         /// <summary>
-        /// Setup runs only on the first request. The Delete postback relies on view state for the
-        /// grid rows and DataKeys, and does not call CheckLogin again.
+        /// CheckLogin runs on every request. Setup runs only on the first request: the Delete
+        /// postback relies on view state for the grid rows and DataKeys.
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            CheckLogin();
             if(!Page.IsPostBack)
             {
-                CheckLogin();
                 Campus_List_Use();
                 btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
             }

@@ -40,8 +40,9 @@ namespace DranoVio.WebOffices
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
+			verify_User();
 			if (!this.Page.IsPostBack) 
-			{verify_User();get_CampusUserData();
+			{get_CampusUserData();
 				btn_NoVip.Attributes.Add("onclick","return confirm('确认取消选中会员的收费资格？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

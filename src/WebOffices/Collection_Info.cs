@@ -69,10 +69,10 @@ namespace DranoVio.WebOffices
 		#region 页面载入时的动作
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//管理权限
+			Check_Security();
 			if(!this.Page.IsPostBack)
 			{
-				//管理权限
-				Check_Security();
 				//资讯类别
 				ReadInfo_Type();
 

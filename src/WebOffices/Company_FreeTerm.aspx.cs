@@ -37,9 +37,9 @@ namespace DranoVio.WebOffices
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            Check_Manage();
             if (!Page.IsPostBack)
             {
-                Check_Manage();
                 Company_Read();
                 btn_NoFree.Attributes.Add("onclick", "return confirm('确认取消选中企业的试用资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

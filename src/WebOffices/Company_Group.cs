@@ -31,9 +31,8 @@ namespace DranoVio.WebOffices {
     CompanyDB CompanyDate = new CompanyDB();
     
     private void Page_Load(object sender, System.EventArgs e) {
+      SecurityState(); //安全验证
       if (!this.Page.IsPostBack) {
-        SecurityState(); //安全验证
-
         ServiceList_Bind();
         ((WebControl)this.btn_Delete).Attributes.Add("onclick", "return confirm('确认删除选中的企业组？(不能删除待审核会员、试用会员组以及已有企业会员的组)');");
       }

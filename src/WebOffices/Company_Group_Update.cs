@@ -39,8 +39,8 @@ namespace DranoVio.WebOffices {
     CompanyDB CompanyDate = new CompanyDB();
 
     private void Page_Load(object sender, System.EventArgs e) {
+      SecurityState(); //安全验证
       if (!this.Page.IsPostBack) {
-        SecurityState(); //安全验证
         DataState();
       }
     }

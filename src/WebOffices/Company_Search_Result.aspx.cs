@@ -40,9 +40,9 @@ namespace DranoVio.WebOffices
 
 	    private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckAdminLogin();
 			if (!Page.IsPostBack)
 			{
-				CheckAdminLogin();
 				Company_Bind();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

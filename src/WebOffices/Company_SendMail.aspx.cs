@@ -29,10 +29,9 @@ namespace DranoVio.WebOffices
 
 	    private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckAdminLogin();
 			if (!Page.IsPostBack)
 			{
-				CheckAdminLogin();
-				
 				// Enabling the full editor toolbar happens only on the first load, like the
 				// binding below.
 				txt_Body.AutoConfigure=FreeTextBoxControls.AutoConfigure.EnableAll;

@@ -37,9 +37,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			fun_Session();
 			if(!Page.IsPostBack)
 			{
-				fun_Session();
 				BindData();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

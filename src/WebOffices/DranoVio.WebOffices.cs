@@ -41,9 +41,9 @@ namespace DranoVio.WebOffices
 		CompanyDB CDL = new CompanyDB();	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			MenuData();
 			if(!IsPostBack)
 			{
-				MenuData();
 				LoadData();
 				this.btn_NoVip.Attributes.Add("onclick", "return confirm('确认取消选中企业的收费资格？');");
 				this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

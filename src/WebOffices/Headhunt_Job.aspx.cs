@@ -32,14 +32,14 @@ namespace DranoVio.WebOffices
 
 		#region 页面初始化
 		/// <summary>
-		/// Runs the permission check and binds the grid only on the first request. Postbacks keep
-		/// the grid from view state, and the button handlers redirect afterwards anyway.
+		/// Runs the permission check on every request and binds the grid only on the first request.
+		/// Postbacks keep the grid from view state, and the button handlers redirect afterwards anyway.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				Security_Manage_Valid();
 				Headhunt_Search();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

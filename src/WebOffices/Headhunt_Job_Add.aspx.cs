@@ -50,9 +50,9 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				Security_Manage_Valid();
 				Trade_Bind();
 				Place_Bind();
 				ddl_WorkPlaceArea.Attributes.Add("onchange","XmlPost_WorkPlaceCity(this);");

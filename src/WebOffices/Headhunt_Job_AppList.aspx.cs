@@ -28,9 +28,9 @@ namespace DranoVio.WebOffices
 		#region 页面初始化
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				Security_Manage_Valid();
 				PersonList_Search();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -33,9 +33,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//判断权限
+			Security_Load();
 			if(!Page.IsPostBack)
 			{
-				Security_Load();
 				Order_Load();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

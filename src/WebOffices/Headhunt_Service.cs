@@ -26,9 +26,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//判断权限
+			Security_Load();
 			if(!this.Page.IsPostBack)
 			{
-				Security_Load();
 				txt_Intro.AutoConfigure=FreeTextBoxControls.AutoConfigure.EnableAll;
 				txt_Flow.AutoConfigure =FreeTextBoxControls.AutoConfigure.EnableAll;
 				txt_Fee.AutoConfigure  =FreeTextBoxControls.AutoConfigure.EnableAll;

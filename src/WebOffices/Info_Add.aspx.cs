@@ -50,12 +50,11 @@ namespace DranoVio.WebOffices
         
         private void Page_Load(object sender, System.EventArgs e)
         {
+            // 验证当前用户
+            Valid_Manage_User();
             // 如果第一次加载页面
             if (!this.Page.IsPostBack)
             {
-                // 验证当前用户
-                Valid_Manage_User();
-
 				txt_Content.AutoConfigure = FreeTextBoxControls.AutoConfigure.Alternate;
 
                 // 绑定类型

@@ -46,12 +46,10 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            // 验证当前用户
+            Valid_Manage_User();
             if (!this.Page.IsPostBack)
             {
-                // 验证当前用户
-
-                Valid_Manage_User();
-
                 // 绑定资讯
 
                 Open_Information();

@@ -29,9 +29,9 @@ namespace DranoVio.WebOffices
 		//自定义
 		private void Page_Load(object sender, System.EventArgs e)
 		{ 
+			Load_Page_Check();
 			if (!this.Page.IsPostBack)
 			{
-				Load_Page_Check();
 				Information_Load();
 				// Added only on first load; the attribute persists in view state across postbacks.
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

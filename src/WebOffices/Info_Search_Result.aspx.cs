@@ -39,9 +39,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			Security_Manage_Valid();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage_Valid();
 				Get_Information();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

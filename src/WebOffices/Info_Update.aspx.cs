@@ -65,9 +65,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			Security_Manage_Valid();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage_Valid();
 				txt_Content.AutoConfigure=FreeTextBoxControls.AutoConfigure.Both;
 				Typeid_Load();
 				ddl_Typeid.Attributes.Add("onchange","XmlPost_TypeSubid(this);");

@@ -40,9 +40,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{ 
+			Check_Session();
 			if (!Page.IsPostBack)
 			{ 
-				Check_Session();
 				Load_Data();
 
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中职位的审核资格？');");

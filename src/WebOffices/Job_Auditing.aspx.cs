@@ -39,9 +39,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{ 
+			Check_Session();
 			if (!Page.IsPostBack)
 			{ 
-				Check_Session();
 				Load_Data();
 
 

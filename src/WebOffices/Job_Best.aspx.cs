@@ -28,9 +28,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			UserLogin_Check();
 			if(!Page.IsPostBack)
 			{
-				UserLogin_Check();
 				BindData();
 				btn_NoBest.Attributes.Add("onclick","return confirm('确认取消选中职位的急聘资格？');");
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中职位的审核资格？');");

@@ -29,9 +29,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			UserLogin_Check();
 			if(!Page.IsPostBack)
 			{
-				UserLogin_Check();
 				BindData();
 				btn_NoCommend.Attributes.Add("onclick","return confirm('确认取消选中职位的推荐资格？');");
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中职位的审核资格？');");

@@ -32,9 +32,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Check();
 			if (!Page.IsPostBack)
 			{
-                Security_Check();
                 Page_Load();
 			}
 		}

@@ -38,9 +38,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Security_Manage_Validate();
             if (!Page.IsPostBack)
             {
-                Security_Manage_Validate();
                 Job_List();
 
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中职位的审核资格？');");

@@ -36,9 +36,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Manage_Session();
 			if(!Page.IsPostBack)
 			{
-				Manage_Session();
 				PayList_Bind();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

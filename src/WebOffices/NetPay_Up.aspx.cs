@@ -44,9 +44,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Manage_Session();
 			if(!Page.IsPostBack)
 			{
-				Manage_Session();
 				UserLevel_Bind();
 				Detail_Bind();
 			}

@@ -28,14 +28,14 @@ namespace DranoVio.WebOffices
 		private Database dtb = new Database();
 		
 		/// <summary>
-		/// Validation and binding run only on the first request; postbacks rely on view state and
-		/// are not checked again.
+		/// Validation runs on every request, binding only on the first request; postbacks rely on
+		/// view state for the grid.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			ValidateUserCookie();
 			if(Page.IsPostBack == false )
 			{
-				ValidateUserCookie();
 				GetDataList();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

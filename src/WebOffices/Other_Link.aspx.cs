@@ -33,10 +33,10 @@ namespace DranoVio.WebOffices
 		//加载控件时触发
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检查权限
+			Security_Manage_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				//检查权限
-				Security_Manage_Valid();
 				Link_Fill();
 				//设置删除按钮属性
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

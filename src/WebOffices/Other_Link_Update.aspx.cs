@@ -39,10 +39,10 @@ namespace DranoVio.WebOffices
 		//加载控件时触发
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检查权限
+			Security_Manage_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				//检查权限
-				Security_Manage_Valid();
 				//页面变量处理
 				Varible_Operation();
 			}

@@ -66,9 +66,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            this.Page_PreLoad();
             if (!this.Page.IsPostBack)
             {
-                this.Page_PreLoad();
                 this.txt_Body.AutoConfigure = FreeTextBoxControls.AutoConfigure.Alternate;
             }
         }

@@ -27,9 +27,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Manage_Session();
 			if(!Page.IsPostBack)
 			{
-				Manage_Session();
 				Company_Bind();
 			}
 		}

@@ -74,9 +74,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            this.Page_PreLoad();
             if (!this.Page.IsPostBack)
             {
-                this.Page_PreLoad();
                 this.PersonList_Bind();
                 this.btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中记录的审核资格？');");
                 this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

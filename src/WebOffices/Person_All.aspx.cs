@@ -25,9 +25,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage();
 			if(! this.Page.IsPostBack)
 			{
-				Security_Manage();
 				Person_Browse();
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

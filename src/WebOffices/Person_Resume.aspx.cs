@@ -56,9 +56,9 @@ namespace DranoVio.WebOffices
 		#region 页面初始加载
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			ManageCheck();
 			if(!Page.IsPostBack)
 			{
-				ManageCheck();
 				ResumeList();
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消审核选中的简历？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -40,10 +40,10 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
             // 在此处放置用户代码以初始化页面
+            //权限验证
+            Security_Valid();
             if (!Page.IsPostBack)
             {
-                //权限验证
-                Security_Valid();
                 //简历列表
                 ResumeList();
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消审核选中的简历？');");

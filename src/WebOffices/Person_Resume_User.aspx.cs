@@ -26,11 +26,10 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检查用户是否已经登录，有无权限和权限是否正确
+			Security_Check();
 			if(!Page.IsPostBack)
 			{
-				//检查用户是否已经登录，有无权限和权限是否正确
-                Security_Check();
-
 				//显示该用户所拥有的简历列表
 				Show_Person_ResumeList();
 

@@ -40,9 +40,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Validate_Load();
 			if (!this.Page.IsPostBack)
 			{
-				Validate_Load();
 				Data_Load();
 			}
 		}

@@ -35,9 +35,9 @@ namespace DranoVio.WebOffices
       
         private void Page_Load(object sender, EventArgs e)
         {
+            Session_Valid();
             if (!this.Page.IsPostBack)
             {
-                Session_Valid();
                 ShowPersonList();
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中记录的审核资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

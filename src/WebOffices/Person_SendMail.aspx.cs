@@ -27,9 +27,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            Session_Valid();
             if (!this.Page.IsPostBack)
             {
-                Session_Valid();
                 txt_Body.AutoConfigure = FreeTextBoxControls.AutoConfigure.Alternate;
                 ShowPerson();
             }

@@ -26,12 +26,11 @@ namespace DranoVio.WebOffices
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检查用户是否登录
+			Securitys_Manage_Login_Auditing();
 			//如果第一次加载页面
 			if(Page.IsPostBack == false)
 			{
-				//检查用户是否登录
-				Securitys_Manage_Login_Auditing();
-
 				//刷新页面时提取后台数据
 				PersonList_Reload();
 			}

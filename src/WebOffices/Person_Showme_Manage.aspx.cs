@@ -30,12 +30,11 @@ namespace DranoVio.WebOffices
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检查用户是否登录
+			Securitys_Manage_Login_Master();
 			//如果第一次加载页面
 			if(Page.IsPostBack == false)
 			{
-				//检查用户是否登录
-				Securitys_Manage_Login_Master();
-
 				//下拉菜单
 				PersonShowmeid_Reload();//个人服务项目
 

@@ -39,10 +39,10 @@ namespace DranoVio.WebOffices
         private void Page_Load(object sender, System.EventArgs e)
         {
             // 在此处放置用户代码以初始化页面
+            //超级管理员权限检查:0903
+            Valid_Super_Level();
             if (this.Page.IsPostBack == false)
             {
-                //超级管理员权限检查:0903
-                Valid_Super_Level();
                 //数据处理并返回Grid集
                 Get_Data_Grid();
                 //删除前弹出确认对话框

@@ -64,12 +64,12 @@ namespace DranoVio.WebOffices
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            //管理权限验证
+            Security_Admin();
             // The onchange handlers are attached only on first load. On a postback they survive
             // through the control state.
             if (!Page.IsPostBack)
             {
-                //管理权限验证
-                Security_Admin();
                 //兼职类别
                 BindJobType();
                 //地区代码

@@ -32,10 +32,10 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//管理权限验证
+			Security_Admin();
 			if (!Page.IsPostBack)
 			{
-				//管理权限验证
-				Security_Admin();
 				//招聘列表
 				BindPluralityList();
 				//确认删除

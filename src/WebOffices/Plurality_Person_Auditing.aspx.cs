@@ -37,9 +37,9 @@ namespace DranoVio.WebOffices
         #region 页面初始化装载
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Validate();
             if (!this.Page.IsPostBack)
             {
-                Validate();
                 Plurality();
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

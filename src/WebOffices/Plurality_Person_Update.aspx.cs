@@ -70,9 +70,9 @@ namespace DranoVio.WebOffices
         #region 页面初始化装载
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Validate();
             if (!this.Page.IsPostBack)
             {
-                Validate();
                 WorkPlaceArea();
                 JobCategory();
                 ddl_WorkPlaceArea.Attributes.Add("onchange", "XmlPost_WorkPlaceCity(this);");

@@ -57,9 +57,9 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckLogin();
 			if (!Page.IsPostBack)
 			{
-				CheckLogin();
 				GroupInformation();
 			}		
 		}

@@ -25,9 +25,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Check_SuperUser();
             if (!this.Page.IsPostBack)
             {
-                Check_SuperUser();
                 Bind_Data_List();
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的管理员？');");
             }

@@ -22,9 +22,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Check_SuperUser();
             if (!this.Page.IsPostBack)
             {
-                Check_SuperUser();
                 Bind_Data_List();
             }
         }

@@ -32,9 +32,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Check_SuperUser();
             if (!this.Page.IsPostBack)
             {
-                Check_SuperUser();
                 Bind_Group_Class();
                 Bind_Data_List();
             }

@@ -68,9 +68,9 @@ namespace DranoVio.WebOffices
 		DranoVio.Components.PersonDB	Person_add=new DranoVio.Components.PersonDB();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			chk_ServerLogin();//管理员验证
 			if(!this.Page.IsPostBack)
 			{
-				chk_ServerLogin();//管理员验证
 				this.btn_CompanyAll.Attributes.Add("onclick","return confirm('确认重新生成所有企业内容页？');");
 				this.btn_JobDetailAll.Attributes.Add("onclick","return confirm('确认重新生成所有企业职位页？');");
 				this.btn_HeadhuntJobAll.Attributes.Add("onclick","return confirm('确认重新生成所有猎聘职位页？');");

@@ -32,9 +32,9 @@ namespace DranoVio.WebOffices
 		//页面加载
 		private void Page_Load(Object Src, EventArgs E)
 		{
+			subPopedomParam();
 			if(!this.Page.IsPostBack)
 			{
-				subPopedomParam();
 				subGetInfo();
 				//确认删除
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -43,11 +43,10 @@ namespace DranoVio.WebOffices
         #region 加载页面
         private void Page_Load(object sender, System.EventArgs e)
         {
+            //验证权限
+            CheckUser();
             if(!Page.IsPostBack)
             {
-                //验证权限
-                CheckUser();
-
                 Ddl_ParentType_Bind();
                 ParentType_Show();
             }

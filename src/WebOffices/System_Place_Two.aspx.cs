@@ -38,14 +38,14 @@ namespace DranoVio.WebOffices
         Database bstData = new Database();
 
 		/// <summary>
-		/// The access check and first data load run only on the first request; postbacks keep the
-		/// grid from view state, so the delete loop can read its rows and keys.
+		/// The access check runs on every request; the first data load only on the first request.
+		/// Postbacks keep the grid from view state, so the delete loop can read its rows and keys.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            Security_Valid();
             if (!Page.IsPostBack)
             {
-                Security_Valid();
                 Data_Load();
                 // The browser asks for confirmation first; cancelling the dialog stops the
                 // postback, so nothing is deleted.

@@ -42,9 +42,9 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            Security_Valid();
             if (!Page.IsPostBack)
             {
-                Security_Valid();
                 Get_ParentType();
                 Data_Load();
             }

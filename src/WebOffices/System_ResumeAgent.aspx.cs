@@ -30,9 +30,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			cfg_Manage_Juris();
 			if (!Page.IsPostBack)
 			{
-				cfg_Manage_Juris();
 				txt_Body.AutoConfigure = (FreeTextBoxControls.AutoConfigure)3;
 				pub_Initial();
             }

@@ -29,9 +29,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			cfg_Manage_Juris();
 			if (!Page.IsPostBack)
 			{
-				cfg_Manage_Juris();
 				bst_PageIndex();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -34,9 +34,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			cfg_Manage_Juris();
 			if (!Page.IsPostBack)
 			{
-				cfg_Manage_Juris();
 				bst_Initialize();
 			}
 		}

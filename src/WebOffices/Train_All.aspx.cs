@@ -32,9 +32,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage_Check();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage_Check();
 				Train_List_Read();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

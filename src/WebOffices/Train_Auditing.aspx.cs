@@ -27,13 +27,13 @@ namespace DranoVio.WebOffices {
 		TrainDB TL = new TrainDB();
 		
 		/// <summary>
-		/// Login check, list binding and the delete confirm run only on first load; postbacks rely
-		/// on the grid rebuilt from view state, so the DataKeys and checkboxes still line up with
-		/// the rows shown.
+		/// The login check runs on every request. List binding and the delete confirm run only on
+		/// first load; postbacks rely on the grid rebuilt from view state, so the DataKeys and
+		/// checkboxes still line up with the rows shown.
 		/// </summary>
 		private void Page_Load(object sender , EventArgs e) {
+			CheckLogin();
 			if (!Page.IsPostBack) {
-				CheckLogin();
 				ShowInfo();
 				btn_Delete.Attributes.Add("onclick" , "return confirm('确认删除选中的记录？');");
 			}

@@ -27,8 +27,8 @@ namespace DranoVio.WebOffices {
 		TrainDB TL = new TrainDB();
 		
 		private void Page_Load(object sender , EventArgs e) {
+			CheckLogin();
 			if (!Page.IsPostBack) {
-				CheckLogin();
 				ShowInfo();
 				// Only clearing actions and delete ask for confirmation; setting a mark does not.
 				btn_NoFlag.Attributes.Add("onclick" , "return confirm('确认取消选中记录的审核资格？');");

@@ -28,8 +28,8 @@ namespace DranoVio.WebOffices {
 		TrainDB TL = new TrainDB();
 				
 		private void Page_Load(object sender , EventArgs e) {
+			CheckLogin();
 			if (!Page.IsPostBack) {
-				CheckLogin();
 				ShowInfo();
 			}
 		}

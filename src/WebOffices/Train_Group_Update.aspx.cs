@@ -43,10 +43,10 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//在此处放置用户代码以初始化页面
+			//验证用户身份
+			Security_User();
 			if(Page.IsPostBack==false)
 			{
-				//验证用户身份
-				Security_User();
 				//添加或编辑
 				Update_Init();
 			}

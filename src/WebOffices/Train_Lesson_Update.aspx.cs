@@ -92,9 +92,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//在此处放置用户代码以初始化页面
+			SuperValid();
 			if(!this.Page.IsPostBack)
 			{
-				SuperValid();
 				DataBindProvince();
 				ddl_LocusPlaceArea.Attributes.Add("onchange","XmlPost_LocusPlaceCity(this);");
 				ddl_LocusPlaceCity.Attributes.Add("onchange","javascript:document.Form1.hid_LocusPlaceCity.value=this.options[this.selectedIndex].value;");

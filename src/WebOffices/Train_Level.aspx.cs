@@ -30,9 +30,9 @@ namespace DranoVio.WebOffices
 　　　private void Page_Load(object sender, System.EventArgs e)
 　　　{
 　　　　　// 在此处放置用户代码以初始化页面
+　　　　　CheckPage();
 　　　　　if(!this.Page.IsPostBack)
 　　　　　{
-　　　　　　　CheckPage();
 　　　　　　　InitPageData();
 　　　　　　　InitAccountData();
 　　　　　}

@@ -29,9 +29,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置初始化页的用户代码
+			Security_Manage();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage();
 				// 载入编辑器配置
 				txt_Body.AutoConfigure = FreeTextBoxControls.AutoConfigure.Minimal;
 

@@ -33,9 +33,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置初始化页的用户代码
+			Security_Manage();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage();
 				TrainList_Bind();
 
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -59,9 +59,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckAdminLogin();
 			if (!this.Page.IsPostBack ) 
 			{
-				CheckAdminLogin();
 				Train_TeacherList();
 
 				((WebControl)btn_NoFlag).Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");

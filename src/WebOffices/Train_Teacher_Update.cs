@@ -59,9 +59,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckAdminLogin();
 			if (!this.Page.IsPostBack ) 
 			{
-				CheckAdminLogin();
 				Get_TeacherData();
 
 			}

@@ -75,9 +75,8 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e) {
 			// 验证登录
+			UserValid();
 			if(!Page.IsPostBack) {
-				UserValid();
-
 				Init_Time();
 				Init_Locus();
 

@@ -38,9 +38,8 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e) {
 			// 验证登录
+			UserValid();
 			if(!Page.IsPostBack) {
-				UserValid();
-
 				InitList();
 
 				btn_NoVip.Attributes.Add("onclick","return confirm('确认取消选中会员的收费资格？');");

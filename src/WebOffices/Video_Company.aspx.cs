@@ -46,10 +46,10 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            Security_Valid();
             // 若是第一次打开页面    
             if (!this.Page.IsPostBack)
             {
-                    Security_Valid();
                     Databind();
                     btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

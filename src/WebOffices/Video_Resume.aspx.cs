@@ -34,9 +34,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckSecurity();
 			if (!this.Page.IsPostBack)
 			{
-				CheckSecurity();	
 				DataBind();	
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

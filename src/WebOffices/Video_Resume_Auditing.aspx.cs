@@ -32,10 +32,10 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, EventArgs e) 
 		{
+			//检查管理权限
+			Check_Admin();
 			if (!IsPostBack) 
 			{
-				//检查管理权限
-				Check_Admin();
 				//数据绑定
 				DataGrid_Bind();
 				//添加删除时的Javascript函数

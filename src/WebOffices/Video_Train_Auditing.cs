@@ -137,9 +137,9 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            this.CheckManageRight();
             if (!base.IsPostBack)
             {
-                this.CheckManageRight();
                 this.BindVideoGrid();
                 this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

@@ -35,9 +35,9 @@ namespace DranoVio.c_WOffices
 			pub_Subid = Session["Member_Subid"].ToString();
   
 			// 在此处放置用户代码以初始化页面
+			Subweb_Valid();	// 判断分站有效性
 			if (!Page.IsPostBack)
 			{
-				Subweb_Valid();	// 判断分站有效性
 				Search_Result();	// 读取查询结果
 			}		
 		}

@@ -40,9 +40,9 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null){Response.Redirect("Login.aspx");}
 			else{pub_Subid=Session["Subid"].ToString();}
 			
+			Check_Manager();
 			if(!this.Page.IsPostBack)
 			{
-				Check_Manager();
 				WebResult();
 				
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

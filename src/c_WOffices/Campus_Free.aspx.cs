@@ -40,9 +40,9 @@ namespace DranoVio.c_WOffices
 			// Every branch below assumes the session is present, so an anonymous request is sent
 			// to the login page before Subid is read.
 			pub_Subid = Session["Subid"].ToString();
+			System_Subweb_Valid();
 			if(!Page.IsPostBack) 
 			{
-				System_Subweb_Valid();
 				Offices_Campus_Free();
 				// Returning false from confirm cancels the postback, so revoking a trial needs a
 				// client-side yes.

@@ -39,9 +39,9 @@ namespace DranoVio.c_WOffices
 			//检查身份和权限
 			if(Session["Subid"] == null) Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			System_Subweb_Valid();
 			if(!Page.IsPostBack)
 			{
-				System_Subweb_Valid();
 				Offices_Campus_Info();
 				// Only the revoking and delete buttons ask for confirmation; approving and
 				// featuring post back at once.

@@ -32,9 +32,9 @@ namespace DranoVio.c_WOffices
 		{
 			if (Session["Subid"] == null) {Response.Redirect("Login.aspx");}
 			pub_Subid = Session["Subid"].ToString();
+			Valid_User();
 			if (!Page.IsPostBack)
 			{
-				Valid_User();
 				User_Level();
 				Campus_Read();
 			}

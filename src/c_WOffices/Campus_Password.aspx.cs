@@ -26,9 +26,9 @@ namespace DranoVio.c_WOffices
 		{
 			if (Session["Subid"] == null) {Response.Redirect("Login.aspx");}
 			pub_Subid = Session["Subid"].ToString();
+			Valid_User();
 			if (!Page.IsPostBack)
 			{
-				Valid_User();
 				Campus_Read();
 			}
 		}

@@ -55,9 +55,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			CheckAdminLogined();
 			if(!Page.IsPostBack)
 			{
-				CheckAdminLogined();
 				UserLevel_DataBind();
 				GetUserApply();
 			}

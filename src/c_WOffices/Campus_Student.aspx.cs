@@ -39,12 +39,11 @@ namespace DranoVio.c_WOffices
 			// The null check must come before ToString; without a session this redirects to login
 			// instead of throwing.
 			if (Session["Subid"] == null) Response.Redirect("Login.aspx");pub_Subid = Session["Subid"].ToString();
+            // The branch check runs on every request, before any data is bound. Postbacks skip
+            // DataInit, so the grid's viewstate supplies the rows that the button handlers loop over.
+            System_Subweb_Valid();
             if(!Page.IsPostBack)
             {
-                // The branch check runs on first load, before any data is bound. Postbacks skip
-                // both this check and DataInit, so the grid's viewstate supplies the rows that the
-                // button handlers loop over.
-                System_Subweb_Valid();
                 DataInit();
                 //更改记录状态
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中记录的审核资格？');");

@@ -134,11 +134,11 @@ namespace DranoVio.c_WOffices
 						}
 						pub_Subid=Session["Subid"].ToString();
 
+						//校验管理员权限
+						Public_valid();
 						//绑定数据
 						if(!this.Page.IsPostBack)
 						{								
-								//校验管理员权限
-								Public_valid();
 								ddl_Data_Bind();
 								select_patch();
 								ddl_HomePlaceArea_bind();

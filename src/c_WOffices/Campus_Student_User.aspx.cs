@@ -52,13 +52,12 @@ namespace DranoVio.c_WOffices
 			}
 			this.pub_Subid=Session["Subid"].ToString();
 			
+			//验证用户合法性
+			System_Valid();
 			// The list is bound only on first load, so on postback the grid is rebuilt from view
 			// state and the checked boxes reach the button handlers.
 			if(!Page.IsPostBack)
 			{
-				//验证用户合法性
-				System_Valid();
-
 				StudentList_Bind();
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
 				btn_NoCommend.Attributes.Add("onclick","return confirm('确认取消选中记录的推荐资格？');");

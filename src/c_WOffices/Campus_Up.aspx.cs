@@ -51,13 +51,12 @@ namespace DranoVio.c_WOffices
 			}
 			this.pub_Subid=Session["Subid"].ToString();
 			
+			//验证用户合法性
+			System_Valid();
 			// Binding only on first load keeps the grid's checkbox state for btn_Delete_Click on
 			// postback.
 			if(!Page.IsPostBack)
 			{
-				//验证用户合法性
-				System_Valid();
-
 				CampusList_Bind();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -39,9 +39,9 @@ namespace DranoVio.c_WOffices
 			pub_Subid =Session["Subid"].ToString();
 
 			//检查管理员登录
+			Check_Administrator ();
 			if (!this.Page.IsPostBack) 
 			{
-				Check_Administrator ();
 				Contrl_CampusListDataGrid (); //绑定会员列表
 				btn_NoVip.Attributes.Add("onclick","return confirm('确认取消选中会员的收费资格？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

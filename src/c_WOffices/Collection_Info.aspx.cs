@@ -61,10 +61,10 @@ namespace DranoVio.c_WOffices
 			// session value.
 			if (Session["Subid"] == null) { Response.Redirect("Login.aspx"); }
 			pub_Subid = Convert.ToString(Session["Subid"]);
+			//检查子站是否有效
+			Subsite_IsValid();
 			if (!this.Page.IsPostBack)
 			{
-				//检查子站是否有效					
-				Subsite_IsValid();
 				Information_Type();
 				ddl_Typeid.Attributes.Add("onchange","XmlPost_TypeSubid(this);");				
 				ddl_TypeSubid.Attributes.Add("onchange","javascript:document.Form1.hid_TypeSubid.value=this.options[this.selectedIndex].value;");

@@ -44,9 +44,9 @@ namespace DranoVio.c_WOffices
             }
             pub_Subid = Session["Subid"].ToString();
 
+            boj_Load();
             if (!this.Page.IsPostBack) //加载页面
             {
-                boj_Load();
                 boj_Page();
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

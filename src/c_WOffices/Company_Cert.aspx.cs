@@ -33,9 +33,9 @@ namespace DranoVio.c_WOffices
             }
             pub_Subid = Session["Subid"].ToString();
 
+            boj_Load();
             if (!this.Page.IsPostBack) //加载页面
             {
-                boj_Load();
                 boj_Read();
             }
         }

@@ -35,9 +35,9 @@ namespace DranoVio.c_WOffices
             {
                 pub_Subid = Session["Subid"].ToString();
             }
+            Valid_Session();
             if (!Page.IsPostBack)
             {
-                Valid_Session();
                 DataBinder();
                 btn_NoFree.Attributes.Add("onclick", "return confirm('确认取消选中企业的试用资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

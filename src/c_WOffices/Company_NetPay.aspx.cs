@@ -41,9 +41,9 @@ namespace DranoVio.c_WOffices
 			//取得登陆者SUBID
 			pub_Subid=Session["Subid"].ToString();
 			//##################权限认证##################
+			CkSubwebSession();
 			if (!this.Page.IsPostBack)
 			{
-				CkSubwebSession();
 				Offices_CompanyPayList();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

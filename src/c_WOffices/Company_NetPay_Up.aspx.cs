@@ -53,9 +53,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			}
 			pub_Subid = Session["Subid"].ToString();
+			//数据效验
+			CheckData();
 			if(!Page.IsPostBack){
-				//数据效验
-				CheckData();
 				//更改类型绑定
 				Company_UserLevel_Init();
 				//企业服务条款绑定

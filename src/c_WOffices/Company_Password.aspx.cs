@@ -35,9 +35,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			}
 			pub_Subid = Session["Subid"].ToString();
+			//数据效验
+			CheckData();
 			if(!Page.IsPostBack){
-				//数据效验
-				CheckData();
 				//数据绑定
 				Company_List_Bind();
 			}

@@ -46,9 +46,9 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			Super_Validation();
 			if(!Page.IsPostBack)
 			{
-				Super_Validation();
 				Company_Search();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -37,9 +37,9 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			Super_Validation();
 			if(!this.IsPostBack)
 			{
-				Super_Validation();
 				txt_Body.AutoConfigure = AutoConfigure.EnableAll;
 				Company_List();
 			}

@@ -33,8 +33,8 @@ namespace DranoVio.c_WOffices {
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            Check_Authority();
             if (!this.Page.IsPostBack) {
-                Check_Authority();
                 CompanyList_Load();
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

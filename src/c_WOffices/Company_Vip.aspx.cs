@@ -42,12 +42,12 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null)
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
-            // Login checks, grid binding and the confirm prompts run only on the first GET;
+            Authentication_Sub();
+            // Grid binding and the confirm prompts run only on the first GET;
             // postbacks rebuild the grid from view state so the checkbox states survive to the
             // button handlers.
             if (!Page.IsPostBack)
             {
-                Authentication_Sub();
                 CompanyList_Load();
                 btn_NoVip.Attributes.Add("onclick", "return confirm('确认取消选中企业的收费资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

@@ -40,9 +40,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null)
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
+            Authentication_Sub();
             if (!Page.IsPostBack)
             {
-                Authentication_Sub();
                 CompanyList_Load();
                 btn_NoVip.Attributes.Add("onclick", "return confirm('确认取消选中企业的收费资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

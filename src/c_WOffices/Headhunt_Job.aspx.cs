@@ -9,7 +9,7 @@ protected System.Web.UI.WebControls.Button btn_Auditing;protected System.Web.UI.
 protected System.Web.UI.WebControls.DataGrid grd_Headhunt;public string pub_Subid;Publics PUB=new Publics();
 Offices OFFICES=new Offices();Database DB=new Database();HeadhuntDB HEADHUNTDB=new HeadhuntDB();
 private void Page_Load(object sender,System.EventArgs e){if(Session["Subid"]==null){Response.Redirect("Login.aspx");
-}pub_Subid=Session["Subid"].ToString();if(!Page.IsPostBack){Subweb_Referer();Headhunt_Job_List();
+}pub_Subid=Session["Subid"].ToString();Subweb_Referer();if(!Page.IsPostBack){Headhunt_Job_List();
 btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");}}void Subweb_Referer(){
 if(Session["SuperName"]!=null&&Session["Subid"]!=null){string SessionSuperName=Session["SuperName"].ToString();
 string SessionSubid=Session["Subid"].ToString();if(!OFFICES.System_Subweb_Valid(SessionSuperName,SessionSubid)){

@@ -18,8 +18,8 @@ public string pub_Subid;Publics PUB=new Publics();Offices OFFICES=new Offices();
 HeadhuntDB HEADHUNTDB=new HeadhuntDB();private string pub_provinceid{get{if(ViewState["provinceid"]!=null&&ViewState["provinceid"].ToString()!=""){
 return ViewState["provinceid"].ToString();}else if(Request["provinceid"]!=null&&Request["provinceid"].ToString()!=""){
 return Request["provinceid"];}return "";}set{ViewState["provinceid"]=value;}}private void Page_Load(object sender,System.EventArgs e){
-if(Session["Subid"]==null){Response.Redirect("Login.aspx");}pub_Subid=Session["Subid"].ToString();
-if(!this.Page.IsPostBack){Subweb_Referer();Headhunt_Job_Trade();Headhunt_Job_WorkPlaceArea();
+if(Session["Subid"]==null){Response.Redirect("Login.aspx");}pub_Subid=Session["Subid"].ToString();Subweb_Referer();
+if(!this.Page.IsPostBack){Headhunt_Job_Trade();Headhunt_Job_WorkPlaceArea();
 ddl_WorkPlaceArea.Attributes.Add("onchange","XmlPost_WorkPlaceCity(this);");ddl_WorkPlaceCity.Attributes.Add("onchange","javascript:document.Form1.hid_WorkPlaceCity.value=this.options[this.selectedIndex].value;");
 }if(pub_provinceid!="")Headhunt_Job_WorkPlaceCity(pub_provinceid);else ddl_WorkPlaceCity.Items.Add(new ListItem("-","1000"));
 }void Subweb_Referer(){if(Session["SuperName"]!=null&&Session["Subid"]!=null){string SessionSuperName=Session["SuperName"].ToString();

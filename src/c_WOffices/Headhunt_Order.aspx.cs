@@ -33,9 +33,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)			//如果Subid为空跳转
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			System_Subweb_Valid();
 			if (!Page.IsPostBack)
 			{
-				System_Subweb_Valid();
 				Headhunt_Order_Grid();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");			//为控件增加客户端脚本
 			}

@@ -32,9 +32,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)			//如果Subid为空跳转
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			System_Subweb_Valid();
 			if (!Page.IsPostBack)
 			{
-				System_Subweb_Valid();
 				txt_Intro.AutoConfigure=FreeTextBoxControls.AutoConfigure.EnableAll;
 				txt_Flow.AutoConfigure=FreeTextBoxControls.AutoConfigure.EnableAll;
 				txt_Fee.AutoConfigure=FreeTextBoxControls.AutoConfigure.EnableAll;

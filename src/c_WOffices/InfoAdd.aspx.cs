@@ -61,11 +61,10 @@ namespace DranoVio.c_WOffices
    
    pub_Subid=Session["Subid"].ToString();
 
+   //验证此分站是否授权给操作员
+   Valid_Subweb();
    if(!this.Page.IsPostBack)
    {
-//验证此分站是否授权给操作员
-    Valid_Subweb();
-
     txt_Content.AutoConfigure=FreeTextBoxControls.AutoConfigure.CpNews;
 
     Bind_DropDownList_Typeid();

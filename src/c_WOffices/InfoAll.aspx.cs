@@ -39,11 +39,10 @@ namespace DranoVio.c_WOffices
    
    pub_Subid=Session["Subid"].ToString();
    
+   //验证此分站是否授权给操作员
+   Valid_Subweb();
    if(!this.Page.IsPostBack)
    {
-//验证此分站是否授权给操作员
-    Valid_Subweb();
-
     Bind_Information();
     
     btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -39,11 +39,10 @@ namespace DranoVio.c_WOffices
 			pub_Subid = Session["Subid"].ToString();
 
 
+			//***下面是安全设置***
+			Validate_System_Subweb();
 			if(!this.IsPostBack)
 			{
-				//***下面是安全设置***
-				Validate_System_Subweb();
-
 				//***下面时初始绑定***
 				Binary_Information_Grid();
 

@@ -51,9 +51,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString(); //当前用户类别
 
+            TestLogin();
             if (!Page.IsPostBack)
             {
-                TestLogin();
                 Banding_Information();
 
                 btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');"); 

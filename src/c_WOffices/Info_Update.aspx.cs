@@ -56,9 +56,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString(); //当前用户类别
 
+            TestLogin();
             if (!Page.IsPostBack)
             {
-                TestLogin();
                 txt_Content.AutoConfigure = FreeTextBoxControls.AutoConfigure.EnableAll;
                 TypeDataBind();
             

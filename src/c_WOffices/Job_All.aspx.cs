@@ -49,12 +49,10 @@ namespace DranoVio.c_WOffices
 			//--Session初始化
 			pub_Subid = Session["Subid"].ToString();
 
+			Valid_Web();
 			//--载入[首次载入]设置
 			if(!Page.IsPostBack)
 			{
-				// The branch check runs only on the first load. Postbacks rely on the Subid null
-				// check above and are not revalidated against SuperName.
-				Valid_Web();
 				// Binding is skipped on postback: the grid rebuilds its rows and DataKeys from
 				// view state, and the action handlers read the checkboxes from those rows.
 				DataBind();

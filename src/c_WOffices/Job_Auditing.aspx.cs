@@ -43,11 +43,10 @@ namespace DranoVio.c_WOffices
 			//--Session初始化
 			pub_Subid = Session["Subid"].ToString();
 
+			Valid_Web();
 			//--载入[首次载入]设置
 			if(!Page.IsPostBack)
 			{
-				// Runs only on the first load, so postbacks are not revalidated against SuperName.
-				Valid_Web();
 				DataBind();
 
 				//--确认是否操作

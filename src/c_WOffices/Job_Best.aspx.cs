@@ -42,11 +42,9 @@ namespace DranoVio.c_WOffices
 			// when Subid is present.
 			if(Session["Subid"]==null)	Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			CheckUserLogin();
 			if(!Page.IsPostBack)
 			{
-				// The sub-site login check runs only on the first GET. Postbacks rely on the Subid
-				// read above.
-				CheckUserLogin();
 				BindList();
 				// These browser confirm prompts are attached only on the first load. Web Forms
 				// keeps control attributes in view state across postbacks, so they still apply

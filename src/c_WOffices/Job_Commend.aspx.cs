@@ -43,11 +43,9 @@ namespace DranoVio.c_WOffices
 			// when Subid is present.
 			if(Session["Subid"]==null)	Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			CheckUserLogin();
 			if(!Page.IsPostBack)
 			{
-				// The sub-site login check runs only on the first GET. Postbacks rely on the Subid
-				// read above.
-				CheckUserLogin();
 				BindList();
 				// These confirm prompts are set once. View state keeps the attributes on later
 				// postbacks.

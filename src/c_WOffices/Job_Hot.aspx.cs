@@ -44,10 +44,10 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			}
 			pub_Subid=Session["Subid"].ToString();
+			//判断当前申请人是否已经取得Subid会员网站编号
+			Check_Users();
 			if(!this.IsPostBack)
 			{
-				//判断当前申请人是否已经取得Subid会员网站编号
-				Check_Users();
 				//加载初始数据
 				DataBind();
 

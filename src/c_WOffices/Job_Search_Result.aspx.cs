@@ -39,11 +39,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
 			
+			Check_System_Subweb();
 			if(!Page.IsPostBack)
 			{
-				// The session is checked against the sub-site only on the first GET. Postbacks
-				// rely on the Subid check above.
-				Check_System_Subweb();
 				Offices_Job_Search();
 				// The prompts are attached once; the attributes are kept across postbacks in
 				// ViewState.

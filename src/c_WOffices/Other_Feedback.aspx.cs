@@ -54,9 +54,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"] == null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			Page_Valid();
 			if(!Page.IsPostBack)
 			{
-				Page_Valid();
 				DataBindToGrid();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");					
 			}

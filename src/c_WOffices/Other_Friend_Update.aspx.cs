@@ -90,11 +90,10 @@ namespace DranoVio.c_WOffices
 			//操作权限
 			pub_Subid = Session["Subid"].ToString();
 
+			//分站用户权限检查
+			System_Subweb_Valid();
 			if(!Page.IsPostBack)
 			{
-				//分站用户权限检查
-				System_Subweb_Valid();
-
 				//显示操作表单
 				Link_Show();	
 			}

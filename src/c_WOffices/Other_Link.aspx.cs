@@ -80,11 +80,10 @@ namespace DranoVio.c_WOffices
 			//操作权限
 			pub_Subid = Session["Subid"].ToString();
 
+			//分站用户权限检查
+			System_Subweb_Valid();
 			if(!Page.IsPostBack)
 			{
-				//分站用户权限检查
-				System_Subweb_Valid();
-
 				//首先加载数据
 				Link_All();		
 

@@ -36,9 +36,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 
 			pub_Subid = Session["Subid"].ToString();
+			SubwebIsValid();
 			if(!Page.IsPostBack)
 			{
-				SubwebIsValid();
 				// Set only on the first request; postbacks keep the editor as it was rendered.
 				txt_Body.AutoConfigure = FreeTextBoxControls.AutoConfigure.Alternate;
 			}

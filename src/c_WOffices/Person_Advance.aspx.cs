@@ -42,9 +42,9 @@ namespace DranoVio.c_WOffices
 
 			// Read before the IsPostBack check so the button handlers also know the sub-site.
 			pub_Subid = Session["Subid"].ToString();
+			SubwebIsValid();
 			if(!Page.IsPostBack)
 			{
-				SubwebIsValid();
 				// Bound only on the first request; on postback the grid is rebuilt from view
 				// state, so the handlers see the rows that were shown.
 				PersonList_Bind();

@@ -41,11 +41,11 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 
 			pub_Subid = Session["Subid"].ToString();
+			SubwebIsValid();
 			// Binding and the delete confirm happen only on the first request; the grid comes from
 			// view state on postback.
 			if(!Page.IsPostBack)
 			{
-				SubwebIsValid();
 				PersonList_Bind();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -45,12 +45,10 @@ namespace DranoVio.c_WOffices
             // Session["Subid"] is set.
             pub_Subid = Session["Subid"].ToString(); 
 
+            // The login check runs on every request; the confirm prompts on the first request only.
+            Debug_User();
             if (!this.Page.IsPostBack)
             {
-                // The login check and the confirm prompts run on the first request only; postbacks
-                // rely on the same session having passed this check.
-                Debug_User();
-
                 PersonList();
 
 

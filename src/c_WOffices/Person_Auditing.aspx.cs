@@ -43,11 +43,10 @@ namespace DranoVio.c_WOffices
             // Session["Subid"] is set.
             pub_Subid = Session["Subid"].ToString(); 
 
+            // The login check runs on every request; the delete prompt on the first request only.
+            Debug_User();
             if (!this.Page.IsPostBack)
             {
-                // The login check and the delete prompt run on the first request only. Postbacks
-                // rely on the session check at the top of Page_Load.
-                Debug_User();
                 //会员列表
                 PersonList();
 

@@ -55,11 +55,11 @@ namespace DranoVio.c_WOffices
             }
 			pub_Subid=Session["Subid"].ToString();
 				
+			Page_Right();
 			// The grid is bound only on the first request. On postbacks the button handlers read
 			// the rows and checkboxes from view state.
 			if (!this.Page.IsPostBack)		
 			{		
-				Page_Right();
 				Resume_DataShow();
 		
 				//赋于按钮确认信息

@@ -36,11 +36,11 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
 			
+			// The permission check runs on every request; list binding only on the first request,
+			// postbacks rely on view state and the button handlers redirect.
+			this.Check_Power();
 			if (!this.Page.IsPostBack)
 			{	
-				// Permission check and list binding run only on the first request; postbacks rely
-				// on view state and the button handlers redirect.
-				this.Check_Power();
 				this.Get_ResumeList();
 	
 				// Client-side confirmation; returning false cancels the postback so nothing is

@@ -61,9 +61,9 @@ namespace DranoVio.c_WOffices
 
 			pub_Subid = Session[DranoVio.WSystem.DefaultSubweb].ToString();
 
+			Session_Validation();
 			if (!this.Page.IsPostBack)
 			{
-				Session_Validation();
 				Page_Load();
 			}
 		}

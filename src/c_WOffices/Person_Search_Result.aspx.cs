@@ -48,11 +48,11 @@ namespace DranoVio.c_WOffices
 
 			}
 
+			SysCheck();
 			if (!this.Page.IsPostBack)
 			{
 
 				//绑定信息
-				SysCheck();
 				BindData();
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -39,11 +39,11 @@ namespace DranoVio.c_WOffices
 				pub_Subid=Session["Subid"].ToString();
 			}
 
+			SysCheck();
 			if (!this.Page.IsPostBack)
 			{
 
 				//绑定信息
-				SysCheck();				
 				txt_Body.AutoConfigure=AutoConfigure.EnableAll;				
 				BindData();
 			}

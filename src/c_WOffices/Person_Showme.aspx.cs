@@ -65,10 +65,9 @@ namespace DranoVio.c_WOffices
             if(Session["Subid"]==null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            SuperiorCheck();	//检测会员登陆状态
             if (!this.Page.IsPostBack)
             {
-                SuperiorCheck();	//检测会员登陆状态
-
                 BindDataList_Showme();
 
                 btn_NoShowme.Attributes.Add("onclick","return confirm('确认取消选中会员的自荐资格？');");

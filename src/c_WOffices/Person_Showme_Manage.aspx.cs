@@ -59,10 +59,9 @@ namespace DranoVio.c_WOffices
             if(Session["Subid"]==null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            SuperiorCheck();	//检测会员登陆状态
             if (!this.Page.IsPostBack)
             {
-                SuperiorCheck();	//检测会员登陆状态
-
                 BindDropDownList_Showmeid();
 
                 BindData_Showme();

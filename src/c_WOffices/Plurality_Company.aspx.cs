@@ -43,11 +43,9 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			Master_Valid();
 			if (!Page.IsPostBack)
 			{
-				// Only the first GET rechecks the sub-site login. A postback relies on the Subid
-				// check above.
-				Master_Valid();
 				Plurality_List();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

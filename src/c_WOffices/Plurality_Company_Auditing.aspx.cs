@@ -41,9 +41,9 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
+			Master_Valid();
 			if (!Page.IsPostBack)
 			{
-				Master_Valid();
 				Plurality_List();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -96,11 +96,10 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"]==null) Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
 			
+			//验证操作权限
+			Valid_Action();
 			if(!Page.IsPostBack)
 			{
-				//验证操作权限
-				Valid_Action();
-
 				Offices_WorkPlaceArea_Select();
 				Plurality_JobType_Select();
 

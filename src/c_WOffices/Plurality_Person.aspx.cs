@@ -62,11 +62,10 @@ namespace DranoVio.c_WOffices
 		{
 			if (Session["Subid"]==null) Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			//验证操作权限
+			Valid_Action();
 			if(!Page.IsPostBack)
 			{
-				//验证操作权限
-                Valid_Action();
-
                 Plurality_PersonAll_Select();
 				//附加确认删除的客户端事件
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -44,10 +44,9 @@ namespace DranoVio.c_WOffices
 
 			pub_Subid = Session["Subid"].ToString();
 
+			Check_Valid();
 			if(!Page.IsPostBack)
 			{
-				Check_Valid();
-
 				this.DataBind();
 				
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -69,10 +69,9 @@ namespace DranoVio.c_WOffices
 
 			pub_Subid = Session["Subid"].ToString();
 		
+			Check_Valid();
 			if(!Page.IsPostBack)
 			{
-				Check_Valid();
-
 				BindDropDownList();
 				BindWorkPlaceArea();
 				ddl_WorkPlaceArea.Attributes.Add("onchange","XmlPost_WorkPlaceCity(this);");

@@ -51,13 +51,11 @@ namespace DranoVio.c_WOffices
 			// Response.Redirect with the default endResponse ends the request, so this line runs
 			// only when Subid is present in the session.
 			pub_Subid=Session["Subid"].ToString();
-            // The site-user check and the confirm prompts are set up only on the first GET;
-            // postbacks from the buttons rely on the Subid session value read above.
+            // Needs both SuperName and Subid in the session and the pair accepted by
+            // System_Subweb_Valid; any other case goes back to the login page.
+            CheckUser();
             if(!this.Page.IsPostBack)
 			{	
-				// Needs both SuperName and Subid in the session and the pair accepted by
-				// System_Subweb_Valid; any other case goes back to the login page.
-				CheckUser();
 				// Returning false from the confirm cancels the client-side submit, so no postback
 				// and no rebuild happen when the user declines. Only the "rebuild all" buttons get
 				// this prompt; the range buttons submit directly.

@@ -55,9 +55,9 @@ private void Page_Load(object sender, System.EventArgs e)
 {
   if( Session["Subid"]== null ) { Response.Redirect("Login.aspx"); }
   pub_Subid = Session["Subid"].ToString();
+  Office_Valid_Read();
   if (!this.IsPostBack)
   {
-    Office_Valid_Read();  	
   }
 }
 

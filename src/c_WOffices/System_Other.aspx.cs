@@ -59,10 +59,10 @@ private void Page_Load(object sender, System.EventArgs e)
 {
   if( Session["Subid"]== null ) { Response.Redirect("Login.aspx"); }
   pub_Subid = Session["Subid"].ToString();
+  Office_Valid_Read();
   if (!this.IsPostBack)
   {
 	
-    Office_Valid_Read();
     txt_AboutUs.AutoConfigure=FreeTextBoxControls.AutoConfigure.JavaScriptUI;
     txt_Statement.AutoConfigure=FreeTextBoxControls.AutoConfigure.JavaScriptUI;
     txt_Service.AutoConfigure=FreeTextBoxControls.AutoConfigure.JavaScriptUI;

@@ -31,9 +31,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
 			
+			Check_Admin();
 			if (!this.Page.IsPostBack)
 			{
-				Check_Admin();
 				txt_Body.AutoConfigure = AutoConfigure.Alternate; //初始化编辑
 				LoadData();
 			}			

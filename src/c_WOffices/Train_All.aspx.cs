@@ -36,9 +36,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
 			
+			Check_Admin();
 			if (!this.Page.IsPostBack)
 			{
-				Check_Admin();
 				LoadData();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}			

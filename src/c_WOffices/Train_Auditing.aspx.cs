@@ -46,11 +46,11 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
-            // Checks and binding run only on the first GET; button postbacks rely on the grid's
+            Page_Check();				//检查用户权限
+            // Binding runs only on the first GET; button postbacks rely on the grid's
             // view state and always finish with a redirect that reloads the page.
             if (!Page.IsPostBack)
             {
-                Page_Check();				//检查用户权限
                 BindData();					//DataGrid数据绑定	
                 this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");
             }

@@ -43,9 +43,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            Page_Check();				//检查用户权限
             if (!Page.IsPostBack)
             {
-                Page_Check();				//检查用户权限
                 BindData();					//DataGrid数据绑定	
 
                 // The confirm prompts are only on the actions that withdraw or remove; approving

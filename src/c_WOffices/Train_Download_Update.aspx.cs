@@ -35,14 +35,13 @@ namespace DranoVio.c_WOffices
         #region 页面初始化
         private void Page_Load(object sender, System.EventArgs e)
         {
-            // Session is checked on every request, postbacks included; the rights check below runs
-            // only on first load.
+            // Session and rights are checked on every request, postbacks included.
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            Page_Check();				//检查用户权限
             if (!Page.IsPostBack)
             {
-                Page_Check();				//检查用户权限
                 Customer_Show();            //显示待修改信息  
             }
         }

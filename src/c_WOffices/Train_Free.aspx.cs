@@ -48,11 +48,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null)
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
+            CheckAdminLogined();
             if (!Page.IsPostBack)
             {
-                // Checked only on first load; postback handlers rely on this GET having passed the
-                // check.
-                CheckAdminLogined();
                 GetDataGrid_Sel();
                 btn_NoAuditing.Attributes.Add("onclick", "return confirm('确认取消选中会员的试用资格？');");
                 btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的记录？');");

@@ -47,11 +47,9 @@ namespace DranoVio.c_WOffices
             if (Session["Subid"] == null)
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
+            CheckAdminLogined();
             if (!Page.IsPostBack)
             {
-                // The admin check runs on first load only; postback handlers assume it already
-                // passed.
-                CheckAdminLogined();
                 GetDataGrid_Sel();
                 btn_NoFlag.Attributes.Add("onclick", "return confirm('确认取消选中记录的审核资格？');");
                 btn_NoCommend.Attributes.Add("onclick", "return confirm('确认取消选中记录的推荐资格？');");

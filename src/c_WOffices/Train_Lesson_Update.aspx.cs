@@ -88,9 +88,9 @@ namespace DranoVio.c_WOffices
 		{
 			if(Session["Subid"] == null) Response.Redirect("Login.aspx"); //跳转页面"Login.aspx";
 			pub_Subid=Session["Subid"].ToString();
+			Check_Login();
 			if(!this.Page.IsPostBack)
 			{
-				Check_Login();
 				Load_Semen(); //调用地区菜单
 				ddl_LocusPlaceArea.Attributes.Add("onchange","XmlPost_LocusPlaceCity(this);");
 				ddl_LocusPlaceCity.Attributes.Add("onchange","javascript:document.Form1.hid_LocusPlaceCity.value=this.options[this.selectedIndex].value;");

@@ -65,9 +65,9 @@ namespace DranoVio.c_WOffices
 			else
 				pub_Subid = Session["Subid"].ToString();
 
+			Master_Right();
 			if(!this.Page.IsPostBack)
 			{
-				Master_Right();
 				Master_Query();
 
 				// 对某控件的单击事件调用客户端脚本函数弹出一个初始对话框	

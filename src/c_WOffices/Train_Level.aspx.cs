@@ -61,9 +61,9 @@ namespace DranoVio.c_WOffices
 			else
 				pub_Subid = Session["Subid"].ToString();
 
+			Master_Right();
 			if(!this.Page.IsPostBack)
 			{
-				Master_Right();
 				User_Service();
 				User_Query();
 			}

@@ -56,9 +56,9 @@ namespace DranoVio.c_WOffices
 			else
 				pub_Subid = Session["Subid"].ToString();
 
+			Master_Right();
 			if(!this.Page.IsPostBack)
 			{
-				Master_Right();
 				Train_Query();
 			}
 		}

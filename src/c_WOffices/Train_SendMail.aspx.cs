@@ -37,10 +37,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
 			
+			Private_SSLogin();
 			if(!Page.IsPostBack)
 			{
-				Private_SSLogin();
-				
 				txt_Body.AutoConfigure=FreeTextBoxControls.AutoConfigure.Minimal;
 				Private_BindTrainList();
 			}

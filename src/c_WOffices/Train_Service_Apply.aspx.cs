@@ -42,10 +42,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
 			
+			Private_SSLogin();
 			if(!Page.IsPostBack)
 			{
-				Private_SSLogin();
-
 				Private_BindTrainList();
 
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

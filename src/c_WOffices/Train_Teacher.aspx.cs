@@ -42,9 +42,9 @@ namespace DranoVio.c_WOffices
 		if(Session["Subid"]==null)
 			Response.Redirect("Login.aspx");
 		pub_Subid=Session["Subid"].ToString();
+		Load_Valid();//置权限
 		if(!Page.IsPostBack)
 		{
-			Load_Valid();//置权限
 			Load_List();//读取列表
 			btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
 			btn_NoCommend.Attributes.Add("onclick","return confirm('确认取消选中记录的推荐资格？');");

@@ -40,9 +40,9 @@ namespace DranoVio.c_WOffices
 		if(Session["Subid"]==null)
 			Response.Redirect("Login.aspx");
 		pub_Subid=Session["Subid"].ToString();
+		Load_Valid();//检测权限
 		if(!Page.IsPostBack)
 		{
-			Load_Valid();//检测权限
 			Load_Info();
 		}
 	}

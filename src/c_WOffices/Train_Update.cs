@@ -74,12 +74,12 @@ namespace DranoVio.c_WOffices
             if ( Session["Subid"] == null ) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            // 验证是否正确登录
+            CheckLogin();
+
             // 如果是页面第一次被加载，那么将加载验证字段
             if ( Page.IsPostBack == false ) 
             { 
-
-                // 验证是否正确登录
-                CheckLogin();
 
                 // 加载成立时间
                 Existdate_Load();

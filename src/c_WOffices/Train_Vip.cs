@@ -35,11 +35,10 @@ namespace DranoVio.c_WOffices
             if ( Session["Subid"] == null ) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            // 验证是否正确登录
+            CheckLogin();
             if ( Page.IsPostBack == false )
             {
-                // 验证是否正确登录
-                CheckLogin();
-
                 // 加载培训机构信息
                 Train_Dataload();
 

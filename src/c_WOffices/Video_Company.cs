@@ -52,12 +52,9 @@ namespace DranoVio.c_WOffices
 
 			pub_Subid=Session["Subid"].ToString();
 
+			this_Page_Valid();
 			if(!this.Page.IsPostBack)
 			{
-				// The full admin check runs only on first load; postbacks rely on the Subid test
-				// above.
-				this_Page_Valid();
-
 				btn_Get_Videos_Info();
 
 				//绑定Javascript事件

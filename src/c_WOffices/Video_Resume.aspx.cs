@@ -51,11 +51,10 @@ namespace DranoVio.c_WOffices
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            //**********输出前台导航栏目**********
+            Build_Navigation();
             if (!this.Page.IsPostBack)
             {
-                //**********输出前台导航栏目**********
-                Build_Navigation();
-
                 //************显示简历列表************
                 Bind_Resume();
 

@@ -32,10 +32,9 @@ namespace DranoVio.c_WOffices
 			
 			pub_Subid = Session["Subid"].ToString() ;
 
+			Valid_Subweb() ;
 			if( !Page.IsPostBack )
 			{
-				Valid_Subweb() ;
-
 				DataBind_Audit() ;
 
 				//防止误操作

@@ -35,9 +35,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			Privilege_Check();
 			if(!Page.IsPostBack)
 			{
-				Privilege_Check();
 				DataBind();
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}

@@ -30,7 +30,8 @@ namespace DranoVio.c_WOffices
 		{
 			if (Session["Subid"]==null) {Response.Redirect("Login.aspx");return;} 
 			pub_Subid = Session["Subid"].ToString(); 
-			if (!this.Page.IsPostBack) {OfficeIsValid();BindGrid(); btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");}	
+			OfficeIsValid();
+			if (!this.Page.IsPostBack) {BindGrid(); btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");}	
 		}
 
 		//分站有效验证
