@@ -248,7 +248,8 @@ namespace DranoVio.WebOffices
 			
 			//更新日期
 			m_Date=Bll_Public.CutString(m_HTML,"span class=\"date\">","</span");
-			if (m_DateMin!="" && m_DateMax!="" && m_Date!="" && (Convert.ToDateTime(m_Date)<Convert.ToDateTime(m_DateMin) || Convert.ToDateTime(m_Date)>Convert.ToDateTime(m_DateMax)))
+			DateTime m_DateValue,m_DateMinValue,m_DateMaxValue;
+			if (m_DateMin!="" && m_DateMax!="" && m_Date!="" && (!DateTime.TryParse(m_Date,out m_DateValue) || !DateTime.TryParse(m_DateMin,out m_DateMinValue) || !DateTime.TryParse(m_DateMax,out m_DateMaxValue) || m_DateValue<m_DateMinValue || m_DateValue>m_DateMaxValue))
 			{continue;}
 
 			//关键词

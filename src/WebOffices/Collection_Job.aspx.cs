@@ -64,9 +64,9 @@ namespace DranoVio.WebOffices
         private void Page_Load(object sender, System.EventArgs e)
         {
             //===检测非法===
+            Security_Manage_Valid();	//执行验证
             if (!Page.IsPostBack)
             {
-				Security_Manage_Valid();	//执行验证
 				ddl_Bind();					//职位大类-DDL
 
 				//鼠标事件
@@ -284,8 +284,9 @@ namespace DranoVio.WebOffices
                 InputDate = c_Public.CutString(txt, "发布日期：</td><td width=\"14%\" style=\"padding-left:8px;\">", "</td>");
 				if(DateMin != "" && DateMax != "" && InputDate != "")
 				{
-					if(Convert.ToDateTime(InputDate) < Convert.ToDateTime(DateMin) || Convert.ToDateTime(InputDate)
-						> Convert.ToDateTime(DateMax))
+					DateTime dtInput, dtMin, dtMax;
+					if(!DateTime.TryParse(InputDate, out dtInput) || !DateTime.TryParse(DateMin, out dtMin) || !DateTime.TryParse(DateMax, out dtMax)
+						|| dtInput < dtMin || dtInput > dtMax)
 					{
 						continue;
 					}
@@ -494,7 +495,7 @@ namespace DranoVio.WebOffices
                 {
                     if (englishStr.IndexOf("&nbsp;") >= 0)
                     {
-                        string[] Eng = englishStr.Split(new char[] { '&', 'n', 'b', 's', 'p', ';' });
+                        string[] Eng = englishStr.Split(new string[] { "&nbsp;" }, StringSplitOptions.None);
 
                         switch (Eng[0].ToString())
                         {

@@ -248,9 +248,10 @@ namespace DranoVio.c_WOffices
 				if (wTitle.Length<=0){continue;}					
 	
 				if (wDateTimeMin!="" && wDateTimeMax!=""){
-				// An article with no date passes the date filter; an unparsable date throws from
-				// Convert.ToDateTime.
-				if (wDate!="" && (Convert.ToDateTime(wDate)<Convert.ToDateTime(wDateTimeMin) || Convert.ToDateTime(wDate)>Convert.ToDateTime(wDateTimeMax))){continue;}						
+				// An article with no date passes the date filter; one whose date does not parse is
+				// skipped.
+				DateTime wDateValue,wDateMinValue,wDateMaxValue;
+				if (wDate!="" && (!DateTime.TryParse(wDate,out wDateValue) || !DateTime.TryParse(wDateTimeMin,out wDateMinValue) || !DateTime.TryParse(wDateTimeMax,out wDateMaxValue) || wDateValue<wDateMinValue || wDateValue>wDateMaxValue)){continue;}						
 				}
 				if (wKeyWord.Length>0)
 				{

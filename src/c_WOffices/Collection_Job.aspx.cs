@@ -71,9 +71,9 @@ namespace DranoVio.c_WOffices
                 Response.Redirect("Login.aspx");
             }
             pub_Subid = Session["Subid"].ToString();
+            Check_Manage();
             if(!Page.IsPostBack)
             {
-                Check_Manage();
                 Init_Page();
                 ddl_JobType.Attributes.Add("onchange","XmlPost_JobTypeSub(this);");
                 ddl_JobTypeSub.Attributes.Add("onchange","javascript:document.Form1.hid_JobTypeSub.value=this.options[this.selectedIndex].value;");
@@ -280,7 +280,9 @@ namespace DranoVio.c_WOffices
                         Get_PubDate = cls_Pub.CutString(Get_Html,"发布日期：</td><td width=\"14%\" style=\"padding-left:8px;\">","</td>");//职位发布日期
                         if(Get_DateMin != "" && Get_DateMax != "" && Get_PubDate != "")
                         {
-                            if(Convert.ToDateTime(Get_PubDate) < Convert.ToDateTime(Get_DateMin) || Convert.ToDateTime(Get_PubDate) > Convert.ToDateTime(Get_DateMax))
+                            DateTime dt_PubDate, dt_DateMin, dt_DateMax;
+                            if(!DateTime.TryParse(Get_PubDate, out dt_PubDate) || !DateTime.TryParse(Get_DateMin, out dt_DateMin) || !DateTime.TryParse(Get_DateMax, out dt_DateMax)
+                                || dt_PubDate < dt_DateMin || dt_PubDate > dt_DateMax)
                             {
                                 continue;
                             }
