@@ -38,7 +38,7 @@ namespace DranoVio.WebOffices {
     CompanyDB CompanyDate = new CompanyDB();
     
     private void Page_Load(object sender, System.EventArgs e) {
-      if (!this.Page.IsPostBack) SecurityState(); //安全验证
+      SecurityState(); //安全验证
     }
 
     #region 安全验证
