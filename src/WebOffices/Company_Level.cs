@@ -43,8 +43,8 @@ namespace DranoVio.WebOffices {
     CompanyDB CompanyDate = new CompanyDB();
 
     private void Page_Load(object sender, System.EventArgs e) {
+      SecurityState(); //安全验证
       if (!this.Page.IsPostBack) {
-        SecurityState(); //安全验证
         ServiceList_Bind();
         DataState();
       }
@@ -151,6 +151,7 @@ namespace DranoVio.WebOffices {
       string SQLString;
       string PrevUrl = Request.CurrentExecutionFilePath.ToString();
       if (Request.Params["PrevUrl"] != null) PrevUrl = ECShop.ReplaceString(Request.Params["PrevUrl"].ToString());
+      if (!IsLocalUrl(PrevUrl)) PrevUrl = Request.CurrentExecutionFilePath.ToString();
       string UserLevel = ECShop.ReplaceString(this.ddl_UserLevel.SelectedValue.ToString());
       string Setting = "";
       for (int i = 0; i < this.chk_Setting.Items.Count; i++) if (this.chk_Setting.Items[i].Selected) Setting = Setting + "," + this.chk_Setting.Items[i].Value.ToString();
@@ -179,6 +180,11 @@ namespace DranoVio.WebOffices {
       SQLString = "Update [bst_Company_Account] Set UserLevel=" + UserLevel + ",UserSetting='" + Setting + "',BeginDate='" + BeginDate + "',EndDate=DateAdd(" + TermUnit + "," + Terms.ToString() + ",'" + BeginDate + "'),JobTotal=" + JobTotal + ",ResumeTotal=" + ResumeTotal + ",JobNum=" + JobNum + ",ResumeNum=" + ResumeNum + ",LogoIndexUrl='" + LogoIndexUrl + "',BestColor='" + BestColor + "' Where Comid=" + Comid.ToString();
       DataBase.UpdateData(SQLString);
       Response.Write("<script>alert('操作成功！');location.href='" + PrevUrl + "';</script>");
+    }
+
+    private bool IsLocalUrl(string url) {
+      if (string.IsNullOrEmpty(url) || url.StartsWith("//") || url.IndexOfAny(new char[] { '\\', '\'', '"', '<', '>' }) >= 0) return false;
+      return Uri.IsWellFormedUriString(url, UriKind.Relative);
     }
     #endregion
   }

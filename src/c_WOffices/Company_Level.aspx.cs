@@ -51,9 +51,9 @@ namespace DranoVio.c_WOffices
 			//取得登陆者SUBID
 			pub_Subid=Session["Subid"].ToString();
 			//##################权限认证##################
+			CkSubwebSession();
 			if (!this.Page.IsPostBack)
 			{
-				CkSubwebSession();
 				Users_ServiceList();
 				Users_LoadForm();
 			}
@@ -172,6 +172,8 @@ namespace DranoVio.c_WOffices
 			string pub_PrevUrl=Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["PrevUrl"]!=null)
 				pub_PrevUrl=bsppub.ReplaceString(Request.Params["PrevUrl"].ToString());
+			if (!Uri.IsWellFormedUriString(pub_PrevUrl,UriKind.Relative) || pub_PrevUrl.StartsWith("//"))
+				pub_PrevUrl=Request.CurrentExecutionFilePath.ToString();
 			//##################开始检测##################
 			string pub_UserLevel=bsppub.ReplaceString(ddl_UserLevel.SelectedValue.ToString());//服务等级ID
 			string pub_UserSetting="";
