@@ -46,9 +46,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			fun_Session();
 			if(!Page.IsPostBack)
 			{
-				fun_Session();
 				BindLevelid();
 				BindData();
 			}
@@ -169,6 +169,7 @@ namespace DranoVio.WebOffices
 			if(Request.Params["Mid"] != null && this.publics.IsNumeric(Request.Params["Mid"].ToString()) == true) sMid = this.publics.ReplaceString(Request.Params["Mid"].ToString());
 			string sPrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if(Request.Params["PrevUrl"] != null) sPrevUrl = this.publics.ReplaceString(Request.Params["PrevUrl"].ToString());
+			if(!IsLocalUrl(sPrevUrl)) sPrevUrl = Request.CurrentExecutionFilePath.ToString();
 
 			string sLevelid	= this.publics.ReplaceString(ddl_UserLevel.SelectedValue.ToString());
 			string sSetting	= "";
@@ -207,7 +208,17 @@ namespace DranoVio.WebOffices
 			this.database.UpdateData(strSql);
 			strSql = "Update [bst_Company_ServiceApply] Set UpFlag=1 Where Mid=" + sMid;
 			this.database.UpdateData(strSql);
-			Response.Write("<script>alert('操作成功！');location.href='" + sPrevUrl + "';</script>");
+			Response.Write("<script>alert('操作成功！');location.href='" + JsEncode(sPrevUrl) + "';</script>");
+		}
+		private static bool IsLocalUrl(string url)
+		{
+			if(url.Length == 0 || url != url.Trim() || url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\")) return false;
+			return Uri.IsWellFormedUriString(url, UriKind.Relative);
+		}
+		private static string JsEncode(string s)
+		{
+			return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("<", "\\x3c").Replace(">", "\\x3e")
+				.Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
 		}
 	}
 }

@@ -42,8 +42,8 @@ namespace DranoVio.c_WOffices {
             if (Session["Subid"] == null) Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            Check_Authority();
             if (!this.Page.IsPostBack) {
-                Check_Authority();
                 UserLevel_Load();
                 DataLoad();
             }
@@ -141,6 +141,7 @@ namespace DranoVio.c_WOffices {
             if (Request.Params["Comid"] != null && dsoPub.IsNumeric(Request.Params["Comid"].ToString())) strComid = dsoPub.ReplaceString(Request.Params["Comid"].ToString());
             if (Request.Params["Mid"] != null && dsoPub.IsNumeric(Request.Params["Mid"].ToString())) strMid = dsoPub.ReplaceString(Request.Params["Mid"].ToString());
             if (Request.Params["PrevUrl"] != null) strPrevUrl = dsoPub.ReplaceString(Request.Params["PrevUrl"].ToString());
+            if (!Uri.IsWellFormedUriString(strPrevUrl, UriKind.Relative) || strPrevUrl.StartsWith("//")) strPrevUrl = Request.CurrentExecutionFilePath.ToString();
 
             strLevelid = dsoPub.ReplaceString(ddl_UserLevel.SelectedValue.ToString());
             strBeginDate = dsoPub.ReplaceString(txt_BeginDate.Text.ToString());
