@@ -68,9 +68,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//参数安全验证
+			Security_Load();
 			if(!this.Page.IsPostBack)
 			{
-				Security_Load();
 				ddl_Trade_Load();
 				ddl_WorkPlaceArea_Load();
 				ddl_WorkPlaceArea.Attributes.Add("onchange", "XmlPost_WorkPlaceCity(this);");
@@ -266,7 +266,7 @@ namespace DranoVio.WebOffices
 
 			if((Request.Params["Heaid"]!=null) && Pub.IsNumeric(Request.Params["Heaid"].ToString())==true)
 				_Heaid=Pub.ReplaceString(Request.Params["Heaid"].ToString());
-			if(Request.Params["PrevUrl"]!=null)
+			if(Request.Params["PrevUrl"]!=null && IsLocalUrl(Pub.ReplaceString(Request.Params["PrevUrl"].ToString())))
 				_strBackPage=Pub.ReplaceString(Request.Params["PrevUrl"].ToString());
 
 			//获取参数
@@ -299,10 +299,22 @@ namespace DranoVio.WebOffices
 				string _returnStr;
 				_returnStr=Headhunter.Build_HtmlHeadhuntJob(_Heaid); //生成HTML文件
 
-				Response.Write("<script>alert('操作成功！');location.href='"+_strBackPage+"';</script>");
+				Response.Write("<script>alert('操作成功！');location.href='"+JsEncode(_strBackPage)+"';</script>");
 			}
 			else
 				lbl_Error.Text="操作失败！请检测您的数据是否合法";
+		}
+
+		//仅允许站内相对地址
+		private bool IsLocalUrl(string _url)
+		{
+			return Uri.IsWellFormedUriString(_url, UriKind.Relative) && !_url.StartsWith("//") && !_url.StartsWith("/\\") && !_url.StartsWith("\\");
+		}
+
+		//脚本字符串转义
+		private string JsEncode(string _str)
+		{
+			return _str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("<", "\\x3C").Replace(">", "\\x3E").Replace("\r", "\\r").Replace("\n", "\\n");
 		}
 	}
 

@@ -67,9 +67,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)			//如果Subid为空跳转
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			System_Subweb_Valid();
 			if (!Page.IsPostBack)
 			{
-				System_Subweb_Valid();
 				Load_Trade();
 				Load_Place();
 				//处理javascript脚本
@@ -184,6 +184,8 @@ namespace DranoVio.c_WOffices
 				_heaid=bllPub.ReplaceString(Request.Params["Heaid"].ToString());
 			if(Request.Params["PrevUrl"]!=null)
 				_prevurl=bllPub.ReplaceString(Request.Params["PrevUrl"].ToString());
+			if(!Uri.IsWellFormedUriString(_prevurl, UriKind.Relative) || _prevurl.StartsWith("//"))
+				_prevurl=Request.CurrentExecutionFilePath.ToString();
 			string _jobname=bllPub.ReplaceString(txt_JobName.Text.ToString());
 			string _companyname=bllPub.ReplaceString(txt_CompanyName.Text.ToString());
 			string _workplace=bllPub.ReplaceString(ddl_WorkPlaceArea.SelectedValue.ToString()+"-"+hid_WorkPlaceCity.Value.ToString());
