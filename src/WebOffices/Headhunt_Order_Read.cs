@@ -121,13 +121,13 @@ namespace DranoVio.WebOffices
 				}
 				if(_JobDesc.Length>0)
 				{
-					_JobDesc=_JobDesc.Replace("\n", "<br>");
+					_JobDesc=Server.HtmlEncode(_JobDesc).Replace("\n", "<br>");
 					_JobDesc=_JobDesc.Replace(" ", "&nbsp;");
 					_lbl_JobDesc.Text=_JobDesc;
 				}
 				if(_Require.Length>0)
 				{
-					_Require=_Require.Replace("\n", "<br>");
+					_Require=Server.HtmlEncode(_Require).Replace("\n", "<br>");
 					_Require=_Require.Replace(" ", "&nbsp;");
 					_lbl_Require.Text=_Require;
 				}

@@ -104,13 +104,13 @@ namespace DranoVio.c_WOffices
 				}
 				if(strJobDesc.Length>0)
 				{
-					strJobDesc=strJobDesc.Replace("\n","<br>");
+					strJobDesc=Server.HtmlEncode(strJobDesc).Replace("\n","<br>");
 					strJobDesc=strJobDesc.Replace(" ","&nbsp;");
 					lbl_JobDesc.Text=strJobDesc;
 				}
 				if(strRequire.Length>0)
 				{
-					strRequire=strRequire.Replace("\n","<br>");
+					strRequire=Server.HtmlEncode(strRequire).Replace("\n","<br>");
 					strRequire=strRequire.Replace(" ","&nbsp;");
 					lbl_Require.Text=strRequire;
 				}
