@@ -90,6 +90,22 @@ namespace DranoVio.WebOffices
 		}
 		#endregion
 
+		private bool IsLocalUrl(string url)
+		{
+			if (url == null || url.Length == 0)
+				return false;
+			if (url.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\r', '\n' }) >= 0)
+				return false;
+			foreach (char c in url)
+				if (c < ' ')
+					return false;
+			if (url.StartsWith("//"))
+				return false;
+			int colon = url.IndexOf(':');
+			int slash = url.IndexOfAny(new char[] { '/', '?', '#' });
+			return colon < 0 || (slash >= 0 && slash < colon);
+		}
+
 		private void Load_Job()
 		{
 			string strSQL;
@@ -129,6 +145,8 @@ namespace DranoVio.WebOffices
 
         protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
+			Manage_Valid();
+
 			string strSQL;
 			string strComid		= "0",
 				strJobid		= "0";
@@ -141,7 +159,7 @@ namespace DranoVio.WebOffices
 			if (Request.Params["Jobid"] != null && IBLL_Publics.IsNumeric(Request.Params["Jobid"].ToString()))
 				strJobid = IBLL_Publics.ReplaceString(Request.Params["Jobid"].ToString());
 
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
                 strReferralUrl = Request.Params["PrevUrl"].ToString();
 
 			string strTopFlag,

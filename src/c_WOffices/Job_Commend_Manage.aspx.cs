@@ -34,10 +34,10 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			}
 			pub_Subid=Session["Subid"].ToString();
+			//判断当前申请人是否已经取得Subid会员网站编号
+			Check_Users();
 			if(!this.IsPostBack)
 			{
-				//判断当前申请人是否已经取得Subid会员网站编号
-				Check_Users();
 				//加载初始数据
 				DataBind();
 			}
@@ -111,6 +111,7 @@ namespace DranoVio.c_WOffices
 			if(Request.Params["Comid"]!=null && bll.IsNumeric(Request.Params["Comid"].ToString())) sComid = bll.ReplaceString(Request.Params["Comid"].ToString());
 			if(Request.Params["Jobid"]!=null && bll.IsNumeric(Request.Params["Jobid"].ToString())) sJobid = bll.ReplaceString(Request.Params["Jobid"].ToString());
 			if(Request.Params["PrevUrl"]!=null) prevUrl = Request.Params["PrevUrl"].ToString();
+			if(!Uri.IsWellFormedUriString(prevUrl, UriKind.Relative) || prevUrl.StartsWith("//") || prevUrl.IndexOf('\'') >= 0) prevUrl = Request.CurrentExecutionFilePath.ToString();
 
 			string sTopFlag = bll.ReplaceString(rbn_TopFlag.SelectedValue.ToString());
 			string sTopDate = bll.ReplaceString(txt_TopDate.Text.ToString());
