@@ -145,11 +145,11 @@ namespace DranoVio.WebOffices
 		//*****************************************
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//检测客户登录
+			Check_Login();
+
 			if (!this.Page.IsPostBack)
 			{
-				//检测客户登录
-				Check_Login();
-
 				//生成职位类别下拉框
 				Build_JobType();
 
@@ -915,9 +915,9 @@ namespace DranoVio.WebOffices
 					return false;
 				}
 			}
-			// Paths starting with two slashes, two backslashes or slash-backslash are rejected
-			// because browsers can treat them as protocol-relative and leave the site.
-			if (url.StartsWith("//") || url.StartsWith("\\\\") || url.StartsWith("/\\"))
+			// Paths starting with two slashes, two backslashes, slash-backslash or backslash-slash
+			// are rejected because browsers can treat them as protocol-relative and leave the site.
+			if (url.StartsWith("//") || url.StartsWith("\\\\") || url.StartsWith("/\\") || url.StartsWith("\\/"))
 			{
 				return false;
 			}

@@ -108,11 +108,11 @@ namespace DranoVio.c_WOffices
                 Response.Redirect("Login.aspx");
             }
             pub_Subid = Session["Subid"].ToString();
+			// Runs before the XmlPost_* calls below, so the session is checked before any list
+			// is written out or a postback is handled.
+			System_Subweb_Valid();		//验证该子站正确性
 			if(!this.Page.IsPostBack)
 			{
-				// Runs before the XmlPost_* calls below, so on a first visit the session is
-				// checked before any list is written out.
-				System_Subweb_Valid();		//验证该子站正确性
                 JobType_Bind();
                 // The browser script named here calls back into this page with jobtypeid set. That
                 // request is answered by XmlPost_JobTypeBox and never reaches Job_Read.
@@ -577,8 +577,8 @@ namespace DranoVio.c_WOffices
             string strComid = "0";		//企业id
             string strBackData;
             string strUsername = "";
-            // If PrevUrl is missing or has a scheme other than http/https, the browser returns to
-            // this page's own path.
+            // If PrevUrl is missing, leads to another host or has a scheme other than http/https, the
+            // browser returns to this page's own path.
             string strPrevUrl = Request.CurrentExecutionFilePath.ToString();
             if (Request.Params["Comid"] != null && bll.IsNumeric(Request.Params["Comid"].ToString())) { strComid = bll.ReplaceString(Request.Params["Comid"].ToString()); }
             if (Request.Params["Jobid"] != null && bll.IsNumeric(Request.Params["Jobid"].ToString())) { strJid = bll.ReplaceString(Request.Params["Jobid"].ToString()); }
@@ -656,17 +656,21 @@ namespace DranoVio.c_WOffices
             }
         }
 
-        //判断地址是否为相对地址或 http/https 地址
-        private static bool IsHttpOrRelativeUrl(string url)
+        //判断地址是否为相对地址或本站的 http/https 地址
+        private bool IsHttpOrRelativeUrl(string url)
         {
+            // Control characters, and paths starting with two slashes, a backslash or slash-backslash,
+            // would lead off the site.
+            foreach (char c in url) { if (c < ' ') { return false; } }
+            if (url.StartsWith("//") || url.StartsWith("\\") || url.StartsWith("/\\")) { return false; }
             int colon = url.IndexOf(':');
             // No colon at all means a relative path.
             if (colon < 0) { return true; }
             int delim = url.IndexOfAny(new char[] { '/', '?', '#' });
             if (delim >= 0 && delim < colon) { return true; }
-            string scheme = url.Substring(0, colon);
-            return string.Equals(scheme, "http", StringComparison.OrdinalIgnoreCase)
-                || string.Equals(scheme, "https", StringComparison.OrdinalIgnoreCase);
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
 
         //将文本编码为 JavaScript 字符串内容
