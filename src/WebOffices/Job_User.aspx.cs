@@ -24,8 +24,9 @@ namespace DranoVio.WebOffices
 		CompanyDB companyDB  = new CompanyDB();       
 		public Job_User(){}
 		void Page_Load(object sender, System.EventArgs e)
-		{if (!Page.IsPostBack)   
-		   {adminValidate();
+		{adminValidate();
+		 if (!Page.IsPostBack)   
+		   {
 			 BindJobList();
 			 btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中职位的审核资格？');");
 			 btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");

@@ -49,9 +49,9 @@ namespace DranoVio.c_WOffices
 			// 在此处放置用于生成页面的用户代码
 			if(Session["Subid"]==null) {Response.Redirect("Login.aspx");}
 			pub_Subid=Session["Subid"].ToString();
+			System_Subweb_Valid();	//检测是否登录
 			if(!this.Page.IsPostBack == true)
 			{
-				System_Subweb_Valid();	//检测是否登录
 				Page_Data_Binding();
 				//防止误操作...
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中职位的审核资格？');");
