@@ -54,6 +54,7 @@ namespace DranoVio.WebOffices
 					{logCode = offices.Security_Log_Add(username,"0","",osType,ip);
 					 offices.Security_Manage_LoginUpdate(username,logCode,ip);
 					 Session["SuperName"] = username;Session["SuperCode"] = logCode;Session["SuperSet"] = reader["Setting"].ToString();
+					 reader.Close();
 					 Response.Redirect("Index.aspx");
 					}
 				  else
@@ -70,6 +71,7 @@ namespace DranoVio.WebOffices
 			  {logCode = offices.Security_Log_Add(username,"1","",osType,ip);
 			   Response.Write("<script>alert('登录失败！用户名或密码错误...');history.back(-1);</script>");
 			  }
+			reader.Close();
 		   }
 		}
 	}

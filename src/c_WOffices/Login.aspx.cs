@@ -118,10 +118,11 @@ namespace DranoVio.c_WOffices
 				{
 					if(MyDataReader["Flag"].ToString()=="1"){Session["SuperName"]=Username;	//SuperName登陆姓名
 												Session["Subid"]	=WebList;	//读取WebID
+						MyDataReader.Close();
 						Response.Redirect("Index.aspx");}
-					else {Response.Write("<script>alert('登录失败！该分站已被屏蔽...');history.back(-1);</script>");return;}
+					else {MyDataReader.Close();Response.Write("<script>alert('登录失败！该分站已被屏蔽...');history.back(-1);</script>");return;}
 				}else
-				{Response.Write("<script>alert('登录失败！用户名或密码错误...');history.back(-1);</script>");return;}
+				{MyDataReader.Close();Response.Write("<script>alert('登录失败！用户名或密码错误...');history.back(-1);</script>");return;}
 				MyDataReader.Close();
 			}
 
