@@ -47,9 +47,9 @@ namespace DranoVio.WebOffices
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			ValidateUserCookie();
 			if(Page.IsPostBack == false )
 			{
-				ValidateUserCookie();
 				EditPane();
 			}
 		}
@@ -148,7 +148,10 @@ namespace DranoVio.WebOffices
 			string strOrderid = pub.ReplaceString(txt_Orderid.Text.ToString());
 			// The end date must be strictly after the start date; equal dates are refused and the
 			// browser goes back.
-			if(Convert.ToDateTime(strBeginDate) >= Convert.ToDateTime(strEndDate))
+			DateTime dtBegin, dtEnd;
+			if(!DateTime.TryParse(strBeginDate, out dtBegin) || !DateTime.TryParse(strEndDate, out dtEnd))
+			{ lbl_Error.Text = "操作失败！请检测您的数据是否合法"; return; }
+			if(dtBegin >= dtEnd)
 			{ Response.Write("<script>alert('广告截止时间必须大于开始时间！');history.back(-1);</script>"); return; }
 			strOut = off.Other_Ads_Add(strAdName,strPageid,strAdUrl,strAdWidth,strAdHeight,strAdFile,strBeginDate,strEndDate,strOrderid,strMid);					
 			// The add call counts any result other than "0" as success, while the update below
@@ -176,7 +179,10 @@ namespace DranoVio.WebOffices
 			string strBeginDate = pub.ReplaceString(txt_BeginDate.Text.ToString());
 			string strEndDate = pub.ReplaceString(txt_EndDate.Text.ToString());
 			string strOrderid = pub.ReplaceString(txt_Orderid.Text.ToString());
-			if(Convert.ToDateTime(strBeginDate) >= Convert.ToDateTime(strEndDate))
+			DateTime dtBegin, dtEnd;
+			if(!DateTime.TryParse(strBeginDate, out dtBegin) || !DateTime.TryParse(strEndDate, out dtEnd))
+			{ lbl_Error2.Text = "操作失败！请检测您的数据是否合法"; return; }
+			if(dtBegin >= dtEnd)
 			{ Response.Write("<script>alert('广告截止时间必须大于开始时间！');history.back(-1);</script>"); return; }
 			strOut = off.Other_Ads_Update(strMid,strAdName,strPageid,strAdUrl,strAdWidth,strAdHeight,strAdFile,strBeginDate,strEndDate,strOrderid);					
 			if(strOut == "1")

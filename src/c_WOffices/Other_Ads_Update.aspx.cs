@@ -68,9 +68,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"] == null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			Page_Valid();
 			if(!Page.IsPostBack)
 			{
-				Page_Valid();
 				LoadPageProperty();				
 			}
 		}
@@ -146,7 +146,13 @@ namespace DranoVio.c_WOffices
 			string rBeginDate=publics.ReplaceString(txt_BeginDate.Text.ToString());
 			string rEndDate=publics.ReplaceString(txt_EndDate.Text.ToString());
 			string rOrderid=publics.ReplaceString(txt_Orderid.Text.ToString());
-			if(Convert.ToDateTime(rBeginDate)>=Convert.ToDateTime(rEndDate))
+			DateTime dtBegin, dtEnd;
+			if(!DateTime.TryParse(rBeginDate, out dtBegin) || !DateTime.TryParse(rEndDate, out dtEnd))
+			{
+				lbl_Error.Text="操作失败！请检测您的数据是否合法";
+				return;
+			}
+			if(dtBegin>=dtEnd)
 			{
 				Response.Write("<script>alert('广告截止时间必须大于开始时间！');history.back(-1);</script>");
 				return;
@@ -177,7 +183,13 @@ namespace DranoVio.c_WOffices
 			string rBeginDate=publics.ReplaceString(txt_BeginDate.Text.ToString());
 			string rEndDate=publics.ReplaceString(txt_EndDate.Text.ToString());
 			string rOrderid=publics.ReplaceString(txt_Orderid.Text.ToString());
-			if(Convert.ToDateTime(rBeginDate)>=Convert.ToDateTime(rEndDate))
+			DateTime dtBegin, dtEnd;
+			if(!DateTime.TryParse(rBeginDate, out dtBegin) || !DateTime.TryParse(rEndDate, out dtEnd))
+			{
+				lbl_Error2.Text="操作失败！请检测您的数据是否合法";
+				return;
+			}
+			if(dtBegin>=dtEnd)
 			{
 				Response.Write("<script>alert('广告截止时间必须大于开始时间！');history.back(-1);</script>");
 				return;
