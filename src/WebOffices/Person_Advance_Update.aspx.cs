@@ -121,9 +121,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Check_Users();
 			if(!Page.IsPostBack)
 			{
-				Check_Users();
 				Set_Common_Trade();
 				Set_Common_JobType();
 				ddl_WishJob.Attributes.Add("onchange","XmlPost_WishJobBox(this);");
@@ -423,6 +423,22 @@ namespace DranoVio.WebOffices
 			Response.End();
 		}
 		
+		private static bool IsLocalUrl(string url)
+		{
+			if(url==null || url.Length==0 || url.StartsWith("//"))
+			{
+				return false;
+			}
+			foreach(char c in url)
+			{
+				if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
 			//对传入的参数进行过滤
@@ -444,7 +460,7 @@ namespace DranoVio.WebOffices
 			{
 				getUsername=bpub.ReplaceString(Request.Params["Username"].ToString());
 			}
-			if(Request.Params["PrevUrl"]!=null)
+			if(Request.Params["PrevUrl"]!=null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
 			{
 				getPrevUrl=bpub.ReplaceString(Request.Params["PrevUrl"].ToString());
 			}
