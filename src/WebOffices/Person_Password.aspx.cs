@@ -49,9 +49,9 @@ namespace DranoVio.WebOffices
 		#region 页面初始加载
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			ManageCheck();
 			if(!Page.IsPostBack)
 			{
-				ManageCheck();
 				Init_Info();
 			}
 		}
@@ -196,8 +196,8 @@ namespace DranoVio.WebOffices
 					MailUsername= dr_Parameter_Mail["MailUsername"].ToString();
 					MailPassword= dr_Parameter_Mail["MailPassword"].ToString();
 					MailSMTP    = dr_Parameter_Mail["MailSmtp"].ToString();
+					dr_Parameter_Mail.Close();
 				} 
-				dr_Parameter_Mail.Close();
 	
 				//修改加盟帐户密码操作
 				string id = Perid;
@@ -238,6 +238,9 @@ namespace DranoVio.WebOffices
 
 		private static bool IsWebUrl(string url)
 		{
+			string u = url.TrimStart().Replace("\t", "").Replace("\r", "").Replace("\n", "");
+			if(u.Length > 1 && (u[0] == '/' || u[0] == '\\') && (u[1] == '/' || u[1] == '\\'))
+				return false;
 			int colon = url.IndexOf(':');
 			int delim = url.IndexOfAny(new char[] { '/', '?', '#' });
 			if(colon < 0 || (delim >= 0 && delim < colon))

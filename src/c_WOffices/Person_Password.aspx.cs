@@ -29,9 +29,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid = Session["Subid"].ToString();
 
+			Page_Valid();
 			if (!Page.IsPostBack)
 			{
-				Page_Valid();
 				Bind();
 			}
 		}
@@ -145,7 +145,7 @@ namespace DranoVio.c_WOffices
 			string strEmailBody;
 			string pub_strSubid = pub_Subid;
 
-			if(Request.Params["PrevUrl"] != null)
+			if(Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
 				strPrevUrl =  Request.Params["PrevUrl"].ToString();
 
 			//判断：是否有选择会员
@@ -231,6 +231,18 @@ namespace DranoVio.c_WOffices
 			}
 
 			Response.Write("<script>alert('密码修改成功！');location.href='" + strPrevUrl + "';</script>");
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			if(url.Length==0 || url.StartsWith("//"))
+				return false;
+			foreach(char c in url)
+			{
+				if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
+					return false;
+			}
+			return true;
 		}
 	
 
