@@ -133,9 +133,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"] == null) Response.Redirect("Login.aspx");
 			pub_Subid =  Session["Subid"].ToString();
 
+                   Read_Check_Power();
                    if(!this.Page.IsPostBack)
                    {
-                      Read_Check_Power();
                       Bind_BirthYear();
                       Bind_BirthMonth();
                       Bind_BirthDay();
