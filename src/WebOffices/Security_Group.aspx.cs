@@ -181,6 +181,7 @@ namespace DranoVio.WebOffices
 		/// </summary>
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
+			CheckLogin();
 			for (int i = 0; i < grd_GroupList.Items.Count; i++)
 			{
 				int Mid=Convert.ToInt32(grd_GroupList.DataKeys[i].ToString());
