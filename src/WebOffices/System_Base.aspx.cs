@@ -192,6 +192,9 @@ namespace DranoVio.WebOffices
         }
         protected void btn_Submit_Click(object sender, System.EventArgs e)
         {
+            //身份验证
+            Security_Check();
+
             string StrID="0";
             string StrResult;
 

@@ -74,10 +74,10 @@ namespace DranoVio.c_WOffices
 			if (Session["Subid"] == null) { Response.Redirect("Login.aspx"); }
 			pub_Subid = Session["Subid"].ToString();
 
+			// 权限校验
+			Valid_User();
 			if (!Page.IsPostBack)
 			{
-				// 权限校验
-				Valid_User();
 				// 绑定变量
 				Get_Admin();
 			}
