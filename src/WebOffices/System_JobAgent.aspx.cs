@@ -29,9 +29,9 @@ namespace DranoVio.WebOffices
 		//页面加载
 		private void Page_Load(Object Src, EventArgs E)
 		{
+			subPopedomParam();
 			if(!this.Page.IsPostBack)
 			{
-				subPopedomParam();
 				txt_Body.AutoConfigure=FreeTextBoxControls.AutoConfigure.Alternate;
 				subGetInfo();
 			}
@@ -172,7 +172,7 @@ namespace DranoVio.WebOffices
 					strJobSQL=strJobSQL+" And JobProperty="+intValue.ToString();
 				if(Degree!="" && Degree!="0" && int.TryParse(Degree,out intValue))
 					strJobSQL=strJobSQL+" And Degree>="+intValue.ToString();
-				if(WorkYears!="0")
+				if(WorkYears!="" && WorkYears!="0" && int.TryParse(WorkYears,out intValue))
 				{
 					int intWorkYears=Convert.ToInt32(WorkYears);
 					if(intWorkYears>0)

@@ -62,10 +62,9 @@ private void Page_Load(object sender, System.EventArgs e)
 {
   if( Session["Subid"]== null ) { Response.Redirect("Login.aspx"); }
   pub_Subid = Session["Subid"].ToString();
+  Office_Valid_Read();
   if (!this.IsPostBack)
   {
-	
-   Office_Valid_Read();
    // 系统信息
    txt_Body.AutoConfigure=FreeTextBoxControls.AutoConfigure.JavaScriptUI;
    System_Parameter_Read();  
