@@ -178,6 +178,8 @@ namespace DranoVio.WebOffices
 //事件:删除组(不能删除默认组及已有会员的组)======================================
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
+			//验证用户身份
+			Security_User();
 			for(int i=0;i<grd_ServiceList.Items.Count;i++)
 			{
 				int Levelid       =Convert.ToInt32(grd_ServiceList.DataKeys[i].ToString());
