@@ -36,9 +36,9 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置初始化页的用户代码
+			Security_Manage();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage();
 				TrainList_Bind();
 
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
@@ -213,14 +213,14 @@ namespace DranoVio.WebOffices
 
 		
 		/// <summary>
-		/// Only PageNo goes into the redirect, so the Property, WorkPlace, RegDate and Key filters
-		/// are lost on this jump.
+		/// The Property, WorkPlace, RegDate and Key filters of the current request go into the
+		/// redirect with PageNo, so the search is kept on this jump.
 		/// </summary>
 		protected void btn_GoPage_Click(object sender, System.EventArgs e)
 		{
 			String _StrPageNo = _cls_Publics.ReplaceString(txt_PageNo.Text.ToString());
 			
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + _StrPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Server.UrlEncode(Request.Params["Property"]) + "&WorkPlace=" + Server.UrlEncode(Request.Params["WorkPlace"]) + "&RegDate=" + Server.UrlEncode(Request.Params["RegDate"]) + "&Key=" + Server.UrlEncode(Request.Params["Key"]) + "&PageNo=" + _StrPageNo.ToString());
 		}
 
 
@@ -268,12 +268,12 @@ namespace DranoVio.WebOffices
 								_IntLessons.ToString() + " Where Traid=" + _Traid.ToString();
 							_cls_Database.UpdateData(_Query);
 						}
+						_Reader.Close();
 					}
-					_Reader.Close();
 				}
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Server.UrlEncode(Request.Params["Property"]) + "&WorkPlace=" + Server.UrlEncode(Request.Params["WorkPlace"]) + "&RegDate=" + Server.UrlEncode(Request.Params["RegDate"]) + "&Key=" + Server.UrlEncode(Request.Params["Key"]) + "&PageNo=" + txt_PageNo.Text.ToString());
 		}
 
 		
@@ -346,7 +346,7 @@ namespace DranoVio.WebOffices
 					_cls_Offices.Offices_Train_Delete(_Traid.ToString());
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Server.UrlEncode(Request.Params["Property"]) + "&WorkPlace=" + Server.UrlEncode(Request.Params["WorkPlace"]) + "&RegDate=" + Server.UrlEncode(Request.Params["RegDate"]) + "&Key=" + Server.UrlEncode(Request.Params["Key"]) + "&PageNo=" + txt_PageNo.Text.ToString());
 		}
 	}
 }

@@ -46,9 +46,9 @@ namespace DranoVio.c_WOffices
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
 			
+			Private_SSLogin();
 			if(!Page.IsPostBack)
 			{
-				Private_SSLogin();
 
 				Private_BindTrainList();
 
@@ -185,7 +185,7 @@ namespace DranoVio.c_WOffices
 		protected void btn_GoPage_Click(object sender, System.EventArgs e)
 		{			
 			string str_CurrentPage=cls_Pub.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+str_CurrentPage.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+Server.UrlEncode(Request.Params["Property"])+"&WorkPlace="+Server.UrlEncode(Request.Params["WorkPlace"])+"&RegDate="+Server.UrlEncode(Request.Params["RegDate"])+"&Key="+Server.UrlEncode(Request.Params["Key"])+"&PageNo="+str_CurrentPage.ToString());
 		}
 
 		#endregion
@@ -221,16 +221,18 @@ namespace DranoVio.c_WOffices
 					SQLString="Select UserLevel From [bst_Train_Account] Where Traid="+Traid.ToString()+"";
 					dr=cls_Database.ReaderRow(SQLString);
 					if(dr!=null)
+					{
 						if(dr["UserLevel"].ToString()=="0")
 						{
 							//-改变客户高级账户状态
 							SQLString="Update [bst_Train_Account] Set UserLevel="+UserLevel.ToString()+",UserSetting='"+UserSetting+"',BeginDate=Getdate(),EndDate=DateAdd("+TermUnit+","+Terms.ToString()+",Getdate()),LessonNum="+LessonNum.ToString()+" Where Traid="+Traid.ToString()+"";
 							cls_Database.UpdateData(SQLString);					
 						}
-					dr.Close();
+						dr.Close();
+					}
 				}
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+Server.UrlEncode(Request.Params["Property"])+"&WorkPlace="+Server.UrlEncode(Request.Params["WorkPlace"])+"&RegDate="+Server.UrlEncode(Request.Params["RegDate"])+"&Key="+Server.UrlEncode(Request.Params["Key"])+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 		#endregion
 
@@ -301,7 +303,7 @@ namespace DranoVio.c_WOffices
 					cls_Offices.Offices_Train_Delete(Traid.ToString());
 				}
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+Server.UrlEncode(Request.Params["Property"])+"&WorkPlace="+Server.UrlEncode(Request.Params["WorkPlace"])+"&RegDate="+Server.UrlEncode(Request.Params["RegDate"])+"&Key="+Server.UrlEncode(Request.Params["Key"])+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 		#endregion
 
