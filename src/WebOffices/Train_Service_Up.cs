@@ -66,11 +66,11 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckAdminLogin();
 			// Loading runs only on the first GET, so a postback keeps the admin's edits instead of
 			// reloading the stored values.
 			if( !this.Page.IsPostBack ) 
 			{
-				CheckAdminLogin();
 				Get_UserLevel();
 				Get_ServiceData();
 
@@ -285,6 +285,8 @@ namespace DranoVio.WebOffices
 		private static bool IsLocalUrl(string url)
 		{
 			if(String.IsNullOrEmpty(url))
+				return false;
+			if(url[0]<=' ' || Char.IsWhiteSpace(url[0]))
 				return false;
 			// Protocol-relative forms, including backslash variants that browsers treat as "//",
 			// would leave the site.

@@ -37,9 +37,9 @@ namespace DranoVio.c_WOffices
 		if(Session["Subid"]==null)
 			Response.Redirect("Login.aspx");
 		pub_Subid=Session["Subid"].ToString();
+		Load_Valid();//检测权限
 		if(!Page.IsPostBack)
 		{
-			Load_Valid();//检测权限
 			Load_Level();//读取列表
 			Load_Info();
 		}
@@ -159,7 +159,7 @@ namespace DranoVio.c_WOffices
 			i_Traid=ObjPublic.ReplaceString(Request.Params["Traid"].ToString());
 		if(Request.Params["Mid"]!=null && ObjPublic.IsNumeric(Request.Params["Mid"].ToString()))
 			i_Mid=ObjPublic.ReplaceString(Request.Params["Mid"].ToString());
-		if(Request.Params["PrevUrl"]!=null)
+		if(Request.Params["PrevUrl"]!=null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
 			i_PrevUrl=ObjPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 		i_Levelid=ObjPublic.ReplaceString(ddl_UserLevel.SelectedValue.ToString());
 		i_BeginDate=ObjPublic.ReplaceString(txt_BeginDate.Text.ToString());
@@ -202,6 +202,19 @@ namespace DranoVio.c_WOffices
 		ObjDB.UpdateData(sUpdate);
 	    Response.Write("<script>alert('操作成功！');location.href='"+i_PrevUrl+"';</script>");
 
+	}
+
+	//只接受站内的相对地址
+	private static bool IsLocalUrl(string url)
+	{
+		if(url.Length==0 || url.StartsWith("//"))
+			return false;
+		foreach(char c in url)
+		{
+			if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
+				return false;
+		}
+		return true;
 	}
 	
 	}
