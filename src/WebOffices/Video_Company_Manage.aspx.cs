@@ -38,14 +38,42 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			CheckSecurity();
 			if (!this.Page.IsPostBack)
 			{
-				CheckSecurity();	
 				DataBind();	
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除该企业视频？');");
 			}
 		}
 		
+
+		private string SafePrevUrl(string m_Url)
+		{
+			string m_Default = Request.CurrentExecutionFilePath.ToString();
+			if (m_Url == null) return m_Default;
+			m_Url = m_Url.Trim();
+			if (m_Url.Length == 0 || m_Url.StartsWith("//")) return m_Default;
+			foreach (char c in m_Url)
+				if (c < ' ' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '\\') return m_Default;
+			int m_Colon = m_Url.IndexOf(':');
+			int m_Stop = m_Url.IndexOfAny(new char[] {'/','?','#'});
+			if (m_Colon >= 0 && (m_Stop < 0 || m_Colon < m_Stop)) return m_Default;
+			return m_Url;
+		}
+
+		private bool IsInFolder(string m_Folder, string m_File)
+		{
+			try
+			{
+				string m_Root = System.IO.Path.GetFullPath(Server.MapPath(m_Folder)).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+				string m_Full = System.IO.Path.GetFullPath(Server.MapPath(m_Folder + m_File));
+				return m_Full.ToLower().StartsWith(m_Root.ToLower());
+			}
+			catch
+			{
+				return false;
+			}
+		}
 
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
@@ -175,7 +203,7 @@ namespace DranoVio.WebOffices
 			//企业信息静态页面生成
 			string m_FileName = companyDB.Build_HtmlCompany(m_Comid,"0");
 			
-			Response.Write("<script>alert('操作成功！');location.href='" + m_PrevUrl + "';</script>");
+			Response.Write("<script>alert('操作成功！');location.href='" + SafePrevUrl(m_PrevUrl) + "';</script>");
 		}
 		//***************************************************************************
 
@@ -199,9 +227,9 @@ namespace DranoVio.WebOffices
 			{
                m_VideoUrl = dr["VideoUrl"].ToString();
                m_VideoPhotoUrl = dr["VideoPhotoUrl"].ToString();
-				if (m_VideoUrl.Length>0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + m_VideoUrl)))
+				if (m_VideoUrl.Length>0 && IsInFolder("../UpLoadFiles/Company/VideoFile/", m_VideoUrl) && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + m_VideoUrl)))
 					System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + m_VideoUrl));
-				if (m_VideoPhotoUrl.Length>0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + m_VideoPhotoUrl)))
+				if (m_VideoPhotoUrl.Length>0 && IsInFolder("../UpLoadFiles/Company/VideoPhotoFile/", m_VideoPhotoUrl) && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + m_VideoPhotoUrl)))
 					System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + m_VideoPhotoUrl));
 			}
 			if (dr!=null) dr.Close();
@@ -213,7 +241,7 @@ namespace DranoVio.WebOffices
 			//企业信息静态页面生成
 			string m_FileName = companyDB.Build_HtmlCompany(m_Comid,"0");
 			
-			Response.Write("<script>alert('企业视频删除成功！');location.href='" + m_PrevUrl + "';</script>");
+			Response.Write("<script>alert('企业视频删除成功！');location.href='" + SafePrevUrl(m_PrevUrl) + "';</script>");
 		}
 	    //***************************************************************************
 
@@ -237,7 +265,7 @@ namespace DranoVio.WebOffices
 			//企业信息静态页面生成
 			string m_FileName = companyDB.Build_HtmlCompany(m_Comid,"0");
 			
-			Response.Write("<script>alert('企业视频上传成功！');location.href='" + m_PrevUrl + "';</script>");
+			Response.Write("<script>alert('企业视频上传成功！');location.href='" + SafePrevUrl(m_PrevUrl) + "';</script>");
 		}
 		//***************************************************************************		
 	}

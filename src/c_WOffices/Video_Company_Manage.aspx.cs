@@ -57,10 +57,10 @@ namespace DranoVio.c_WOffices
                 Response.Redirect("Login.aspx");
             pub_Subid = Session["Subid"].ToString();
 
+            //**********输出前台导航栏目**********
+            Build_Navigation();
             if (! this.Page.IsPostBack)
             {
-                //**********输出前台导航栏目**********
-                Build_Navigation();
                 //************取出企业基本信息************
                 Get_Company();
 
@@ -157,6 +157,16 @@ namespace DranoVio.c_WOffices
             if (myReader != null)
                 myReader.Close();
         }
+
+        private static bool IsLocalUrl(string url)
+        {
+            if (url.Length == 0 || url.StartsWith("//"))
+                return false;
+            foreach (char c in url)
+                if (!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c) < 0)
+                    return false;
+            return true;
+        }
         #endregion
 
         #region 执行企业视频操作
@@ -176,7 +186,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             string tmp_ReportMode = Convert.ToInt32(rbl_VideoState.SelectedValue.ToString()).ToString();
@@ -220,7 +230,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             //**********删除视频及视频图片**************
@@ -231,10 +241,10 @@ namespace DranoVio.c_WOffices
                 string tmp_VideoUrl = myReader["VideoUrl"].ToString();
                 string tmp_VideoPhotoUrl = myReader["VideoPhotoUrl"].ToString();
 
-                if (tmp_VideoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + tmp_VideoUrl)))
+                if (tmp_VideoUrl.Length > 0 && tmp_VideoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + tmp_VideoUrl)))
                     System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoFile/" + tmp_VideoUrl));
 
-                if (tmp_VideoPhotoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + tmp_VideoPhotoUrl)))
+                if (tmp_VideoPhotoUrl.Length > 0 && tmp_VideoPhotoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + tmp_VideoPhotoUrl)))
                     System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/" + tmp_VideoPhotoUrl));
             }
             if (myReader != null)
@@ -267,7 +277,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             string tmp_VideoUrl = YPPublic.ReplaceString(txt_VideoUrl.Text.ToString());
