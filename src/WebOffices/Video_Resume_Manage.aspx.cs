@@ -40,10 +40,10 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, EventArgs e) 
 		{
+			//检查管理权限
+			Check_Admin();
 			if (!IsPostBack) 
 			{
-				//检查管理权限
-				Check_Admin();
 				//初始化界面
 				Page_Initialize();
 				//添加删除时的Javascript函数
@@ -174,7 +174,7 @@ namespace DranoVio.WebOffices
 				sql = "Update [bst_Person_Basic] Set VideoFlag="+strVideoFlag+",VideoDate = '"+strVideoDate+"',VideoDays="+strDays+",VideoState="+strState;
 				sql += " Where Perid='"+Perid.ToString()+"' And Username='"+Username.ToString()+"'";
 				dll_DataBase.UpdateData(sql);
-				Response.Write("<script>alert('操作成功！');location.href='"+PrevUrl+"';</script>");
+				Response.Write("<script>alert('操作成功！');location.href='"+Safe_PrevUrl(PrevUrl)+"';</script>");
 			}
 		}
 
@@ -196,12 +196,12 @@ namespace DranoVio.WebOffices
 			{
 				Url = dr["VideoUrl"].ToString();
 				PhotoUrl = dr["VideoPhotoUrl"].ToString();
-				if (Url.Length>0) 
+				if (Url.Length>0 && Url.IndexOfAny(new char[] {'/','\\'})<0) 
 				{
 					if (File.Exists(Server.MapPath("../UpLoadFiles/Person/VideoFile/"+Url)))
 						File.Delete(Server.MapPath("../UpLoadFiles/Person/VideoFile/"+Url));
 				}
-				if (PhotoUrl.Length>0) 
+				if (PhotoUrl.Length>0 && PhotoUrl.IndexOfAny(new char[] {'/','\\'})<0) 
 				{
 					if (File.Exists(Server.MapPath("../UpLoadFiles/Person/VideoPhotoFile/"+PhotoUrl)))
 						File.Delete(Server.MapPath("../UpLoadFiles/Person/VideoPhotoFile/"+PhotoUrl));
@@ -212,7 +212,7 @@ namespace DranoVio.WebOffices
 			sql = "Update [bst_Person_Basic] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1";
 			sql += " Where Perid='"+Perid.ToString()+"' And Username='"+Username.ToString()+"'";
 			dll_DataBase.UpdateData(sql);
-			Response.Write("<script>alert('视频简历删除成功！');location.href='"+PrevUrl+"';</script>");
+			Response.Write("<script>alert('视频简历删除成功！');location.href='"+Safe_PrevUrl(PrevUrl)+"';</script>");
 		}
 
 		protected void btn_Load_Click(object sender, EventArgs e)
@@ -232,7 +232,15 @@ namespace DranoVio.WebOffices
 			sql = "Update [bst_Person_Basic] Set VideoFlag=1,VideoUrl='"+Url+"',VideoPhotoUrl='"+PhotoUrl+"',VideoDate=Getdate(),VideoDays=365";
 			sql += " Where Perid='"+Perid.ToString()+"' And Username='"+Username.ToString()+"'";
 			dll_DataBase.UpdateData(sql);
-			Response.Write("<script>alert('视频简历上传成功！');location.href='"+PrevUrl+"';</script>");
+			Response.Write("<script>alert('视频简历上传成功！');location.href='"+Safe_PrevUrl(PrevUrl)+"';</script>");
+		}
+
+		private string Safe_PrevUrl(string url)
+		{
+			string trimmed = url.Trim();
+			if (trimmed.StartsWith("//") || trimmed.StartsWith("\\") || trimmed.StartsWith("/\\") || !Uri.IsWellFormedUriString(trimmed, UriKind.Relative))
+				trimmed = Request.CurrentExecutionFilePath;
+			return trimmed.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3c").Replace("\r", "").Replace("\n", "");
 		}
 	}
 }

@@ -42,10 +42,10 @@ namespace DranoVio.c_WOffices
 
 			pub_Subid = Session["Subid"].ToString() ;
 
+			Valid_Subweb() ;
+
 			if( !Page.IsPostBack )
 			{
-				Valid_Subweb() ;
-
 				DataBind_Company();
 
 				//防止误操作
@@ -159,7 +159,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null )
+			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			string videoState = Convert.ToInt32 ( rbl_VideoState.SelectedValue.ToString () ).ToString () ;
@@ -183,6 +183,16 @@ namespace DranoVio.c_WOffices
 		}
 		#endregion
 
+		private static bool IsLocalUrl ( string url )
+		{
+			if ( url.Length == 0 || url.StartsWith ( "//" ) )
+				return false ;
+			foreach ( char c in url )
+				if ( !char.IsLetterOrDigit ( c ) && "/._-?=&%~+#,".IndexOf ( c ) < 0 )
+					return false ;
+			return true ;
+		}
+
 		#region 删除视频
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
@@ -197,7 +207,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null )
+			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			//删除视频
@@ -209,10 +219,10 @@ namespace DranoVio.c_WOffices
 				string vedioUrl = dr["VideoUrl"].ToString () ;
 				string photoUrl = dr["VideoPhotoUrl"].ToString () ;
 
-				if ( vedioUrl.Length > 0 && File.Exists ( MapPath( "../UpLoadFiles/Person/VideoFile/" + vedioUrl ) ) )
+				if ( vedioUrl.Length > 0 && vedioUrl.IndexOfAny ( new char[] { '/', '\\' } ) < 0 && File.Exists ( MapPath( "../UpLoadFiles/Person/VideoFile/" + vedioUrl ) ) )
 					File.Delete ( MapPath( "../UpLoadFiles/Person/VideoFile/" + vedioUrl  ) ) ;
 
-				if ( photoUrl.Length > 0 && File.Exists ( MapPath( "../UpLoadFiles/Person/VideoPhotoFile/" + photoUrl ) ) )
+				if ( photoUrl.Length > 0 && photoUrl.IndexOfAny ( new char[] { '/', '\\' } ) < 0 && File.Exists ( MapPath( "../UpLoadFiles/Person/VideoPhotoFile/" + photoUrl ) ) )
 					File.Delete ( MapPath( "../UpLoadFiles/Person/VideoPhotoFile/" + photoUrl  ) ) ;
 
 				dr.Close () ;
@@ -240,7 +250,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null )
+			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			string videoUrl = publics.ReplaceString ( txt_VideoUrl.Text.ToString () ) ;
