@@ -36,10 +36,10 @@ namespace DranoVio.WebOffices
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			CheckSuperValid();
+
 			if(!Page.IsPostBack)
 			{
-				CheckSuperValid();
-
 				ShowPage();
 
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
@@ -242,7 +242,7 @@ namespace DranoVio.WebOffices
                     }
                     if (Directory.Exists(VideoRoomPath))
                     {
-                        Directory.Delete(VideoRoomPath);
+                        Directory.Delete(VideoRoomPath, true);
                     }
 
                     //删除视频附属信息

@@ -34,9 +34,9 @@ namespace DranoVio.c_WOffices
 			if(Session["Subid"]==null)
 				Response.Redirect("Login.aspx");
 			pub_Subid=Session["Subid"].ToString();
+			Privilege_Check();
 			if(!Page.IsPostBack)
 			{
-				Privilege_Check();
 				DataBind();
 				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
 				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
@@ -185,12 +185,14 @@ namespace DranoVio.c_WOffices
 					string SqlString="Select VideoRoomPath From [bst_System_Parameter] Where Subid="+subid;
 					SqlDataReader dr=dbase.ReaderRow(SqlString);
 					if(dr !=null)
+					{
 						path=dr["VideoRoomPath"].ToString()+mid.ToString();
-					dr.Close();
+						dr.Close();
+					}
 					if(System.IO.File.Exists(path+"\\main.asc"))
 						System.IO.File.Delete(path+"\\main.asc");
 					if(System.IO.Directory.Exists(path))
-						System.IO.Directory.Delete(path);
+						System.IO.Directory.Delete(path, true);
 					dbase.UpdateData("Delete [bst_Video_Room] Where Mid="+mid.ToString());
 				}
 			}
