@@ -67,11 +67,11 @@ namespace DranoVio.WebOffices
             {
                 string str5 = reader["VideoUrl"].ToString();
                 string str6 = reader["VideoPhotoUrl"].ToString();
-                if ((str5.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str5)))
+                if ((str5.Length > 0) && (str5.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str5)))
                 {
                     File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str5));
                 }
-                if ((str6.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str6)))
+                if ((str6.Length > 0) && (str6.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str6)))
                 {
                     File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str6));
                 }
@@ -82,7 +82,7 @@ namespace DranoVio.WebOffices
             }
             str2 = "Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid=" + result.ToString() + " And Username='" + str + "'";
             this.database.UpdateData(str2);
-            base.Response.Write("<script>alert('培训视频删除成功！');location.href='" + str3 + "';</script>");
+            base.Response.Write("<script>alert('培训视频删除成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
         }
 
         protected void btn_Load_Click(object sender, EventArgs e)
@@ -107,7 +107,7 @@ namespace DranoVio.WebOffices
             string str5 = this.publics.ReplaceString(this.txt_PhotoUrl.Text.ToString());
             str2 = "Update [bst_Train_Account] Set VideoFlag=1,VideoUrl='" + str4 + "',VideoPhotoUrl='" + str5 + "',VideoDate=Getdate(),VideoDays=365 Where Traid='" + result.ToString() + "' And Username='" + str + "'";
             this.database.UpdateData(str2);
-            base.Response.Write("<script>alert('培训视频上传成功！');location.href='" + str3 + "';</script>");
+            base.Response.Write("<script>alert('培训视频上传成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
         }
 
         protected void btn_Submit_Click(object sender, EventArgs e)
@@ -141,7 +141,7 @@ namespace DranoVio.WebOffices
                 string str8 = (Convert.ToDateTime(str7) - Convert.ToDateTime(str6)).Days.ToString();
                 str2 = "Update [bst_Train_Account] Set VideoFlag=" + str5 + ",VideoDate = '" + str6 + "',VideoDays=" + str8 + ",VideoState=" + str4 + " Where Traid='" + result.ToString() + "' And Username='" + str + "'";
                 this.database.UpdateData(str2);
-                base.Response.Write("<script>alert('操作成功！');location.href='" + str3 + "';</script>");
+                base.Response.Write("<script>alert('操作成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
             }
         }
 
@@ -152,12 +152,23 @@ namespace DranoVio.WebOffices
 
         private void Page_Load(object sender, EventArgs e)
         {
+            this.CheckManageRight();
             if (!base.IsPostBack)
             {
-                this.CheckManageRight();
                 this.BindVideo();
                 this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除该培训视频？');");
             }
+        }
+
+        private string CheckPrevUrl(string url)
+        {
+            int colon = url.IndexOf(':');
+            int sep = url.IndexOfAny(new char[] { '/', '?', '#' });
+            if (url.StartsWith("//") || (url.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\r', '\n' }) >= 0) || ((colon >= 0) && ((sep < 0) || (colon < sep))))
+            {
+                return base.Request.CurrentExecutionFilePath.ToString();
+            }
+            return url;
         }
 
         private void CheckManageRight()

@@ -39,7 +39,15 @@ namespace DranoVio.c_WOffices
 
 		    if (Session["Subid"]==null) {Response.Redirect("Login.aspx");return;} 
 			pub_Subid = Session["Subid"].ToString();
-			if (!this.Page.IsPostBack) {OfficeIsValid();BindData();btn_Delete.Attributes.Add("onclick","return confirm('确认删除该培训视频？');");}	
+			OfficeIsValid();
+			if (!this.Page.IsPostBack) {BindData();btn_Delete.Attributes.Add("onclick","return confirm('确认删除该培训视频？');");}	
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			if (url.Length == 0 || url.StartsWith("//")) {return false;}
+			foreach (char c in url) {if (!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c) < 0) {return false;}}
+			return true;
 		}
 
 		//分站有效验证
@@ -126,7 +134,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			p_Subid = pub_Subid;
 			string p_VideoState = dsPub.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 			string p_VideoFlag = dsPub.ReplaceString(ddl_VideoFlag.SelectedValue.ToString());
@@ -158,7 +166,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
  		
 			strSql = "Select VideoUrl,VideoPhotoUrl From [bst_Train_Account] Where Traid=" + p_Traid.ToString() + " And Username='" + p_Username.ToString() + "'";
 			SqlDataReader dr = dsDB.ReaderRow(strSql);
@@ -166,10 +174,10 @@ namespace DranoVio.c_WOffices
 			{
 				string  p_VideoUrl = dr["VideoUrl"].ToString();
                 string p_VideoPhotoUrl = dr["VideoPhotoUrl"].ToString();
-				if (p_VideoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl))) {System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl));}
-                if (p_VideoPhotoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl))) { System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl)); }
+				if (p_VideoUrl.Length > 0 && p_VideoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl))) {System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl));}
+                if (p_VideoPhotoUrl.Length > 0 && p_VideoPhotoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl))) { System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl)); }
+				dr.Close();
 			}
-			dr.Close();
 			strSql ="Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid=" + p_Traid.ToString() + " And Username='" + p_Username.ToString() + "'";
 			dsDB.UpdateData(strSql);
 			Response.Write("<script>alert('培训视频删除成功！');location.href='"+p_PrevUrl+"';</script>");
@@ -184,7 +192,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			string p_VideoUrl = dsPub.ReplaceString(txt_VideoUrl.Text.ToString()).Replace("'", "''");
 			string p_VideoPhotoUrl = dsPub.ReplaceString(txt_PhotoUrl.Text.ToString()).Replace("'", "''");
 			strSql ="Update [bst_Train_Account] Set VideoFlag=1,VideoUrl='" + p_VideoUrl +"',VideoPhotoUrl='" + p_VideoPhotoUrl +"',VideoDate=Getdate(),VideoDays=365" + " Where Traid='" + p_Traid.ToString() + "' And Username='" + p_Username.ToString() + "'";
