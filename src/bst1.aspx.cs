@@ -134,6 +134,7 @@ namespace DranoVio
             if( sdr["WebState"].ToString()=="False" )
             {
                 Response.Write(sdr["CloseInfo"]);
+                sdr.Close();
                 Response.End();
             }
 
@@ -148,7 +149,10 @@ namespace DranoVio
             Session["Subid"]    = sdr["Subid"].ToString();
         }
         else
+        {
+            sdr.Close();
             Response.Redirect("Public/Error.aspx?Param=9002&PrevUrl=../Index.aspx");
+        }
 
         sdr.Close();
     }
@@ -221,17 +225,21 @@ namespace DranoVio
                     Discuz_User myBbsUser = new Discuz_User();
                     myBbsUser.Login(Username,myPub.ReplaceString(txt_Password.Text.ToString()),false);
                 }
+                sdr.Close();
                 Response.Redirect("c_Person/UserCenter.aspx");
             }
             else
             {
+                sdr.Close();
                 Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
                 return;
             }
-            sdr.Close();
         }
         else
+        {
+            sdr.Close();
             Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
+        }
     }
     #endregion
 
