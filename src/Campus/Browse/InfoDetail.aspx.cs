@@ -36,6 +36,7 @@ namespace DranoVio.Campus.Browse
 	            if (dr["WebState"].ToString() == "False")
 				{
 				    Response.Write(dr["CloseInfo"].ToString());
+				    dr.Close();
 				    Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();

@@ -67,6 +67,7 @@ namespace DranoVio.c_Campus.Browse
                 if (objReader["WebState"].ToString() == "False")
                 {
                     Response.Write(objReader["CloseInfo"].ToString());
+                    objReader.Close();
                     // Response.End stops the page here when the sub-site is closed, so the visitor
                     // sees only the closing notice and no record is loaded.
                     Response.End();
