@@ -124,6 +124,10 @@ namespace DranoVio.Campus
 			else
 				iPageNo = 1;
 			
+			if (iPageNo > objPds.PageCount)
+				iPageNo = objPds.PageCount;
+			if (iPageNo < 1)
+				iPageNo = 1;
 			objPds.CurrentPageIndex = iPageNo - 1;                                    //从0开始
 			
 			lbl_Page.Text       = "信息："+dv.Count.ToString()+" 条，共 "+objPds.PageCount.ToString()+" 页";

@@ -135,6 +135,10 @@ namespace DranoVio.Train
 					Page = 1;
 			else
 				Page = 1;
+			if (Page > myPage.PageCount)
+				Page = myPage.PageCount;
+			if (Page < 1)
+				Page = 1;
 			myPage.CurrentPageIndex = Page - 1;
 
 			//绑定数据

@@ -138,6 +138,10 @@ namespace DranoVio.Train
 			else
 				pageNo = 1;
 
+			if (pageNo > pds.PageCount)
+				pageNo = pds.PageCount;
+			if (pageNo < 1)
+				pageNo = 1;
 			pds.CurrentPageIndex = pageNo - 1;
 
 			//绑定当前是首页和尾页的页码

@@ -127,6 +127,10 @@ namespace DranoVio.Train
 			}
 			else
 				currentPage = 1;
+			if (currentPage > objPds.PageCount)
+				currentPage = objPds.PageCount;
+			if (currentPage < 1)
+				currentPage = 1;
 			// PagedDataSource counts pages from 0 while the URLs count from 1, so PageNo=3 gives
 			// index 2.
 			objPds.CurrentPageIndex = currentPage - 1;//当前页减1

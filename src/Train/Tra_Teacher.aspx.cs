@@ -112,6 +112,10 @@ namespace DranoVio.Train
 					intCurrentPage=1;
 			else
 				intCurrentPage=1;
+			if (intCurrentPage > objPage.PageCount)
+				intCurrentPage = objPage.PageCount;
+			if (intCurrentPage < 1)
+				intCurrentPage = 1;
 			objPage.CurrentPageIndex=intCurrentPage-1;
 			lbl_Page.Text="课程："+myDataView.Count.ToString()+" 条，共 "+objPage.PageCount.ToString()+" 页";
 			lbl_CutPage.Text="<<b>"+intCurrentPage.ToString()+"</b>>";

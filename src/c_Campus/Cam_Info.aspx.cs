@@ -109,6 +109,10 @@ namespace DranoVio.c_Campus
 			{
 				CurrPageIndex = 1;
 			}
+			if (CurrPageIndex > objPds.PageCount)
+				CurrPageIndex = objPds.PageCount;
+			if (CurrPageIndex < 1)
+				CurrPageIndex = 1;
 			objPds.CurrentPageIndex = CurrPageIndex-1;
 			lbl_Page.Text = "信息：" + dv.Count  + " 条，共 " + objPds.PageCount + " 页";
 			lbl_CutPage.Text = "<<b>" + CurrPageIndex + "</b>>";

@@ -135,6 +135,10 @@ namespace DranoVio.c_Campus
 				xPageNo = 1;
 			}
 
+			if (xPageNo > xPage.PageCount)
+				xPageNo = xPage.PageCount;
+			if (xPageNo < 1)
+				xPageNo = 1;
 			// PageNo counts from 1 while CurrentPageIndex counts from 0, so PageNo 3 shows rows 41
 			// to 60.
 			xPage.CurrentPageIndex = xPageNo -1;

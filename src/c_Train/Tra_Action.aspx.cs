@@ -125,6 +125,10 @@ namespace DranoVio.c_Train
 			else
 				PageNo			= 1;
 
+			if (PageNo > objPds.PageCount)
+				PageNo = objPds.PageCount;
+			if (PageNo < 1)
+				PageNo = 1;
 			objPds.CurrentPageIndex	= PageNo-1;
 			lbl_Page.Text		= "记录：" + dtv.Count.ToString() + " 条，共 " + objPds.PageCount.ToString() + " 页";
 			lbl_CutPage.Text	= "<<b>" + PageNo.ToString() + "</b>>";

@@ -121,6 +121,10 @@ namespace DranoVio.c_Train
                     CurPage = 1;
 			else
 				CurPage = 1;
+			if (CurPage > Pds.PageCount)
+				CurPage = Pds.PageCount;
+			if (CurPage < 1)
+				CurPage = 1;
 			Pds.CurrentPageIndex = CurPage-1;
 			
 				

@@ -141,6 +141,10 @@ namespace DranoVio.c_Train
             {
                 CurPage = 1;
             }
+            if (CurPage > objPds.PageCount)
+                CurPage = objPds.PageCount;
+            if (CurPage < 1)
+                CurPage = 1;
             // Pages are 1-based in the URL and 0-based in PagedDataSource. For example, PageNo=3
             // gives index 2, which shows rows 41 to 60.
             objPds.CurrentPageIndex = CurPage - 1;

@@ -113,6 +113,10 @@ namespace DranoVio.c_Train
 					curPage=1;
 			else
 				curPage=1;
+			if (curPage > pds.PageCount)
+				curPage = pds.PageCount;
+			if (curPage < 1)
+				curPage = 1;
 			pds.CurrentPageIndex = curPage-1;
 			lbl_Page.Text="课程："+dvMyhr.Count.ToString()+" 条，共 "+pds.PageCount.ToString()+" 页";
 			lbl_CutPage.Text="<<b>"+curPage.ToString()+"</b>>";

@@ -97,6 +97,10 @@ namespace DranoVio.Campus.Browse
 				PageNo=Convert.ToInt32(Request.Params["PageNo"].ToString());
 			else PageNo=1;
 		else PageNo=1;
+		if (PageNo > pds.PageCount)
+			PageNo = pds.PageCount;
+		if (PageNo < 1)
+			PageNo = 1;
 		pds.CurrentPageIndex=(PageNo-1);
 		lbl_Page.Text="记录："+dv.Count.ToString()+" 条，共 "+pds.PageCount.ToString()+" 页";
 		lbl_CutPage.Text="<<b>"+PageNo.ToString()+"</b>>";
@@ -122,8 +126,7 @@ namespace DranoVio.Campus.Browse
 			{
 				//序号
 				Label lbl_Orderid=(Label)e.Item.FindControl("lbl_Orderid");
-				int ParamPage=1;
-				if(Request.Params["PageNo"]!=null && DranoVio_pub.IsNumeric(Request.Params["PageNo"].ToString())) { ParamPage=Convert.ToInt32(Request.Params["PageNo"].ToString());}
+				int ParamPage=((PagedDataSource)lit_InfoList.DataSource).CurrentPageIndex+1;
 				lbl_Orderid.Text=Convert.ToString((ParamPage-1)*20+e.Item.ItemIndex+1);
 			}
 	}

@@ -133,6 +133,10 @@ namespace DranoVio.Campus.Browse
 				}
 				else
 					nPageCurr	= 1;
+				if(nPageCurr > pds.PageCount)
+					nPageCurr	= pds.PageCount;
+				if(nPageCurr < 1)
+					nPageCurr	= 1;
 
 				pds.CurrentPageIndex	= nPageCurr-1;
 				lbl_Page.Text = "简历："+ dvPage.Count.ToString() + " 条，共 " + pds.PageCount.ToString() + " 页";
@@ -179,10 +183,7 @@ namespace DranoVio.Campus.Browse
 				string	wishworkplace= ((DataRowView) e.Item.DataItem).Row.ItemArray[7].ToString();
 				string	photourl	= ((DataRowView) e.Item.DataItem).Row.ItemArray[9].ToString();
 
-				int	nPageNo		= 1;
-
-				if((Request.Params["PageNo"]!=null)&&publicFun.IsNumeric(Request.Params["PageNo"].ToString()))
-					nPageNo		= Convert.ToInt32(Request.Params["PageNo"].ToString());
+				int	nPageNo		= ((PagedDataSource)lit_StudentList.DataSource).CurrentPageIndex+1;
 
 				// 记录序号
 				lbl_Orderid.Text	= Convert.ToString((nPageNo-1)*20+e.Item.ItemIndex+1);

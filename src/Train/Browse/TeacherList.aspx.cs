@@ -146,6 +146,10 @@ namespace DranoVio.Train.Browse
 			else
 				CurrentPage =1;
 
+			if (CurrentPage > tempPage.PageCount)
+				CurrentPage = tempPage.PageCount;
+			if (CurrentPage < 1)
+				CurrentPage = 1;
 			// PageNo counts from 1, while CurrentPageIndex counts from 0.
 			tempPage.CurrentPageIndex = CurrentPage-1; 
 
@@ -180,12 +184,8 @@ namespace DranoVio.Train.Browse
 			{
 				System.Web.UI.WebControls.Label lbl_Orderid   =(System.Web.UI.WebControls.Label) e.Item.FindControl("lbl_Orderid");
                 
-				int CurrentPage = 1;
-
-				// PageNo is parsed again for each item, with the same fallback to 1 as in
-				// GetTeacherList.
-				if ((Request.Params["PageNo"]!=null) && (integerPublic.IsNumeric( Request.Params["PageNo"].ToString() ) ) )
-					CurrentPage = Convert.ToInt32( Request.Params["PageNo"].ToString() );
+				// The page GetTeacherList shows, after it was kept within the pages.
+				int CurrentPage = ((PagedDataSource)lit_TeacherList.DataSource).CurrentPageIndex + 1;
 
 				// The row number continues across pages. For example, page 2 and item index 0 give
 				// (2-1)*20+0+1 = 21.

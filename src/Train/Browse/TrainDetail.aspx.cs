@@ -267,6 +267,10 @@ namespace DranoVio.Train.Browse
             {
                 PageNo = 1;
             }
+            if (PageNo > objPds.PageCount)
+                PageNo = objPds.PageCount;
+            if (PageNo < 1)
+                PageNo = 1;
             // The page index is zero-based. PageNo 3 with 10 per page shows courses 21 to 30.
             objPds.CurrentPageIndex = PageNo - 1;
 
@@ -300,9 +304,7 @@ namespace DranoVio.Train.Browse
                 Label lbl_LessonLocusPlace = (Label)e.Item.FindControl("lbl_LessonLocusPlace");
                 string LessonProperty = ((DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
                 string LessonLocusPlace = ((DataRowView)e.Item.DataItem).Row.ItemArray[5].ToString();
-                int PageNo = 1;
-                if (Request.Params["PageNo"] != null && ConfigPub.IsNumeric(Request.Params["PageNo"].ToString()) == true)
-                    PageNo = Convert.ToInt32(Request.Params["PageNo"].ToString());
+                int PageNo = ((PagedDataSource)lit_LessonList.DataSource).CurrentPageIndex + 1;
                 // This gives a running number across pages. Page 3, item index 0 gives
                 // (3-1)*10+0+1 = 21. The 10 must match PageSize in Train_Browse_LessonList.
                 lbl_Orderid.Text = Convert.ToString((PageNo - 1) * 10 + e.Item.ItemIndex + 1);

@@ -124,6 +124,10 @@ namespace DranoVio.c_Campus.Browse
 					Curpage=1;
 			else
 				Curpage=1;
+			if (Curpage > PDS.PageCount)
+				Curpage = PDS.PageCount;
+			if (Curpage < 1)
+				Curpage = 1;
 			// PageNo is one-based in the URL and zero-based in PagedDataSource; PageNo=3 becomes
 			// index 2.
 			PDS.CurrentPageIndex=Curpage-1;
@@ -153,9 +157,7 @@ namespace DranoVio.c_Campus.Browse
 			if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
 			{
 				Label Lbl_OrderId=(Label)e.Item.FindControl("lbl_Orderid");
-				int Curpage=1;
-				if(Request.Params["PageNo"]!=null && BLL.IsNumeric(Request.Params["PageNo"].ToString()))
-					Curpage=Convert.ToInt32(Request.Params["PageNo"].ToString());
+				int Curpage=((PagedDataSource)lit_InfoList.DataSource).CurrentPageIndex+1;
 
 				// Running number across pages: on PageNo=3 the first row gets (3-1)*20+0+1 = 41.
 				Lbl_OrderId.Text=Convert.ToString((Curpage-1)*20+e.Item.ItemIndex+1);

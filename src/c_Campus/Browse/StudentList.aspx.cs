@@ -74,16 +74,8 @@ namespace DranoVio.c_Campus.Browse
 				string strWishWorkPlace = ((DataRowView)e.Item.DataItem).Row.ItemArray[7].ToString();
 				string strPersonFile = ((DataRowView)e.Item.DataItem).Row.ItemArray[9].ToString();
 
-				// PageNo is parsed again for every row; a non-numeric value falls back to page 1,
-				// matching BindCamStudentList.
-				int PageNo = 1;
-				if (Request.Params["PageNo"] != null)
-				{
-					if (publics.IsNumeric((Request.Params["PageNo"].ToString())))
-					{
-						PageNo = Convert.ToInt32(Request.Params["PageNo"].ToString());
-					}
-				}
+				// PageNo is the page BindCamStudentList shows, after it was kept within the pages.
+				int PageNo = ((PagedDataSource)lit_StudentList.DataSource).CurrentPageIndex + 1;
 				// Row number runs across pages, not per page: page 3, third item (ItemIndex 2)
 				// shows (3-1)*20+2+1 = 43. The 20 must match PageSize in BindCamStudentList or the
 				// numbering drifts.
@@ -199,6 +191,14 @@ namespace DranoVio.c_Campus.Browse
 				}
 			}
 			else
+			{
+				PageNo = 1;
+			}
+			if (PageNo > objPage.PageCount)
+			{
+				PageNo = objPage.PageCount;
+			}
+			if (PageNo < 1)
 			{
 				PageNo = 1;
 			}

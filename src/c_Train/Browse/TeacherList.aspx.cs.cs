@@ -124,6 +124,10 @@ namespace DranoVio.c_Train.Browse
 				else pubPageNo=1;
 			}
 			else pubPageNo=1;
+			if (pubPageNo > dv_Opt.PageCount)
+				pubPageNo = dv_Opt.PageCount;
+			if (pubPageNo < 1)
+				pubPageNo = 1;
 			// The URL page is 1-based and the index 0-based: PageNo=2 shows teachers 21 to 40.
 			dv_Opt.CurrentPageIndex=pubPageNo-1;
 			lbl_Page.Text="讲师："+dv_Pro.Count.ToString()+" 位，共 "+dv_Opt.PageCount.ToString() + " 页";
@@ -155,11 +159,8 @@ namespace DranoVio.c_Train.Browse
 			{
 				Label lbl_Orderid=(Label)e.Item.FindControl("lbl_Orderid");
 
-				int pubPageNo=1;
 				//分页数据
-				if (Request.Params["PageNo"]!=null && apub_cls.IsNumeric(Request.Params["PageNo"].ToString()))
-					pubPageNo=Convert.ToInt32(Request.Params["PageNo"].ToString());
-				else pubPageNo=1;
+				int pubPageNo=((PagedDataSource)lit_TeacherList.DataSource).CurrentPageIndex+1;
 				// The number keeps counting across pages: page 3, first item gives (3-1)*20+0+1 =
 				// 41.
 				lbl_Orderid.Text=Convert.ToString((pubPageNo-1)*20+e.Item.ItemIndex+1);

@@ -248,6 +248,10 @@ namespace DranoVio.c_Train.Browse
             else
                 curpage = 1;
 
+            if (curpage > page.PageCount)
+                curpage = page.PageCount;
+            if (curpage < 1)
+                curpage = 1;
             page.CurrentPageIndex = curpage - 1;
             lbl_Page.Text = "课程：" + dvTrainsLessonList.Count.ToString() + " 条，共 " + page.PageCount.ToString() + " 页";
             lbl_CutPage.Text = "<<b>" + curpage.ToString() + "</b>>";
@@ -280,9 +284,7 @@ namespace DranoVio.c_Train.Browse
 				string pub_LessonProperty=((DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
 				string pub_LessonLocusPlace=((DataRowView)e.Item.DataItem).Row.ItemArray[5].ToString();
 				
-				int curpage=1;
-				if(Request.Params["PageNo"]!=null && Menus.IsNumeric(Request.Params["PageNo"].ToString()))
-					curpage=Convert.ToInt32(Request.Params["PageNo"].ToString());
+				int curpage=((PagedDataSource)lit_LessonList.DataSource).CurrentPageIndex+1;
 
 				lbl_Orderid.Text=Convert.ToString((curpage-1)*10+e.Item.ItemIndex+1);
 				lbl_LessonProperty.Text=Menus.Train_Property(pub_LessonProperty);
