@@ -184,7 +184,7 @@ namespace DranoVio.Campus
 				StudentNum = dr["StudentNum"].ToString();
 				// An account with no publishing credits left is sent to the error page before the
 				// form is shown.
-				if(Convert.ToInt32(StudentNum)<=0) Response.Redirect("../Public/Error.aspx?Param=5914&PrevUrl=../Campus/UserCenter.aspx");
+				if(Convert.ToInt32(StudentNum)<=0) {dr.Close(); Response.Redirect("../Public/Error.aspx?Param=5914&PrevUrl=../Campus/UserCenter.aspx");}
 				dr.Close();
 			}
 		}
@@ -424,9 +424,10 @@ namespace DranoVio.Campus
 		#region 提交信息发布 - btn_Submit_Click(sender,e)
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
-			// This only checks Camid and camUsername, not camSetting or camTerm, unlike
-			// Is_UserLogin.
 			if(Session["Camid"]==null || Session["camUsername"]==null) Response.Redirect("Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());
+			// The quota is checked again on every submit, since the form may stay open after the
+			// last slot has been used.
+			Is_UserLogin();
 
 			string strResult;
 			string strOperator = Session["Camid"].ToString();

@@ -463,6 +463,7 @@ namespace DranoVio.c_Campus
 				// A quota of zero or less sends the user to the error page instead of the form.
 				if (System.Convert.ToInt32(xStudentNum)<=0)
 				{
+					dr.Close();
 					Response.Redirect("../c_Public/Error.aspx?Param=5914&PrevUrl=../c_Campus/UserCenter.aspx");
 				}
 				dr.Close();
@@ -524,6 +525,10 @@ namespace DranoVio.c_Campus
 			{
 				Response.Redirect("Login.aspx?PrevUrl="+ Request.CurrentExecutionFilePath.ToString() );
 			}
+
+			// The quota is checked again on every submit, since the form may stay open after the
+			// last slot has been used.
+			check_purview();
 
 			string vv;
 
