@@ -46,6 +46,7 @@ namespace DranoVio.Campus
 				// notice.
 				if(dr["WebState"].ToString()=="False"){
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				this.pub_WebName=dr["WebName"].ToString();

@@ -83,6 +83,7 @@ namespace DranoVio.c_Campus
                 if ((sysContent["WebState"].ToString() == "False"))
                 {
                     HttpContext.Current.Response.Write(sysContent["CloseInfo"].ToString());
+                    sysContent.Close();
                     // When WebState is "False" the closing message is the entire response and
                     // nothing after this line renders.
                     HttpContext.Current.Response.End();
