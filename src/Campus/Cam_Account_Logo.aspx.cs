@@ -68,6 +68,7 @@ namespace DranoVio.Campus
 				if(sdr["WebState"].ToString()=="False")
 				{
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 

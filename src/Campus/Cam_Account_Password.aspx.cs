@@ -61,7 +61,7 @@ namespace DranoVio.Campus
 			{
                 if (sdrSys["WebState"].ToString() == "False")
                 {                                                                 //当系统关闭时始终关闭
-                    Response.Write(sdrSys["CloseInfo"].ToString()); Response.End();
+                    Response.Write(sdrSys["CloseInfo"].ToString()); sdrSys.Close(); Response.End();
                 }
                 pub_WebName             = sdrSys["WebName"].ToString();           //从系统参数表获得网站名
                 pub_WebDomain           = sdrSys["WebDomain"].ToString();

@@ -198,7 +198,7 @@ namespace DranoVio.Campus
 			SqlDataReader dr = scl.System_Parameter_Title(id.ToString());
 			if(dr != null)
 			{
-				if(dr["WebState"].ToString() == "False") {Response.Write(dr["CloseInfo"].ToString());Response.End();}
+				if(dr["WebState"].ToString() == "False") {Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();}
 				pub_WebName		=	dr["WebName"].ToString();
 				pub_WebDomain		=	dr["WebDomain"].ToString();
 				dr.Close();

@@ -170,7 +170,7 @@ namespace DranoVio.Campus
                 // column, so the casing must match exactly.
                 if (dr["WebState"].ToString() == "False")
                 {
-                    Response.Write(dr["CloseInfo"].ToString()); Response.End();
+                    Response.Write(dr["CloseInfo"].ToString()); dr.Close(); Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
                 pub_WebDomain = dr["WebDomain"].ToString();

@@ -98,6 +98,7 @@ namespace DranoVio.Campus
 				if (myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 				

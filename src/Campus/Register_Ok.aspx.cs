@@ -121,6 +121,7 @@ namespace DranoVio.Campus
 				if(myReader["WebState"].ToString()=="False" )
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 				pub_WebName=myReader["WebName"].ToString();

@@ -63,6 +63,7 @@ namespace DranoVio.Campus
 			{	if (MyReader["WebState"].ToString()=="False")
 				{
 					Response.Write(MyReader["CloseInfo"].ToString());
+					MyReader.Close();
 					Response.End();
 				}
 				pub_WebName=MyReader["WebName"].ToString();

@@ -94,6 +94,7 @@ namespace DranoVio.c_Campus
                 if (reader["WebState"].ToString()=="False")
                 {
                     Response.Write (reader["CloseInfo"].ToString());
+                    reader.Close();
                     Response.End ();
                 }
 

@@ -303,6 +303,7 @@ namespace DranoVio.c_Campus
                 if (read["WebState"].ToString() == "False")
                 {
                     Response.Write(read["CloseInfo"].ToString());
+                    read.Close();
                     Response.End();
                 }
 

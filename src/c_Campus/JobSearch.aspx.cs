@@ -163,6 +163,7 @@ namespace DranoVio.c_Campus
 				if(SDR["WebState"].ToString()=="False")	
 				{
 					Response.Write(SDR["CloseInfo"].ToString());
+					SDR.Close();
 					Response.End();
 				}
 				pub_WebName=SDR["WebName"].ToString();

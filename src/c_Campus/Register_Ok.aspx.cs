@@ -115,6 +115,7 @@ namespace DranoVio.c_Campus
 				if(sdr["WebState"].ToString() == "False")
 				{
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 				pub_WebName = sdr["WebName"].ToString();

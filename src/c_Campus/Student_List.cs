@@ -79,6 +79,7 @@ namespace DranoVio.c_Campus
                 if (_read1["WebState"].ToString() == "False")
                 {
                     Response.Write(_read1["CloseInfo"].ToString());
+                    _read1.Close();
                     Response.End();
                 }
                 pub_WebName = _read1["WebName"].ToString();

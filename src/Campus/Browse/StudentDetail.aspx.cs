@@ -38,7 +38,7 @@ namespace DranoVio.Campus.Browse
 		SqlDataReader objRead=objSystems.System_Parameter_Title(ParamId.ToString());
 		if(objRead!=null) {
 			if (objRead["WebState"].ToString()=="False")
-			{ Response.Write(objRead["CloseInfo"].ToString()); Response.End();}
+			{ Response.Write(objRead["CloseInfo"].ToString()); objRead.Close(); Response.End();}
 			pub_WebName=objRead["WebName"].ToString();
 			pub_WebDomain=objRead["WebDomain"].ToString();
 			objRead.Close();

@@ -58,6 +58,7 @@ namespace DranoVio.Campus.Browse
 				if(sdr["WebState"].ToString()=="False")
 				{
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 

@@ -56,6 +56,7 @@ namespace DranoVio.c_Campus.Browse
 				if(Reader["WebState"].ToString()=="False")
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 				pub_WebName=Reader["WebName"].ToString();
