@@ -51,6 +51,7 @@ namespace DranoVio.Company
                 if(reader["WebState"].ToString() == "False")
                 {
                     Response.Write(reader["CloseInfo"].ToString());
+                    reader.Close();
                     Response.End();
                 }
 

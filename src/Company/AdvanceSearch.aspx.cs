@@ -197,6 +197,7 @@ namespace DranoVio.Company
 				if(rd["WebState"].ToString() == "False")
 				{
 					Response.Write (rd["CloseInfo"].ToString());
+					rd.Close();
 					Response.End();
 				}
 

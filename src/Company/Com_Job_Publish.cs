@@ -208,6 +208,7 @@ namespace DranoVio.Company
 				if(reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName  = reader["WebName"].ToString();

@@ -66,6 +66,7 @@ namespace DranoVio.Company
 					Response.Write(dr_Pub["CloseInfo"].ToString());
 					// Response.End stops all later processing, so the site name and domain fields
 					// stay unset for a closed site.
+					dr_Pub.Close();
 					Response.End();
 				}	
 				pub_WebName = dr_Pub["WebName"].ToString();

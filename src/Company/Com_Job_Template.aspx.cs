@@ -64,6 +64,7 @@ namespace DranoVio.Company
 				if(dr_Pub["WebState"].ToString()=="False")
 				{
 					Response.Write(dr_Pub["CloseInfo"].ToString());
+					dr_Pub.Close();
 					Response.End();
 				}	
 				pub_WebName = dr_Pub["WebName"].ToString();

@@ -209,6 +209,7 @@ namespace DranoVio.Company
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 this.pub_WebName = dr["WebName"].ToString();

@@ -58,6 +58,7 @@ namespace DranoVio.Company
 				if(objRead["WebState"].ToString() == "False")
 				{
 					Response.Write(objRead["CloseInfo"].ToString());
+					objRead.Close();
 					Response.End();
 				}
 				pub_WebName = objRead["WebName"].ToString();

@@ -71,6 +71,7 @@ namespace DranoVio.Company
                 if (srd["WebState"].ToString() == "False")
                 {
                     Response.Write(srd["CloseInfo"].ToString());
+                    srd.Close();
                     Response.End();
                 }
                 pub_WebName = srd["WebName"].ToString();

@@ -97,6 +97,7 @@ namespace DranoVio.Company
                     // A closed site shows its closing message and stops the response, so nothing
                     // else on the page is produced.
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 

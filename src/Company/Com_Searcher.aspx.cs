@@ -166,6 +166,7 @@ namespace DranoVio.Company
 				if (dr["WebState"].ToString()=="False")//暂停企业服务
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();	//当前名称

@@ -71,6 +71,7 @@ namespace DranoVio.Company
                 if (BstReader["WebState"].ToString() == "False")
                 {
                     Response.Write(BstReader["CloseInfo"].ToString());
+                    BstReader.Close();
                     Response.End();
                 }
                 pub_WebName = BstReader["WebName"].ToString();

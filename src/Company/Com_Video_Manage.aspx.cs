@@ -69,6 +69,7 @@ protected void Page_Load(object sender, System.EventArgs e)
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();

@@ -57,7 +57,7 @@ public partial class Com_Video_Upload : System.Web.UI.Page
         {
             if (dr["WebState"].ToString() == "False")
             {
-                Response.Write(dr["CloseInfo"].ToString()); Response.End();
+                Response.Write(dr["CloseInfo"].ToString()); dr.Close(); Response.End();
             }
             pub_WebName = dr["WebName"].ToString();
             pub_WebDomain = dr["WebDomain"].ToString();

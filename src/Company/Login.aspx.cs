@@ -52,6 +52,7 @@ namespace DranoVio.Company
 				if (dr["WebState"].ToString() == "False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 					

@@ -123,7 +123,7 @@ namespace DranoVio.Company
 			{
 				if(dr["WebState"].ToString()=="False")
 				{
-					Response.Write(dr["CloseInfo"].ToString());Response.End();
+					Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
 				pub_WebDomain = dr["WebDomain"].ToString();

@@ -83,6 +83,7 @@ namespace DranoVio.Company
                 if (sdr["WebState"].ToString() == "False")
                 {
                     Response.Write(sdr["CloseInfo"].ToString());
+                    sdr.Close();
                     Response.End();
                 }
 

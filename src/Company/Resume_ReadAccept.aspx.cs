@@ -63,6 +63,7 @@ namespace DranoVio.Company
 				if(Dr["WebState"].ToString() == "False")
 				{
 					Response.Write(Dr["CloseInfo"].ToString());
+					Dr.Close();
 					Response.End();
 				}
 				pub_WebName = Dr["WebName"].ToString();

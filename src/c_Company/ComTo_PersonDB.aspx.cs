@@ -69,6 +69,7 @@ namespace DranoVio.c_Company
 				if (cRead["WebState"].ToString()=="False")
 				{
 					Response.Write(cRead["CloseInfo"].ToString());
+					cRead.Close();
 					Response.End();
 				}
 				pub_WebName=cRead["WebName"].ToString();

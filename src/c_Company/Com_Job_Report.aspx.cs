@@ -66,6 +66,7 @@ namespace DranoVio.c_Company
 				if (myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 				///title data

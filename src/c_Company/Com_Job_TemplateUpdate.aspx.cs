@@ -178,6 +178,7 @@ namespace DranoVio.c_Company
                 if(dr["WebState"].ToString()=="False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());//WEB站点已经暂时关闭！请稍后进入。
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName=dr["WebName"].ToString();

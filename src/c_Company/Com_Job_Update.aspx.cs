@@ -228,6 +228,7 @@ namespace DranoVio.c_Company
                 if(SqlReader["WebState"].ToString() == "False")
                 {
                     Response.Write(SqlReader["CloseInfo"].ToString());
+                    SqlReader.Close();
                     Response.End();
                 }
 

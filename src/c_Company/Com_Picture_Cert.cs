@@ -78,6 +78,7 @@ namespace DranoVio.c_Company
 				if (indr["WebState"].ToString()=="False")
 				{
 						Response.Write(indr["CloseInfo"].ToString());
+						indr.Close();
 						Response.End();
 				}
 

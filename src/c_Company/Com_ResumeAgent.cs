@@ -44,6 +44,7 @@ if (Reader != null)
 if (Reader["WebState"].ToString() == "False")
 {
 Response.Write(Reader["CloseInfo"].ToString());
+Reader.Close();
 Response.End();
 }
 pub_WebName = Reader["WebName"].ToString();

@@ -128,6 +128,7 @@ namespace DranoVio.c_Company
 			if (rs["WebState"].ToString()=="False")
 			{
 				Response.Write(rs["CloseInfo"].ToString());
+				rs.Close();
 				Response.End();
 			}
 

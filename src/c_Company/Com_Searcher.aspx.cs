@@ -97,6 +97,7 @@ namespace DranoVio.c_Company
 			if (rs["WebState"].ToString()=="False")
 			{
 				Response.Write(rs["CloseInfo"].ToString());
+				rs.Close();
 				Response.End();
 			}
 

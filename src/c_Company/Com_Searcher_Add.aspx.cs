@@ -109,7 +109,7 @@ public class Com_Searcher_Add : System.Web.UI.Page
             {
                 // When the site is switched off, only the closing message is written and the
                 // request stops here.
-                if (dr_Sys["WebState"].ToString()=="False") { Response.Write(dr_Sys["CloseInfo"].ToString()); Response.End(); }
+                if (dr_Sys["WebState"].ToString()=="False") { Response.Write(dr_Sys["CloseInfo"].ToString()); dr_Sys.Close(); Response.End(); }
                 pub_WebName=dr_Sys["WebName"].ToString();
                 pub_WebDomain=dr_Sys["WebDomain"].ToString();
                 dr_Sys.Close();

@@ -108,6 +108,7 @@ namespace DranoVio.c_Company
 				if(dr["WebState"].ToString() == "False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}	
 				this.pub_WebName = dr["WebName"].ToString();

@@ -69,7 +69,7 @@ public class Com_Video_Manage : System.Web.UI.Page
 			{
 				// When the site is closed, only its closing notice is written and the response
 				// ends. Nothing else on the page is built.
-				Response.Write(dr["CloseInfo"].ToString());Response.End();
+				Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();
 			}
 			else
 			{

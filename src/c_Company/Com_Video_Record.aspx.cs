@@ -51,7 +51,7 @@ public class Com_Video_Record : System.Web.UI.Page
 		{
 			if (dr["WebState"].ToString()=="False")
 			{
-				Response.Write(dr["CloseInfo"].ToString());Response.End();
+				Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();
 			}
 			else
 			{

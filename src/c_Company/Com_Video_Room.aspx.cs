@@ -91,6 +91,7 @@ namespace DranoVio.c_Company
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 

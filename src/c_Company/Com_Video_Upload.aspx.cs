@@ -90,6 +90,7 @@ namespace DranoVio.c_Company
                 {
                     Response.Write(dr["CloseInfo"].ToString());
                     // Response.End stops the page, so a closed site shows only its notice.
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();

@@ -54,6 +54,7 @@ namespace DranoVio.c_Company
                 if ( sdrTitle["WebState"].ToString () == "False" )
                 {
                     Response.Write (sdrTitle["CloseInfo"].ToString ()) ;
+                    sdrTitle.Close () ;
                     Response.End () ;
                 }
                 pub_WebName = sdrTitle["WebName"].ToString () ;

@@ -155,6 +155,7 @@ namespace DranoVio.c_Company
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 				pub_WebName   = myReader["WebName"].ToString();

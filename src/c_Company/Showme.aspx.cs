@@ -61,6 +61,7 @@ namespace DranoVio.c_Company
 				// WebState is compared as text, so only the exact string "False" closes the site.
 				if (DR["WebState"].ToString()=="False") {
 					Response.Write(DR["CloseInfo"].ToString());
+					DR.Close();
 					Response.End();
 				}
 				

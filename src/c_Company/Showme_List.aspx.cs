@@ -62,6 +62,7 @@ namespace DranoVio.c_Company
 			if (DR!=null) {
 				if (DR["WebState"].ToString()=="False") {
 					Response.Write(DR["CloseInfo"].ToString());
+					DR.Close();
 					Response.End();
 				}
 				

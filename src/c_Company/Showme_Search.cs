@@ -62,6 +62,7 @@ namespace DranoVio.c_Company{
                 if (drdInfo["WebState"].ToString() == "False")
                 {
                     Response.Write(drdInfo["CloseInfo"].ToString());
+                    drdInfo.Close();
                     Response.End();
                 }
                 pub_WebName = drdInfo["WebName"].ToString();

@@ -52,6 +52,7 @@ namespace DranoVio.Company.Browse
 				if(bstReader["WebState"].ToString()=="False")
 				{
 					Response.Write(bstReader["CloseInfo"].ToString());
+					bstReader.Close();
 					Response.End();
 				}
 				pub_WebName = bstReader["WebName"].ToString();

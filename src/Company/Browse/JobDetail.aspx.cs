@@ -49,6 +49,7 @@ namespace DranoVio.Company.Browse
     if(read_g["WebState"].ToString()=="False")
     {
      Response.Write(read_g["CloseInfo"].ToString());
+     read_g.Close();
      Response.End();
     }
  

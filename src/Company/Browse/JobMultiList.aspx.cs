@@ -47,6 +47,7 @@ namespace DranoVio.Company.Browse
                 if(reader["WebState"].ToString() == "False")
                 {
                     Response.Write(reader["CloseInfo"].ToString());
+                    reader.Close();
                     Response.End();
                 }
 

@@ -58,6 +58,7 @@ namespace DranoVio.c_Company.Browse
                 if (objRd["WebState"].ToString() == "False")
                 {
                     Response.Write(objRd["CloseInfo"].ToString());
+                    objRd.Close();
                     Response.End();
                 }
 

@@ -77,6 +77,7 @@ namespace DranoVio.c_Company.Browse
                 if (DR["WebState"].ToString() == "False")
                 {
                     Response.Write(DR["CloseInfo"].ToString());
+                    DR.Close();
                     Response.End();
                 }
 
