@@ -108,6 +108,10 @@ namespace DranoVio.Company
     	{Pageno=1;}
     	// PagedDataSource is zero-based while PageNo is one-based, so PageNo=3 shows rows 40 to 59
     	// with 20 per page.
+    	if (Pageno>pds.PageCount)
+    		Pageno=pds.PageCount;
+    	if (Pageno<1)
+    		Pageno=1;
     	pds.CurrentPageIndex=Pageno-1;     //显示的当前记录索引
     	lbl_Page.Text="职位："+Result.Count.ToString()+" 条，共 "+pds.PageCount.ToString()+" 页";
     	// Shows the current page number between angle brackets so the user can see where a link

@@ -124,6 +124,10 @@ namespace DranoVio.Company
 				CurrentPage = 1;
 			// PageNo counts from 1, but PagedDataSource counts from 0, so PageNo=3 becomes index
 			// 2.
+			if(CurrentPage > objPds.PageCount)
+				CurrentPage = objPds.PageCount;
+			if(CurrentPage < 1)
+				CurrentPage = 1;
 			objPds.CurrentPageIndex = CurrentPage-1;  //当前页,从0开始
 
 			lbl_Page.Text = "职位："+lit_JobList_dv.Count.ToString()+" 条，共 "+objPds.PageCount+" 页";

@@ -124,6 +124,10 @@ namespace DranoVio.Company
             {
                 CurrentPage = 1;
             }
+            if (CurrentPage > objPds.PageCount)
+                CurrentPage = objPds.PageCount;
+            if (CurrentPage < 1)
+                CurrentPage = 1;
             objPds.CurrentPageIndex = CurrentPage - 1;
             lbl_Page.Text = "简历： " + myDR.Count.ToString() + " 份，共 " + objPds.PageCount.ToString() + " 页";
             lbl_CutPage.Text = "<<b>" + CurrentPage.ToString() + "</b>" + ">";

@@ -137,6 +137,10 @@ namespace DranoVio.Company
 			// A missing, empty or non-numeric PageNo falls back to page 1; for example PageNo=3
 			// gives CurrentPageIndex 2, rows 41 to 60.
 			int intPage = (Request.Params["PageNo"] != null && Request.Params["PageNo"].ToString() != "" && torritec_Pub.IsNumeric(Request.Params["PageNo"].ToString())) ? Convert.ToInt32(Request.Params["PageNo"].ToString()) : 1;
+			if(intPage > myPDS.PageCount)
+				intPage = myPDS.PageCount;
+			if(intPage < 1)
+				intPage = 1;
 			myPDS.CurrentPageIndex = intPage - 1;
 			// Example: 45 saved résumés at 20 per page show as 45 résumés over 3 pages.
 			lbl_Page.Text = "简历： " + myDV.Count.ToString() + " 份，共 " + myPDS.PageCount.ToString() + " 页";

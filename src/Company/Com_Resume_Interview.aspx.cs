@@ -130,6 +130,10 @@ namespace DranoVio.Company
 			myPDS.PageSize = 20;
 
 			int intPage = (Request.Params["PageNo"] != null && Request.Params["PageNo"].ToString() != "" && torritec_Pub.IsNumeric(Request.Params["PageNo"].ToString())) ? Convert.ToInt32(Request.Params["PageNo"].ToString()) : 1;
+			if(intPage > myPDS.PageCount)
+				intPage = myPDS.PageCount;
+			if(intPage < 1)
+				intPage = 1;
 			myPDS.CurrentPageIndex = intPage - 1;
 			// Example: 21 invitations at 20 per page show as 21 invitations over 2 pages.
 			lbl_Page.Text = "面试邀请： " + myDV.Count.ToString() + " 份，共 " + myPDS.PageCount.ToString() + " 页";

@@ -140,6 +140,10 @@ namespace DranoVio.Company
 				CurrentPage			=1;
 			// The URL page number is 1-based and PagedDataSource is 0-based: PageNo=2 shows rows
 			// 21 to 40.
+			if(CurrentPage > objPDS.PageCount)
+				CurrentPage = objPDS.PageCount;
+			if(CurrentPage < 1)
+				CurrentPage = 1;
 			objPDS.CurrentPageIndex	=CurrentPage-1;
 			lbl_Page.Text			="记录： "+objDV.Count+" 条，共 "+objPDS.PageCount+" 页";
 			lbl_CutPage.Text		="<<b>"+CurrentPage+"</b>>";

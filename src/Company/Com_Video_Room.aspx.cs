@@ -124,6 +124,10 @@ public partial class Com_Video_Room : System.Web.UI.Page
                 CurrentPageNo = 1;
         }
         else { CurrentPageNo = 1; }
+        if (CurrentPageNo > objPage.PageCount)
+            CurrentPageNo = objPage.PageCount;
+        if (CurrentPageNo < 1)
+            CurrentPageNo = 1;
         objPage.CurrentPageIndex = CurrentPageNo - 1;
         lbl_Page.Text = "面试房间：" + dv.Count.ToString() + " 个，共 " + objPage.PageCount.ToString() + " 页";
         lbl_CutPage.Text = "<<b>" + CurrentPageNo.ToString() + "</b>>";

@@ -183,6 +183,10 @@ namespace DranoVio.Company
             else
                 PageNo = 1;
 
+            if (PageNo > pageResume.PageCount)
+                PageNo = pageResume.PageCount;
+            if (PageNo < 1)
+                PageNo = 1;
             pageResume.CurrentPageIndex = PageNo - 1;
             lbl_Page.Text = "简历： " + dataResume.Count.ToString() + " 份，共 " + pageResume.PageCount.ToString() + " 页";
             lbl_CutPage.Text = "<<b>" + PageNo.ToString() + "</b>>";

@@ -129,6 +129,10 @@ namespace DranoVio.Company
 			else
 				CurrentPage = 1;
 
+			if(CurrentPage > Pds.PageCount)
+				CurrentPage = Pds.PageCount;
+			if(CurrentPage < 1)
+				CurrentPage = 1;
 			Pds.CurrentPageIndex = CurrentPage-1;
 			lbl_Page.Text = "简历： " + Dv.Count.ToString() + " 份，共 " + Pds.PageCount.ToString() + " 页";
 			// The outer angle brackets are literal text around the bold page number, for example

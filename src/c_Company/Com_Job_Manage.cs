@@ -142,6 +142,10 @@ namespace DranoVio.c_Company
 			{
 				stuPageNo = 1;
 			}
+			if (stuPageNo > myPage.PageCount)
+				stuPageNo = myPage.PageCount;
+			if (stuPageNo < 1)
+				stuPageNo = 1;
 			myPage.CurrentPageIndex = stuPageNo -1;
 			lbl_Page.Text = "职位："+myDataView.Count+" 条，共 "+myPage.PageCount+" 页";
 			lbl_CutPage.Text = "<<b>" + stuPageNo + "</b>>";

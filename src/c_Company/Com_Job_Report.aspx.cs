@@ -97,6 +97,10 @@ namespace DranoVio.c_Company
 			}
 			else 
 				CurPage = 1;
+			if (CurPage > ps.PageCount)
+				CurPage = ps.PageCount;
+			if (CurPage < 1)
+				CurPage = 1;
 			ps.CurrentPageIndex = CurPage-1;
 			
 			///设置当前页码和总页数,以及设置控制按钮状态

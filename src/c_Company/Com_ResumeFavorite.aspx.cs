@@ -144,6 +144,10 @@ namespace DranoVio.c_Company
 			}
 			// PagedDataSource counts pages from 0 while the URL counts from 1, so PageNo=3 becomes
 			// index 2.
+			if(CurPage>pds.PageCount)
+				CurPage=pds.PageCount;
+			if(CurPage<1)
+				CurPage=1;
 			pds.CurrentPageIndex=CurPage-1;
 			// With 45 résumés and 20 per page, this reads 45 résumés on 3 pages.
 			lbl_Page.Text = "简历： " + DataRow.Count.ToString() + " 份，共 " + pds.PageCount + " 页";

@@ -136,6 +136,10 @@ namespace DranoVio.c_Company
 				CurPage=1;
 			}
 			// The URL page number starts at 1 and the page index starts at 0.
+			if(CurPage>pds.PageCount)
+				CurPage=pds.PageCount;
+			if(CurPage<1)
+				CurPage=1;
 			pds.CurrentPageIndex=CurPage-1;
 			lbl_Page.Text = "面试邀请： " + DataRow.Count.ToString() + " 份，共 " + pds.PageCount + " 页";
 			lbl_CutPage.Text = "<<b>"+ CurPage.ToString() +"</b>>";

@@ -204,6 +204,10 @@ namespace DranoVio.c_Company
 			{
 				CurrentPage = 1;
 			}
+			if (CurrentPage > PageData.PageCount)
+				CurrentPage = PageData.PageCount;
+			if (CurrentPage < 1)
+				CurrentPage = 1;
 			PageData.CurrentPageIndex = CurrentPage-1;
 			lbl_Page.Text = "简历： "+Resume_List.Count.ToString()+" 份，共 "+PageData.PageCount.ToString()+" 页";
 			lbl_CutPage.Text = "<<b>"+CurrentPage.ToString()+"</b>>";

@@ -145,6 +145,10 @@ namespace DranoVio.c_Company
 			else
 				intPage=1;
 			
+			if(intPage>objPage.PageCount)
+				intPage=objPage.PageCount;
+			if(intPage<1)
+				intPage=1;
 			objPage.CurrentPageIndex=intPage-1;
 
 			lbl_Page.Text="简历： "+objDataView.Count.ToString()+" 份，共 "+objPage.PageCount.ToString()+" 页";

@@ -127,6 +127,10 @@ CurrentPage=1;
 }
 else
 CurrentPage = 1;	
+if (CurrentPage > pds.PageCount)
+CurrentPage = pds.PageCount;
+if (CurrentPage < 1)
+CurrentPage = 1;
 pds.CurrentPageIndex = CurrentPage - 1;
 lbl_Page.Text="简历： " + dtlist.Count + " 份，共 "+ pds.PageCount +" 页";
 lbl_CutPage.Text="<<b>" + CurrentPage + "</b>>";

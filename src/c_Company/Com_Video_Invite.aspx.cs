@@ -159,6 +159,10 @@ namespace DranoVio.c_Company
 			else
 				curpage=1;
 			// A 1-based PageNo maps to a 0-based index: PageNo=2 gives rows 21 to 40.
+			if (curpage>objPds.PageCount)
+				curpage=objPds.PageCount;
+			if (curpage<1)
+				curpage=1;
 			objPds.CurrentPageIndex=curpage-1;
 			lbl_Page.Text = "记录： "+ myds.Count + " 条，共 "+ objPds.PageCount + " 页";
 			lbl_CutPage.Text = "<<b>" + curpage +"</b>" +">";

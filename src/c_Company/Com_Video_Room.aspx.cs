@@ -238,6 +238,10 @@ namespace DranoVio.c_Company
 			else
 				iPageNo = 1;
 
+			if(iPageNo > myPage.PageCount)
+				iPageNo = myPage.PageCount;
+			if(iPageNo < 1)
+				iPageNo = 1;
 			myPage.CurrentPageIndex = iPageNo - 1;
 
 			lbl_Page.Text = "面试房间：" + myDataView.Count.ToString() + " 个，共 " + myPage.PageCount.ToString() + " 页";

@@ -411,6 +411,10 @@ namespace DranoVio.Company.Browse
 			{
 				PageNo = 1;
 			}
+			if(PageNo > bp.PageCount)
+				PageNo = bp.PageCount;
+			if(PageNo < 1)
+				PageNo = 1;
 			bp.CurrentPageIndex = PageNo - 1;
 			lbl_Page.Text = "职位：" + dv.Count.ToString() + " 条，共 " + bp.PageCount.ToString() + " 页";
 			lbl_CutPage.Text = "<<b>" + PageNo.ToString() + "</b>>";

@@ -145,6 +145,10 @@ namespace DranoVio.Company.Browse
    {
     i_pageno = 1;
    }
+   if(i_pageno>pdv.PageCount)
+       i_pageno=pdv.PageCount;
+   if(i_pageno<1)
+       i_pageno=1;
    pdv.CurrentPageIndex=i_pageno-1;
 
    //显示信息

@@ -219,8 +219,11 @@ namespace DranoVio.c_Company.Browse
             else
                 InPages = 1;
 
-            // PageNo is not clamped to PageCount. A value of 0 or one past the last page gives an
-            // index outside the page range.
+            // PageNo is clamped to the range 1..PageCount, so the index stays inside the page range.
+            if (InPages > MyPage.PageCount)
+                InPages = MyPage.PageCount;
+            if (InPages < 1)
+                InPages = 1;
             MyPage.CurrentPageIndex = InPages - 1;
             lbl_Page.Text = "职位：" + objDV.Count.ToString() + " 条，共 " + MyPage.PageCount.ToString() + " 页";
 

@@ -213,6 +213,10 @@ namespace DranoVio.c_Company.Browse
 				iPageNo = 1;
 			}
 			// PageNo is one-based and the index is zero-based, so PageNo=3 selects index 2.
+			if (iPageNo > ps.PageCount)
+				iPageNo = ps.PageCount;
+			if (iPageNo < 1)
+				iPageNo = 1;
 			ps.CurrentPageIndex = iPageNo - 1;
 			//显示分页
 			lbl_Page.Text = "职位：" + dvJob.Count + " 条，共 " + ps.PageCount + " 页";
