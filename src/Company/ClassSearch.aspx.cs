@@ -71,6 +71,7 @@ namespace DranoVio.Company
                 if(reader["WebState"].ToString() == "False")
                 {
                     Response.Write(reader["CloseInfo"].ToString());
+                    reader.Close();
                     Response.End();
                 }
 

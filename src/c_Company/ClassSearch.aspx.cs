@@ -80,6 +80,7 @@ namespace DranoVio.c_Company
 				if(rdr["WebState"].ToString()=="False")
 				{
 					Response.Write(rdr["CloseInfo"].ToString());
+					rdr.Close();
 					Response.End();					
 				}
 				//体和网站标题
