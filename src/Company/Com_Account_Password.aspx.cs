@@ -128,6 +128,7 @@ namespace DranoVio.Company
 			else
 			{
 				lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
+				dr.Close();
 			}
 		}
 	}

@@ -126,6 +126,7 @@ namespace DranoVio.c_Company
 			else
 			{
 				lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 旧密码不正确！";
+				dr.Close();
 				return;
 			}
 		}
