@@ -127,6 +127,10 @@ namespace DranoVio.Company
 				{
 					curpage=1;
 				}
+				if (curpage>pg.PageCount)
+					curpage=pg.PageCount;
+				if (curpage<1)
+					curpage=1;
 				pg.CurrentPageIndex=curpage - 1;
 				lbl_Page.Text="职位："+source.Count+" 条，共 "+pg.PageCount+ " 页";
 				lbl_CutPage.Text="<<b>"+curpage.ToString()+"</b>>";

@@ -116,6 +116,10 @@ namespace DranoVio.c_Company
 					intCurrpage=1; 
 			else 
 				intCurrpage=1;
+			if (intCurrpage>pds.PageCount)
+				intCurrpage=pds.PageCount;
+			if (intCurrpage<1)
+				intCurrpage=1;
 			//设定当前所在页
 			pds.CurrentPageIndex = intCurrpage-1;
 			lbl_Page.Text="职位："+dvInfo.Count.ToString()+" 条，共 "+pds.PageCount.ToString()+" 页";
