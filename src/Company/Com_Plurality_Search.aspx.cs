@@ -104,7 +104,7 @@ namespace DranoVio.Company
 			SqlDataReader sysRead = sysObj.System_Parameter_Title(pub_intSite.ToString());
 			if(sysRead!=null)
 			{
-				if(sysRead["WebState"].ToString()=="False")	{Response.Write(sysRead["CloseInfo"].ToString());Response.End();}
+				if(sysRead["WebState"].ToString()=="False")	{Response.Write(sysRead["CloseInfo"].ToString());sysRead.Close();Response.End();}
 				pub_WebName		= sysRead["WebName"].ToString();
 				pub_WebDomain	= sysRead["WebDomain"].ToString();
 				sysRead.Close();

@@ -93,6 +93,7 @@ namespace DranoVio.c_Company
                 if (objResult["WebState"].ToString() == "False")
                 {
                     Response.Write(objResult["CloseInfo"].ToString());
+                    objResult.Close();
                     Response.End();
                 }
                 pub_WebName = objResult["WebName"].ToString();
