@@ -243,6 +243,7 @@ namespace DranoVio.c_Company
 					{
 						pub_Resids=pub_Resids + "," + dr["Resid"].ToString();
 					}
+					dr.Close();
 				}
 			}
 			// The ids are joined with a leading comma, which is dropped here: ",5,9" becomes
@@ -274,6 +275,7 @@ namespace DranoVio.c_Company
 					{
 						pub_Resids=pub_Resids + "," + dr["Resid"].ToString();
 					}
+					dr.Close();
 				}
 			}
 			if(pub_Resids.Length>0) pub_Resids=pub_Resids.Substring(1);
@@ -302,6 +304,7 @@ namespace DranoVio.c_Company
 					{
 						pub_Resids=pub_Resids + "," + dr["Resid"].ToString();
 					}
+					dr.Close();
 				}
 			}
 			if(pub_Resids.Length>0) pub_Resids=pub_Resids.Substring(1);
