@@ -231,6 +231,7 @@ namespace DranoVio.c_Company
 					{
 						pub_Resids=pub_Resids + "," + dr["Resid"].ToString();
 					}
+					dr.Close();
 				}
 			}
 			// The leading comma is dropped, so ",5,9" becomes "5,9".
