@@ -279,6 +279,7 @@ namespace DranoVio.c_Company
 					SqlDataReader dr=drBll.Company_ResumeAccept_Read(mID.ToString(),Comid,Comname);
 					if(dr.Read())
 						Param=Param+","+dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			// Removes the leading comma left by the loop, so ",12,34" becomes "12,34". With
@@ -307,6 +308,7 @@ namespace DranoVio.c_Company
 					SqlDataReader dr=drBll.Company_ResumeAccept_Read(mID.ToString(),Comid,Comname);
 					if(dr.Read())
 						Param=Param+","+dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if(Param.Length>0)
@@ -333,6 +335,7 @@ namespace DranoVio.c_Company
 					SqlDataReader dr=drBll.Company_ResumeAccept_Read(mID.ToString(),Comid,Comname);
 					if(dr.Read())
 						Param=Param+","+dr["Resid"].ToString();
+					dr.Close();
 				}
 			}
 			if(Param.Length>0)
