@@ -204,6 +204,7 @@ if (item.Checked == true)
 SqlDataReader Reader=com.Company_ResumeRecycle_Read(Mid.ToString(),Comid,Username);
 if (Reader.Read())
 Resid_List=Resid_List + "," + Reader["Resid"].ToString();
+Reader.Close();
 }
 }
 if (Resid_List.Length>0)
