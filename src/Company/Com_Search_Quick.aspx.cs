@@ -91,6 +91,7 @@ namespace DranoVio.Company
                 if (Read["WebState"].ToString() == "False")
                 {
                     Response.Write(Read["CloseInfo"].ToString());
+                    Read.Close();
                     Response.End();
                 }
                 //网站名称

@@ -98,6 +98,7 @@ namespace DranoVio.c_Company
                 if (DR["WebState"].ToString() == "False")
                 {
                     Response.Write(DR["CloseInfo"].ToString());
+                    DR.Close();
                     Response.End();
                 }
 
