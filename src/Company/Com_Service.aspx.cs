@@ -42,6 +42,7 @@ namespace DranoVio.Company
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();
