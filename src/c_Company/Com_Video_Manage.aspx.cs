@@ -201,9 +201,8 @@ public class Com_Video_Manage : System.Web.UI.Page
 		// agreeing.
 		strSql="Update [bst_Company_Account] Set VideoPhotoUrl='' Where Comid='"+SqlText(strCode.ToString())+"' And Username='"+SqlText(strLogin.ToString())+"'";
 		Conn.UpdateData(strSql);
-		// This call passes "0" as its second argument, unlike the other handlers, which pass
-		// pub_Subid.
-		string strTemp=Company.Build_HtmlCompany(strCode,"0");
+		// This call passes pub_Subid as its second argument, like the other handlers.
+		string strTemp=Company.Build_HtmlCompany(strCode,pub_Subid);
 		
 		Response.Redirect(Request.CurrentExecutionFilePath.ToString());
 	}
