@@ -20,7 +20,7 @@ namespace DranoVio.c_Company
                 Session ["Comid"] = null ;
                 Session ["comUsername"] = null ;
                 string strReturnPage ;
-                if ( Request.Params["Prevurl"] != null )
+                if ( Request.Params["Prevurl"] != null && DranoVio.Components.Publics.IsLocalUrl ( Request.Params["Prevurl"].ToString () ) )
                     strReturnPage = Request.Params["Prevurl"].ToString () ;
                 else
                     strReturnPage = "../c_Company/" ;
