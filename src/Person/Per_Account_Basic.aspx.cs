@@ -131,6 +131,7 @@ namespace DranoVio.Person
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
 
@@ -374,6 +375,8 @@ namespace DranoVio.Person
             string perid = Session["Perid"].ToString();
             System.Data.SqlClient.SqlDataReader dr = PERSON.Person_Basic_Read(perid);
 
+            try
+            {
             if (dr.Read())
             {
                 txt_Realname.Text = dr["Realname"].ToString();
@@ -490,6 +493,11 @@ namespace DranoVio.Person
                 txt_PostCode.Text = dr["PostCode"].ToString().Trim();
                 txt_Address.Text = dr["Address"].ToString();
                 txt_HomePage.Text = dr["HomePage"].ToString();
+                dr.Close();
+            }
+            }
+            finally
+            {
                 dr.Close();
             }
         }

@@ -181,6 +181,7 @@ namespace DranoVio.c_Person
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
@@ -470,6 +471,8 @@ namespace DranoVio.c_Person
            
 
             dr = PersonDB.Person_Basic_Read(Perid);
+            try
+            {
             if (dr.Read())
             {
                 txt_Realname.Text = dr["Realname"].ToString();
@@ -612,6 +615,11 @@ namespace DranoVio.c_Person
                 txt_PostCode.Text = dr["PostCode"].ToString().Trim();
                 txt_Address.Text = dr["Address"].ToString();
                 txt_HomePage.Text = dr["HomePage"].ToString();
+                dr.Close();
+            }
+            }
+            finally
+            {
                 dr.Close();
             }
 
