@@ -68,6 +68,7 @@ namespace DranoVio.Person
 				{
 					Response.Write(dr["CloseInfo"].ToString());
 
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();

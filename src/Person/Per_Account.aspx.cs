@@ -106,6 +106,7 @@ namespace DranoVio.Person
 				if (Rows["WebState"].ToString()=="False")
 				{
 					Response.Write(Rows["CloseInfo"].ToString());
+					Rows.Close();
 					Response.End();
 				}
 				//seo增加

@@ -52,6 +52,7 @@ namespace DranoVio.Person
 				if(dr["WebState"].ToString()=="False")
 				{
                     Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				this.pub_WebName=dr["WebName"].ToString();

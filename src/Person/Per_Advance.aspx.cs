@@ -151,7 +151,7 @@ namespace DranoVio.Person
 			if(objrd!=null)
 			{
 				if(objrd["WebState"].ToString()=="False")
-				{ Response.Write(objrd["CloseInfo"].ToString());Response.End();}
+				{ Response.Write(objrd["CloseInfo"].ToString());objrd.Close();Response.End();}
 
 				pub_WebName=objrd["WebName"].ToString();  //网 站 名
 			

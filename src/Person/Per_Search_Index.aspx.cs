@@ -80,6 +80,7 @@ namespace DranoVio.Person
                 if (DrSy00["WebState"].ToString() == "False")
                 {
                     Response.Write(DrSy00["CloseInfo"].ToString());
+                    DrSy00.Close();
                     Response.End();
                 }
                 pub_WebName = DrSy00["WebName"].ToString();

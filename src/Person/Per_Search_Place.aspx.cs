@@ -61,6 +61,7 @@ namespace DranoVio.Person
 				if(objRead["WebState"].ToString()=="False")//站点状态
 				{ 
 					Response.Write(objRead["CloseInfo"].ToString());
+					objRead.Close();
 					Response.End();
 				}
 				pub_WebName  =objRead["WebName"].ToString();//站点名称

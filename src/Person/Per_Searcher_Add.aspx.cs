@@ -139,6 +139,7 @@ namespace DranoVio.Person
 				if(Reader["WebState"].ToString()=="False")
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 				pub_WebName = Reader["WebName"].ToString();

@@ -75,7 +75,7 @@ namespace DranoVio.c_Person
 			SqlDataReader dr = main.System_Parameter_Title(pub_Subid) ;
 			if(dr!=null)
 			{
-				if(dr["WebState"].ToString()=="False"){Response.Write(dr["CloseInfo"].ToString());Response.End();}
+				if(dr["WebState"].ToString()=="False"){Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();}
 				pub_WebName = dr["WebName"].ToString();
 				dr.Close();
 			}

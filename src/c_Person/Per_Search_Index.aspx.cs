@@ -69,6 +69,7 @@ namespace DranoVio.c_Person
 				if(ParaDr["WebState"].ToString() == "False")
 				{
 					Response.Write(ParaDr["CloseInfo"].ToString());
+					ParaDr.Close();
 					Response.End();
 				}
 				pub_WebName = ParaDr["WebName"].ToString();

@@ -157,6 +157,7 @@ namespace DranoVio.c_Person
                 if (RsObjss["WebState"].ToString() == "False")
                 {
                     Response.Write(RsObjss["CloseInfo"].ToString());
+                    RsObjss.Close();
                     Response.End();
                 }
 

@@ -38,6 +38,7 @@ namespace DranoVio.c_Person {
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				//网站名称

@@ -91,6 +91,7 @@ namespace DranoVio.c_Person
                 if (r["WebState"].ToString()=="False")
                 {
                     Response.Write(r["CloseInfo"].ToString());
+                    r.Close();
                     Response.End();
                 }
                 this.pub_WebName = r["WebName"].ToString();
