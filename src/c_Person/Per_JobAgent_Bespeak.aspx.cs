@@ -108,6 +108,7 @@ namespace DranoVio.c_Person
                 if (dr["WebState"].ToString() == "False") //网站是否关闭
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
