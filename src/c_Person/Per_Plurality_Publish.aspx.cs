@@ -105,6 +105,7 @@ namespace DranoVio.c_Person
 				if(registerReader["WebState"].ToString()=="False")
 				{
 					Response.Write(registerReader["CloseInfo"].ToString());
+					registerReader.Close();
 					Response.End();
 				}
 				pub_WebName=registerReader["WebName"].ToString();
