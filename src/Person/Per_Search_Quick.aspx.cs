@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI.WebControls;
 
 namespace DranoVio.Person
@@ -86,6 +87,7 @@ namespace DranoVio.Person
                 if (Systst["WebState"].ToString() == "False")
                 {
                     Response.Write(Systst["CloseInfo"].ToString());
+                    Systst.Close();
                     Response.End();
                 }
 				
@@ -273,6 +275,10 @@ namespace DranoVio.Person
 
             txt_HeadPageNo.Text    = intPageNo.ToString();
             txt_FootPageNo.Text    = intPageNo.ToString();
+            strJob = HttpUtility.UrlEncode(strJob, Request.ContentEncoding);
+            strWorkPlace = HttpUtility.UrlEncode(strWorkPlace, Request.ContentEncoding);
+            strKeyClass = HttpUtility.UrlEncode(strKeyClass, Request.ContentEncoding);
+            strKey = HttpUtility.UrlEncode(strKey, Request.ContentEncoding);
 
             //首,前
             if (! myPage.IsFirstPage)
@@ -479,13 +485,13 @@ namespace DranoVio.Person
             //其它
             string strHeadPageNo= myPublic.ReplaceString(txt_HeadPageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + strJob 
-                                                                          + "&WorkPlace=" + strWorkPlace 
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(strJob, Request.ContentEncoding) 
+                                                                          + "&WorkPlace=" + HttpUtility.UrlEncode(strWorkPlace, Request.ContentEncoding) 
                                                                           + "&Trade=" + strTrade 
                                                                           + "&PublishDate=" + strPublishDate 
-                                                                          + "&KeyClass=" + strKeyClass
-                                                                          + "&Key=" + strKey
-                                                                          + "&PageNo=" + strHeadPageNo.ToString());
+                                                                          + "&KeyClass=" + HttpUtility.UrlEncode(strKeyClass, Request.ContentEncoding)
+                                                                          + "&Key=" + HttpUtility.UrlEncode(strKey, Request.ContentEncoding)
+                                                                          + "&PageNo=" + HttpUtility.UrlEncode(strHeadPageNo.ToString(), Request.ContentEncoding));
         }
         #endregion
 
@@ -511,13 +517,13 @@ namespace DranoVio.Person
             //其它
             string strFootPageNo= myPublic.ReplaceString(txt_FootPageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + strJob 
-                                                                          + "&WorkPlace=" + strWorkPlace 
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(strJob, Request.ContentEncoding) 
+                                                                          + "&WorkPlace=" + HttpUtility.UrlEncode(strWorkPlace, Request.ContentEncoding) 
                                                                           + "&Trade=" + strTrade 
                                                                           + "&PublishDate=" + strPublishDate 
-                                                                          + "&KeyClass=" + strKeyClass
-                                                                          + "&Key=" + strKey
-                                                                          + "&PageNo=" + strFootPageNo.ToString());
+                                                                          + "&KeyClass=" + HttpUtility.UrlEncode(strKeyClass, Request.ContentEncoding)
+                                                                          + "&Key=" + HttpUtility.UrlEncode(strKey, Request.ContentEncoding)
+                                                                          + "&PageNo=" + HttpUtility.UrlEncode(strFootPageNo.ToString(), Request.ContentEncoding));
         }
         #endregion
     }

@@ -67,6 +67,7 @@ namespace DranoVio.c_Person
 				if(dr["WebState"].ToString() == "False")
 				{
 					Response.Write(dr["CloseInfo"].ToString()); 
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
@@ -305,6 +306,10 @@ namespace DranoVio.c_Person
 			lbl_FootPage.Text = "显示<font color=#FF3300>" + dataview.Count + "</font>条，第<font color=#FF3300>" + NowShowPageFirstNo + "-" + NowShowPageLastNo + "</font>条，共<font color=#FF3300>" + pd.PageCount + "</font>页";
 			txt_HeadPageNo.Text = NowPageNo.ToString();
 			txt_FootPageNo.Text = NowPageNo.ToString();
+			keyJob = HttpUtility.UrlEncode(keyJob, Request.ContentEncoding);
+			keyWorkPlace = HttpUtility.UrlEncode(keyWorkPlace, Request.ContentEncoding);
+			keyKeyClass = HttpUtility.UrlEncode(keyKeyClass, Request.ContentEncoding);
+			keyKey = HttpUtility.UrlEncode(keyKey, Request.ContentEncoding);
 			// The link URLs repeat every filter so each page move keeps the same search. On the
 			// first page the links get no URL and are grayed instead.
 			if(pd.IsFirstPage == false)
@@ -474,7 +479,7 @@ namespace DranoVio.c_Person
 				keyKey = dcmPublic.ReplaceString(Request.Params["Key"].ToString());
 			}
 			keyPageNo = dcmPublic.ReplaceString(txt_HeadPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + keyJob + "&WorkPlace=" + keyWorkPlace + "&Trade=" + keyTrade + "&PublishDate=" + keyPublishDate + "&KeyClass=" + keyKeyClass + "&Key=" + keyKey + "&PageNo=" + keyPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(keyJob, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(keyWorkPlace, Request.ContentEncoding) + "&Trade=" + keyTrade + "&PublishDate=" + keyPublishDate + "&KeyClass=" + HttpUtility.UrlEncode(keyKeyClass, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(keyKey, Request.ContentEncoding) + "&PageNo=" + HttpUtility.UrlEncode(keyPageNo.ToString(), Request.ContentEncoding));
 		}
 		
 		/// <summary>
@@ -520,7 +525,7 @@ namespace DranoVio.c_Person
 				keyKey = dcmPublic.ReplaceString(Request.Params["Key"].ToString());
 			}
 			keyPageNo = dcmPublic.ReplaceString(txt_FootPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + keyJob + "&WorkPlace=" + keyWorkPlace + "&Trade=" + keyTrade + "&PublishDate=" + keyPublishDate + "&KeyClass=" + keyKeyClass + "&Key=" + keyKey + "&PageNo=" + keyPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + HttpUtility.UrlEncode(keyJob, Request.ContentEncoding) + "&WorkPlace=" + HttpUtility.UrlEncode(keyWorkPlace, Request.ContentEncoding) + "&Trade=" + keyTrade + "&PublishDate=" + keyPublishDate + "&KeyClass=" + HttpUtility.UrlEncode(keyKeyClass, Request.ContentEncoding) + "&Key=" + HttpUtility.UrlEncode(keyKey, Request.ContentEncoding) + "&PageNo=" + HttpUtility.UrlEncode(keyPageNo.ToString(), Request.ContentEncoding));
 		}
 		#endregion
     }
