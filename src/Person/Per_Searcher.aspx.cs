@@ -61,7 +61,7 @@ namespace DranoVio.Person
             dr = bc_system.System_Parameter_Title(_Paraid.ToString());
             if (dr != null)
             {
-                if (dr["WebState"].ToString() == "False") { Response.Write(dr["CloseInfo"].ToString()); Response.End(); }
+                if (dr["WebState"].ToString() == "False") { Response.Write(dr["CloseInfo"].ToString()); dr.Close(); Response.End(); }
                 pub_WebName = dr["WebName"].ToString();
                 dr.Close();
             }          

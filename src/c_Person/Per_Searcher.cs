@@ -67,6 +67,7 @@ namespace DranoVio.c_Person
 				if (myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 			    
