@@ -68,6 +68,7 @@ namespace DranoVio.Person
 				if (myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 				pub_WebName=myReader["WebName"].ToString();

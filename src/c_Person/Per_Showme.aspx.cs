@@ -99,6 +99,7 @@ namespace DranoVio.c_Person
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();
