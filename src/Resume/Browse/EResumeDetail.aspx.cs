@@ -135,6 +135,7 @@ namespace DranoVio.Resume.Browse
                 {
                     Response.Write(dr["CloseInfo"].ToString()); 
                     // Response.End stops the page here, so a closed site never shows the resume.
+                    dr.Close();
                     Response.End();
                 }
 

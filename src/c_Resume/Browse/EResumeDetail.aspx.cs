@@ -110,6 +110,7 @@ namespace DranoVio.c_Resume.Browse
 				if (dr["WebState"].ToString()=="False") 
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();
@@ -561,10 +562,10 @@ namespace DranoVio.c_Resume.Browse
 				{
 					lbl_EnHomePage.Text+="<tr><td width=14% style=PADDING-LEFT:5px>Web Page:</td>";
 					Uri uHomePage;
-					// Absolute addresses with a scheme other than http or https are shown as plain
-					// text. Relative or unparsable values, like http and https ones, become a link
-					// that opens in a new window.
-					if (Uri.TryCreate(sHomePage, UriKind.Absolute, out uHomePage) && uHomePage.Scheme != Uri.UriSchemeHttp && uHomePage.Scheme != Uri.UriSchemeHttps)
+					// Absolute http and https addresses, and values without a colon (which cannot
+					// carry a scheme), become a link that opens in a new window; any other value is
+					// shown as plain text.
+					if (sHomePage.IndexOf(':') >= 0 && !(Uri.TryCreate(sHomePage, UriKind.Absolute, out uHomePage) && (uHomePage.Scheme == Uri.UriSchemeHttp || uHomePage.Scheme == Uri.UriSchemeHttps)))
 						lbl_EnHomePage.Text+="<td width=86%>" + HttpUtility.HtmlEncode(sHomePage) + "</td>";
 					else
 						lbl_EnHomePage.Text+="<td width=86%><a href=\"" + HttpUtility.HtmlAttributeEncode(sHomePage) + "\" target=_blank>" + HttpUtility.HtmlEncode(sHomePage) + "</a></td>";
