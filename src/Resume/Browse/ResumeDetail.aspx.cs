@@ -171,6 +171,7 @@ namespace DranoVio.Resume.Browse
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();			
 				}
 				pub_WebName=dr["WebName"].ToString();

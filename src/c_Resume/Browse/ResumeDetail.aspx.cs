@@ -165,6 +165,7 @@ namespace DranoVio.c_Resume.Browse
 				if (reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				else
