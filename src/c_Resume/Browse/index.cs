@@ -96,6 +96,8 @@ namespace DranoVio.c_Resume.Browse
 					}
 				}
 
+				dr.Close();
+
 				// Lang "1" opens the Chinese resume, "2" the English one, and any other value,
 				// empty included, opens the default page.
 				if(Lang == "1")//查看中文简历
@@ -112,7 +114,7 @@ namespace DranoVio.c_Resume.Browse
 				}
 				
 				// Response.Redirect(string) ends the response with a ThreadAbortException, so this
-				// Close is never reached and the reader is left open.
+				// Close is never reached; the reader is closed before the redirect.
 				dr.Close();
 			}
 			else
