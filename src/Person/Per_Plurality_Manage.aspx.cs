@@ -88,6 +88,7 @@ namespace DranoVio.Person
                 pub_PageNo = 1;
             // PageNo is taken as given: a value below 1 or past PageCount is not clamped here, so
             // the index can fall outside the pages that exist.
+            if (pub_PageNo > PDS.PageCount && PDS.PageCount > 0) pub_PageNo = PDS.PageCount;
             PDS.CurrentPageIndex = pub_PageNo - 1;
             lbl_Page.Text = "职位：" + DV.Count + " 条，共 " + PDS.PageCount + " 页";
             // The current page number is written unencoded, and the markup sets it between literal

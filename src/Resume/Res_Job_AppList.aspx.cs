@@ -114,8 +114,8 @@ namespace DranoVio.Resume
 			int CurrentPage;
 			if (Request.Params["PageNo"] != null)
 			{
-				// A missing, empty or non-numeric PageNo falls back to page 1, but a numeric value
-				// is not clamped to the page count.
+				// A missing, empty or non-numeric PageNo falls back to page 1, and a numeric value
+				// past the last page is clamped to the page count below.
 				if (Request.Params["PageNo"].ToString() != "" && bsPublic.IsNumeric(Request.Params["PageNo"].ToString()))
 					CurrentPage = Convert.ToInt32(Request.Params["PageNo"].ToString());
 				else
@@ -125,6 +125,7 @@ namespace DranoVio.Resume
 			{
 				CurrentPage = 1;
 			}
+			if (CurrentPage > pdPager.PageCount && pdPager.PageCount > 0) CurrentPage = pdPager.PageCount;
 			pdPager.CurrentPageIndex=CurrentPage-1;
 		
 			lbl_Page.Text = "已申请职位 " + dvPager.Count.ToString() + " 个，共 "+pdPager.PageCount+" 页";

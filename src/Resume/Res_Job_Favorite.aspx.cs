@@ -115,6 +115,7 @@ namespace DranoVio.Resume
 					curpage = 1;
 			else 
 				curpage = 1;
+			if (curpage > ps.PageCount && ps.PageCount > 0) curpage = ps.PageCount;
 			ps.CurrentPageIndex = curpage - 1;
 			lbl_Page.Text = "现收藏职位 " + dv.Count.ToString () + " 个，共 " + ps.PageCount.ToString () + " 页";
 			lbl_CutPage.Text = "<<b>" + curpage.ToString () + "</b>>";

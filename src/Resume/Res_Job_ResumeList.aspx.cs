@@ -118,7 +118,7 @@ namespace DranoVio.Resume
 
 			int CurPage;
 			// A missing, empty or non-numeric PageNo falls back to page 1. A numeric value is used
-			// as given, so PageNo=3 gives CurrentPageIndex 2.
+			// as given, so PageNo=3 gives CurrentPageIndex 2; a number past the last page gives the last.
 			if(Request.Params["PageNo"]!=null)
 				if(Request.Params["PageNo"].ToString() !="" && bll_pub.IsNumeric(Request.Params["PageNo"].ToString()))
 					CurPage=Convert.ToInt32(Request.Params["PageNo"].ToString());
@@ -126,6 +126,7 @@ namespace DranoVio.Resume
 					CurPage=1;
 			else		
 				CurPage=1;
+			if (CurPage > pds_list.PageCount && pds_list.PageCount > 0) CurPage = pds_list.PageCount;
 			pds_list.CurrentPageIndex=CurPage-1; 
 
 			// The count is of all saved rows, not of this page; 45 rows give "记录 45 条，共 3 页".

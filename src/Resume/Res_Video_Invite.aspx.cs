@@ -116,6 +116,7 @@ namespace DranoVio.Resume
 			}
 			
 			//设置当前页码
+			if (pageNo > myPage.PageCount && myPage.PageCount > 0) pageNo = myPage.PageCount;
 			myPage.CurrentPageIndex = pageNo - 1;
 			//记录与页数
 			lbl_Page.Text = "记录 " + dList.Count.ToString() + " 条，共 " + myPage.PageCount.ToString() + " 页";

@@ -119,6 +119,7 @@ namespace DranoVio.c_Person
 				CurPage=1; 
 			// PagedDataSource counts pages from zero while PageNo counts from one, so PageNo=3
 			// becomes index 2.
+			if (CurPage > pds.PageCount && pds.PageCount > 0) CurPage = pds.PageCount;
 			pds.CurrentPageIndex = CurPage-1;
 
 			lbl_Page.Text ="职位："+Dv_Job.Count+" 条，共 "+pds.PageCount+" 页";

@@ -136,6 +136,7 @@ namespace DranoVio.c_Resume
 				PageNo = 1;
 			}
 
+			if(PageNo > ps.PageCount && ps.PageCount > 0) PageNo = ps.PageCount;
 			ps.CurrentPageIndex = PageNo - 1;
 			lbl_Page.Text = "已申请职位 " + dv.Count.ToString() + " 个，共 " + ps.PageCount.ToString() + " 页";
 			lbl_CutPage.Text = "<<b>" + PageNo.ToString() + "</b>>";
@@ -179,7 +180,7 @@ namespace DranoVio.c_Resume
 				
 				if(endDate>=nowDate)
 				{
-					JobName.Text = "<a href=../Html/JobDetail/" + Jobid + ".html target=_blank>" + sJobName + "</a>";
+					JobName.Text = "<a href=../Html/JobDetail/" + Jobid + ".html target=_blank>" + HttpUtility.HtmlEncode(sJobName) + "</a>";
 					EndDate.Text = endDate.ToShortDateString();
 					//计算是否过了24小时
 					if(Convert.ToDateTime(AddDate).AddHours(24)<System.DateTime.Now)
@@ -194,7 +195,7 @@ namespace DranoVio.c_Resume
 				}
 				else
 				{
-					JobName.Text = sJobName;
+					JobName.Text = HttpUtility.HtmlEncode(sJobName);
 					EndDate.Text = "--";
 					Apply.Text = "<u>申请</u>";
 					Apply.ForeColor = Color.Gray;

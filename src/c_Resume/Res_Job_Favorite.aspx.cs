@@ -123,6 +123,7 @@ namespace DranoVio.c_Resume
 			}
 			else
 				CurrPage = 1;
+			if (CurrPage > objPds1.PageCount && objPds1.PageCount > 0) CurrPage = objPds1.PageCount;
 			objPds1.CurrentPageIndex = CurrPage-1;
 			//输出数据记录
 			lbl_Page.Text = "现收藏职位 "+dv.Count+" 个，共 "+objPds1.PageCount+" 页";

@@ -106,13 +106,14 @@ namespace DranoVio.c_Resume
             myPage.PageSize = 20;
             int iPageNo;
             // A missing, empty or non-numeric PageNo falls back to page 1; a number past the last
-            // page is still passed on to CurrentPageIndex.
+            // page gives the last page.
             if (Request.Params["PageNo"] != null)
                 if (Request.Params["PageNo"].ToString() != "" && ob.IsNumeric(Request.Params["PageNo"].ToString()))
                     iPageNo = Convert.ToInt32(Request.Params["PageNo"].ToString());
                 else iPageNo = 1;
             else iPageNo = 1;
             // PageNo counts from 1 and CurrentPageIndex from 0, so PageNo=3 shows rows 41 to 60.
+            if (iPageNo > myPage.PageCount && myPage.PageCount > 0) iPageNo = myPage.PageCount;
             myPage.CurrentPageIndex = iPageNo - 1;
 
             lbl_Page.Text = "记录 " + myView.Count.ToString() + " 条，共 " + myPage.PageCount.ToString() + " 页";

@@ -137,6 +137,7 @@ namespace DranoVio.c_Resume
             }
             else
                 intPage = 1;
+            if (intPage > objPds.PageCount && objPds.PageCount > 0) intPage = objPds.PageCount;
             objPds.CurrentPageIndex = intPage - 1;
             lbl_Page.Text = "记录 " + dvRead.Count.ToString() + " 条，共 " + objPds.PageCount.ToString() + " 页";
             //显示当前页次
