@@ -72,7 +72,9 @@ namespace DranoVio.c_Resume
             {
                 if (loSDR["WebState"].ToString() == "False")
                 {
-                    Response.Write(loSDR["CloseInfo"].ToString());
+                    string closeInfo = loSDR["CloseInfo"].ToString();
+                    loSDR.Close();
+                    Response.Write(closeInfo);
                     Response.End();
                 }
 
