@@ -54,6 +54,7 @@ namespace DranoVio.Resume
                 if (p_Read["WebState"].ToString() == "False")
                 {
                     Response.Write(p_Read["CloseInfo"].ToString());
+                    p_Read.Close();
                     Response.End();
                 }
                 pub_WebName = p_Read["WebName"].ToString();

@@ -64,6 +64,7 @@ namespace DranoVio.Resume
 				if(sr["WebState"].ToString()=="False")
 				{
 					Response.Write(sr["CloseInfo"].ToString());
+					sr.Close();
 					Response.End();
 				}
 				pub_WebName=sr["WebName"].ToString();

@@ -71,6 +71,7 @@ namespace DranoVio.Resume
 				if(dr_Parameter["WebState"].ToString() == "False")
 				{
 					Response.Write(dr_Parameter["CloseInfo"].ToString());
+					dr_Parameter.Close();
 					Response.End();
 				}
 				else

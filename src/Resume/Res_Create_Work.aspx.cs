@@ -209,6 +209,7 @@ namespace DranoVio.Resume
 				if(rsSys["WebState"].ToString() == "False")
 				{
 					Response.Write(rsSys["CloseInfo"].ToString());
+					rsSys.Close();
 					Response.End();
 				}
 				pub_WebName = rsSys["WebName"].ToString();

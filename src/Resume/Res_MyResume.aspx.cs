@@ -75,6 +75,7 @@ namespace DranoVio.Resume
 				if (dr_list["WebState"].ToString() == "False")  //全局站点状态
 				{
 					Response.Write (dr_list["CloseInfo"].ToString());
+					dr_list.Close();
 					Response.End();
 				}
 

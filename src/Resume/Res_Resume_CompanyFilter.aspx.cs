@@ -88,6 +88,7 @@ namespace DranoVio.Resume
 				if(dr["WebState"].ToString()=="False") //关闭系统
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 

@@ -142,6 +142,7 @@ namespace DranoVio.Resume
 					Response.Write(DR["CloseInfo"].ToString());
 					// Response.End stops the request here, so a paused site shows only its closing
 					// notice and the rest of the page never loads.
+					DR.Close();
 					Response.End();
 				}
 

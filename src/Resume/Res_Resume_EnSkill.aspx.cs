@@ -89,6 +89,7 @@ namespace DranoVio.Resume
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 

@@ -101,6 +101,7 @@ namespace DranoVio.Resume
 					Response.Write(SysteEntity["CloseInfo"].ToString());
 					// Response.End stops the request, so nothing after this line runs for a closed
 					// site.
+					SysteEntity.Close();
 					Response.End();
 				}
 				

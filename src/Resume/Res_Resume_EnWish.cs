@@ -179,6 +179,7 @@ namespace DranoVio.Resume
       if (sqlDataReader["WebState"].ToString() == "False")
       {
         this.Response.Write(sqlDataReader["CloseInfo"].ToString());
+        sqlDataReader.Close();
         this.Response.End();
       }
       this.pub_WebName = sqlDataReader["WebName"].ToString();

@@ -155,6 +155,7 @@ namespace DranoVio.Resume
 				if (drWeb["WebState"].ToString()=="False") 
 				{
 					Response.Write(drWeb["CloseInfo"].ToString());
+					drWeb.Close();
 					Response.End();
 				}
 				pub_WebName=drWeb["WebName"].ToString();		

@@ -112,6 +112,7 @@ namespace DranoVio.Resume
                     // If the site is switched off, the close message is written and Response.End
                     // stops the page. Nothing below this point runs.
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
 

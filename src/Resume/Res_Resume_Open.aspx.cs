@@ -168,6 +168,7 @@ namespace DranoVio.Resume
                 if (reader["WebState"].ToString() == "False")
                 {
                     base.Response.Write(reader["CloseInfo"].ToString());
+                    reader.Close();
                     base.Response.End();
                 }
                 this.pub_WebName = reader["WebName"].ToString();

@@ -96,6 +96,7 @@ namespace DranoVio.Resume {
             if (Tmp_Reader != null) {
                 if (Tmp_Reader["WebState"].ToString() == "False") {
                     Response.Write(Tmp_Reader["CloseInfo"].ToString());
+                    Tmp_Reader.Close();
                     Response.End();
                 }
                 //--------------------该站名称

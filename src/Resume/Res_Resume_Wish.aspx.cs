@@ -182,6 +182,7 @@ namespace DranoVio.Resume
 				if(knifeSysPar["WebState"].ToString()=="False")						//是否关闭系统
 				{
 					Response.Write(knifeSysPar["CloseInfo"].ToString());
+					knifeSysPar.Close();
 					Response.End();
 				}
 				pub_WebName=knifeSysPar["WebName"].ToString();

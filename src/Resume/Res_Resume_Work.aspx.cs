@@ -101,6 +101,7 @@ namespace DranoVio.Resume
                 if (sdr["WebState"].ToString() == "False")
                 {
                     Response.Write(sdr["CloseInfo"].ToString());
+                    sdr.Close();
                     Response.End();
                 }
                 pub_WebName = sdr["WebName"].ToString();

@@ -109,6 +109,7 @@ namespace DranoVio.Resume
                 if (myReader["WebState"].ToString() == "False")
                 {
                     Response.Write(myReader["CloseInfo"].ToString());
+                    myReader.Close();
                     Response.End();
                 }
                 pub_WebName = myReader["WebName"].ToString();

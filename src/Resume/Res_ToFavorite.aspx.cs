@@ -37,7 +37,7 @@ namespace DranoVio.Resume{
 				//判断网站是否关闭
 				if (rSP["WebState"].ToString() == "False"){
 					// Response.End stops the page, so a closed site shows only CloseInfo.
-					Response.Write(rSP["CloseInfo"].ToString());Response.End();
+					Response.Write(rSP["CloseInfo"].ToString());rSP.Close();Response.End();
 				}
 				this.pub_WebName = rSP["WebName"].ToString();
 				rSP.Close();

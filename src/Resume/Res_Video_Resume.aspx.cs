@@ -83,6 +83,7 @@ namespace DranoVio.Resume
                 if (dr["WebState"].ToString() == "False")//判断网站是否关闭
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 this.pub_WebName = dr["WebName"].ToString();

@@ -117,6 +117,7 @@ namespace DranoVio.Resume
 				if (myDataReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myDataReader["CloseInfo"].ToString());
+					myDataReader.Close();
 					Response.End();
 				}
 				pub_WebName=myDataReader["WebName"].ToString();

@@ -92,6 +92,7 @@ namespace DranoVio.Resume
                 if (sqlDr["WebState"].ToString() == "False")
                 {
                     Response.Write(sqlDr["CloseInfo"].ToString());
+                    sqlDr.Close();
                     Response.End();
                 }
 

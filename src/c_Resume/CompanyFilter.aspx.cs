@@ -67,6 +67,7 @@ namespace DranoVio.c_Resume
 		        if (rd["WebState"].ToString()=="False")   
 		        {
 					Response.Write(rd["CloseInfo"].ToString());
+					rd.Close();
 					Response.End();  				
 				}
 		        pub_WebName = rd["WebName"].ToString();

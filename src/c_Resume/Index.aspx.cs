@@ -85,6 +85,7 @@ namespace DranoVio.c_Resume
 				if (reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				//站点域名

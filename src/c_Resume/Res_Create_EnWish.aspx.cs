@@ -176,6 +176,7 @@ namespace DranoVio.c_Resume
 				if(sdr["WebState"].ToString()=="False")
 				{
 					Response.Write(sdr["CloseInfo"].ToString());
+					sdr.Close();
 					Response.End();
 				}
 

@@ -204,6 +204,7 @@ namespace DranoVio.c_Resume
 				if(rssys["WebState"].ToString()=="False")
 				{
 					Response.Write(rssys["CloseInfo"].ToString());
+					rssys.Close();
 					Response.End();
 				}
 				pub_WebName=rssys["WebName"].ToString();

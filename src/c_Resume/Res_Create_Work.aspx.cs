@@ -124,6 +124,7 @@ namespace DranoVio.c_Resume
 				if(Title_rsdr["WebState"].ToString()=="False")
 				{
 					Response.Write(Title_rsdr["CloseInfo"].ToString());
+					Title_rsdr.Close();
 					Response.End();
 				}
 				this.pub_WebName = Title_rsdr["WebName"].ToString();

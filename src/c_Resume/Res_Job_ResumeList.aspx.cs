@@ -71,6 +71,7 @@ namespace DranoVio.c_Resume
                 if (loSDR["WebState"].ToString() == "False")
                 {
                     Response.Write(loSDR["CloseInfo"].ToString());
+                    loSDR.Close();
                     Response.End();
                 }
 

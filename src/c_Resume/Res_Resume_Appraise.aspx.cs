@@ -69,6 +69,7 @@ namespace DranoVio.c_Resume
 				if (sd01["WebState"].ToString() == "False")
 				{
 					Response.Write(sd01["CloseInfo"].ToString());
+					sd01.Close();
 					Response.End();
 				}
 				pub_WebName = sd01["WebName"].ToString();

@@ -155,6 +155,7 @@ namespace DranoVio.c_Resume
 				if(br["WebState"].ToString()=="False")
 				{
 					Response.Write(br["CloseInfo"].ToString());
+					br.Close();
 					Response.End();
 				}
 				pub_WebName=br["WebName"].ToString();

@@ -63,6 +63,7 @@ namespace DranoVio.c_Resume
                 if (reader_parameter["WebState"].ToString() == "False")
                 {
                     Response.Write(reader_parameter["CloseInfo"].ToString());
+                    reader_parameter.Close();
                     Response.End();
                 }
                 pub_WebName = reader_parameter["WebName"].ToString();

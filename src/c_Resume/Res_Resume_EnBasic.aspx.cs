@@ -264,6 +264,7 @@ namespace DranoVio.c_Resume
                 if (dr["WebState"].ToString() == "False")
                 {
                     base.Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     base.Response.End();
                 }
                 this.pub_WebName = dr["WebName"].ToString();

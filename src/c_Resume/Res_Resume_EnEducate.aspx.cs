@@ -105,6 +105,7 @@ namespace DranoVio.c_Resume
 				if (GetOneRow["WebState"].ToString() == "False")
 				{
 					Response.Write(GetOneRow["CloseInfo"].ToString());
+					GetOneRow.Close();
 					Response.End();
 				}
 				pub_WebName = GetOneRow["WebName"].ToString();

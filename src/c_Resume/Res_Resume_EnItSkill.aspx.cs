@@ -138,6 +138,7 @@ namespace DranoVio.c_Resume
 				if(dr_open["WebState"].ToString()=="False")
 				{
 					Response.Write(dr_open["CloseInfo"].ToString());
+					dr_open.Close();
 					Response.End();
 				}
 				pub_WebName  = dr_open["WebName"].ToString();

@@ -97,6 +97,7 @@ namespace DranoVio.c_Resume
                 if (Reader["WebState"].ToString() == "False")
                 {
                     Response.Write(Reader["CloseInfo"].ToString());
+                    Reader.Close();
                     Response.End();
                 }
                 // This name is only set when the parameter reader returned a row source. Otherwise

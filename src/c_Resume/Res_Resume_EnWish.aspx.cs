@@ -258,6 +258,7 @@ namespace DranoVio.c_Resume
                 if (objRead["WebState"].ToString() == "False")
                 {
                     Response.Write(objRead["CloseInfo"].ToString());
+                    objRead.Close();
                     Response.End();
                 }
                 else

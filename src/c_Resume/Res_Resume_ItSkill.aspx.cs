@@ -161,6 +161,7 @@ namespace DranoVio.c_Resume
 				if((reader["WebState"].ToString())=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName=reader["WebName"].ToString();

@@ -105,6 +105,7 @@ namespace DranoVio.c_Resume
                 if (dr_Title["WebState"].ToString() == "False")
                 {
                     Response.Write(dr_Title["CloseInfo"].ToString());
+                    dr_Title.Close();
                     Response.End();
                 }
                 this.pub_WebName = dr_Title["WebName"].ToString();

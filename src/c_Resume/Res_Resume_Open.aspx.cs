@@ -77,6 +77,7 @@ namespace DranoVio.c_Resume
 				if(rsSys["WebState"].ToString()=="False")
 				{
 					Response.Write(rsSys["CloseInfo"].ToString());
+					rsSys.Close();
 					Response.End();
 				}
 				pub_WebName=rsSys["WebName"].ToString();

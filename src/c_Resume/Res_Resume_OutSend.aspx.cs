@@ -71,6 +71,7 @@ namespace DranoVio.c_Resume
                 if (dr["WebState"].ToString() == "False")
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
 

@@ -53,7 +53,7 @@ namespace DranoVio.c_Resume
             SqlDataReader Dr = sys.System_Parameter_Title(pub_Subid);
             if (Dr != null)
             {
-                if (Dr["WebState"].ToString() == "False") { Response.Write(Dr["CloseInfo"].ToString()); Response.End(); }
+                if (Dr["WebState"].ToString() == "False") { Response.Write(Dr["CloseInfo"].ToString()); Dr.Close(); Response.End(); }
                 pub_WebName = Dr["WebName"].ToString();
                 Dr.Close();
             }

@@ -490,6 +490,7 @@ namespace DranoVio.c_Resume
 				if(Reader["WebState"].ToString()=="False")
 				{
 					Response.Write(Reader["CloseInfo"].ToString());
+					Reader.Close();
 					Response.End();
 				}
 				pub_WebName=Reader["WebName"].ToString();

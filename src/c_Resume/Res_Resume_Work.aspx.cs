@@ -138,6 +138,7 @@ namespace DranoVio.c_Resume
 				if(myReader["WebState"].ToString()=="False")
 				{
 					Response.Write(myReader["CloseInfo"].ToString());
+					myReader.Close();
 					Response.End();
 				}
 	

@@ -79,6 +79,7 @@ namespace DranoVio.c_Resume
 				if (sdr_title["WebState"].ToString()=="False")
 				{
 					Response.Write(sdr_title["CloseInfo"].ToString());
+					sdr_title.Close();
 					Response.End();
 				}
 

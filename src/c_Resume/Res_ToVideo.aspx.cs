@@ -95,6 +95,7 @@ namespace DranoVio.c_Resume
                 if (drSys["WebState"].ToString() == "False")
                 {
                     Response.Write(drSys["CloseInfo"].ToString());
+                    drSys.Close();
                     Response.End();
                 }
                 //页面参数定义

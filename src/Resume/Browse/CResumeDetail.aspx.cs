@@ -111,6 +111,7 @@ namespace DranoVio.Resume.Browse
 					Response.Write(dr["CloseInfo"].ToString());
 					// Response.End stops the request, so the site name and URL below are set only
 					// when the site is open.
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();

@@ -163,6 +163,7 @@ namespace DranoVio.Resume.Browse
                 {
                     // 如果该网站暂时关闭则提示关闭原因
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();

@@ -106,6 +106,7 @@ namespace DranoVio.c_Resume.Browse
 				if(resuperm["WebState"].ToString()=="False")
 				{ 
 					Response.Write (resuperm["CloseInfo"].ToString());
+					resuperm.Close();
 					Response.End ();
 				}
 				pub_WebName=resuperm["WebName"].ToString();

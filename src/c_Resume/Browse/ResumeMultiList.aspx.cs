@@ -79,6 +79,7 @@ namespace DranoVio.c_Resume.Browse
                 if (myReader["WebState"].ToString() == "False")
                 {
                     Response.Write(myReader["CloseInfo"].ToString());
+                    myReader.Close();
                     Response.End();
                 }
                 pub_WebName = myReader["WebName"].ToString();
