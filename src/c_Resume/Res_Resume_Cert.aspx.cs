@@ -117,6 +117,8 @@ namespace DranoVio.c_Resume
 			if(Request.Params["Action"] != null ) ActionName = Request.Params["Action"].ToString();
 			if(Session["Perid"] == null || Session["perUsername"] == null) Response.Redirect("../c_Person/Login.aspx?Prevurl=" +Request.CurrentExecutionFilePath.ToString() + "?Resid="+ ResId.ToString() );	
 			Perid=Session["Perid"].ToString();
+			long ResNumber;
+			if (!long.TryParse(ResId, out ResNumber)) ResId = "-1";
             Perjobname=Session["perUsername"].ToString();	
 			
 			wheresql="Select Resid From [bst_Person_Resume] Where Perid=" + Perid.ToString() + " And Resid=" + ResId.ToString();
@@ -322,6 +324,8 @@ namespace DranoVio.c_Resume
 		   {
 			   CertState="0";
 		   }  		   		     
+		   long ResNumber;
+		   if (!long.TryParse(ResId, out ResNumber)) ResId = "-1";
 		   CusInfo=Pub_ResumeDB.Person_Certificate_Add(Perid,Perjobname,ResId,ObtainYear,ObtainMonth,CertType,CertSub,CertName,Grade,FlagTemp,CertState);
 		   if (CusInfo != "0")
 			{ 
@@ -363,6 +367,8 @@ namespace DranoVio.c_Resume
 		   {
 			   CertState="0";
 		   }  		   		   
+		   long ResNumber;
+		   if (!long.TryParse(ResId, out ResNumber)) ResId = "-1";
 		   CusInfo=Pub_ResumeDB.Person_Certificate_Update(Perid,Perjobname,ResId,CertId,ObtainYear,ObtainMonth,CertType,CertSub,CertName,Grade,CertState);
 		   if (CusInfo != "0")
 		   {
