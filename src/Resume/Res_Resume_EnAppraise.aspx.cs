@@ -61,6 +61,7 @@ namespace DranoVio.Resume
 				if(M_Read["WebState"].ToString()=="False")
 				{
 					Response.Write(M_Read["CloseInfo"].ToString());
+					M_Read.Close();
 					Response.End();
 				}
 				else

@@ -107,6 +107,7 @@ namespace DranoVio.c_Resume
                     // When the site is switched off, CloseInfo is written out and the response
                     // ends, so the form is never shown.
                     System.Web.HttpContext.Current.Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     System.Web.HttpContext.Current.Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
