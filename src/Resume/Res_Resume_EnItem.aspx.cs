@@ -84,6 +84,7 @@ namespace DranoVio.Resume
 					if (Read_P["WebState"].ToString()=="False")
 					{
 						Response.Write (Read_P["CloseInfo"].ToString());
+						Read_P.Close();
 						Response.End();
 					}		
 					pub_WebName=Read_P["WebName"].ToString();		

@@ -99,6 +99,7 @@ namespace DranoVio.c_Resume
                 if (myreader["WebState"].ToString() == "False")
                 {
                     Response.Write(myreader["CloseInfo"].ToString());
+                    myreader.Close();
                     Response.End();
                 }
                 pub_WebName = myreader["WebName"].ToString();
