@@ -98,6 +98,7 @@ namespace DranoVio.Resume{
 			if (dr!=null){
 				if (dr["WebState"].ToString()=="False"){
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();

@@ -98,6 +98,7 @@ namespace DranoVio.c_Resume
                 if (sdr["WebState"].ToString() == "False")
                 {
                     Response.Write(sdr["CloseInfo"].ToString());
+                    sdr.Close();
                     Response.End();
                 }
                 else
