@@ -95,6 +95,7 @@ namespace DranoVio.Resume
                 if (SDRSys["WebState"].ToString() == "False")
                 {
                     Response.Write(SDRSys["CloseInfo"].ToString());
+                    SDRSys.Close();
                     Response.End();
                 }
                 else

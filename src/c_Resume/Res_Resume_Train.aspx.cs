@@ -80,6 +80,7 @@ namespace DranoVio.c_Resume
 				if (drWS["WebState"].ToString() == "False")
 				{
 					Response.Write(drWS["CloseInfo"].ToString());
+					drWS.Close();
 					Response.End();
 				}
 				pub_WebName = drWS["WebName"].ToString();
