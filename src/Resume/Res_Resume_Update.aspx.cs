@@ -132,6 +132,7 @@ namespace DranoVio.Resume
 					// A closed site writes only the closing notice, and Response.End stops the
 					// rest of the page, including the resume checks.
 					Response.Write(pcReader["CloseInfo"].ToString());
+					pcReader.Close();
 					Response.End();	
 				}
 			

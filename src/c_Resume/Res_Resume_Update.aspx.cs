@@ -109,11 +109,12 @@ namespace DranoVio.c_Resume
                 if (TrueReader["WebState"].ToString() == "False") //判断网站状态
                 {
                     Response.Write(TrueReader["CloseInfo"].ToString());
+                    TrueReader.Close();
                     Response.End();
                 }
 
                 pub_WebName = TrueReader["WebName"].ToString();
-                // The reader is closed only on the open-site path.
+                // The reader is closed on both the closed-site and open-site paths.
                 TrueReader.Close();
             }
         }
