@@ -58,7 +58,7 @@ namespace DranoVio.Resume
 			if (rSP != null){
 				//判断网站是否关闭
 				if (rSP["WebState"].ToString() == "False"){
-					Response.Write(rSP["CloseInfo"].ToString());Response.End();
+					Response.Write(rSP["CloseInfo"].ToString());rSP.Close();Response.End();
 				}
 				this.pub_WebName = rSP["WebName"].ToString();
 				this.pub_WebDomain = rSP["WebDomain"].ToString();

@@ -114,14 +114,14 @@ namespace DranoVio.c_Resume
 					sqlStr="Update [bst_Person_VideoInterview] Set VisitSign=1 Where Perid="+Perid+" And Username='"+perUsername+"' And Mid="+Mid.ToString()+"";
 					data.UpdateData(sqlStr);
 				}
-				lbl_CompanyName.Text="<a href=../Html/Company/"+dr["Comid"].ToString()+".html target=_blank class=uline>"+dr["CompanyName"].ToString()+"</a>";
-				lbl_JobName.Text="<a href=../Html/JobDetail/"+dr["Jobid"].ToString()+".html target=_blank class=uline>"+dr["JobName"].ToString()+"</a>";
-				lbl_RoomName.Text=dr["RoomName"].ToString();
-				lbl_Password.Text=dr["Password"].ToString();
+				lbl_CompanyName.Text="<a href=../Html/Company/"+dr["Comid"].ToString()+".html target=_blank class=uline>"+HttpUtility.HtmlEncode(dr["CompanyName"].ToString())+"</a>";
+				lbl_JobName.Text="<a href=../Html/JobDetail/"+dr["Jobid"].ToString()+".html target=_blank class=uline>"+HttpUtility.HtmlEncode(dr["JobName"].ToString())+"</a>";
+				lbl_RoomName.Text=HttpUtility.HtmlEncode(dr["RoomName"].ToString());
+				lbl_Password.Text=HttpUtility.HtmlEncode(dr["Password"].ToString());
 				lbl_BeginTime.Text=dr["BeginTime"].ToString();
 				lbl_EndTime.Text=dr["EndTime"].ToString();
 				lbl_UpdateDate.Text=Convert.ToDateTime(dr["UpdateDate"].ToString()).ToShortDateString();
-				string ChatDesc=dr["ChatDesc"].ToString();
+				string ChatDesc=HttpUtility.HtmlEncode(dr["ChatDesc"].ToString());
 				if (ChatDesc.Length>0)
 				{
 					ChatDesc = ChatDesc.Replace("\n", "<br>");
