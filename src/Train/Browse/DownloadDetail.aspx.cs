@@ -129,6 +129,7 @@ namespace DranoVio.Train.Browse
                 //判断是否为数据
                 if (myContent != System.DBNull.Value.ToString() && myContent!="")
                 {
+                    myContent = HttpUtility.HtmlEncode(myContent);
                     myContent = myContent.Replace("\n", "<br>");
                     myContent = myContent.Replace(" ", "&nbsp;");
                     lbl_Content.Text = myContent;

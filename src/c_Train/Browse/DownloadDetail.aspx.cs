@@ -139,6 +139,7 @@ namespace DranoVio.c_Train.Browse
 				string it_Content=((DataRowView)e.Item.DataItem).Row.ItemArray[5].ToString();
 				if(it_Content!=System.DBNull.Value.ToString() && it_Content!="")
 				{
+					it_Content=HttpUtility.HtmlEncode(it_Content);
 					it_Content=it_Content.Replace("\n","<br>");	
 					it_Content=it_Content.Replace(" ","&nbsp;");	
 
