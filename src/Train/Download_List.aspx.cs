@@ -80,6 +80,7 @@ namespace DranoVio.Train
                     if (SysDr["WebState"].ToString() == "False")
                     {
                         Response.Write(SysDr["CloseInfo"].ToString());
+                        SysDr.Close();
                         Response.End();
                     }
 

@@ -103,6 +103,7 @@ namespace DranoVio.Train
 					if (sdrSystem["WebState"].ToString()=="False")
 					{
 						Response.Write(sdrSystem["CloseInfo"].ToString());
+						sdrSystem.Close();
 						Response.End();
 					}
 					pub_WebName   =sdrSystem["WebName"].ToString();

@@ -59,6 +59,7 @@ namespace DranoVio.Train
 				if (sysSR["WebState"].ToString() == "False")
 				{
 					Response.Write(sysSR["CloseInfo"].ToString());
+					sysSR.Close();
 					Response.End();
 				}
 

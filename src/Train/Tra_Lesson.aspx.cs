@@ -69,6 +69,7 @@ namespace DranoVio.Train
                 if (rst["WebState"].ToString() == "False")
                 {
                     Response.Write(rst["CloseInfo"].ToString());
+                    rst.Close();
                     Response.End();
                 }
                 pub_WebName = rst["WebName"].ToString();

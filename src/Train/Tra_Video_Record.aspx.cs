@@ -69,7 +69,7 @@ namespace DranoVio.Train
 
             if (dr_syspara != null)
             {
-                if (dr_syspara["WebState"].ToString() == "False") { Response.Write(dr_syspara["CloseInfo"].ToString()); Response.End(); }
+                if (dr_syspara["WebState"].ToString() == "False") { Response.Write(dr_syspara["CloseInfo"].ToString()); dr_syspara.Close(); Response.End(); }
                 pub_WebName = dr_syspara["WebName"].ToString();
                 pub_WebDomain = dr_syspara["WebDomain"].ToString();
                 dr_syspara.Close();

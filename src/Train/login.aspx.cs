@@ -54,7 +54,7 @@ namespace DranoVio.Train {
 			if(drPara != null) {
 				//判断网站是否关闭
 				if(drPara["WebState"].ToString()=="False") {
-					Response.Write(drPara["CloseInfo"].ToString());Response.End();
+					Response.Write(drPara["CloseInfo"].ToString());drPara.Close();Response.End();
 				}
 				this.pub_WebName         		= drPara["WebName"].ToString();
 				this.pub_WebDomain       		= drPara["WebDomain"].ToString();

@@ -83,6 +83,7 @@ namespace DranoVio.c_Train
                 if (rs["WebState"].ToString() == "False")
                 {
                     Response.Write(rs["CloseInfo"].ToString());
+                    rs.Close();
                     Response.End();
                 }
                 pub_WebName     = rs["WebName"].ToString();

@@ -103,6 +103,7 @@ namespace DranoVio.c_Train
                 if(mdr["WebState"].ToString()=="False")
                 {
                     Response.Write(mdr["CloseInfo"].ToString());
+                    mdr.Close();
                     Response.End();
                 }
 

@@ -65,6 +65,7 @@ namespace DranoVio.c_Train
 				if(rdr["WebState"].ToString()=="False")
 				{
 					Response.Write(rdr["CloseInfo"].ToString());
+					rdr.Close();
 					Response.End();
 				}
 				pub_WebName					= rdr["WebName"].ToString();

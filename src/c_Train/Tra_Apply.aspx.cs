@@ -70,6 +70,7 @@ namespace DranoVio.c_Train
                 if (Srd["WebState"].ToString() == "False")
                 {
                     Response.Write(Srd["CloseInfo"].ToString());
+                    Srd.Close();
                     Response.End();
                 }
                 pub_WebName = Srd["WebName"].ToString();

@@ -76,7 +76,7 @@ namespace DranoVio.c_Train
             {
                 // When the site is switched off, only the closing notice is sent and the response
                 // ends. The page itself is never shown.
-                if (dr_SysInfo["WebState"].ToString() == "False") { Response.Write(dr_SysInfo["CloseInfo"].ToString()); Response.End(); return; }
+                if (dr_SysInfo["WebState"].ToString() == "False") { Response.Write(dr_SysInfo["CloseInfo"].ToString()); dr_SysInfo.Close(); Response.End(); return; }
                 pub_WebName = dr_SysInfo["WebName"].ToString();
                 pub_WebDomain = dr_SysInfo["WebDomain"].ToString();
                 dr_SysInfo.Close();

@@ -198,7 +198,7 @@ namespace DranoVio.c_Train
             System.Data.SqlClient.SqlDataReader dr_SysInfo = Systems.System_Parameter_Title(pub_Subid);
             if (dr_SysInfo != null)
             {
-				if(dr_SysInfo["WebState"].ToString()=="False") { Response.Write(dr_SysInfo["CloseInfo"].ToString()); Response.End(); return;}
+				if(dr_SysInfo["WebState"].ToString()=="False") { Response.Write(dr_SysInfo["CloseInfo"].ToString()); dr_SysInfo.Close(); Response.End(); return;}
                 pub_WebName = dr_SysInfo["WebName"].ToString();
                 pub_WebDomain = dr_SysInfo["WebDomain"].ToString();
                 dr_SysInfo.Close();

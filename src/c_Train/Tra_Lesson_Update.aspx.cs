@@ -139,6 +139,7 @@ namespace DranoVio.c_Train
 				if(dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName = dr["WebName"].ToString();

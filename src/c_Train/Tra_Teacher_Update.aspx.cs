@@ -70,6 +70,7 @@ namespace DranoVio.c_Train
 				if (bsr001["WebState"].ToString()=="False")
 				{
 					Response.Write(bsr001["CloseInfo"].ToString());
+					bsr001.Close();
 					Response.End();
 				}
 				pub_WebName     =bsr001["WebName"].ToString();

@@ -64,6 +64,7 @@ namespace DranoVio.c_Train
 				if(reader["WebState"].ToString()=="False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName    = reader["WebName"].ToString();

@@ -65,6 +65,7 @@ namespace DranoVio.Train.Browse
                 if (dr["WebState"].ToString() == "False")//判断网站是否关闭
                 {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 this.pub_WebName = dr["WebName"].ToString();

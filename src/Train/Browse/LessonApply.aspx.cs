@@ -89,6 +89,7 @@ namespace DranoVio.Train.Browse
                 if (TorvevoDataRead["WebState"].ToString() == "False")
                 {
                     Response.Write(TorvevoDataRead["CloseInfo"].ToString());
+                    TorvevoDataRead.Close();
                     Response.End();
                 }
                 this.pub_WebName = TorvevoDataRead["WebName"].ToString();

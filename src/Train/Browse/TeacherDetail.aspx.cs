@@ -42,6 +42,7 @@ namespace DranoVio.Train.Browse
 				if( dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					// Response.End stops the request once the closing notice is written.
 					Response.End();
 				}

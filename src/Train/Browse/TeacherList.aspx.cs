@@ -54,6 +54,7 @@ namespace DranoVio.Train.Browse
 				if( dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				this.pub_WebName  = dr["WebName"].ToString();   

@@ -60,7 +60,7 @@ namespace DranoVio.c_Train.Browse
 			{
 				if(dr["WebState"].ToString()=="False")
 				{
-					Response.Write(dr["CloseInfo"].ToString());Response.End();
+					Response.Write(dr["CloseInfo"].ToString());dr.Close();Response.End();
 				}
 
 				pub_WebName=dr["WebName"].ToString();

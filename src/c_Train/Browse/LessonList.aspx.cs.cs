@@ -57,6 +57,7 @@ namespace DranoVio.c_Train.Browse
 				if (adr["WebState"].ToString()=="False")
 				{
 					Response.Write(adr["CloseInfo"].ToString());
+					adr.Close();
 					Response.End();
 				}
 				pub_WebName=adr["WebName"].ToString();
