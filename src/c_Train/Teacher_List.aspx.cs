@@ -88,6 +88,7 @@ namespace DranoVio.c_Train
                 if (Breader_title["WebState"].ToString() == "False")
                 {
                     Response.Write(Breader_title["CloseInfo"].ToString());
+                    Breader_title.Close();
                     Response.End();
                 }
                 pub_WebName=Breader_title["WebName"].ToString();
