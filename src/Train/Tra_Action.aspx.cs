@@ -191,6 +191,7 @@ namespace DranoVio.Train
 			#region 判断是否重新登录
 			if (Session["Traid"] == null || Session["traUsername"] == null)
 				Response.Redirect("Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString());
+			Check_Train();
 			#endregion
 
 			#region 参数定义

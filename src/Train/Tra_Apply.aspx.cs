@@ -197,6 +197,7 @@ namespace DranoVio.Train
 		{
 			if (Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			IsLogin();
 
 			string Traid = Session["Traid"].ToString();
 

@@ -117,6 +117,7 @@ namespace DranoVio.Train
 		{
 			if (Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("../Train/Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());
+			IsLogin();
 
 			string tResult;
 			string Traid = Session["Traid"].ToString();

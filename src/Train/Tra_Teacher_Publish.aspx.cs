@@ -100,6 +100,7 @@ namespace DranoVio.Train
 		{
 			if(Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("../Train/Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());
+			CheckPower();
 
 			string result;
 			string traId=Session["Traid"].ToString();

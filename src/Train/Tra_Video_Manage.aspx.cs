@@ -162,6 +162,7 @@ namespace DranoVio.Train
 		{
 			if(Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			CheckPower();
 			string traId=Session["Traid"].ToString();
 			string traUsername=Session["traUsername"].ToString();
 			string strSql,url;
@@ -184,6 +185,7 @@ namespace DranoVio.Train
 		{
 			if(Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("../Train/Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			CheckPower();
 			string traId=Session["Traid"].ToString();
 			string traUsername=Session["traUsername"].ToString();
 			string strSql;
@@ -201,6 +203,7 @@ namespace DranoVio.Train
 		{
 			if(Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			CheckPower();
 			string traId=Session["Traid"].ToString();
 			string traUsername=Session["traUsername"].ToString();
 			string strSql,strUrl,strPhotoUrl;

@@ -81,6 +81,7 @@ namespace DranoVio.Train
         {
             //==取得值
             if ((Session["Traid"] == null) || (Session["traUsername"] == null)) { Response.Redirect("../Train/Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString()); }
+            check_session();
             //==定义
             string V_Sql;
 

@@ -112,6 +112,7 @@ namespace DranoVio.Train
         {
             //==判断
             if ((Session["Traid"] == null) || (Session["traUsername"] == null)) { Response.Redirect("../Train/Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString()); }
+            check_session();
             //==定义
             string V_Sql;
             string V_Traid = Session["Traid"].ToString();

@@ -178,6 +178,7 @@ namespace DranoVio.c_Train
 		{
 			if ((Session["Traid"]==null) || (Session["traUsername"]==null))
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			Check_User();
 
 			string Traid	= Session["Traid"].ToString();
 			for(int i=0;i<lit_Action.Items.Count;i++)

@@ -178,6 +178,7 @@ namespace DranoVio.c_Train
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
 			if(Session["Traid"] == null || Session["traUsername"] == null) Response.Redirect("Login.aspx?Prevurl=" + Request.CurrentExecutionFilePath.ToString());
+			CheckLogin();
 			string traid = Session["Traid"].ToString();
 
 			for (int i = 0; i <lit_Apply.Items.Count; i++) 

@@ -100,6 +100,7 @@ namespace DranoVio.c_Train
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
 			if(Session["Traid"] == null || Session["traUsername"] == null) Response.Redirect("../c_Train/Login.aspx?PrevUrl=" + Request.CurrentExecutionFilePath.ToString());
+			CheckLogin();
 			string Result;
  			
 			string traid = Session["Traid"].ToString();

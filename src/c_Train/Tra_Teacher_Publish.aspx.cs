@@ -106,6 +106,7 @@ namespace DranoVio.c_Train
 			if (Session["Traid"]==null   || 
 				Session["traUsername"]==null) 
 				Response.Redirect("../c_Train/Login.aspx?PrevUrl="+Request.CurrentExecutionFilePath.ToString());  
+			sub_Right();
 
 			string rtnStr;
 

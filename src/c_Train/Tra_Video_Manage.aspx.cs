@@ -166,6 +166,7 @@ namespace DranoVio.c_Train
 			if (Session["Traid"]==null   || 
 				Session["traUsername"]==null)
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			sub_Right();
 
 			string strid      =Session["Traid"].ToString().Replace("'","''");
 			string strUsername=Session["traUsername"].ToString().Replace("'","''");
@@ -199,6 +200,7 @@ namespace DranoVio.c_Train
 			if (Session["Traid"]==null   || 
 				Session["traUsername"]==null)
 				Response.Redirect("../c_Train/Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			sub_Right();
 
 			string strid      =Session["Traid"].ToString().Replace("'","''");
 			string strUsername=Session["traUsername"].ToString().Replace("'","''");
@@ -220,6 +222,7 @@ namespace DranoVio.c_Train
 			if (Session["Traid"]==null   || 
 				Session["traUsername"]==null)
 				Response.Redirect("Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			sub_Right();
 
 			string strid      =Session["Traid"].ToString().Replace("'","''");
 			string strUsername=Session["traUsername"].ToString().Replace("'","''");

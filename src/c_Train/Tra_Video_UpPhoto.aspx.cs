@@ -103,6 +103,7 @@ namespace DranoVio.c_Train
 		{
 			if(Session["Traid"]==null || Session["traUsername"]==null)
 				Response.Redirect("../c_Train/Login.aspx?Prevurl="+Request.CurrentExecutionFilePath.ToString());
+			Check_Setting();
 			
 			string sql;
 			string traid=Session["Traid"].ToString();
