@@ -62,6 +62,7 @@ namespace DranoVio.Train
 				if(reader["WebState"].ToString() == "False")
 				{
 					Response.Write(reader["CloseInfo"].ToString());
+					reader.Close();
 					Response.End();
 				}
 				pub_WebName=reader["WebName"].ToString();

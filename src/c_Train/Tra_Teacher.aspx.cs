@@ -62,7 +62,9 @@ namespace DranoVio.c_Train
 			{
 				if (bsr001["WebState"].ToString()=="False")
 				{
-					Response.Write(bsr001["CloseInfo"].ToString());
+					string strCloseInfo=bsr001["CloseInfo"].ToString();
+					bsr001.Close();
+					Response.Write(strCloseInfo);
 					Response.End();
 				}
 				pub_WebName     =bsr001["WebName"].ToString();
