@@ -101,7 +101,7 @@ namespace DranoVio.Train
             else
             {
                 //==检查该用户是否已录制视频
-                V_Sql = "Select VideoUrl From [bst_Train_Account] Where Traid=" + V_Traid + " And Username='" + V_Username + "'";
+                V_Sql = "Select VideoUrl From [bst_Train_Account] Where Traid=" + V_Traid + " And Username='" + V_Username.Replace("'", "''") + "'";
                 System.Data.SqlClient.SqlDataReader dr_account;
                 dr_account = dal_pub.ReaderRow(V_Sql);
                 if (dr_account != null) { VideoUrl = dr_account["VideoUrl"].ToString(); }
@@ -152,7 +152,7 @@ namespace DranoVio.Train
             else
             {
                 File.Copy(FilePath, FilePathNew, false);
-                V_Sql = "Update [bst_Train_Account] Set VideoFlag=0,VideoDate=Getdate(),VideoDays=365,VideoUrl='" + p_FileName.Replace("'", "''") + "' Where Traid=" + p_Traid + " And Username='" + p_Username + "'";
+                V_Sql = "Update [bst_Train_Account] Set VideoFlag=0,VideoDate=Getdate(),VideoDays=365,VideoUrl='" + p_FileName.Replace("'", "''") + "' Where Traid=" + p_Traid + " And Username='" + p_Username.Replace("'", "''") + "'";
                 dal_pub.UpdateData(V_Sql);
 
                 //==录制成功

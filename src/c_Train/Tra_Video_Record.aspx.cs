@@ -118,7 +118,7 @@ namespace DranoVio.c_Train
 			else
 			{
 				string oldPath="";
-			    sql="Select VideoUrl From [bst_Train_Account] Where Traid="+traid+" And Username='"+username+"'";
+			    sql="Select VideoUrl From [bst_Train_Account] Where Traid="+traid+" And Username='"+username.Replace("'","''")+"'";
 				SqlDataReader dr=dsmdbc.ReaderRow(sql);
 				if(dr!=null)
 				{
@@ -160,7 +160,7 @@ namespace DranoVio.c_Train
 			{
 				File.Copy(oldpath, newpath, false);
 				sql="Update [bst_Train_Account] Set VideoFlag=0,VideoDate=Getdate(),VideoDays=365,VideoUrl='"+flvname.Replace("'","''")+"'";
-				sql+=" Where Traid="+Traid+" And Username='"+Username+"'";
+				sql+=" Where Traid="+Traid+" And Username='"+Username.Replace("'","''")+"'";
 				dsmdbc.UpdateData(sql);
 				
 				Response.Write("<script>alert('您的视频已经录制成功，进入下一步...');location.href='Tra_Video_UpPhoto.aspx';</script>");	
