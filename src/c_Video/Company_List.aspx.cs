@@ -60,6 +60,7 @@ namespace DranoVio.c_Video
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();

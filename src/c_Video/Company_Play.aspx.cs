@@ -50,6 +50,7 @@ namespace DranoVio.c_Video
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();
 				}
 				pub_WebName=dr["WebName"].ToString();
@@ -101,18 +102,21 @@ namespace DranoVio.c_Video
 				if (Convert.ToDateTime(tempDate).AddDays(Convert.ToInt32(tempDays)) < System.DateTime.Now)
 				{
 					Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+					dr.Close();
 					Response.End();
 				}
 				//判断视频经验状态是否屏蔽 
 				if (tempState=="3")
 				{
 					Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+					dr.Close();
 					Response.End();
 				}
 				//判断视频经验是否会员屏蔽
                 else if (tempState=="2" && Session["Perid"]==null && Session["Comid"]==null && Session["Traid"]==null)
 				{
 					Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+					dr.Close();
 					Response.End();
 				}
 				else
