@@ -43,6 +43,7 @@ namespace DranoVio.c_Video {
             if (dr != null) {
                 if (dr["WebState"].ToString() == "False") {
                     Response.Write(dr["CloseInfo"].ToString());
+                    dr.Close();
                     Response.End();
                 }
                 pub_WebName = dr["WebName"].ToString();
@@ -84,15 +85,18 @@ namespace DranoVio.c_Video {
                 pub_VideoState = dr["VideoState"].ToString();
                 if (Convert.ToDateTime(pub_VideoDate).AddDays(Convert.ToInt32(pub_VideoDays))<DateTime.Now) {
                     Response.Write("<script>alert('您指定播放的视频已过期，暂时不能播放！');window.close();</script>");
+                    dr.Close();
                     Response.End();
                 }
                 if(pub_VideoState=="3"){
                     Response.Write("<script>alert('该用户已将视频设置为完全屏蔽，暂时不能播放！');window.close();</script>");
+                    dr.Close();
                     Response.End();
                 }else if(pub_VideoState=="2"){    //只对会员开放
                     //检查是否已登录为会员
                     if (Session["Perid"] == null && Session["Perid"] == null && Session["Traid"] == null) {
                         Response.Write("<script>alert('您指定播放的视频只对会员开放，请登录后再播放！');window.close();</script>");
+                        dr.Close();
                         Response.End();
                     }
                 }
