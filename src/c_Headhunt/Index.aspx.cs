@@ -75,6 +75,7 @@ namespace DranoVio.c_Headhunt
 				if (dr["WebState"].ToString()=="False") 
 				{
 					Response.Write(dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End ();
 				}
 				pub_WebName = dr["WebName"].ToString();
