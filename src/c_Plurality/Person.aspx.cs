@@ -73,8 +73,8 @@ namespace DranoVio.c_Plurality
 				pub_WebName=dr["WebName"].ToString();
                 pub_WebDomain = dr["WebDomain"].ToString();
 
-				// The reader is closed only on this path; when the site is closed, Response.End
-				// leaves before this line.
+				// The reader is closed here when the site is open; when the site is closed, it is
+				// closed before Response.End leaves.
 				dr.Close();
 			} 
 
