@@ -89,8 +89,8 @@ namespace DranoVio.c_Info
                 if (Reader["WebState"].ToString() == "False")
                 {
                     Response.Write(Reader["CloseInfo"].ToString());
-                    // Ends the response, so nothing after this point runs and the reader is never
-                    // closed on this path.
+                    // Ends the response, so nothing after this point runs; the reader is closed
+                    // just before.
                     Reader.Close();
                     Response.End();
                 }
