@@ -107,8 +107,8 @@ namespace DranoVio.Video
 			txt_PageNo.Text = CurPage.ToString();
 			if(!Paged_List.IsFirstPage)
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + KeyStr + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + KeyStr + "&PageNo=" + (CurPage-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(KeyStr) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(KeyStr) + "&PageNo=" + (CurPage-1);
 			}
 			else
 			{
@@ -117,8 +117,8 @@ namespace DranoVio.Video
 			}
 			if(!Paged_List.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + KeyStr + "&PageNo=" + (CurPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + KeyStr + "&PageNo=" + Paged_List.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(KeyStr) + "&PageNo=" + (CurPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(KeyStr) + "&PageNo=" + Paged_List.PageCount;
 			}
 			else
 			{
@@ -156,7 +156,7 @@ namespace DranoVio.Video
 			if(Request.Params["Key"] != null)
 				KeyStr = cls_Pub.ReplaceString(Request.Params["Key"].ToString());
 			String strPageNo = cls_Pub.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate.ToString()+"&Key="+KeyStr.ToString()+"&PageNo="+strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate.ToString()+"&Key="+Server.UrlEncode(KeyStr)+"&PageNo="+strPageNo.ToString());
 		}
 
 		#region Web Form Designer generated code

@@ -139,8 +139,8 @@ namespace DranoVio.Video
             {
                 // Every paging link carries PublishDate and Key as well, so moving between pages
                 // keeps the same search.
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Param3 + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Param3 + "&PageNo=" + Convert.ToString(PageNo - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Server.UrlEncode(Param3) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Server.UrlEncode(Param3) + "&PageNo=" + Convert.ToString(PageNo - 1);
             }
             else
             {
@@ -149,8 +149,8 @@ namespace DranoVio.Video
             }
             if (rep.IsLastPage != true)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Param3 + "&PageNo=" + Convert.ToString(PageNo + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Param3 + "&PageNo=" + rep.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Server.UrlEncode(Param3) + "&PageNo=" + Convert.ToString(PageNo + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + Param2 + "&Key=" + Server.UrlEncode(Param3) + "&PageNo=" + rep.PageCount.ToString();
             }
             else
             {
@@ -207,7 +207,7 @@ namespace DranoVio.Video
             strPageNo = pub.ReplaceString(txt_PageNo.Text.ToString());
             // The page number is not range-checked here; the target request clamps it to page 1 if
             // invalid.
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + Param2 + "&Key=" + Param3 + "&PageNo=" + strPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + Param2 + "&Key=" + Server.UrlEncode(Param3) + "&PageNo=" + strPageNo.ToString());
         }
         #endregion
     }

@@ -123,8 +123,8 @@ namespace DranoVio.Video
 			txt_PageNo.Text = CurrentPage.ToString();
 			if (! PS.IsFirstPage)
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + mkey + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + mkey + "&PageNo=" + Convert.ToString(CurrentPage-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(mkey) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(mkey) + "&PageNo=" + Convert.ToString(CurrentPage-1);
 			}
 			else
 			{
@@ -134,8 +134,8 @@ namespace DranoVio.Video
 
 			if (! PS.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + mkey + "&PageNo=" + Convert.ToString(CurrentPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + mkey + "&PageNo=" + PS.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(mkey) + "&PageNo=" + Convert.ToString(CurrentPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(mkey) + "&PageNo=" + PS.PageCount.ToString();
 			}
 			else
 			{
@@ -162,7 +162,7 @@ namespace DranoVio.Video
 			if(Request.Params["Key"] != null) mkey = pub.ReplaceString(Request.Params["Key"].ToString());
 			strSql = pub.ReplaceString(txt_PageNo.Text.ToString());
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + PublishDate + "&Key=" + mkey + "&PageNo=" + strSql.ToString() + "");
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(mkey) + "&PageNo=" + strSql.ToString() + "");
 		}
 	}
 }

@@ -197,8 +197,8 @@ namespace DranoVio.Video
             {
                 // Every paging link carries PublishDate and Key, so later pages keep the same
                 // search. Dropping them would page through the unfiltered defaults.
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Key + "&PageNo=" + System.Convert.ToString(CurPage-1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + System.Convert.ToString(CurPage-1);
             }
             else
             {
@@ -208,8 +208,8 @@ namespace DranoVio.Video
 
             if(Source.IsLastPage == false)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Key + "&PageNo="+ System.Convert.ToString(CurPage+1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Key + "&PageNo="+ Source.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(Key) + "&PageNo="+ System.Convert.ToString(CurPage+1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(Key) + "&PageNo="+ Source.PageCount.ToString();
             }
             else
             {
@@ -262,7 +262,7 @@ namespace DranoVio.Video
 
             // The typed page number is sent as is. The range check on the next load corrects bad
             // values to page 1.
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + PublishDate + "&Key=" + Key + "&PageNo=" + TmpPage.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + PublishDate + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + TmpPage.ToString());
         }
         #endregion
     }

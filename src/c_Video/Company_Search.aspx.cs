@@ -132,8 +132,8 @@ namespace DranoVio.c_Video
 			this.txt_PageNo.Text=currentPage.ToString();
 			if (!pds.IsFirstPage)
 			{
-				this.hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+pub_Key+"&PageNo=1";
-				this.hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+pub_Key+"&PageNo="+Convert.ToString(currentPage-1);
+				this.hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo=1";
+				this.hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+Convert.ToString(currentPage-1);
 			}
 			else
 			{
@@ -142,8 +142,8 @@ namespace DranoVio.c_Video
 			}
 			if (!pds.IsLastPage)
 			{
-				this.hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+pub_Key+"&PageNo="+Convert.ToString(currentPage+1);
-				this.hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+pub_Key+"&PageNo="+pds.PageCount.ToString();
+				this.hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+Convert.ToString(currentPage+1);
+				this.hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+pub_PublishDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+pds.PageCount.ToString();
 
 			}
 			else
@@ -182,7 +182,7 @@ namespace DranoVio.c_Video
 					pub_PublishDate=xPublic.ReplaceString(Request.Params["PublishDate"].ToString());
 			}
 			if (Request.Params["Key"]!=null) pub_Key=xPublic.ReplaceString(Request.Params["Key"].ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+pub_PublishDate+"&Key="+pub_Key+"&PageNo="+intPageNo.ToString());	
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+pub_PublishDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+intPageNo.ToString());	
 		}
 
 	}

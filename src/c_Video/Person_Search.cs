@@ -119,18 +119,18 @@ namespace DranoVio.c_Video {
 
             if (!pds.IsFirstPage) {
                 hyl_First.NavigateUrl = Request.CurrentExecutionFilePath
-                    + "?PublishDate=" + prm_PublishDate + "&Key=" + prm_KeyWords + "&PageNo=1";
+                    + "?PublishDate=" + prm_PublishDate + "&Key=" + Server.UrlEncode(prm_KeyWords) + "&PageNo=1";
                 hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath
-                    + "?PublishDate=" + prm_PublishDate + "&Key=" + prm_KeyWords + "&PageNo=" + Convert.ToString(currentPage - 1);
+                    + "?PublishDate=" + prm_PublishDate + "&Key=" + Server.UrlEncode(prm_KeyWords) + "&PageNo=" + Convert.ToString(currentPage - 1);
             } else {
                 hyl_First.ForeColor = System.Drawing.Color.Gray;
                 hyl_Prev.ForeColor = System.Drawing.Color.Gray;
             }
             if (!pds.IsLastPage) {
                 hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath
-                    + "?PublishDate=" + prm_PublishDate + "&Key=" + prm_KeyWords + "&PageNo=" + Convert.ToString(currentPage + 1);
+                    + "?PublishDate=" + prm_PublishDate + "&Key=" + Server.UrlEncode(prm_KeyWords) + "&PageNo=" + Convert.ToString(currentPage + 1);
                 hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath
-                    + "?PublishDate=" + prm_PublishDate + "&Key=" + prm_KeyWords + "&PageNo=" + pds.PageCount.ToString();
+                    + "?PublishDate=" + prm_PublishDate + "&Key=" + Server.UrlEncode(prm_KeyWords) + "&PageNo=" + pds.PageCount.ToString();
             } else {
                 hyl_Next.ForeColor = System.Drawing.Color.Gray;
                 hyl_Last.ForeColor = System.Drawing.Color.Gray;
@@ -178,7 +178,7 @@ namespace DranoVio.c_Video {
             }
             string prm_PageNo = PublicFunc.ReplaceString(txt_PageNo.Text.ToString());
             Response.Redirect(Request.CurrentExecutionFilePath.ToString()
-                    + "?PublishDate=" + prm_PublishDate + "&Key=" + prm_KeyWords + "&PageNo=" + prm_PageNo.ToString());
+                    + "?PublishDate=" + prm_PublishDate + "&Key=" + Server.UrlEncode(prm_KeyWords) + "&PageNo=" + prm_PageNo.ToString());
 
         }
         #endregion

@@ -158,8 +158,8 @@ namespace DranoVio.c_Video
 			//处理首页、前一页链接
 			if (!objPds.IsFirstPage)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Key + "&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Key + "&PageNo=" + Convert.ToString(pageNo-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Server.UrlEncode(Key) + "&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(pageNo-1);
 			}
 			else
 			{
@@ -170,8 +170,8 @@ namespace DranoVio.c_Video
 			//处理下一页、最后页
 			if (!objPds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Key + "&PageNo=" + Convert.ToString(pageNo+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Key + "&PageNo=" + objPds.PageCount;
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(pageNo+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath + "?PublishDate=" + Publish + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + objPds.PageCount;
 			}
 			else
 			{
@@ -193,7 +193,7 @@ namespace DranoVio.c_Video
 			if(Request.Params["Key"]!=null) Key= ObjPub.ReplaceString(Request.Params["Key"].ToString());
 			string goPage = ObjPub.ReplaceString(txt_PageNo.Text.ToString());	//返回第一个值，FormParams只能获取表单数据
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + Publish.ToString() + "&Key=" + Key.ToString() + "&PageNo=" + goPage.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + Publish.ToString() + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + goPage.ToString());
 		}
         #endregion
 	}

@@ -154,8 +154,8 @@ namespace DranoVio.c_Video
       txt_PageNo.Text = intPageNo.ToString();
       if (!objPds.IsFirstPage)                                                                                                                                  //不是首页
       {
-        hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + reqKey + "&PageNo=1";                          //首页
-        hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + reqKey + "&PageNo=" + Convert.ToString(intPageNo - 1);     //上页
+        hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + Server.UrlEncode(reqKey) + "&PageNo=1";                          //首页
+        hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + Server.UrlEncode(reqKey) + "&PageNo=" + Convert.ToString(intPageNo - 1);     //上页
       }
       else
       {
@@ -164,8 +164,8 @@ namespace DranoVio.c_Video
       }
       if (!objPds.IsLastPage)                                                                                                                                   //不是末页
       {
-        hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + reqKey + "&PageNo=" + Convert.ToString(intPageNo + 1);    //下页
-        hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + reqKey + "&PageNo=" + objPds.PageCount.ToString();         //末页
+        hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + Server.UrlEncode(reqKey) + "&PageNo=" + Convert.ToString(intPageNo + 1);    //下页
+        hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + reqPublishDate + "&Key=" + Server.UrlEncode(reqKey) + "&PageNo=" + objPds.PageCount.ToString();         //末页
       }
       else
       {
@@ -206,7 +206,7 @@ namespace DranoVio.c_Video
       if (Request.Params["PublishDate"] != null && Pub.IsNumeric(Request.Params["PublishDate"].ToString())) reqPublishDate = Pub.ReplaceString(Request.Params["PublishDate"].ToString());
       if (Request.Params["Key"] != null) reqKey = Pub.ReplaceString(Request.Params["Key"].ToString());
       string PageNo = Pub.ReplaceString(txt_PageNo.Text.ToString());
-      Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + reqPublishDate + "&Key=" + reqKey + "&PageNo=" + PageNo.ToString());
+      Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + reqPublishDate + "&Key=" + Server.UrlEncode(reqKey) + "&PageNo=" + PageNo.ToString());
     }
     #endregion
 
