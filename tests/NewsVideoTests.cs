@@ -315,6 +315,9 @@ public partial class NewsVideoTests
             await b.Follow($"{kind}_List");
             Assert.Contains(name, Text(await Search(b, "btn_Search", new() { ["Key"] = name })));
             Assert.DoesNotContain(name, Text(await Search(b, "btn_Search", new() { ["Key"] = "nothing" })));
+            await Search(b, "btn_Search", new() { ["Key"] = name + "&nothing" });   // a keyword with an ampersand, then the page box
+            Assert.DoesNotContain(name, Text(await b.Post("btn_GoPage", new() { ["txt_PageNo"] = "1" })));
+            Assert.StartsWith(name + "&nothing", HttpUtility.ParseQueryString(b.Url.Query)["Key"]);
             await b.Get(v + "Index.aspx");
             await b.Follow($"{kind}_List");
             Assert.Contains($"http://127.0.0.1/{name}.flv", Text(await Find(b, $@"{kind}_Play\.aspx\?{play}$")));
