@@ -208,9 +208,15 @@ public class OfficeTests
 
         await Menu(a, s, "职位管理", "Job_Search");
         Assert.Contains(job, await Search(a, "Job_Search_Result", new() { ["Key"] = job }));
-        await a.Follow($"Job_Update\\.aspx\\?Jobid={jobid}&");
+        var (form, formUrl) = (await a.Follow($"Job_Update\\.aspx\\?Jobid={jobid}&"), a.Url);
         Assert.DoesNotContain("保存失败", await a.Post("btn_Submit", new() { ["txt_JobName"] = job + "x", ["txt_Mans"] = "5" }));
         Assert.Equal(job + "x 5", string.Join(" ", Db.Rows("Select JobName,Mans From bst_Company_Job Where Jobid=@j", ("@j", jobid))[0]));
+        await a.Get(s.Off + "Header.aspx");   // the form, sent again after its admin logged out, saves nothing
+        await a.Follow("^Logout$");
+        (a.Html, a.Url) = (form, formUrl);
+        await a.Post("btn_Submit", new() { ["txt_JobName"] = job + "y" });
+        Assert.Equal(job + "x", One("Select JobName From bst_Company_Job Where Jobid=@j", ("@j", jobid)));
+        a = await Admin(s);
         job += "x";
         await Menu(a, s, "职位管理", "Job_Search");
         await Search(a, "Job_Search_Result", new() { ["Key"] = job });
@@ -448,6 +454,7 @@ public class OfficeTests
             "Where j.SourceWeb=1 And j.SourceJobid In (1,2) Order By j.SourceJobid");
         Assert.Equal([["Java开发工程师", "星海软件有限公司", s.Subid], ["销售代表", "东方贸易有限公司", s.Subid]],
             jobs.Select(r => new object[] { r[0], r[1], Convert.ToInt32(r[2]) }));
+        Assert.Equal(2, Convert.ToInt32(One("Select Count(*) From bst_Company_Job Where SourceWeb=1 And SourceJobid In (1,2) And LanguageSign=1 And LanguageLevel='2'")));   // 英语&nbsp;良好
         a.Html = form;
         Assert.Contains("共采集到 0 条职位", await a.Post("btn_Submit", values));
     }
