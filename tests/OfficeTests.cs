@@ -321,6 +321,17 @@ public class OfficeTests
         form["txt_EndDate"] = "2027-12-01";
         await Menu(a, s, "其他管理", "Other_Ads");
         await a.Follow("Other_Ads_Update\\.aspx$");
+        Assert.Contains("操作失败", await a.Post("btn_Submit", new(form) { ["txt_BeginDate"] = "next monday" }));   // not a date
+        var (page, url) = (a.Html, a.Url);
+        await a.Get(s.Off + "Header.aspx");
+        await a.Follow("^Logout$");
+        (a.Html, a.Url) = (page, url);   // the form left open in another window is sent after the logout
+        await a.Post("btn_Submit", form);
+        Assert.EndsWith(s.Off + "Login.aspx", a.Url.AbsolutePath);
+        Assert.Null(One("Select Mid From bst_Other_Ads Where AdName=@n", ("@n", ad)));
+        a = await Admin(s);
+        await Menu(a, s, "其他管理", "Other_Ads");
+        await a.Follow("Other_Ads_Update\\.aspx$");
         await a.Post("btn_Submit", form);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_Ads Where AdName=@n", ("@n", ad))));
         Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad));
