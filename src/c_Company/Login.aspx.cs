@@ -110,7 +110,7 @@ namespace DranoVio.c_Company
                         Session ["comTerm"] = "1";//可用
                     else
                         Session ["comTerm"] = "0";//不可用
-                    if ( Request.Params["Prevurl"] != null )
+                    if ( Request.Params["Prevurl"] != null && Publics.IsLocalUrl (Request.Params["Prevurl"].ToString ()) )
                         strReturnPage = Request.Params["Prevurl"].ToString () ;
                     else
                     {
