@@ -247,7 +247,7 @@ namespace DranoVio.Company
                     lbl_Filter.Text = "<img src=../Images/Company/Icon1_FilterNo.gif width=12 height=12 alt=未筛选>";
                 #endregion
 
-                lbl_Realname.Text = "<a href=../Html/Resume/" + Resid + ".html target=_blank>" + Username + "</a>";
+                lbl_Realname.Text = "<a href=../Html/Resume/" + Resid + ".html target=_blank>" + Server.HtmlEncode(Username) + "</a>";
                 if (Photo == "1" && PhotoPath.Length > 0)
                     lbl_Realname.Text = lbl_Realname.Text + "<img src=../Images/Company/Search/Icon_Photo.gif width=17 height=13 align=absMiddle alt=照片>";
                 if (Video != "0")
