@@ -89,5 +89,6 @@ public class HomeTests
         var page = Text(await b.Follow($"^{name}$"));
         Assert.EndsWith("/Browse/CompanyDetail.aspx", b.Url.AbsolutePath);
         Assert.Contains("We make things", page);
+        Assert.Contains("<b>1</b>", await b.Get(b.Url.PathAndQuery + "&PageNo=0"));   // a page number before the first shows the first page of its jobs
     }
 }
