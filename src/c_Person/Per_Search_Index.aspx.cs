@@ -280,11 +280,11 @@ namespace DranoVio.c_Person
 					_JobDesc = _JobDesc.Replace(" ","");
 					if(_JobDesc.Length > 110)
 					{
-						lbl_JobDesc.Text = _JobDesc.Substring(0,110) + " <a href=../Html/JobDetail/" + _Jobid + ".html target=_blank><u>更详细</u></a>...";
+						lbl_JobDesc.Text = Server.HtmlEncode(_JobDesc.Substring(0,110)) + " <a href=../Html/JobDetail/" + _Jobid + ".html target=_blank><u>更详细</u></a>...";
 					}
 					else
 					{
-						lbl_JobDesc.Text = _JobDesc;
+						lbl_JobDesc.Text = Server.HtmlEncode(_JobDesc);
 					}
 				}
 			}
@@ -373,11 +373,11 @@ namespace DranoVio.c_Person
 					_JobDesc = _JobDesc.Replace(" ","");
 					if(_JobDesc.Length > 110)
 					{
-						lbl_Best_JobDesc.Text = _JobDesc.Substring(0,110) + " <a href=../Html/JobDetail/" + _Jobid + ".html target=_blank><u>更详细</u></a>...";
+						lbl_Best_JobDesc.Text = Server.HtmlEncode(_JobDesc.Substring(0,110)) + " <a href=../Html/JobDetail/" + _Jobid + ".html target=_blank><u>更详细</u></a>...";
 					}
 					else
 					{
-						lbl_Best_JobDesc.Text = _JobDesc;
+						lbl_Best_JobDesc.Text = Server.HtmlEncode(_JobDesc);
 					}
 				}
 			}
