@@ -138,8 +138,8 @@ namespace DranoVio.Person
 				MailUsername = dr["MailUsername"].ToString();
 				MailPassword = dr["MailPassword"].ToString();
 				MailSmtp = dr["MailSmtp"].ToString();
+				dr.Close();
 			}
-			dr.Close();
 
 			SqlDataReader dr1 = ComDB.Company_Browse_JobDetailRead(Comid, Jobid);
 			if (dr1.Read())

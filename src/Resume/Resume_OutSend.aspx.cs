@@ -414,8 +414,8 @@ namespace DranoVio.Resume
                     strMailUsername = sqlDr["MailUsername"].ToString();
                     strMailPassword = sqlDr["MailPassword"].ToString();
                     strMailSmtp = sqlDr["MailSmtp"].ToString();
+                    sqlDr.Close();
                 }
-                sqlDr.Close();
 
                 long lngPerid, lngResid;
                 // Only the parsed numbers are written into the query text, so non-numeric input

@@ -206,7 +206,7 @@ namespace DranoVio.c_Resume
             while (dr.Read())
             {
                 ddl_Letter.Items.Add(new ListItem(dr["LetterName"].ToString(), dr["Mid"].ToString()));
-                lbl_LetterDesc.Text += ("<input type='hidden' name='Hidden" + dr["Mid"].ToString() + "' value='" + dr["LetterDesc"].ToString() + "' />");
+                lbl_LetterDesc.Text += ("<input type='hidden' name='Hidden" + dr["Mid"].ToString() + "' value='" + Server.HtmlEncode(dr["LetterDesc"].ToString()).Replace("'", "&#39;") + "' />");
                 i++;
             }
             dr.Close();
@@ -219,7 +219,7 @@ namespace DranoVio.c_Resume
         #region 发送简历=========================================
         protected void btn_Send_Click(object sender, System.EventArgs e)
         {
-            string pub_Subid = "0";    //企业站点ID
+            pub_Subid = Session["Subid"].ToString();    //企业站点ID
 
             string pub_Perid;       //个人ID
             string pub_Username;    //会员名
@@ -325,8 +325,8 @@ namespace DranoVio.c_Resume
                 pub_MailUsername = dr["MailUsername"].ToString();
                 pub_MailPassword = dr["MailPassword"].ToString();
                 pub_MailSmtp = dr["MailSmtp"].ToString();
+                dr.Close();
             }
-            dr.Close();
 
             //提取简历信息,组合邮件内容
             String cmdText = "Select cnResume,StateWishJob,StateAppraise,StateEducate,StateWork,StateLanguage,"

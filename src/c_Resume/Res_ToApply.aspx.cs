@@ -418,8 +418,8 @@ namespace DranoVio.c_Resume
 				vSmtpUser					= sdr_com["MailUsername"].ToString();
 				vSmtpPassword				= sdr_com["MailPassword"].ToString();
 				vSmtpHost					= sdr_com["MailSmtp"].ToString();
+				sdr_com.Close();
 			}
-			sdr_com.Close();
 	
 			string[] arr_Jobid;
 			arr_Jobid = strAcceptJobid.Split(',');
