@@ -1401,6 +1401,7 @@ namespace DranoVio.c_Resume
 						vResult = bll_pub.SendMail(vPersonEmail,vSubjectReplace,vEmailTemplete,
 										vSmtpMail,vSmtpUser,vSmtpPassword,vSmtpHost,"text");
 					}
+					sdr_com.Close();
 				}
 			}
 
