@@ -234,8 +234,8 @@ namespace DranoVio.Resume
 
                     chk_State.Checked = true;
                     if (reader["State"].ToString() == "0") { chk_State.Checked = false; }
-                    reader.Close();
                 }
+                reader.Close();
             }
             else
             {

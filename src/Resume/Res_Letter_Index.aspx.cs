@@ -155,8 +155,8 @@ namespace DranoVio.Resume
 					txt_LetterName.Text = dr_list["LetterName"].ToString();
 					txt_LetterDesc.Text = dr_list["LetterDesc"].ToString();
 
-					dr_list.Close();
 				}
+				dr_list.Close();
 			}
 			else
 			{

@@ -194,8 +194,8 @@ namespace DranoVio.Resume
 						ddl_Topic.SelectedValue = dr["Topic"].ToString() ;
 					txt_AddonsDesc.Text = dr["AddonsDesc"].ToString() ;
 					chk_State.Checked = (dr["State"].ToString()=="1" || dr["State"].ToString()=="True") ;
-					dr.Close() ;
 				}
+				dr.Close() ;
 			}
 			else
 			{

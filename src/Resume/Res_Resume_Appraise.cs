@@ -149,8 +149,8 @@ namespace DranoVio.Resume
 				{
 					txt_Appraise.Text = dr["Appraise"].ToString();
 					txt_WorkObject.Text = dr["WorkObject"].ToString();
-					dr.Close();
 				}
+				dr.Close();
 		}
 
 		protected void btn_Submit_Click(object sender, EventArgs e)

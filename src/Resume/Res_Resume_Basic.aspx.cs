@@ -729,8 +729,8 @@ namespace DranoVio.Resume
                 txt_Address.Text = dr["Address"].ToString();
                 //主页；
                 txt_HomePage.Text = dr["HomePage"].ToString();
-                dr.Close();
             }
+            dr.Close();
 
         }
         #endregion

@@ -283,9 +283,9 @@ namespace DranoVio.Resume
 					if(dr_Read["State"].ToString() =="0")
 						chk_State.Checked = false;
 
-					dr_Read.Close();
 
 				}
+				dr_Read.Close();
 
 			}
 			else

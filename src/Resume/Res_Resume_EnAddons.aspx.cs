@@ -253,9 +253,8 @@ namespace DranoVio.Resume
 								ddl_Topic.SelectedValue = M_Read["Topic"].ToString();
 							txt_AddonsDesc.Text = M_Read["AddonsDesc"].ToString();
 							chk_State.Checked = (M_Read["State"].ToString()=="1" || M_Read["State"].ToString()=="True");
-							// The reader is closed only when a row was found.
-							M_Read.Close();
 						}
+						M_Read.Close();
 						
 					}
 					//增加简历中附加信息内容

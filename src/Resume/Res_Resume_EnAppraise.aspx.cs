@@ -139,14 +139,13 @@ namespace DranoVio.Resume
 				{
                    
 					SqlDataReader M_Read = M_Resume.Person_Resume_ReadAppraise(M_Perid,M_Username,M_Resid);
-					// The boxes stay empty when no row comes back; the reader is closed only
-					// inside this branch.
+					// The boxes stay empty when no row comes back.
 					if(M_Read.Read())
 					{
 						txt_Appraise.Text = M_Read["EnAppraise"].ToString();
 						txt_WorkObject.Text = M_Read["EnWorkObject"].ToString();
-						M_Read.Close();
 					}
+					M_Read.Close();
 				}
 			}
 		}

@@ -250,8 +250,8 @@ namespace DranoVio.Resume{
 					if (dr["State"].ToString()=="0"){
 						chk_State.Checked=false;
 					}
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else{//插入
 				pan_Add.Visible=true;

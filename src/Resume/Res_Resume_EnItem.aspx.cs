@@ -370,8 +370,8 @@ namespace DranoVio.Resume
 					chk_State.Checked =true;
 					if(Read_P["State"].ToString()=="0") chk_State.Checked =false;	
 
-					Read_P.Close();
 				}
+				Read_P.Close();
 			}
 			else
 			{

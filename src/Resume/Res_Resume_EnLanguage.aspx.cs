@@ -191,8 +191,8 @@ namespace DranoVio.Resume{
 					if (strMastery!=System.DBNull.Value.ToString()){
 						ddl_Mastery.SelectedValue=strMastery;
 					}
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else{//插入
 				pan_Add.Visible=true;

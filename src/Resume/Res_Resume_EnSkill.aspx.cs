@@ -157,8 +157,8 @@ namespace DranoVio.Resume
 					else
 						chk_SkillKeep.Checked=true;
 				
-				dr.Close();
 			}
+			dr.Close();
 		
 		}
 		#endregion

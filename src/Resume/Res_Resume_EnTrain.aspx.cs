@@ -340,8 +340,8 @@ namespace DranoVio.Resume
 					if(dr["State"].ToString()=="0")		
 						chk_State.Checked=false;
 
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else
 			{

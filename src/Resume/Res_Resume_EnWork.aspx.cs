@@ -251,8 +251,8 @@ namespace DranoVio.Resume
                     txt_JobName.Text=dr["JobName"].ToString();
                     txt_JobDesc.Text=dr["JobDesc"].ToString();
                     txt_LeaveReason.Text=dr["LeaveReason"].ToString();           
-                    dr.Close();
                 }   
+                dr.Close();
             
             }
             else

@@ -284,8 +284,8 @@ namespace DranoVio.Resume
                     if (dr_Person_Item["State"].ToString() == "0") chk_State.Checked = false;
 
                     //Close DataReader Object
-                    dr_Person_Item.Close();
                 }
+                dr_Person_Item.Close();
             }
             //Fun.3 增加简历项目
             else

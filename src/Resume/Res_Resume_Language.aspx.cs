@@ -155,8 +155,7 @@ namespace DranoVio.Resume
                 this.pan_Update.Visible = true;
                 this.lbl_Operate.Text = "修改语言能力";
                 SqlDataReader reader = this.resumeDb.Person_Language_Read(perid, resid, mid);
-                // If Mid does not match a row, the edit panel stays at the list defaults and the
-                // reader is left open.
+                // If Mid does not match a row, the edit panel stays at the list defaults.
                 if (reader.Read())
                 {
                     string languageName = reader["LanguageName"].ToString();
@@ -174,8 +173,8 @@ namespace DranoVio.Resume
                     {
                         this.ddl_Mastery.SelectedValue = mastery;
                     }
-                    reader.Close();
                 }
+                reader.Close();
             }
             else
             {

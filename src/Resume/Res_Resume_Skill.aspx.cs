@@ -146,8 +146,8 @@ namespace DranoVio.Resume {
                     else
                         chk_SkillKeep.Checked = true;
                 }
-                Dr_Data.Close();
             }
+            Dr_Data.Close();
 
         }
         #endregion

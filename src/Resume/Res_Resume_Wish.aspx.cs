@@ -394,8 +394,8 @@ namespace DranoVio.Resume
 					ddl_OnJobDay.SelectedValue=OnJobDay;
 				}
 				txt_Require.Text=knifeResume["Require"].ToString();
-				knifeResume.Close();
 			}
+			knifeResume.Close();
 		}
 		//绑定年月//////////////////////////////////////////////////////////////
 		private void Resume_Build_Init()

@@ -482,8 +482,8 @@ namespace DranoVio.Resume
                     txt_JobName.Text = sdr["JobName"].ToString();
                     txt_JobDesc.Text = sdr["JobDesc"].ToString();
                     txt_LeaveReason.Text = sdr["LeaveReason"].ToString();
-                    sdr.Close();
                 }
+                sdr.Close();
             }
             else
             {

@@ -249,8 +249,8 @@ namespace DranoVio.Resume
 
 					chk_State.Checked=true;
                     if (dr["State"].ToString() == "0") { chk_State.Checked = false; }
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else
 			{

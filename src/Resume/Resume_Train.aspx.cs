@@ -306,8 +306,8 @@ namespace DranoVio.Resume
                     // other value, including an empty one, counts as ticked.
                     if (SDRResume["State"].ToString() == "0") chk_State.Checked = false;
 
-                    SDRResume.Close();
                 }
+                SDRResume.Close();
             }
             else
             {

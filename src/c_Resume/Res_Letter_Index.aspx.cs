@@ -155,8 +155,8 @@ namespace DranoVio.c_Resume
                     txt_LetterName.Text = myReader["LetterName"].ToString();
                     txt_LetterDesc.Text = myReader["LetterDesc"].ToString();
 
-                    myReader.Close();
                 }
+                myReader.Close();
             }
             else
             {

@@ -186,7 +186,6 @@ namespace DranoVio.c_Resume
 				lbl_Operate.Text = "修改附加信息";
 
 				SqlDataReader dr_List = RD.Person_Addons_Read(perid,resid,mid);
-				// The reader is closed only when a row was read.
 				if (dr_List.Read())
 				{                            
 					// DBNull.Value.ToString() is an empty string, so this skips empty and null
@@ -197,8 +196,8 @@ namespace DranoVio.c_Resume
 					txt_AddonsDesc.Text= dr_List["AddonsDesc"].ToString();
 					chk_State.Checked = (dr_List["State"].ToString()=="1" || dr_List["State"].ToString()=="True");
 
-					dr_List.Close();
 				}
+				dr_List.Close();
 			}
 			else
 			{

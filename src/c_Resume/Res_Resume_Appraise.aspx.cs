@@ -132,8 +132,8 @@ namespace DranoVio.c_Resume
 			{
 				txt_Appraise.Text = sd001["Appraise"].ToString();
 				txt_WorkObject.Text = sd001["WorkObject"].ToString();
-				sd001.Close();
 			}
+			sd001.Close();
 		}
 
 		protected void btn_Submit_Click(object sender, System.EventArgs e)

@@ -464,8 +464,8 @@ namespace DranoVio.c_Resume
 				txt_PostCode.Text=br["PostCode"].ToString().Trim();
 				txt_Address.Text=br["Address"].ToString();
 				txt_HomePage.Text=br["HomePage"].ToString();
-				br.Close();
 			}
+			br.Close();
 		}
         //提交数据更新个人简历信息
 		protected void btn_Submit_Click(object sender,EventArgs e)

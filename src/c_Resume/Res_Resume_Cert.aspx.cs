@@ -195,8 +195,8 @@ namespace DranoVio.c_Resume
 			       txt_Grade.Text = rd2["Grade"].ToString() ;  
 			       chk_State.Checked = true;
 			       if (rd2["State"].ToString()=="0") chk_State.Checked = false; 
-			       rd2.Close(); 
 			    }
+			    rd2.Close();
 			}
 			else
 			{

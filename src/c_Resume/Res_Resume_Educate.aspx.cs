@@ -359,8 +359,8 @@ namespace DranoVio.c_Resume
                 // Any State other than "0", including NULL, leaves the box checked.
                 chk_State.Checked = true;
                 if (reader["State"].ToString() == "0") chk_State.Checked = false;
-                reader.Close();
             }
+            reader.Close();
         }
 
         protected void btn_Submit_Click(object sender, EventArgs e)

@@ -245,8 +245,7 @@ namespace DranoVio.c_Resume
                 lbl_Operate.Text = "Edit Additional Info";
 
                 SqlDataReader dr = bsResume.Person_Addons_Read(vPerid, vResid, vMid);
-                // If no row matches this Mid for the person, the form is left empty and the reader
-                // is not closed.
+                // If no row matches this Mid for the person, the form is left empty.
                 if (dr.Read())
                 {
                     // Comparing with DBNull's string, which is empty, skips null or empty topics
@@ -255,8 +254,8 @@ namespace DranoVio.c_Resume
                         ddl_Topic.SelectedValue = dr["Topic"].ToString();
                     txt_AddonsDesc.Text = dr["AddonsDesc"].ToString();
                     chk_State.Checked = (dr["State"].ToString() == "1" || dr["State"].ToString() == "True");
-                    dr.Close();
                 }
+                dr.Close();
             }
             else
             {

@@ -170,14 +170,14 @@ namespace DranoVio.c_Resume
 
             ResumeDB bsResume = new ResumeDB();
             SqlDataReader dr = bsResume.Person_Resume_ReadAppraise(vPerid, vUsername, vResid);
-            // If no row comes back, the text boxes stay empty and the reader is not closed.
+            // If no row comes back, the text boxes stay empty.
             if (dr.Read())
             {
                 txt_Appraise.Text = dr["EnAppraise"].ToString();
                 txt_WorkObject.Text = dr["EnWorkObject"].ToString();
 
-                dr.Close();
             }
+            dr.Close();
         }
 
         protected void btn_Submit_Click(object sender, System.EventArgs e)

@@ -495,8 +495,8 @@ namespace DranoVio.c_Resume
                 this.txt_PostCode.Text = reader["PostCode"].ToString().Trim();
                 this.txt_Address.Text = reader["enAddress"].ToString();
                 this.txt_HomePage.Text = reader["HomePage"].ToString();
-                reader.Close();
             }
+            reader.Close();
         }
 
         protected override void OnInit(EventArgs e)

@@ -236,8 +236,8 @@ namespace DranoVio.c_Resume
 					chk_State.Checked=true;
 					if(r["State"].ToString()=="0")
 						chk_State.Checked=false;
-					r.Close();
 				}
+				r.Close();
 			}
 			else
 			{

@@ -230,9 +230,9 @@ namespace DranoVio.c_Resume
 					this.txt_CertNo.Text=GetReader["CertNo"].ToString();
 					this.chk_State.Checked=true;
                     if (GetReader["State"].ToString() == "0") this.chk_State.Checked = false;
-					GetReader.Close();
                      
 				}
+				GetReader.Close();
 			}
 			else
 			{

@@ -289,8 +289,8 @@ namespace DranoVio.c_Resume
 						chk_State.Checked = false;
 					}
 
-					dr_open.Close();
 				}
+				dr_open.Close();
 
 			}
 

@@ -241,8 +241,8 @@ namespace DranoVio.c_Resume
                     chk_State.Checked = true;
                     if (myreader["State"].ToString() == "0")
                         chk_State.Checked = false;
-                    myreader.Close();
                 }
+                myreader.Close();
             }
             else
             {

@@ -262,8 +262,8 @@ namespace DranoVio.c_Resume
                  if (myLanguageName!=System.DBNull.Value.ToString()) ddl_LanguageName.SelectedValue = myLanguageName;
                  if (myMastery!=System.DBNull.Value.ToString()) ddl_Mastery.SelectedValue = myMastery;
                  //关闭游标
-                 sdr.Close();		 
              }
+             sdr.Close();
         }
 
         //用户操作 —— 信息的添加

@@ -177,8 +177,8 @@ namespace DranoVio.c_Resume
                      }	 
 
 					//关闭游标
-					sdr.Close();
 				 } 
+				 sdr.Close();
             }
         }
 

@@ -231,8 +231,8 @@ namespace DranoVio.c_Resume
                     txt_JobName.Text = dr["JobName"].ToString();
                     txt_JobDesc.Text = dr["JobDesc"].ToString();
                     txt_LeaveReason.Text = dr["LeaveReason"].ToString();
-                    dr.Close();
                 }
+                dr.Close();
             }
             //Add
             else

@@ -335,8 +335,8 @@ namespace DranoVio.c_Resume
 						this.chk_State.Checked=false;
 					}
 
-					reader.Close();
 				}
+				reader.Close();
                 
 			}
 			else//增加

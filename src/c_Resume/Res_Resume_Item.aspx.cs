@@ -228,8 +228,8 @@ namespace DranoVio.c_Resume
                     this.chk_State.Checked = true;
                     if (dr["State"].ToString() == "0")
                         this.chk_State.Checked = false;
-                    dr.Close();
                 }
+                dr.Close();
             }
             // ADD ACTION ..........................................
             else

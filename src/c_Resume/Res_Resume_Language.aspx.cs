@@ -206,8 +206,8 @@ namespace DranoVio.c_Resume
 					// SelectedValue is not set to an item that does not exist.
 					if(pub_LanguageName!=DBNull.Value.ToString())	ddl_LanguageName.SelectedValue=pub_LanguageName;
 					if(pub_Mastery!=DBNull.Value.ToString())		ddl_Mastery.SelectedValue=pub_Mastery;
-					rsPerson.Close();
 				}
+				rsPerson.Close();
 			}
 			else
 			{

@@ -88,8 +88,8 @@ namespace DranoVio.c_Resume
                     if (Dr["SkillKeep"].ToString() == "0") { chk_SkillKeep.Checked = false; }
                     else { chk_SkillKeep.Checked = true; }
                 }
-                Dr.Close();
             }
+            Dr.Close();
         }
         #endregion
 

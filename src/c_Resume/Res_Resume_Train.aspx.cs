@@ -195,8 +195,8 @@ namespace DranoVio.c_Resume
 					chk_State.Checked   = true;
 					if (dr["State"].ToString() == "0") chk_State.Checked = false;
 
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else
 			{

@@ -428,8 +428,8 @@ namespace DranoVio.c_Resume
 				}
 				txt_Require.Text=Reader["Require"].ToString();
 
-				Reader.Close();	
 			}
+			Reader.Close();
 		}
 		/// <summary>
 		/// Years run from the newest down: next year to 2007. The default is one month from today.

@@ -269,9 +269,9 @@ namespace DranoVio.c_Resume
 
 					
 
-					myReader.Close();
 
 				}
+				myReader.Close();
 
 			}
 			else

@@ -102,8 +102,8 @@ namespace DranoVio.c_Resume
 				
 				pub_WebName = dr["WebName"].ToString();
 				
-				// The reader is closed only on this path. Response.End above stops the request
-				// before reaching it.
+				// On this path the reader is closed here. The closed-site path above closes it
+				// before Response.End.
 				dr.Close();
 			}
 		}
@@ -251,9 +251,8 @@ namespace DranoVio.c_Resume
 					// The box is checked for any stored State other than "0", including NULL.
 					chk_State.Checked=true;
 					if(dr["State"].ToString()=="0") chk_State.Checked=false;
-					
-					dr.Close();
 				}
+				dr.Close();
 			}
 			else
 			{
