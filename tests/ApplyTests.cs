@@ -97,6 +97,8 @@ public class ApplyTests
         Assert.Contains(names[1], list);
         await b.Post("btn_Delete", new() { ["lit_Apply$ctl00$chk_Mid"] = "on" });
         Assert.Equal(1L, Count("Select Count(*) From bst_Person_JobApply Where Perid=@p", ("@p", perid)));
+        // a page number past the last page, as a stale link gives, shows the last page
+        Assert.Contains((string)Db.Scalar("Select j.JobName From bst_Person_JobApply a Join bst_Company_Job j On a.Jobid=j.Jobid Where a.Perid=@p", ("@p", perid))!, Text(await b.Get("Res_Job_AppList.aspx?PageNo=2")));
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -189,6 +191,7 @@ public class ApplyTests
         await b.Follow("外发简历");
         Assert.Contains("简历发送成功", await b.Post("btn_Send", new() { ["txt_AcceptMail"] = to, ["txt_Subject"] = "应聘" + user, ["chk_Letter"] = "on", ["txt_Letter"] = "您好" }));
         var mail = MailTo(to);
+        Assert.Contains("From: <" + Db.Scalar("Select MailFrom From bst_System_Parameter Where Subid=@s", ("@s", s.Subid)) + ">", mail);  // the site's own mail settings
         Assert.Contains("简历" + user, mail);
         Assert.Contains("您好", mail);
         Assert.Contains(">HomePlace</td><td>北京", mail);  // home and work place each in its own row
