@@ -356,6 +356,8 @@ public class ApplyTests
         await Center(b, user);
         await b.Follow("视频面试邀请");
         Assert.Contains("面试间", await OpenBare(b, $@"Res_Video_ReadInvite\.aspx\?Mid={mid}"));
+        Db.Rows("Update bst_Person_VideoInterview Set ChatDesc='带上<简历>' Where Mid=@m", ("@m", mid!));
+        Assert.Contains("带上&lt;简历&gt;", await b.Get($"Res_Video_ReadInvite.aspx?Mid={mid}"));  // the company's text shows as written
         Assert.Equal(1L, Count("Select VisitSign From bst_Person_VideoInterview Where Mid=@m", ("@m", mid!)));
     }
 }
