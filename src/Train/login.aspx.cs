@@ -102,12 +102,15 @@ namespace DranoVio.Train {
 					}else {
 						RedirectUrl		= "UserCenter.aspx";
 					}
+					drAdmin.Close();
 					Response.Redirect(RedirectUrl);								//返回后台首页
 				}else {
+					drAdmin.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");return;
 				}
 				drAdmin.Close();
 			}else {
+				drAdmin.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}		
