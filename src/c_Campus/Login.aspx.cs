@@ -119,10 +119,12 @@ namespace DranoVio.c_Campus
 					else
 						PrevUrl = "UserCenter.aspx";
 
+					dr.Close();
 					Response.Redirect(PrevUrl);
 				}
 				else
 				{
+					dr.Close();
 					Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 					return;
 				}
@@ -130,6 +132,7 @@ namespace DranoVio.c_Campus
 			}
 			else
 			{
+				dr.Close();
 				Response.Write("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>");
 			}
 		}
