@@ -125,17 +125,22 @@ namespace DranoVio.c_Train
                     else
                         Url = "UserCenter.aspx";
                     
+                    rs.Close();
                     Response.Redirect(Url);
                 }
                 else
                 {
+                    rs.Close();
                     Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>"); 
                     return;
                 }
                 rs.Close();
             }
             else
+            {
+                rs.Close();
                 Response.Write ("<script>alert('登录失败！请检测您的用户名和密码');history.back(-1);</script>"); 
+            }
             #endregion
         }
     }
