@@ -59,6 +59,7 @@ namespace DranoVio.Campus
 				if(drSys["WebState"].ToString()==System.Boolean.FalseString)
 				{
 					Response.Write(drSys["CloseInfo"].ToString());
+					drSys.Close();
 					Response.End();
 				}
 				//站点名称

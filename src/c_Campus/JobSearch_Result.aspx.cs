@@ -64,6 +64,7 @@ namespace DranoVio.c_Campus
 				if (dr["WebState"].ToString()=="False")
 				{
 					Response.Write (dr["CloseInfo"].ToString());
+					dr.Close();
 					Response.End();				
 				}
 				pub_WebName = dr["WebName"].ToString();
