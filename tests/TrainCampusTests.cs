@@ -121,7 +121,7 @@ public class TrainCampusTests
         await b.Follow("Tra_Teacher_Publish");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Realname"] = teacher, ["txt_Lessons"] = "Java", ["txt_ResumeDesc"] = "十年教龄", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "t@x.com" }));
         await b.Follow("Tra_Download_Publish");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file, ["txt_Content"] = "课件说明", ["txt_Filename"] = "a.rar" }));
+        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file, ["txt_Content"] = "课件说明<rar>", ["txt_Filename"] = "a.rar" }));
 
         var v = await Visitor(city, "Train");
         await v.Follow(lesson);
@@ -130,6 +130,7 @@ public class TrainCampusTests
         Assert.Contains("十年教龄", Text(await v.Follow(teacher)));
         await v.Follow("DownloadList");
         Assert.Contains("课件说明", Text(await v.Follow(file)));
+        Assert.Contains("<rar>", Text(v.Html));   // shown as typed, not taken as markup
         await v.Follow("Lesson.aspx");
         await v.Get(Search(v, "Lesson_Search", new() { ["sch_Property"] = "3", ["sch_Key"] = lesson }));
         await v.Follow(lesson);
@@ -165,11 +166,14 @@ public class TrainCampusTests
             await b.Follow("Cam_Info_Publish");
             Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = n, ["txt_Content"] = n + "内容" }));
         }
+        var (tab, tabUrl, form) = ("", b.Url, new Dictionary<string, string>());
         foreach (var s in students)
         {
+            if (s == students[1]) Db.Rows("Update bst_Campus_Account Set StudentNum=1 Where Username=@n", ("@n", user));   // one slot left
             await b.Follow("UserCenter.aspx");
             await b.Follow("Cam_Student_Publish");
-            var form = new Dictionary<string, string>
+            (tab, tabUrl) = (b.Html, b.Url);
+            form = new Dictionary<string, string>
             {
                 ["txt_Realname"] = s, ["txt_Specialty"] = s + "专业", ["hid_HomePlaceCity"] = "1101", ["hid_WishJob"] = "1101",
                 ["hid_WishWorkPlaceCity"] = "1101", ["txt_OnJobDate"] = "2027-07", ["txt_GradeDesc"] = "优", ["txt_WorkDesc"] = "实习",
@@ -180,6 +184,10 @@ public class TrainCampusTests
             form["rbn_Sex"] = "False";
             Assert.Contains("操作成功", await b.Post("btn_Submit", form));
         }
+        // the same form, still open in a second tab, is sent again after the last slot was used
+        (b.Html, b.Url) = (tab, tabUrl);
+        Assert.Contains("已达限", await b.Post("btn_Submit", form));
+        Assert.Equal(2L, Convert.ToInt64(Db.Scalar("Select Count(*) From bst_Campus_Student Where Username=@n", ("@n", user))));
 
         var v = await Visitor(city, "Campus");
         foreach (var (name, shown) in news.Select(n => (n, n + "内容")).Concat(students.Select(s => (s, s + "专业"))))
