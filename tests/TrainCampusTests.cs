@@ -197,6 +197,8 @@ public class TrainCampusTests
         }
         await v.Follow("StudentList");   // the school's own list, from its menu
         Assert.All(students, s => Assert.Contains(s, Text(v.Html)));
+        await v.Get(v.Url.PathAndQuery + "&PageNo=0");   // a page number below the first shows the first page
+        Assert.All(students, s => Assert.Contains(s, Text(v.Html)));
     }
 
     [Theory, InlineData(false), InlineData(true)]
