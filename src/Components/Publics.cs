@@ -232,6 +232,20 @@ namespace DranoVio.Components
         }
 
         /// <summary>
+        /// Whether a back address is local and of plain characters only (letters, digits and /._-?=&amp;%~+#,),
+        /// so that a page may write it into a script as it is.
+        /// </summary>
+        public static bool IsPlainLocalUrl(string url)
+        {
+            if (url == null || url.Length == 0 || url.StartsWith("//"))
+                return false;
+            foreach (char c in url)
+                if (!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c) < 0)
+                    return false;
+            return true;
+        }
+
+        /// <summary>
         /// A form or field name as a script identifier: letters, digits and _ kept, anything else as \uXXXX.
         /// </summary>
         public static string JsEncode(string value)

@@ -422,22 +422,6 @@ namespace DranoVio.WebOffices
 			Response.Write(outValue);
 			Response.End();
 		}
-		
-		private static bool IsLocalUrl(string url)
-		{
-			if(url==null || url.Length==0 || url.StartsWith("//"))
-			{
-				return false;
-			}
-			foreach(char c in url)
-			{
-				if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
-				{
-					return false;
-				}
-			}
-			return true;
-		}
 
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
@@ -460,7 +444,7 @@ namespace DranoVio.WebOffices
 			{
 				getUsername=bpub.ReplaceString(Request.Params["Username"].ToString());
 			}
-			if(Request.Params["PrevUrl"]!=null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+			if(Request.Params["PrevUrl"]!=null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 			{
 				getPrevUrl=bpub.ReplaceString(Request.Params["PrevUrl"].ToString());
 			}

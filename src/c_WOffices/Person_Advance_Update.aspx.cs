@@ -382,21 +382,6 @@ namespace DranoVio.c_WOffices
 			Response.End();
 		}
 		#endregion
-		private static bool IsLocalUrl(string url)
-		{
-			if(url==null || url.Length==0 || url.StartsWith("//"))
-			{
-				return false;
-			}
-			foreach(char c in url)
-			{
-				if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
-				{
-					return false;
-				}
-			}
-			return true;
-		}
 		#region 提交
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
@@ -417,7 +402,7 @@ namespace DranoVio.c_WOffices
 			{
 				Username = bll.ReplaceString(Request.Params["Username"].ToString());
 			}
-			if(Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+			if(Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 			{
 				PrevUrl = bll.ReplaceString(Request.Params["PrevUrl"].ToString());
 			}

@@ -145,7 +145,7 @@ namespace DranoVio.c_WOffices
 			string strEmailBody;
 			string pub_strSubid = pub_Subid;
 
-			if(Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+			if(Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 				strPrevUrl =  Request.Params["PrevUrl"].ToString();
 
 			//判断：是否有选择会员
@@ -231,18 +231,6 @@ namespace DranoVio.c_WOffices
 			}
 
 			Response.Write("<script>alert('密码修改成功！');location.href='" + strPrevUrl + "';</script>");
-		}
-
-		private static bool IsLocalUrl(string url)
-		{
-			if(url.Length==0 || url.StartsWith("//"))
-				return false;
-			foreach(char c in url)
-			{
-				if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
-					return false;
-			}
-			return true;
 		}
 	
 

@@ -159,7 +159,7 @@ namespace DranoVio.c_WOffices
 			i_Traid=ObjPublic.ReplaceString(Request.Params["Traid"].ToString());
 		if(Request.Params["Mid"]!=null && ObjPublic.IsNumeric(Request.Params["Mid"].ToString()))
 			i_Mid=ObjPublic.ReplaceString(Request.Params["Mid"].ToString());
-		if(Request.Params["PrevUrl"]!=null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+		if(Request.Params["PrevUrl"]!=null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 			i_PrevUrl=ObjPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 		i_Levelid=ObjPublic.ReplaceString(ddl_UserLevel.SelectedValue.ToString());
 		i_BeginDate=ObjPublic.ReplaceString(txt_BeginDate.Text.ToString());
@@ -205,17 +205,6 @@ namespace DranoVio.c_WOffices
 	}
 
 	//只接受站内的相对地址
-	private static bool IsLocalUrl(string url)
-	{
-		if(url.Length==0 || url.StartsWith("//"))
-			return false;
-		foreach(char c in url)
-		{
-			if(!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c)<0)
-				return false;
-		}
-		return true;
-	}
 	
 	}
 }

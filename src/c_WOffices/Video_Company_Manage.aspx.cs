@@ -157,16 +157,6 @@ namespace DranoVio.c_WOffices
             if (myReader != null)
                 myReader.Close();
         }
-
-        private static bool IsLocalUrl(string url)
-        {
-            if (url.Length == 0 || url.StartsWith("//"))
-                return false;
-            foreach (char c in url)
-                if (!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c) < 0)
-                    return false;
-            return true;
-        }
         #endregion
 
         #region 执行企业视频操作
@@ -186,7 +176,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+            if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             string tmp_ReportMode = Convert.ToInt32(rbl_VideoState.SelectedValue.ToString()).ToString();
@@ -230,7 +220,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+            if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             //**********删除视频及视频图片**************
@@ -277,7 +267,7 @@ namespace DranoVio.c_WOffices
             if (Request.Params["Username"] != null)
                 tmp_Username = YPPublic.ReplaceString(Request.Params["Username"].ToString());
 
-            if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString()))
+            if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
                 tmp_PrevUrl = YPPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 
             string tmp_VideoUrl = YPPublic.ReplaceString(txt_VideoUrl.Text.ToString());

@@ -159,7 +159,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
+			if ( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			string videoState = Convert.ToInt32 ( rbl_VideoState.SelectedValue.ToString () ).ToString () ;
@@ -183,16 +183,6 @@ namespace DranoVio.c_WOffices
 		}
 		#endregion
 
-		private static bool IsLocalUrl ( string url )
-		{
-			if ( url.Length == 0 || url.StartsWith ( "//" ) )
-				return false ;
-			foreach ( char c in url )
-				if ( !char.IsLetterOrDigit ( c ) && "/._-?=&%~+#,".IndexOf ( c ) < 0 )
-					return false ;
-			return true ;
-		}
-
 		#region 删除视频
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
 		{
@@ -207,7 +197,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
+			if ( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			//删除视频
@@ -250,7 +240,7 @@ namespace DranoVio.c_WOffices
 			if ( Request.Params["Username"] != null )
 				username = publics.ReplaceString ( Request.Params["Username"].ToString() ) ;
 
-			if ( Request.Params["PrevUrl"] != null && IsLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
+			if ( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl ( Request.Params["PrevUrl"].ToString() ) )
 				prevPage = publics.ReplaceString ( Request.Params["PrevUrl"].ToString() ) ;
 
 			string videoUrl = publics.ReplaceString ( txt_VideoUrl.Text.ToString () ) ;

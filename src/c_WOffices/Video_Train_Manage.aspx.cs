@@ -43,13 +43,6 @@ namespace DranoVio.c_WOffices
 			if (!this.Page.IsPostBack) {BindData();btn_Delete.Attributes.Add("onclick","return confirm('确认删除该培训视频？');");}	
 		}
 
-		private static bool IsLocalUrl(string url)
-		{
-			if (url.Length == 0 || url.StartsWith("//")) {return false;}
-			foreach (char c in url) {if (!char.IsLetterOrDigit(c) && "/._-?=&%~+#,".IndexOf(c) < 0) {return false;}}
-			return true;
-		}
-
 		//分站有效验证
 		private void OfficeIsValid()
 		{
@@ -134,7 +127,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			p_Subid = pub_Subid;
 			string p_VideoState = dsPub.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 			string p_VideoFlag = dsPub.ReplaceString(ddl_VideoFlag.SelectedValue.ToString());
@@ -166,7 +159,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
  		
 			strSql = "Select VideoUrl,VideoPhotoUrl From [bst_Train_Account] Where Traid=" + p_Traid.ToString() + " And Username='" + p_Username.ToString() + "'";
 			SqlDataReader dr = dsDB.ReaderRow(strSql);
@@ -192,7 +185,7 @@ namespace DranoVio.c_WOffices
 			string p_PrevUrl = Request.CurrentExecutionFilePath.ToString();
 			if (Request.Params["Traid"] != null && dsPub.IsNumeric(Request.Params["Traid"].ToString())) {p_Traid = dsPub.ReplaceString(Request.Params["Traid"].ToString());}
 			if (Request.Params["Username"] != null) {p_Username = dsPub.ReplaceString(Request.Params["Username"].ToString()).Replace("'", "''");}
-			if (Request.Params["PrevUrl"] != null && IsLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) {p_PrevUrl = dsPub.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			string p_VideoUrl = dsPub.ReplaceString(txt_VideoUrl.Text.ToString()).Replace("'", "''");
 			string p_VideoPhotoUrl = dsPub.ReplaceString(txt_PhotoUrl.Text.ToString()).Replace("'", "''");
 			strSql ="Update [bst_Train_Account] Set VideoFlag=1,VideoUrl='" + p_VideoUrl +"',VideoPhotoUrl='" + p_VideoPhotoUrl +"',VideoDate=Getdate(),VideoDays=365" + " Where Traid='" + p_Traid.ToString() + "' And Username='" + p_Username.ToString() + "'";
