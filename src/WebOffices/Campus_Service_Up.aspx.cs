@@ -166,7 +166,7 @@ namespace DranoVio.WebOffices
                 S_Camid = M_Pub.ReplaceString(Request.Params["Camid"].ToString());
             if (Request.Params["Mid"] != null && M_Pub.IsNumeric(Request.Params["Mid"].ToString()))
                 S_Mid = M_Pub.ReplaceString(Request.Params["Mid"].ToString());
-            if (Request.Params["PrevUrl"] != null)
+            if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
                 S_PrevUrl = M_Pub.ReplaceString(Request.Params["PrevUrl"].ToString());
             S_UserLevel = M_Pub.ReplaceString(ddl_UserLevel.SelectedValue.ToString());
             S_BeginDate = M_Pub.ReplaceString(txt_BeginDate.Text.ToString());

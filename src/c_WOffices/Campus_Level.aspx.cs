@@ -137,7 +137,7 @@ namespace DranoVio.c_WOffices
 			string sql;
 			string UserLevel,UserSetting,BeginDate,StudentNum;
 			string PrevUrl = Request.CurrentExecutionFilePath.ToString();
-			if (Request.Params["PrevUrl"] != null) {PrevUrl = mypub.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) {PrevUrl = mypub.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			try
 			{
 				UserLevel = Convert.ToInt64(ddl_UserLevel.SelectedValue.ToString()).ToString();

@@ -113,7 +113,7 @@ namespace DranoVio.c_WOffices
 			string SmtpPass="";
 			string SmtpMail="";
 			string WebName="";
-			if (Request.Params["PrevUrl"] != null) {PrevUrl = Request.Params["PrevUrl"].ToString();}
+			if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) {PrevUrl = Request.Params["PrevUrl"].ToString();}
 
 			int Error=0;
 			for (int i=0; i<chk_Campus.Items.Count; i++)
@@ -136,8 +136,8 @@ namespace DranoVio.c_WOffices
 					SmtpName = dr["MailUsername"].ToString();
 					SmtpPass = dr["MailPassword"].ToString();
 					SmtpServer = dr["MailSmtp"].ToString();
+					dr.Close();
 				}
-				dr.Close();
 				string[] theparam ;
 				theparam = Param.Split(',');
 				for (int i=0; i<theparam.Length; i++)
