@@ -117,7 +117,7 @@ namespace DranoVio.c_WOffices
 			string PrevUrl=Request.CurrentExecutionFilePath.ToString();
 			string Sub=pub_Subid;
 			string MailFrom="",MailUsername="",MailPassword="",MailSmtp="";
-			if(Request.Params["PrevUrl"]!=null)
+			if(Request.Params["PrevUrl"]!=null && Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 				PrevUrl=Request.Params["PrevUrl"].ToString();
 			int HasSelected=0;
 			for(int i=0;i<chk_Campus.Items.Count;i++)
