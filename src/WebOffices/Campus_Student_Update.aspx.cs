@@ -227,6 +227,8 @@ namespace DranoVio.WebOffices
 				Username=B.ReplaceString(Request.Params["Username"].ToString());
 
 			SqlDataReader dr1=CamDB.Campus_Student_Read(Mid,CamID,Username);
+			try
+			{
 			if (dr1.Read())
 			{ 
 				txt_Realname.Text=dr1["Realname"].ToString();
@@ -379,6 +381,11 @@ namespace DranoVio.WebOffices
 			}
 			else
 				Response.Write("没有找到您指定的信息！");
+			}
+			finally
+			{
+				dr1.Close();
+			}
 
 		}
 		#endregion

@@ -254,6 +254,8 @@ namespace DranoVio.c_WOffices
 						}
 
 						SqlDataReader dr=iscampus.Campus_Student_Read(opertype,id,u);
+						try
+						{
 						if(dr.Read())
 						{
 								txt_Realname.Text=dr["Realname"].ToString();
@@ -415,6 +417,11 @@ namespace DranoVio.c_WOffices
 								// No matching record was found, so the controls keep the defaults
 								// set by the bind methods.
 								Response.Write("没有找到您指定的信息！");
+						}
+						}
+						finally
+						{
+								dr.Close();
 						}
 				}
 		
