@@ -191,7 +191,7 @@ namespace DranoVio.c_WOffices
 			string TermsUnit		= "month";
 			if (Request.Params["Comid"]!=null&&dll.IsNumeric(Request.Params["Comid"].ToString())==true){Comid=dll.ReplaceString(Request.Params["Comid"].ToString());}
 			if (Request.Params["Pid"]!=null&&dll.IsNumeric(Request.Params["Pid"].ToString())==true){Pid=dll.ReplaceString(Request.Params["Pid"].ToString());}
-			if (Request.Params["PrevUrl"]!=null){PrevUrl=dll.ReplaceString(Request.Params["PrevUrl"].ToString());}
+			if (Request.Params["PrevUrl"]!=null&&DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())){PrevUrl=dll.ReplaceString(Request.Params["PrevUrl"].ToString());}
 			
 			//获取表单信息
 			Levelid			= dll.ReplaceString(this.ddl_UserLevel.SelectedValue.ToString());
