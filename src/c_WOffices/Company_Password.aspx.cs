@@ -121,7 +121,7 @@ namespace DranoVio.c_WOffices
 			string MailUsername		= "";
 			string MailPassword		= "";
 			string MailSmtp			= "";
-			if (Request.Params["PrevUrl"]!=null){PrevUrl = Request.Params["PrevUrl"].ToString();}
+			if (Request.Params["PrevUrl"]!=null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())){PrevUrl = Request.Params["PrevUrl"].ToString();}
 
 			int i;
 			int j=0;
@@ -150,8 +150,8 @@ namespace DranoVio.c_WOffices
 					MailUsername	= dr_86["MailUsername"].ToString();
 					MailPassword	= dr_86["MailPassword"].ToString();
 					MailSmtp		= dr_86["MailSmtp"].ToString();
+					dr_86.Close();
 				}
-				dr_86.Close();
 				
 				//逐个更改企业密码
 				string[] iCompany	= Param.Split(',');
