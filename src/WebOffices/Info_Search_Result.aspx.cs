@@ -265,6 +265,8 @@ namespace DranoVio.WebOffices
 				if (Pub.IsNumeric(Request.Params["PublishDate"].ToString()))
 					Param1=Pub.ReplaceString(Request.Params["PublishDate"].ToString());
 			}
+			if (Request.Params["Key"]!=null)
+				Param2=Pub.ReplaceString(Request.Params["Key"].ToString());
 			int i,Nid;
 			DataGridItem dgi;
 			CheckBox chk_Nid;
@@ -295,6 +297,8 @@ namespace DranoVio.WebOffices
 				if (Pub.IsNumeric(Request.Params["PublishDate"].ToString()))
 					Param1=Pub.ReplaceString(Request.Params["PublishDate"].ToString());
 			}
+			if (Request.Params["Key"]!=null)
+				Param2=Pub.ReplaceString(Request.Params["Key"].ToString());
 			int i,Nid;
 			DataGridItem dgi;
 			CheckBox chk_Nid;
@@ -325,6 +329,8 @@ namespace DranoVio.WebOffices
 				if (Pub.IsNumeric(Request.Params["PublishDate"].ToString()))
 					Param1=Pub.ReplaceString(Request.Params["PublishDate"].ToString());
 			}
+			if (Request.Params["Key"]!=null)
+				Param2=Pub.ReplaceString(Request.Params["Key"].ToString());
 			int i,Nid;
 			DataGridItem dgi;
 			CheckBox chk_Nid;
@@ -355,6 +361,8 @@ namespace DranoVio.WebOffices
 				if (Pub.IsNumeric(Request.Params["PublishDate"].ToString()))
 					Param1=Pub.ReplaceString(Request.Params["PublishDate"].ToString());
 			}
+			if (Request.Params["Key"]!=null)
+				Param2=Pub.ReplaceString(Request.Params["Key"].ToString());
 			int i,Nid;
 			DataGridItem dgi;
 			CheckBox chk_Nid;

@@ -241,6 +241,9 @@ namespace DranoVio.c_WOffices
             if( Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()) )
                     v_PublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
 
+            if( Request.Params["Key"] != null) 
+                    v_Key = myPub.ReplaceString(Request.Params["Key"].ToString());
+
 			int i,v_Nid;
 			CheckBox chk_Nid;
 			for (i=0;i<grd_Information.Items.Count;i++)
@@ -267,6 +270,9 @@ namespace DranoVio.c_WOffices
 
             if( Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()) )
                     v_PublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
+
+            if( Request.Params["Key"] != null) 
+                    v_Key = myPub.ReplaceString(Request.Params["Key"].ToString());
 
 			int i,v_Nid;
 			CheckBox chk_Nid;
@@ -295,6 +301,9 @@ namespace DranoVio.c_WOffices
             if (Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()))
                 v_PublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
 
+            if (Request.Params["Key"] != null)
+                v_Key = myPub.ReplaceString(Request.Params["Key"].ToString());
+
             int i, v_Nid;
             CheckBox chk_Nid;
             for (i = 0; i < grd_Information.Items.Count; i++)
@@ -321,6 +330,9 @@ namespace DranoVio.c_WOffices
 
             if (Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()))
                 v_PublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
+
+            if (Request.Params["Key"] != null)
+                v_Key = myPub.ReplaceString(Request.Params["Key"].ToString());
 
             int i, v_Nid;
             CheckBox chk_Nid;
