@@ -107,6 +107,8 @@ namespace DranoVio.c_WOffices
 				pan_Add.Visible=false;
 				pan_Update.Visible=true;
 				lbl_Operate.Text="编辑广告";					
+				if(!Ads_OwnSite(rMid))
+					rMid="0";
 				string Sql="Select Mid,AdName,Pageid,AdUrl,AdWidth,AdHeight,AdFile,BeginDate,EndDate,Orderid From [bst_Other_Ads] Where Mid="+rMid.ToString();
 				SqlDataReader myReader=database.ReaderRow(Sql);
 				if(myReader!=null)
@@ -194,11 +196,29 @@ namespace DranoVio.c_WOffices
 				Response.Write("<script>alert('广告截止时间必须大于开始时间！');history.back(-1);</script>");
 				return;
 			}
+			if(!Ads_OwnSite(rMid))
+			{
+				lbl_Error2.Text="操作失败！请检测您的数据是否合法";
+				return;
+			}
 			rErr=offices.Other_Ads_Update(rMid,rAdName,rPageid,rAdUrl,rAdWidth,rAdHeight,rAdFile,rBeginDate,rEndDate,rOrderid);
 			if(rErr == "1")
 				Response.Write("<script>alert('操作成功！');location.href='Other_Ads.aspx';</script>");		
 			else
 				lbl_Error2.Text="操作失败！请检测您的数据是否合法";
+		}
+
+		// 广告是否属于本分站
+		private bool Ads_OwnSite(string rMid)
+		{
+			SqlConnection connAds=new SqlConnection(publics.ConnectionString);
+			SqlCommand cmdAds=new SqlCommand("Select Count(*) From [bst_Other_Ads] Where Mid=@Mid And Subid=@Subid",connAds);
+			cmdAds.Parameters.AddWithValue("@Mid",rMid);
+			cmdAds.Parameters.AddWithValue("@Subid",pub_Subid);
+			connAds.Open();
+			bool blnOwn=Convert.ToInt32(cmdAds.ExecuteScalar())>0;
+			connAds.Close();
+			return blnOwn;
 		}
 	}
 }
