@@ -92,7 +92,7 @@ namespace DranoVio.c_WOffices
 				lbl_Type.Text=publics.Feedback_Type(rTypeid);
 				if((rMemo!=System.DBNull.Value.ToString())&&(rMemo.Length>0))
 				{
-					rMemo=rMemo.Replace("\n","<br>");
+					rMemo=HttpUtility.HtmlEncode(rMemo).Replace("\n","<br>");
 					rMemo=rMemo.Replace(" ","&nbsp;");
 					lbl_Memo.Text=rMemo;
 				}
