@@ -263,8 +263,10 @@ namespace DranoVio.c_WOffices
 						if(strLogo.Length > 0)
 						{
 							//删除图片
-							if (File.Exists(Server.MapPath("../UploadFiles/Other/Link/" + strLogo)))
-								File.Delete(Server.MapPath("../UploadFiles/Other/Link/" + strLogo));
+							string logoDir = Path.GetFullPath(Server.MapPath("../UploadFiles/Other/Link/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+							string logoPath = Path.GetFullPath(Path.Combine(logoDir, strLogo));
+							if (logoPath.StartsWith(logoDir, StringComparison.OrdinalIgnoreCase) && File.Exists(logoPath))
+								File.Delete(logoPath);
 
 						}
 					}
