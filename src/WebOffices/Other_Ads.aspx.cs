@@ -182,7 +182,7 @@ namespace DranoVio.WebOffices
 					// known from the row.
 					if (myReader != null) 
 					{
-						strImg = myReader["AdFile"].ToString();
+						strImg = Path.GetFileName(myReader["AdFile"].ToString());
 						if(strImg.Length > 0 && File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg)))
 							File.Delete(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg));
 					}

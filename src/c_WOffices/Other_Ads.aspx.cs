@@ -179,7 +179,7 @@ namespace DranoVio.c_WOffices
 					SqlDataReader myReader=database.ReaderRow(Sql);
 					if(myReader!=null)
 					{
-						string rFilename=myReader["AdFile"].ToString();
+						string rFilename=Path.GetFileName(myReader["AdFile"].ToString());
 						if((rFilename.Length>0)&&(File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/"+rFilename))))
 							File.Delete(Server.MapPath("../UploadFiles/Other/AdFile/"+rFilename));			
 						myReader.Close();

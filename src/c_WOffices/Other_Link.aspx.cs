@@ -259,7 +259,7 @@ namespace DranoVio.c_WOffices
 					dr = mydata.ReaderRow(strSQL);
 					if(dr!=null)
 					{
-						strLogo = dr["LogoFile"].ToString();
+						strLogo = Path.GetFileName(dr["LogoFile"].ToString());
 						if(strLogo.Length > 0)
 						{
 							//删除图片
