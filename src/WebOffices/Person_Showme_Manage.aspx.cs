@@ -160,7 +160,13 @@ namespace DranoVio.WebOffices
 			showmeAds=publics.ReplaceString(txt_ShowmeAds.Text.ToString());
 			showmeid=Convert.ToInt32(ddl_Showmeid.SelectedValue.ToString()).ToString();
 			
-			showmeDate=Convert.ToDateTime(publics.ReplaceString(txt_ShowmeDate.Text.ToString())).ToShortDateString();
+			DateTime date;
+			if(!DateTime.TryParse(publics.ReplaceString(txt_ShowmeDate.Text.ToString()), out date))
+			{
+				lbl_Error.Text="日期格式不正确！";
+				return;
+			}
+			showmeDate=date.ToShortDateString();
 			showmeEndDate=System.DateTime.Now.AddMonths(1).ToShortDateString();
 
 			//查询自荐时间

@@ -140,12 +140,18 @@ namespace DranoVio.c_WOffices
 
             retURL = Request.CurrentExecutionFilePath.ToString();
             if (Request.Params["Perid"]!=null && bsp.IsNumeric(Request.Params["Perid"].ToString())) Perid = bsp.ReplaceString(Request.Params["Perid"].ToString());
-            if (Request.Params["PrevUrl"] != null) retURL = Request.Params["PrevUrl"].ToString();
+            if (Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString())) retURL = Request.Params["PrevUrl"].ToString();
 
             field1 = Convert.ToInt32(rbn_ShowmeFlag.SelectedValue.ToString()).ToString();
             field2 = bsp.ReplaceString(txt_ShowmeAds.Text.ToString());
             field3 = Convert.ToInt32(ddl_Showmeid.SelectedValue.ToString()).ToString();
             field6 = bsp.ReplaceString(txt_ShowmeDate.Text.ToString());
+            DateTime showmeDate;
+            if (!DateTime.TryParse(field6, out showmeDate))
+            {
+                lbl_Error.Text = "日期格式不正确！";
+                return;
+            }
             field7 = DateTime.Now.AddMonths(1).ToShortDateString();
 
             mySQL="Select TermUnit,Terms From [bst_Person_Showme] Where Sid="+field3.ToString();
