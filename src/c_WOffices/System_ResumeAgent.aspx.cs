@@ -179,7 +179,7 @@ namespace DranoVio.c_WOffices
 				if (Degree!="" && Degree!="0" && IsInteger(Degree))
 					SqlStr += " And Degree>="+Degree;
 				//工作经验
-				if (WorkYears != "0")
+				if (WorkYears != "0" && IsInteger(WorkYears))
 				{
 					if (Convert.ToInt32(WorkYears)>0)
 						SqlStr += " And WorkYears>="+WorkYears;
