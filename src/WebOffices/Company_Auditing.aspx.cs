@@ -244,7 +244,7 @@ namespace DranoVio.WebOffices
 							database.UpdateData(Sqlstr_UpdateData);
 						}
 					}
-					TRd_Security.Close();
+					if (TRd_Security != null) TRd_Security.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString()); 		

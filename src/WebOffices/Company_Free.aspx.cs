@@ -220,7 +220,7 @@ namespace DranoVio.WebOffices
                                  " Where Comid=" + id.ToString();
                         dd.UpdateData(Sqlcmd);
                     }
-                    dr.Close();
+                    if (dr != null) dr.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

@@ -218,7 +218,7 @@ namespace DranoVio.WebOffices
                                  " Where Comid=" + id.ToString();
                         dd.UpdateData(Sqlcmd);
                     }
-                    dr.Close();
+                    if (dr != null) dr.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
@@ -266,7 +266,7 @@ namespace DranoVio.WebOffices
                                  " Where Comid=" + id.ToString();
                         dd.UpdateData(Sqlcmd);
                     }
-                    dr.Close();
+                    if (dr != null) dr.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

@@ -186,7 +186,7 @@ namespace DranoVio.WebOffices
 						if(strImg.Length > 0 && File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg)))
 							File.Delete(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg));
 					}
-					myReader.Close();
+					if (myReader != null) myReader.Close();
 					dtb.UpdateData("Delete [bst_Other_Ads] Where Mid=" + intMid);
 				}
 			}

@@ -209,7 +209,7 @@ namespace DranoVio.WebOffices
 							D.UpdateData(strSql);
 						}				
 					}
-					objRead.Close();
+					if (objRead!=null) objRead.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo="+ txt_PageNo.Text.ToString());

@@ -182,7 +182,7 @@ namespace DranoVio.WebOffices {
 						// approval today ends two months from today.
 						StrSetting = "Update [bst_Train_Account] Set UserLevel="+Levelid+",UserSetting='"+Setting+"',BeginDate=Getdate(),EndDate=DateAdd("+TermUnit+","+Terms+",Getdate()),LessonNum="+LessonNum+" Where Traid="+Traid;
 						DL.UpdateData(StrSetting);
-					}DataRead.Close();
+					}if (DataRead != null) DataRead.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());

@@ -223,7 +223,7 @@ namespace DranoVio.WebOffices
 						sql ="Update [bst_Train_Account] Set UserLevel="+t_Levelid.ToString()+",UserSetting='"+t_Setting+"',BeginDate=Getdate(),EndDate=DateAdd("+t_Term+","+t_Terms.ToString()+",Getdate()),LessonNum="+t_LessonNum.ToString()+" Where Traid="+Traid.ToString();
 						DTBase.UpdateData(sql);
 					}
-					dr.Close();
+					if(dr!=null) dr.Close();
 				}
 			}
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());

@@ -220,7 +220,7 @@ namespace DranoVio.WebOffices
 						sqlText = "Update [bst_Train_Account] Set UserLevel="+s_UserLevel.ToString()+",UserSetting='"+s_VipSetting+"',BeginDate=Getdate(),EndDate=DateAdd("+s_VipName+","+s_Terms+",Getdate()),LessonNum="+s_LessonNum+" Where Traid="+id.ToString();
 						bsDB.UpdateData(sqlText);
 					}
-					sdr.Close();
+					if(sdr != null) sdr.Close();
 				}
 			}
 			

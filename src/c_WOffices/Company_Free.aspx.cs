@@ -245,7 +245,7 @@ namespace DranoVio.c_WOffices
                         strValue = "Update [bst_Company_Account] Set UserLevel=" + levelId.ToString() + ",UserSetting='" + setting.Replace("'", "''") + "',BeginDate=Getdate(),EndDate=DateAdd(" + termUnit + "," + terms + ",Getdate()),JobTotal=" + jobNum + ",ResumeTotal=" + resumeNum + ",JobNum=" + jobNum + ",ResumeNum=" + resumeNum + " Where Comid=" + comid.ToString();
                         database.UpdateData(strValue);
                     }
-                    dr.Close();
+                    if (dr != null) dr.Close();
                 }
             }
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());

@@ -268,7 +268,7 @@ namespace DranoVio.c_WOffices
 
 						}
 					}
-					dr.Close();								
+					if (dr!=null) dr.Close();								
 
 
 					//执行删除记录 

@@ -253,7 +253,7 @@ namespace DranoVio.c_WOffices
                          " Where Traid=" + s2.ToString();
                         data.UpdateData(sSql);
                     }                    
-                    dr.Close();
+                    if (dr != null) dr.Close();
                 }
             }
             // Redirecting back to the same page number rebinds the list, and approved accounts

@@ -233,7 +233,7 @@ namespace DranoVio.c_WOffices
                                  ",EndDate=DateAdd(" + pub_Month + "," + pub_Terms + ",Getdate()),LessonNum=" + pub_LessonNum + " Where Traid=" + Traid;
                         cls_DB.UpdateData(strsql);
                     }
-                    rd.Close();
+                    if (rd != null) rd.Close();
                 }
             }
             // Redirect back to the same page number so the list reflects the changes.

@@ -249,7 +249,7 @@ namespace DranoVio.c_WOffices
 						ls_Tsql = "Update [bst_Train_Account] Set UserLevel=" + myUserLevel.ToString() + ",UserSetting='" + myUserSetting + "',BeginDate=Getdate(),EndDate=DateAdd(" + s_TermUnit + "," + myTerms.ToString() + ",Getdate()),LessonNum=" + myLessonNum.ToString() + " Where Traid=" + ls_Userid.ToString();
 						database.UpdateData(ls_Tsql);
 					}
-					objReader_Tmp.Close();
+					if (objReader_Tmp != null) objReader_Tmp.Close();
 				}
 			}
 

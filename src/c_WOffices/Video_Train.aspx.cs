@@ -193,7 +193,7 @@ namespace DranoVio.c_WOffices
 								System.IO.File.Delete(photoPath);
 						}
 					}
-					dr.Close();
+					if(dr!=null) dr.Close();
 					SqlString="Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid="+traid.ToString();
 					dbase.UpdateData(SqlString);
 				}

@@ -191,7 +191,7 @@ namespace DranoVio.c_WOffices
 						if (p_VideoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl))) {System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoFile/" + p_VideoUrl));}
 						if (p_VideoPhotoUrl.Length > 0 && System.IO.File.Exists(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl))) {System.IO.File.Delete(Server.MapPath("../UpLoadFiles/Train/VideoPhotoFile/" + p_VideoPhotoUrl));}
 					}
-					dr.Close();
+					if (dr != null) dr.Close();
 					strSql ="Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid=" + p_Tcvid.ToString();
 					dsDB.UpdateData(strSql);
 				}
