@@ -147,7 +147,8 @@ namespace DranoVio.WebOffices
 					if(ColSetting.IndexOf(chk_Setting.Items[i].Value.ToString())>=0)
 						chk_Setting.Items[i].Selected = true;
 
-				txt_BeginDate.Text = Convert.ToDateTime(MyDataReader["BeginDate"].ToString()).ToShortDateString();
+				if (MyDataReader["BeginDate"] != System.DBNull.Value)
+					txt_BeginDate.Text = Convert.ToDateTime(MyDataReader["BeginDate"].ToString()).ToShortDateString();
 				txt_StudentNum.Text = MyDataReader["StudentNum"].ToString();
 			
 			}

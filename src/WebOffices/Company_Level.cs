@@ -114,7 +114,8 @@ namespace DranoVio.WebOffices {
         for (int i = 0; i < this.chk_Setting.Items.Count; i++) if (UserSetting.IndexOf(this.chk_Setting.Items[i].Value.ToString()) >= 0) this.chk_Setting.Items[i].Selected = true;
         string BestColor = DataSetIn["BestColor"].ToString();
         if (BestColor.Length.ToString() == "7") this.ddl_BestColor.SelectedValue = BestColor;
-        this.txt_BeginDate.Text = Convert.ToDateTime(DataSetIn["BeginDate"].ToString()).ToShortDateString();
+        if (DataSetIn["BeginDate"] != System.DBNull.Value)
+            this.txt_BeginDate.Text = Convert.ToDateTime(DataSetIn["BeginDate"].ToString()).ToShortDateString();
         this.txt_JobTotal.Text = DataSetIn["JobTotal"].ToString();
         this.txt_ResumeTotal.Text = DataSetIn["ResumeTotal"].ToString();
         this.txt_JobNum.Text = DataSetIn["JobNum"].ToString();

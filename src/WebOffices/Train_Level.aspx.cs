@@ -153,7 +153,8 @@ namespace DranoVio.WebOffices
 　　　　　　　　　　　chk_Setting.Items[i].Selected = true;
 　　　　　　　}
 
-　　　　　　　txt_BeginDate.Text = Convert.ToDateTime(dr_Temp["BeginDate"].ToString()).ToShortDateString();
+　　　　　　　if(dr_Temp["BeginDate"]!=DBNull.Value)
+　　　　　　　　　txt_BeginDate.Text = Convert.ToDateTime(dr_Temp["BeginDate"].ToString()).ToShortDateString();
 　　　　　　　txt_LessonNum.Text = dr_Temp["LessonNum"].ToString();
 　　　　　}
 　　　　　dr_Temp.Close();

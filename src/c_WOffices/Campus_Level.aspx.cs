@@ -123,7 +123,8 @@ namespace DranoVio.c_WOffices
 				{
 					if (UserSetting.IndexOf(chk_Setting.Items[i].Value.ToString()) >= 0) {chk_Setting.Items[i].Selected=true;}
 				}
-				txt_BeginDate.Text = Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
+				if (dr["BeginDate"] != System.DBNull.Value)
+					txt_BeginDate.Text = Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
 				txt_StudentNum.Text = dr["StudentNum"].ToString();
 			}
 			dr.Close();

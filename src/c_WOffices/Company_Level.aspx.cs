@@ -152,7 +152,8 @@ namespace DranoVio.c_WOffices
 				string pub_BestColor=dr["BestColor"].ToString();
 				if (pub_BestColor.Length.ToString()=="7")
 					ddl_BestColor.SelectedValue=pub_BestColor;
-				txt_BeginDate.Text=Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
+				if (dr["BeginDate"]!=System.DBNull.Value)
+					txt_BeginDate.Text=Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
 				txt_JobTotal.Text=dr["JobTotal"].ToString();
 				txt_ResumeTotal.Text=dr["ResumeTotal"].ToString();
 				txt_JobNum.Text=dr["JobNum"].ToString();

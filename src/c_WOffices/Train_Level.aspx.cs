@@ -132,7 +132,8 @@ namespace DranoVio.c_WOffices
 				for(int i=0;i<this.chk_Setting.Items.Count;i++)
 					if( UserSetting.IndexOf(this.chk_Setting.Items[i].Value.ToString())>=0 )
 						this.chk_Setting.Items[i].Selected = true;
-				this.txt_BeginDate.Text = Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
+				if( dr["BeginDate"] != System.DBNull.Value )
+					this.txt_BeginDate.Text = Convert.ToDateTime(dr["BeginDate"].ToString()).ToShortDateString();
 				this.txt_LessonNum.Text = dr["LessonNum"].ToString();
 			}
 			dr.Close();
@@ -150,7 +151,7 @@ namespace DranoVio.c_WOffices
 
 			if( Request.Params["Traid"] != null && cmd.IsNumeric(Request.Params["Traid"].ToString()) )
 				Traid = cmd.ReplaceString(Request.Params["Traid"].ToString());
-			if( Request.Params["PrevUrl"] != null )
+			if( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()) )
 				PrevUrl = cmd.ReplaceString(Request.Params["PrevUrl"].ToString());
 
 			strLevelid = cmd.ReplaceString(this.ddl_UserLevel.SelectedValue.ToString());
