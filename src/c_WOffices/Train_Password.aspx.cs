@@ -125,7 +125,7 @@ namespace DranoVio.c_WOffices
 			string MailPassword = "";
 			string MailSmtp = "";
 
-			if( Request.Params["PrevUrl"] != null )
+			if( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()) )
 				PrevUrl = Request.Params["PrevUrl"].ToString();
 
 			// 获取被选中的培训机构ID
