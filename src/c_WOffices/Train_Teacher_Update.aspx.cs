@@ -133,7 +133,7 @@ namespace DranoVio.c_WOffices
 		if(Request.Params["Username"]!=null)
 			u_name=ObjPublic.ReplaceString(Request.Params["Username"].ToString());
 		
-		if(Request.Params["PrevUrl"]!=null)
+		if(Request.Params["PrevUrl"]!=null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()))
 			i_PrevUrl=ObjPublic.ReplaceString(Request.Params["PrevUrl"].ToString());
 		i_Realname=ObjPublic.ReplaceString(txt_Realname.Text.ToString());
 		i_Lessons=ObjPublic.ReplaceString(txt_Lessons.Text.ToString());
