@@ -327,7 +327,7 @@ namespace DranoVio.c_WOffices
                 }
             }
             if ( Request.Params["Username"] != null ) ls_Username = publics.ReplaceString(Request.Params["Username"].ToString());
-            if ( Request.Params["PrevUrl"] != null )  ls_PrevUrl = publics.ReplaceString(Request.Params["PrevUrl"].ToString());
+            if ( Request.Params["PrevUrl"] != null && DranoVio.Components.Publics.IsPlainLocalUrl(Request.Params["PrevUrl"].ToString()) )  ls_PrevUrl = publics.ReplaceString(Request.Params["PrevUrl"].ToString());
 
 			// 基本资料
 			string ls_TrainName = publics.ReplaceString(txt_TrainName.Text.ToString());
