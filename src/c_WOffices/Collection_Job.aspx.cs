@@ -788,11 +788,12 @@ namespace DranoVio.c_WOffices
                             }
                             else
                             {
+                                dr_Account.Close();
                                 continue;
                             }
 
 						}
-                        dr_Account.Read();
+                        dr_Account.Close();
 
 						in_Jobid = cls_CompanyDB.Company_Job_Add(in_Comid,in_Username,Get_IDUrl,in_Audit,in_Audituser,
                             in_Display,in_ResumeNum,in_EndDate,in_JobType,in_JobCateType,in_Content,in_Passdate,in_EmailPost,in_Sex,
