@@ -266,6 +266,8 @@ public class OfficeTests
         Assert.Contains(title, await Find(new() { ["Typeid"] = "1011", ["Key"] = "News" }));
         Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1012" }));
         Assert.Contains("共<font color=#ff0000>0</font>条", await Find(new() { ["Key"] = Unique("None ") }));
+        await Find(new() { ["Key"] = title });   // an item marked hot from the results: the list comes back with the search's key
+        Assert.Contains("共<font color=#ff0000>1</font>条", await a.Post("btn_Hot", new() { [Box(a, title)] = "on" }));
     }
 
     [Theory, MemberData(nameof(Sites))]
