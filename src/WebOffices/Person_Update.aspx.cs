@@ -528,9 +528,8 @@ namespace DranoVio.WebOffices
 				txt_Address.Text	= dr["Address"].ToString();
 				//个人网页
 				txt_HomePage.Text	= dr["HomePage"].ToString();
-
-				dr.Close();
 			}
+			dr.Close();
 		}
 
 		//更新数据

@@ -542,8 +542,8 @@ namespace DranoVio.c_WOffices
 				txt_Address.Text = myDataReader["Address"].ToString();
 				//个人主页
 				txt_HomePage.Text = myDataReader["HomePage"].ToString();
-				myDataReader.Close();
 			}
+			myDataReader.Close();
 		}
 	#endregion
 
