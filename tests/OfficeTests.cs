@@ -172,6 +172,24 @@ public class OfficeTests
         }
     }
 
+    [Theory, MemberData(nameof(Sites))]
+    public async Task J4_a_persons_showcase_gets_a_new_start_date_and_one_that_is_not_a_date_is_refused(Site s)
+    {
+        var user = Unique("sm");
+        Db.Rows("Insert Into bst_Person_Account (Username,Email,Subid) Values (@u,'s@example.com',@s)", ("@u", user), ("@s", s.Subid));
+        Db.Rows("Insert Into bst_Person_Basic (Perid,Username,Realname,ShowmeFlag,Showmeid,ShowmeAds,ShowmeDate,ShowmeEndDate) " +
+            "Select Perid,Username,@u,1,1,'Good',Now(),Now() From bst_Person_Account Where Username=@u", ("@u", user));
+        var perid = One("Select Perid From bst_Person_Account Where Username=@u", ("@u", user));
+        var a = await Admin(s);
+        await Menu(a, s, "个人管理", "Person_Showme");
+        Assert.True(await Listed(a, s.Off + "Person_Showme.aspx", user));
+        var form = await a.Follow($"Person_Showme_Manage\\.aspx\\?Perid={perid}$");
+        Assert.Contains("日期格式不正确", await a.Post("btn_Submit", new() { ["txt_ShowmeDate"] = "next friday" }));
+        a.Html = form;
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_ShowmeDate"] = "2026-12-20", ["ddl_Showmeid"] = "2" }));
+        Assert.Equal(new DateTime(2027, 3, 20), One("Select ShowmeEndDate From bst_Person_Basic Where Perid=@p", ("@p", perid)));
+    }
+
     // A company orders VIP service online (left unpaid); the office raises it to the ordered level by hand
     [Theory, MemberData(nameof(Sites))]
     public async Task J3_netpay_up_gives_the_company_the_ordered_level(Site s)
@@ -337,6 +355,12 @@ public class OfficeTests
         await a.Post("btn_Submit", form);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_Ads Where AdName=@n", ("@n", ad))));
         Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad));
+        if (s.Subid == 0) return;
+        var other = One("Select Min(Mid) From bst_Other_Ads Where Subid<>@s", ("@s", s.Subid))!;   // the main site's ad, opened by its number
+        var otherName = One("Select AdName From bst_Other_Ads Where Mid=@m", ("@m", other));
+        await a.Get($"{s.Off}Other_Ads_Update.aspx?Action=update&Mid={other}");
+        Assert.Contains("操作失败", await a.Post("btn_Save", new(form) { ["txt_AdName"] = ad + "x" }));
+        Assert.Equal(otherName, One("Select AdName From bst_Other_Ads Where Mid=@m", ("@m", other)));
     }
 
     [Theory, MemberData(nameof(Sites))]
@@ -348,6 +372,12 @@ public class OfficeTests
         var a = await Admin(s);
         await Menu(a, s, "其他管理", "Other_Feedback");
         Assert.Contains(memo, await a.Follow($"Other_Feedback_Detail\\.aspx\\?Mid={mid}$"));
+        var typed = Unique("Sizes <S> to <M> ");
+        Db.Rows("Insert Into bst_Other_Feedback (Realname,Phone,Email,QQ,Typeid,Memo,Flag,UpdateDate,Subid) Values ('Zhao','010-2','f@example.com','1',1,@m,0,Now(),@s)", ("@m", typed), ("@s", s.Subid));
+        await Menu(a, s, "其他管理", "Other_Feedback");
+        var html = await a.Follow($"Other_Feedback_Detail\\.aspx\\?Mid={One("Select Mid From bst_Other_Feedback Where Memo=@m", ("@m", typed))}$");
+        Assert.Contains(typed, Text(html));
+        Assert.DoesNotContain("<S>", html);   // shown as typed, not taken as markup
     }
 
     // Group mail goes to every account of the chosen kind (of this site on a city) and to no other, then back to the mail page
