@@ -81,8 +81,7 @@ namespace DranoVio.WebOffices {
 				txt_Filename.Text = DataRead["Filename"].ToString();
 			} else {
 				Response.Write("没有找到您指定的信息！");
-				// Returning here skips the Close below, so the reader is left open on the
-				// not-found path.
+				DataRead.Close();
 				return;
 			}DataRead.Close();
 		}

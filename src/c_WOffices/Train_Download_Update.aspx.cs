@@ -118,6 +118,7 @@ namespace DranoVio.c_WOffices
             else
             {
                 Response.Write("没有找到您指定的信息！");
+                dr.Close();
                 return;
             }
             dr.Close();
