@@ -45,6 +45,16 @@ public class OfficeTests
         return (c, user);
     }
 
+    // A training institution registered through the form, awaiting approval
+    static async Task<string> Train(Site s)
+    {
+        var t = await Open(s.Host);
+        var user = Unique("t10");
+        await t.Get((s.Host == null ? "/Train/" : "/c_Train/") + "Register.aspx");
+        await t.Post("img_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123", ["txt_Password2"] = "pass123", ["txt_Email"] = user + "@example.com", ["chk_Agree"] = "on" });
+        return user;
+    }
+
     // Whether a paged list shows the text on one of its pages (the lists link their next page by ?PageNo=n)
     static async Task<bool> Listed(Browser b, string list, string text)
     {
@@ -161,6 +171,15 @@ public class OfficeTests
         await Search(a, "Person_Resume_SearchResult", new() { ["Key"] = "Res " + per });
         await a.Post("btn_Flag", new() { [Box(a, "Res " + per)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Resume Where ResumeName=@n", ("@n", "Res " + per))));
+        // of two ticked institutions, one deleted from the full list meanwhile (another tab), the other still gets in
+        var (gone, tra) = (await Train(s), await Train(s));
+        var form = await Menu(a, s, "培训管理", "Train_Auditing");
+        var ticked = new Dictionary<string, string> { [Box(a, gone)] = "on", [Box(a, tra)] = "on" };
+        await Menu(a, s, "培训管理", "Train_All");
+        await a.Post("btn_Delete", new() { [Box(a, gone)] = "on" });
+        a.Html = form;
+        await a.Post("btn_Auditing", ticked);
+        Assert.Equal(1, Convert.ToInt32(One("Select UserLevel From bst_Train_Account Where Username=@u", ("@u", tra))));
 
         foreach (var (menu, list, user) in new[] { ("企业管理", "Company_All", com), ("个人管理", "Person_All", per) })
         {
