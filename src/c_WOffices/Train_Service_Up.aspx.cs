@@ -204,7 +204,5 @@ namespace DranoVio.c_WOffices
 
 	}
 
-	//只接受站内的相对地址
-	
 	}
 }
