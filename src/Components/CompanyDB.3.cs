@@ -150,16 +150,7 @@ namespace DranoVio.Components
             Connection.Open();
             // CloseConnection ties the connection's lifetime to the reader. The caller must close
             // or dispose the returned reader, or the connection stays open.
-            SqlDataReader sdr;
-            try
-            {
-                sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                Connection.Close();
-                throw;
-            }
+            SqlDataReader sdr = Database.CommandReader(Command);
             return (sdr);
         }
 
@@ -412,16 +403,7 @@ namespace DranoVio.Components
 
             Connection.Open();
             // CloseConnection releases the connection only when the reader is closed.
-            SqlDataReader sdr;
-            try
-            {
-                sdr = Command.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                Connection.Close();
-                throw;
-            }
+            SqlDataReader sdr = Database.CommandReader(Command);
             return (sdr);
         }
 

@@ -189,16 +189,7 @@ namespace DranoVio.Components
             MyCommand.Parameters["@Comid"].Value = Comid;
             MyCommand.Parameters["@Username"].Value = Username;
             MyConnection.Open();
-            SqlDataReader MyReader;
-            try
-            {
-                MyReader = MyCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                MyConnection.Close();
-                throw;
-            }
+            SqlDataReader MyReader = Database.CommandReader(MyCommand);
             return MyReader;
         }
 

@@ -113,6 +113,23 @@ namespace DranoVio.Components
             return ds;
         }
 
+        /// <summary>
+        /// Runs a command on its open connection as a reader that closes the connection when the
+        /// reader is closed; if the command fails, the connection is closed before the error goes on.
+        /// </summary>
+        public static SqlDataReader CommandReader(SqlCommand cmd)
+        {
+            try
+            {
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                cmd.Connection.Close();
+                throw;
+            }
+        }
+
         public void UpdateData(string cmdText)
         {
             SqlConnection conn = new SqlConnection(pub.ConnectionString.ToString());

@@ -75,16 +75,7 @@ namespace DranoVio.Components
 			// The returned reader owns the open connection, and CommandBehavior.CloseConnection
 			// releases it only when the caller closes the reader. Any exception from Open or
 			// ExecuteReader still reaches the caller.
-			SqlDataReader dr;
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			SqlDataReader dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 		
@@ -288,16 +279,7 @@ namespace DranoVio.Components
 			// The caller must close this reader to release the connection, because CloseConnection
 			// ties the connection's lifetime to the reader. Errors from Open or ExecuteReader go
 			// to the caller.
-			SqlDataReader dr;
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			SqlDataReader dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 		
@@ -558,16 +540,7 @@ namespace DranoVio.Components
 			myConnection.Open();
 			// As with the other readers, closing the returned reader also closes the connection.
 			// Open and ExecuteReader errors reach the caller.
-			SqlDataReader dr;
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			SqlDataReader dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 		#endregion

@@ -186,15 +186,7 @@ namespace DranoVio.Components
 			// CloseConnection ties the connection to the reader, so the caller must close or
 			// dispose the returned reader to release it. The connection stays open while rows are
 			// read.
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 
@@ -282,16 +274,7 @@ namespace DranoVio.Components
 			myCommand.Parameters["@Lang"].Value = Lang;
 
 			myConnection.Open();
-			SqlDataReader dr;
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			SqlDataReader dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 		#endregion
@@ -430,16 +413,7 @@ namespace DranoVio.Components
 			myCommand.Parameters["@Mid"].Value = Mid;
 
 			myConnection.Open();
-			SqlDataReader dr;
-			try
-			{
-				dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				myConnection.Close();
-				throw;
-			}
+			SqlDataReader dr = Database.CommandReader(myCommand);
 			return dr;
 		}
 

@@ -66,16 +66,7 @@ namespace DranoVio.Components
             // CommandBehavior.CloseConnection ties the connection's life to the reader, so the
             // caller must close or dispose the returned reader; that is the only point at which
             // this connection is released, since the method closes it only when execution fails.
-            SqlDataReader myReader;
-            try
-            {
-                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                myConnection.Close();
-                throw;
-            }
+            SqlDataReader myReader = Database.CommandReader(myCommand);
 
             return myReader;
         }
@@ -284,16 +275,7 @@ namespace DranoVio.Components
             myConnection.Open();
             // The returned reader owns the open connection through CloseConnection, and the caller
             // must close it or the pooled connection stays checked out until garbage collection.
-            SqlDataReader myReader;
-            try
-            {
-                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                myConnection.Close();
-                throw;
-            }
+            SqlDataReader myReader = Database.CommandReader(myCommand);
 
             return myReader;
         }
@@ -490,16 +472,7 @@ namespace DranoVio.Components
             myConnection.Open();
             // The caller owns the returned reader and must close it, because closing the reader is
             // what closes this connection.
-            SqlDataReader myReader;
-            try
-            {
-                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                myConnection.Close();
-                throw;
-            }
+            SqlDataReader myReader = Database.CommandReader(myCommand);
 
             return myReader;
         }

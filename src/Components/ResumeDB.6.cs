@@ -40,16 +40,7 @@ namespace DranoVio.Components
 			// Int parameters get their string values converted only when the command runs. A
 			// non-numeric Perid or Resid therefore fails here and the error reaches the caller
 			// after the connection is closed.
-			SqlDataReader myReader;
-			try
-			{
-				myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				conn.Close();
-				throw;
-			}
+			SqlDataReader myReader = Database.CommandReader(oCommand);
 			return myReader;
 		}
 
@@ -149,16 +140,7 @@ namespace DranoVio.Components
 			oCommand.Parameters["@Username"].Value = Username;
 			oCommand.Parameters["@Mid"].Value = Mid;
 			conn.Open();
-			SqlDataReader myReader;
-			try
-			{
-				myReader = oCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			}
-			catch
-			{
-				conn.Close();
-				throw;
-			}
+			SqlDataReader myReader = Database.CommandReader(oCommand);
 			return myReader;
 		}
 

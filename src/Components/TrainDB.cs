@@ -107,16 +107,7 @@ namespace DranoVio.Components
     conn.Open();
     // With CloseConnection, closing the reader also closes conn. conn.Open sits outside any try,
     // so connection errors reach the caller.
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -161,16 +152,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -343,16 +325,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Traid"].Value = Traid;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -477,16 +450,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -775,16 +739,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -993,16 +948,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Username"].Value = Username;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
@@ -1477,16 +1423,7 @@ namespace DranoVio.Components
     cmd.Parameters["@Levelid"].Value = Levelid;
 
     conn.Open();
-    SqlDataReader reader;
-    try
-    {
-     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-    }
-    catch
-    {
-     conn.Close();
-     throw;
-    }
+    SqlDataReader reader = Database.CommandReader(cmd);
     
     return reader;
    }
