@@ -45,7 +45,7 @@ namespace DranoVio.Components
 			string sFile,html_CompanyVideo,html_CompanyMap,html_Trade,html_Property,html_Employee,html_ExistDate,html_Locus,html_CompanyLogo,html_CompanyMemo,path;
 			long lComid;
 			if (!long.TryParse(Comid,out lComid)) return ret;
-			SqlDataReader dr=f000001.ReaderRows(strSql);
+			SqlDataReader dr=V_DB.ReaderRows(strSql);
 			if (dr.Read())
 			{
 				sCompanyName=HttpUtility.HtmlEncode(dr["CompanyName"].ToString());
@@ -66,7 +66,7 @@ namespace DranoVio.Components
 				sSubid=dr["Subid"].ToString();
 				sTemplateid=dr["Templateid"].ToString();	
 				sMapid=HttpUtility.UrlEncode(dr["Mapid"].ToString());	
-				SqlDataReader drsub=f000004.System_Paramter_Header(sSubid);
+				SqlDataReader drsub=V_sysfun.System_Paramter_Header(sSubid);
 				if (drsub!=null)
 				{
 					sSite_Name=drsub["WebName"].ToString();
@@ -150,17 +150,17 @@ namespace DranoVio.Components
 				html_Trade="";
 				if (sTrade!=System.DBNull.Value.ToString() && sTrade!="0")
 				{
-					html_Trade="<tr><td height=20>公司行业：" + f000004.System_Trade_Read(sTrade,"1") + "</td></tr>";
+					html_Trade="<tr><td height=20>公司行业：" + V_sysfun.System_Trade_Read(sTrade,"1") + "</td></tr>";
 				}
 				html_Property="";
 				if (sProperty!=System.DBNull.Value.ToString() && sProperty!="0")
 				{
-					html_Property = "<tr><td height=20>公司性质：" + f000002.Company_Property(sProperty) + "</td></tr>";
+					html_Property = "<tr><td height=20>公司性质：" + V_comfun.Company_Property(sProperty) + "</td></tr>";
 				}
 				html_Employee="";
 				if (sEmployee!=System.DBNull.Value.ToString() && sEmployee!="0")
 				{
-					html_Employee = "<tr><td height=20>公司规模：" + f000002.Company_Employee(sEmployee) + "</td></tr>";
+					html_Employee = "<tr><td height=20>公司规模：" + V_comfun.Company_Employee(sEmployee) + "</td></tr>";
 				}
 				html_ExistDate="";
 				if (sExistDate!=System.DBNull.Value.ToString() && sExistDate!="0-0")
@@ -177,7 +177,7 @@ namespace DranoVio.Components
 				html_Locus="";
 				if (sLocusArea!=System.DBNull.Value.ToString() && sLocusCity!=System.DBNull.Value.ToString())
 				{
-					html_Locus="<tr><td height=20>所在地区：" + f000004.System_Place_Read(sLocusArea,sLocusCity,"1") + "</td></tr>";
+					html_Locus="<tr><td height=20>所在地区：" + V_sysfun.System_Place_Read(sLocusArea,sLocusCity,"1") + "</td></tr>";
 				}
 				html_CompanyLogo="&nbsp;";
 				if (sLogoKeep=="1" && sLogoUrl!=System.DBNull.Value.ToString() && sLogoUrl!="")
@@ -320,7 +320,7 @@ namespace DranoVio.Components
 				sCreateDate=dr["CreateDate"].ToString();				
 				sSubid=dr["Subid"].ToString();
 				sTemplateid=dr["Templateid"].ToString();
-				SqlDataReader drsub=f000004.System_Paramter_Header(sSubid);
+				SqlDataReader drsub=V_sysfun.System_Paramter_Header(sSubid);
 				if (drsub!=null)
 				{
 					sSite_Name=drsub["WebName"].ToString();
@@ -341,20 +341,20 @@ namespace DranoVio.Components
 				html_Employee="";
 				if (sEmployee!=System.DBNull.Value.ToString() && sEmployee!="0")
 				{
-					html_Employee = "公司规模：" + f000002.Company_Employee(sEmployee) + "<br>";
+					html_Employee = "公司规模：" + V_comfun.Company_Employee(sEmployee) + "<br>";
 				}
 				html_Property="";
 				if (sProperty!=System.DBNull.Value.ToString() && sProperty!="0")
 				{
-					html_Property = "公司性质：" + f000002.Company_Property(sProperty) + "<br>";
+					html_Property = "公司性质：" + V_comfun.Company_Property(sProperty) + "<br>";
 				}
 				html_Trade="";
 				if (sTrade!=System.DBNull.Value.ToString() && sTrade!="0")
 				{
-					html_Trade="公司行业：" + f000004.System_Trade_Read(sTrade,"1") + "<br>";
+					html_Trade="公司行业：" + V_sysfun.System_Trade_Read(sTrade,"1") + "<br>";
 				}
 				html_JobProperty="";
-				if (sJobProperty!=System.DBNull.Value.ToString()) html_JobProperty=f000002.Public_JobProperty(sJobProperty);
+				if (sJobProperty!=System.DBNull.Value.ToString()) html_JobProperty=V_comfun.Public_JobProperty(sJobProperty);
 				html_Department="";
 				if (sDepartment=="0")
 				{
@@ -371,23 +371,23 @@ namespace DranoVio.Components
 				{
 					html_MonthPay="面议";
 				}
-				else if (sMonthPay!=System.DBNull.Value.ToString()) html_MonthPay=f000002.Company_MonthPay(sMonthPay);				
+				else if (sMonthPay!=System.DBNull.Value.ToString()) html_MonthPay=V_comfun.Company_MonthPay(sMonthPay);				
 				string html_Day=Convert.ToDateTime(sCreateDate).AddDays(Convert.ToInt32(sValidityDays)).ToShortDateString();
 				string html_Degree="";
 				if (sDegree=="0")
 				{
 					html_Degree="不限";
 				}
-				else html_Degree=f000004.System_Degree_Read(sDegree,"1");
+				else html_Degree=V_sysfun.System_Degree_Read(sDegree,"1");
 				string html_WorkYears="";
 				if (sWorkYears=="0")
 				{
 					html_WorkYears="不限";
 				}
-				else html_WorkYears=f000002.Public_WorkYears(sWorkYears);
-				string html_Age=f000002.Public_AgeRange(sMinAge,sMaxAge);
+				else html_WorkYears=V_comfun.Public_WorkYears(sWorkYears);
+				string html_Age=V_comfun.Public_AgeRange(sMinAge,sMaxAge);
 				string html_Sex="";
-				if (sSex!=System.DBNull.Value.ToString()) html_Sex=f000002.Public_Sex(sSex);
+				if (sSex!=System.DBNull.Value.ToString()) html_Sex=V_comfun.Public_Sex(sSex);
 				string html_Language="";
 				if (sLanguageSign=="0")
 				{
@@ -395,10 +395,10 @@ namespace DranoVio.Components
 				}
 				else
 				{
-					html_Language=f000004.System_Language_Read(sLanguageSign,"1");
-					if (sLanguageLevel!="0") html_Language=html_Language+"/"+f000002.Person_LanguageMastery(sLanguageLevel);
+					html_Language=V_sysfun.System_Language_Read(sLanguageSign,"1");
+					if (sLanguageLevel!="0") html_Language=html_Language+"/"+V_comfun.Person_LanguageMastery(sLanguageLevel);
 				}
-				string html_ResumeLang=f000002.Resume_Language(sResumeLang);
+				string html_ResumeLang=V_comfun.Resume_Language(sResumeLang);
 				html_OtherPay="";
 				if (sOtherPay!=System.DBNull.Value.ToString() && sOtherPay.Length>0)
 				{
@@ -415,7 +415,7 @@ namespace DranoVio.Components
 					for (int i=0; i<sp_workplace.Length-1; i++)
 					{
 						string[] sp_place=sp_workplace[i].Split(new char[1]{'-'});
-						html_WorkPlace+=";"+f000004.System_Place_Read(sp_place[0],sp_place[1],"1");
+						html_WorkPlace+=";"+V_sysfun.System_Place_Read(sp_place[0],sp_place[1],"1");
 					}
 					if (html_WorkPlace!="") html_WorkPlace=html_WorkPlace.Substring(1);
 				}

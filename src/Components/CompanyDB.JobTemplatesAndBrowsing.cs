@@ -21,7 +21,7 @@ namespace DranoVio.Components
         {
             // Any failure inside the try, including a string that cannot convert to its SQL type,
             // makes this method return "0". Callers cannot tell which step failed.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand("bsp_Company_JobTemplate_Add", Connection);
             Command.CommandType = CommandType.StoredProcedure;
             // @Tmpid is output-only here. The procedure fills it with the new template id, which
@@ -132,7 +132,7 @@ namespace DranoVio.Components
         {
             // Reads one template, which must match the template id, company and user name
             // together.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand("bsp_Company_JobTemplate_Read", Connection);
             Command.CommandType = CommandType.StoredProcedure;
             Command.Parameters.Add(new SqlParameter("@Tmpid", SqlDbType.Int, 4));
@@ -159,7 +159,7 @@ namespace DranoVio.Components
         {
             // Returns all templates of one company and user as a disconnected view. This uses the
             // same procedure as Company_JobTemplate_ListReader.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Company_JobTemplate_List", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -183,7 +183,7 @@ namespace DranoVio.Components
         {
             // This is the streaming form of Company_JobTemplate_List. It holds a connection open
             // until the caller closes the reader.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand();
             Command.Connection = Connection;
             Command.CommandType = CommandType.StoredProcedure;
@@ -205,7 +205,7 @@ namespace DranoVio.Components
         {
             // This takes the same fields as Company_JobTemplate_Add, plus the template id, which
             // here is an input value and not an output.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand("bsp_Company_JobTemplate_Update", Connection);
             Command.CommandType = CommandType.StoredProcedure;
             Command.Parameters.Add(new SqlParameter("@Tmpid", SqlDbType.Int, 4));
@@ -305,7 +305,7 @@ namespace DranoVio.Components
         {
             // Deletes one template identified by id, company and user. The method returns nothing,
             // so callers get no signal of success or of any error.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand("bsp_Company_JobTemplate_Delete", Connection);
             Command.CommandType = CommandType.StoredProcedure;
             Command.Parameters.Add(new SqlParameter("@Tmpid", SqlDbType.Int, 4));
@@ -334,7 +334,7 @@ namespace DranoVio.Components
         {
             // Returns the account row or rows for one company id. Comid must be numeric, or Fill
             // throws to the caller.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Company_Account_Detail", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -353,7 +353,7 @@ namespace DranoVio.Components
         public DataView Company_Browse_JobList(string Comid)
         {
             // Lists the published jobs of one company. Errors propagate because there is no try.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Company_Browse_JobList", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -372,7 +372,7 @@ namespace DranoVio.Components
         public DataView Company_Browse_JobDetail(string Comid, string Jobid)
         {
             // Both ids must convert to Int at execution. A non-numeric Jobid throws from Fill.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Company_Browse_JobDetail", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -393,7 +393,7 @@ namespace DranoVio.Components
         {
             // This uses the same procedure as Company_Browse_JobDetail but streams the result. The
             // caller must close the reader to release the connection.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand Command = new SqlCommand("bsp_Company_Browse_JobDetail", Connection);
             Command.CommandType = CommandType.StoredProcedure;
             Command.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -412,7 +412,7 @@ namespace DranoVio.Components
         {
             // Returns the details of every job of one company in a single result set, in contrast
             // to the per-job Company_Browse_JobDetail.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Company_Browse_JobDetails", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -430,7 +430,7 @@ namespace DranoVio.Components
         {
             // All seven criteria are passed straight to the procedure. How empty or zero values
             // are treated as "no filter" is decided there.
-            SqlConnection Connection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection Connection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter Command = new SqlDataAdapter("bsp_Search_Resume_Quick", Connection);
             Command.SelectCommand.CommandType = CommandType.StoredProcedure;
             Command.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));

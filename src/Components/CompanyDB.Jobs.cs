@@ -9,7 +9,7 @@ namespace DranoVio.Components
         //添加职位
         public string Company_Job_Add(string Comid, string Username, string JobName, string JobProperty, string JobNo, string Department, string Mans, string ValidityDays, string JobType, string WorkPlace, string JobDesc, string MonthPay, string Astalk, string OtherPay, string ResumeLang, string Degree, string WorkYears, string Sex, string MinAge, string MaxAge, string LanguageSign, string LanguageLevel, string Linkman, string Phone, string PhoneKeep, string Fax, string Email, string EmailKeep, string TestAddress, string PostCode, string Address, string AcceptMail, string AutoReply, string JobFlag, string BestFlag)
         {
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_Add", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -120,7 +120,7 @@ namespace DranoVio.Components
         //读取某个职位
         public SqlDataReader Company_Job_Read(string Comid, string Username, int Jobid)
         {
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_Read", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -144,7 +144,7 @@ namespace DranoVio.Components
         {
             // The adapter opens and closes the connection itself during Fill when the connection
             // starts closed, so no explicit Open is needed.
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter objCommand = new SqlDataAdapter("bsp_Company_Job_List", objConnection);
             objCommand.SelectCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", System.Data.SqlDbType.Int, 4));
@@ -175,7 +175,7 @@ namespace DranoVio.Components
 					System.IO.File.Delete(Server.MapPath("../Html/JobDetail/" + Jobid + ".html"));
 				}
             
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_Delete", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             // Every job procedure receives Comid and Username along with the job id, so callers
@@ -198,7 +198,7 @@ namespace DranoVio.Components
         //更新某个职位的刷新时间
         public void Company_Job_Refresh(string Comid, string Username, int Jobid)
         {
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_Refresh", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -219,7 +219,7 @@ namespace DranoVio.Components
         //更新某个职位的显示状态
         public void Company_Job_UpdateJobFlag(string Comid, string Username, int Jobid, string JobFlag)
         {
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_UpdateJobFlag", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -245,7 +245,7 @@ namespace DranoVio.Components
         {
             // This method and Company_Job_Refresh take identical arguments and call different
             // procedures. Which timestamp each one changes is decided in the database.
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_UpdateCreateDate", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -268,7 +268,7 @@ namespace DranoVio.Components
 		{
 			// The update takes the same field set as the add, except that it has no JobFlag. The
 			// display state is therefore left to Company_Job_UpdateJobFlag.
-			SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand objCommand = new SqlCommand("bsp_Company_Job_Update", objConnection);
 			objCommand.CommandType = System.Data.CommandType.StoredProcedure;
 			objCommand.Parameters.Add(new SqlParameter("@Jobid", System.Data.SqlDbType.Int, 4));
@@ -369,7 +369,7 @@ namespace DranoVio.Components
         {
             // The contact fields mirror those on a job posting, with the same sizes, but they are
             // scoped by Comid and Username with no job id.
-            SqlConnection objConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection objConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand objCommand = new SqlCommand("bsp_Company_Job_UpdateContact", objConnection);
             objCommand.CommandType = System.Data.CommandType.StoredProcedure;
             objCommand.Parameters.Add(new SqlParameter("@Comid", System.Data.SqlDbType.Int, 4));

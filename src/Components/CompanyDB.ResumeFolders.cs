@@ -9,7 +9,7 @@ namespace DranoVio.Components {
     public void Company_ResumeFavorite_Delete(string Comid,string Username,int Mid) {
       // Each method opens its own connection per call, so calls share no transaction. A sequence
       // such as adding to the recycle bin and then deleting from the folder is not atomic.
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeFavorite_Delete",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       // Size 4 matches the width of Int and has no effect on fixed-length types. It is kept only
@@ -43,7 +43,7 @@ namespace DranoVio.Components {
     /// a non-numeric value throws there rather than here.
     /// </summary>
     public SqlDataReader Company_ResumeFavorite_Read(string Mid,string Comid,string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeFavorite_Read",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -62,7 +62,7 @@ namespace DranoVio.Components {
 
     //简历夹
     public void Company_ResumeDatabase_Add(string Comid, string Username,string Perid, string Resid, string Classid, string FilterSign) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDatabase_Add",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -91,7 +91,7 @@ namespace DranoVio.Components {
     }
 
     public SqlDataReader Company_ResumeDatabase_Read(string Mid, string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDatabase_Read",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -110,7 +110,7 @@ namespace DranoVio.Components {
     /// the connection itself, so no explicit Open is needed here.
     /// </summary>
     public DataView Company_ResumeDatabase_List(string Comid, string Username,string Classid) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlDataAdapter sqlda = new SqlDataAdapter("bsp_Company_ResumeDatabase_List",sqlconnect);
       sqlda.SelectCommand.CommandType=CommandType.StoredProcedure;
       sqlda.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -135,7 +135,7 @@ namespace DranoVio.Components {
     /// before calling.
     /// </summary>
     public void Company_ResumeDatabase_Delete(string Comid, string Username,int Mid) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDatabase_Delete",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -160,7 +160,7 @@ namespace DranoVio.Components {
     /// Comid and Username.
     /// </summary>
     public void Company_ResumeDatabase_Filter(string Comid, string Username,int Mid,string FilterSign) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDatabase_Filter",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -184,7 +184,7 @@ namespace DranoVio.Components {
 
     //简历下载
     public void Company_ResumeDownload_Add(string Comid, string Username,string Perid, string Resid, string Clicks) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDownload_Add",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -211,7 +211,7 @@ namespace DranoVio.Components {
     /// behaviour as the folder list.
     /// </summary>
     public DataView Company_ResumeDownload_List(string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlDataAdapter sqlda = new SqlDataAdapter("bsp_Company_ResumeDownload_List",sqlconnect);
       sqlda.SelectCommand.CommandType=CommandType.StoredProcedure;
       sqlda.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -230,7 +230,7 @@ namespace DranoVio.Components {
     /// connection.
     /// </summary>
     public SqlDataReader Company_ResumeDownload_Read(string Mid, string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDownload_Read",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -245,7 +245,7 @@ namespace DranoVio.Components {
     }
 
     public void Company_ResumeDownload_Delete(string Comid, string Username,int Mid) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeDownload_Delete",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -267,7 +267,7 @@ namespace DranoVio.Components {
 
     //简历面试
     public void Company_ResumeInterview_Add(string Comid, string Username,string Perid,string Resid,string Jobid,string InterviewDate,string ChatSign,string ResultSign) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeInterview_Add",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -302,7 +302,7 @@ namespace DranoVio.Components {
     /// Lists the company user's interview records. The first result set is returned as a view.
     /// </summary>
     public DataView Company_ResumeInterview_List(string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlDataAdapter sqlda = new SqlDataAdapter("bsp_Company_ResumeInterview_List",sqlconnect);
       sqlda.SelectCommand.CommandType=CommandType.StoredProcedure;
       sqlda.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -321,7 +321,7 @@ namespace DranoVio.Components {
     /// connection.
     /// </summary>
     public SqlDataReader Company_ResumeInterview_Read(string Mid, string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeInterview_Read",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -336,7 +336,7 @@ namespace DranoVio.Components {
     }
     
     public void Company_ResumeInterview_Delete(string Comid, string Username,int Mid) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeInterview_Delete",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -361,7 +361,7 @@ namespace DranoVio.Components {
     /// procedure.
     /// </summary>
     public void Company_ResumeInterview_Already(string Comid, string Username,int Mid,string ChatSign) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeInterview_Already",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -387,7 +387,7 @@ namespace DranoVio.Components {
     /// Updates only the ResultSign flag of interview Mid.
     /// </summary>
     public void Company_ResumeInterview_Result(string Comid, string Username,int Mid,string ResultSign) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeInterview_Result",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -411,7 +411,7 @@ namespace DranoVio.Components {
 
     //简历回收站
     public void Company_ResumeRecycle_Add(string Comid, string Username,string Jobid,string Perid,string Resid,string LetterDesc,string VisitSign,string ApplyClick,string ResumeLanguage,string FilterSign,string Classid,string ItemSource,string UpdateDate) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeRecycle_Add",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -461,7 +461,7 @@ namespace DranoVio.Components {
     /// a view.
     /// </summary>
     public DataView Company_ResumeRecycle_List(string Comid, string Username,string ItemSource) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlDataAdapter sqlda = new SqlDataAdapter("bsp_Company_ResumeRecycle_List",sqlconnect);
       sqlda.SelectCommand.CommandType=CommandType.StoredProcedure;
       sqlda.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -482,7 +482,7 @@ namespace DranoVio.Components {
     /// connection.
     /// </summary>
     public SqlDataReader Company_ResumeRecycle_Read(string Mid, string Comid, string Username) {
-      SqlConnection sqlconnect = new SqlConnection(f000002.ConnectionString.ToString());
+      SqlConnection sqlconnect = new SqlConnection(V_comfun.ConnectionString.ToString());
       SqlCommand sqlcommand = new SqlCommand("bsp_Company_ResumeRecycle_Read",sqlconnect);
       sqlcommand.CommandType=CommandType.StoredProcedure;
       sqlcommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));

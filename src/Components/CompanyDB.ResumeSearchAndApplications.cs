@@ -13,7 +13,7 @@ namespace DranoVio.Components
 		{
 			// This method, the trade search and the place search differ only in procedure name and
 			// filter parameter. A change to one usually belongs in all three.
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Search_Resume_JobType",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -43,7 +43,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Search_Resume_Trade (string Comid,string Trade,string Subid)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Search_Resume_Trade",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -65,7 +65,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Search_Resume_Place (string Comid,string WorkPlace,string Subid)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Search_Resume_Place",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -86,7 +86,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Search_Resume_Advance (string Comid,string JobType,string WishWorkPlace,string Trade,string JobProperty,string Degree,string WorkYears,string Sex,string MinAge,string MaxAge,string WorkPlace,string PublishDate,string EnResume,string Key,string Subid)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Search_Resume_Advance",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			// This search sends JobProperty, Degree, Sex, MinAge, MaxAge and EnResume as Int, and
@@ -138,7 +138,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Company_Searcher_Add(string Comid,string Username,string SearchName,string JobType,string WishWorkPlace,string Trade,string JobProperty,string Degree,string WorkYears,string Sex,string MinAge,string MaxAge,string WorkPlace,string PublishDate,string EnResume,string TxtKey,string AgentFlag,string AcceptMail,string MaxNum)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_Searcher_Add",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -212,7 +212,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Company_Searcher_List(string Comid,string Username)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Company_Searcher_List",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -231,7 +231,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Company_Searcher_Read(string Mid,string Comid,string Username)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_Searcher_Read",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -253,7 +253,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Company_Searcher_Update(string Comid,string Username,string Mid,string SearchName,string JobType,string WishWorkPlace,string Trade,string JobProperty,string Degree,string WorkYears,string Sex,string MinAge,string MaxAge,string WorkPlace,string PublishDate,string EnResume,string TxtKey,string AgentFlag,string AcceptMail,string MaxNum)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_Searcher_Update",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			// The parameter order matches the add method, although this method's own argument list
@@ -319,7 +319,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Company_ResumeAccept_Add (string Comid,string Username,string Jobid,string Perid,string Resid,string LetterDesc,string ResumeLanguage)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeAccept_Add",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -364,7 +364,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Company_ResumeAccept_List(string Comid,string Username)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Company_ResumeAccept_List",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -383,7 +383,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Company_ResumeAccept_Read (string Mid,string Comid,string Username)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeAccept_Read",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -404,7 +404,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void  Company_ResumeAccept_Delete (string Comid,string Username,int Mid)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeAccept_Delete",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -431,7 +431,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void  Company_ResumeFavorite_Add (string Comid,string Username,string Perid,string Resid)
 		{
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeFavorite_Add",mySqlConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -463,7 +463,7 @@ namespace DranoVio.Components
 		{
 			// Every list method filters on both Comid and Username, so a list holds only the rows
 			// the procedure matches for that pair.
-			SqlConnection mySqlConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection mySqlConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Company_ResumeFavorite_List",mySqlConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));

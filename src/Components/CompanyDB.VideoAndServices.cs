@@ -20,9 +20,9 @@ namespace DranoVio.Components
         //*** 删除企业已回收简历(转到简历管理中管理)
         public void Company_ResumeRecycle_Delete(string Comid, string Username, int Mid)
         {
-            // Each call builds its own connection from f000002.ConnectionString and never shares
+            // Each call builds its own connection from V_comfun.ConnectionString and never shares
             // one, so calls do not depend on each other's state.
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeRecycle_Delete", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -50,7 +50,7 @@ namespace DranoVio.Components
         ///*** 清空企业已回收简历(转到简历管理中管理)
         public void Company_ResumeRecycle_Clear(string Comid, string Username, string ItemSource)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_ResumeRecycle_Clear", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@ItemSource", SqlDbType.TinyInt, 1));
@@ -77,7 +77,7 @@ namespace DranoVio.Components
         ///* 增加一条企业收到的视频面试接受记录    */
         public string Company_VideoAccept_Add(string Comid, string Username, string Jobid, string Perid, string Resid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_VideoAccept_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -119,7 +119,7 @@ namespace DranoVio.Components
         ///* 显示企业收到的视频面试接受列表        */
         public DataView Company_VideoAccept_List(string Comid, string Username)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Company_VideoAccept_List", myConnection);
             myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
             myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -142,7 +142,7 @@ namespace DranoVio.Components
         ///* 显示企业收到的视频面试接受的详情   */
         public SqlDataReader Company_VideoAccept_Read(string Mid, string Comid, string Username)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_VideoAccept_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -164,7 +164,7 @@ namespace DranoVio.Components
         ///* 增加一条企业发起的视频面试记录    */
         public void Company_VideoInterview_Add(string Comid, string Username, string Perid, string Resid,string Roomid,string Jobid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_VideoInterview_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -197,7 +197,7 @@ namespace DranoVio.Components
         ///* 显示企业发起的视频面试列表   */
         public DataView Company_VideoInterview_List(string Comid, string Username)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Company_VideoInterview_List", myConnection);
             myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
             myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -218,7 +218,7 @@ namespace DranoVio.Components
         ///* 显示企业发起的视频面试详细信息   */
         public SqlDataReader Company_VideoInterview_Read(string Mid, string Comid, string Username)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_VideoInterview_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -240,7 +240,7 @@ namespace DranoVio.Components
         ///* 增加一个会员级别                                 */
         public string Company_Service_Add(string ServiceName, string Setting, string Terms, string TermUnit, string Currencys, string JobNum, string ResumeNum, string Memo)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_Service_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Levelid", SqlDbType.Int, 4));
@@ -287,7 +287,7 @@ namespace DranoVio.Components
         ///* 读取一个会员级别                      */
         public SqlDataReader Company_Service_Read(string Levelid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_Service_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Levelid", SqlDbType.Int, 4));
@@ -305,7 +305,7 @@ namespace DranoVio.Components
         ///* 修改一个会员级别                                 */
         public string Company_Service_Update(string Levelid,string ServiceName, string Setting, string Terms, string TermUnit, string Currencys, string JobNum, string ResumeNum, string Memo)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_Service_Update", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Levelid", SqlDbType.Int, 4));
@@ -348,7 +348,7 @@ namespace DranoVio.Components
         ///* 增加一条企业申请会员服务的记录                   */
         public void Company_ServiceApply_Add(string Comid, string Username, string Levelid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_ServiceApply_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));
@@ -376,7 +376,7 @@ namespace DranoVio.Components
         ///* 增加一条企业会员服务在线支付的记录               */
         public void Company_ServicePay_Add(string Comid, string Username, string Levelid,string v_oid, string v_mid, string v_amount, string Memo)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Company_ServicePay_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             myCommand.Parameters.Add(new SqlParameter("@Comid", SqlDbType.Int, 4));

@@ -12,9 +12,6 @@ namespace DranoVio.Components
         private Publics V_comfun = new Publics();
         private Systems V_sysfun = new Systems();
         private Database V_DB = new Database();
-        private Database f000001 = new Database();
-        private Publics f000002 = new Publics();
-        private Systems f000004 = new Systems();
 
         //建构体
         public CompanyDB()

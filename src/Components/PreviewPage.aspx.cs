@@ -37,7 +37,7 @@ namespace DranoVio.Components
             // header parameters and the logo. The Cn/En flag columns decide which sections appear
             // in the page.
             sql = "Select CnResume,StateWishJob,StateAppraise,StateEducate,StateWork,StateLanguage,StateTrain,StateSkill,StateIt,StateItem,StateCert,StateAddons,SkillKeep,EnResume,EnStateWishJob,EnStateAppraise,EnStateEducate,EnStateWork,EnStateLanguage,EnStateTrain,EnStateSkill,EnStateIt,EnStateItem,EnStateCert,EnStateAddons,EnSkillKeep,TemplateID,Subid From [bst_Person_Resume] As r Inner Join [bst_Person_Account] As a On r.Perid=a.Perid Where r.Perid=" + Perid + " And Resid=" + Resid;
-            SqlDataReader rsko = tt.ReaderRows(sql);
+            SqlDataReader rsko = V_DB.ReaderRows(sql);
             if (rsko.Read())
             {
                 string L_CnResume;
@@ -54,7 +54,7 @@ namespace DranoVio.Components
                 // TemplateID comes from the resume row, not from user input, and selects the
                 // colour set for the page.
                 sql = "Select * From [bst_Person_Template] Where Tid=" + TemplateID;
-                SqlDataReader sk = tt.ReaderRows(sql);
+                SqlDataReader sk = V_DB.ReaderRows(sql);
                 if (sk.Read())
                 {
                     BackColor = sk["BackColor"].ToString();
@@ -78,7 +78,7 @@ namespace DranoVio.Components
 
                 // Site name, domain and url for the header. When no row is returned they stay
                 // empty, and their placeholders are replaced with empty text.
-                SqlDataReader rs = ms.System_Paramter_Header(Subid);
+                SqlDataReader rs = V_sysfun.System_Paramter_Header(Subid);
                 if (rs != null)
                 {
                     WebName = rs["WebName"].ToString();
@@ -263,7 +263,7 @@ namespace DranoVio.Components
                         resultv19 = "";
                         // The second argument "1" selects Chinese text from the lookup helpers.
                         // The English block passes "2" to the same helpers.
-                        resultv2 = ms.System_Degree_Read(rs0["Degree"].ToString(), "1");
+                        resultv2 = V_sysfun.System_Degree_Read(rs0["Degree"].ToString(), "1");
                         resultv1 = "";
                         // A null BirthDate becomes the same text as DBNull.Value.ToString(), so
                         // the comparison skips the date conversion and leaves the field empty.
@@ -275,8 +275,8 @@ namespace DranoVio.Components
                         // such as "2005-07-01", becomes "2005年07年01月".
                         resultv4 = resultv4.Replace("-", "年") + "月";
 
-                        resultv5 = ms.System_Place_Read(rs0["WorkPlaceArea"].ToString(), rs0["WorkPlaceCity"].ToString(), "1");
-                        resultv6 = ms.System_Place_Read(rs0["HomePlaceArea"].ToString(), rs0["HomePlaceCity"].ToString(), "1");
+                        resultv5 = V_sysfun.System_Place_Read(rs0["WorkPlaceArea"].ToString(), rs0["WorkPlaceCity"].ToString(), "1");
+                        resultv6 = V_sysfun.System_Place_Read(rs0["HomePlaceArea"].ToString(), rs0["HomePlaceCity"].ToString(), "1");
                         // The uploaded photo is used only when the person chose to show it and a
                         // file name is stored. Otherwise the default picture is used. Both paths
                         // are relative to the saved page's folder.
@@ -288,16 +288,16 @@ namespace DranoVio.Components
                         {
                             resultv8 = "../../UpLoadfiles/Default/PersonPhoto.gif";
                         }
-                        resultv3 = ms.System_Trade_Read(rs0["CurrentTrade"].ToString(), "1");
+                        resultv3 = V_sysfun.System_Trade_Read(rs0["CurrentTrade"].ToString(), "1");
 
-                        resultv7 = ss.Public_WorkYears(rs0["WorkYears"].ToString());
+                        resultv7 = V_comfun.Public_WorkYears(rs0["WorkYears"].ToString());
                         // Pay text is built from type, amount and currency only when an amount
                         // exists. The amount is HTML-encoded, and the type and currency come from
                         // the lookup helpers.
                         if (rs0["CurrentPay"].ToString().Length > 0)
-                            resultv9 = ss.Public_PayType(rs0["CurrentPayType"].ToString()) + Server.HtmlEncode(rs0["CurrentPay"].ToString()) + ss.Public_PayCurrency(rs0["CurrentPayCurrency"].ToString());
+                            resultv9 = V_comfun.Public_PayType(rs0["CurrentPayType"].ToString()) + Server.HtmlEncode(rs0["CurrentPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["CurrentPayCurrency"].ToString());
                         if (rs0["WishPay"].ToString().Length > 0)
-                            resultv10 = ss.Public_PayType(rs0["WishPayType"].ToString()) + Server.HtmlEncode(rs0["WishPay"].ToString()) + ss.Public_PayCurrency(rs0["WishPayCurrency"].ToString());
+                            resultv10 = V_comfun.Public_PayType(rs0["WishPayType"].ToString()) + Server.HtmlEncode(rs0["WishPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["WishPayCurrency"].ToString());
                         if (rs0["WishTrade"].ToString() != System.DBNull.Value.ToString())
                         {
                             // The wish lists are stored with a trailing '|'. For example, "12|34|"
@@ -307,7 +307,7 @@ namespace DranoVio.Components
                             for (int i = 0; i < WishTradeList.Length - 1; i++)
                             {
                                 String tradeid = "";
-                                tradeid = ms.System_Trade_Read(WishTradeList[i].ToString(), "1");
+                                tradeid = V_sysfun.System_Trade_Read(WishTradeList[i].ToString(), "1");
                                 if (tradeid != "")
                                     resultv14 = resultv14 + tradeid + "<br>";
                             }
@@ -323,7 +323,7 @@ namespace DranoVio.Components
                             {
                                 String[] tempArr = WishJobList[j].ToString().Split('-');
                                 string jobtypeid = "";
-                                jobtypeid = ms.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
+                                jobtypeid = V_sysfun.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
                                 if (jobtypeid != "")
                                     resultv11 = resultv11 + jobtypeid + "<br>";
                             }
@@ -339,7 +339,7 @@ namespace DranoVio.Components
                             {
                                 string[] tempArr = WishWorkPlaceList[k].ToString().Split('-');
                                 string workplaceid = "";
-                                workplaceid = ms.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
+                                workplaceid = V_sysfun.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
                                 if (workplaceid != "")
                                     resultv12 = resultv12 + "、" + workplaceid;
                             }
@@ -347,7 +347,7 @@ namespace DranoVio.Components
                         }
                         //入职时间类型
                         if (rs0["OnJobType"].ToString() != "0")
-                            resultv13 = ss.Person_OnDateType(rs0["OnJobType"].ToString());
+                            resultv13 = V_comfun.Person_OnDateType(rs0["OnJobType"].ToString());
                         else
                             resultv13 = Server.HtmlEncode(rs0["OnJobDate"].ToString());
 
@@ -422,26 +422,26 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_ResumeName}", Server.HtmlEncode(rs0["ResumeName"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_ResumeSign}", resultv19);
                         HtmlContent = HtmlContent.Replace("{html_RealName}", Server.HtmlEncode(rs0["RealName"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_Sex}", ss.Person_Sex(rs0["Sex"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_Sex}", V_comfun.Person_Sex(rs0["Sex"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_BirthDate}", resultv1);
-                        HtmlContent = HtmlContent.Replace("{html_Marriage}", ss.Person_Marriage(rs0["Marriage"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_Marriage}", V_comfun.Person_Marriage(rs0["Marriage"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_Country}", Server.HtmlEncode(rs0["Country"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_Nation}", ms.System_Nation_Read(rs0["Nation"].ToString(), "1"));
+                        HtmlContent = HtmlContent.Replace("{html_Nation}", V_sysfun.System_Nation_Read(rs0["Nation"].ToString(), "1"));
                         // Stature is shown with a "CM" suffix even when the stored value is empty.
                         HtmlContent = HtmlContent.Replace("{html_Stature}", Server.HtmlEncode(rs0["Stature"].ToString()) + "CM");
-                        HtmlContent = HtmlContent.Replace("{html_Polity}", ss.Person_Polity(rs0["Polity"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_Polity}", V_comfun.Person_Polity(rs0["Polity"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_Degree}", resultv2);
                         HtmlContent = HtmlContent.Replace("{html_Graduate}", resultv4);
                         HtmlContent = HtmlContent.Replace("{html_WorkPlace}", resultv5);
                         HtmlContent = HtmlContent.Replace("{html_HomePlace}", resultv6);
                         HtmlContent = HtmlContent.Replace("{html_Photo}", resultv8);
                         HtmlContent = HtmlContent.Replace("{html_CurrentTrade}", resultv3);
-                        HtmlContent = HtmlContent.Replace("{html_CurrentJob}", ms.System_JobType_Read(rs0["CurrentJobType"].ToString(), rs0["CurrentJob"].ToString(), "1"));
-                        HtmlContent = HtmlContent.Replace("{html_CurrentJobLevel}", ss.Person_CurrentJobLevel(rs0["CurrentJobLevel"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_CurrentJob}", V_sysfun.System_JobType_Read(rs0["CurrentJobType"].ToString(), rs0["CurrentJob"].ToString(), "1"));
+                        HtmlContent = HtmlContent.Replace("{html_CurrentJobLevel}", V_comfun.Person_CurrentJobLevel(rs0["CurrentJobLevel"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_WorkYears}", resultv7);
                         HtmlContent = HtmlContent.Replace("{html_CurrentPay}", resultv9);
-                        HtmlContent = HtmlContent.Replace("{html_Abroad}", ss.Person_Abroad(rs0["Abroad"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_WishJobProperty}", ss.Public_JobProperty(rs0["WishJobProperty"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_Abroad}", V_comfun.Person_Abroad(rs0["Abroad"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_WishJobProperty}", V_comfun.Public_JobProperty(rs0["WishJobProperty"].ToString()));
 
                         HtmlContent = HtmlContent.Replace("{html_WishWorkPlace}", resultv12);
                         HtmlContent = HtmlContent.Replace("{html_WishTrade}", resultv14);
@@ -610,7 +610,7 @@ namespace DranoVio.Components
                         enresultv17 = "";
                         enresultv18 = "";
                         enresultv19 = "";
-                        enresultv2 = ms.System_Degree_Read(rs1["Degree"].ToString(), "2");
+                        enresultv2 = V_sysfun.System_Degree_Read(rs1["Degree"].ToString(), "2");
                         enresultv1 = "";
                         if (rs1["BirthDate"].ToString() != System.DBNull.Value.ToString())
                             enresultv1 = Convert.ToDateTime(rs1["BirthDate"].ToString()).ToShortDateString();
@@ -619,8 +619,8 @@ namespace DranoVio.Components
                         // output uses the characters 年 and 月 here as well.
                         enresultv4 = enresultv4.Replace("-", "年") + "月";
 
-                        enresultv5 = ms.System_Place_Read(rs1["WorkPlaceArea"].ToString(), rs1["WorkPlaceCity"].ToString(), "2");
-                        enresultv6 = ms.System_Place_Read(rs1["HomePlaceArea"].ToString(), rs1["HomePlaceCity"].ToString(), "2");
+                        enresultv5 = V_sysfun.System_Place_Read(rs1["WorkPlaceArea"].ToString(), rs1["WorkPlaceCity"].ToString(), "2");
+                        enresultv6 = V_sysfun.System_Place_Read(rs1["HomePlaceArea"].ToString(), rs1["HomePlaceCity"].ToString(), "2");
                         if ((rs1["PhotoKeep"].ToString() == "1") && (rs1["PhotoUrl"].ToString().Length > 0))
                         {
                             enresultv8 = "../../UpLoadfiles/Person/PhotoFile/" + Server.HtmlEncode(rs1["PhotoUrl"].ToString());
@@ -629,13 +629,13 @@ namespace DranoVio.Components
                         {
                             enresultv8 = "../../UpLoadfiles/Default/PersonPhoto.gif";
                         }
-                        enresultv3 = ms.System_Trade_Read(rs1["EnCurrentTrade"].ToString(), "2");
-                        enresultv7 = ss.Public_EnWorkYears(rs1["EnWorkYears"].ToString());
+                        enresultv3 = V_sysfun.System_Trade_Read(rs1["EnCurrentTrade"].ToString(), "2");
+                        enresultv7 = V_comfun.Public_EnWorkYears(rs1["EnWorkYears"].ToString());
 
                         if (rs1["EnCurrentPay"].ToString().Length > 0)
-                            enresultv9 = ss.Public_EnPayType(rs1["EnCurrentPayType"].ToString()) + Server.HtmlEncode(rs1["EnCurrentPay"].ToString()) + ss.Public_EnPayCurrency(rs1["EnCurrentPayCurrency"].ToString());
+                            enresultv9 = V_comfun.Public_EnPayType(rs1["EnCurrentPayType"].ToString()) + Server.HtmlEncode(rs1["EnCurrentPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnCurrentPayCurrency"].ToString());
                         if (rs1["EnWishPay"].ToString().Length > 0)
-                            enresultv10 = ss.Public_EnPayType(rs1["EnWishPayType"].ToString()) + Server.HtmlEncode(rs1["EnWishPay"].ToString()) + ss.Public_EnPayCurrency(rs1["EnWishPayCurrency"].ToString());
+                            enresultv10 = V_comfun.Public_EnPayType(rs1["EnWishPayType"].ToString()) + Server.HtmlEncode(rs1["EnWishPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnWishPayCurrency"].ToString());
                         if (rs1["EnWishTrade"].ToString() != System.DBNull.Value.ToString())
                         {
                             // Uses the same trailing-'|' list format as the Chinese wish trades,
@@ -644,7 +644,7 @@ namespace DranoVio.Components
                             for (int m = 0; m < EnWishTradeList.Length - 1; m++)
                             {
                                 String enrtradeArty = "";
-                                enrtradeArty = ms.System_Trade_Read(EnWishTradeList[m].ToString(), "2");
+                                enrtradeArty = V_sysfun.System_Trade_Read(EnWishTradeList[m].ToString(), "2");
                                 if (enrtradeArty != "")
                                     enresultv14 = enresultv14 + enrtradeArty + "<br>";
                             }
@@ -659,7 +659,7 @@ namespace DranoVio.Components
                             {
                                 String[] tempArr = EnWishJobList[n].ToString().Split('-');
                                 string enresultv = "";
-                                enresultv = ms.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
+                                enresultv = V_sysfun.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
                                 if (enresultv != "")
                                     enresultv11 = enresultv11 + enresultv + "<br>";
                             }
@@ -672,7 +672,7 @@ namespace DranoVio.Components
                             {
                                 String[] tempArr = EnWishWorkPlaceList[p].ToString().Split('-');
                                 string enresultv = "";
-                                enresultv = ms.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
+                                enresultv = V_sysfun.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
                                 if (enresultv != "")
                                     enresultv12 = enresultv12 + "、" + enresultv;
                             }
@@ -682,7 +682,7 @@ namespace DranoVio.Components
 
                         //入职时间类型
                         if (rs1["EnOnJobType"].ToString() != "0")
-                            enresultv13 = ss.Person_EnOnDateType(rs1["EnOnJobType"].ToString());
+                            enresultv13 = V_comfun.Person_EnOnDateType(rs1["EnOnJobType"].ToString());
                         else
                             enresultv13 = Server.HtmlEncode(rs1["EnOnJobDate"].ToString());
 
@@ -745,26 +745,26 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnResumeName}", Server.HtmlEncode(rs1["ResumeName"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnResumeSign}", enresultv19);
                         HtmlContent = HtmlContent.Replace("{html_EnRealName}", Server.HtmlEncode(rs1["EnRealName"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnSex}", ss.Person_EnSex(rs1["Sex"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnSex}", V_comfun.Person_EnSex(rs1["Sex"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnBirthDate}", enresultv1);
-                        HtmlContent = HtmlContent.Replace("{html_EnMarriage}", ss.Person_EnMarriage(rs1["Marriage"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnMarriage}", V_comfun.Person_EnMarriage(rs1["Marriage"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnCountry}", Server.HtmlEncode(rs1["EnCountry"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnNation}", ms.System_Nation_Read(rs1["Nation"].ToString(), "2"));
+                        HtmlContent = HtmlContent.Replace("{html_EnNation}", V_sysfun.System_Nation_Read(rs1["Nation"].ToString(), "2"));
                         HtmlContent = HtmlContent.Replace("{html_EnStature}", Server.HtmlEncode(rs1["Stature"].ToString()) + "CM");
-                        HtmlContent = HtmlContent.Replace("{html_EnPolity}", ss.Person_EnPolity(rs1["Polity"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnPolity}", V_comfun.Person_EnPolity(rs1["Polity"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnDegree}", enresultv2);
                         HtmlContent = HtmlContent.Replace("{html_EnGraduate}", enresultv4);
                         HtmlContent = HtmlContent.Replace("{html_EnHomePlace}", enresultv6);
                         HtmlContent = HtmlContent.Replace("{html_EnWorkPlace}", enresultv5);
                         HtmlContent = HtmlContent.Replace("{html_EnPhoto}", enresultv8);
                         HtmlContent = HtmlContent.Replace("{html_EnCurrentTrade}", enresultv3);
-                        HtmlContent = HtmlContent.Replace("{html_EnCurrentJob}", ms.System_JobType_Read(rs1["EnCurrentJobType"].ToString(), rs1["EnCurrentJob"].ToString(), "2"));
-                        HtmlContent = HtmlContent.Replace("{html_EnCurrentJobLevel}", ss.Person_EnCurrentJobLevel(rs1["EnCurrentJobLevel"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnCurrentJob}", V_sysfun.System_JobType_Read(rs1["EnCurrentJobType"].ToString(), rs1["EnCurrentJob"].ToString(), "2"));
+                        HtmlContent = HtmlContent.Replace("{html_EnCurrentJobLevel}", V_comfun.Person_EnCurrentJobLevel(rs1["EnCurrentJobLevel"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnWorkYears}", enresultv7);
                         HtmlContent = HtmlContent.Replace("{html_EnCurrentPay}", enresultv9);
 
-                        HtmlContent = HtmlContent.Replace("{html_EnAbroad}", ss.Person_EnAbroad(rs1["EnAbroad"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnWishJobProperty}", ss.Public_EnJobProperty(rs1["EnWishJobProperty"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnAbroad}", V_comfun.Person_EnAbroad(rs1["EnAbroad"].ToString()));
+                        HtmlContent = HtmlContent.Replace("{html_EnWishJobProperty}", V_comfun.Public_EnJobProperty(rs1["EnWishJobProperty"].ToString()));
 
                         HtmlContent = HtmlContent.Replace("{html_EnWishWorkPlace}", enresultv12);
                         HtmlContent = HtmlContent.Replace("{html_EnWishTrade}", enresultv14);
@@ -790,7 +790,7 @@ namespace DranoVio.Components
                 if (Subid != "0")
                 {
                     // Subid here is the value read from the account row, not the method argument.
-                    SqlDataReader rsa = tt.ReaderRows("Select LogoUrl From [bst_System_SubWeb] Where Webid=" + Subid + "");
+                    SqlDataReader rsa = V_DB.ReaderRows("Select LogoUrl From [bst_System_SubWeb] Where Webid=" + Subid + "");
                     if (rsa.Read())
                     {
                         ResumeLogoContent = "<img src=../../Uploadfiles/Other/CityLogo/" + rsa["LogoUrl"].ToString() + " width=190 height=60 border=0>";

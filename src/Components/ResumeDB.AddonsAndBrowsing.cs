@@ -31,7 +31,7 @@ namespace DranoVio.Components
 		public DataView Person_Addons_List(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    // Each call builds its own connection from the shared connection string. Nothing here
 		    // is shared across requests except the pool.
@@ -71,7 +71,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Addons_Read(string Perid,string Resid,string Mid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    // Perid, Resid and Mid arrive as text and are converted to int only when the command
 		    // runs. A non-numeric or empty string throws at ExecuteReader, and nothing here
@@ -111,7 +111,7 @@ namespace DranoVio.Components
 		public string Person_Addons_Update(string Perid, string Username, string Resid, string Mid, string Topic, string AddonsDesc, string State)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Addons_Update", myConnection);
 		    myCommand.CommandType = CommandType.StoredProcedure;
@@ -173,7 +173,7 @@ namespace DranoVio.Components
 		    string connectionString;
 		    // Perid, Resid and Mid must all parse as int. Otherwise the exception is caught below
 		    // and "0" is returned.
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Addons_Delete", myConnection);
 		    myCommand.CommandType = CommandType.StoredProcedure;
@@ -215,7 +215,7 @@ namespace DranoVio.Components
 		public string Person_Filter_Add(string Perid, string Username,string Comid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    // The command runs the procedure that records an availability entry for this
 		    // jobseeker.
@@ -264,7 +264,7 @@ namespace DranoVio.Components
 		public DataView Person_Filter_List(string Perid, string Username)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Filter_List", myConnection);
 		
@@ -297,7 +297,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_CResumeDetail(string Perid,string Resid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_CResumeDetail", myConnection);
 		
@@ -328,7 +328,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_CResumeDetail_Read(string Perid,string Resid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    // This runs the same stored procedure as Person_Browse_CResumeDetail, but streams the
 		    // rows instead of buffering them. Callers must read forward once and then close the
@@ -360,7 +360,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_EResumeDetail(string Perid,string Resid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_EResumeDetail", myConnection);
 		
@@ -391,7 +391,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_EResumeDetail_Read(string Perid,string Resid)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_EResumeDetail", myConnection);
 		
@@ -421,7 +421,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_Educate(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_Educate", myConnection);
 		
@@ -455,7 +455,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_Educate_Read(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_Educate", myConnection);
 		
@@ -488,7 +488,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_Work(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_Work", myConnection);
 		
@@ -521,7 +521,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_Work_Read(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_Work", myConnection);
 		
@@ -554,7 +554,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_Train(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_Train", myConnection);
 		
@@ -587,7 +587,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_Train_Read(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_Train", myConnection);
 		
@@ -620,7 +620,7 @@ namespace DranoVio.Components
 		public DataView Person_Browse_ItSkill(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_ItSkill", myConnection);
 		
@@ -653,7 +653,7 @@ namespace DranoVio.Components
 		public SqlDataReader Person_Browse_ItSkill_Read(string Perid,string Resid,string Lang)
 		{
 		    string connectionString;
-		    connectionString = f000002.ConnectionString.ToString();
+		    connectionString = V_comfun.ConnectionString.ToString();
 		    SqlConnection myConnection = new SqlConnection(connectionString);
 		    SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_ItSkill", myConnection);
 		
@@ -686,7 +686,7 @@ namespace DranoVio.Components
         public DataView Person_Browse_Item(string Perid,string Resid,string Lang)
         {
             string connectionString;
-            connectionString = f000002.ConnectionString.ToString();
+            connectionString = V_comfun.ConnectionString.ToString();
             SqlConnection myConnection = new SqlConnection(connectionString);
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_Item", myConnection);
 
@@ -719,7 +719,7 @@ namespace DranoVio.Components
         public SqlDataReader Person_Browse_Item_Read(string Perid,string Resid,string Lang)
         {
             string connectionString;
-            connectionString = f000002.ConnectionString.ToString();
+            connectionString = V_comfun.ConnectionString.ToString();
             SqlConnection myConnection = new SqlConnection(connectionString);
             SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_Item", myConnection);
 
@@ -752,7 +752,7 @@ namespace DranoVio.Components
         public DataView Person_Browse_Certificate(string Perid,string Resid,string Lang)
         {
             string connectionString;
-            connectionString = f000002.ConnectionString.ToString();
+            connectionString = V_comfun.ConnectionString.ToString();
             SqlConnection myConnection = new SqlConnection(connectionString);
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Browse_Certificate", myConnection);
 
@@ -785,7 +785,7 @@ namespace DranoVio.Components
         public SqlDataReader Person_Browse_Certificate_Read(string Perid,string Resid,string Lang)
         {
             string connectionString;
-            connectionString = f000002.ConnectionString.ToString();
+            connectionString = V_comfun.ConnectionString.ToString();
             SqlConnection myConnection = new SqlConnection(connectionString);
             SqlCommand myCommand = new SqlCommand("bsp_Person_Browse_Certificate", myConnection);
 
@@ -818,7 +818,7 @@ namespace DranoVio.Components
         public DataView Person_Browse_Addons(string Perid,string Resid,string Lang)
         {
             string connectionString;
-            connectionString = f000002.ConnectionString.ToString();
+            connectionString = V_comfun.ConnectionString.ToString();
             SqlConnection myConnection = new SqlConnection(connectionString);
             // This calls bsp_Person_Browse_Addons, which is not the same procedure as
             // bsp_Person_Addons_List, even though both take Perid, Resid and Lang.

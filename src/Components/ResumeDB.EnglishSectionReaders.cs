@@ -88,7 +88,7 @@ namespace DranoVio.Components
 				if (cRead["CertName"].ToString().Length>0)
 					CertName=cRead["CertName"].ToString();
 				else
-                    CertName = f000004.System_Certificate_Read(CertType, CertSub, "2");
+                    CertName = V_sysfun.System_Certificate_Read(CertType, CertSub, "2");
 				
 				StrView +="<tr bgcolor=#FFFFFF>";
 				StrView+="<td width=65%>"+System.Web.HttpUtility.HtmlEncode(CertName)+"</td>";
@@ -111,7 +111,7 @@ namespace DranoVio.Components
 			while (cRead.Read())
 			{	// 显示列表              
 				strAddons=System.Web.HttpUtility.HtmlEncode(cRead["AddonsDesc"].ToString());
-                TopicName = f000002.Person_EnAddonsTopic(cRead["Topic"].ToString());
+                TopicName = V_comfun.Person_EnAddonsTopic(cRead["Topic"].ToString());
 				if (strAddons.Length>0)
 				{
 					strAddons=strAddons.Replace("\n","<br>");

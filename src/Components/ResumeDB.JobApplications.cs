@@ -23,7 +23,7 @@ namespace DranoVio.Components
 			// The caller must close or dispose the returned reader.
 			// CommandBehavior.CloseConnection ties this connection's lifetime to the reader, and
 			// no other code closes it once the reader is returned.
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Browse_Addons", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -50,7 +50,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_Favorite_Add(string Perid,string Username,string Jobid,string Comid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Favorite_Add", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -81,7 +81,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_Favorite_List(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Favorite_List", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -106,7 +106,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_Favorite_Delete(string Perid,string Username,string Mid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Favorite_Delete", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -130,7 +130,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_Favorite_Read(string Perid,string Username,string Mid)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Favorite_Read", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -150,7 +150,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_Resume_ApplyList(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Resume_ApplyList", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -170,7 +170,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_JobApply_Add(string Perid,string Username,string Resid,string Comid,string Jobid,string ResumeLanguage)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_JobApply_Add", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -201,7 +201,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_JobApply_List(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_JobApply_List", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -221,7 +221,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_JobApply_Delete(string Perid,string Username,string Mid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_JobApply_Delete", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -244,7 +244,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_JobApply_Read(string Perid,string Username,string Mid)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_JobApply_Read", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -264,7 +264,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_Interview_Add(string Perid,string Username,string Resid,string Comid,string Jobid,string InterviewDate,string ChatAddr,string ChatPhone,string ChatDesc)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Interview_Add", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -302,7 +302,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_Interview_List(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Interview_List", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -321,7 +321,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_Interview_Delete(string Perid,string Username,string Mid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Interview_Delete", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -344,7 +344,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_Interview_Read(string Perid,string Username,string Mid)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_Interview_Read", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -364,7 +364,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_ViewList_Add(string Perid,string Username,string Resid,string Comid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_ViewList_Add", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -390,7 +390,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_ViewList_List(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_ViewList_List", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 
@@ -409,7 +409,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_ViewList_Delete(string Perid,string Username,string Mid)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_ViewList_Delete", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -434,7 +434,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public void Person_VideoInterview_Add(string Perid,string Username,string Resid,string Comid,string Roomid,string Jobid,string ChatDesc)
 		{ 
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand oCommand = new SqlCommand("bsp_Person_VideoInterview_Add", conn);
 			oCommand.CommandType = CommandType.StoredProcedure;
 			oCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -467,7 +467,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_VideoInterview_List(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_VideoInterview_List", conn);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4)); 

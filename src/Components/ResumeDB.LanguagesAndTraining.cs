@@ -19,7 +19,7 @@ namespace DranoVio.Components
 			string BeginMonth,string EndYear,string EndMonth,string CompanyName,string CompanyTrade,string CompanyProperty,
 			string CompanyEmployee,string WorkPlace,string Department,string JobName,string JobDesc,string LeaveReason)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Work_Update",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -89,7 +89,7 @@ namespace DranoVio.Components
 
 		public string Person_Language_Add(string Perid,string Username,string Resid,string LanguageName,string Mastery,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Language_Add",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -139,7 +139,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Person_Language_Delete(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Language_Delete",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -167,7 +167,7 @@ namespace DranoVio.Components
 
 		public SqlDataReader Person_Language_Read(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Language_Read",myConnection);
 
 			myCommand.CommandType = CommandType.StoredProcedure;
@@ -193,7 +193,7 @@ namespace DranoVio.Components
 		public string Person_Language_Update(string Perid,string Username,string Resid,string Mid,
 			string LanguageName,string Mastery)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Language_Update",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -233,7 +233,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public DataView Person_Language_List(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Language_List",myConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 
@@ -261,7 +261,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_Language_List_Read(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Language_List",myConnection);
 
 			myCommand.CommandType = CommandType.StoredProcedure;
@@ -285,7 +285,7 @@ namespace DranoVio.Components
 			string BeginMonth,string EndYear,string EndMonth,string TrainName,string TrainPlace,
 			string LessonName,string CertName,string TrainDesc,string Lang,string State)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Train_Add",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -342,7 +342,7 @@ namespace DranoVio.Components
 
 		public DataView Person_Train_List(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Train_List",myConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 
@@ -368,7 +368,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Person_Train_Delete(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Train_Delete",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -400,7 +400,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_Train_Read(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Train_Read",myConnection);
 
 			myCommand.CommandType = CommandType.StoredProcedure;
@@ -425,7 +425,7 @@ namespace DranoVio.Components
 			string BeginMonth,string EndYear,string EndMonth,string TrainName,string TrainPlace,
 			string LessonName,string CertName,string TrainDesc,string State)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Train_Update",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -484,7 +484,7 @@ namespace DranoVio.Components
 		public string Person_ItSkill_Add(string Perid,string Username,string Resid,string SkillType,
 			string SkillName,string UseMonth,string Mastery,string Lang,string State)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_ItSkill_Add",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -528,7 +528,7 @@ namespace DranoVio.Components
 
 		public DataView Person_ItSkill_List(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_ItSkill_List",myConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 

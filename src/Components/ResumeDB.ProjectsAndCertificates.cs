@@ -10,7 +10,7 @@ namespace DranoVio.Components
     {
         public string Person_ItSkill_Delete(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_ItSkill_Delete", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -47,7 +47,7 @@ namespace DranoVio.Components
 
         public SqlDataReader Person_ItSkill_Read(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_ItSkill_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -74,7 +74,7 @@ namespace DranoVio.Components
         
         public string Person_ItSkill_Update(string Perid, string Username, string Resid, string Mid, string SkillType, string SkillName, string UseMonth, string Mastery, string State)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_ItSkill_Update", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -128,7 +128,7 @@ namespace DranoVio.Components
         public string Person_Item_Add(string Perid, string Username, string Resid, string BeginYear, string BeginMonth, string EndYear, string EndMonth, string ItemName, string Software, string Hardware, string ToolName, string ItemDesc, string BurdenDesc, string Lang, string State)
         {
             
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Item_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -201,7 +201,7 @@ namespace DranoVio.Components
 
         public DataView Person_Item_List(string Perid, string Resid, string Lang)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             // The adapter opens and closes the connection itself during Fill when the connection
             // starts closed, so the Close below has nothing left to do on the success path.
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Item_List", myConnection);
@@ -230,7 +230,7 @@ namespace DranoVio.Components
 
         public string Person_Item_Delete(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Item_Delete", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -260,7 +260,7 @@ namespace DranoVio.Components
 
         public SqlDataReader Person_Item_Read(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Item_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -286,7 +286,7 @@ namespace DranoVio.Components
         /// </summary>
         public string Person_Item_Update(string Perid, string Username, string Resid, string Mid, string BeginYear, string BeginMonth, string EndYear, string EndMonth, string ItemName, string Software, string Hardware, string ToolName, string ItemDesc, string BurdenDesc, string State)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Item_Update", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -348,7 +348,7 @@ namespace DranoVio.Components
         public string Person_Certificate_Add(string Perid, string Username, string Resid, string ObtainYear, string ObtainMonth, string CertType, string CertSub, string CertName, string Grade, string Lang, string State)
         {
 
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Certificate_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -406,7 +406,7 @@ namespace DranoVio.Components
 
         public string Person_Certificate_Delete(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Certificate_Delete", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -434,7 +434,7 @@ namespace DranoVio.Components
 
         public DataView Person_Certificate_List(string Perid, string Resid, string Lang)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Certificate_List", myConnection);
             myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 
@@ -457,7 +457,7 @@ namespace DranoVio.Components
 
         public SqlDataReader Person_Certificate_Read(string Perid, string Resid, string Mid)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Certificate_Read", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -482,7 +482,7 @@ namespace DranoVio.Components
         /// </summary>
         public string Person_Certificate_Update(string Perid, string Username, string Resid, string Mid, string ObtainYear, string ObtainMonth, string CertType, string CertSub, string CertName, string Grade, string State)
         {
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Certificate_Update", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 
@@ -533,7 +533,7 @@ namespace DranoVio.Components
         public string Person_Addons_Add(string Perid, string Username, string Resid, string Topic, string AddonsDesc, string Lang, string State)
         {
 
-            SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+            SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
             SqlCommand myCommand = new SqlCommand("bsp_Person_Addons_Add", myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
 

@@ -18,7 +18,7 @@ namespace DranoVio.Components
 		{
 			// Each call builds its own connection from the shared connection string, so no
 			// connection is shared between methods.
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Resume_UpdateEnAppraise",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -62,7 +62,7 @@ namespace DranoVio.Components
 		/// <returns>简历对象</returns>
 		public SqlDataReader Person_Resume_ReadSkill(string Perid,string Username,string Resid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Resume_ReadSkill",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -84,7 +84,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Person_Resume_UpdateSkill (string Perid,string Resid,string SkillDesc,string SkillKeep)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Resume_UpdateSkill",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -119,7 +119,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public string Person_Resume_UpdateEnSkill (string Perid,string Resid,string SkillDesc,string SkillKeep)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Resume_UpdateEnSkill",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -168,7 +168,7 @@ namespace DranoVio.Components
 		/// <returns>mid</returns>
 		public string Person_Educate_Add (string Perid,string Username,string Resid,string BeginYear,string BeginMonth,string EndYear,string EndMonth,string SchoolName,string SchoolPlace,string Degree,string CertNo,string SpecialtyType,string Specialty,string SpecialtyDesc,string Lang,string State)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Educate_Add",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -236,7 +236,7 @@ namespace DranoVio.Components
 		/// <param name="Lang">语言</param>
 		public DataView Person_Educate_List(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Educate_List" , myConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -266,7 +266,7 @@ namespace DranoVio.Components
 		/// <returns>教育经历一条</returns>
 		public SqlDataReader Person_Educate_Read(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Educate_Read",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -291,7 +291,7 @@ namespace DranoVio.Components
 		/// <param name="Mid">经历ID</param>
 		public string Person_Educate_Delete(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Educate_Delete",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -337,7 +337,7 @@ namespace DranoVio.Components
 		/// <param name="State">状态</param>
 		public string Person_Educate_Update (string Perid,string Username,string Resid,string Mid,string BeginYear,string BeginMonth,string EndYear,string EndMonth,string SchoolName,string SchoolPlace,string Degree,string CertNo,string SpecialtyType,string Specialty,string SpecialtyDesc,string State)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Educate_Update",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			// In the update, @Mid is an input that picks the entry to change, unlike the Add
@@ -397,7 +397,7 @@ namespace DranoVio.Components
 		/// <returns>mid</returns>
 		public string Person_Work_Add (string Perid,string Username,string Resid,string BeginYear,string BeginMonth,string EndYear,string EndMonth,string CompanyName,string CompanyTrade,string CompanyProperty,string CompanyEmployee,string WorkPlace,string Department,string JobName,string JobDesc,string LeaveReason,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Work_Add",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Mid", SqlDbType.Int, 4));
@@ -467,7 +467,7 @@ namespace DranoVio.Components
 		/// <param name="Lang">语言</param>
 		public DataView Person_Work_List(string Perid,string Resid,string Lang)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter myCommand = new SqlDataAdapter("bsp_Person_Work_List" , myConnection);
 			myCommand.SelectCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -494,7 +494,7 @@ namespace DranoVio.Components
 		/// <param name="Mid">工作(个人)小标题</param>
 		public string Person_Work_Delete(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Work_Delete",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));
@@ -528,7 +528,7 @@ namespace DranoVio.Components
 		/// <returns>工作经历一条</returns>
 		public SqlDataReader Person_Work_Read(string Perid,string Resid,string Mid)
 		{
-			SqlConnection myConnection = new SqlConnection(f000002.ConnectionString.ToString());
+			SqlConnection myConnection = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand myCommand = new SqlCommand("bsp_Person_Work_Read",myConnection);
 			myCommand.CommandType = CommandType.StoredProcedure;
 			myCommand.Parameters.Add(new SqlParameter("@Perid", SqlDbType.Int, 4));

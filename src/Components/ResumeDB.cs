@@ -13,17 +13,15 @@ namespace DranoVio.Components
 		/// Every method builds its connection from this object's ConnectionString, so all calls use
 		/// the same database.
 		/// </summary>
-		Publics ss = new Publics () ;
-		Systems ms = new Systems();
-		Database tt = new Database () ;
-		Publics f000002 = new Publics();
-		Systems f000004 = new Systems();
+		Publics V_comfun = new Publics () ;
+		Systems V_sysfun = new Systems();
+		Database V_DB = new Database () ;
 
 		#region 个人账户
 		//Person_Account_Add
 		public int Person_Account_Add(string Username,string Password,string Email,string ClientIp,int Subid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Account_Add",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	
@@ -58,7 +56,7 @@ namespace DranoVio.Components
 		//Person_Basic_Add
 		public void Person_Basic_Add(int Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Basic_Add",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	
@@ -79,7 +77,7 @@ namespace DranoVio.Components
 		//Person_Resume_Add 
 		public string Person_Resume_Add(string Perid,string Username,string ResumeName,string LanguageSign,string VisitState,string DefaultSign,string cnResume, string enResume)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString );
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString );
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_Add",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Resid",SqlDbType.Int,4));	
@@ -121,7 +119,7 @@ namespace DranoVio.Components
 		//Person_Resume_Update （中文简历处理Sql语句）
 		public string Person_Resume_Update(string Perid,string Resid,string CurrentTrade,string CurrentJobType,string CurrentJob,string CurrentJobLevel,string WorkYears,string Abroad,string CurrentPayType,string CurrentPayCurrency,string CurrentPay,string WishJobProperty,string WishTrade,string WishJob,string WishWorkPlace,string WishPayType,string WishPayCurrency,string WishPay,string WishConsult,string OnJobType,string OnJobDate,string Require, string Flag)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_Update",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	
@@ -189,7 +187,7 @@ namespace DranoVio.Components
 		//Person_Resume_EnUpdate
 		public string Person_Resume_EnUpdate(string Perid,string Resid,string CurrentTrade,string CurrentJobType,string CurrentJob,string CurrentJobLevel,string WorkYears,string Abroad,string CurrentPayType,string CurrentPayCurrency,string CurrentPay,string WishJobProperty,string WishTrade,string WishJob,string WishWorkPlace,string WishPayType,string WishPayCurrency,string WishPay,string WishConsult,string OnJobType,string OnJobDate,string Require, string Flag)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_EnUpdate",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			// The parameters match the Chinese update one for one, but with an "en" prefix; the
@@ -256,7 +254,7 @@ namespace DranoVio.Components
 		//Person_Resume_MyList
 		public DataView Person_Resume_MyList(string Perid,string Username)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter cmd = new SqlDataAdapter("bsp_Person_Resume_MyList",conn);
 			cmd.SelectCommand.CommandType = CommandType.StoredProcedure ;		
 			cmd.SelectCommand.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	
@@ -281,7 +279,7 @@ namespace DranoVio.Components
 		//Person_Resume_State
 		public DataView Person_Resume_State(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter cmd = new SqlDataAdapter("bsp_Person_Resume_State",conn);
 			cmd.SelectCommand.CommandType = CommandType.StoredProcedure ;		
 			cmd.SelectCommand.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	
@@ -303,7 +301,7 @@ namespace DranoVio.Components
 		/// </summary>
 		public SqlDataReader Person_Resume_ReadState(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_State",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -322,7 +320,7 @@ namespace DranoVio.Components
 		}
 		public DataView Person_Resume_ReadBasicWish(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter cmd = new SqlDataAdapter("bsp_Person_Resume_ReadBasicWish",conn);
 			cmd.SelectCommand.CommandType = CommandType.StoredProcedure ;		
 			cmd.SelectCommand.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -342,7 +340,7 @@ namespace DranoVio.Components
 		//Person_Resume_ReadEnBasicWish
 		public DataView Person_Resume_ReadEnBasicWish(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlDataAdapter cmd = new SqlDataAdapter("bsp_Person_Resume_ReadEnBasicWish",conn);
 			cmd.SelectCommand.CommandType = CommandType.StoredProcedure ;		
 			cmd.SelectCommand.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -360,7 +358,7 @@ namespace DranoVio.Components
 		//Person_Resume_ReadWish
 		public SqlDataReader Person_Resume_ReadWish(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_ReadWish",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -379,7 +377,7 @@ namespace DranoVio.Components
 		//Person_Resume_ReadEnWish
 		public SqlDataReader Person_Resume_ReadEnWish(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_ReadEnWish",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -398,7 +396,7 @@ namespace DranoVio.Components
 		//Person_Resume_ReadAppraise
 		public SqlDataReader Person_Resume_ReadAppraise(string Perid,string Username,string Resid)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_ReadAppraise",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));			 
@@ -417,7 +415,7 @@ namespace DranoVio.Components
 		//Person_Resume_UpdateAppraise
 		public string Person_Resume_UpdateAppraise(string Perid,string Resid,string Appraise,string WorkObject)
 		{
-			SqlConnection conn = new SqlConnection(ss.ConnectionString.ToString());
+			SqlConnection conn = new SqlConnection(V_comfun.ConnectionString.ToString());
 			SqlCommand cmd = new SqlCommand("bsp_Person_Resume_UpdateAppraise",conn) ;	
 			cmd.CommandType = CommandType.StoredProcedure ;		
 			cmd.Parameters.Add(new SqlParameter("@Perid",SqlDbType.Int,4));	

@@ -47,7 +47,7 @@ namespace DranoVio.Components
 				}
 				// The degree code is shown through the Chinese lookup text, not as the raw stored
 				// value.
-				string degree=f000004.System_Degree_Read(dr["Degree"].ToString(),"1");
+				string degree=V_sysfun.System_Degree_Read(dr["Degree"].ToString(),"1");
 				html=html+"<table width=100% border=0 cellpadding=4 cellspacing=1 bgcolor=#EAEAEA>";
 				html=html+"<tr bgcolor=#f5f5f5><td width=14% bgcolor=#f3f3f3>学校名称：</td><td colspan=3 bgcolor=#f3f3f3><b>"+HttpUtility.HtmlEncode(dr["SchoolName"].ToString())+"</b> ( "+period+" )</td></tr>";
 				html=html+"<tr bgcolor=#FFFFFF> ";
@@ -126,12 +126,12 @@ namespace DranoVio.Components
 				// only when a value is stored.
 				if(dr["CompanyTrade"].ToString()!=System.DBNull.Value.ToString())
 				{
-					trade=f000004.System_Trade_Read(dr["CompanyTrade"].ToString(),"1");
+					trade=V_sysfun.System_Trade_Read(dr["CompanyTrade"].ToString(),"1");
 				}
 				// A property value of "0" is treated like null and gets no lookup.
 				if(dr["CompanyProperty"].ToString()!=System.DBNull.Value.ToString() && dr["CompanyProperty"].ToString()!="0")
 				{
-					property=f000002.Company_Property(dr["CompanyProperty"].ToString());
+					property=V_comfun.Company_Property(dr["CompanyProperty"].ToString());
 				}
 					
 				//效果展示
@@ -150,7 +150,7 @@ namespace DranoVio.Components
 				if (workPlace.Length>0 || employee != System.DBNull.Value.ToString() && employee != "0")
 				{
 					html=html+"<tr bgcolor=#FFFFFF>";
-					html=html+"<td width=14%>公司规模：</td><td width=36%>"+f000002.Company_Employee(employee)+"</td>";
+					html=html+"<td width=14%>公司规模：</td><td width=36%>"+V_comfun.Company_Employee(employee)+"</td>";
 					html=html+"<td width=14%>工作地点：</td><td>"+workPlace+"</td>";
 					html=html+"</tr>";
 				}
@@ -194,8 +194,8 @@ namespace DranoVio.Components
 			{
 				// The language name and mastery are both stored codes and are shown through their
 				// lookups.
-				html=html+"<tr bgcolor=#FFFFFF><td width=80%>"+f000004.System_Language_Read(dr["LanguageName"].ToString(),"1")+"</td>";
-				html=html+"<td bgcolor=#FFFFFF>"+f000002.Person_LanguageMastery(dr["Mastery"].ToString())+"</td></tr>";
+				html=html+"<tr bgcolor=#FFFFFF><td width=80%>"+V_sysfun.System_Language_Read(dr["LanguageName"].ToString(),"1")+"</td>";
+				html=html+"<td bgcolor=#FFFFFF>"+V_comfun.Person_LanguageMastery(dr["Mastery"].ToString())+"</td></tr>";
 			}
 			dr.Close();
 			html=html+"</table>";
@@ -267,13 +267,13 @@ namespace DranoVio.Components
 			while(dr.Read())
 			{
 				html=html+"<tr bgcolor=#FFFFFF>";
-				html=html+"<td>"+f000004.System_ItSkill_Read(dr["SkillType"].ToString(),dr["SkillName"].ToString(),"1")+"</td>";
+				html=html+"<td>"+V_sysfun.System_ItSkill_Read(dr["SkillType"].ToString(),dr["SkillName"].ToString(),"1")+"</td>";
 				// UseMonth is shown as a count of months, e.g. 18 gives "18个月"; no conversion to
 				// years is made.
 				html=html+"<td>"+dr["UseMonth"].ToString()+"个月</td>";
 				// Skill mastery reuses the language mastery lookup, so both sections share the
 				// same level wording.
-				html=html+"<td bgcolor=#FFFFFF>"+f000002.Person_LanguageMastery(dr["Mastery"].ToString())+"</td>";
+				html=html+"<td bgcolor=#FFFFFF>"+V_comfun.Person_LanguageMastery(dr["Mastery"].ToString())+"</td>";
 				html=html+"</tr>";
 			}
 			dr.Close();
@@ -376,7 +376,7 @@ namespace DranoVio.Components
 				}
 				else
 				{
-					certName=f000004.System_Certificate_Read(certType,certSub,"1");
+					certName=V_sysfun.System_Certificate_Read(certType,certSub,"1");
 				}
 				
 				html=html+"<tr bgcolor=#FFFFFF>";
@@ -405,7 +405,7 @@ namespace DranoVio.Components
 			{
 				addonsDesc=HttpUtility.HtmlEncode(dr["AddonsDesc"].ToString());
 				// The topic is a stored code turned into a label by the lookup.
-				topic=f000002.Person_AddonsTopic(dr["Topic"].ToString());
+				topic=V_comfun.Person_AddonsTopic(dr["Topic"].ToString());
 				if (addonsDesc.Length>0)
 				{
 					addonsDesc=addonsDesc.Replace("\n","<br>");
@@ -458,7 +458,7 @@ namespace DranoVio.Components
 					// The empty string appended after the month has no effect on the output.
 					period=period+endYear+"/"+endMonth+"";
 				}
-				string degree=f000004.System_Degree_Read(dr["Degree"].ToString(),"2");
+				string degree=V_sysfun.System_Degree_Read(dr["Degree"].ToString(),"2");
 				html=html+"<table width=100% border=0 cellpadding=4 cellspacing=1 bgcolor=#EAEAEA>";
 				html=html+"<tr bgcolor=#f5f5f5><td width=14% bgcolor=#f3f3f3>School:</td><td colspan=3 bgcolor=#f3f3f3><b>"+HttpUtility.HtmlEncode(dr["SchoolName"].ToString())+"</b> ( "+period+" )</td></tr>";
 				html=html+"<tr bgcolor=#FFFFFF> ";
@@ -525,11 +525,11 @@ namespace DranoVio.Components
 				property="";
 				if(dr["CompanyTrade"].ToString()!=System.DBNull.Value.ToString())
 				{
-					trade=f000004.System_Trade_Read(dr["CompanyTrade"].ToString(),"2");
+					trade=V_sysfun.System_Trade_Read(dr["CompanyTrade"].ToString(),"2");
 				}
 				if(dr["CompanyProperty"].ToString()!=System.DBNull.Value.ToString() && dr["CompanyProperty"].ToString()!="0")
 				{
-					property=f000002.Company_EnProperty(dr["CompanyProperty"].ToString());
+					property=V_comfun.Company_EnProperty(dr["CompanyProperty"].ToString());
 				}
 					
 				//效果展示
@@ -547,7 +547,7 @@ namespace DranoVio.Components
 				if (workPlace.Length>0 || employee != System.DBNull.Value.ToString() && employee != "0")
 				{
 					html=html+"<tr bgcolor=#FFFFFF>";
-					html=html+"<td width=14%>Company Size:</td><td width=36%>"+f000002.Company_EnEmployee(employee)+"</td>";
+					html=html+"<td width=14%>Company Size:</td><td width=36%>"+V_comfun.Company_EnEmployee(employee)+"</td>";
 					html=html+"<td width=14%>Location:</td><td>"+workPlace+"</td>";
 					html=html+"</tr>";
 				}
@@ -586,8 +586,8 @@ namespace DranoVio.Components
 			SqlDataReader dr = this.Person_Language_List_Read(Perid, Resid,"2");
 			while(dr.Read())
 			{
-				html=html+"<tr bgcolor=#FFFFFF><td width=80%>"+f000004.System_Language_Read(dr["LanguageName"].ToString(),"2")+"</td>";
-				html=html+"<td bgcolor=#FFFFFF>"+f000002.Person_EnLanguageMastery(dr["Mastery"].ToString())+"</td></tr>";
+				html=html+"<tr bgcolor=#FFFFFF><td width=80%>"+V_sysfun.System_Language_Read(dr["LanguageName"].ToString(),"2")+"</td>";
+				html=html+"<td bgcolor=#FFFFFF>"+V_comfun.Person_EnLanguageMastery(dr["Mastery"].ToString())+"</td></tr>";
 			}
 			dr.Close();
 			html=html+"</table>";
@@ -658,9 +658,9 @@ namespace DranoVio.Components
 			while(dr.Read())
 			{
 				html=html+"<tr bgcolor=#FFFFFF>";
-				html=html+"<td>"+f000004.System_ItSkill_Read(dr["SkillType"].ToString(),dr["SkillName"].ToString(),"2")+"</td>";
+				html=html+"<td>"+V_sysfun.System_ItSkill_Read(dr["SkillType"].ToString(),dr["SkillName"].ToString(),"2")+"</td>";
 				html=html+"<td>"+dr["UseMonth"].ToString()+" Months</td>";
-				html=html+"<td bgcolor=#FFFFFF>"+f000002.Person_EnLanguageMastery(dr["Mastery"].ToString())+"</td>";
+				html=html+"<td bgcolor=#FFFFFF>"+V_comfun.Person_EnLanguageMastery(dr["Mastery"].ToString())+"</td>";
 				html=html+"</tr>";
 			}
 			dr.Close();
