@@ -37,20 +37,20 @@ namespace DranoVio.Components
             // header parameters and the logo. The Cn/En flag columns decide which sections appear
             // in the page.
             sql = "Select CnResume,StateWishJob,StateAppraise,StateEducate,StateWork,StateLanguage,StateTrain,StateSkill,StateIt,StateItem,StateCert,StateAddons,SkillKeep,EnResume,EnStateWishJob,EnStateAppraise,EnStateEducate,EnStateWork,EnStateLanguage,EnStateTrain,EnStateSkill,EnStateIt,EnStateItem,EnStateCert,EnStateAddons,EnSkillKeep,TemplateID,Subid From [bst_Person_Resume] As r Inner Join [bst_Person_Account] As a On r.Perid=a.Perid Where r.Perid=" + Perid + " And Resid=" + Resid;
-            SqlDataReader rsko = V_DB.ReaderRows(sql);
-            if (rsko.Read())
+            SqlDataReader rsResume = V_DB.ReaderRows(sql);
+            if (rsResume.Read())
             {
                 string L_CnResume;
                 string L_EnResume;
                 string StateCnResume;
                 string HtmlContent;
                 string TemplateID, BackColor, Border, ModlueColor, ModlueFontColor;
-                L_CnResume = rsko["CnResume"].ToString();
-                L_EnResume = rsko["EnResume"].ToString();
-                TemplateID = rsko["TemplateID"].ToString();
+                L_CnResume = rsResume["CnResume"].ToString();
+                L_EnResume = rsResume["EnResume"].ToString();
+                TemplateID = rsResume["TemplateID"].ToString();
                 // The stored Subid replaces the argument, so the page always follows the site the
                 // account belongs to.
-                Subid = rsko["Subid"].ToString();
+                Subid = rsResume["Subid"].ToString();
                 // TemplateID comes from the resume row, not from user input, and selects the
                 // colour set for the page.
                 sql = "Select * From [bst_Person_Template] Where Tid=" + TemplateID;
@@ -71,7 +71,7 @@ namespace DranoVio.Components
                     ModlueColor = "#226995";
                     ModlueFontColor = "#1F6087";
                 }
-                // This reader is closed before the next query opens, while rsko stays open until
+                // This reader is closed before the next query opens, while rsResume stays open until
                 // the end of the method because its flag columns are read throughout.
                 sk.Close();
 
@@ -111,19 +111,19 @@ namespace DranoVio.Components
                     // "display:" with no value leaves the element visible, and "display:none"
                     // hides it.
                     StateCnResume = "style='display:'";
-                    string result, result1, result2, result3, result4, result5, result6, result7;
+                    string educateTable, workTable, languageTable, trainTable, itSkillTable, itemTable, certTable, addonsTable;
                     // String.Replace replaces every occurrence, so a placeholder used more than
                     // once in the template is filled everywhere.
                     HtmlContent = HtmlContent.Replace("{html_CnResume}", "" + StateCnResume + "");
 
                     // Wish-job and appraise only toggle visibility here. Their field values are
                     // filled further down from the detail reader.
-                    if (rsko["StateWishJob"].ToString() == "1")
+                    if (rsResume["StateWishJob"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_WishJobDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_WishJobDiv}", "display:none");
 
-                    if (rsko["StateAppraise"].ToString() == "1")
+                    if (rsResume["StateAppraise"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_AppraiseDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_AppraiseDiv}", "display:none");
@@ -131,11 +131,11 @@ namespace DranoVio.Components
                     // For each list section, the table placeholder is set to empty text when the
                     // section is hidden, so no raw {html_...} token is left in the output. The
                     // Reader_Cn* query runs only when the section is shown.
-                    if (rsko["StateEducate"].ToString() == "1")
+                    if (rsResume["StateEducate"].ToString() == "1")
                     {
-                        result = Reader_CnEducate(Perid, Resid);
+                        educateTable = Reader_CnEducate(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EducateDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EducateTable}", result);
+                        HtmlContent = HtmlContent.Replace("{html_EducateTable}", educateTable);
                     }
                     else
                     {
@@ -143,11 +143,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EducateTable}", "");
                     }
 
-                    if (rsko["StateWork"].ToString() == "1")
+                    if (rsResume["StateWork"].ToString() == "1")
                     {
-                        result1 = Reader_CnWork(Perid, Resid);
+                        workTable = Reader_CnWork(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_WorkDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_WorkTable}", result1);
+                        HtmlContent = HtmlContent.Replace("{html_WorkTable}", workTable);
                     }
                     else
                     {
@@ -155,11 +155,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_WorkTable}", "");
                     }
 
-                    if (rsko["StateLanguage"].ToString() == "1")
+                    if (rsResume["StateLanguage"].ToString() == "1")
                     {
-                        result2 = Reader_CnLanguage(Perid, Resid);
+                        languageTable = Reader_CnLanguage(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_LanguageDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_LanguageTable}", result2);
+                        HtmlContent = HtmlContent.Replace("{html_LanguageTable}", languageTable);
                     }
                     else
                     {
@@ -169,16 +169,16 @@ namespace DranoVio.Components
 
                     // The skill block shows only when both the section flag and the SkillKeep flag
                     // are "1".
-                    if (rsko["StateSkill"].ToString() == "1" && rsko["SkillKeep"].ToString() == "1")
+                    if (rsResume["StateSkill"].ToString() == "1" && rsResume["SkillKeep"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_SkillDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_SkillDiv}", "display:none");
 
-                    if (rsko["StateTrain"].ToString() == "1")
+                    if (rsResume["StateTrain"].ToString() == "1")
                     {
-                        result3 = Reader_CnTrain(Perid, Resid);
+                        trainTable = Reader_CnTrain(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_TrainDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_TrainTable}", result3);
+                        HtmlContent = HtmlContent.Replace("{html_TrainTable}", trainTable);
                     }
                     else
                     {
@@ -186,11 +186,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_TrainTable}", "");
                     }
 
-                    if (rsko["StateIt"].ToString() == "1")
+                    if (rsResume["StateIt"].ToString() == "1")
                     {
-                        result4 = Reader_CnItSkill(Perid, Resid);
+                        itSkillTable = Reader_CnItSkill(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_ItSkillDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_ItSkillTable}", result4);
+                        HtmlContent = HtmlContent.Replace("{html_ItSkillTable}", itSkillTable);
                     }
                     else
                     {
@@ -198,11 +198,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_ItSkillTable}", "");
                     }
 
-                    if (rsko["StateItem"].ToString() == "1")
+                    if (rsResume["StateItem"].ToString() == "1")
                     {
-                        result5 = Reader_CnItem(Perid, Resid);
+                        itemTable = Reader_CnItem(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_ItemDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_ItemTable}", result5);
+                        HtmlContent = HtmlContent.Replace("{html_ItemTable}", itemTable);
                     }
                     else
                     {
@@ -210,11 +210,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_ItemTable}", "");
                     }
 
-                    if (rsko["StateCert"].ToString() == "1")
+                    if (rsResume["StateCert"].ToString() == "1")
                     {
-                        result6 = Reader_CnCert(Perid, Resid);
+                        certTable = Reader_CnCert(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_CertDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_CertTable}", result6);
+                        HtmlContent = HtmlContent.Replace("{html_CertTable}", certTable);
                     }
                     else
                     {
@@ -222,11 +222,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_CertTable}", "");
                     }
 
-                    if (rsko["StateAddons"].ToString() == "1")
+                    if (rsResume["StateAddons"].ToString() == "1")
                     {
-                        result7 = Reader_CnAddons(Perid, Resid);
+                        addonsTable = Reader_CnAddons(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_AddonsDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_AddonsTable}", result7);
+                        HtmlContent = HtmlContent.Replace("{html_AddonsTable}", addonsTable);
                     }
                     else
                     {
@@ -240,64 +240,64 @@ namespace DranoVio.Components
                     SqlDataReader rs0 = Person_Browse_CResumeDetail_Read(Perid, Resid);
                     if (rs0.Read())
                     {
-                        String resultv1, resultv2, resultv3, resultv4, resultv5, resultv6, resultv7, resultv8, resultv9, resultv10, resultv11, resultv12, resultv13, resultv14, resultv15, resultv16, resultv17, resultv18, resultv19;
+                        String birthDate, degree, currentTrade, graduate, workPlace, homePlace, workYears, photo, currentPay, wishPay, wishJob, wishWorkPlace, onJobDate, wishTrade, require, appraise, workObject, skillDesc, resumeSign;
                         String tempText;
-                        resultv1 = "";
-                        resultv2 = "";
-                        resultv3 = "";
-                        resultv4 = "";
-                        resultv5 = "";
-                        resultv6 = "";
-                        resultv7 = "";
-                        resultv8 = "";
-                        resultv9 = "";
-                        resultv10 = "";
-                        resultv11 = "";
-                        resultv12 = "";
-                        resultv13 = "";
-                        resultv14 = "";
-                        resultv15 = "";
-                        resultv16 = "";
-                        resultv17 = "";
-                        resultv18 = "";
-                        resultv19 = "";
+                        birthDate = "";
+                        degree = "";
+                        currentTrade = "";
+                        graduate = "";
+                        workPlace = "";
+                        homePlace = "";
+                        workYears = "";
+                        photo = "";
+                        currentPay = "";
+                        wishPay = "";
+                        wishJob = "";
+                        wishWorkPlace = "";
+                        onJobDate = "";
+                        wishTrade = "";
+                        require = "";
+                        appraise = "";
+                        workObject = "";
+                        skillDesc = "";
+                        resumeSign = "";
                         // The second argument "1" selects Chinese text from the lookup helpers.
                         // The English block passes "2" to the same helpers.
-                        resultv2 = V_sysfun.System_Degree_Read(rs0["Degree"].ToString(), "1");
-                        resultv1 = "";
+                        degree = V_sysfun.System_Degree_Read(rs0["Degree"].ToString(), "1");
+                        birthDate = "";
                         // A null BirthDate becomes the same text as DBNull.Value.ToString(), so
                         // the comparison skips the date conversion and leaves the field empty.
                         if (rs0["BirthDate"].ToString() != System.DBNull.Value.ToString())
-                            resultv1 = Convert.ToDateTime(rs0["BirthDate"].ToString()).ToShortDateString();
-                        resultv4 = Server.HtmlEncode(rs0["Graduate"].ToString());
+                            birthDate = Convert.ToDateTime(rs0["BirthDate"].ToString()).ToShortDateString();
+                        graduate = Server.HtmlEncode(rs0["Graduate"].ToString());
                         // The graduation value is expected as year-month. For example, "2005-07"
                         // becomes "2005年07月". Every '-' is replaced, so a value with a day part,
                         // such as "2005-07-01", becomes "2005年07年01月".
-                        resultv4 = resultv4.Replace("-", "年") + "月";
+                        graduate = graduate.Replace("-", "年") + "月";
 
-                        resultv5 = V_sysfun.System_Place_Read(rs0["WorkPlaceArea"].ToString(), rs0["WorkPlaceCity"].ToString(), "1");
-                        resultv6 = V_sysfun.System_Place_Read(rs0["HomePlaceArea"].ToString(), rs0["HomePlaceCity"].ToString(), "1");
+                        workPlace = V_sysfun.System_Place_Read(rs0["WorkPlaceArea"].ToString(), rs0["WorkPlaceCity"].ToString(), "1");
+                        homePlace = V_sysfun.System_Place_Read(rs0["HomePlaceArea"].ToString(), rs0["HomePlaceCity"].ToString(), "1");
                         // The uploaded photo is used only when the person chose to show it and a
                         // file name is stored. Otherwise the default picture is used. Both paths
                         // are relative to the saved page's folder.
                         if ((rs0["PhotoKeep"].ToString() == "1") && (rs0["PhotoUrl"].ToString().Length > 0))
                         {
-                            resultv8 = "../../UpLoadfiles/Person/PhotoFile/" + Server.HtmlEncode(rs0["PhotoUrl"].ToString());
+                            photo = "../../UpLoadfiles/Person/PhotoFile/" + Server.HtmlEncode(rs0["PhotoUrl"].ToString());
                         }
                         else
                         {
-                            resultv8 = "../../UpLoadfiles/Default/PersonPhoto.gif";
+                            photo = "../../UpLoadfiles/Default/PersonPhoto.gif";
                         }
-                        resultv3 = V_sysfun.System_Trade_Read(rs0["CurrentTrade"].ToString(), "1");
+                        currentTrade = V_sysfun.System_Trade_Read(rs0["CurrentTrade"].ToString(), "1");
 
-                        resultv7 = V_comfun.Public_WorkYears(rs0["WorkYears"].ToString());
+                        workYears = V_comfun.Public_WorkYears(rs0["WorkYears"].ToString());
                         // Pay text is built from type, amount and currency only when an amount
                         // exists. The amount is HTML-encoded, and the type and currency come from
                         // the lookup helpers.
                         if (rs0["CurrentPay"].ToString().Length > 0)
-                            resultv9 = V_comfun.Public_PayType(rs0["CurrentPayType"].ToString()) + Server.HtmlEncode(rs0["CurrentPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["CurrentPayCurrency"].ToString());
+                            currentPay = V_comfun.Public_PayType(rs0["CurrentPayType"].ToString()) + Server.HtmlEncode(rs0["CurrentPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["CurrentPayCurrency"].ToString());
                         if (rs0["WishPay"].ToString().Length > 0)
-                            resultv10 = V_comfun.Public_PayType(rs0["WishPayType"].ToString()) + Server.HtmlEncode(rs0["WishPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["WishPayCurrency"].ToString());
+                            wishPay = V_comfun.Public_PayType(rs0["WishPayType"].ToString()) + Server.HtmlEncode(rs0["WishPay"].ToString()) + V_comfun.Public_PayCurrency(rs0["WishPayCurrency"].ToString());
                         if (rs0["WishTrade"].ToString() != System.DBNull.Value.ToString())
                         {
                             // The wish lists are stored with a trailing '|'. For example, "12|34|"
@@ -309,7 +309,7 @@ namespace DranoVio.Components
                                 String tradeid = "";
                                 tradeid = V_sysfun.System_Trade_Read(WishTradeList[i].ToString(), "1");
                                 if (tradeid != "")
-                                    resultv14 = resultv14 + tradeid + "<br>";
+                                    wishTrade = wishTrade + tradeid + "<br>";
                             }
                         }
                         //处理意向职位
@@ -325,7 +325,7 @@ namespace DranoVio.Components
                                 string jobtypeid = "";
                                 jobtypeid = V_sysfun.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
                                 if (jobtypeid != "")
-                                    resultv11 = resultv11 + jobtypeid + "<br>";
+                                    wishJob = wishJob + jobtypeid + "<br>";
                             }
                         }
                         //处理意向工作地
@@ -341,15 +341,15 @@ namespace DranoVio.Components
                                 string workplaceid = "";
                                 workplaceid = V_sysfun.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "1");
                                 if (workplaceid != "")
-                                    resultv12 = resultv12 + "、" + workplaceid;
+                                    wishWorkPlace = wishWorkPlace + "、" + workplaceid;
                             }
-                            if (resultv12.Length > 0) resultv12 = resultv12.Substring(1).ToString();
+                            if (wishWorkPlace.Length > 0) wishWorkPlace = wishWorkPlace.Substring(1).ToString();
                         }
                         //入职时间类型
                         if (rs0["OnJobType"].ToString() != "0")
-                            resultv13 = V_comfun.Person_OnDateType(rs0["OnJobType"].ToString());
+                            onJobDate = V_comfun.Person_OnDateType(rs0["OnJobType"].ToString());
                         else
-                            resultv13 = Server.HtmlEncode(rs0["OnJobDate"].ToString());
+                            onJobDate = Server.HtmlEncode(rs0["OnJobDate"].ToString());
 
                         if (rs0["Require"].ToString().Length > 0)
                         {
@@ -361,24 +361,24 @@ namespace DranoVio.Components
                             tempText = tempText.Replace(" ", "&nbsp;");
                             // The whole table row is built only when text exists, so an empty
                             // Require value adds no row to the page.
-                            resultv15 = "<tr valign=top><td width=14% style=padding-left:5px;>其他要求：</td><td colspan=3>" + tempText + "</td></tr>";
-                            resultv15 += "<tr><td colspan=4 height=1 bgcolor=#eaeaea></td></tr>";
+                            require = "<tr valign=top><td width=14% style=padding-left:5px;>其他要求：</td><td colspan=3>" + tempText + "</td></tr>";
+                            require += "<tr><td colspan=4 height=1 bgcolor=#eaeaea></td></tr>";
                         }
 
                         // The resume signature joins trade, work years, degree and work place with
                         // " | " in this fixed order, and skips any part that is empty.
-                        if (resultv3.Length > 0)
-                            resultv19 = resultv19 + " | " + resultv3.ToString();
-                        if (resultv7.Length > 0)
-                            resultv19 = resultv19 + " | " + resultv7.ToString();
-                        if (resultv2.Length > 0)
-                            resultv19 = resultv19 + " | " + resultv2.ToString();
-                        if (resultv5.Length > 0)
-                            resultv19 = resultv19 + " | " + resultv5.ToString();
+                        if (currentTrade.Length > 0)
+                            resumeSign = resumeSign + " | " + currentTrade.ToString();
+                        if (workYears.Length > 0)
+                            resumeSign = resumeSign + " | " + workYears.ToString();
+                        if (degree.Length > 0)
+                            resumeSign = resumeSign + " | " + degree.ToString();
+                        if (workPlace.Length > 0)
+                            resumeSign = resumeSign + " | " + workPlace.ToString();
 
                         // This drops the leading " | ". For example, " | IT | 5 years" becomes "IT
                         // | 5 years". When every part is empty, the signature stays empty.
-                        if (resultv19.Length > 3) resultv19 = resultv19.Substring(3);
+                        if (resumeSign.Length > 3) resumeSign = resumeSign.Substring(3);
 
 
 
@@ -389,7 +389,7 @@ namespace DranoVio.Components
                             tempText = Server.HtmlEncode(rs0["Appraise"].ToString());
                             tempText = tempText.Replace("\n", "<br>");
                             tempText = tempText.Replace(" ", "&nbsp;");
-                            resultv16 = tempText;
+                            appraise = tempText;
                         }
 
                         if (rs0["WorkObject"].ToString().Length > 0)
@@ -397,12 +397,12 @@ namespace DranoVio.Components
                             tempText = Server.HtmlEncode(rs0["WorkObject"].ToString());
                             tempText = tempText.Replace("\n", "<br>");
                             tempText = tempText.Replace(" ", "&nbsp;");
-                            resultv17 = "<TR vAlign=top>";
-                            resultv17 = resultv17 + "<TD style=PADDING-LEFT: 5px width=14%>职业目标：</TD><TD>" + tempText + "</TD>";
-                            resultv17 += "</TR>";
-                            resultv17 += "<TR>";
-                            resultv17 += "<TD bgColor=#eaeaea colSpan=2 height=1></TD>";
-                            resultv17 += "</TR>";
+                            workObject = "<TR vAlign=top>";
+                            workObject = workObject + "<TD style=PADDING-LEFT: 5px width=14%>职业目标：</TD><TD>" + tempText + "</TD>";
+                            workObject += "</TR>";
+                            workObject += "<TR>";
+                            workObject += "<TD bgColor=#eaeaea colSpan=2 height=1></TD>";
+                            workObject += "</TR>";
                         }
 
                         if (rs0["SkillDesc"].ToString().Length > 0)
@@ -410,7 +410,7 @@ namespace DranoVio.Components
                             tempText = Server.HtmlEncode(rs0["SkillDesc"].ToString());
                             tempText = tempText.Replace("\n", "<br>");
                             tempText = tempText.Replace(" ", "&nbsp;");
-                            resultv18 = tempText;
+                            skillDesc = tempText;
                         }
 
                         // The displayed resume number is the fixed prefix "21000" followed by the
@@ -420,39 +420,39 @@ namespace DranoVio.Components
                         // value here.
                         HtmlContent = HtmlContent.Replace("{html_UpdateDate}", Convert.ToDateTime(rs0["UpdateDate"].ToString()).ToShortDateString());
                         HtmlContent = HtmlContent.Replace("{html_ResumeName}", Server.HtmlEncode(rs0["ResumeName"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_ResumeSign}", resultv19);
+                        HtmlContent = HtmlContent.Replace("{html_ResumeSign}", resumeSign);
                         HtmlContent = HtmlContent.Replace("{html_RealName}", Server.HtmlEncode(rs0["RealName"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_Sex}", V_comfun.Person_Sex(rs0["Sex"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_BirthDate}", resultv1);
+                        HtmlContent = HtmlContent.Replace("{html_BirthDate}", birthDate);
                         HtmlContent = HtmlContent.Replace("{html_Marriage}", V_comfun.Person_Marriage(rs0["Marriage"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_Country}", Server.HtmlEncode(rs0["Country"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_Nation}", V_sysfun.System_Nation_Read(rs0["Nation"].ToString(), "1"));
                         // Stature is shown with a "CM" suffix even when the stored value is empty.
                         HtmlContent = HtmlContent.Replace("{html_Stature}", Server.HtmlEncode(rs0["Stature"].ToString()) + "CM");
                         HtmlContent = HtmlContent.Replace("{html_Polity}", V_comfun.Person_Polity(rs0["Polity"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_Degree}", resultv2);
-                        HtmlContent = HtmlContent.Replace("{html_Graduate}", resultv4);
-                        HtmlContent = HtmlContent.Replace("{html_WorkPlace}", resultv5);
-                        HtmlContent = HtmlContent.Replace("{html_HomePlace}", resultv6);
-                        HtmlContent = HtmlContent.Replace("{html_Photo}", resultv8);
-                        HtmlContent = HtmlContent.Replace("{html_CurrentTrade}", resultv3);
+                        HtmlContent = HtmlContent.Replace("{html_Degree}", degree);
+                        HtmlContent = HtmlContent.Replace("{html_Graduate}", graduate);
+                        HtmlContent = HtmlContent.Replace("{html_WorkPlace}", workPlace);
+                        HtmlContent = HtmlContent.Replace("{html_HomePlace}", homePlace);
+                        HtmlContent = HtmlContent.Replace("{html_Photo}", photo);
+                        HtmlContent = HtmlContent.Replace("{html_CurrentTrade}", currentTrade);
                         HtmlContent = HtmlContent.Replace("{html_CurrentJob}", V_sysfun.System_JobType_Read(rs0["CurrentJobType"].ToString(), rs0["CurrentJob"].ToString(), "1"));
                         HtmlContent = HtmlContent.Replace("{html_CurrentJobLevel}", V_comfun.Person_CurrentJobLevel(rs0["CurrentJobLevel"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_WorkYears}", resultv7);
-                        HtmlContent = HtmlContent.Replace("{html_CurrentPay}", resultv9);
+                        HtmlContent = HtmlContent.Replace("{html_WorkYears}", workYears);
+                        HtmlContent = HtmlContent.Replace("{html_CurrentPay}", currentPay);
                         HtmlContent = HtmlContent.Replace("{html_Abroad}", V_comfun.Person_Abroad(rs0["Abroad"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_WishJobProperty}", V_comfun.Public_JobProperty(rs0["WishJobProperty"].ToString()));
 
-                        HtmlContent = HtmlContent.Replace("{html_WishWorkPlace}", resultv12);
-                        HtmlContent = HtmlContent.Replace("{html_WishTrade}", resultv14);
-                        HtmlContent = HtmlContent.Replace("{html_WishJob}", resultv11);
-                        HtmlContent = HtmlContent.Replace("{html_WishPay}", resultv10);
+                        HtmlContent = HtmlContent.Replace("{html_WishWorkPlace}", wishWorkPlace);
+                        HtmlContent = HtmlContent.Replace("{html_WishTrade}", wishTrade);
+                        HtmlContent = HtmlContent.Replace("{html_WishJob}", wishJob);
+                        HtmlContent = HtmlContent.Replace("{html_WishPay}", wishPay);
 
-                        HtmlContent = HtmlContent.Replace("{html_OnJobDate}", resultv13);
-                        HtmlContent = HtmlContent.Replace("{html_Require}", resultv15);
-                        HtmlContent = HtmlContent.Replace("{html_Appraise}", resultv16);
-                        HtmlContent = HtmlContent.Replace("{html_WorkObject}", resultv17);
-                        HtmlContent = HtmlContent.Replace("{html_SkillDesc}", resultv18);
+                        HtmlContent = HtmlContent.Replace("{html_OnJobDate}", onJobDate);
+                        HtmlContent = HtmlContent.Replace("{html_Require}", require);
+                        HtmlContent = HtmlContent.Replace("{html_Appraise}", appraise);
+                        HtmlContent = HtmlContent.Replace("{html_WorkObject}", workObject);
+                        HtmlContent = HtmlContent.Replace("{html_SkillDesc}", skillDesc);
 
                     }
                     // Closed whether or not a row was read.
@@ -465,27 +465,27 @@ namespace DranoVio.Components
                 //英文简历模板处理
                 if (L_EnResume == "1")
                 {
-                    string enresult2;
-                    string enresult, enresult1, enresult3, enresult4, enresult5, enresult6, enresult7;
+                    string enLanguageTable;
+                    string enEducateTable, enWorkTable, enTrainTable, enItSkillTable, enItemTable, enCertTable, enAddonsTable;
                     // The English block mirrors the Chinese one. It uses the En* flag columns,
                     // English label text and the language argument "2" for the lookups.
                     HtmlContent = HtmlContent.Replace("{html_EnResume}", "style='display:'");
 
-                    if (rsko["EnStateWishJob"].ToString() == "1")
+                    if (rsResume["EnStateWishJob"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_EnWishJobDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_EnWishJobDiv}", "display:none");
 
-                    if (rsko["EnStateAppraise"].ToString() == "1")
+                    if (rsResume["EnStateAppraise"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_EnAppraiseDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_EnAppraiseDiv}", "display:none");
 
-                    if (rsko["EnStateEducate"].ToString() == "1")
+                    if (rsResume["EnStateEducate"].ToString() == "1")
                     {
-                        enresult = Reader_EnEducate(Perid, Resid);
+                        enEducateTable = Reader_EnEducate(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnEducateDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnEducateTable}", enresult);
+                        HtmlContent = HtmlContent.Replace("{html_EnEducateTable}", enEducateTable);
                     }
                     else
                     {
@@ -493,11 +493,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnEducateTable}", "");
                     }
 
-                    if (rsko["EnStateWork"].ToString() == "1")
+                    if (rsResume["EnStateWork"].ToString() == "1")
                     {
-                        enresult1 = Reader_EnWork(Perid, Resid);
+                        enWorkTable = Reader_EnWork(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnWorkDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnWorkTable}", enresult1);
+                        HtmlContent = HtmlContent.Replace("{html_EnWorkTable}", enWorkTable);
                     }
                     else
                     {
@@ -505,11 +505,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnWorkTable}", "");
                     }
 
-                    if (rsko["EnStateLanguage"].ToString() == "1")
+                    if (rsResume["EnStateLanguage"].ToString() == "1")
                     {
-                        enresult2 = Reader_EnLanguage(Perid, Resid);
+                        enLanguageTable = Reader_EnLanguage(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnLanguageDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnLanguageTable}", enresult2);
+                        HtmlContent = HtmlContent.Replace("{html_EnLanguageTable}", enLanguageTable);
                     }
                     else
                     {
@@ -519,16 +519,16 @@ namespace DranoVio.Components
 
                     // As in Chinese, the English skill block needs both the section flag and
                     // EnSkillKeep set to "1".
-                    if (rsko["EnStateSkill"].ToString() == "1" && rsko["EnSkillKeep"].ToString() == "1")
+                    if (rsResume["EnStateSkill"].ToString() == "1" && rsResume["EnSkillKeep"].ToString() == "1")
                         HtmlContent = HtmlContent.Replace("{html_EnSkillDiv}", "display:");
                     else
                         HtmlContent = HtmlContent.Replace("{html_EnSkillDiv}", "display:none");
 
-                    if (rsko["EnStateTrain"].ToString() == "1")
+                    if (rsResume["EnStateTrain"].ToString() == "1")
                     {
-                        enresult3 = Reader_EnTrain(Perid, Resid);
+                        enTrainTable = Reader_EnTrain(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnTrainDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnTrainTable}", enresult3);
+                        HtmlContent = HtmlContent.Replace("{html_EnTrainTable}", enTrainTable);
                     }
                     else
                     {
@@ -536,11 +536,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnTrainTable}", "");
                     }
 
-                    if (rsko["EnStateIt"].ToString() == "1")
+                    if (rsResume["EnStateIt"].ToString() == "1")
                     {
-                        enresult4 = Reader_EnItSkill(Perid, Resid);
+                        enItSkillTable = Reader_EnItSkill(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnItSkillDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnItSkillTable}", enresult4);
+                        HtmlContent = HtmlContent.Replace("{html_EnItSkillTable}", enItSkillTable);
                     }
                     else
                     {
@@ -548,11 +548,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnItSkillTable}", "");
                     }
 
-                    if (rsko["EnStateItem"].ToString() == "1")
+                    if (rsResume["EnStateItem"].ToString() == "1")
                     {
-                        enresult5 = Reader_EnItem(Perid, Resid);
+                        enItemTable = Reader_EnItem(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnItemDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnItemTable}", enresult5);
+                        HtmlContent = HtmlContent.Replace("{html_EnItemTable}", enItemTable);
                     }
                     else
                     {
@@ -560,11 +560,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnItemTable}", "");
                     }
 
-                    if (rsko["EnStateCert"].ToString() == "1")
+                    if (rsResume["EnStateCert"].ToString() == "1")
                     {
-                        enresult6 = Reader_EnCert(Perid, Resid);
+                        enCertTable = Reader_EnCert(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnCertDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnCertTable}", enresult6);
+                        HtmlContent = HtmlContent.Replace("{html_EnCertTable}", enCertTable);
                     }
                     else
                     {
@@ -572,11 +572,11 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnCertTable}", "");
                     }
 
-                    if (rsko["EnStateAddons"].ToString() == "1")
+                    if (rsResume["EnStateAddons"].ToString() == "1")
                     {
-                        enresult7 = Reader_EnAddons(Perid, Resid);
+                        enAddonsTable = Reader_EnAddons(Perid, Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnAddonsDiv}", "display:");
-                        HtmlContent = HtmlContent.Replace("{html_EnAddonsTable}", enresult7);
+                        HtmlContent = HtmlContent.Replace("{html_EnAddonsTable}", enAddonsTable);
                     }
                     else
                     {
@@ -590,52 +590,52 @@ namespace DranoVio.Components
 
                     if (rs1.Read())
                     {
-                        String enresultv1, enresultv2, enresultv3, enresultv4, enresultv5, enresultv6, enresultv7, enresultv8, enresultv9, enresultv10, enresultv11, enresultv12, enresultv13, enresultv14, enresultv15, enresultv16, enresultv17, enresultv18, enresultv19;
+                        String enBirthDate, enDegree, enCurrentTrade, enGraduate, enWorkPlace, enHomePlace, enWorkYears, enPhoto, enCurrentPay, enWishPay, enWishJob, enWishWorkPlace, enOnJobDate, enWishTrade, enRequire, enAppraise, enWorkObject, enSkillDesc, enResumeSign;
                         String entempText;
-                        enresultv1 = "";
-                        enresultv2 = "";
-                        enresultv3 = "";
-                        enresultv4 = "";
-                        enresultv5 = "";
-                        enresultv6 = "";
-                        enresultv8 = "";
-                        enresultv9 = "";
-                        enresultv10 = "";
-                        enresultv11 = "";
-                        enresultv12 = "";
-                        enresultv13 = "";
-                        enresultv14 = "";
-                        enresultv15 = "";
-                        enresultv16 = "";
-                        enresultv17 = "";
-                        enresultv18 = "";
-                        enresultv19 = "";
-                        enresultv2 = V_sysfun.System_Degree_Read(rs1["Degree"].ToString(), "2");
-                        enresultv1 = "";
+                        enBirthDate = "";
+                        enDegree = "";
+                        enCurrentTrade = "";
+                        enGraduate = "";
+                        enWorkPlace = "";
+                        enHomePlace = "";
+                        enPhoto = "";
+                        enCurrentPay = "";
+                        enWishPay = "";
+                        enWishJob = "";
+                        enWishWorkPlace = "";
+                        enOnJobDate = "";
+                        enWishTrade = "";
+                        enRequire = "";
+                        enAppraise = "";
+                        enWorkObject = "";
+                        enSkillDesc = "";
+                        enResumeSign = "";
+                        enDegree = V_sysfun.System_Degree_Read(rs1["Degree"].ToString(), "2");
+                        enBirthDate = "";
                         if (rs1["BirthDate"].ToString() != System.DBNull.Value.ToString())
-                            enresultv1 = Convert.ToDateTime(rs1["BirthDate"].ToString()).ToShortDateString();
-                        enresultv4 = Server.HtmlEncode(rs1["Graduate"].ToString());
+                            enBirthDate = Convert.ToDateTime(rs1["BirthDate"].ToString()).ToShortDateString();
+                        enGraduate = Server.HtmlEncode(rs1["Graduate"].ToString());
                         // This applies the same year-month rewrite as the Chinese page, so the
                         // output uses the characters 年 and 月 here as well.
-                        enresultv4 = enresultv4.Replace("-", "年") + "月";
+                        enGraduate = enGraduate.Replace("-", "年") + "月";
 
-                        enresultv5 = V_sysfun.System_Place_Read(rs1["WorkPlaceArea"].ToString(), rs1["WorkPlaceCity"].ToString(), "2");
-                        enresultv6 = V_sysfun.System_Place_Read(rs1["HomePlaceArea"].ToString(), rs1["HomePlaceCity"].ToString(), "2");
+                        enWorkPlace = V_sysfun.System_Place_Read(rs1["WorkPlaceArea"].ToString(), rs1["WorkPlaceCity"].ToString(), "2");
+                        enHomePlace = V_sysfun.System_Place_Read(rs1["HomePlaceArea"].ToString(), rs1["HomePlaceCity"].ToString(), "2");
                         if ((rs1["PhotoKeep"].ToString() == "1") && (rs1["PhotoUrl"].ToString().Length > 0))
                         {
-                            enresultv8 = "../../UpLoadfiles/Person/PhotoFile/" + Server.HtmlEncode(rs1["PhotoUrl"].ToString());
+                            enPhoto = "../../UpLoadfiles/Person/PhotoFile/" + Server.HtmlEncode(rs1["PhotoUrl"].ToString());
                         }
                         else
                         {
-                            enresultv8 = "../../UpLoadfiles/Default/PersonPhoto.gif";
+                            enPhoto = "../../UpLoadfiles/Default/PersonPhoto.gif";
                         }
-                        enresultv3 = V_sysfun.System_Trade_Read(rs1["EnCurrentTrade"].ToString(), "2");
-                        enresultv7 = V_comfun.Public_EnWorkYears(rs1["EnWorkYears"].ToString());
+                        enCurrentTrade = V_sysfun.System_Trade_Read(rs1["EnCurrentTrade"].ToString(), "2");
+                        enWorkYears = V_comfun.Public_EnWorkYears(rs1["EnWorkYears"].ToString());
 
                         if (rs1["EnCurrentPay"].ToString().Length > 0)
-                            enresultv9 = V_comfun.Public_EnPayType(rs1["EnCurrentPayType"].ToString()) + Server.HtmlEncode(rs1["EnCurrentPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnCurrentPayCurrency"].ToString());
+                            enCurrentPay = V_comfun.Public_EnPayType(rs1["EnCurrentPayType"].ToString()) + Server.HtmlEncode(rs1["EnCurrentPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnCurrentPayCurrency"].ToString());
                         if (rs1["EnWishPay"].ToString().Length > 0)
-                            enresultv10 = V_comfun.Public_EnPayType(rs1["EnWishPayType"].ToString()) + Server.HtmlEncode(rs1["EnWishPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnWishPayCurrency"].ToString());
+                            enWishPay = V_comfun.Public_EnPayType(rs1["EnWishPayType"].ToString()) + Server.HtmlEncode(rs1["EnWishPay"].ToString()) + V_comfun.Public_EnPayCurrency(rs1["EnWishPayCurrency"].ToString());
                         if (rs1["EnWishTrade"].ToString() != System.DBNull.Value.ToString())
                         {
                             // Uses the same trailing-'|' list format as the Chinese wish trades,
@@ -646,7 +646,7 @@ namespace DranoVio.Components
                                 String enrtradeArty = "";
                                 enrtradeArty = V_sysfun.System_Trade_Read(EnWishTradeList[m].ToString(), "2");
                                 if (enrtradeArty != "")
-                                    enresultv14 = enresultv14 + enrtradeArty + "<br>";
+                                    enWishTrade = enWishTrade + enrtradeArty + "<br>";
                             }
                         }
 
@@ -658,10 +658,10 @@ namespace DranoVio.Components
                             for (int n = 0; n < EnWishJobList.Length - 1; n++)
                             {
                                 String[] tempArr = EnWishJobList[n].ToString().Split('-');
-                                string enresultv = "";
-                                enresultv = V_sysfun.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
-                                if (enresultv != "")
-                                    enresultv11 = enresultv11 + enresultv + "<br>";
+                                string enJobName = "";
+                                enJobName = V_sysfun.System_JobType_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
+                                if (enJobName != "")
+                                    enWishJob = enWishJob + enJobName + "<br>";
                             }
                         }
                         //处理意向工作地
@@ -671,20 +671,20 @@ namespace DranoVio.Components
                             for (int p = 0; p < EnWishWorkPlaceList.Length - 1; p++)
                             {
                                 String[] tempArr = EnWishWorkPlaceList[p].ToString().Split('-');
-                                string enresultv = "";
-                                enresultv = V_sysfun.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
-                                if (enresultv != "")
-                                    enresultv12 = enresultv12 + "、" + enresultv;
+                                string enPlaceName = "";
+                                enPlaceName = V_sysfun.System_Place_Read(tempArr[0].ToString(), tempArr[1].ToString(), "2");
+                                if (enPlaceName != "")
+                                    enWishWorkPlace = enWishWorkPlace + "、" + enPlaceName;
                             }
                             // Strips the single leading "、" separator added by the loop.
-                            if (enresultv12.Length > 0) enresultv12 = enresultv12.Substring(1).ToString();
+                            if (enWishWorkPlace.Length > 0) enWishWorkPlace = enWishWorkPlace.Substring(1).ToString();
                         }
 
                         //入职时间类型
                         if (rs1["EnOnJobType"].ToString() != "0")
-                            enresultv13 = V_comfun.Person_EnOnDateType(rs1["EnOnJobType"].ToString());
+                            enOnJobDate = V_comfun.Person_EnOnDateType(rs1["EnOnJobType"].ToString());
                         else
-                            enresultv13 = Server.HtmlEncode(rs1["EnOnJobDate"].ToString());
+                            enOnJobDate = Server.HtmlEncode(rs1["EnOnJobDate"].ToString());
 
                         if (rs1["EnRequire"].ToString().Length > 0)
                         {
@@ -693,28 +693,28 @@ namespace DranoVio.Components
                             entempText = entempText.Replace(" ", "&nbsp;");
                             // The row is added only when EnRequire has text, with the same
                             // encode-then-markup order as the Chinese block.
-                            enresultv15 = "<tr valign=top><td width=14% style=padding-left:5px;>Other Requires:</td><td colspan=3>" + entempText + "</td></tr>";
-                            enresultv15 += "<tr><td colspan=4 height=1 bgcolor=#eaeaea></td></tr>";
+                            enRequire = "<tr valign=top><td width=14% style=padding-left:5px;>Other Requires:</td><td colspan=3>" + entempText + "</td></tr>";
+                            enRequire += "<tr><td colspan=4 height=1 bgcolor=#eaeaea></td></tr>";
                         }
 
-                        if (enresultv3.Length > 0)
-                            enresultv19 = enresultv19 + " | " + enresultv3.ToString();
-                        if (enresultv7.Length > 0)
-                            enresultv19 = enresultv19 + " | " + enresultv7.ToString();
-                        if (enresultv2.Length > 0)
-                            enresultv19 = enresultv19 + " | " + enresultv2.ToString();
-                        if (enresultv5.Length > 0)
-                            enresultv19 = enresultv19 + " | " + enresultv5.ToString();
+                        if (enCurrentTrade.Length > 0)
+                            enResumeSign = enResumeSign + " | " + enCurrentTrade.ToString();
+                        if (enWorkYears.Length > 0)
+                            enResumeSign = enResumeSign + " | " + enWorkYears.ToString();
+                        if (enDegree.Length > 0)
+                            enResumeSign = enResumeSign + " | " + enDegree.ToString();
+                        if (enWorkPlace.Length > 0)
+                            enResumeSign = enResumeSign + " | " + enWorkPlace.ToString();
 
                         // Drops the leading " | " from the English signature.
-                        if (enresultv19.Length > 3) enresultv19 = enresultv19.Substring(3);
+                        if (enResumeSign.Length > 3) enResumeSign = enResumeSign.Substring(3);
 
                         if (rs1["EnAppraise"].ToString().Length > 0)
                         {
                             entempText = Server.HtmlEncode(rs1["EnAppraise"].ToString());
                             entempText = entempText.Replace("\n", "<br>");
                             entempText = entempText.Replace(" ", "&nbsp;");
-                            enresultv16 = entempText;
+                            enAppraise = entempText;
                         }
 
                         if (rs1["EnWorkObject"].ToString().Length > 0)
@@ -722,12 +722,12 @@ namespace DranoVio.Components
                             entempText = Server.HtmlEncode(rs1["EnWorkObject"].ToString());
                             entempText = entempText.Replace("\n", "<br>");
                             entempText = entempText.Replace(" ", "&nbsp;");
-                            enresultv17 = "<TR vAlign=top>";
-                            enresultv17 = enresultv17 + "<TD style=PADDING-LEFT: 5px width=14%>Objective:</TD><TD>" + entempText + "</TD>";
-                            enresultv17 += "</TR>";
-                            enresultv17 += "<TR>";
-                            enresultv17 += "<TD bgColor=#eaeaea colSpan=2 height=1></TD>";
-                            enresultv17 += "</TR>";
+                            enWorkObject = "<TR vAlign=top>";
+                            enWorkObject = enWorkObject + "<TD style=PADDING-LEFT: 5px width=14%>Objective:</TD><TD>" + entempText + "</TD>";
+                            enWorkObject += "</TR>";
+                            enWorkObject += "<TR>";
+                            enWorkObject += "<TD bgColor=#eaeaea colSpan=2 height=1></TD>";
+                            enWorkObject += "</TR>";
                         }
 
                         if (rs1["EnSkillDesc"].ToString().Length > 0)
@@ -735,7 +735,7 @@ namespace DranoVio.Components
                             entempText = Server.HtmlEncode(rs1["EnSkillDesc"].ToString());
                             entempText = entempText.Replace("\n", "<br>");
                             entempText = entempText.Replace(" ", "&nbsp;");
-                            enresultv18 = entempText;
+                            enSkillDesc = entempText;
                         }
 
                         // This uses the same "21000" + Resid number as the Chinese page, so both
@@ -743,39 +743,39 @@ namespace DranoVio.Components
                         HtmlContent = HtmlContent.Replace("{html_EnResumeid}", "21000" + Resid);
                         HtmlContent = HtmlContent.Replace("{html_EnUpdateDate}", Convert.ToDateTime(rs1["UpdateDate"].ToString()).ToShortDateString());
                         HtmlContent = HtmlContent.Replace("{html_EnResumeName}", Server.HtmlEncode(rs1["ResumeName"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnResumeSign}", enresultv19);
+                        HtmlContent = HtmlContent.Replace("{html_EnResumeSign}", enResumeSign);
                         HtmlContent = HtmlContent.Replace("{html_EnRealName}", Server.HtmlEncode(rs1["EnRealName"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnSex}", V_comfun.Person_EnSex(rs1["Sex"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnBirthDate}", enresultv1);
+                        HtmlContent = HtmlContent.Replace("{html_EnBirthDate}", enBirthDate);
                         HtmlContent = HtmlContent.Replace("{html_EnMarriage}", V_comfun.Person_EnMarriage(rs1["Marriage"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnCountry}", Server.HtmlEncode(rs1["EnCountry"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnNation}", V_sysfun.System_Nation_Read(rs1["Nation"].ToString(), "2"));
                         HtmlContent = HtmlContent.Replace("{html_EnStature}", Server.HtmlEncode(rs1["Stature"].ToString()) + "CM");
                         HtmlContent = HtmlContent.Replace("{html_EnPolity}", V_comfun.Person_EnPolity(rs1["Polity"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnDegree}", enresultv2);
-                        HtmlContent = HtmlContent.Replace("{html_EnGraduate}", enresultv4);
-                        HtmlContent = HtmlContent.Replace("{html_EnHomePlace}", enresultv6);
-                        HtmlContent = HtmlContent.Replace("{html_EnWorkPlace}", enresultv5);
-                        HtmlContent = HtmlContent.Replace("{html_EnPhoto}", enresultv8);
-                        HtmlContent = HtmlContent.Replace("{html_EnCurrentTrade}", enresultv3);
+                        HtmlContent = HtmlContent.Replace("{html_EnDegree}", enDegree);
+                        HtmlContent = HtmlContent.Replace("{html_EnGraduate}", enGraduate);
+                        HtmlContent = HtmlContent.Replace("{html_EnHomePlace}", enHomePlace);
+                        HtmlContent = HtmlContent.Replace("{html_EnWorkPlace}", enWorkPlace);
+                        HtmlContent = HtmlContent.Replace("{html_EnPhoto}", enPhoto);
+                        HtmlContent = HtmlContent.Replace("{html_EnCurrentTrade}", enCurrentTrade);
                         HtmlContent = HtmlContent.Replace("{html_EnCurrentJob}", V_sysfun.System_JobType_Read(rs1["EnCurrentJobType"].ToString(), rs1["EnCurrentJob"].ToString(), "2"));
                         HtmlContent = HtmlContent.Replace("{html_EnCurrentJobLevel}", V_comfun.Person_EnCurrentJobLevel(rs1["EnCurrentJobLevel"].ToString()));
-                        HtmlContent = HtmlContent.Replace("{html_EnWorkYears}", enresultv7);
-                        HtmlContent = HtmlContent.Replace("{html_EnCurrentPay}", enresultv9);
+                        HtmlContent = HtmlContent.Replace("{html_EnWorkYears}", enWorkYears);
+                        HtmlContent = HtmlContent.Replace("{html_EnCurrentPay}", enCurrentPay);
 
                         HtmlContent = HtmlContent.Replace("{html_EnAbroad}", V_comfun.Person_EnAbroad(rs1["EnAbroad"].ToString()));
                         HtmlContent = HtmlContent.Replace("{html_EnWishJobProperty}", V_comfun.Public_EnJobProperty(rs1["EnWishJobProperty"].ToString()));
 
-                        HtmlContent = HtmlContent.Replace("{html_EnWishWorkPlace}", enresultv12);
-                        HtmlContent = HtmlContent.Replace("{html_EnWishTrade}", enresultv14);
-                        HtmlContent = HtmlContent.Replace("{html_EnWishJob}", enresultv11);
-                        HtmlContent = HtmlContent.Replace("{html_EnWishPay}", enresultv10);
+                        HtmlContent = HtmlContent.Replace("{html_EnWishWorkPlace}", enWishWorkPlace);
+                        HtmlContent = HtmlContent.Replace("{html_EnWishTrade}", enWishTrade);
+                        HtmlContent = HtmlContent.Replace("{html_EnWishJob}", enWishJob);
+                        HtmlContent = HtmlContent.Replace("{html_EnWishPay}", enWishPay);
 
-                        HtmlContent = HtmlContent.Replace("{html_EnOnJobDate}", enresultv13);
-                        HtmlContent = HtmlContent.Replace("{html_EnRequire}", enresultv15);
-                        HtmlContent = HtmlContent.Replace("{html_EnAppraise}", enresultv16);
-                        HtmlContent = HtmlContent.Replace("{html_EnWorkObject}", enresultv17);
-                        HtmlContent = HtmlContent.Replace("{html_EnSkillDesc}", enresultv18);
+                        HtmlContent = HtmlContent.Replace("{html_EnOnJobDate}", enOnJobDate);
+                        HtmlContent = HtmlContent.Replace("{html_EnRequire}", enRequire);
+                        HtmlContent = HtmlContent.Replace("{html_EnAppraise}", enAppraise);
+                        HtmlContent = HtmlContent.Replace("{html_EnWorkObject}", enWorkObject);
+                        HtmlContent = HtmlContent.Replace("{html_EnSkillDesc}", enSkillDesc);
                     }
                     rs1.Close();
                 }
@@ -835,7 +835,7 @@ namespace DranoVio.Components
 
             }
             // Closed on both the found and not-found paths, before the result is returned.
-            rsko.Close();
+            rsResume.Close();
             return BackResult;
 
         }
