@@ -156,10 +156,10 @@ namespace DranoVio.Components
         {
             string oldstr = str;
             Match m = Regex.Match(oldstr, "(" + bs + ").+?(" + es + ")");
-            string str2 = m.ToString();
-            if (str2.Length > 0)
+            string matched = m.ToString();
+            if (matched.Length > 0)
             {
-                string str3 = str2.Substring(bs.Length, (str2.Length - bs.Length) - es.Length);
+                string str3 = matched.Substring(bs.Length, (matched.Length - bs.Length) - es.Length);
                 return str3;
             }
             return "";
