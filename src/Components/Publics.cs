@@ -159,8 +159,7 @@ namespace DranoVio.Components
             string matched = m.ToString();
             if (matched.Length > 0)
             {
-                string str3 = matched.Substring(bs.Length, (matched.Length - bs.Length) - es.Length);
-                return str3;
+                return matched.Substring(bs.Length, (matched.Length - bs.Length) - es.Length);
             }
             return "";
         }
