@@ -80,14 +80,14 @@ namespace DranoVio.c_Resume
         /// </summary>
         private void CheckLogin()
         {
-            string str = "0";
+            string resid = "0";
             if ((base.Request.Params["Resid"] != null) && (base.Request.Params["Resid"].ToString() != ""))
             {
-                str = this.publics.ReplaceString(base.Request.Params["Resid"].ToString());
+                resid = this.publics.ReplaceString(base.Request.Params["Resid"].ToString());
             }
             if ((base.Session["Perid"] == null) || (base.Session["perUsername"] == null))
             {
-                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str.ToString());
+                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
             }
         }
 
@@ -109,14 +109,14 @@ namespace DranoVio.c_Resume
         /// </summary>
         private void BindGraduateYear()
         {
-            int num = Convert.ToInt32(DateTime.Now.Year.ToString()) - 70;
-            int num2 = Convert.ToInt32(DateTime.Now.Year.ToString()) + 5;
-            int num3 = Convert.ToInt32(DateTime.Now.Year.ToString());
-            for (int i = num2; i >= num; i--)
+            int oldestYear = Convert.ToInt32(DateTime.Now.Year.ToString()) - 70;
+            int newestYear = Convert.ToInt32(DateTime.Now.Year.ToString()) + 5;
+            int currentYear = Convert.ToInt32(DateTime.Now.Year.ToString());
+            for (int i = newestYear; i >= oldestYear; i--)
             {
                 this.ddl_BYear.Items.Add(new ListItem(i.ToString(), i.ToString()));
             }
-            this.ddl_BYear.SelectedValue = num3.ToString();
+            this.ddl_BYear.SelectedValue = currentYear.ToString();
         }
 
         private void BindGraduateMonth()
@@ -190,7 +190,7 @@ namespace DranoVio.c_Resume
         private void WriteWorkPlaceCity(string placeId)
         {
             string str5;
-            string str = "";
+            string cityList = "";
             // The id is joined straight into the SQL text, so it is first forced to an integer
             // string.
             placeId = ToIdString(placeId);
@@ -203,16 +203,16 @@ namespace DranoVio.c_Resume
             dataSet = this.database.ReaderDataSet(selectCommandText);
             if (dataSet.Tables[0].Rows.Count != 0)
             {
-                str = str + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
+                cityList = cityList + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < dataSet.Tables[0].Rows.Count; i++)
                 {
-                    str5 = str;
-                    str = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
+                    str5 = cityList;
+                    cityList = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
                 }
                 // Drops the leading comma that every pair was written with.
-                str = str.Substring(1);
+                cityList = cityList.Substring(1);
             }
-            base.Response.Write(str);
+            base.Response.Write(cityList);
             base.Response.End();
         }
 
@@ -231,7 +231,7 @@ namespace DranoVio.c_Resume
         private void WriteHomePlaceCity(string placeId)
         {
             string str5;
-            string str = "";
+            string cityList = "";
             placeId = ToIdString(placeId);
             string[] list = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", placeId, " or Parentid=", placeId, " Order By Parentid Asc,Orderid Asc" };
             string selectCommandText = string.Concat(list);
@@ -239,15 +239,15 @@ namespace DranoVio.c_Resume
             dataSet = this.database.ReaderDataSet(selectCommandText);
             if (dataSet.Tables[0].Rows.Count != 0)
             {
-                str = str + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
+                cityList = cityList + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < dataSet.Tables[0].Rows.Count; i++)
                 {
-                    str5 = str;
-                    str = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
+                    str5 = cityList;
+                    cityList = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
                 }
-                str = str.Substring(1);
+                cityList = cityList.Substring(1);
             }
-            base.Response.Write(str);
+            base.Response.Write(cityList);
             base.Response.End();
         }
 
@@ -290,14 +290,14 @@ namespace DranoVio.c_Resume
         /// </summary>
         private void BindBirthYear()
         {
-            int num = Convert.ToInt32(DateTime.Now.Year.ToString()) - 100;
-            int num2 = Convert.ToInt32(DateTime.Now.Year.ToString()) - 16;
-            int num3 = Convert.ToInt32(DateTime.Now.Year.ToString()) - 24;
-            for (int i = num2; i >= num; i--)
+            int oldestYear = Convert.ToInt32(DateTime.Now.Year.ToString()) - 100;
+            int newestYear = Convert.ToInt32(DateTime.Now.Year.ToString()) - 16;
+            int defaultYear = Convert.ToInt32(DateTime.Now.Year.ToString()) - 24;
+            for (int i = newestYear; i >= oldestYear; i--)
             {
                 this.ddl_BirthYear.Items.Add(new ListItem(i.ToString(), i.ToString()));
             }
-            this.ddl_BirthYear.SelectedValue = num3.ToString();
+            this.ddl_BirthYear.SelectedValue = defaultYear.ToString();
         }
 
         private void BindBirthMonth()
@@ -323,75 +323,75 @@ namespace DranoVio.c_Resume
         /// </summary>
         private void LoadResume()
         {
-            string selectCommandText = "0";
+            string resid = "0";
             if ((base.Request.Params["Resid"] != null) && (base.Request.Params["Resid"].ToString() != ""))
             {
-                selectCommandText = ToIdString(this.publics.ReplaceString(base.Request.Params["Resid"].ToString()));
+                resid = ToIdString(this.publics.ReplaceString(base.Request.Params["Resid"].ToString()));
             }
             if ((base.Session["Perid"] == null) || (base.Session["perUsername"] == null))
             {
-                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + selectCommandText.ToString());
+                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
             }
-            string str3 = base.Session["Perid"].ToString();
+            string perid = base.Session["Perid"].ToString();
             // Ownership check: the resume must belong to the logged-in person. If not, the user is
             // redirected to the error page. Response.Redirect ends the response by default, so
             // nothing below runs for a foreign or unknown Resid.
-            string str2 = "Select Resid From [bst_Person_Resume] Where Perid=" + str3.ToString() + " And Resid=" + selectCommandText.ToString();
-            if (!this.database.ReaderFlag(str2))
+            string selectCommandText = "Select Resid From [bst_Person_Resume] Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
+            if (!this.database.ReaderFlag(selectCommandText))
             {
                 base.Response.Redirect("../c_Public/Error.aspx?Param=1001&Prevurl=../c_Resume/Index.aspx");
                 base.Response.End();
             }
             PersonDB rdb = new PersonDB();
-            SqlDataReader reader = rdb.Person_Basic_Read(str3);
+            SqlDataReader reader = rdb.Person_Basic_Read(perid);
             if (reader.Read())
             {
                 this.txt_Realname.Text = reader["enRealname"].ToString();
-                string str4 = reader["Sex"].ToString();
+                string sex = reader["Sex"].ToString();
                 // DBNull.Value.ToString() is the empty string, so these checks skip empty as well
                 // as NULL columns.
-                if (str4 != DBNull.Value.ToString())
+                if (sex != DBNull.Value.ToString())
                 {
-                    this.rbn_Sex.SelectedValue = str4;
+                    this.rbn_Sex.SelectedValue = sex;
                 }
-                string str5 = reader["Marriage"].ToString();
-                if (str5 != DBNull.Value.ToString())
+                string marriage = reader["Marriage"].ToString();
+                if (marriage != DBNull.Value.ToString())
                 {
-                    this.ddl_Marriage.SelectedValue = str5;
+                    this.ddl_Marriage.SelectedValue = marriage;
                 }
-                string str6 = reader["BirthDate"].ToString();
-                if (str6 != DBNull.Value.ToString())
+                string birthDate = reader["BirthDate"].ToString();
+                if (birthDate != DBNull.Value.ToString())
                 {
                     // The stored birth year must lie within the range BindBirthYear produced, or
                     // this assignment throws.
-                    this.ddl_BirthYear.SelectedValue = Convert.ToDateTime(str6).Year.ToString();
-                    this.ddl_BirthMonth.SelectedValue = Convert.ToDateTime(str6).Month.ToString();
-                    this.ddl_BirthDay.SelectedValue = Convert.ToDateTime(str6).Day.ToString();
+                    this.ddl_BirthYear.SelectedValue = Convert.ToDateTime(birthDate).Year.ToString();
+                    this.ddl_BirthMonth.SelectedValue = Convert.ToDateTime(birthDate).Month.ToString();
+                    this.ddl_BirthDay.SelectedValue = Convert.ToDateTime(birthDate).Day.ToString();
                 }
                 this.txt_Stature.Text = reader["Stature"].ToString();
                 this.txt_Country.Text = reader["enCountry"].ToString();
-                string str7 = reader["Nation"].ToString();
-                if (str7 != DBNull.Value.ToString())
+                string nation = reader["Nation"].ToString();
+                if (nation != DBNull.Value.ToString())
                 {
-                    this.ddl_Nation.SelectedValue = str7;
+                    this.ddl_Nation.SelectedValue = nation;
                 }
-                string str8 = reader["WorkPlaceArea"].ToString();
-                string str9 = reader["WorkPlaceCity"].ToString();
-                string str10 = reader["HomePlaceArea"].ToString();
-                string str11 = reader["HomePlaceCity"].ToString();
-                if (str8 != DBNull.Value.ToString())
+                string workPlaceArea = reader["WorkPlaceArea"].ToString();
+                string workPlaceCity = reader["WorkPlaceCity"].ToString();
+                string homePlaceArea = reader["HomePlaceArea"].ToString();
+                string homePlaceCity = reader["HomePlaceCity"].ToString();
+                if (workPlaceArea != DBNull.Value.ToString())
                 {
-                    this.ddl_WorkPlaceArea.SelectedValue = str8;
+                    this.ddl_WorkPlaceArea.SelectedValue = workPlaceArea;
                     // The city list is filled by script on the client, so on first load it is
                     // rebuilt here from the saved area. The "- " prefix marks children, matching
                     // the lookup output.
                     this.ddl_WorkPlaceCity.Items.Clear();
-                    string[] textArray2 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", str8, " or Parentid=", str8, " Order By Pid Asc,Orderid Asc" };
+                    string[] textArray2 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", workPlaceArea, " or Parentid=", workPlaceArea, " Order By Pid Asc,Orderid Asc" };
                     selectCommandText = string.Concat(textArray2);
                     SqlDataReader dr = this.database.ReaderRows(selectCommandText);
                     while (dr.Read())
                     {
-                        if (str8 != dr["Pid"].ToString())
+                        if (workPlaceArea != dr["Pid"].ToString())
                         {
                             this.ddl_WorkPlaceCity.Items.Add(new ListItem("- " + dr["enPlaceName"].ToString(), dr["Pid"].ToString()));
                         }
@@ -401,93 +401,93 @@ namespace DranoVio.c_Resume
                         }
                     }
                     dr.Close();
-                    if (str9 != DBNull.Value.ToString())
+                    if (workPlaceCity != DBNull.Value.ToString())
                     {
                         // The city is selected only when it is in the rebuilt list, which avoids
                         // an exception for a stale id. The hidden field is set as well, because
                         // the submit reads the city from the hidden field, not from the dropdown.
                         for (int i = 0; i < this.ddl_WorkPlaceCity.Items.Count; i++)
                         {
-                            if (this.ddl_WorkPlaceCity.Items[i].Value.ToString() == str9)
+                            if (this.ddl_WorkPlaceCity.Items[i].Value.ToString() == workPlaceCity)
                             {
-                                this.ddl_WorkPlaceCity.SelectedValue = str9;
-                                this.hid_WorkPlaceCity.Value = str9;
+                                this.ddl_WorkPlaceCity.SelectedValue = workPlaceCity;
+                                this.hid_WorkPlaceCity.Value = workPlaceCity;
                             }
                         }
                     }
                 }
-                if (str10 != DBNull.Value.ToString())
+                if (homePlaceArea != DBNull.Value.ToString())
                 {
-                    this.ddl_HomePlaceArea.SelectedValue = str10;
+                    this.ddl_HomePlaceArea.SelectedValue = homePlaceArea;
                     this.ddl_HomePlaceCity.Items.Clear();
-                    string[] textArray3 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", str10, " or Parentid=", str10, " Order By Pid Asc,Orderid Asc" };
+                    string[] textArray3 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", homePlaceArea, " or Parentid=", homePlaceArea, " Order By Pid Asc,Orderid Asc" };
                     selectCommandText = string.Concat(textArray3);
-                    SqlDataReader reader3 = this.database.ReaderRows(selectCommandText);
-                    while (reader3.Read())
+                    SqlDataReader homePlaceReader = this.database.ReaderRows(selectCommandText);
+                    while (homePlaceReader.Read())
                     {
-                        if (str10 != reader3["Pid"].ToString())
+                        if (homePlaceArea != homePlaceReader["Pid"].ToString())
                         {
-                            this.ddl_HomePlaceCity.Items.Add(new ListItem("- " + reader3["enPlaceName"].ToString(), reader3["Pid"].ToString()));
+                            this.ddl_HomePlaceCity.Items.Add(new ListItem("- " + homePlaceReader["enPlaceName"].ToString(), homePlaceReader["Pid"].ToString()));
                         }
                         else
                         {
-                            this.ddl_HomePlaceCity.Items.Add(new ListItem(reader3["enPlaceName"].ToString(), reader3["Pid"].ToString()));
+                            this.ddl_HomePlaceCity.Items.Add(new ListItem(homePlaceReader["enPlaceName"].ToString(), homePlaceReader["Pid"].ToString()));
                         }
                     }
-                    reader3.Close();
-                    if (str11 != DBNull.Value.ToString())
+                    homePlaceReader.Close();
+                    if (homePlaceCity != DBNull.Value.ToString())
                     {
                         for (int j = 0; j < this.ddl_HomePlaceCity.Items.Count; j++)
                         {
-                            if (this.ddl_HomePlaceCity.Items[j].Value.ToString() == str11)
+                            if (this.ddl_HomePlaceCity.Items[j].Value.ToString() == homePlaceCity)
                             {
-                                this.ddl_HomePlaceCity.SelectedValue = str11;
-                                this.hid_HomePlaceCity.Value = str11;
+                                this.ddl_HomePlaceCity.SelectedValue = homePlaceCity;
+                                this.hid_HomePlaceCity.Value = homePlaceCity;
                             }
                         }
                     }
                 }
-                string str12 = reader["IdType"].ToString();
-                if (str12 != DBNull.Value.ToString())
+                string idType = reader["IdType"].ToString();
+                if (idType != DBNull.Value.ToString())
                 {
-                    this.ddl_IdType.SelectedValue = str12;
+                    this.ddl_IdType.SelectedValue = idType;
                 }
                 this.txt_IdCode.Text = reader["IdCode"].ToString();
-                string str13 = reader["Polity"].ToString();
-                if (str13 != DBNull.Value.ToString())
+                string polity = reader["Polity"].ToString();
+                if (polity != DBNull.Value.ToString())
                 {
-                    this.ddl_Polity.SelectedValue = str13;
+                    this.ddl_Polity.SelectedValue = polity;
                 }
-                string str14 = reader["Degree"].ToString();
-                if (str14 != DBNull.Value.ToString())
+                string degree = reader["Degree"].ToString();
+                if (degree != DBNull.Value.ToString())
                 {
-                    this.ddl_Degree.SelectedValue = str14;
+                    this.ddl_Degree.SelectedValue = degree;
                 }
-                string str15 = reader["Graduate"].ToString();
-                if (str15 != DBNull.Value.ToString())
+                string graduate = reader["Graduate"].ToString();
+                if (graduate != DBNull.Value.ToString())
                 {
                     // Graduate is stored as "year-month", as built on submit, for example
                     // "2005-7". A value without a '-' would make the second index throw.
                     char[] separator = new char[] { '-' };
-                    string[] strArray2 = str15.Split(separator);
-                    this.ddl_BYear.SelectedValue = strArray2[0].ToString();
-                    this.ddl_BMonth.SelectedValue = strArray2[1].ToString();
+                    string[] graduateParts = graduate.Split(separator);
+                    this.ddl_BYear.SelectedValue = graduateParts[0].ToString();
+                    this.ddl_BMonth.SelectedValue = graduateParts[1].ToString();
                 }
                 this.lbl_Email.Text = reader["Email"].ToString();
-                string str16 = reader["Contact1"].ToString();
-                string str17 = reader["Contact2"].ToString();
-                string str18 = reader["Contact3"].ToString();
-                if (str16 != DBNull.Value.ToString())
+                string contact1 = reader["Contact1"].ToString();
+                string contact2 = reader["Contact2"].ToString();
+                string contact3 = reader["Contact3"].ToString();
+                if (contact1 != DBNull.Value.ToString())
                 {
-                    this.ddl_Contact1.SelectedValue = str16;
+                    this.ddl_Contact1.SelectedValue = contact1;
                 }
-                if (str17 != DBNull.Value.ToString())
+                if (contact2 != DBNull.Value.ToString())
                 {
-                    this.ddl_Contact2.SelectedValue = str17;
+                    this.ddl_Contact2.SelectedValue = contact2;
                 }
-                if (str18 != DBNull.Value.ToString())
+                if (contact3 != DBNull.Value.ToString())
                 {
-                    this.ddl_Contact3.SelectedValue = str18;
+                    this.ddl_Contact3.SelectedValue = contact3;
                 }
                 this.txt_Contactway1.Text = reader["Contactway1"].ToString();
                 this.txt_Contactway2.Text = reader["Contactway2"].ToString();
@@ -514,106 +514,106 @@ namespace DranoVio.c_Resume
         {
             string[] textArray1;
             string pub_Subid = this.pub_Subid;
-            string selectCommandText = "0";
-            string str3 = "";
-            string str4 = "";
-            string str5 = "";
-            string str6 = "";
-            string str7 = "";
-            string str8 = "";
-            string str9 = "";
-            string str12 = "";
-            string source = "";
-            string str14 = "";
-            string str15 = "";
-            string str16 = "";
-            string str17 = "";
-            string str18 = "";
-            string str19 = "";
-            string str20 = "";
-            string str21 = "";
-            string str22 = "";
-            string str23 = "";
-            string str24 = "";
-            string str25 = "";
-            string str26 = "";
-            string str27 = "";
+            string resid = "0";
+            string resRealname = "";
+            string resSex = "";
+            string resMarriage = "";
+            string resBirthDate = "";
+            string resStature = "";
+            string resNation = "";
+            string resPolity = "";
+            string resWorkPlaceArea = "";
+            string resWorkPlaceCity = "";
+            string resHomePlaceArea = "";
+            string resHomePlaceCity = "";
+            string resDegree = "";
+            string resGraduate = "";
+            string resIdType = "";
+            string resIdCode = "";
+            string resCountry = "";
+            string resContact1 = "";
+            string resContact2 = "";
+            string resContact3 = "";
+            string resContactway1 = "";
+            string resContactway2 = "";
+            string resContactway3 = "";
+            string resPostCode = "";
             if ((base.Request.Params["Resid"] != null) && (base.Request.Params["Resid"].ToString() != ""))
             {
-                selectCommandText = ToIdString(this.publics.ReplaceString(base.Request.Params["Resid"].ToString()));
+                resid = ToIdString(this.publics.ReplaceString(base.Request.Params["Resid"].ToString()));
             }
             if ((base.Session["Perid"] == null) || (base.Session["perUsername"] == null))
             {
-                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + selectCommandText.ToString());
+                base.Response.Redirect("../c_Person/Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
             }
-            string str28 = base.Session["Perid"].ToString();
-            str3 = this.publics.ReplaceString(this.txt_Realname.Text.ToString());
-            str4 = this.publics.ReplaceString(this.rbn_Sex.SelectedValue.ToString());
-            str5 = this.publics.ReplaceString(this.ddl_Marriage.SelectedValue.ToString());
-            str6 = this.publics.ReplaceString(this.ddl_BirthYear.SelectedValue.ToString() + "-" + this.ddl_BirthMonth.SelectedValue.ToString() + "-" + this.ddl_BirthDay.SelectedValue.ToString());
-            str7 = this.publics.ReplaceString(this.txt_Stature.Text.ToString());
-            str8 = this.publics.ReplaceString(this.ddl_Nation.SelectedValue.ToString());
-            str9 = this.publics.ReplaceString(this.ddl_Polity.SelectedValue.ToString());
-            str12 = this.publics.ReplaceString(this.ddl_WorkPlaceArea.SelectedValue.ToString());
+            string perid = base.Session["Perid"].ToString();
+            resRealname = this.publics.ReplaceString(this.txt_Realname.Text.ToString());
+            resSex = this.publics.ReplaceString(this.rbn_Sex.SelectedValue.ToString());
+            resMarriage = this.publics.ReplaceString(this.ddl_Marriage.SelectedValue.ToString());
+            resBirthDate = this.publics.ReplaceString(this.ddl_BirthYear.SelectedValue.ToString() + "-" + this.ddl_BirthMonth.SelectedValue.ToString() + "-" + this.ddl_BirthDay.SelectedValue.ToString());
+            resStature = this.publics.ReplaceString(this.txt_Stature.Text.ToString());
+            resNation = this.publics.ReplaceString(this.ddl_Nation.SelectedValue.ToString());
+            resPolity = this.publics.ReplaceString(this.ddl_Polity.SelectedValue.ToString());
+            resWorkPlaceArea = this.publics.ReplaceString(this.ddl_WorkPlaceArea.SelectedValue.ToString());
             // Cities come from the hidden fields. Their dropdown items are added by script, so the
             // posted dropdown value is not reliable.
-            source = this.publics.ReplaceString(this.hid_WorkPlaceCity.Value.ToString());
-            str14 = this.publics.ReplaceString(this.ddl_HomePlaceArea.SelectedValue.ToString());
-            str15 = this.publics.ReplaceString(this.hid_HomePlaceCity.Value.ToString());
-            str16 = this.publics.ReplaceString(this.ddl_Degree.SelectedValue.ToString());
-            str17 = this.publics.ReplaceString(this.ddl_BYear.SelectedValue.ToString() + "-" + this.ddl_BMonth.SelectedValue.ToString());
-            str18 = this.publics.ReplaceString(this.ddl_IdType.SelectedValue.ToString());
-            str19 = this.publics.ReplaceString(this.txt_IdCode.Text.ToString());
-            str20 = this.publics.ReplaceString(this.txt_Country.Text.ToString());
-            str21 = this.publics.ReplaceString(this.ddl_Contact1.SelectedValue.ToString());
-            str22 = this.publics.ReplaceString(this.ddl_Contact2.SelectedValue.ToString());
-            str23 = this.publics.ReplaceString(this.ddl_Contact3.SelectedValue.ToString());
-            str24 = this.publics.ReplaceString(this.txt_Contactway1.Text.ToString());
-            str25 = this.publics.ReplaceString(this.txt_Contactway2.Text.ToString());
-            str26 = this.publics.ReplaceString(this.txt_Contactway3.Text.ToString());
-            str27 = this.publics.ReplaceString(this.txt_PostCode.Text.ToString());
+            resWorkPlaceCity = this.publics.ReplaceString(this.hid_WorkPlaceCity.Value.ToString());
+            resHomePlaceArea = this.publics.ReplaceString(this.ddl_HomePlaceArea.SelectedValue.ToString());
+            resHomePlaceCity = this.publics.ReplaceString(this.hid_HomePlaceCity.Value.ToString());
+            resDegree = this.publics.ReplaceString(this.ddl_Degree.SelectedValue.ToString());
+            resGraduate = this.publics.ReplaceString(this.ddl_BYear.SelectedValue.ToString() + "-" + this.ddl_BMonth.SelectedValue.ToString());
+            resIdType = this.publics.ReplaceString(this.ddl_IdType.SelectedValue.ToString());
+            resIdCode = this.publics.ReplaceString(this.txt_IdCode.Text.ToString());
+            resCountry = this.publics.ReplaceString(this.txt_Country.Text.ToString());
+            resContact1 = this.publics.ReplaceString(this.ddl_Contact1.SelectedValue.ToString());
+            resContact2 = this.publics.ReplaceString(this.ddl_Contact2.SelectedValue.ToString());
+            resContact3 = this.publics.ReplaceString(this.ddl_Contact3.SelectedValue.ToString());
+            resContactway1 = this.publics.ReplaceString(this.txt_Contactway1.Text.ToString());
+            resContactway2 = this.publics.ReplaceString(this.txt_Contactway2.Text.ToString());
+            resContactway3 = this.publics.ReplaceString(this.txt_Contactway3.Text.ToString());
+            resPostCode = this.publics.ReplaceString(this.txt_PostCode.Text.ToString());
             string resAddress = this.publics.ReplaceString(this.txt_Address.Text.ToString());
             string resHomePage = this.publics.ReplaceString(this.txt_HomePage.Text.ToString());
             // The ID number is checked only for IdType "1", and only when it is not empty. The
             // birth date is passed as yyyymmdd with the month and day zero-padded: 1990, 3, 7
             // gives "19900307". On failure the method returns before anything is saved.
-            if (str18 == "1")
+            if (resIdType == "1")
             {
-                string str31 = this.ddl_BirthYear.SelectedValue.ToString();
-                string str32 = this.ddl_BirthMonth.SelectedValue.ToString();
-                string str33 = this.ddl_BirthDay.SelectedValue.ToString();
-                if (str32.Length.ToString() == "1")
+                string birthYear = this.ddl_BirthYear.SelectedValue.ToString();
+                string birthMonth = this.ddl_BirthMonth.SelectedValue.ToString();
+                string birthDay = this.ddl_BirthDay.SelectedValue.ToString();
+                if (birthMonth.Length.ToString() == "1")
                 {
-                    str32 = "0" + str32;
+                    birthMonth = "0" + birthMonth;
                 }
-                if (str33.Length.ToString() == "1")
+                if (birthDay.Length.ToString() == "1")
                 {
-                    str33 = "0" + str33;
+                    birthDay = "0" + birthDay;
                 }
-                if ((str19 != "") && !this.publics.IdCode_Validator(str19, str31 + str32 + str33, 1))
+                if ((resIdCode != "") && !this.publics.IdCode_Validator(resIdCode, birthYear + birthMonth + birthDay, 1))
                 {
                     this.lbl_IdCode.Text = "<br><img src=../Images/Public/Icon1.gif align=absbottom> Id Card Incorrect！";
                     return;
                 }
             }
             PersonDB rdb = new PersonDB();
-            string str34 = rdb.Person_Basic_EnUpdate(str28, str3, str4, str5, str6, str7, str8, str9, str12, source, str14, str15, str16, str17, str18, str19, str20, str21, str22, str23, str24, str25, str26, str27, resAddress, resHomePage);
-            if (str34 == "1")
+            string saveResult = rdb.Person_Basic_EnUpdate(perid, resRealname, resSex, resMarriage, resBirthDate, resStature, resNation, resPolity, resWorkPlaceArea, resWorkPlaceCity, resHomePlaceArea, resHomePlaceCity, resDegree, resGraduate, resIdType, resIdCode, resCountry, resContact1, resContact2, resContact3, resContactway1, resContactway2, resContactway3, resPostCode, resAddress, resHomePage);
+            if (saveResult == "1")
             {
                 // EnStateBasic must be set before the next statement, so that the level sum
                 // includes this section. Swapping the two updates would leave the level one step
                 // behind.
-                string str35 = "Update [bst_Person_Resume] Set EnStateBasic=1,EnResume=1,UpdateDate=Getdate() Where Perid=" + str28.ToString() + " And Resid=" + selectCommandText.ToString();
-                this.database.UpdateData(str35);
-                str35 = "Update [bst_Person_Resume] Set EnResumeLevel=EnStateBasic+EnStateEducate+EnStateAppraise+EnStateWishJob+EnStateWork Where Perid=" + str28.ToString() + " And Resid=" + selectCommandText.ToString();
-                this.database.UpdateData(str35);
-                str35 = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + str28.ToString();
-                this.database.UpdateData(str35);
-                string str36 = this.resumeDB.Build_HtmlResume(str28, selectCommandText, pub_Subid);
+                string updateCommandText = "Update [bst_Person_Resume] Set EnStateBasic=1,EnResume=1,UpdateDate=Getdate() Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
+                this.database.UpdateData(updateCommandText);
+                updateCommandText = "Update [bst_Person_Resume] Set EnResumeLevel=EnStateBasic+EnStateEducate+EnStateAppraise+EnStateWishJob+EnStateWork Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
+                this.database.UpdateData(updateCommandText);
+                updateCommandText = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + perid.ToString();
+                this.database.UpdateData(updateCommandText);
+                string str36 = this.resumeDB.Build_HtmlResume(perid, resid, pub_Subid);
                 HttpResponse response = base.Response;
                 // Reloading via script shows the alert and then re-requests the page as a GET, so
                 // LoadResume shows the saved values.
-                textArray1 = new string[] { "<script>alert('Save Succeed！');location.href='", base.Request.CurrentExecutionFilePath.ToString(), "?Resid=", selectCommandText.ToString(), "';</script>" };
+                textArray1 = new string[] { "<script>alert('Save Succeed！');location.href='", base.Request.CurrentExecutionFilePath.ToString(), "?Resid=", resid.ToString(), "';</script>" };
                 response.Write(string.Concat(textArray1));
             }
             else
@@ -667,19 +667,19 @@ namespace DranoVio.c_Resume
                 // Response.End stops the page, so none of the binding or loading below runs.
                 // Requests without these ids fall through and get a one-item placeholder list
                 // instead.
-                string str = this.pub_Provinceid;
-                if (str != "")
+                string provinceId = this.pub_Provinceid;
+                if (provinceId != "")
                 {
-                    this.WriteWorkPlaceCity(str);
+                    this.WriteWorkPlaceCity(provinceId);
                 }
                 else
                 {
                     this.ddl_WorkPlaceCity.Items.Add(new ListItem("请选择", "1000"));
                 }
-                string str2 = this.pub_Homeplaceid;
-                if (str2 != "")
+                string homePlaceId = this.pub_Homeplaceid;
+                if (homePlaceId != "")
                 {
-                    this.WriteHomePlaceCity(str2);
+                    this.WriteHomePlaceCity(homePlaceId);
                 }
                 else
                 {
