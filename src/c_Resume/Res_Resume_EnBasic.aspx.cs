@@ -189,7 +189,6 @@ namespace DranoVio.c_Resume
         /// </summary>
         private void WriteWorkPlaceCity(string placeId)
         {
-            string str5;
             string cityList = "";
             // The id is joined straight into the SQL text, so it is first forced to an integer
             // string.
@@ -197,8 +196,7 @@ namespace DranoVio.c_Resume
             // Ordering by Parentid first puts the area row ahead of its children when the area's
             // own Parentid is lower, which holds for top-level areas (Parentid=0). The first row
             // is written without the "- " prefix on that assumption.
-            string[] list = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", placeId, " or Parentid=", placeId, " Order By Parentid Asc,Orderid Asc" };
-            string selectCommandText = string.Concat(list);
+            string selectCommandText = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + placeId + " or Parentid=" + placeId + " Order By Parentid Asc,Orderid Asc";
             DataSet dataSet = new DataSet();
             dataSet = this.database.ReaderDataSet(selectCommandText);
             if (dataSet.Tables[0].Rows.Count != 0)
@@ -206,8 +204,7 @@ namespace DranoVio.c_Resume
                 cityList = cityList + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < dataSet.Tables[0].Rows.Count; i++)
                 {
-                    str5 = cityList;
-                    cityList = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
+                    cityList = cityList + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
                 }
                 // Drops the leading comma that every pair was written with.
                 cityList = cityList.Substring(1);
@@ -230,11 +227,9 @@ namespace DranoVio.c_Resume
 
         private void WriteHomePlaceCity(string placeId)
         {
-            string str5;
             string cityList = "";
             placeId = ToIdString(placeId);
-            string[] list = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", placeId, " or Parentid=", placeId, " Order By Parentid Asc,Orderid Asc" };
-            string selectCommandText = string.Concat(list);
+            string selectCommandText = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + placeId + " or Parentid=" + placeId + " Order By Parentid Asc,Orderid Asc";
             DataSet dataSet = new DataSet();
             dataSet = this.database.ReaderDataSet(selectCommandText);
             if (dataSet.Tables[0].Rows.Count != 0)
@@ -242,8 +237,7 @@ namespace DranoVio.c_Resume
                 cityList = cityList + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < dataSet.Tables[0].Rows.Count; i++)
                 {
-                    str5 = cityList;
-                    cityList = str5 + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
+                    cityList = cityList + "," + dataSet.Tables[0].Rows[i][0].ToString() + "|- " + dataSet.Tables[0].Rows[i][1].ToString();
                 }
                 cityList = cityList.Substring(1);
             }
@@ -386,8 +380,7 @@ namespace DranoVio.c_Resume
                     // rebuilt here from the saved area. The "- " prefix marks children, matching
                     // the lookup output.
                     this.ddl_WorkPlaceCity.Items.Clear();
-                    string[] textArray2 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", workPlaceArea, " or Parentid=", workPlaceArea, " Order By Pid Asc,Orderid Asc" };
-                    selectCommandText = string.Concat(textArray2);
+                    selectCommandText = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + workPlaceArea + " or Parentid=" + workPlaceArea + " Order By Pid Asc,Orderid Asc";
                     SqlDataReader dr = this.database.ReaderRows(selectCommandText);
                     while (dr.Read())
                     {
@@ -420,8 +413,7 @@ namespace DranoVio.c_Resume
                 {
                     this.ddl_HomePlaceArea.SelectedValue = homePlaceArea;
                     this.ddl_HomePlaceCity.Items.Clear();
-                    string[] textArray3 = new string[] { "Select Pid,enPlaceName From [bst_System_Place] Where Pid=", homePlaceArea, " or Parentid=", homePlaceArea, " Order By Pid Asc,Orderid Asc" };
-                    selectCommandText = string.Concat(textArray3);
+                    selectCommandText = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + homePlaceArea + " or Parentid=" + homePlaceArea + " Order By Pid Asc,Orderid Asc";
                     SqlDataReader homePlaceReader = this.database.ReaderRows(selectCommandText);
                     while (homePlaceReader.Read())
                     {
@@ -468,8 +460,7 @@ namespace DranoVio.c_Resume
                 {
                     // Graduate is stored as "year-month", as built on submit, for example
                     // "2005-7". A value without a '-' would make the second index throw.
-                    char[] separator = new char[] { '-' };
-                    string[] graduateParts = graduate.Split(separator);
+                    string[] graduateParts = graduate.Split('-');
                     this.ddl_BYear.SelectedValue = graduateParts[0].ToString();
                     this.ddl_BMonth.SelectedValue = graduateParts[1].ToString();
                 }
@@ -512,7 +503,6 @@ namespace DranoVio.c_Resume
         /// </summary>
         protected void btn_Submit_Click(object sender, EventArgs e)
         {
-            string[] textArray1;
             string pub_Subid = this.pub_Subid;
             string resid = "0";
             string resRealname = "";
@@ -609,12 +599,10 @@ namespace DranoVio.c_Resume
                 this.database.UpdateData(updateCommandText);
                 updateCommandText = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + perid.ToString();
                 this.database.UpdateData(updateCommandText);
-                string str36 = this.resumeDB.Build_HtmlResume(perid, resid, pub_Subid);
-                HttpResponse response = base.Response;
+                this.resumeDB.Build_HtmlResume(perid, resid, pub_Subid);
                 // Reloading via script shows the alert and then re-requests the page as a GET, so
                 // LoadResume shows the saved values.
-                textArray1 = new string[] { "<script>alert('Save Succeed！');location.href='", base.Request.CurrentExecutionFilePath.ToString(), "?Resid=", resid.ToString(), "';</script>" };
-                response.Write(string.Concat(textArray1));
+                base.Response.Write("<script>alert('Save Succeed！');location.href='" + base.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString() + "';</script>");
             }
             else
             {
