@@ -77,7 +77,7 @@ namespace DranoVio.Resume
       }
       set
       {
-        this.ViewState["provinceid"] = (object) value;
+        this.ViewState["provinceid"] = value;
       }
     }
 
@@ -91,7 +91,7 @@ namespace DranoVio.Resume
       }
       set
       {
-        this.ViewState["currentjobid"] = (object) value;
+        this.ViewState["currentjobid"] = value;
       }
     }
 
@@ -105,7 +105,7 @@ namespace DranoVio.Resume
       }
       set
       {
-        this.ViewState["wishjobid"] = (object) value;
+        this.ViewState["wishjobid"] = value;
       }
     }
 
@@ -125,12 +125,12 @@ namespace DranoVio.Resume
         this.BindOnJobDate();
         this.BindTrade();
         this.BindCurrentJobType();
-        ((WebControl) this.ddl_CurrentJobType).Attributes.Add("onchange", "XmlPost_CurrentJob(this);");
-        ((WebControl) this.ddl_CurrentJob).Attributes.Add("onchange", "javascript:document.Form1.hid_CurrentJob.value=this.options[this.selectedIndex].value;");
+        this.ddl_CurrentJobType.Attributes.Add("onchange", "XmlPost_CurrentJob(this);");
+        this.ddl_CurrentJob.Attributes.Add("onchange", "javascript:document.Form1.hid_CurrentJob.value=this.options[this.selectedIndex].value;");
         this.BindWishJob();
-        ((WebControl) this.ddl_WishJob).Attributes.Add("onchange", "XmlPost_WishJobBox(this);");
+        this.ddl_WishJob.Attributes.Add("onchange", "XmlPost_WishJobBox(this);");
         this.BindWishWorkPlace();
-        ((WebControl) this.ddl_WishWorkPlaceArea).Attributes.Add("onchange", "XmlPost_WishWorkPlaceCity(this);");
+        this.ddl_WishWorkPlaceArea.Attributes.Add("onchange", "XmlPost_WishWorkPlaceCity(this);");
       }
       if (this.WishJobId != "")
         this.WriteWishJob(this.WishJobId);
@@ -410,7 +410,7 @@ namespace DranoVio.Resume
     {
       string str = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 Order By Orderid Asc";
       DataView dataView = this.mobjDB.ReaderDataView(str);
-      this.ddl_CurrentJobType.DataSource = (object) dataView;
+      this.ddl_CurrentJobType.DataSource = dataView;
       this.ddl_CurrentJobType.DataValueField = "Jid";
       this.ddl_CurrentJobType.DataTextField = "enJobName";
       this.ddl_CurrentJobType.DataBind();
@@ -497,7 +497,7 @@ namespace DranoVio.Resume
     {
       string str1 = "Select Pid,enPlaceName From [bst_System_Place] Where Parentid=0 And Pid>1000 Order By Orderid Asc";
       DataView dataView = this.mobjDB.ReaderDataView(str1);
-      this.ddl_WishWorkPlaceArea.DataSource = (object) dataView;
+      this.ddl_WishWorkPlaceArea.DataSource = dataView;
       this.ddl_WishWorkPlaceArea.DataValueField = "Pid";
       this.ddl_WishWorkPlaceArea.DataTextField = "enPlaceName";
       this.ddl_WishWorkPlaceArea.DataBind();
