@@ -160,8 +160,7 @@ namespace DranoVio.Resume
         str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        string str2 = this.Request.CurrentExecutionFilePath.ToString();
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str2 + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
       }
     }
 
@@ -206,8 +205,7 @@ namespace DranoVio.Resume
         str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        string str2 = this.Request.CurrentExecutionFilePath.ToString();
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str2 + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
       }
       int residNumber;
       if (!int.TryParse(str1, out residNumber))
@@ -285,8 +283,7 @@ namespace DranoVio.Resume
       {
         // Stored lists end with '|', so the last piece after Split is empty and the loop stops one
         // short. For example, "12|34|" splits to "12", "34", "", and two items are read.
-        char[] chArray = new char[1]{ '|' };
-        string[] strArray = str16.Split(chArray);
+        string[] strArray = str16.Split('|');
         for (int index = 0; index < strArray.Length - 1; ++index)
         {
           // An id with no name is skipped in the list, but hid_WishTrade still keeps the full
@@ -305,12 +302,10 @@ namespace DranoVio.Resume
       {
         // Each wished job is stored as "a-b|". Both parts are passed on, so an entry without '-'
         // would fail at strArray1[1]. Work places below use the same "a-b|" form.
-        char[] chArray1 = new char[1]{ '|' };
-        string[] strArray = str17.Split(chArray1);
+        string[] strArray = str17.Split('|');
         for (int index = 0; index < strArray.Length - 1; ++index)
         {
-          char[] chArray2 = new char[1]{ '-' };
-          string[] strArray1 = strArray[index].ToString().Split(chArray2);
+          string[] strArray1 = strArray[index].ToString().Split('-');
           string jobvalue = this.mobjSystems.System_JobType_Read(strArray1[0].ToString(), strArray1[1].ToString(), "2");
           if (jobvalue != "")
           {
@@ -323,12 +318,10 @@ namespace DranoVio.Resume
       string str18 = sqlDataReader["enWishWorkPlace"].ToString();
       if (str18 != DBNull.Value.ToString())
       {
-        char[] chArray = new char[1]{ '|' };
-        string[] strArray2 = str18.Split(chArray);
+        string[] strArray2 = str18.Split('|');
         for (int index = 0; index < strArray2.Length - 1; ++index)
         {
-          char[] chArray1 = new char[1]{ '-' };
-          string[] strArray = strArray2[index].ToString().Split(chArray1);
+          string[] strArray = strArray2[index].ToString().Split('-');
           string placevalue = this.mobjSystems.System_Place_Read(strArray[0].ToString(), strArray[1].ToString(), "2");
           if (placevalue != "")
           {
@@ -357,8 +350,7 @@ namespace DranoVio.Resume
       string str22 = sqlDataReader["enOnJobDate"].ToString();
       if (str22 != DBNull.Value.ToString())
       {
-        char[] chArray = new char[1]{ '-' };
-        string[] strArray = str22.Split(chArray);
+        string[] strArray = str22.Split('-');
         this.ddl_OnJobYear.SelectedValue = strArray[0].ToString();
         this.ddl_OnJobMonth.SelectedValue = strArray[1].ToString();
         this.ddl_OnJobDay.SelectedValue = strArray[2].ToString();
@@ -428,14 +420,13 @@ namespace DranoVio.Resume
       int id;
       int.TryParse(p0, out id);
       string str2 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
-      DataSet dataSet = new DataSet();
       DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
       if (sqlResults.Tables[0].Rows.Count != 0)
       {
-        string str3 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        str1 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
         for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
-          str3 = str3 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
-        str1 = str3.Substring(1);
+          str1 = str1 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        str1 = str1.Substring(1);
       }
       this.Response.Write(str1);
       this.Response.End();
@@ -470,7 +461,6 @@ namespace DranoVio.Resume
     private void BindWishJob()
     {
       var str1 = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 And Jid>1000 Order By Orderid Asc";
-      var dataView = new DataView();
       var dataView1 = mobjDB.ReaderDataView(str1);
       ddl_WishJob.DataSource = dataView1;
       ddl_WishJob.DataValueField = "Jid";
@@ -524,14 +514,13 @@ namespace DranoVio.Resume
       int id;
       int.TryParse(p0, out id);
       string str2 = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
-      DataSet dataSet = new DataSet();
       DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
       if (sqlResults.Tables[0].Rows.Count != 0)
       {
-        string str3 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        str1 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
         for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
-          str3 = str3 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
-        str1 = str3.Substring(1);
+          str1 = str1 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        str1 = str1.Substring(1);
       }
       this.Response.Write(str1);
       this.Response.End();
@@ -548,8 +537,7 @@ namespace DranoVio.Resume
         str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        string str3 = this.Request.CurrentExecutionFilePath.ToString();
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + str3 + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
       }
       int residNumber;
       if (!int.TryParse(str1, out residNumber))
@@ -598,7 +586,7 @@ namespace DranoVio.Resume
         string str7 = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + str4.ToString();
         this.mobjDB.UpdateData(str7);
         // str2 is always "0" here. The page is rebuilt after the totals are updated.
-        string str8 = resumeDb.Build_HtmlResume(str4, str1, str2);
+        resumeDb.Build_HtmlResume(str4, str1, str2);
         // Shows the alert, then reloads the page with the same Resid so the saved values are read
         // back.
         this.Response.Write("<script>alert('Save Succeed！');location.href='" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString() + "';</script>");
