@@ -155,12 +155,12 @@ namespace DranoVio.Resume
     /// </summary>
     private void CheckLogin()
     {
-      string str1 = "0";
+      string resid = "0";
       if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
-        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+        resid = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
       }
     }
 
@@ -170,9 +170,9 @@ namespace DranoVio.Resume
     /// </summary>
     private void LoadWebParameter()
     {
-      int num = 0;
+      int subid = 0;
       Systems systems = new Systems();
-      SqlDataReader sqlDataReader = systems.System_Parameter_Title(num.ToString());
+      SqlDataReader sqlDataReader = systems.System_Parameter_Title(subid.ToString());
       if (sqlDataReader == null)
         return;
       if (sqlDataReader["WebState"].ToString() == "False")
@@ -200,160 +200,160 @@ namespace DranoVio.Resume
     /// </summary>
     private void LoadResume()
     {
-      string str1 = "0";
+      string resid = "0";
       if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
-        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+        resid = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
       }
       int residNumber;
-      if (!int.TryParse(str1, out residNumber))
-        str1 = "0";
-      string str3 = this.Session["Perid"].ToString();
-      string str4 = this.Session["perUsername"].ToString();
-      string str5 = "Select Resid From [bst_Person_Resume] Where Perid=" + str3.ToString() + " And Resid=" + str1.ToString();
+      if (!int.TryParse(resid, out residNumber))
+        resid = "0";
+      string perid = this.Session["Perid"].ToString();
+      string userName = this.Session["perUsername"].ToString();
+      string checkSql = "Select Resid From [bst_Person_Resume] Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
       // A Resid that does not belong to this person sends the user to the error page.
-      if (!this.mobjDB.ReaderFlag(str5))
+      if (!this.mobjDB.ReaderFlag(checkSql))
       {
         this.Response.Redirect("../Public/Error.aspx?Param=1001&Prevurl=../Resume/Index.aspx");
         this.Response.End();
       }
-      SqlDataReader sqlDataReader = this.mobjResumeDB.Person_Resume_ReadEnWish(str3, str4, str1);
+      SqlDataReader sqlDataReader = this.mobjResumeDB.Person_Resume_ReadEnWish(perid, userName, resid);
       if (!sqlDataReader.Read())
         return;
-      string str6 = sqlDataReader["enCurrentTrade"].ToString();
+      string currentTrade = sqlDataReader["enCurrentTrade"].ToString();
       // DBNull.Value.ToString() gives an empty string, so this test, and the ones like it below,
       // skips empty and null columns.
-      if (str6 != DBNull.Value.ToString())
-        this.ddl_CurrentTrade.SelectedValue = str6;
-      string str7 = sqlDataReader["enCurrentJobType"].ToString();
-      string str8 = sqlDataReader["enCurrentJob"].ToString();
-      if (str7 != DBNull.Value.ToString())
+      if (currentTrade != DBNull.Value.ToString())
+        this.ddl_CurrentTrade.SelectedValue = currentTrade;
+      string currentJobType = sqlDataReader["enCurrentJobType"].ToString();
+      string currentJob = sqlDataReader["enCurrentJob"].ToString();
+      if (currentJobType != DBNull.Value.ToString())
       {
-        this.ddl_CurrentJobType.SelectedValue = str7;
+        this.ddl_CurrentJobType.SelectedValue = currentJobType;
         this.ddl_CurrentJob.Items.Clear();
         // Refills the job list with the saved category followed by its child jobs, the children
         // prefixed with "- ". This matches the way the page scripts fill it.
-        string str9 = "Select JID,enJobName From [bst_System_JobType] Where Jid=" + str7 + " or Parentid=" + str7 + " Order by Jid Asc,Orderid Asc";
-        SqlDataReader sqlDataReader1 = this.mobjDB.ReaderRows(str9);
-        while (sqlDataReader1.Read())
+        string jobSql = "Select JID,enJobName From [bst_System_JobType] Where Jid=" + currentJobType + " or Parentid=" + currentJobType + " Order by Jid Asc,Orderid Asc";
+        SqlDataReader jobReader = this.mobjDB.ReaderRows(jobSql);
+        while (jobReader.Read())
         {
-          if (str7 == sqlDataReader1["Jid"].ToString())
-            this.ddl_CurrentJob.Items.Add(new ListItem(sqlDataReader1["enJobName"].ToString(), sqlDataReader1["Jid"].ToString()));
+          if (currentJobType == jobReader["Jid"].ToString())
+            this.ddl_CurrentJob.Items.Add(new ListItem(jobReader["enJobName"].ToString(), jobReader["Jid"].ToString()));
           else
-            this.ddl_CurrentJob.Items.Add(new ListItem("- " + sqlDataReader1["enJobName"].ToString(), sqlDataReader1["Jid"].ToString()));
+            this.ddl_CurrentJob.Items.Add(new ListItem("- " + jobReader["enJobName"].ToString(), jobReader["Jid"].ToString()));
         }
-        sqlDataReader1.Close();
-        if (str8 != DBNull.Value.ToString())
+        jobReader.Close();
+        if (currentJob != DBNull.Value.ToString())
         {
           // The saved job is selected only if it is in the refilled list. An id that no longer
           // exists leaves the default selection instead of throwing.
           for (int index = 0; index < this.ddl_CurrentJob.Items.Count; ++index)
           {
-            if (this.ddl_CurrentJob.Items[index].Value.ToString() == str8)
+            if (this.ddl_CurrentJob.Items[index].Value.ToString() == currentJob)
             {
-              this.ddl_CurrentJob.SelectedValue = str8;
-              this.hid_CurrentJob.Value = str8;
+              this.ddl_CurrentJob.SelectedValue = currentJob;
+              this.hid_CurrentJob.Value = currentJob;
             }
           }
         }
       }
-      string str10 = sqlDataReader["enCurrentJobLevel"].ToString();
-      if (str10 != DBNull.Value.ToString())
-        this.ddl_CurrentJobLevel.SelectedValue = str10;
-      string str11 = sqlDataReader["enWorkYears"].ToString();
-      if (str11 != DBNull.Value.ToString())
-        this.ddl_WorkYears.SelectedValue = str11;
-      string str12 = sqlDataReader["enAbroad"].ToString();
-      if (str12 != DBNull.Value.ToString())
-        this.rbn_Abroad.SelectedValue = str12;
-      string str13 = sqlDataReader["enCurrentPayType"].ToString();
-      if (str13 != DBNull.Value.ToString())
-        this.ddl_CurrentPayType.SelectedValue = str13;
-      string str14 = sqlDataReader["enCurrentPayCurrency"].ToString();
-      if (str14 != DBNull.Value.ToString())
-        this.ddl_CurrentPayCurrency.SelectedValue = str14;
+      string currentJobLevel = sqlDataReader["enCurrentJobLevel"].ToString();
+      if (currentJobLevel != DBNull.Value.ToString())
+        this.ddl_CurrentJobLevel.SelectedValue = currentJobLevel;
+      string workYears = sqlDataReader["enWorkYears"].ToString();
+      if (workYears != DBNull.Value.ToString())
+        this.ddl_WorkYears.SelectedValue = workYears;
+      string abroad = sqlDataReader["enAbroad"].ToString();
+      if (abroad != DBNull.Value.ToString())
+        this.rbn_Abroad.SelectedValue = abroad;
+      string currentPayType = sqlDataReader["enCurrentPayType"].ToString();
+      if (currentPayType != DBNull.Value.ToString())
+        this.ddl_CurrentPayType.SelectedValue = currentPayType;
+      string currentPayCurrency = sqlDataReader["enCurrentPayCurrency"].ToString();
+      if (currentPayCurrency != DBNull.Value.ToString())
+        this.ddl_CurrentPayCurrency.SelectedValue = currentPayCurrency;
       this.txt_CurrentPay.Text = sqlDataReader["enCurrentPay"].ToString();
-      string str15 = sqlDataReader["enWishJobProperty"].ToString();
-      if (str15 != DBNull.Value.ToString())
-        this.rbn_WishJobProperty.SelectedValue = str15;
-      string str16 = sqlDataReader["enWishTrade"].ToString();
-      if (str16 != DBNull.Value.ToString())
+      string wishJobProperty = sqlDataReader["enWishJobProperty"].ToString();
+      if (wishJobProperty != DBNull.Value.ToString())
+        this.rbn_WishJobProperty.SelectedValue = wishJobProperty;
+      string wishTrade = sqlDataReader["enWishTrade"].ToString();
+      if (wishTrade != DBNull.Value.ToString())
       {
         // Stored lists end with '|', so the last piece after Split is empty and the loop stops one
         // short. For example, "12|34|" splits to "12", "34", "", and two items are read.
-        string[] strArray = str16.Split('|');
-        for (int index = 0; index < strArray.Length - 1; ++index)
+        string[] tradeIds = wishTrade.Split('|');
+        for (int index = 0; index < tradeIds.Length - 1; ++index)
         {
           // An id with no name is skipped in the list, but hid_WishTrade still keeps the full
           // stored string, so unknown ids are saved again on submit.
-          string tradevalue = this.mobjSystems.System_Trade_Read(strArray[index].ToString(), "2");
+          string tradevalue = this.mobjSystems.System_Trade_Read(tradeIds[index].ToString(), "2");
           if (tradevalue != "")
           {
-            this.lib_WishTrade.Items.Add(new ListItem(tradevalue, strArray[index].ToString()));
+            this.lib_WishTrade.Items.Add(new ListItem(tradevalue, tradeIds[index].ToString()));
             this.lib_WishTrade.Items[this.lib_WishTrade.Items.Count - 1].Selected = true;
           }
         }
-        this.hid_WishTrade.Value = str16;
+        this.hid_WishTrade.Value = wishTrade;
       }
-      string str17 = sqlDataReader["enWishJob"].ToString();
-      if (str17 != DBNull.Value.ToString())
+      string wishJob = sqlDataReader["enWishJob"].ToString();
+      if (wishJob != DBNull.Value.ToString())
       {
         // Each wished job is stored as "a-b|". Both parts are passed on, so an entry without '-'
-        // would fail at strArray1[1]. Work places below use the same "a-b|" form.
-        string[] strArray = str17.Split('|');
-        for (int index = 0; index < strArray.Length - 1; ++index)
+        // would fail at jobParts[1]. Work places below use the same "a-b|" form.
+        string[] jobEntries = wishJob.Split('|');
+        for (int index = 0; index < jobEntries.Length - 1; ++index)
         {
-          string[] strArray1 = strArray[index].ToString().Split('-');
-          string jobvalue = this.mobjSystems.System_JobType_Read(strArray1[0].ToString(), strArray1[1].ToString(), "2");
+          string[] jobParts = jobEntries[index].ToString().Split('-');
+          string jobvalue = this.mobjSystems.System_JobType_Read(jobParts[0].ToString(), jobParts[1].ToString(), "2");
           if (jobvalue != "")
           {
-            this.lib_WishJob.Items.Add(new ListItem(jobvalue, strArray[index].ToString()));
+            this.lib_WishJob.Items.Add(new ListItem(jobvalue, jobEntries[index].ToString()));
             this.lib_WishJob.Items[this.lib_WishJob.Items.Count - 1].Selected = true;
           }
         }
-        this.hid_WishJob.Value = str17;
+        this.hid_WishJob.Value = wishJob;
       }
-      string str18 = sqlDataReader["enWishWorkPlace"].ToString();
-      if (str18 != DBNull.Value.ToString())
+      string wishWorkPlace = sqlDataReader["enWishWorkPlace"].ToString();
+      if (wishWorkPlace != DBNull.Value.ToString())
       {
-        string[] strArray2 = str18.Split('|');
-        for (int index = 0; index < strArray2.Length - 1; ++index)
+        string[] placeEntries = wishWorkPlace.Split('|');
+        for (int index = 0; index < placeEntries.Length - 1; ++index)
         {
-          string[] strArray = strArray2[index].ToString().Split('-');
-          string placevalue = this.mobjSystems.System_Place_Read(strArray[0].ToString(), strArray[1].ToString(), "2");
+          string[] placeParts = placeEntries[index].ToString().Split('-');
+          string placevalue = this.mobjSystems.System_Place_Read(placeParts[0].ToString(), placeParts[1].ToString(), "2");
           if (placevalue != "")
           {
-            this.lib_WishWorkPlace.Items.Add(new ListItem(placevalue, strArray2[index].ToString()));
+            this.lib_WishWorkPlace.Items.Add(new ListItem(placevalue, placeEntries[index].ToString()));
             this.lib_WishWorkPlace.Items[this.lib_WishWorkPlace.Items.Count - 1].Selected = true;
           }
         }
-        this.hid_WishWorkPlace.Value = str18;
+        this.hid_WishWorkPlace.Value = wishWorkPlace;
       }
-      string str19 = sqlDataReader["enWishPayType"].ToString();
-      if (str19 != DBNull.Value.ToString())
-        this.ddl_WishPayType.SelectedValue = str19;
-      string str20 = sqlDataReader["enWishPayCurrency"].ToString();
-      if (str20 != DBNull.Value.ToString())
-        this.ddl_WishPayCurrency.SelectedValue = str20;
+      string wishPayType = sqlDataReader["enWishPayType"].ToString();
+      if (wishPayType != DBNull.Value.ToString())
+        this.ddl_WishPayType.SelectedValue = wishPayType;
+      string wishPayCurrency = sqlDataReader["enWishPayCurrency"].ToString();
+      if (wishPayCurrency != DBNull.Value.ToString())
+        this.ddl_WishPayCurrency.SelectedValue = wishPayCurrency;
       this.txt_WishPay.Text = sqlDataReader["enWishPay"].ToString();
       // Only "1" counts as checked. Every other stored value leaves the box cleared.
       this.chk_WishConsult.Checked = false;
       if (sqlDataReader["enWishConsult"].ToString() == "1")
         this.chk_WishConsult.Checked = true;
-      string str21 = sqlDataReader["enOnJobType"].ToString();
-      if (str21 != DBNull.Value.ToString())
-        this.ddl_OnJobType.SelectedValue = str21;
+      string onJobType = sqlDataReader["enOnJobType"].ToString();
+      if (onJobType != DBNull.Value.ToString())
+        this.ddl_OnJobType.SelectedValue = onJobType;
       // The start date is stored as year-month-day with no leading zeros, matching the dropdown
       // values built in BindOnJobDate and the string built on submit.
-      string str22 = sqlDataReader["enOnJobDate"].ToString();
-      if (str22 != DBNull.Value.ToString())
+      string onJobDate = sqlDataReader["enOnJobDate"].ToString();
+      if (onJobDate != DBNull.Value.ToString())
       {
-        string[] strArray = str22.Split('-');
-        this.ddl_OnJobYear.SelectedValue = strArray[0].ToString();
-        this.ddl_OnJobMonth.SelectedValue = strArray[1].ToString();
-        this.ddl_OnJobDay.SelectedValue = strArray[2].ToString();
+        string[] dateParts = onJobDate.Split('-');
+        this.ddl_OnJobYear.SelectedValue = dateParts[0].ToString();
+        this.ddl_OnJobMonth.SelectedValue = dateParts[1].ToString();
+        this.ddl_OnJobDay.SelectedValue = dateParts[2].ToString();
       }
       this.txt_Require.Text = sqlDataReader["enRequire"].ToString();
       sqlDataReader.Close();
@@ -367,26 +367,26 @@ namespace DranoVio.Resume
     /// </summary>
     private void BindOnJobDate()
     {
-      int num1 = 2007;
-      int int32_1 = Convert.ToInt32(DateTime.Now.Year.ToString()) + 1;
-      int int32_2 = Convert.ToInt32(DateTime.Now.AddMonths(1).Year.ToString());
-      int int32_3 = Convert.ToInt32(DateTime.Now.AddMonths(1).Month.ToString());
-      int int32_4 = Convert.ToInt32(DateTime.Now.AddMonths(1).Day.ToString());
-      for (int index = int32_1; index >= num1; --index)
+      int oldestYear = 2007;
+      int newestYear = Convert.ToInt32(DateTime.Now.Year.ToString()) + 1;
+      int defaultYear = Convert.ToInt32(DateTime.Now.AddMonths(1).Year.ToString());
+      int defaultMonth = Convert.ToInt32(DateTime.Now.AddMonths(1).Month.ToString());
+      int defaultDay = Convert.ToInt32(DateTime.Now.AddMonths(1).Day.ToString());
+      for (int index = newestYear; index >= oldestYear; --index)
         this.ddl_OnJobYear.Items.Add(new ListItem(index.ToString(), index.ToString()));
       for (int index = 1; index <= 12; ++index)
         this.ddl_OnJobMonth.Items.Add(new ListItem(index.ToString(), index.ToString()));
       for (int index = 1; index <= 31; ++index)
         this.ddl_OnJobDay.Items.Add(new ListItem(index.ToString(), index.ToString()));
-      this.ddl_OnJobYear.SelectedValue = int32_2.ToString();
-      this.ddl_OnJobMonth.SelectedValue = int32_3.ToString();
-      this.ddl_OnJobDay.SelectedValue = int32_4.ToString();
+      this.ddl_OnJobYear.SelectedValue = defaultYear.ToString();
+      this.ddl_OnJobMonth.SelectedValue = defaultMonth.ToString();
+      this.ddl_OnJobDay.SelectedValue = defaultDay.ToString();
     }
 
     private void BindTrade()
     {
-      string str = "Select TID,enName From [bst_System_Trade] Order by Orderid Asc";
-      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(str);
+      string sql = "Select TID,enName From [bst_System_Trade] Order by Orderid Asc";
+      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(sql);
       while (sqlDataReader.Read())
       {
         this.ddl_CurrentTrade.Items.Add(new ListItem(sqlDataReader["enName"].ToString(), sqlDataReader["TID"].ToString()));
@@ -400,8 +400,8 @@ namespace DranoVio.Resume
     /// </summary>
     private void BindCurrentJobType()
     {
-      string str = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 Order By Orderid Asc";
-      DataView dataView = this.mobjDB.ReaderDataView(str);
+      string sql = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 Order By Orderid Asc";
+      DataView dataView = this.mobjDB.ReaderDataView(sql);
       this.ddl_CurrentJobType.DataSource = dataView;
       this.ddl_CurrentJobType.DataValueField = "Jid";
       this.ddl_CurrentJobType.DataTextField = "enJobName";
@@ -412,45 +412,45 @@ namespace DranoVio.Resume
     /// <summary>
     /// Answers the page script with "id|name,id|- name,...". Ordering by Parentid puts the
     /// requested row first and its children after it. Substring(1) drops the leading comma. When no
-    /// rows match, an empty body is sent. A non-numeric p0 parses to 0.
+    /// rows match, an empty body is sent. A non-numeric jobTypeId parses to 0.
     /// </summary>
-    private void WriteCurrentJob(string p0)
+    private void WriteCurrentJob(string jobTypeId)
     {
-      string str1 = "";
+      string reply = "";
       int id;
-      int.TryParse(p0, out id);
-      string str2 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
-      DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
+      int.TryParse(jobTypeId, out id);
+      string sql = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      DataSet sqlResults = this.mobjDB.ReaderDataSet(sql);
       if (sqlResults.Tables[0].Rows.Count != 0)
       {
-        str1 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        reply = reply + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
         for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
-          str1 = str1 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
-        str1 = str1.Substring(1);
+          reply = reply + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        reply = reply.Substring(1);
       }
-      this.Response.Write(str1);
+      this.Response.Write(reply);
       this.Response.End();
     }
 
     /// <summary>
     /// Same output format as WriteCurrentJob, for the wished-job box.
     /// </summary>
-    private void WriteWishJob(string p0)
+    private void WriteWishJob(string jobTypeId)
     {
-      var str1 = "";
+      var reply = "";
       int id;
-      int.TryParse(p0, out id);
-      var str2 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      int.TryParse(jobTypeId, out id);
+      var sql = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
       var dataSet = new DataSet();
-      dataSet = mobjDB.ReaderDataSet(str2);
+      dataSet = mobjDB.ReaderDataSet(sql);
       if (dataSet.Tables[0].Rows.Count != 0)
       {
-        str1 = str1 + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
+        reply = reply + "," + dataSet.Tables[0].Rows[0][0].ToString() + "|" + dataSet.Tables[0].Rows[0][1].ToString();
         for (var index = 1; index < dataSet.Tables[0].Rows.Count; ++index)
-          str1 = str1 + "," + dataSet.Tables[0].Rows[index][0].ToString() + "|- " + dataSet.Tables[0].Rows[index][1].ToString();
-        str1 = str1.Substring(1);
+          reply = reply + "," + dataSet.Tables[0].Rows[index][0].ToString() + "|- " + dataSet.Tables[0].Rows[index][1].ToString();
+        reply = reply.Substring(1);
       }
-      Response.Write(str1);
+      Response.Write(reply);
       Response.End();
     }
 
@@ -460,19 +460,19 @@ namespace DranoVio.Resume
     /// </summary>
     private void BindWishJob()
     {
-      var str1 = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 And Jid>1000 Order By Orderid Asc";
-      var dataView1 = mobjDB.ReaderDataView(str1);
-      ddl_WishJob.DataSource = dataView1;
+      var sql = "Select Jid,enJobName From [bst_System_JobType] Where Parentid=0 And Jid>1000 Order By Orderid Asc";
+      var dataView = mobjDB.ReaderDataView(sql);
+      ddl_WishJob.DataSource = dataView;
       ddl_WishJob.DataValueField = "Jid";
       ddl_WishJob.DataTextField = "enJobName";
       ddl_WishJob.DataBind();
-      dataView1.Dispose();
-      var str2 = ddl_WishJob.SelectedValue.ToString();
-      var str3 = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + str2 + " or Parentid=" + str2 + " Order By Parentid Asc,Orderid Asc";
-      var sqlDataReader = mobjDB.ReaderRows(str3);
+      dataView.Dispose();
+      var jobTypeId = ddl_WishJob.SelectedValue.ToString();
+      var childSql = "Select Jid,enJobName From [bst_System_JobType] Where Jid=" + jobTypeId + " or Parentid=" + jobTypeId + " Order By Parentid Asc,Orderid Asc";
+      var sqlDataReader = mobjDB.ReaderRows(childSql);
       while (sqlDataReader.Read())
       {
-        if (str2 == sqlDataReader["Jid"].ToString())
+        if (jobTypeId == sqlDataReader["Jid"].ToString())
           lib_WishJobBox.Items.Add(new ListItem(sqlDataReader["enJobName"].ToString(), sqlDataReader["Jid"].ToString()));
         else
           lib_WishJobBox.Items.Add(new ListItem("- " + sqlDataReader["enJobName"].ToString(), sqlDataReader["Jid"].ToString()));
@@ -485,19 +485,19 @@ namespace DranoVio.Resume
     /// </summary>
     private void BindWishWorkPlace()
     {
-      string str1 = "Select Pid,enPlaceName From [bst_System_Place] Where Parentid=0 And Pid>1000 Order By Orderid Asc";
-      DataView dataView = this.mobjDB.ReaderDataView(str1);
+      string sql = "Select Pid,enPlaceName From [bst_System_Place] Where Parentid=0 And Pid>1000 Order By Orderid Asc";
+      DataView dataView = this.mobjDB.ReaderDataView(sql);
       this.ddl_WishWorkPlaceArea.DataSource = dataView;
       this.ddl_WishWorkPlaceArea.DataValueField = "Pid";
       this.ddl_WishWorkPlaceArea.DataTextField = "enPlaceName";
       this.ddl_WishWorkPlaceArea.DataBind();
       dataView.Dispose();
-      string str2 = this.ddl_WishWorkPlaceArea.SelectedValue.ToString();
-      string str3 = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + str2 + " or Parentid=" + str2 + " Order By Parentid Asc,Orderid Asc";
-      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(str3);
+      string areaId = this.ddl_WishWorkPlaceArea.SelectedValue.ToString();
+      string childSql = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + areaId + " or Parentid=" + areaId + " Order By Parentid Asc,Orderid Asc";
+      SqlDataReader sqlDataReader = this.mobjDB.ReaderRows(childSql);
       while (sqlDataReader.Read())
       {
-        if (str2 == sqlDataReader["Pid"].ToString())
+        if (areaId == sqlDataReader["Pid"].ToString())
           this.lib_WishWorkPlaceCity.Items.Add(new ListItem(sqlDataReader["enPlaceName"].ToString(), sqlDataReader["Pid"].ToString()));
         else
           this.lib_WishWorkPlaceCity.Items.Add(new ListItem("- " + sqlDataReader["enPlaceName"].ToString(), sqlDataReader["Pid"].ToString()));
@@ -508,21 +508,21 @@ namespace DranoVio.Resume
     /// <summary>
     /// Same output format as WriteCurrentJob, for the cities of an area.
     /// </summary>
-    private void WriteProvince(string p0)
+    private void WriteProvince(string provinceId)
     {
-      string str1 = "";
+      string reply = "";
       int id;
-      int.TryParse(p0, out id);
-      string str2 = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
-      DataSet sqlResults = this.mobjDB.ReaderDataSet(str2);
+      int.TryParse(provinceId, out id);
+      string sql = "Select Pid,enPlaceName From [bst_System_Place] Where Pid=" + id.ToString() + " or Parentid=" + id.ToString() + " Order By Parentid Asc,Orderid Asc";
+      DataSet sqlResults = this.mobjDB.ReaderDataSet(sql);
       if (sqlResults.Tables[0].Rows.Count != 0)
       {
-        str1 = str1 + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
+        reply = reply + "," + sqlResults.Tables[0].Rows[0][0].ToString() + "|" + sqlResults.Tables[0].Rows[0][1].ToString();
         for (int index = 1; index < sqlResults.Tables[0].Rows.Count; ++index)
-          str1 = str1 + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
-        str1 = str1.Substring(1);
+          reply = reply + "," + sqlResults.Tables[0].Rows[index][0].ToString() + "|- " + sqlResults.Tables[0].Rows[index][1].ToString();
+        reply = reply.Substring(1);
       }
-      this.Response.Write(str1);
+      this.Response.Write(reply);
       this.Response.End();
     }
 
@@ -531,18 +531,18 @@ namespace DranoVio.Resume
     /// </summary>
     protected void btn_Submit_Click(object sender, EventArgs e)
     {
-      string str1 = "0";
-      string str2 = "0";
+      string resid = "0";
+      string subid = "0";
       if (this.Request.Params["Resid"] != null && this.Request.Params["Resid"].ToString() != "")
-        str1 = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
+        resid = this.mobjPubFun.ReplaceString(this.Request.Params["Resid"].ToString());
       if (this.Session["Perid"] == null || this.Session["perUsername"] == null)
       {
-        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString());
+        this.Response.Redirect("../Person/Login.aspx?Prevurl=" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString());
       }
       int residNumber;
-      if (!int.TryParse(str1, out residNumber))
-        str1 = "0";
-      string str4 = this.Session["Perid"].ToString();
+      if (!int.TryParse(resid, out residNumber))
+        resid = "0";
+      string perid = this.Session["Perid"].ToString();
       ResumeDB resumeDb = new ResumeDB();
       string enCurrentTrade = this.mobjPubFun.ReplaceString(this.ddl_CurrentTrade.SelectedValue.ToString());
       string enCurrentJobType = this.mobjPubFun.ReplaceString(this.ddl_CurrentJobType.SelectedValue.ToString());
@@ -572,24 +572,24 @@ namespace DranoVio.Resume
       // Marks the job-intention part as filled. The same flag is set again below once the save
       // succeeds.
       string EnStateWishJob = "1";
-      string str5 = resumeDb.Person_Resume_EnUpdate(str4, str1, enCurrentTrade, enCurrentJobType, enCurrentJob, enCurrentJobLevel, enWorkYears, enAbroad, enCurrentPayType, enCurrentPayCurrency, enCurrentPay, enWishJobProperty, enWishTrade, enWishJob, enWishWorkPlace, enWishPayType, enWishPayCurrency, enWishPay, enWishConsult, enOnJobType, enOnJobDate, enRequire, EnStateWishJob);
+      string result = resumeDb.Person_Resume_EnUpdate(perid, resid, enCurrentTrade, enCurrentJobType, enCurrentJob, enCurrentJobLevel, enWorkYears, enAbroad, enCurrentPayType, enCurrentPayCurrency, enCurrentPay, enWishJobProperty, enWishTrade, enWishJob, enWishWorkPlace, enWishPayType, enWishPayCurrency, enWishPay, enWishConsult, enOnJobType, enOnJobDate, enRequire, EnStateWishJob);
       // Only a result of "1" counts as success. Any other value shows the error label and skips
       // the follow-up updates.
-      if (str5 == "1")
+      if (result == "1")
       {
         // This must run before the next update, because EnResumeLevel is the sum of the part flags
         // and reads EnStateWishJob.
-        string str3 = "Update [bst_Person_Resume] Set EnStateWishJob=1,EnResume=1,UpdateDate=Getdate() Where Perid=" + str4.ToString() + " And Resid=" + str1.ToString();
-        this.mobjDB.UpdateData(str3);
-        string str6 = "Update [bst_Person_Resume] Set EnResumeLevel=EnStateBasic+EnStateEducate+EnStateAppraise+EnStateWishJob+EnStateWork Where Perid=" + str4.ToString() + " And Resid=" + str1.ToString();
-        this.mobjDB.UpdateData(str6);
-        string str7 = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + str4.ToString();
-        this.mobjDB.UpdateData(str7);
-        // str2 is always "0" here. The page is rebuilt after the totals are updated.
-        resumeDb.Build_HtmlResume(str4, str1, str2);
+        string stateSql = "Update [bst_Person_Resume] Set EnStateWishJob=1,EnResume=1,UpdateDate=Getdate() Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
+        this.mobjDB.UpdateData(stateSql);
+        string levelSql = "Update [bst_Person_Resume] Set EnResumeLevel=EnStateBasic+EnStateEducate+EnStateAppraise+EnStateWishJob+EnStateWork Where Perid=" + perid.ToString() + " And Resid=" + resid.ToString();
+        this.mobjDB.UpdateData(levelSql);
+        string accountSql = "Update [bst_Person_Account] Set ResumeUpdateDate=Getdate() Where Perid=" + perid.ToString();
+        this.mobjDB.UpdateData(accountSql);
+        // subid is always "0" here. The page is rebuilt after the totals are updated.
+        resumeDb.Build_HtmlResume(perid, resid, subid);
         // Shows the alert, then reloads the page with the same Resid so the saved values are read
         // back.
-        this.Response.Write("<script>alert('Save Succeed！');location.href='" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + str1.ToString() + "';</script>");
+        this.Response.Write("<script>alert('Save Succeed！');location.href='" + this.Request.CurrentExecutionFilePath.ToString() + "?Resid=" + resid.ToString() + "';</script>");
       }
       else
         this.lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> Save Unsucceed！";
