@@ -114,7 +114,7 @@ namespace DranoVio.Resume
     /// provinceid or currentjobid gets only a plain-text list back for the page scripts. Only the
     /// first match in this order (wishjobid, provinceid, currentjobid) is answered.
     /// </summary>
-    private new void Page_Load(object sender, EventArgs e)
+    private void Page_Load(object sender, EventArgs e)
     {
       if (!this.Page.IsPostBack)
       {
