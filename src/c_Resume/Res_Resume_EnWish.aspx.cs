@@ -510,9 +510,9 @@ namespace DranoVio.c_Resume
             int startYear = 2007;
             int endYear = Convert.ToInt32(DateTime.Now.Year.ToString()) + 1;
             //月末
-            int month = Convert.ToInt32(DateTime.Now.AddMonths(1).Year.ToString());
-            int day = Convert.ToInt32(DateTime.Now.AddMonths(1).Month.ToString());
-            int year = Convert.ToInt32(DateTime.Now.AddMonths(1).Day.ToString());
+            int year = Convert.ToInt32(DateTime.Now.AddMonths(1).Year.ToString());
+            int month = Convert.ToInt32(DateTime.Now.AddMonths(1).Month.ToString());
+            int day = Convert.ToInt32(DateTime.Now.AddMonths(1).Day.ToString());
 
             //年
             for (int i = endYear; i >= startYear; i--)
@@ -525,9 +525,9 @@ namespace DranoVio.c_Resume
                 ddl_OnJobDay.Items.Add(new ListItem(i.ToString(), i.ToString()));
 
             // By default the three lists show the date one month from today.
-            ddl_OnJobYear.SelectedValue = month.ToString();
-            ddl_OnJobMonth.SelectedValue = day.ToString();
-            ddl_OnJobDay.SelectedValue = year.ToString();
+            ddl_OnJobYear.SelectedValue = year.ToString();
+            ddl_OnJobMonth.SelectedValue = month.ToString();
+            ddl_OnJobDay.SelectedValue = day.ToString();
         }
         #endregion
 
