@@ -44,104 +44,104 @@ namespace DranoVio.WebOffices
 
         protected void btn_Delete_Click(object sender, EventArgs e)
         {
-            string str2;
-            string result = "0";
-            string str = "";
-            string str3 = base.Request.CurrentExecutionFilePath.ToString();
+            string updateSql;
+            string traid = "0";
+            string username = "";
+            string prevUrl = base.Request.CurrentExecutionFilePath.ToString();
             if ((base.Request.Params["Traid"] != null) && this.publics.IsNumeric(base.Request.Params["Traid"].ToString()))
             {
-                result = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
+                traid = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
             }
             if (base.Request.Params["Username"] != null)
             {
-                str = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
+                username = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
             }
             if (base.Request.Params["PrevUrl"] != null)
             {
-                str3 = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
+                prevUrl = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
             }
-            result = Convert.ToInt32(result).ToString();
-            string str4 = "Select VideoUrl,VideoPhotoUrl From [bst_Train_Account] Where Traid=" + result.ToString() + " And Username='" + str + "'";
-            SqlDataReader reader = this.database.ReaderRow(str4);
+            traid = Convert.ToInt32(traid).ToString();
+            string selectSql = "Select VideoUrl,VideoPhotoUrl From [bst_Train_Account] Where Traid=" + traid.ToString() + " And Username='" + username + "'";
+            SqlDataReader reader = this.database.ReaderRow(selectSql);
             if (reader != null)
             {
-                string str5 = reader["VideoUrl"].ToString();
-                string str6 = reader["VideoPhotoUrl"].ToString();
-                if ((str5.Length > 0) && (str5.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str5)))
+                string videoUrl = reader["VideoUrl"].ToString();
+                string videoPhotoUrl = reader["VideoPhotoUrl"].ToString();
+                if ((videoUrl.Length > 0) && (videoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + videoUrl)))
                 {
-                    File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str5));
+                    File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + videoUrl));
                 }
-                if ((str6.Length > 0) && (str6.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str6)))
+                if ((videoPhotoUrl.Length > 0) && (videoPhotoUrl.IndexOfAny(new char[] { '/', '\\' }) < 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + videoPhotoUrl)))
                 {
-                    File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str6));
+                    File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + videoPhotoUrl));
                 }
             }
             if (reader != null)
             {
                 reader.Close();
             }
-            str2 = "Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid=" + result.ToString() + " And Username='" + str + "'";
-            this.database.UpdateData(str2);
-            base.Response.Write("<script>alert('培训视频删除成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
+            updateSql = "Update [bst_Train_Account] Set VideoFlag=0,VideoUrl=Null,VideoPhotoUrl=Null,VideoDate=Null,VideoDays=0,VideoState=1 Where Traid=" + traid.ToString() + " And Username='" + username + "'";
+            this.database.UpdateData(updateSql);
+            base.Response.Write("<script>alert('培训视频删除成功！');location.href='" + this.CheckPrevUrl(prevUrl) + "';</script>");
         }
 
         protected void btn_Load_Click(object sender, EventArgs e)
         {
-            string str2;
-            string result = "0";
-            string str = "";
-            string str3 = base.Request.CurrentExecutionFilePath.ToString();
+            string updateSql;
+            string traid = "0";
+            string username = "";
+            string prevUrl = base.Request.CurrentExecutionFilePath.ToString();
             if ((base.Request.Params["Traid"] != null) && this.publics.IsNumeric(base.Request.Params["Traid"].ToString()))
             {
-                result = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
+                traid = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
             }
             if (base.Request.Params["Username"] != null)
             {
-                str = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
+                username = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
             }
             if (base.Request.Params["PrevUrl"] != null)
             {
-                str3 = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
+                prevUrl = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
             }
-            string str4 = this.publics.ReplaceString(this.txt_VideoUrl.Text.ToString());
-            string str5 = this.publics.ReplaceString(this.txt_PhotoUrl.Text.ToString());
-            str2 = "Update [bst_Train_Account] Set VideoFlag=1,VideoUrl='" + str4 + "',VideoPhotoUrl='" + str5 + "',VideoDate=Getdate(),VideoDays=365 Where Traid='" + result.ToString() + "' And Username='" + str + "'";
-            this.database.UpdateData(str2);
-            base.Response.Write("<script>alert('培训视频上传成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
+            string videoUrl = this.publics.ReplaceString(this.txt_VideoUrl.Text.ToString());
+            string videoPhotoUrl = this.publics.ReplaceString(this.txt_PhotoUrl.Text.ToString());
+            updateSql = "Update [bst_Train_Account] Set VideoFlag=1,VideoUrl='" + videoUrl + "',VideoPhotoUrl='" + videoPhotoUrl + "',VideoDate=Getdate(),VideoDays=365 Where Traid='" + traid.ToString() + "' And Username='" + username + "'";
+            this.database.UpdateData(updateSql);
+            base.Response.Write("<script>alert('培训视频上传成功！');location.href='" + this.CheckPrevUrl(prevUrl) + "';</script>");
         }
 
         protected void btn_Submit_Click(object sender, EventArgs e)
         {
-            string str2;
-            string result = "0";
-            string str = "";
-            string str3 = base.Request.CurrentExecutionFilePath.ToString();
+            string updateSql;
+            string traid = "0";
+            string username = "";
+            string prevUrl = base.Request.CurrentExecutionFilePath.ToString();
             if ((base.Request.Params["Traid"] != null) && this.publics.IsNumeric(base.Request.Params["Traid"].ToString()))
             {
-                result = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
+                traid = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
             }
             if (base.Request.Params["Username"] != null)
             {
-                str = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
+                username = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
             }
             if (base.Request.Params["PrevUrl"] != null)
             {
-                str3 = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
+                prevUrl = this.publics.ReplaceString(base.Request.Params["PrevUrl"].ToString());
             }
-            string str4 = Convert.ToInt32(this.publics.ReplaceString(this.rbl_VideoState.SelectedValue.ToString())).ToString();
-            string str5 = Convert.ToInt32(this.publics.ReplaceString(this.ddl_VideoFlag.SelectedValue.ToString())).ToString();
-            string str6 = this.publics.ReplaceString(this.txt_VideoDate.Text.ToString());
-            string str7 = this.publics.ReplaceString(this.txt_VideoEndDate.Text.ToString());
-            if (Convert.ToDateTime(str6) >= Convert.ToDateTime(str7))
+            string videoState = Convert.ToInt32(this.publics.ReplaceString(this.rbl_VideoState.SelectedValue.ToString())).ToString();
+            string videoFlag = Convert.ToInt32(this.publics.ReplaceString(this.ddl_VideoFlag.SelectedValue.ToString())).ToString();
+            string videoDate = this.publics.ReplaceString(this.txt_VideoDate.Text.ToString());
+            string videoEndDate = this.publics.ReplaceString(this.txt_VideoEndDate.Text.ToString());
+            if (Convert.ToDateTime(videoDate) >= Convert.ToDateTime(videoEndDate))
             {
                 base.Response.Write("<script>alert('截止时间必须大于开通时间！');history.back(-1);</script>");
             }
             else
             {
-                string str8 = (Convert.ToDateTime(str7) - Convert.ToDateTime(str6)).Days.ToString();
-                str2 = "Update [bst_Train_Account] Set VideoFlag=" + str5 + ",VideoDate = '" + str6 + "',VideoDays=" + str8 + ",VideoState=" + str4 + " Where Traid='" + result.ToString() + "' And Username='" + str + "'";
-                this.database.UpdateData(str2);
-                base.Response.Write("<script>alert('操作成功！');location.href='" + this.CheckPrevUrl(str3) + "';</script>");
+                string videoDays = (Convert.ToDateTime(videoEndDate) - Convert.ToDateTime(videoDate)).Days.ToString();
+                updateSql = "Update [bst_Train_Account] Set VideoFlag=" + videoFlag + ",VideoDate = '" + videoDate + "',VideoDays=" + videoDays + ",VideoState=" + videoState + " Where Traid='" + traid.ToString() + "' And Username='" + username + "'";
+                this.database.UpdateData(updateSql);
+                base.Response.Write("<script>alert('操作成功！');location.href='" + this.CheckPrevUrl(prevUrl) + "';</script>");
             }
         }
 
@@ -200,46 +200,46 @@ namespace DranoVio.WebOffices
 
         private void BindVideo()
         {
-            string str;
+            string selectSql;
             string traid = "0";
-            string str3 = "";
+            string username = "";
             if ((base.Request.Params["Traid"] != null) && this.publics.IsNumeric(base.Request.Params["Traid"].ToString()))
             {
                 traid = this.publics.ReplaceString(base.Request.Params["Traid"].ToString());
             }
             if (base.Request.Params["Username"] != null)
             {
-                str3 = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
+                username = this.publics.ReplaceString(base.Request.Params["Username"].ToString());
             }
-            str = "Select VideoFlag,VideoUrl,VideoPhotoUrl,VideoDate,VideoDays,VideoState From [bst_Train_Account] Where Traid='" + traid.ToString() + "' And Username='" + str3 + "'";
-            SqlDataReader reader = this.database.ReaderRow(str);
+            selectSql = "Select VideoFlag,VideoUrl,VideoPhotoUrl,VideoDate,VideoDays,VideoState From [bst_Train_Account] Where Traid='" + traid.ToString() + "' And Username='" + username + "'";
+            SqlDataReader reader = this.database.ReaderRow(selectSql);
             if (reader != null)
             {
-                string str5 = reader["VideoFlag"].ToString();
-                string str6 = reader["VideoUrl"].ToString();
-                string str7 = reader["VideoPhotoUrl"].ToString();
-                string str8 = reader["VideoDate"].ToString();
-                string str9 = reader["VideoDays"].ToString();
-                string str10 = reader["VideoState"].ToString();
-                if (str6.Length > 0)
+                string videoFlag = reader["VideoFlag"].ToString();
+                string videoUrl = reader["VideoUrl"].ToString();
+                string videoPhotoUrl = reader["VideoPhotoUrl"].ToString();
+                string videoDate = reader["VideoDate"].ToString();
+                string videoDays = reader["VideoDays"].ToString();
+                string videoState = reader["VideoState"].ToString();
+                if (videoUrl.Length > 0)
                 {
                     this.pan_Video.Visible = true;
                     this.pan_UnVideo.Visible = false;
-                    if ((str7.Length > 0) && File.Exists(base.Server.MapPath(@"../UploadFiles/Train/VideoPhotoFile/" + str7)))
+                    if ((videoPhotoUrl.Length > 0) && File.Exists(base.Server.MapPath(@"../UploadFiles/Train/VideoPhotoFile/" + videoPhotoUrl)))
                     {
-                        this.img_Photo.Src = @"../UploadFiles/Train/VideoPhotoFile/" + str7;
+                        this.img_Photo.Src = @"../UploadFiles/Train/VideoPhotoFile/" + videoPhotoUrl;
                     }
-                    this.pub_VideoUrl = str6;
-                    this.rbl_VideoState.SelectedValue = str10;
-                    this.ddl_VideoFlag.SelectedValue = str5;
-                    this.txt_VideoDate.Text = Convert.ToDateTime(str8).ToShortDateString();
-                    if (this.publics.IsNumeric(str9))
+                    this.pub_VideoUrl = videoUrl;
+                    this.rbl_VideoState.SelectedValue = videoState;
+                    this.ddl_VideoFlag.SelectedValue = videoFlag;
+                    this.txt_VideoDate.Text = Convert.ToDateTime(videoDate).ToShortDateString();
+                    if (this.publics.IsNumeric(videoDays))
                     {
-                        this.txt_VideoEndDate.Text = Convert.ToDateTime(str8).AddDays((double) Convert.ToInt32(str9)).ToShortDateString();
+                        this.txt_VideoEndDate.Text = Convert.ToDateTime(videoDate).AddDays(Convert.ToInt32(videoDays)).ToShortDateString();
                     }
                     else
                     {
-                        this.txt_VideoEndDate.Text = Convert.ToDateTime(str8).AddDays(365.0).ToShortDateString();
+                        this.txt_VideoEndDate.Text = Convert.ToDateTime(videoDate).AddDays(365.0).ToShortDateString();
                     }
                 }
                 else
