@@ -86,47 +86,47 @@ protected void Page_Load(object sender, System.EventArgs e)
 			string strExec;
 			string ComId = Session["Comid"].ToString();
 			string ComUsername = Session["comUsername"].ToString();
-			string str1="";		//企业视频标记
-			string str2="";		//企业视频
-			string str3="";		//企业视频显示图片
-			string str4="";		//企业视频开通时间
-			string str5="";		//企业视频开通天数
-			string str6="";		//企业视频显示状态
+			string strVideoFlag="";		//企业视频标记
+			string strVideoUrl="";		//企业视频
+			string strVideoPhotoUrl="";		//企业视频显示图片
+			string strVideoDate="";		//企业视频开通时间
+			string strVideoDays="";		//企业视频开通天数
+			string strVideoState="";		//企业视频显示状态
 
 			strExec="Select VideoFlag,VideoUrl,VideoPhotoUrl,VideoDate,VideoDays,VideoState From [bst_Company_Account] Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";
 			SqlDataReader dr=data.ReaderRow(strExec);
 			if(dr!=null)
 			{
-				str1=dr["VideoFlag"].ToString();
-				str2=dr["VideoUrl"].ToString();
-				str3=dr["VideoPhotoUrl"].ToString();
-				str4=dr["VideoDate"].ToString();
-				str5=dr["VideoDays"].ToString();
-				str6=dr["VideoState"].ToString();
-				if(str2.Length>0)
+				strVideoFlag=dr["VideoFlag"].ToString();
+				strVideoUrl=dr["VideoUrl"].ToString();
+				strVideoPhotoUrl=dr["VideoPhotoUrl"].ToString();
+				strVideoDate=dr["VideoDate"].ToString();
+				strVideoDays=dr["VideoDays"].ToString();
+				strVideoState=dr["VideoState"].ToString();
+				if(strVideoUrl.Length>0)
 				{
 					pan_Video.Visible=true;	   //视频录制面板
 					pan_UnVideo.Visible=false; //无视频录制面板
-					if(str1=="0") lbl_VideoString.Text="您的企业视频暂时还没有通过网站审核；";
+					if(strVideoFlag=="0") lbl_VideoString.Text="您的企业视频暂时还没有通过网站审核；";
 					else
 					{
-						if(Convert.ToDateTime(str4).Date<=DateTime.Now.Date && Convert.ToDateTime(str4).AddDays(Convert.ToInt32(str5)).Date>=DateTime.Now.Date)
-							lbl_VideoString.Text="您的企业视频开通时间："+Convert.ToDateTime(str4).ToShortDateString()+" 截止时间："+Convert.ToDateTime(str4).AddDays(Convert.ToInt32(str5)).ToShortDateString();
+						if(Convert.ToDateTime(strVideoDate).Date<=DateTime.Now.Date && Convert.ToDateTime(strVideoDate).AddDays(Convert.ToInt32(strVideoDays)).Date>=DateTime.Now.Date)
+							lbl_VideoString.Text="您的企业视频开通时间："+Convert.ToDateTime(strVideoDate).ToShortDateString()+" 截止时间："+Convert.ToDateTime(strVideoDate).AddDays(Convert.ToInt32(strVideoDays)).ToShortDateString();
 						else
-							lbl_VideoString.Text="您的企业视频已截止，截止时间："+Convert.ToDateTime(str4).AddDays(Convert.ToInt32(str5)).ToShortDateString();
+							lbl_VideoString.Text="您的企业视频已截止，截止时间："+Convert.ToDateTime(strVideoDate).AddDays(Convert.ToInt32(strVideoDays)).ToShortDateString();
 					}
 					btn_UpLoad.Visible=true;
 					btn_DelPhoto.Visible=false;
-					if(str3.Length>0 && File.Exists(Server.MapPath("../UploadFiles/Company/VideoPhotoFile/"+str3)))
+					if(strVideoPhotoUrl.Length>0 && File.Exists(Server.MapPath("../UploadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl)))
 					{
 						btn_UpLoad.Visible=false;
 						btn_DelPhoto.Visible=true;
-						img_Photo.Src="../UploadFiles/Company/VideoPhotoFile/"+str3;
-						txt_PhotoUrl.Text=str3;
+						img_Photo.Src="../UploadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl;
+						txt_PhotoUrl.Text=strVideoPhotoUrl;
 						btn_DelPhoto.Attributes.Add("onclick","return confirm('确认删除图片！');");
 					}
-					pub_VideoUrl=str2;
-					rbl_VideoState.SelectedValue=str6;
+					pub_VideoUrl=strVideoUrl;
+					rbl_VideoState.SelectedValue=strVideoState;
 				}
 				else
 				{
@@ -144,15 +144,15 @@ protected void Page_Load(object sender, System.EventArgs e)
 			string strExec;
 			string ComId = Session["Comid"].ToString();
 			string ComUsername = Session["comUsername"].ToString();
-			string str3="";
+			string strVideoPhotoUrl="";
 
 			strExec="Select VideoPhotoUrl From [bst_Company_Account] Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";
 			SqlDataReader dr=data.ReaderRow(strExec);
 			if(dr!=null)
 			{
-				str3=dr["VideoPhotoUrl"].ToString();
-				if(str3!=DBNull.Value.ToString() && str3!="" && IsPlainFileName(str3) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+str3)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+str3));
+				strVideoPhotoUrl=dr["VideoPhotoUrl"].ToString();
+				if(strVideoPhotoUrl!=DBNull.Value.ToString() && strVideoPhotoUrl!="" && IsPlainFileName(strVideoPhotoUrl) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl)))
+					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl));
 				dr.Close();
 			}
 
@@ -168,10 +168,10 @@ protected void Page_Load(object sender, System.EventArgs e)
 			string strExec;
 			string ComId = Session["Comid"].ToString();
 			string ComUsername = Session["comUsername"].ToString();
-			string str3=publics.ReplaceString(txt_PhotoUrl.Text.ToString());
-			string str4=publics.ReplaceString(rbl_VideoState.SelectedValue.ToString());
+			string strVideoPhotoUrl=publics.ReplaceString(txt_PhotoUrl.Text.ToString());
+			string strVideoState=publics.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 
-			strExec="Update [bst_Company_Account] Set VideoPhotoUrl='"+str3.ToString()+"',VideoState="+str4+" Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";
+			strExec="Update [bst_Company_Account] Set VideoPhotoUrl='"+strVideoPhotoUrl.ToString()+"',VideoState="+strVideoState+" Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";
 			data.UpdateData(strExec);
 			
 			string strRet=company.Build_HtmlCompany(ComId,"0");
@@ -190,19 +190,19 @@ protected void Page_Load(object sender, System.EventArgs e)
 			string strExec;
 			string ComId = Session["Comid"].ToString();
 			string ComUsername = Session["comUsername"].ToString();
-			string str1;		//原企业视频
-			string str2;		//原企业视频显示图片
+			string strVideoUrl;		//原企业视频
+			string strVideoPhotoUrl;		//原企业视频显示图片
 
 			strExec="Select VideoUrl,VideoPhotoUrl From [bst_Company_Account] Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";
 			SqlDataReader dr=data.ReaderRow(strExec);
 			if(dr!=null)
 			{
-				str1=dr["VideoUrl"].ToString();
-				str2=dr["VideoPhotoUrl"].ToString();
-				if(str1.Length>0 && IsPlainFileName(str1) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/"+str1)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoFile/"+str1));
-				if(str2.Length>0 && IsPlainFileName(str2) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+str2)))
-					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+str2));
+				strVideoUrl=dr["VideoUrl"].ToString();
+				strVideoPhotoUrl=dr["VideoPhotoUrl"].ToString();
+				if(strVideoUrl.Length>0 && IsPlainFileName(strVideoUrl) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoFile/"+strVideoUrl)))
+					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoFile/"+strVideoUrl));
+				if(strVideoPhotoUrl.Length>0 && IsPlainFileName(strVideoPhotoUrl) && File.Exists(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl)))
+					File.Delete(Server.MapPath("../UpLoadFiles/Company/VideoPhotoFile/"+strVideoPhotoUrl));
 			}
 			dr.Close();
 
