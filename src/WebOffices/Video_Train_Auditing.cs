@@ -63,15 +63,15 @@ namespace DranoVio.WebOffices
                     SqlDataReader reader = this.database.ReaderRow(sql);
                     if (reader != null)
                     {
-                        string str2 = reader["VideoUrl"].ToString();
-                        string str3 = reader["VideoPhotoUrl"].ToString();
-                        if ((str2.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str2)))
+                        string videoUrl = reader["VideoUrl"].ToString();
+                        string videoPhotoUrl = reader["VideoPhotoUrl"].ToString();
+                        if ((videoUrl.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + videoUrl)))
                         {
-                            File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + str2));
+                            File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoFile/" + videoUrl));
                         }
-                        if ((str3.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str3)))
+                        if ((videoPhotoUrl.Length > 0) && File.Exists(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + videoPhotoUrl)))
                         {
-                            File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + str3));
+                            File.Delete(base.Server.MapPath(@"../UpLoadFiles/Train/VideoPhotoFile/" + videoPhotoUrl));
                         }
                     }
                     if (reader != null)
@@ -87,8 +87,8 @@ namespace DranoVio.WebOffices
 
         protected void btn_GoPage_Click(object sender, EventArgs e)
         {
-            string str = this.publics.ReplaceString(this.txt_PageNo.Text.ToString());
-            base.Response.Redirect(base.Request.CurrentExecutionFilePath + "?PageNo=" + str);
+            string pageNo = this.publics.ReplaceString(this.txt_PageNo.Text.ToString());
+            base.Response.Redirect(base.Request.CurrentExecutionFilePath + "?PageNo=" + pageNo);
         }
 
         protected void btn_NoComment_Click(object sender, EventArgs e)
@@ -108,26 +108,26 @@ namespace DranoVio.WebOffices
 
         protected void btn_SendMail_Click(object sender, EventArgs e)
         {
-            string str = "";
+            string traids = "";
             for (int i = 0; i < this.grd_Video.Items.Count; i++)
             {
-                int num2 = Convert.ToInt32(this.grd_Video.DataKeys[i].ToString());
+                int id = Convert.ToInt32(this.grd_Video.DataKeys[i].ToString());
                 CheckBox box = (CheckBox) this.grd_Video.Items[i].FindControl("chk_Traid");
                 if (box.Checked)
                 {
-                    str = str + "," + num2;
+                    traids = traids + "," + id;
                 }
             }
-            if (str.Length > 0)
+            if (traids.Length > 0)
             {
-                str = str.Substring(1);
+                traids = traids.Substring(1);
             }
             else
             {
                 base.Response.Write("<script>alert('请选择会员！');history.back(-1);</script>");
                 return;
             }
-            base.Response.Redirect("Train_SendMail.aspx?PrevUrl=" + base.Request.CurrentExecutionFilePath + "?PageNo=" + this.txt_PageNo.Text + "&Param=" + str);
+            base.Response.Redirect("Train_SendMail.aspx?PrevUrl=" + base.Request.CurrentExecutionFilePath + "?PageNo=" + this.txt_PageNo.Text + "&Param=" + traids);
         }
 
         private void InitializeComponent()
@@ -180,22 +180,22 @@ namespace DranoVio.WebOffices
             source.DataSource = sourceView;
             source.AllowPaging = true;
             source.PageSize = 15;
-            int num = 1;
+            int pageNo = 1;
             if (base.Request.Params["PageNo"] != null)
             {
-                string str2 = this.publics.ReplaceString(base.Request.Params["PageNo"].ToString());
-                if ((this.publics.IsNumeric(str2) && (Convert.ToInt32(str2) >= 1)) && (Convert.ToInt32(str2) <= source.PageCount))
+                string pageNoText = this.publics.ReplaceString(base.Request.Params["PageNo"].ToString());
+                if ((this.publics.IsNumeric(pageNoText) && (Convert.ToInt32(pageNoText) >= 1)) && (Convert.ToInt32(pageNoText) <= source.PageCount))
                 {
-                    num = Convert.ToInt32(str2);
+                    pageNo = Convert.ToInt32(pageNoText);
                 }
             }
-            source.CurrentPageIndex = num - 1;
-            this.lbl_Page.Text = "共<font color=#ff0000>" + sourceView.Count.ToString() + "</font>条 分<font color=#ff0000>" + source.PageCount.ToString() + "</font>页 | 当前<font color=#ff0000>" + num.ToString() + "</font>页";
-            this.txt_PageNo.Text = num.ToString();
+            source.CurrentPageIndex = pageNo - 1;
+            this.lbl_Page.Text = "共<font color=#ff0000>" + sourceView.Count.ToString() + "</font>条 分<font color=#ff0000>" + source.PageCount.ToString() + "</font>页 | 当前<font color=#ff0000>" + pageNo.ToString() + "</font>页";
+            this.txt_PageNo.Text = pageNo.ToString();
             if (!source.IsFirstPage)
             {
                 this.hyl_First.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=1";
-                this.hyl_Prev.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=" + Convert.ToString(num - 1);
+                this.hyl_Prev.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=" + Convert.ToString(pageNo - 1);
             }
             else
             {
@@ -204,7 +204,7 @@ namespace DranoVio.WebOffices
             }
             if (!source.IsLastPage)
             {
-                this.hyl_Next.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=" + Convert.ToString(num + 1);
+                this.hyl_Next.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=" + Convert.ToString(pageNo + 1);
                 this.hyl_Last.NavigateUrl = base.Request.CurrentExecutionFilePath + "?PageNo=" + source.PageCount.ToString();
             }
             else
@@ -221,15 +221,15 @@ namespace DranoVio.WebOffices
         {
             if (e.Item.ItemIndex >= 0)
             {
-                string str = ((DataRowView) e.Item.DataItem).Row.ItemArray[7].ToString();
-                string str2 = ((DataRowView) e.Item.DataItem).Row.ItemArray[8].ToString();
-                int num = 1;
+                string videoDate = ((DataRowView) e.Item.DataItem).Row.ItemArray[7].ToString();
+                string videoDays = ((DataRowView) e.Item.DataItem).Row.ItemArray[8].ToString();
+                int pageNo = 1;
                 if (this.publics.IsNumeric(this.txt_PageNo.Text.ToString()))
                 {
-                    num = Convert.ToInt32(this.txt_PageNo.Text.ToString());
+                    pageNo = Convert.ToInt32(this.txt_PageNo.Text.ToString());
                 }
-                e.Item.Cells[0].Text = Convert.ToString(((num - 1) * 15) + e.Item.ItemIndex + 1);
-                e.Item.Cells[5].Text = Convert.ToDateTime(str).AddDays(Convert.ToInt32(str2)).ToShortDateString();
+                e.Item.Cells[0].Text = Convert.ToString(((pageNo - 1) * 15) + e.Item.ItemIndex + 1);
+                e.Item.Cells[5].Text = Convert.ToDateTime(videoDate).AddDays(Convert.ToInt32(videoDays)).ToShortDateString();
                 e.Item.Cells[6].Text = this.publics.Public_VideoState(e.Item.Cells[6].Text);
                 if (e.Item.Cells[7].Text == "2")
                 {
