@@ -107,20 +107,20 @@ namespace DranoVio.c_Train.Browse
 		///</summary>
 		private void BuildContent()
 		{
-			string flag0="0";
-			string flag2="0";
+			string traid="0";
+			string mid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 			if(Request.Params["Mid"]!=null && bjpub.IsNumeric(Request.Params["Mid"].ToString()))
-				flag2=bjpub.ReplaceString(Request.Params["Mid"].ToString());
+				mid=bjpub.ReplaceString(Request.Params["Mid"].ToString());
 
 			string sqlTrain="Select Traid,Username,TrainName,LessonName "
 				+"From [bsv_Train_Browse_LessonDetail] "
-				+"Where Traid="+flag0.ToString()
-				+"And Mid="+flag2.ToString();
+				+"Where Traid="+traid.ToString()
+				+"And Mid="+mid.ToString();
 			
 			SqlDataReader dr=bjdata.ReaderRow(sqlTrain);
 			// 如果找到符合条件的记录
@@ -146,15 +146,15 @@ namespace DranoVio.c_Train.Browse
 		{
 			string strReturn;
 
-			string flag0="0";
-			string flag2="0";
+			string traid="0";
+			string mid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 			if(Request.Params["Mid"]!=null && bjpub.IsNumeric(Request.Params["Mid"].ToString()))
-				flag2=bjpub.ReplaceString(Request.Params["Mid"].ToString());
+				mid=bjpub.ReplaceString(Request.Params["Mid"].ToString());
 
 			string realName=bjpub.ReplaceString(txt_Realname.Text.ToString());
 			string phone=bjpub.ReplaceString(txt_Phone.Text.ToString());
@@ -167,10 +167,10 @@ namespace DranoVio.c_Train.Browse
 			string address=bjpub.ReplaceString(txt_Address.Text.ToString());
 			string memo=bjpub.ReplaceRichString(txt_Memo.Text.ToString());
 
-			strReturn=bjtra.Train_Action_Add(flag0,flag2,realName,phone,email,fax,mt,companyName,jobName,mans,address,memo);	
+			strReturn=bjtra.Train_Action_Add(traid,mid,realName,phone,email,fax,mt,companyName,jobName,mans,address,memo);	
 				
 			if(strReturn!="0")
-				Response.Write("<script>alert('您的报名信息已成功提交到网站！');location.href='LessonDetail.aspx?Traid="+flag0+"&Mid="+flag2+"';</script>");
+				Response.Write("<script>alert('您的报名信息已成功提交到网站！');location.href='LessonDetail.aspx?Traid="+traid+"&Mid="+mid+"';</script>");
 			else
 				lbl_Error.Text="<br><br>提交失败！请检测您填写的数据是否符合标准";
 		}
