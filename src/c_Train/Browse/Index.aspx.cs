@@ -50,35 +50,35 @@ namespace DranoVio.c_Train.Browse
 		private void BuildContent()
 		{
 			/****************************机构参数***********************/
-			string flag0="0";
-			string flag1;
-			string flag2="";
+			string traid="0";
+			string sqlVisitNum;
+			string sessionTraid="";
 			
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 			if(Session["Traid"]!=null)
-				flag2=Session["Traid"].ToString();
+				sessionTraid=Session["Traid"].ToString();
 			
 			string sqlTrain="Select Traid,Username "
 				+"From [bst_Train_Account] "
-				+"Where Traid="+flag0.ToString();
+				+"Where Traid="+traid.ToString();
 			SqlDataReader dr=bjdata.ReaderRow(sqlTrain);
 			// 如果找到符合条件的记录
 			if(dr!=null)
 			{
 				// 更新用户点击数
-				if(flag2!=dr["Traid"].ToString())
+				if(sessionTraid!=dr["Traid"].ToString())
 				{
-					flag1="Update [bst_Train_Account] "
+					sqlVisitNum="Update [bst_Train_Account] "
 					+"Set VisitNum=VisitNum+1 "
-					+"Where Traid="+flag0.ToString();
-					bjdata.UpdateData(flag1);
+					+"Where Traid="+traid.ToString();
+					bjdata.UpdateData(sqlVisitNum);
 				}
 
 				dr.Close();
-				Response.Redirect("TrainDetail.aspx?Traid="+flag0.ToString());
+				Response.Redirect("TrainDetail.aspx?Traid="+traid.ToString());
 			}
 
 			// 如果未找到符合条件的记录，则提示参数无效页面
