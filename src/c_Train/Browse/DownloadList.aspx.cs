@@ -94,16 +94,16 @@ namespace DranoVio.c_Train.Browse
 		///</summary>
 		private void BuildContent()
 		{
-			string flag0="0";
+			string traid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 
 			string sqlTrain="Select Traid,Username,TrainName "
 				+"From [bst_Train_Account] "
-				+"Where Traid="+flag0.ToString();
+				+"Where Traid="+traid.ToString();
 			SqlDataReader dr=bjdata.ReaderRow(sqlTrain);
 			// 如果找到符合条件的记录
 			if(dr!=null)
@@ -115,7 +115,7 @@ namespace DranoVio.c_Train.Browse
 				///<summary>
 				///查看课件列表
 				///</summary>
-				DataView dv = bjtra.Train_Browse_DownloadList(flag0);
+				DataView dv = bjtra.Train_Browse_DownloadList(traid);
 
 				//调用分页方法
 				PagedDataSource pds = new PagedDataSource();
@@ -139,13 +139,13 @@ namespace DranoVio.c_Train.Browse
 				//设置具体的连接地址
 				if(!pds.IsFirstPage)
 				{
-					hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+flag0.ToString()+"&PageNo=1";
-					hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+flag0.ToString()+"&PageNo="+System.Convert.ToString(CurPage-1);
+					hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+traid.ToString()+"&PageNo=1";
+					hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+traid.ToString()+"&PageNo="+System.Convert.ToString(CurPage-1);
 				}
 				if(!pds.IsLastPage)
 				{
-					hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+flag0.ToString()+"&PageNo="+System.Convert.ToString(CurPage+1);
-					hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+flag0.ToString()+"&PageNo="+pds.PageCount.ToString();
+					hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+traid.ToString()+"&PageNo="+System.Convert.ToString(CurPage+1);
+					hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Traid="+traid.ToString()+"&PageNo="+pds.PageCount.ToString();
 				}
 
 				//信息列表
