@@ -88,20 +88,20 @@ namespace DranoVio.c_Train.Browse
 		///</summary>
 		private void BuildContent()
 		{
-			string flag0="0";
-			string flag2="0";
+			string traid="0";
+			string mid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 			if(Request.Params["Mid"]!=null && bjpub.IsNumeric(Request.Params["Mid"].ToString()))
-				flag2=bjpub.ReplaceString(Request.Params["Mid"].ToString());
+				mid=bjpub.ReplaceString(Request.Params["Mid"].ToString());
 
 			string sqlTrain="Select Traid,Username,TrainName,Title "
 				+"From [bsv_Train_Browse_DownloadDetail] "
-				+"Where Traid="+flag0.ToString()
-				+"And Mid="+flag2.ToString();
+				+"Where Traid="+traid.ToString()
+				+"And Mid="+mid.ToString();
 			
 			SqlDataReader dr=bjdata.ReaderRow(sqlTrain);
 			// 如果找到符合条件的记录
@@ -114,7 +114,7 @@ namespace DranoVio.c_Train.Browse
 				///<summary>
 				///查看课件详细信息
 				///</summary>
-				DataView dv = bjtra.Train_Browse_DownloadDetail(flag0,flag2);
+				DataView dv = bjtra.Train_Browse_DownloadDetail(traid,mid);
 				lit_DownloadDetail.DataSource=dv;
 				lit_DownloadDetail.DataBind();
 				dv.Dispose();
