@@ -115,16 +115,16 @@ namespace DranoVio.c_Train.Browse
 		///</summary>
 		private void BuildContent()
 		{
-			string flag0="0";
+			string traid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 
 			string sqlTrain="Select Traid,Username,TrainName "
 				+"From [bst_Train_Account] "
-				+"Where Traid="+flag0.ToString();
+				+"Where Traid="+traid.ToString();
 			SqlDataReader dr=bjdata.ReaderRow(sqlTrain);
 			// 如果找到符合条件的记录
 			if(dr!=null)
@@ -146,12 +146,12 @@ namespace DranoVio.c_Train.Browse
 		///</summary>
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
-			string flag0="0";
+			string traid="0";
 
 			// 在此处放置用户代码以初始化页面
 			// 参数检测
 			if(Request.Params["Traid"]!=null && bjpub.IsNumeric(Request.Params["Traid"].ToString()))
-				flag0=bjpub.ReplaceString(Request.Params["Traid"].ToString());
+				traid=bjpub.ReplaceString(Request.Params["Traid"].ToString());
 
 			string strReturn;
 			string title=bjpub.ReplaceString(txt_Title.Text.ToString());
@@ -169,10 +169,10 @@ namespace DranoVio.c_Train.Browse
 			string mt=bjpub.ReplaceString(txt_Mt.Text.ToString());
 			string address=bjpub.ReplaceString(txt_Address.Text.ToString());
 		
-			strReturn=bjtra.Train_Apply_Add(flag0,title,property,type,userType,mans,beginDate,endDate,trainDesc,linkMan,phone,fax,email,mt,address);	
+			strReturn=bjtra.Train_Apply_Add(traid,title,property,type,userType,mans,beginDate,endDate,trainDesc,linkMan,phone,fax,email,mt,address);	
 					
 			if(strReturn!="0") 
-				Response.Write("<script>alert('您的培训需求已成功提交到网站！');location.href='TrainDetail.aspx?Traid="+flag0+"';</script>");
+				Response.Write("<script>alert('您的培训需求已成功提交到网站！');location.href='TrainDetail.aspx?Traid="+traid+"';</script>");
 			else
 				lbl_Error.Text="<br><br>提交失败！请检测您填写的数据是否符合标准";
 		}
