@@ -151,16 +151,16 @@ namespace DranoVio.c_WOffices
 				e.Item.Cells[0].Text=System.Convert.ToString((CurrPage-1)*15+e.Item.ItemIndex+1);
 				
 				SqlDataReader objDR;
-				string str1;
+				string StudentCount;
 				string sSql="Select Count(*) From [bst_Campus_Student] Where Camid="+Camid.ToString();
 				objDR=WebData.ReaderRow(sSql);
 				if(objDR!=null)
 				{
-					str1=objDR.GetValue(0).ToString();
-					if(str1=="0")
-						lbl_StudentCount.Text=str1;
+					StudentCount=objDR.GetValue(0).ToString();
+					if(StudentCount=="0")
+						lbl_StudentCount.Text=StudentCount;
 					else
-					    lbl_StudentCount.Text="<a href=Campus_Student_User.aspx?Camid="+Camid+" class=uline>"+str1+"</a>";
+					    lbl_StudentCount.Text="<a href=Campus_Student_User.aspx?Camid="+Camid+" class=uline>"+StudentCount+"</a>";
 				}
 				objDR.Close();
 			}
