@@ -173,11 +173,11 @@ namespace DranoVio.c_Company
             {
                 base.Response.Redirect("Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString());
             }
-            string str = base.Session["comSetting"].ToString();
-            string str2 = base.Session["comTerm"].ToString();
+            string comSetting = base.Session["comSetting"].ToString();
+            string comTerm = base.Session["comTerm"].ToString();
             // This is the same rule as canSetBestFlag. It only disables the checkbox for display,
             // and btn_Submit_Click enforces it again.
-            if ((str.IndexOf("21") < 0) || (str2 == "0"))
+            if ((comSetting.IndexOf("21") < 0) || (comTerm == "0"))
             {
                 this.chk_BestFlag.Enabled = false;
             }
@@ -269,13 +269,13 @@ namespace DranoVio.c_Company
         /// </summary>
         private void Load_JobTypeBox(string id)
         {
-            string str = "";
+            string reply = "";
             int parsedId;
             // The id is parsed to int before being put into the SQL text, so only digits reach the
             // query.
             if (!int.TryParse(id, out parsedId))
             {
-                base.Response.Write(str);
+                base.Response.Write(reply);
                 base.Response.End();
                 return;
             }
@@ -284,15 +284,15 @@ namespace DranoVio.c_Company
             set = this.dbbase.ReaderDataSet(sqlstring);
             if (set.Tables[0].Rows.Count != 0)
             {
-                str = str + "," + set.Tables[0].Rows[0][0].ToString() + "|" + set.Tables[0].Rows[0][1].ToString();
+                reply = reply + "," + set.Tables[0].Rows[0][0].ToString() + "|" + set.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < set.Tables[0].Rows.Count; i++)
                 {
-                    str = str + "," + set.Tables[0].Rows[i][0].ToString() + "|- " + set.Tables[0].Rows[i][1].ToString();
+                    reply = reply + "," + set.Tables[0].Rows[i][0].ToString() + "|- " + set.Tables[0].Rows[i][1].ToString();
                 }
                 // Every entry was written with a leading comma, so this removes the first one.
-                str = str.Substring(1);
+                reply = reply.Substring(1);
             }
-            base.Response.Write(str);
+            base.Response.Write(reply);
             base.Response.End();
         }
 
@@ -332,11 +332,11 @@ namespace DranoVio.c_Company
         /// </summary>
         private void Load_WorkPlaceBox(string id)
         {
-            string str = "";
+            string reply = "";
             int parsedId;
             if (!int.TryParse(id, out parsedId))
             {
-                base.Response.Write(str);
+                base.Response.Write(reply);
                 base.Response.End();
                 return;
             }
@@ -345,14 +345,14 @@ namespace DranoVio.c_Company
             set = this.dbbase.ReaderDataSet(sqlstring);
             if (set.Tables[0].Rows.Count != 0)
             {
-                str = str + "," + set.Tables[0].Rows[0][0].ToString() + "|" + set.Tables[0].Rows[0][1].ToString();
+                reply = reply + "," + set.Tables[0].Rows[0][0].ToString() + "|" + set.Tables[0].Rows[0][1].ToString();
                 for (int i = 1; i < set.Tables[0].Rows.Count; i++)
                 {
-                    str = str + "," + set.Tables[0].Rows[i][0].ToString() + "|- " + set.Tables[0].Rows[i][1].ToString();
+                    reply = reply + "," + set.Tables[0].Rows[i][0].ToString() + "|- " + set.Tables[0].Rows[i][1].ToString();
                 }
-                str = str.Substring(1);
+                reply = reply.Substring(1);
             }
-            base.Response.Write(str);
+            base.Response.Write(reply);
             base.Response.End();
         }
 
@@ -402,8 +402,8 @@ namespace DranoVio.c_Company
                 base.Response.Redirect("Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString());
             }
             string comid = base.Session["Comid"].ToString();
-            string operas = base.Session["comUsername"].ToString();
-            SqlDataReader reader = this.cominfo.Company_Department_ListReader(comid, operas);
+            string comUsername = base.Session["comUsername"].ToString();
+            SqlDataReader reader = this.cominfo.Company_Department_ListReader(comid, comUsername);
             while (reader.Read())
             {
                 this.ddl_Department.Items.Add(new ListItem(reader["DeName"].ToString(), reader["Mid"].ToString()));
@@ -411,7 +411,7 @@ namespace DranoVio.c_Company
             reader.Close();
             // The department reader is closed before this one is opened, so each reader is used on
             // its own.
-            reader = this.cominfo.Company_Account_ReadBasic(comid, operas);
+            reader = this.cominfo.Company_Account_ReadBasic(comid, comUsername);
             if (reader.Read())
             {
                 this.txt_Linkman.Text = reader["Linkman"].ToString();
@@ -434,8 +434,8 @@ namespace DranoVio.c_Company
             {
                 base.Response.Redirect("Login.aspx?Prevurl=" + base.Request.CurrentExecutionFilePath.ToString());
             }
-            string str2 = base.Session["Comid"].ToString();
-            string str3 = base.Session["comUsername"].ToString();
+            string comid = base.Session["Comid"].ToString();
+            string comUsername = base.Session["comUsername"].ToString();
             string templateName = this.bll.ReplaceString(this.txt_TemplateName.Text.ToString());
             string jobName = this.bll.ReplaceString(this.txt_JobName.Text.ToString());
             string jobProperty = this.bll.ReplaceString(this.rbn_JobProperty.SelectedValue.ToString());
@@ -501,10 +501,10 @@ namespace DranoVio.c_Company
             {
                 bestflag = "1";
             }
-            string jobTemplate_Add = this.cominfo.Company_JobTemplate_Add(str2, str3, templateName, jobName, jobProperty, jobNumber, department, mans, validate, jobtype, workplace, jobdesc, monthpay, astalk, otherpay, resumelang, degreeid, workyears, gender, minage, maxage, languagesign, languagelevel, linkman, phone, phonekeep, fax, email, emailkeep, testaddress, postcode, address, accept, autoreply, bestflag);
+            string addResult = this.cominfo.Company_JobTemplate_Add(comid, comUsername, templateName, jobName, jobProperty, jobNumber, department, mans, validate, jobtype, workplace, jobdesc, monthpay, astalk, otherpay, resumelang, degreeid, workyears, gender, minage, maxage, languagesign, languagelevel, linkman, phone, phonekeep, fax, email, emailkeep, testaddress, postcode, address, accept, autoreply, bestflag);
             // "0" from Company_JobTemplate_Add means failure, and the form stays on screen with an
             // error. Any other value shows an alert and then moves to the template list.
-            if (jobTemplate_Add == "0")
+            if (addResult == "0")
             {
                 this.lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 保存失败！请检测您提交的数据是否符合标准";
             }
