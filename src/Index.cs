@@ -501,13 +501,12 @@ namespace DranoVio
 				lbl_Showme_Degree.Text=sc.System_Degree_Read(lit_Degree,"1");
 				if (lit_ResumeWishJob!=DBNull.Value.ToString() && lit_ResumeWishJob.Length>0)
 				{
-					string str=lit_ResumeWishJob;
 					string[] suTemp,suTemp2;
 					char[] sep={'|'};
-					suTemp=str.Split(sep);
-					string str2=suTemp[0];
+					suTemp=lit_ResumeWishJob.Split(sep);
+					string firstWishJob=suTemp[0];
 					char[] sep2={'-'};
-					suTemp2=str2.Split(sep2);
+					suTemp2=firstWishJob.Split(sep2);
 					lbl_Showme_WishJob.Text=sc.System_JobType_Read(suTemp2[0],suTemp2[1],"1");
 				}
 				lbl_Showme_Date.Text=DateTime.Parse(lit_ShowmeUpdateDate).Month.ToString()+"-"+DateTime.Parse(lit_ShowmeUpdateDate).Day.ToString();
@@ -540,13 +539,12 @@ namespace DranoVio
 				lbl_Degree.Text=sc.System_Degree_Read(lit_Degree,"1");
 				if (lit_AdvanceWishJob!=DBNull.Value.ToString() && lit_AdvanceWishJob.Length>0)
 				{
-					string str=lit_AdvanceWishJob;
 					string[] suTemp,suTemp2;
 					char[] sep={'|'};
-					suTemp=str.Split(sep);
-					string str2=suTemp[0];
+					suTemp=lit_AdvanceWishJob.Split(sep);
+					string firstWishJob=suTemp[0];
 					char[] sep2={'-'};
-					suTemp2=str2.Split(sep2);
+					suTemp2=firstWishJob.Split(sep2);
 					lbl_AdvanceWishJob.Text=sc.System_JobType_Read(suTemp2[0],suTemp2[1],"1");
 				}
 				lbl_AdvanceDate.Text=DateTime.Parse(lit_AdvanceDate).Month.ToString()+"-"+DateTime.Parse(lit_AdvanceDate).Day.ToString();
