@@ -60,20 +60,20 @@ namespace DranoVio.c_Resume
 
 			Systems ysystems = new Systems();
 
-			SqlDataReader sd01;
-			sd01 = ysystems.System_Parameter_Title(pub_Subid);
-			if (sd01 != null)
+			SqlDataReader sdParameter;
+			sdParameter = ysystems.System_Parameter_Title(pub_Subid);
+			if (sdParameter != null)
 			{
 				// When the site is closed, the close notice is written and the response ends
 				// before any resume data is read.
-				if (sd01["WebState"].ToString() == "False")
+				if (sdParameter["WebState"].ToString() == "False")
 				{
-					Response.Write(sd01["CloseInfo"].ToString());
-					sd01.Close();
+					Response.Write(sdParameter["CloseInfo"].ToString());
+					sdParameter.Close();
 					Response.End();
 				}
-				pub_WebName = sd01["WebName"].ToString();
-				sd01.Close();
+				pub_WebName = sdParameter["WebName"].ToString();
+				sdParameter.Close();
 			}
 		}
 
@@ -126,14 +126,14 @@ namespace DranoVio.c_Resume
 				Response.End();
 			}
 
-			SqlDataReader sd001 = yresume.Person_Resume_ReadAppraise(pub_Perid, pub_Username, pub_Resid);
+			SqlDataReader sdAppraise = yresume.Person_Resume_ReadAppraise(pub_Perid, pub_Username, pub_Resid);
 			// If no row comes back, the textboxes stay empty.
-			if (sd001.Read())
+			if (sdAppraise.Read())
 			{
-				txt_Appraise.Text = sd001["Appraise"].ToString();
-				txt_WorkObject.Text = sd001["WorkObject"].ToString();
+				txt_Appraise.Text = sdAppraise["Appraise"].ToString();
+				txt_WorkObject.Text = sdAppraise["WorkObject"].ToString();
 			}
-			sd001.Close();
+			sdAppraise.Close();
 		}
 
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
@@ -175,7 +175,7 @@ namespace DranoVio.c_Resume
 				ydatabase.UpdateData(sql);
 
 				// The HTML resume is rebuilt last so it reflects the saved text and the new level.
-				string str01 = yresume.Build_HtmlResume(pub_Perid, pub_Resid, pub_Subid);
+				string flagHtml = yresume.Build_HtmlResume(pub_Perid, pub_Resid, pub_Subid);
 				Response.Write("<script>alert('保存成功！');location.href='" + Request.CurrentExecutionFilePath.ToString() + "?Resid=" + pub_Resid.ToString() + "';</script>");
 			}
 			else lbl_Error.Text = "<br><br><img src=../Images/Public/Icon1.gif align=absbottom> 保存失败，请检测您填写的数据是否符合标准！";
