@@ -1,4 +1,4 @@
-// B9–B15 job seeker, part 2: apply (mail to the company), favourites, applied list, invitations and
+// Job seeker, part 2: apply (mail to the company), favourites, applied list, invitations and
 // letters, resume sent out by mail, job agent and saved searches, priority recommendation, showcase,
 // tell a friend, part-time work, video resume; each on the main site and on the city site (c_* pages),
 // from the user center through the pages' links and buttons.
@@ -26,7 +26,7 @@ public class ApplyTests
         return (b, perid, resid, user);
     }
 
-    // A company of the site with two open jobs that mail each application (the company's own pages belong to area C)
+    // A company of the site with two open jobs that mail each application (the company's own pages belong to another area)
     static (int Comid, string Email, int[] Jobs, string[] Names) Company(Site s)
     {
         var user = Unique("ac");

@@ -1,4 +1,4 @@
-// C1–C5 company: register, log in/out and user center, account pages, jobs, received resumes and
+// Company: register, log in/out and user center, account pages, jobs, received resumes and
 // each action on them, on the main site and on the city site (c_* pages).
 using System.Text.RegularExpressions;
 using System.Web;
@@ -86,7 +86,7 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C1_register_stores_the_company_mails_it_and_refuses_a_taken_name(Site s)
+    public async Task Register_stores_the_company_mails_it_and_refuses_a_taken_name(Site s)
     {
         var (b, user, comid) = await Register(s);
         var row = Db.Rows("Select Subid,Password,CompanyName,UserLevel,JobNum,Linkman From bst_Company_Account Where Comid=@c", ("@c", comid))[0];
@@ -105,7 +105,7 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C2_login_checks_the_password_opens_user_center_and_logout_ends_it(Site s)
+    public async Task Login_checks_the_password_opens_user_center_and_logout_ends_it(Site s)
     {
         var (_, user, comid) = await Register(s);
         var b = await Open(s);
@@ -124,7 +124,7 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C3_account_pages_save_template_basic_password_department_pictures_and_mail(Site s)
+    public async Task Account_pages_save_template_basic_password_department_pictures_and_mail(Site s)
     {
         var (b, user, comid) = await Register(s);
         (string, object) c = ("@c", comid);
@@ -157,7 +157,7 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C4_published_job_is_found_updated_copied_closed_and_reported_and_templates_are_kept(Site s)
+    public async Task Published_job_is_found_updated_copied_closed_and_reported_and_templates_are_kept(Site s)
     {
         var (b, user, comid) = await Register(s);
         var name = Unique("Job ");
@@ -221,7 +221,7 @@ public class CompanyTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C5_received_resume_is_read_invited_kept_downloaded_and_recycled(Site s)
+    public async Task Received_resume_is_read_invited_kept_downloaded_and_recycled(Site s)
     {
         var (b, user, comid) = await Register(s);
         var jobid = await Publish(b, s, Unique("Job "));

@@ -1,4 +1,4 @@
-// A1 home pages (main site and city site): city links, the 每周精彩 box, company links; A2 verification-code image.
+// Home pages (main site and city site): city links, the 每周精彩 box, company links; verification-code image.
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;

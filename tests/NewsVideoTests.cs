@@ -1,4 +1,4 @@
-// F news, G headhunting, H part-time market, I video and video rooms, on the main site (host null) and the city site.
+// News, headhunting, part-time market, video and video rooms, on the main site (host null) and the city site.
 // Setup rows written straight to the database are marked "setup": memberships, the advance resume, a company job.
 using System.Text.RegularExpressions;
 using System.Web;

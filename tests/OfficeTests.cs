@@ -1,4 +1,4 @@
-// J1–J11, K2 back office: the admin logs in to the main site's (WebOffices/) or a city site's (c_WOffices/)
+// Back office: the admin logs in to the main site's (WebOffices/) or a city site's (c_WOffices/)
 // back office and manages what the public pages made; the effects show in the database and on the public pages.
 using System.Text.RegularExpressions;
 using System.Web;
@@ -106,7 +106,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J1_login_checks_code_and_password_opens_frames_and_menus_and_logout_ends_it(Site s)
+    public async Task Login_checks_code_and_password_opens_frames_and_menus_and_logout_ends_it(Site s)
     {
         Assert.Contains("验证码不正确", (await Admin(s, code: "zzzz")).Html);
         var bad = await Admin(s, password: "wrong1");
@@ -127,7 +127,7 @@ public class OfficeTests
 
     // Found by the search, the company gets its level, and its application for a service is granted from the list
     [Theory, MemberData(nameof(Sites))]
-    public async Task J3_a_company_found_by_the_search_gets_a_level_and_its_service_application_is_granted(Site s)
+    public async Task A_company_found_by_the_search_gets_a_level_and_its_service_application_is_granted(Site s)
     {
         var (c, user) = await Company(s);
         var form = await c.Get(s.Com + "Com_Service_Apply.aspx");
@@ -152,7 +152,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J3_J4_auditing_lets_companies_persons_and_resumes_in_and_send_mail_reaches_them(Site s)
+    public async Task Auditing_lets_companies_persons_and_resumes_in_and_send_mail_reaches_them(Site s)
     {
         var (_, com) = await Company(s);
         var per = await Person(s);
@@ -192,7 +192,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J4_a_persons_showcase_gets_a_new_start_date_and_one_that_is_not_a_date_is_refused(Site s)
+    public async Task A_persons_showcase_gets_a_new_start_date_and_one_that_is_not_a_date_is_refused(Site s)
     {
         var user = Unique("sm");
         Db.Rows("Insert Into bst_Person_Account (Username,Email,Subid) Values (@u,'s@example.com',@s)", ("@u", user), ("@s", s.Subid));
@@ -211,7 +211,7 @@ public class OfficeTests
 
     // A company orders VIP service online (left unpaid); the office raises it to the ordered level by hand
     [Theory, MemberData(nameof(Sites))]
-    public async Task J3_netpay_up_gives_the_company_the_ordered_level(Site s)
+    public async Task Netpay_up_gives_the_company_the_ordered_level(Site s)
     {
         var (c, user) = await Company(s);
         var form = await c.Get(s.Com + "Com_Service_NetPay.aspx");
@@ -228,7 +228,7 @@ public class OfficeTests
 
     // The job of a company without departments is found, updated (department "0 不限"), commended, made best and hot
     [Theory, MemberData(nameof(Sites))]
-    public async Task J5_a_job_found_by_the_search_is_updated_commended_and_made_best_and_hot(Site s)
+    public async Task A_job_found_by_the_search_is_updated_commended_and_made_best_and_hot(Site s)
     {
         var (c, user) = await Company(s);
         var a = await Admin(s);
@@ -274,7 +274,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J6_news_needs_a_subtype_then_shows_on_the_sites_news_page_can_be_commended_and_is_found_by_the_search(Site s)
+    public async Task News_needs_a_subtype_then_shows_on_the_sites_news_page_can_be_commended_and_is_found_by_the_search(Site s)
     {
         var a = await Admin(s);
         var title = Unique("News ");
@@ -308,7 +308,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J7_a_headhunt_job_added_in_the_office_shows_on_that_sites_headhunt_page(Site s)
+    public async Task A_headhunt_job_added_in_the_office_shows_on_that_sites_headhunt_page(Site s)
     {
         var a = await Admin(s);
         var job = Unique("HH ");
@@ -322,7 +322,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J7_a_persons_part_time_post_opens_in_the_office_with_its_values_and_an_edit_is_saved(Site s)
+    public async Task A_persons_part_time_post_opens_in_the_office_with_its_values_and_an_edit_is_saved(Site s)
     {
         var user = Unique("pp");
         Db.Rows("Insert Into bst_Person_Account (Username,Email,Subid) Values (@u,'p@example.com',@s)", ("@u", user), ("@s", s.Subid));
@@ -339,7 +339,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J8_links_friend_links_and_ads_are_added_to_the_sites_lists_and_an_ad_must_end_after_it_begins(Site s)
+    public async Task Links_friend_links_and_ads_are_added_to_the_sites_lists_and_an_ad_must_end_after_it_begins(Site s)
     {
         var a = await Admin(s);
         foreach (var kind in new[] { "Link", "Friend" })
@@ -383,7 +383,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J8_a_feedback_is_read_from_the_list(Site s)
+    public async Task A_feedback_is_read_from_the_list(Site s)
     {
         var memo = Unique("Feedback ");
         Db.Rows("Insert Into bst_Other_Feedback (Realname,Phone,Email,QQ,Typeid,Memo,Flag,UpdateDate,Subid) Values ('Zhao','010-2','f@example.com','1',1,@m,0,Now(),@s)", ("@m", memo), ("@s", s.Subid));
@@ -401,7 +401,7 @@ public class OfficeTests
 
     // Group mail goes to every account of the chosen kind (of this site on a city) and to no other, then back to the mail page
     [Theory, MemberData(nameof(Sites))]
-    public async Task J8_group_mail_reaches_only_the_chosen_kind_and_returns_to_the_mail_page(Site s)
+    public async Task Group_mail_reaches_only_the_chosen_kind_and_returns_to_the_mail_page(Site s)
     {
         var tag = Unique("g");
         foreach (var kind in new[] { "Person", "Company", "Train", "Campus" })
@@ -418,7 +418,7 @@ public class OfficeTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task J2_base_settings_change_the_sites_own_row_and_show_on_its_home(Site s)
+    public async Task Base_settings_change_the_sites_own_row_and_show_on_its_home(Site s)
     {
         var a = await Admin(s);
         var phone = "021-" + Random.Shared.Next(1000000, 9999999);
@@ -433,7 +433,7 @@ public class OfficeTests
     // A top-level job type and place, then one under it, are added from their lists, the second renamed; a type with
     // sub-types cannot be moved under another; the public search lists show them
     [Fact]
-    public async Task J2_top_level_and_second_level_job_types_and_places_are_added_renamed_and_listed()
+    public async Task Top_level_and_second_level_job_types_and_places_are_added_renamed_and_listed()
     {
         var s = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(s);
@@ -465,7 +465,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task J10_a_city_site_is_updated_from_the_city_list()
+    public async Task A_city_site_is_updated_from_the_city_list()
     {
         var s = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(s);
@@ -485,7 +485,7 @@ public class OfficeTests
     // Collection reads the outside sites' pages at the CollectionJobUrl / CollectionInfoUrl settings (stubs/Collection,
     // ids 1-2) into jobs, their companies and news of the admin's site, once
     [Theory, MemberData(nameof(Sites))]
-    public async Task J11_collection_stores_the_jobs_and_news_of_the_source_pages_once(Site s)
+    public async Task Collection_stores_the_jobs_and_news_of_the_source_pages_once(Site s)
     {
         // setup: what an earlier run collected from these pages goes, so that this run collects it anew
         Db.Rows("Delete From bst_Information_Base Where SourceWeb=1 And SourceNewid In (1,2)");
@@ -522,7 +522,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task J1_J9_an_admin_sees_only_the_pages_his_powers_allow_and_a_new_password_or_a_block_holds()
+    public async Task An_admin_sees_only_the_pages_his_powers_allow_and_a_new_password_or_a_block_holds()
     {
         var site = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(site);
@@ -552,7 +552,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task J10_a_new_city_site_opens_at_its_domain_and_its_admin_logs_into_its_back_office_and_a_taken_domain_is_refused()
+    public async Task A_new_city_site_opens_at_its_domain_and_its_admin_logs_into_its_back_office_and_a_taken_domain_is_refused()
     {
         var a = await Admin(new Site(null, "/WebOffices/", "", "", "", 0));
         var name = Unique("cz");
@@ -579,7 +579,7 @@ public class OfficeTests
     }
 
     [Fact]
-    public async Task K2_html_update_writes_a_static_news_page_that_opens()
+    public async Task Html_update_writes_a_static_news_page_that_opens()
     {
         var s = new Site(null, "/WebOffices/", "", "", "", 0);
         var a = await Admin(s);

@@ -1,4 +1,4 @@
-// B1–B8 job seeker: register, log in/out, account, create and edit resumes, resume settings,
+// Job seeker: register, log in/out, account, create and edit resumes, resume settings,
 // job search and browse, each on the main site and on the city site (c_* pages). Every job starts
 // at the home page or the user center and reaches its pages through their links and buttons.
 using System.Text.RegularExpressions;
@@ -341,7 +341,7 @@ public class PersonTests
         Assert.Equal(company, Db.Scalar("Select c.CompanyName From bst_Person_Filter f Join bst_Company_Account c On f.Comid=c.Comid Where f.Perid=@p", ("@p", perid)));
     }
 
-    // A company of the site with one open, recommended job (the company's own pages belong to area C)
+    // A company of the site with one open, recommended job (the company's own pages belong to another area)
     public static (int Comid, int Jobid, string Company, string Job) CompanyJob(bool city)
     {
         var (cUser, company, job) = (Unique("c"), Unique("招聘公司"), Unique("测试职位"));

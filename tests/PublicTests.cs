@@ -1,5 +1,5 @@
-// A3 public utilities (get password, upload, user agreement, error page, ReadClick), A4 about pages and
-// feedback, A5 the company's map page, and the shared header, footer and login boxes, on the main site
+// Public utilities (get password, upload, user agreement, error page, ReadClick), about pages and
+// feedback, the company's map page, and the shared header, footer and login boxes, on the main site
 // and on the city site (c_Public/, C_About/, C_Controls/).
 using System.Text.RegularExpressions;
 using System.Web;

@@ -1,4 +1,4 @@
-// C6–C11: resume search and resume pages, membership services and online payment, company
+// Resume search and resume pages, membership services and online payment, company
 // part-time work, video interview, resume agent and showcases, on the main site and a city site.
 using System.Text.RegularExpressions;
 using System.Web;
@@ -63,7 +63,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C6_resume_search_sends_every_criterion_and_opens_the_resumes(Site s)
+    public async Task Resume_search_sends_every_criterion_and_opens_the_resumes(Site s)
     {
         var tag = Unique("rk");
         var main = Resume(0, tag);
@@ -100,7 +100,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C6_class_search_and_the_search_page_showcase_open_the_resume(Site s)
+    public async Task Class_search_and_the_search_page_showcase_open_the_resume(Site s)
     {
         var r = Resume(s.Subid, Unique("cl"));
         Db.Rows("Update bst_Person_Basic Set ShowmeDate=Date_Add(Now(),Interval 2 Day) Where Perid=@p", ("@p", r.Perid));   // setup: the newest passed showcase
@@ -136,7 +136,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C7_service_order_comes_back_unpaid_from_the_gateway(Site s)
+    public async Task Service_order_comes_back_unpaid_from_the_gateway(Site s)
     {
         var (b, comid, page) = await Order(s, false);
         Assert.Equal(s.Com + "Com_Service_Receive.aspx", b.Url.AbsolutePath);
@@ -148,7 +148,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C7_service_order_paid_at_the_gateway_upgrades_the_company(Site s)
+    public async Task Service_order_paid_at_the_gateway_upgrades_the_company(Site s)
     {
         var (b, comid, page) = await Order(s, true);
         Assert.Contains("支付成功", page);
@@ -166,7 +166,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public async Task C7_receive_checks_signature_and_amount_and_send_checks_the_service()
+    public async Task Receive_checks_signature_and_amount_and_send_checks_the_service()
     {
         var s = Main;
         var (b, comid) = await Company(s, "11,15,22");
@@ -188,7 +188,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C8_company_publishes_updates_and_searches_part_time_work(Site s)
+    public async Task Company_publishes_updates_and_searches_part_time_work(Site s)
     {
         var (b, comid) = await Company(s);
         var name = Unique("pt");
@@ -211,7 +211,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C9_company_opens_a_video_room_and_invites_resumes(Site s)
+    public async Task Company_opens_a_video_room_and_invites_resumes(Site s)
     {
         var (b, comid) = await Company(s);
         var person = Resume(s.Subid, Unique("vk"));
@@ -246,7 +246,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C10_saved_search_is_bespoken_to_the_resume_agent_and_quit(Site s)
+    public async Task Saved_search_is_bespoken_to_the_resume_agent_and_quit(Site s)
     {
         var (b, comid) = await Company(s);
         var name = Unique("sr");
@@ -268,7 +268,7 @@ public class ServiceTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task C11_showcases_search_and_page_without_gap_or_repeat(Site s)
+    public async Task Showcases_search_and_page_without_gap_or_repeat(Site s)
     {
         var tag = Unique("sm");
         var people = Enumerable.Range(0, 25).Select(_ => Resume(s.Subid, tag)).ToList();

@@ -1,4 +1,4 @@
-// K static pages: news, headhunt job, priority person (Public/Template, c_Public/Template, written under Html/) frame
+// Static pages: news, headhunt job, priority person (Public/Template, c_Public/Template, written under Html/) frame
 // their live parts from Controls/Template (C_Controls/Template on the city) and count visits by Public/ReadClick.aspx,
 // on the main site (host null) and the city site. No page links these static pages: the tests click to the record's row
 // from the home page, then open the page where Build_Html* writes it, and load its frames and scripts as a browser does.

@@ -1,4 +1,4 @@
-// K static pages: the job, company and resume pages that Components/*DB Build_Html* write under Html/ from the
+// Static pages: the job, company and resume pages that Components/*DB Build_Html* write under Html/ from the
 // templates of Public/ (c_Public/ on the city site), with the parts they frame from Controls/Template
 // (C_Controls/Template) and the visits Public/ReadClick.aspx counts; on the main site and on the city site.
 using System.Text.RegularExpressions;
@@ -46,7 +46,7 @@ public class StaticTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task K1_job_and_company_pages_show_contacts_jobs_and_visits_in_both_templates(Site s)
+    public async Task Job_and_company_pages_show_contacts_jobs_and_visits_in_both_templates(Site s)
     {
         var (comid, user, jobs) = Company(s);
         Db.Rows("Update bst_Company_Account Set VideoFlag=1,VideoUrl='v1.flv',VideoState=1,VideoDate=Now(),VideoDays=30 Where Comid=@c", ("@c", comid));   // an open company video
@@ -87,7 +87,7 @@ public class StaticTests
     }
 
     [Theory, MemberData(nameof(Sites))]
-    public async Task K2_resume_page_shows_the_contact_to_a_company_after_its_download(Site s)
+    public async Task Resume_page_shows_the_contact_to_a_company_after_its_download(Site s)
     {
         var (b, user, perid) = await PersonTests.Register(s.City);
         var resid = await PersonTests.CreateResume(b, user, "简历" + user);   // writes the resume's page

@@ -1,4 +1,4 @@
-// D1–D3 training institutions and E1–E3 campus (schools), on the main site and the city site (c_* twins),
+// Training institutions and campus (schools), on the main site and the city site (c_* twins),
 // each job reached by clicking from the area's index page or the user center.
 using System.Text.RegularExpressions;
 using System.Web;
