@@ -107,7 +107,7 @@ namespace DranoVio.c_Plurality
             string pluid = "0";
             int pluidValue;
             if (Request.Params["Pluid"] != null && myPub.IsNumeric(Request.Params["Pluid"].ToString())
-                && int.TryParse(myPub.ReplaceString((string)Request.Params["Pluid"].ToString()), out pluidValue))
+                && int.TryParse(myPub.ReplaceString(Request.Params["Pluid"].ToString()), out pluidValue))
             {
                 pluid = pluidValue.ToString();
             }

@@ -152,7 +152,7 @@ namespace DranoVio.c_Plurality
             int PageNo = 1;
             if (Request.Params["PageNo"] != null)
             {
-                string strPageNo = myPub.ReplaceString((string)Request.Params["PageNo"].ToString());
+                string strPageNo = myPub.ReplaceString(Request.Params["PageNo"].ToString());
                 if (myPub.IsNumeric(strPageNo))
                 {
                     if (Convert.ToInt32(strPageNo) >= 1 && Convert.ToInt32(strPageNo) <= pds.PageCount)
@@ -245,7 +245,7 @@ namespace DranoVio.c_Plurality
         protected void btn_GoPage_Click(object sender, EventArgs e)
         {
 
-            string gotoPageNo = myPub.ReplaceString((string)txt_PageNo.Text.ToString());
+            string gotoPageNo = myPub.ReplaceString(txt_PageNo.Text.ToString());
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + gotoPageNo.ToString());
 
         }

@@ -149,19 +149,19 @@ namespace DranoVio.c_Plurality
             //--------------------读取职位信息----------------------------------------------------
             if (Request.Params["JobType"] != null && myPub.IsNumeric(Request.Params["JobType"].ToString()))
             {
-                myJobType = myPub.ReplaceString((string)Request.Params["JobType"].ToString());
+                myJobType = myPub.ReplaceString(Request.Params["JobType"].ToString());
             }
             if (Request.Params["WorkPlace"] != null && myPub.IsNumeric(Request.Params["WorkPlace"].ToString()))
             {
-                myWorkPlace = myPub.ReplaceString((string)Request.Params["WorkPlace"].ToString());
+                myWorkPlace = myPub.ReplaceString(Request.Params["WorkPlace"].ToString());
             }
             if (Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()))
             {
-                myPublishDate = myPub.ReplaceString((string)Request.Params["PublishDate"].ToString());
+                myPublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
             }
             if (Request.Params["Key"] != null)
             {
-                myKey = myPub.ReplaceString((string)Request.Params["Key"].ToString());
+                myKey = myPub.ReplaceString(Request.Params["Key"].ToString());
             }
             DataView dv1 = myPluralityDB.Plurality_Person_Search(myJobType, myWorkPlace, myPublishDate, myKey, mySubid);
 
@@ -172,7 +172,7 @@ namespace DranoVio.c_Plurality
             int PageNo = 1;
             if (Request.Params["PageNo"] != null)
             {
-                string strPageNo = myPub.ReplaceString((string)Request.Params["PageNo"].ToString());
+                string strPageNo = myPub.ReplaceString(Request.Params["PageNo"].ToString());
                 if (myPub.IsNumeric(strPageNo))
                 {
                     if (Convert.ToInt32(strPageNo) >= 1 && Convert.ToInt32(strPageNo) <= pds.PageCount)
@@ -271,22 +271,22 @@ namespace DranoVio.c_Plurality
             //-------------------获取参数
             if (Request.Params["JobType"] != null && myPub.IsNumeric(Request.Params["JobType"].ToString()))
             {
-                myJobType = myPub.ReplaceString((string)Request.Params["JobType"].ToString());
+                myJobType = myPub.ReplaceString(Request.Params["JobType"].ToString());
             }
             if (Request.Params["WorkPlace"] != null && myPub.IsNumeric(Request.Params["WorkPlace"].ToString()))
             {
-                myWorkPlace = myPub.ReplaceString((string)Request.Params["WorkPlace"].ToString());
+                myWorkPlace = myPub.ReplaceString(Request.Params["WorkPlace"].ToString());
             }
             if (Request.Params["PublishDate"] != null && myPub.IsNumeric(Request.Params["PublishDate"].ToString()))
             {
-                myPublishDate = myPub.ReplaceString((string)Request.Params["PublishDate"].ToString());
+                myPublishDate = myPub.ReplaceString(Request.Params["PublishDate"].ToString());
             }
             if (Request.Params["Key"] != null)
             {
-                myKey = myPub.ReplaceString((string)Request.Params["Key"].ToString());
+                myKey = myPub.ReplaceString(Request.Params["Key"].ToString());
             }
 
-            string gotoPageNo = myPub.ReplaceString((string)txt_PageNo.Text.ToString());
+            string gotoPageNo = myPub.ReplaceString(txt_PageNo.Text.ToString());
             Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + myJobType.ToString() + "&WorkPlace=" + myWorkPlace.ToString() + "&PublishDate=" + myPublishDate.ToString() + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + gotoPageNo.ToString());
 
         }
