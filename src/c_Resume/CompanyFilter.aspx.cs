@@ -110,7 +110,7 @@ namespace DranoVio.c_Resume
 		    string sqlStr;
 		    string Perid = Session["Perid"].ToString();
 		    string Perjobname = Session["perUsername"].ToString();
-		    string FilterId = (string)lit_CompanyFilter.DataKeys[e.Item.ItemIndex].ToString();
+		    string FilterId = lit_CompanyFilter.DataKeys[e.Item.ItemIndex].ToString();
 		    
             switch(((CommandEventArgs) e).CommandName.ToString())
             {

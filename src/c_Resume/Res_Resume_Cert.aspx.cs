@@ -157,14 +157,14 @@ namespace DranoVio.c_Resume
 			    SqlDataReader rd2 = Pub_ResumeDB.Person_Certificate_Read(Perid,ResId,CertId);
 				if(rd2.Read())
 				{
-			       string ObtainYear = (string)rd2["ObtainYear"].ToString();
+			       string ObtainYear = rd2["ObtainYear"].ToString();
 			       if (ObtainYear != System.DBNull.Value.ToString() ) ddl_BeginYear.SelectedValue = ObtainYear;
 			       
-			       string ObtainMonth = (string)rd2["ObtainMonth"].ToString();
+			       string ObtainMonth = rd2["ObtainMonth"].ToString();
 			       if (ObtainMonth!= System.DBNull.Value.ToString() ) ddl_BeginMonth.SelectedValue = ObtainMonth;
 			       
-			       string CertType =  (string)rd2["CertType"].ToString();
-			       string CertSub = (string)rd2["CertSub"].ToString();
+			       string CertType =  rd2["CertType"].ToString();
+			       string CertSub = rd2["CertSub"].ToString();
 			       if (CertType != System.DBNull.Value.ToString() ) 
 			       {
 			           ddl_CertType.SelectedValue = CertType;
