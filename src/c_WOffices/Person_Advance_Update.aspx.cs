@@ -74,7 +74,7 @@ namespace DranoVio.c_WOffices
 			{
 				if((ViewState["provinceid"] != null) && (ViewState["provinceid"].ToString() != ""))
 				{
-					return (string)ViewState["provinceid"].ToString();
+					return ViewState["provinceid"].ToString();
 				}
 				if((Request["provinceid"] != null) && (Request["provinceid"].ToString() != ""))
 				{
@@ -93,7 +93,7 @@ namespace DranoVio.c_WOffices
 			{
 				if((ViewState["wishjobid"] != null) && (ViewState["wishjobid"].ToString() != ""))
 				{
-					return (string)ViewState["wishjobid"].ToString();
+					return ViewState["wishjobid"].ToString();
 				}
 				if((Request["wishjobid"] != null) && (Request["wishjobid"].ToString() != ""))
 				{
