@@ -278,7 +278,7 @@ namespace DranoVio.c_Campus
 					// ExistDate is expected as "year-month", the same form the submit handler
 					// writes. A year outside 1900 to next year, or a value without a dash, throws
 					// here.
-					String[] split = ((String)strExistDate).Split(new Char[] {'-'});
+					String[] split = strExistDate.Split(new Char[] {'-'});
 					ddl_ExistYear.SelectedValue=split[0].ToString();
 					ddl_ExistMonth.SelectedValue=split[1].ToString();
 				}

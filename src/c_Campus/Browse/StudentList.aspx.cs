@@ -87,18 +87,18 @@ namespace DranoVio.c_Campus.Browse
 				lbl_Sex.Text = publics.Person_Sex(strPhoto);
 				lbl_Degree.Text = systems.System_Degree_Read(strDegree, "1");
 
-				if ((String)strWishJob != System.DBNull.Value.ToString() && (String)strWishJob != "")
+				if (strWishJob != System.DBNull.Value.ToString() && strWishJob != "")
 				{
 					// Stored as "type-job"; a value without a dash leaves split with one element
 					// and split[1] throws.
-					String[] split = ((String)strWishJob).Split(new Char[] { '-' });
+					String[] split = strWishJob.Split(new Char[] { '-' });
 					//类型--职位
 					lbl_WishJob.Text = systems.System_JobType_Read(split[0], split[1], "1");
 				}
-				if ((String)strWishWorkPlace != System.DBNull.Value.ToString() && (String)strWishWorkPlace != "")
+				if (strWishWorkPlace != System.DBNull.Value.ToString() && strWishWorkPlace != "")
 				{
 					// Stored as "city-area", split on the same dash rule as the wished job.
-					String[] split = ((String)strWishWorkPlace).Split(new Char[] { '-' });
+					String[] split = strWishWorkPlace.Split(new Char[] { '-' });
 					//城市--区域
 					lbl_WishWorkPlace.Text = systems.System_Place_Read(split[0], split[1], "1");
 				}
