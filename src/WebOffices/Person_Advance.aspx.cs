@@ -136,7 +136,7 @@ namespace DranoVio.WebOffices
             if (!objPage.IsFirstPage)
             {
                 this.hyl_First.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=1";
-                this.hyl_Prev.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString((int)(CurPage - 1));
+                this.hyl_Prev.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString(CurPage - 1);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace DranoVio.WebOffices
             }
             if (!objPage.IsLastPage)
             {
-                this.hyl_Next.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString((int)(CurPage + 1));
+                this.hyl_Next.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString(CurPage + 1);
                 this.hyl_Last.NavigateUrl = base.Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + objPage.PageCount.ToString();
             }
             else
