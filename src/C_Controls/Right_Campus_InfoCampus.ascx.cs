@@ -39,7 +39,7 @@ namespace DranoVio.C_Controls
             {
                 varSubid = Session["Subid"].ToString();
                 DataView myDataView;
-                myDataView = (DataView)infoDB.Information_BigTypeNew(varTypeid, varSubid);
+                myDataView = infoDB.Information_BigTypeNew(varTypeid, varSubid);
                 this.lit_Campus.DataSource = myDataView;
                 this.lit_Campus.DataBind();
                 myDataView.Dispose();

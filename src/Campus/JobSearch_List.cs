@@ -71,7 +71,7 @@ namespace DranoVio.Campus
 			strParentid="0";
 			System.Data.DataView dv=campusDB.Search_Job_CampusNew(strParentid);
 			System.Web.UI.WebControls.PagedDataSource ps=new PagedDataSource();
-			(ps).DataSource=(System.Collections.IEnumerable)dv;
+			(ps).DataSource=dv;
 			(ps).AllowPaging=true;
 			(ps).PageSize=20;
 			int CurPage;

@@ -184,7 +184,7 @@ namespace DranoVio.Company
 				String comUser = Session["comUsername"].ToString();
 
 				int pluid=Convert.ToInt32(lit_JobList.DataKeys[e.Item.ItemIndex].ToString());
-				switch (((CommandEventArgs)e).CommandName.ToString())
+				switch (e.CommandName.ToString())
 				{
 					case "Delete":
 						Pdb.Company_Plurality_Delete(comid,comUser,pluid);

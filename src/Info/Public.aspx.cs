@@ -117,7 +117,7 @@ namespace DranoVio.Info
 			System.Data.DataView myDataView = InfoDatabase.Information_List (sClassid, strShow);	
 			PagedDataSource objPage = new PagedDataSource();
 
-			objPage.DataSource = (System.Collections.IEnumerable) myDataView;			
+			objPage.DataSource = myDataView;			
 			objPage.AllowPaging = true;
 			objPage.PageSize = 20;
 			

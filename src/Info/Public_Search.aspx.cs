@@ -104,7 +104,7 @@ namespace DranoVio.Info
 			System.Data.DataView myDataView = InfoDatabase.Information_Search (strTid, strClassid, strKey, strShow);	
 			PagedDataSource objPage = new PagedDataSource();
 
-			objPage.DataSource = (System.Collections.IEnumerable) myDataView;			
+			objPage.DataSource = myDataView;			
 			objPage.AllowPaging = true;
 			objPage.PageSize = 20;
 			

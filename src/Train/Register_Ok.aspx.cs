@@ -67,8 +67,8 @@ namespace DranoVio.Train
 				Register_Web();
 				Pro_Select();
 				City_Select();
-				((WebControl)ddl_LocusArea).Attributes.Add("onchange","XmlPost_LocusCity(this);");
-				((WebControl)ddl_LocusCity).Attributes.Add("onchange","javascript:document.Form1.hid_LocusCity.value=this.options[this.selectedIndex].value;");
+				ddl_LocusArea.Attributes.Add("onchange","XmlPost_LocusCity(this);");
+				ddl_LocusCity.Attributes.Add("onchange","javascript:document.Form1.hid_LocusCity.value=this.options[this.selectedIndex].value;");
 			}
 			if (provinceid!="") JavaScript_City(provinceid);
 			else ddl_LocusCity.Items.Add(new ListItem("请选择","1000"));

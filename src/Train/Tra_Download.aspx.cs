@@ -62,7 +62,7 @@ namespace DranoVio.Train
 				SetWebSet();
 				//版权、域名设置结束
 				Web_Read();
-				((WebControl)btn_Delete).Attributes.Add("onclick","return confirm('确认删除选中的记录？')");
+				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？')");
 			}
 		}
 		#endregion
