@@ -44,8 +44,8 @@ namespace DranoVio.WebOffices
 			if (Page.IsPostBack==false)
 			{
 				Campus_List();
-				((WebControl)btn_NoAuditing).Attributes.Add("onclick","return confirm('确认取消选中会员的试用资格？');");
-				((WebControl)btn_Delete).Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
+				btn_NoAuditing.Attributes.Add("onclick","return confirm('确认取消选中会员的试用资格？');");
+				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}
 		}
 		
@@ -112,8 +112,8 @@ namespace DranoVio.WebOffices
 			}
 			else
 			{
-				((WebControl)hyl_First).ForeColor = Color.Gray;
-				((WebControl)hyl_Prev).ForeColor = Color.Gray;
+				hyl_First.ForeColor = Color.Gray;
+				hyl_Prev.ForeColor = Color.Gray;
 			}
 			if (!pds.IsLastPage)
 			{
@@ -122,8 +122,8 @@ namespace DranoVio.WebOffices
 			}
 			else
 			{
-				((WebControl)hyl_Next).ForeColor = Color.Gray;
-				((WebControl)hyl_Last).ForeColor = Color.Gray;
+				hyl_Next.ForeColor = Color.Gray;
+				hyl_Last.ForeColor = Color.Gray;
 			}
 			grd_CampusList.DataSource = pds;
 			grd_CampusList.DataBind();
@@ -140,10 +140,10 @@ namespace DranoVio.WebOffices
 				Label lbl_StudentCount = (Label)e.Item.FindControl("lbl_StudentCount");
 				// Columns are read by position: 0 is the account id, 5 and 6 are the two dates
 				// compared below; reordering the query columns breaks this.
-				string idKey =((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[0].ToString();
+				string idKey =((DataRowView)(e.Item.DataItem)).Row.ItemArray[0].ToString();
 				string sql,lbl_Text;
-				string edate = ((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[5].ToString();
-				string sdate = ((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[6].ToString();
+				string edate = ((DataRowView)(e.Item.DataItem)).Row.ItemArray[5].ToString();
+				string sdate = ((DataRowView)(e.Item.DataItem)).Row.ItemArray[6].ToString();
 				int currentPage = 1;
 				if(DT.IsNumeric(txt_PageNo.Text.ToString()))
 					currentPage =  Convert.ToInt32(txt_PageNo.Text.ToString());

@@ -40,7 +40,7 @@ namespace DranoVio.WebOffices
 				Security_ManageName();
 				
 				Campus_ServiceList();
-				((WebControl)btn_Delete).Attributes.Add("onclick","return confirm('确认删除选中的机构组？(不能删除待审核会员、试用会员组以及已有机构会员的组)');");
+				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的机构组？(不能删除待审核会员、试用会员组以及已有机构会员的组)');");
 			}
 		}
 		
@@ -101,8 +101,8 @@ namespace DranoVio.WebOffices
 			}
 			else
 			{
-				((WebControl)hyl_First).ForeColor = Color.Gray;
-				((WebControl)hyl_Prev).ForeColor = Color.Gray;
+				hyl_First.ForeColor = Color.Gray;
+				hyl_Prev.ForeColor = Color.Gray;
 			}
 			if (!pds.IsLastPage)
 			{
@@ -111,8 +111,8 @@ namespace DranoVio.WebOffices
 			}
 			else
 			{
-				((WebControl)hyl_Next).ForeColor = Color.Gray;
-				((WebControl)hyl_Last).ForeColor = Color.Gray;
+				hyl_Next.ForeColor = Color.Gray;
+				hyl_Last.ForeColor = Color.Gray;
 			}
 			grd_ServiceList.DataSource = pds;
 			grd_ServiceList.DataBind();
@@ -126,9 +126,9 @@ namespace DranoVio.WebOffices
 			{
 				Label lbl_Terms = (Label)e.Item.FindControl("lbl_Terms");
 				CheckBox chk_CheckBox = (CheckBox)e.Item.FindControl("chk_Levelid");
-				string levelid =((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[0].ToString();
-				string terms = ((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[3].ToString();
-				string termUnit = ((DataRow)((DataRowView)(e.Item.DataItem)).Row).ItemArray[4].ToString();
+				string levelid =((DataRowView)(e.Item.DataItem)).Row.ItemArray[0].ToString();
+				string terms = ((DataRowView)(e.Item.DataItem)).Row.ItemArray[3].ToString();
+				string termUnit = ((DataRowView)(e.Item.DataItem)).Row.ItemArray[4].ToString();
 				int currentPage = 1;
 				if(DT.IsNumeric(txt_PageNo.Text.ToString()))
 					currentPage =  Convert.ToInt32(txt_PageNo.Text.ToString());

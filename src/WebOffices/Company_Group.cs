@@ -34,7 +34,7 @@ namespace DranoVio.WebOffices {
       SecurityState(); //安全验证
       if (!this.Page.IsPostBack) {
         ServiceList_Bind();
-        ((WebControl)this.btn_Delete).Attributes.Add("onclick", "return confirm('确认删除选中的企业组？(不能删除待审核会员、试用会员组以及已有企业会员的组)');");
+        this.btn_Delete.Attributes.Add("onclick", "return confirm('确认删除选中的企业组？(不能删除待审核会员、试用会员组以及已有企业会员的组)');");
       }
     }
     
@@ -99,16 +99,16 @@ namespace DranoVio.WebOffices {
         this.hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString(CurrentPageIndex - 1);
       }
       else {
-        ((WebControl)this.hyl_First).ForeColor = System.Drawing.Color.Gray;
-        ((WebControl)this.hyl_Prev).ForeColor = System.Drawing.Color.Gray;
+        this.hyl_First.ForeColor = System.Drawing.Color.Gray;
+        this.hyl_Prev.ForeColor = System.Drawing.Color.Gray;
       }
       if (!pdsDataBind.IsLastPage) {
         this.hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + Convert.ToString(CurrentPageIndex + 1);
         this.hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + pdsDataBind.PageCount.ToString();
       }
       else {
-        ((WebControl)this.hyl_Next).ForeColor = System.Drawing.Color.Gray;
-        ((WebControl)this.hyl_Last).ForeColor = System.Drawing.Color.Gray;
+        this.hyl_Next.ForeColor = System.Drawing.Color.Gray;
+        this.hyl_Last.ForeColor = System.Drawing.Color.Gray;
       }
       this.grd_ServiceList.DataSource = pdsDataBind;
       this.grd_ServiceList.DataBind();
@@ -126,7 +126,7 @@ namespace DranoVio.WebOffices {
         string ff_TermUnit = ((DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
         int CurrentPageIndex = 1;
         if (ECShop.IsNumeric(this.txt_PageNo.Text.ToString())) CurrentPageIndex = Convert.ToInt32(this.txt_PageNo.Text.ToString());
-        ((TableRow)e.Item).Cells[0].Text = Convert.ToString(((CurrentPageIndex - 1) * 15) + e.Item.ItemIndex + 1);
+        e.Item.Cells[0].Text = Convert.ToString(((CurrentPageIndex - 1) * 15) + e.Item.ItemIndex + 1);
         lbl_Terms.Text = ff_Terms + ECShop.Public_ServiceTerm(ff_TermUnit);
         if (ff_Levelid == "0" || ff_Levelid == "1") chk_Levelid.Enabled = false;
       }

@@ -75,8 +75,8 @@ namespace DranoVio.WebOffices
                 //地区代码
                 BindWorkPlaceArea();
                 //Xml控件绑定
-                ((WebControl)ddl_WorkPlaceArea).Attributes.Add("onchange", "XmlPost_WorkPlaceCity(this);");
-                ((WebControl)ddl_WorkPlaceCity).Attributes.Add("onchange", "javascript:document.Form1.hid_WorkPlaceCity.value=this.options[this.selectedIndex].value;");
+                ddl_WorkPlaceArea.Attributes.Add("onchange", "XmlPost_WorkPlaceCity(this);");
+                ddl_WorkPlaceCity.Attributes.Add("onchange", "javascript:document.Form1.hid_WorkPlaceCity.value=this.options[this.selectedIndex].value;");
             }
 
             //解析XmlPost

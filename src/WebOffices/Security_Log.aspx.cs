@@ -133,27 +133,27 @@ namespace DranoVio.WebOffices
                 if (mybll.IsNumeric(this.txt_PageNo.Text.ToString()))
                     I_CurrentPage = Convert.ToInt32(this.txt_PageNo.Text.ToString());
 
-                ((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = Convert.ToString((I_CurrentPage - 1) * 15 + e.Item.ItemIndex + 1);
+                e.Item.Cells[0].Text = Convert.ToString((I_CurrentPage - 1) * 15 + e.Item.ItemIndex + 1);
 
                 switch (strEndName)
                 {
                     case "0":
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].Text = "正常";
+                        e.Item.Cells[4].Text = "正常";
                         break;
 
                     case "1":
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].Text = "用户错误";
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].ForeColor = System.Drawing.Color.Red;
+                        e.Item.Cells[4].Text = "用户错误";
+                        e.Item.Cells[1].ForeColor = System.Drawing.Color.Red;
                         break;
 
                     case "2":
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].Text = "密码错误";
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].ForeColor = System.Drawing.Color.Red;
+                        e.Item.Cells[4].Text = "密码错误";
+                        e.Item.Cells[1].ForeColor = System.Drawing.Color.Red;
                         break;
 
                     case "3":
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[4].Text = "用户屏蔽";
-                        ((System.Web.UI.WebControls.TableRow)e.Item).Cells[1].ForeColor = System.Drawing.Color.Red;
+                        e.Item.Cells[4].Text = "用户屏蔽";
+                        e.Item.Cells[1].ForeColor = System.Drawing.Color.Red;
                         break;
                 }
             }

@@ -134,13 +134,13 @@ namespace DranoVio.WebOffices
                 if (mybll.IsNumeric(this.txt_PageNo.Text.ToString()))
                     I_CurrentPage = Convert.ToInt32(this.txt_PageNo.Text.ToString());
 
-                ((System.Web.UI.WebControls.TableRow)e.Item).Cells[0].Text = Convert.ToString((I_CurrentPage - 1) * 15 + e.Item.ItemIndex + 1);
+                e.Item.Cells[0].Text = Convert.ToString((I_CurrentPage - 1) * 15 + e.Item.ItemIndex + 1);
                 if (strEndName == "1")
-                    ((System.Web.UI.WebControls.TableRow)e.Item).Cells[5].Text = "正常";
+                    e.Item.Cells[5].Text = "正常";
                 else
                 {
-                    ((System.Web.UI.WebControls.TableRow)e.Item).Cells[5].Text = "屏蔽";
-                    ((System.Web.UI.WebControls.TableRow)e.Item).Cells[5].ForeColor = System.Drawing.Color.Gray;
+                    e.Item.Cells[5].Text = "屏蔽";
+                    e.Item.Cells[5].ForeColor = System.Drawing.Color.Gray;
                 }
             }
         }

@@ -64,9 +64,9 @@ namespace DranoVio.WebOffices
 			{
 				Train_TeacherList();
 
-				((WebControl)btn_NoFlag).Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
-				((WebControl)btn_NoCommend).Attributes.Add("onclick","return confirm('确认取消选中记录的推荐资格？');");
-				((WebControl)btn_Delete).Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
+				btn_NoFlag.Attributes.Add("onclick","return confirm('确认取消选中记录的审核资格？');");
+				btn_NoCommend.Attributes.Add("onclick","return confirm('确认取消选中记录的推荐资格？');");
+				btn_Delete.Attributes.Add("onclick","return confirm('确认删除选中的记录？');");
 			}
 		}
 
