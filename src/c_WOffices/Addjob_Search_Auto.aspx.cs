@@ -195,9 +195,9 @@ namespace DranoVio.c_WOffices
 				if (dsPublics.IsNumeric(txt_PageNo.Text.ToString()))
 					intPageNo = Convert.ToInt32(txt_PageNo.Text.ToString());
 
-				((System.Web.UI.WebControls.TableCell)e.Item.Cells[0]).Text = Convert.ToString((intPageNo-1)*50+e.Item.ItemIndex+1);
-				((System.Web.UI.WebControls.TableCell)e.Item.Cells[2]).Text = dsPublics.Person_Sex(strPersonid);
-				((System.Web.UI.WebControls.TableCell)e.Item.Cells[3]).Text = dsSystems.System_Degree_Read(strHopeDegrees,"Name");
+				e.Item.Cells[0].Text = Convert.ToString((intPageNo-1)*50+e.Item.ItemIndex+1);
+				e.Item.Cells[2].Text = dsPublics.Person_Sex(strPersonid);
+				e.Item.Cells[3].Text = dsSystems.System_Degree_Read(strHopeDegrees,"Name");
 				if (strJobType!=System.DBNull.Value.ToString())
 				{
 					string[] strJobTypes = strJobType.Split(new char[] {'|'});
@@ -210,7 +210,7 @@ namespace DranoVio.c_WOffices
 					string[] strTrades = strPlaces[0].Split(new char[] {'-'});
 					lbl_HopePlace.Text = dsSystems.System_Place_Read(strTrades[0].ToString(),strTrades[1].ToString(),"Name");			
 				}
-				((System.Web.UI.WebControls.TableCell)e.Item.Cells[6]).Text = dsPublics.Public_WorkYears(strWorkYears);
+				e.Item.Cells[6].Text = dsPublics.Public_WorkYears(strWorkYears);
 			}		
 		
 		}

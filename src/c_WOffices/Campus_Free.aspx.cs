@@ -160,7 +160,7 @@ namespace DranoVio.c_WOffices
 				int page_num = 1;
 				// Row numbers continue across pages. On page 3 the first row is (3-1)*15+0+1 = 31.
 				if(DranoVio.IsNumeric(txt_PageNo.Text.ToString()))	page_num = Convert.ToInt32(txt_PageNo.Text.ToString());
-				((TableRow)e.Item).Cells[0].Text = Convert.ToString((page_num-1)*15 + e.Item.ItemIndex+1);
+				e.Item.Cells[0].Text = Convert.ToString((page_num-1)*15 + e.Item.ItemIndex+1);
 				//统计学生数量
 				string sql ="Select Count(*) From [bst_Campus_Student] Where Camid="+pub_Camid;
 				SqlDataReader Read = DataBase.ReaderRow(sql);	
@@ -176,12 +176,12 @@ namespace DranoVio.c_WOffices
 				//检测是否过期
 				if(Convert.ToDateTime(pub_AuditingData).Date <= System.DateTime.Now.Date && Convert.ToDateTime(pub_EndDate).Date >= System.DateTime.Now.Date)
 				{
-					((TableRow)e.Item).Cells[7].Text = "正常";
+					e.Item.Cells[7].Text = "正常";
 				}
 				else
 				{
-					((TableRow)e.Item).Cells[7].Text = "过期";
-					((TableRow)e.Item).Cells[7].ForeColor = Color.Red;
+					e.Item.Cells[7].Text = "过期";
+					e.Item.Cells[7].ForeColor = Color.Red;
 				}
 			}
 		}

@@ -149,26 +149,26 @@ namespace DranoVio.c_WOffices
 				string pub_Commend = ((DataRowView)e.Item.DataItem).Row.ItemArray[6].ToString();
 				int page_num = 1;
 				if(DranoVio.IsNumeric(txt_PageNo.Text.ToString())) page_num = Convert.ToInt32(txt_PageNo.Text.ToString());
-				((TableRow)e.Item).Cells[0].Text = Convert.ToString((page_num-1)*15 + e.Item.ItemIndex+1);
+				e.Item.Cells[0].Text = Convert.ToString((page_num-1)*15 + e.Item.ItemIndex+1);
 				if(pub_Flag == "1") 
 				{
-					((TableRow)e.Item).Cells[3].Text = "√";
+					e.Item.Cells[3].Text = "√";
 				}
 				else
 				{
-					((TableRow)e.Item).Cells[3].ForeColor = Color.Red;
-					((TableRow)e.Item).Cells[3].Text = "×";
+					e.Item.Cells[3].ForeColor = Color.Red;
+					e.Item.Cells[3].Text = "×";
 				}
 				// Unfeatured posts show a grey dash instead of a red cross, so that state does not
 				// look like an error.
 				if(pub_Commend == "1") 
 				{
-					((TableRow)e.Item).Cells[4].Text = "√";
+					e.Item.Cells[4].Text = "√";
 				}
 				else
 				{
-					((TableRow)e.Item).Cells[4].Text= "-";
-					((TableRow)e.Item).Cells[4].ForeColor = Color.Gray;
+					e.Item.Cells[4].Text= "-";
+					e.Item.Cells[4].ForeColor = Color.Gray;
 				}
 			}
 		}
