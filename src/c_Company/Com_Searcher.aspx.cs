@@ -182,7 +182,7 @@ namespace DranoVio.c_Company
 			// DataKeys is indexed by row position and holds the Mid of the clicked entry.
 			strMid = Convert.ToString(lit_Searcher.DataKeys[e.Item.ItemIndex]);
 
-			switch(((CommandEventArgs)e).CommandName.ToString())
+			switch(e.CommandName.ToString())
 			{
 				case "Delete"	:	//删除
 				{

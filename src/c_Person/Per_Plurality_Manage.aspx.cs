@@ -184,7 +184,7 @@ namespace DranoVio.c_Person
 			// The record id comes from DataKeys at the clicked row's index, so DataKeys and Items
 			// must come from the same binding.
 			int Pluid=Convert.ToInt32(lit_JobList.DataKeys[e.Item.ItemIndex].ToString());
-			switch(((CommandEventArgs)e).CommandName.ToString())
+			switch(e.CommandName.ToString())
 			{
 				case "Delete":	
 					PluralityDB.Person_Plurality_Delete(Pid,Username,Pluid);			

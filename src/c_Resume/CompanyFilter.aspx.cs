@@ -112,7 +112,7 @@ namespace DranoVio.c_Resume
 		    string Perjobname = Session["perUsername"].ToString();
 		    string FilterId = lit_CompanyFilter.DataKeys[e.Item.ItemIndex].ToString();
 		    
-            switch(((CommandEventArgs) e).CommandName.ToString())
+            switch(e.CommandName.ToString())
             {
 				case "Delete": 
                     sqlStr="Delete [bst_Person_Filter] Where Perid=" + Perid + " And Username='" + Perjobname + "' And Mid=" + FilterId.ToString(); 

@@ -103,8 +103,8 @@ namespace DranoVio.c_Resume
 				Page_List();
 
 				BindDdl_SkillType();
-				((WebControl)ddl_SkillType).Attributes.Add("onchange","XmlPost_Skill(this);");
-				((WebControl)ddl_SkillName).Attributes.Add("onchange","javascript:document.Form1.hid_SkillName.value=this.options[this.selectedIndex].value;");
+				ddl_SkillType.Attributes.Add("onchange","XmlPost_Skill(this);");
+				ddl_SkillName.Attributes.Add("onchange","javascript:document.Form1.hid_SkillName.value=this.options[this.selectedIndex].value;");
 			}
 
 			//对技能类别处理

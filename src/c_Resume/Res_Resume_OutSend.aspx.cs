@@ -43,9 +43,9 @@ namespace DranoVio.c_Resume
             {
                 IdentityCheck();           //验证会员身份
                 WebParameter();            //获取企业网站信息
-                ((CheckBox)chk_Letter).Attributes.Add("onclick", "LetterChanged();");
-                ((TextBox)txt_Letter).Enabled = false;   //禁用求职信编辑框
-                ((DropDownList)ddl_Letter).Enabled = false;   //禁用下拉列表
+                chk_Letter.Attributes.Add("onclick", "LetterChanged();");
+                txt_Letter.Enabled = false;   //禁用求职信编辑框
+                ddl_Letter.Enabled = false;   //禁用下拉列表
                 ResumeList();           //取出简历列表信息
                 LetterList();           //取出求职信列表信息
             }
@@ -211,7 +211,7 @@ namespace DranoVio.c_Resume
             }
             dr.Close();
 
-            ((DropDownList)ddl_Letter).Attributes.Add("onchange", "ChangeLetter(" + i.ToString() + ");");
+            ddl_Letter.Attributes.Add("onchange", "ChangeLetter(" + i.ToString() + ");");
         }
 
         #endregion

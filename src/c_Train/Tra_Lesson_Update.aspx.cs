@@ -101,8 +101,8 @@ namespace DranoVio.c_Train
 				Check_Request();
 				Sys_Parameter_Title();
 				LocusPlace_Area();
-				((WebControl)ddl_LocusPlaceArea).Attributes.Add("onchange", "XmlPost_LocusPlaceCity(this);");
-				((WebControl)ddl_LocusPlaceCity).Attributes.Add("onchange", "javascript:document.Form1.hid_LocusPlaceCity.value=this.options[this.selectedIndex].value;");
+				ddl_LocusPlaceArea.Attributes.Add("onchange", "XmlPost_LocusPlaceCity(this);");
+				ddl_LocusPlaceCity.Attributes.Add("onchange", "javascript:document.Form1.hid_LocusPlaceCity.value=this.options[this.selectedIndex].value;");
 			}
 			// This runs on every request, postbacks included. A request that carries a numeric
 			// provinceid is answered by XmlHttp_LocusPlaceCity, which ends the response, so the
@@ -252,7 +252,7 @@ namespace DranoVio.c_Train
 				// The reader's value has already been turned into a string, so an SQL NULL shows
 				// up here as the empty string.
 				if(Property!=System.DBNull.Value.ToString())
-					((ListControl)ddl_Property).SelectedValue = Property;
+					ddl_Property.SelectedValue = Property;
 				string LocusPlace = Dr["LocusPlace"].ToString();
 				if(LocusPlace!=System.DBNull.Value.ToString())
 				{
@@ -260,7 +260,7 @@ namespace DranoVio.c_Train
 					// LocusPlace is stored as "area-city", for example "5-51". Index 1 exists only
 					// if the stored text contains a '-'.
 					LocusPlace_Arrary = LocusPlace.Split('-');
-					((ListControl)ddl_LocusPlaceArea).SelectedValue = LocusPlace_Arrary[0];
+					ddl_LocusPlaceArea.SelectedValue = LocusPlace_Arrary[0];
 					this.ddl_LocusPlaceCity.Items.Clear();
 					long areaNumber;
 					if(long.TryParse(LocusPlace_Arrary[0], out areaNumber))
@@ -286,8 +286,8 @@ namespace DranoVio.c_Train
 						{
 							if(ddl_LocusPlaceCity.Items[i].Value.ToString()==LocusPlace_Arrary[1])
 							{
-								((ListControl)this.ddl_LocusPlaceCity).SelectedValue = LocusPlace_Arrary[1];
-								((HtmlInputControl)this.hid_LocusPlaceCity).Value = LocusPlace_Arrary[1];
+								this.ddl_LocusPlaceCity.SelectedValue = LocusPlace_Arrary[1];
+								this.hid_LocusPlaceCity.Value = LocusPlace_Arrary[1];
 							}
 						}
 					}

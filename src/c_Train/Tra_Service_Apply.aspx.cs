@@ -108,7 +108,7 @@ namespace DranoVio.c_Train
 				Setting = ((DataRowView)e.Item.DataItem).Row.ItemArray[2].ToString();
 				Terms = ((DataRowView)e.Item.DataItem).Row.ItemArray[3].ToString();
 				TermUnit = ((DataRowView)e.Item.DataItem).Row.ItemArray[4].ToString();
-				((WebControl)rbn_Levelid).Attributes.Add("onclick","RadioClick();");
+				rbn_Levelid.Attributes.Add("onclick","RadioClick();");
 				lbl_Setting.Text="<table width=100% border=0 cellspacing=0 cellpadding=0>";
 				if(Setting.Length>0)
 				{
