@@ -82,7 +82,7 @@ public class HomeTests
     {
         var name = Unique("Co");
         // setup: a company with a passed job (registering and publishing are other areas')
-        Db.Rows("Insert Into bst_Company_Account (Username, Password, CompanyName, CompanyMemo, Subid, UpdateDate) Values (@u, '', @u, 'We make things', @s, Now())", ("@u", name), ("@s", (object)(host == null ? 0 : 1)));
+        Db.Rows("Insert Into bst_Company_Account (Username, Password, CompanyName, CompanyMemo, Subid, UpdateDate) Values (@u, '', @u, 'We make things', @s, Now())", ("@u", name), ("@s", host == null ? 0 : 1));
         Db.Rows("Insert Into bst_Company_Job (Comid, Username, JobName, JobFlag, ValidityDays, CreateDate, UpdateDate) Select Comid, Username, 'Clerk', 1, 30, Now(), Now() From bst_Company_Account Where Username=@u", ("@u", name));
         var b = new Browser(host);
         await b.Get(host == null ? "Index.aspx" : "/");

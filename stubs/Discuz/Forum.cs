@@ -19,7 +19,7 @@ namespace Discuz.Forum
 		{
 			SqlCommand cmd = new SqlCommand(sql, conn);
 			for (int i = 0; i < args.Length; i += 2)
-				cmd.Parameters.AddWithValue((string)args[i], args[i + 1] ?? (object)DBNull.Value);
+				cmd.Parameters.AddWithValue((string)args[i], args[i + 1] ?? DBNull.Value);
 			return cmd;
 		}
 
