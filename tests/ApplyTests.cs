@@ -105,7 +105,7 @@ public class ApplyTests
     public async Task Favourites_keep_one_row_a_job_and_apply_to_two_jobs_at_once(Site s)
     {
         var (b, perid, _, user) = await Person(s);
-        var (comid, _, jobs, names) = Company(s);
+        var (comid, _, _, names) = Company(s);
         foreach (var n in new[] { 0, 1, 0 })
         {
             await OpenJob(b, user, names[n]);

@@ -8,7 +8,6 @@ using static Helpers;
 public class TrainCampusTests
 {
     static readonly byte[] Gif = "GIF89a picture"u8.ToArray();
-    static string Id(string sql, string name) => Db.Scalar(sql, ("@n", name))!.ToString()!;
 
     // A visitor comes in through the home page (the city home keeps the city in the session), then the area's index
     static async Task<Browser> Visitor(bool city, string area)
