@@ -1,6 +1,6 @@
 -- Stored procedures bsp_Person_* and bsp_Search_* (MariaDB). Parameter names, types and
 -- directions follow the SqlParameters of their callers (Components/PersonDB.cs, ResumeDB*.cs,
--- LetterDB.cs, PluralityDB.cs, CompanyDB.3/4.cs, CampusDB.cs); result columns follow what the pages
+-- LetterDB.cs, PluralityDB.cs, CompanyDB.JobTemplatesAndBrowsing.cs, CompanyDB.ResumeSearchAndApplications.cs, CampusDB.cs); result columns follow what the pages
 -- read, by name or by position (ItemArray[n]), so the column lists below are in a fixed order.
 -- Columns are always qualified, since an unqualified name that equals a parameter means the
 -- parameter. A Subid of 0 (main site) lists every site's rows; 0 or '' in a search field means any.
