@@ -38,8 +38,8 @@ public class ServiceTests
         Db.Rows("Insert Into bst_Person_Account (Username,Password,Email,Subid) Values (@u,Upper(Md5('pass11')),Concat(@u,'@example.com'),@s)", p);
         Db.Rows("Insert Into bst_Person_Basic (Perid,Username,Realname,Sex,Degree,WorkPlaceArea,WorkPlaceCity,BirthDate,ShowmeFlag,ShowmeAds,ShowmeDate,ShowmeEndDate) " +
             "Select Perid,Username,Concat('N_',Username),1,5,1001,1101,'1990-01-01',1,@t,Now(),Date_Add(Now(),Interval 30 Day) From bst_Person_Account Where Username=@u", p);
-        Db.Rows("Insert Into bst_Person_Resume (Perid,Username,ResumeName,Flag,VisitState,cnResume,StateBasic,WishJob,WishWorkPlace,WishTrade,CurrentJobType,CurrentJob,WorkYears,SkillDesc) " +
-            "Select Perid,Username,@t,1,1,1,1,'1001-1101','1001-1101','1',1001,1101,3,@t From bst_Person_Account Where Username=@u", p);
+        Db.Rows("Insert Into bst_Person_Resume (Perid,Username,ResumeName,Flag,VisitState,cnResume,StateBasic,WishJob,WishWorkPlace,WishTrade,CurrentJobType,CurrentJob,WorkYears,SkillDesc,UpdateDate) " +
+            "Select Perid,Username,@t,1,1,1,1,'1001-1101','1001-1101','1',1001,1101,3,@t,Now() From bst_Person_Account Where Username=@u", p);
         var row = Db.Rows("Select Perid,Resid From bst_Person_Resume Where Username=@u", p)[0];
         return (Convert.ToInt32(row[0]), Convert.ToInt32(row[1]), "N_" + user);
     }
