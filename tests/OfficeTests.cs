@@ -244,6 +244,7 @@ public class OfficeTests
         var jobid = One("Select Jobid From bst_Company_Job Where JobName=@n", ("@n", job))!;
 
         await Menu(a, s, "职位管理", "Job_Search");
+        var (search, searchUrl) = (a.Html, a.Url);
         Assert.Contains(job, await Search(a, "Job_Search_Result", new() { ["Key"] = job }));
         var (form, formUrl) = (await a.Follow($"Job_Update\\.aspx\\?Jobid={jobid}&"), a.Url);
         Assert.DoesNotContain("保存失败", await a.Post("btn_Submit", new() { ["txt_JobName"] = job + "x", ["txt_Mans"] = "5" }));
@@ -253,6 +254,9 @@ public class OfficeTests
         (a.Html, a.Url) = (form, formUrl);
         await a.Post("btn_Submit", new() { ["txt_JobName"] = job + "y" });
         Assert.Equal(job + "x", One("Select JobName From bst_Company_Job Where Jobid=@j", ("@j", jobid)));
+        (a.Html, a.Url) = (search, searchUrl);   // the search form, sent after the logout, opens the login page
+        await a.Post(null, new() { ["txt_Key"] = job });
+        Assert.EndsWith("Login.aspx", a.Url.AbsolutePath);
         a = await Admin(s);
         job += "x";
         await Menu(a, s, "职位管理", "Job_Search");

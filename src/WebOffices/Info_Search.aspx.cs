@@ -39,9 +39,9 @@ namespace DranoVio.WebOffices
 		//自定义
 		private void Page_Load(object sender, System.EventArgs e)
 		{ 
+			Load_Page_Check();
 			if (!this.Page.IsPostBack)
 			{
-				Load_Page_Check();
 				TypeMain_ListLoad();
 				ddl_Typeid.Attributes.Add("onchange","XmlPost_TypeSubid(this);");
 				// The hidden field carries the chosen subcategory because options filled in the

@@ -71,11 +71,10 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			/*==> 页面验证与权限管理 <格式:IBLL_Offices.Security_Manage_Valid(Session["SuperName"].ToString(),Session["SuperCode"].ToString())==true+栏位权限 启用;否则==>*/
+			Manage_Valid();
 			if (!Page.IsPostBack)
 			{
-				/*==> 页面验证与权限管理 <格式:IBLL_Offices.Security_Manage_Valid(Session["SuperName"].ToString(),Session["SuperCode"].ToString())==true+栏位权限 启用;否则==>*/
-				Manage_Valid();
-
 				Load_Trade();
 
 

@@ -38,11 +38,11 @@ namespace DranoVio.WebOffices
 		//======================================================
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			// Response.Redirect ends the request by default, so an unauthorised visitor never
+			// reaches the list binding below.
+			Security_Manage();
 			if(!this.Page.IsPostBack)
 			{
-				// Response.Redirect ends the request by default, so an unauthorised visitor never
-				// reaches the list binding below.
-				Security_Manage();
 				this.m_BindToDLL_Trade();
 				this.m_BindToDLL_Degree();
 				this.m_BindToDLL_Age();

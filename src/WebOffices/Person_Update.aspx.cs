@@ -103,26 +103,17 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			//初始化基本信息
-			if(!Page.IsPostBack) 
+			//判断操作员是否已经成功登录，验证操作员操作权限
+			if(Session["SuperName"]!=null && Session["SuperCode"]!=null && Session["SuperSet"]!=null)
 			{
-				//判断操作员是否已经成功登录，验证操作员操作权限
-				if(Session["SuperName"]!=null && Session["SuperCode"]!=null && Session["SuperSet"]!=null)
+				string Super_KeyName		= Session["SuperName"].ToString();
+				string Super_KeyCode		= Session["SuperCode"].ToString();
+				string Super_SetCode		= Session["SuperSet"].ToString();
+				if(bll_Offices.Security_Manage_Valid(Super_KeyName,Super_KeyCode))
 				{
-					string Super_KeyName		= Session["SuperName"].ToString();
-					string Super_KeyCode		= Session["SuperCode"].ToString();
-					string Super_SetCode		= Session["SuperSet"].ToString();
-					if(bll_Offices.Security_Manage_Valid(Super_KeyName,Super_KeyCode))
+					if(Super_SetCode.IndexOf("0300")<0)
 					{
-						if(Super_SetCode.IndexOf("0300")<0)
-						{
-							Response.Redirect("Error.aspx?Param=9001");
-						}
-					}
-					else
-					{
-						Session.Abandon();
-						Response.Redirect("Login.aspx");
+						Response.Redirect("Error.aspx?Param=9001");
 					}
 				}
 				else
@@ -130,6 +121,15 @@ namespace DranoVio.WebOffices
 					Session.Abandon();
 					Response.Redirect("Login.aspx");
 				}
+			}
+			else
+			{
+				Session.Abandon();
+				Response.Redirect("Login.aspx");
+			}
+			//初始化基本信息
+			if(!Page.IsPostBack) 
+			{
 				//绑定出生年月日
 				ddl_BirthYear_Bind();
 				ddl_BirthMonth_Bind();
