@@ -370,18 +370,19 @@ BEGIN
   FROM bst_Company_Account c WHERE Subid = 0 OR c.Subid = Subid ORDER BY c.Comid DESC;
 END $$
 
+-- Member levels: 0 awaits auditing, 1 is the trial (Free lists), above 1 paid (Vip lists).
 DROP PROCEDURE IF EXISTS bsp_Offices_Company_Vip $$
 CREATE PROCEDURE bsp_Offices_Company_Vip(IN `Subid` INT)
 BEGIN
   SELECT c.Comid, c.Username, c.CompanyName, c.Linkman, c.Phone, c.Email, c.UserLevel, c.RegDate, c.BeginDate, c.EndDate, c.Subid
-  FROM bst_Company_Account c WHERE c.UserLevel > 0 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Comid DESC;
+  FROM bst_Company_Account c WHERE c.UserLevel > 1 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Comid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Company_Free $$
 CREATE PROCEDURE bsp_Offices_Company_Free(IN `Subid` INT)
 BEGIN
   SELECT c.Comid, c.Username, c.CompanyName, c.Linkman, c.Phone, c.Email, c.RegDate, c.BeginDate, c.EndDate, c.UserLevel, c.Subid
-  FROM bst_Company_Account c WHERE c.UserLevel = 0 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Comid DESC;
+  FROM bst_Company_Account c WHERE c.UserLevel = 1 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Comid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Company_Search $$
@@ -551,14 +552,14 @@ DROP PROCEDURE IF EXISTS bsp_Offices_Campus_Vip $$
 CREATE PROCEDURE bsp_Offices_Campus_Vip(IN `Subid` INT)
 BEGIN
   SELECT c.Camid, c.Username, c.SchoolName, c.Linkman, c.Phone, c.BeginDate, c.EndDate, c.UserLevel, c.Email, c.RegDate, c.Subid
-  FROM bst_Campus_Account c WHERE c.UserLevel > 0 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Camid DESC;
+  FROM bst_Campus_Account c WHERE c.UserLevel > 1 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Camid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Campus_Free $$
 CREATE PROCEDURE bsp_Offices_Campus_Free(IN `Subid` INT)
 BEGIN
   SELECT c.Camid, c.Username, c.SchoolName, c.Linkman, c.Phone, c.BeginDate, c.EndDate, c.UserLevel, c.Email, c.RegDate, c.Subid
-  FROM bst_Campus_Account c WHERE c.UserLevel = 0 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Camid DESC;
+  FROM bst_Campus_Account c WHERE c.UserLevel = 1 AND (Subid = 0 OR c.Subid = Subid) ORDER BY c.Camid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Campus_Search $$
@@ -612,14 +613,14 @@ DROP PROCEDURE IF EXISTS bsp_Offices_Train_Vip $$
 CREATE PROCEDURE bsp_Offices_Train_Vip(IN `Subid` INT)
 BEGIN
   SELECT t.Traid, t.Username, t.TrainName, t.Linkman, t.Phone, t.BeginDate, t.EndDate, t.UserLevel, t.Email, t.RegDate, t.Subid
-  FROM bst_Train_Account t WHERE t.UserLevel > 0 AND (Subid = 0 OR t.Subid = Subid) ORDER BY t.Traid DESC;
+  FROM bst_Train_Account t WHERE t.UserLevel > 1 AND (Subid = 0 OR t.Subid = Subid) ORDER BY t.Traid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Train_Free $$
 CREATE PROCEDURE bsp_Offices_Train_Free(IN `Subid` INT)
 BEGIN
   SELECT t.Traid, t.Username, t.TrainName, t.Linkman, t.Phone, t.BeginDate, t.EndDate, t.UserLevel, t.Email, t.RegDate, t.Subid
-  FROM bst_Train_Account t WHERE t.UserLevel = 0 AND (Subid = 0 OR t.Subid = Subid) ORDER BY t.Traid DESC;
+  FROM bst_Train_Account t WHERE t.UserLevel = 1 AND (Subid = 0 OR t.Subid = Subid) ORDER BY t.Traid DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS bsp_Offices_Train_Search $$

@@ -163,6 +163,8 @@ public class OfficeTests
         await a.Post("btn_Auditing", new() { [Box(a, com)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select UserLevel From bst_Company_Account Where Username=@u", ("@u", com))));
         Assert.DoesNotContain(com, a.Html);
+        Assert.Contains(com, await Menu(a, s, "企业管理", "Company_Free"));   // a trial member, not a paying one
+        Assert.DoesNotContain(com, await Menu(a, s, "企业管理", "Company_Vip"));
         await Menu(a, s, "个人管理", "Person_Search");
         await Search(a, "Person_Search_Result", new() { ["Key"] = per });
         await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });
