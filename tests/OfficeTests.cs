@@ -165,6 +165,8 @@ public class OfficeTests
         Assert.DoesNotContain(com, a.Html);
         Assert.Contains(com, await Menu(a, s, "企业管理", "Company_Free"));   // a trial member, not a paying one
         Assert.DoesNotContain(com, await Menu(a, s, "企业管理", "Company_Vip"));
+        await Menu(a, s, "企业管理", "Company_All");   // an emptied page box opens the first page
+        Assert.Contains(com, await a.Post("btn_GoPage", new() { ["txt_PageNo"] = "" }));
         await Menu(a, s, "个人管理", "Person_Search");
         await Search(a, "Person_Search_Result", new() { ["Key"] = per });
         await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });

@@ -209,6 +209,8 @@ namespace DranoVio.Components
 
         public bool IsNumeric(string Param)
         {
+            if (Param.Length == 0)
+                return false;
             char[] aa = new char[Param.Length];
             aa = Param.ToCharArray();
             for (int x = 0; x < aa.Length; x++)
