@@ -124,8 +124,8 @@ namespace DranoVio.WebOffices
             txt_PageNo.Text = iCurrentPage.ToString();
             if (!pageds.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + Convert.ToString(iCurrentPage - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + Convert.ToString(iCurrentPage - 1);
             }
             else
             {
@@ -134,8 +134,8 @@ namespace DranoVio.WebOffices
             }
             if (!pageds.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + Convert.ToString(iCurrentPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + pageds.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + Convert.ToString(iCurrentPage + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + pageds.PageCount.ToString();
             }
             else
             {
@@ -201,7 +201,7 @@ namespace DranoVio.WebOffices
                 _Key = Torvevo_Publics.ReplaceString(Request.Params["Key"].ToString());
 
             _PageNo = Torvevo_Publics.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + _PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + _PageNo.ToString());
         }
 
         protected void btn_Auditing_Click(object sender, EventArgs e)

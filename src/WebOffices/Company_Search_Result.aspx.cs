@@ -160,8 +160,8 @@ namespace DranoVio.WebOffices
 			// On the first or last page the links get no URL and are only greyed out.
 			if (objPDS.IsFirstPage == false)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ strKey + "&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ strKey + "&PageNo=" + Convert.ToString(intPageNo-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ Server.UrlEncode(strKey) + "&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intPageNo-1);
 			}
             else
 			{
@@ -171,8 +171,8 @@ namespace DranoVio.WebOffices
 
 			if (objPDS.IsLastPage == false)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ strKey + "&PageNo=" + Convert.ToString(intPageNo+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ strKey + "&PageNo=" + objPDS.PageCount;
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ Server.UrlEncode(strKey) + "&PageNo=" + Convert.ToString(intPageNo+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ Server.UrlEncode(strKey) + "&PageNo=" + objPDS.PageCount;
 			}
             else
 			{
@@ -281,7 +281,7 @@ namespace DranoVio.WebOffices
 			strPageNo=DTPub.ReplaceString(txt_PageNo.Text.ToString());
 			// The filters are read again from the current query string so they survive the jump.
 			// The typed page number is checked on the next load.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ strKey + "&PageNo=" + strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace +"&RegDate="+ strRegDate + "&Key="+ Server.UrlEncode(strKey) + "&PageNo=" + strPageNo.ToString());
 		}
 		#endregion
 

@@ -137,9 +137,9 @@ namespace DranoVio.WebOffices
 			if (!objPds.IsFirstPage)
 			{
 				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Typeid
-					+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo=1";
+					+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo=1";
 				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Typeid
-					+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage-1);
+					+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage-1);
 			}
 			else
 			{
@@ -149,9 +149,9 @@ namespace DranoVio.WebOffices
 			if (!objPds.IsLastPage)
 			{
 				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Typeid
-					+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage+1);
+					+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage+1);
 				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Typeid
-					+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+objPds.PageCount.ToString();
+					+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+objPds.PageCount.ToString();
 			}
 			else
 			{
@@ -212,7 +212,7 @@ namespace DranoVio.WebOffices
 				Key=Pub.ReplaceString(Request.Params["Key"].ToString());
 			PageNo=Pub.ReplaceString(txt_PageNo.Text.ToString());
 			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Typeid
-				+"&PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+PageNo.ToString());
+				+"&PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+PageNo.ToString());
 		}
 
 		//删除
@@ -246,7 +246,7 @@ namespace DranoVio.WebOffices
 				if (chk_Nid.Checked==true)
 					Info.Information_Base_Delete(Nid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Param2+"&PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Server.UrlEncode(Param2)+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 
 		//发布
@@ -278,7 +278,7 @@ namespace DranoVio.WebOffices
 				if (chk_Nid.Checked==true)
 					Info.Information_Base_Flag(Nid.ToString(),"1");
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Param2+"&PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Server.UrlEncode(Param2)+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 
 		//没发布
@@ -310,7 +310,7 @@ namespace DranoVio.WebOffices
 				if (chk_Nid.Checked==true)
 					Info.Information_Base_Flag(Nid.ToString(),"0");
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Param2+"&PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Server.UrlEncode(Param2)+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 
 		//推荐
@@ -342,7 +342,7 @@ namespace DranoVio.WebOffices
 				if (chk_Nid.Checked==true)
 					Info.Information_Base_CommendUpdate(Nid.ToString(),"1");
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Param2+"&PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Server.UrlEncode(Param2)+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 
 		//热门
@@ -374,7 +374,7 @@ namespace DranoVio.WebOffices
 				if (chk_Nid.Checked==true)
 					Info.Information_Base_HotUpdate(Nid.ToString(),"1");
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Param2+"&PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+Param+"&PublishDate="+Param1+"&Key="+Server.UrlEncode(Param2)+"&PageNo="+txt_PageNo.Text.ToString());
 		}
 	}
 }

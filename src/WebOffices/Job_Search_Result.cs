@@ -155,8 +155,8 @@ namespace DranoVio.WebOffices
 
             if (!Page_Setup.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + vKey + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + vKey + "&PageNo=" + Convert.ToString(vPageNo - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + Server.UrlEncode(vKey) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + Server.UrlEncode(vKey) + "&PageNo=" + Convert.ToString(vPageNo - 1);
             }
             else
             {
@@ -165,8 +165,8 @@ namespace DranoVio.WebOffices
             }
             if (!Page_Setup.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + vKey + "&PageNo=" + Convert.ToString(vPageNo + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + vKey + "&PageNo=" + Page_Setup.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + Server.UrlEncode(vKey) + "&PageNo=" + Convert.ToString(vPageNo + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + Server.UrlEncode(vKey) + "&PageNo=" + Page_Setup.PageCount.ToString();
             }
             else
             {
@@ -260,7 +260,7 @@ namespace DranoVio.WebOffices
 
             vPageNo = Torvevo_Pub_Functions.ReplaceString(txt_PageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + vKey + "&PageNo=" + vPageNo);
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + vJobType + "&WorkPlace=" + vWorkPlace + "&Trade=" + vTrade + "&JobProperty=" + vJobProperty + "&PublishDate=" + vPublishDate + "&Key=" + Server.UrlEncode(vKey) + "&PageNo=" + vPageNo);
         }
 
         //====审核

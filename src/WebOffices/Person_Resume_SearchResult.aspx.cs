@@ -227,8 +227,8 @@ namespace DranoVio.WebOffices
             //首页
             if (!objPds.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Key + "&PageNo=" + System.Convert.ToString(CurrentPage - 1) + "";
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Server.UrlEncode(Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + System.Convert.ToString(CurrentPage - 1) + "";
             }
             else
             {
@@ -238,8 +238,8 @@ namespace DranoVio.WebOffices
             //尾页
             if (!objPds.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Key + "&PageNo=" + System.Convert.ToString(CurrentPage + 1) + "";
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Key + "&PageNo=" + objPds.PageCount.ToString() + "";
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + System.Convert.ToString(CurrentPage + 1) + "";
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + objPds.PageCount.ToString() + "";
             }
             else
             {
@@ -398,7 +398,7 @@ namespace DranoVio.WebOffices
             }
             else { Key = ""; }                
             PageNo = bsp.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Key + "&PageNo=" + PageNo + "");
+            Response.Redirect(Request.CurrentExecutionFilePath + "?JobType=" + JobType + "&WishWorkPlace=" + WishWorkPlace + "&Trade=" + Trade + "&JobProperty=" + JobProperty + "&Degree=" + Degree + "&WorkYears=" + WorkYears + "&Sex=" + Sex + "&MinAge=" + MinAge + "&MaxAge=" + MaxAge + "&Language=" + Language + "&PublishDate=" + PublishDate + "&VisitState=" + VisitState + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + PageNo + "");
         }
         #endregion       
 

@@ -119,8 +119,8 @@ namespace DranoVio.WebOffices
             txt_PageNo.Text = pageno.ToString();
             if (!PageData.IsFirstPage)//第一页
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=" + Convert.ToString(pageno - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=" + Convert.ToString(pageno - 1);
             }
             else
             {
@@ -129,8 +129,8 @@ namespace DranoVio.WebOffices
             }
             if (!PageData.IsLastPage)//最后一页
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=" + Convert.ToString(pageno + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=" + PageData.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=" + Convert.ToString(pageno + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=" + PageData.PageCount.ToString();
             }
             else
             {
@@ -197,7 +197,7 @@ namespace DranoVio.WebOffices
                 keys = dbPublic.ReplaceString(Request.Params["Key"].ToString());
             //PageNo
             PageNo = dbPublic.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=" + PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=" + PageNo.ToString());
         }
 
 
@@ -300,7 +300,7 @@ namespace DranoVio.WebOffices
                 if (chk_Perid.Checked)
                     dbOffices.Offices_Person_Delete(Perid.ToString());
             }
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + keys + "&PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?WorkPlace=" + wpls + "&Sex=" + sexs + "&Degree=" + degs + "&RegDate=" + regs + "&Key=" + Server.UrlEncode(keys) + "&PageNo=" + txt_PageNo.Text.ToString());
 
         }
 

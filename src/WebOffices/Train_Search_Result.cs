@@ -149,8 +149,8 @@ namespace DranoVio.WebOffices
 			{
 				// The paging links carry every filter forward so the next page keeps the same
 				// search.
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=1";
-				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + Convert.ToString(_IntPageNo-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=1";
+				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + Convert.ToString(_IntPageNo-1);
 			}
 			else
 			{
@@ -160,8 +160,8 @@ namespace DranoVio.WebOffices
 
 			if (!_Paged.IsLastPage)
 			{
-				hyl_Next.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + Convert.ToString(_IntPageNo+1);
-				hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + _Key + "&PageNo=" + _Paged.PageCount;
+				hyl_Next.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + Convert.ToString(_IntPageNo+1);
+				hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath.ToString() + "?Property=" + _Property + "&WorkPlace=" + _WorkPlace + "&RegDate=" + _RegDate + "&Key=" + Server.UrlEncode(_Key) + "&PageNo=" + _Paged.PageCount;
 			}
 			else
 			{

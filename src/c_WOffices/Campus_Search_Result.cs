@@ -116,8 +116,8 @@ namespace DranoVio.c_WOffices
 			txt_PageNo.Text=CurrentPage.ToString();
 			if(!ps.IsFirstPage)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage-1);
 			}
 			else
 			{
@@ -126,8 +126,8 @@ namespace DranoVio.c_WOffices
 			}
 			if(!ps.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+ps.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+ps.PageCount.ToString();
 			}
 			else
 			{
@@ -180,7 +180,7 @@ namespace DranoVio.c_WOffices
 			if(Request.Params["Key"]!=null)
 				Key=dbo.ReplaceString(Request.Params["Key"].ToString());
 			PageNo=dbo.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+PageNo.ToString());
 		}
 
 		protected void btn_Auditing_Click(object sender, System.EventArgs e)

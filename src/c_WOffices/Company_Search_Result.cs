@@ -125,8 +125,8 @@ namespace DranoVio.c_WOffices
 			txt_PageNo.Text = intPageNo.ToString();
 			if (!objPds.IsFirstPage)
 			{	
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + strKey + "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + strKey + "&PageNo=" + System.Convert.ToString(intPageNo-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + System.Convert.ToString(intPageNo-1);
 			}
 			else
 			{
@@ -135,8 +135,8 @@ namespace DranoVio.c_WOffices
 			}				
 			if (!objPds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + strKey + "&PageNo=" + System.Convert.ToString(intPageNo+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + strKey + "&PageNo=" + objPds.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + System.Convert.ToString(intPageNo+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + objPds.PageCount.ToString();
 			}
 			else
 			{
@@ -208,7 +208,7 @@ namespace DranoVio.c_WOffices
 			if (Request.Params["Key"] != null)
 				strKey = pub.ReplaceString(Request.Params["Key"].ToString());
 			sPage = pub.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + strKey + "&PageNo=" + sPage.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Trade=" + strTrade + "&Property=" + strProperty + "&Employee=" + strEmployee + "&WorkPlace=" + strWorkPlace + "&RegDate=" + strRegDate + "&Key=" + Server.UrlEncode(strKey) + "&PageNo=" + sPage.ToString());
 		}
 
 		protected void btn_Auditing_Click(object sender, System.EventArgs e)

@@ -119,8 +119,8 @@ namespace DranoVio.c_WOffices
             txt_PageNo.Text = v_TotalPage.ToString();
             if (objPds.IsFirstPage==false)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo=1";
-                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+Convert.ToString(v_TotalPage-1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo=1";
+                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+Convert.ToString(v_TotalPage-1);
             }
             else
             {
@@ -130,8 +130,8 @@ namespace DranoVio.c_WOffices
 
             if (objPds.IsLastPage==false)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+Convert.ToString(v_TotalPage+1);
-                hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+objPds.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+Convert.ToString(v_TotalPage+1);
+                hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+objPds.PageCount.ToString();
             }
             else
             {
@@ -194,7 +194,7 @@ namespace DranoVio.c_WOffices
 				v_Key = myPub.ReplaceString(Request.Params["Key"].ToString());
 				
 			string v_PageNo = myPub.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+v_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+v_PageNo.ToString());
 		}
 		
 		//批量删除
@@ -225,7 +225,7 @@ namespace DranoVio.c_WOffices
 
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+txt_PageNo.Text.ToString());		
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+txt_PageNo.Text.ToString());		
 		}
 
 		//批量设定头条
@@ -255,7 +255,7 @@ namespace DranoVio.c_WOffices
                     myInfoDB.Information_Base_Flag(v_Nid.ToString(),"1");
 			}
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+txt_PageNo.Text.ToString());		
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+txt_PageNo.Text.ToString());		
 		}
 		
         //批量取消头条
@@ -285,7 +285,7 @@ namespace DranoVio.c_WOffices
                     myInfoDB.Information_Base_Flag(v_Nid.ToString(),"0");
             }
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+v_Key+"&PageNo="+txt_PageNo.Text.ToString());		
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Typeid="+v_Typeid+"&PublishDate="+v_PublishDate+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+txt_PageNo.Text.ToString());		
         }
 
         //批量设定推荐
@@ -315,7 +315,7 @@ namespace DranoVio.c_WOffices
                     myInfoDB.Information_Base_CommendUpdate(v_Nid.ToString(), "1");
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Typeid=" + v_Typeid + "&PublishDate=" + v_PublishDate + "&Key=" + v_Key + "&PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Typeid=" + v_Typeid + "&PublishDate=" + v_PublishDate + "&Key=" + Server.UrlEncode(v_Key) + "&PageNo=" + txt_PageNo.Text.ToString());
         }
 
         //批量设定点击率最高
@@ -345,7 +345,7 @@ namespace DranoVio.c_WOffices
                     myInfoDB.Information_Base_HotUpdate(v_Nid.ToString(), "1");
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Typeid=" + v_Typeid + "&PublishDate=" + v_PublishDate + "&Key=" + v_Key + "&PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Typeid=" + v_Typeid + "&PublishDate=" + v_PublishDate + "&Key=" + Server.UrlEncode(v_Key) + "&PageNo=" + txt_PageNo.Text.ToString());
         }
 		#endregion
 		

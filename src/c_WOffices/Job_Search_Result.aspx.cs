@@ -145,8 +145,8 @@ namespace DranoVio.c_WOffices
 				// Paging links carry every search parameter so the next request rebuilds the same
 				// filtered list. Trade, JobProperty and PublishDate fall back to "0" when missing
 				// or not numeric, so a link always has a value for each.
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+outKey+"&PageNo=1";
-				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+outKey+"&PageNo="+Convert.ToString(curPage-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+Server.UrlEncode(outKey)+"&PageNo=1";
+				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+Server.UrlEncode(outKey)+"&PageNo="+Convert.ToString(curPage-1);
 			}
 			else
 			{
@@ -157,8 +157,8 @@ namespace DranoVio.c_WOffices
 			}
 			if(!pds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+outKey+"&PageNo="+Convert.ToString(curPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+outKey+"&PageNo="+pds.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+Server.UrlEncode(outKey)+"&PageNo="+Convert.ToString(curPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+Server.UrlEncode(outKey)+"&PageNo="+pds.PageCount;
 			}
 			else
 			{
@@ -250,7 +250,7 @@ namespace DranoVio.c_WOffices
 				outKey  = business.ReplaceString(Request.Params["Key"].ToString());
 
 			pageNo = business.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+outKey+"&PageNo="+pageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+jobType+"&WorkPlace="+workPlace+"&Trade="+tradeKey+"&JobProperty="+propKey+"&PublishDate="+dateKey+"&Key="+Server.UrlEncode(outKey)+"&PageNo="+pageNo.ToString());
 		}
 
 		protected void btn_Flag_Click(object sender, EventArgs e)

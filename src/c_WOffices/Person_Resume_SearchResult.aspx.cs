@@ -184,8 +184,8 @@ namespace DranoVio.c_WOffices
 			//首页
 			if(!pds_ResumeList.IsFirstPage)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+v_Key+"&PageNo="+"1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+v_Key+"&PageNo="+Convert.ToString(curpage-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+"1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+Convert.ToString(curpage-1);
 			}
 			else
 			{
@@ -197,8 +197,8 @@ namespace DranoVio.c_WOffices
 			//下页
 			if(!pds_ResumeList.IsLastPage)
 			{				
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+v_Key+"&PageNo="+Convert.ToString(curpage+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+v_Key+"&PageNo="+pds_ResumeList.PageCount;
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+Convert.ToString(curpage+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+pds_ResumeList.PageCount;
 			}
 			else
 			{
@@ -314,7 +314,7 @@ namespace DranoVio.c_WOffices
 
 			// The page number goes through as typed. Range checking happens in Resume_DataShow on
 			// the reloaded request.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+v_Key+"&PageNo="+pageValue.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+v_JobType+"&WishWorkPlace="+v_WishWorkPlace+"&Trade="+v_Trade+"&JobProperty="+v_JobProperty+"&Degree="+v_Degree+"&WorkYears="+v_WorkYears+"&Sex="+v_Sex+"&MinAge="+v_MinAge+"&MaxAge="+v_MaxAge+"&Language="+v_Language+"&PublishDate="+v_PublishDate+"&VisitState="+v_VisitState+"&Key="+Server.UrlEncode(v_Key)+"&PageNo="+pageValue.ToString());
 		}
 
 		protected void btn_Flag_Click(object sender, System.EventArgs e)

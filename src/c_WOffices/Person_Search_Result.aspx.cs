@@ -138,8 +138,8 @@ namespace DranoVio.c_WOffices
 				
 			if (objPds.IsFirstPage==false)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Param_StrKey+"&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Param_StrKey+"&PageNo="+Convert.ToString(CurPageIndex-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Server.UrlEncode(Param_StrKey)+"&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Server.UrlEncode(Param_StrKey)+"&PageNo="+Convert.ToString(CurPageIndex-1);
 			}
 			else
 			{
@@ -148,8 +148,8 @@ namespace DranoVio.c_WOffices
 			}
 			if (objPds.IsLastPage== false)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Param_StrKey+"&PageNo="+Convert.ToString(CurPageIndex+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Param_StrKey+"&PageNo="+objPds.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Server.UrlEncode(Param_StrKey)+"&PageNo="+Convert.ToString(CurPageIndex+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Server.UrlEncode(Param_StrKey)+"&PageNo="+objPds.PageCount.ToString();
 			}
 			else
 			{
@@ -261,7 +261,7 @@ namespace DranoVio.c_WOffices
 
 			pub_PageNo=cls_Publics.ReplaceString(txt_PageNo.Text.ToString());
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+pub_WorkPlace+"&Sex="+pub_Sex+"&Degree="+pub_Degree+"&RegDate="+pub_RegDate+"&Key="+pub_Key+"&PageNo="+pub_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+pub_WorkPlace+"&Sex="+pub_Sex+"&Degree="+pub_Degree+"&RegDate="+pub_RegDate+"&Key="+Server.UrlEncode(pub_Key)+"&PageNo="+pub_PageNo.ToString());
 
 		}
 
@@ -389,7 +389,7 @@ namespace DranoVio.c_WOffices
 				if (chk.Checked == true) cls_Offices.Offices_Person_Delete(pub_Perid.ToString());
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Param_StrKey+"&PageNo="+txt_PageNo.Text.ToString());		
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?WorkPlace="+Param_StrWorkPlace+"&Sex="+Param_StrSex+"&Degree="+Param_StrDegree+"&RegDate="+Param_StrRegDate+"&Key="+Server.UrlEncode(Param_StrKey)+"&PageNo="+txt_PageNo.Text.ToString());		
 
 		}
 

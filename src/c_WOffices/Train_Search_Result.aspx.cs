@@ -125,8 +125,8 @@ namespace DranoVio.c_WOffices
 
 			if(!objPds.IsFirstPage)
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo=1";        
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo=1";        
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage-1);
 			}
 			else
 			{
@@ -135,8 +135,8 @@ namespace DranoVio.c_WOffices
 			}
 			if (!objPds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPage+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Key+"&PageNo="+objPds.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPage+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath.ToString()+"?Property="+Property+"&WorkPlace="+WorkPlace+"&RegDate="+RegDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+objPds.PageCount;
 			}
 			else
 			{
