@@ -144,8 +144,8 @@ namespace DranoVio.Campus
 			{
 				// Every paging link repeats PublishDate and Key so that moving between pages keeps
 				// the same search.
-				hyl_First.NavigateUrl =  Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+par_key+"&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+par_key+"&PageNo="+Convert.ToString(par_PageNoFlag-1);
+				hyl_First.NavigateUrl =  Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+Server.UrlEncode(par_key)+"&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+Server.UrlEncode(par_key)+"&PageNo="+Convert.ToString(par_PageNoFlag-1);
 			}
 			else
 			{
@@ -156,8 +156,8 @@ namespace DranoVio.Campus
 			//显示末页按键
 			if (!(obj_PagedDataSource.IsLastPage))
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+par_key+"&PageNo="+Convert.ToString(par_PageNoFlag+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+par_key+"&PageNo="+obj_PagedDataSource.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+Server.UrlEncode(par_key)+"&PageNo="+Convert.ToString(par_PageNoFlag+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath+"?PublishDate="+par_PublishDate+"&Key="+Server.UrlEncode(par_key)+"&PageNo="+obj_PagedDataSource.PageCount.ToString();
 			}
 			else
 			{
@@ -200,7 +200,7 @@ namespace DranoVio.Campus
 
 			string par_PageNo = cls_Publics.ReplaceString(txt_PageNo.Text.ToString());
 			// The page number is sent unchecked. Page_Load applies the 1..PageCount range.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + par_PublishDate + "&Key=" + par_key + "&PageNo=" + par_PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + par_PublishDate + "&Key=" + Server.UrlEncode(par_key) + "&PageNo=" + par_PageNo.ToString());
 		}
 	}
 }

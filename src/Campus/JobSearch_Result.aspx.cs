@@ -148,10 +148,10 @@ namespace DranoVio.Campus
 			txt_FootPageNo.Text = PageNo.ToString();
 			if(!pdJobList.IsFirstPage)
 			{
-				hyl_HeadFirst.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo=1";
-				hyl_FootFirst.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo=1";
-				hyl_HeadPrev.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(PageNo-1);
-				hyl_FootPrev.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(PageNo-1);
+				hyl_HeadFirst.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo=1";
+				hyl_FootFirst.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo=1";
+				hyl_HeadPrev.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(PageNo-1);
+				hyl_FootPrev.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(PageNo-1);
 			}
 			else
 			{
@@ -162,10 +162,10 @@ namespace DranoVio.Campus
 			}
 			if(!pdJobList.IsLastPage)
 			{
-				hyl_HeadNext.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(PageNo+1);
-				hyl_FootNext.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+Convert.ToString(PageNo+1);
-				hyl_HeadLast.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+pdJobList.PageCount.ToString();
-				hyl_FootLast.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+pdJobList.PageCount.ToString();
+				hyl_HeadNext.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(PageNo+1);
+				hyl_FootNext.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+Convert.ToString(PageNo+1);
+				hyl_HeadLast.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+pdJobList.PageCount.ToString();
+				hyl_FootLast.NavigateUrl = Request.CurrentExecutionFilePath+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+pdJobList.PageCount.ToString();
 			}
 			else
 			{
@@ -263,7 +263,7 @@ namespace DranoVio.Campus
 				strKey = cls_Pub.ReplaceString(Request.Params["Key"].ToString());
 
 			strPageNo = cls_Pub.ReplaceString(txt_HeadPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+strPageNo.ToString());
 		}
 		protected void btn_FootGo_Click(object sender,EventArgs E)
 		{
@@ -287,7 +287,7 @@ namespace DranoVio.Campus
 				strKey = cls_Pub.ReplaceString(Request.Params["Key"].ToString());
 
 			strPageNo = cls_Pub.ReplaceString(txt_FootPageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+strKey+"&PageNo="+strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?JobType="+strJobType+"&WorkPlace="+strWorkPlace+"&Trade="+strTrade+"&PublishDate="+strPublishDate+"&Key="+Server.UrlEncode(strKey)+"&PageNo="+strPageNo.ToString());
 		}
 		#endregion
 	}

@@ -187,8 +187,8 @@ namespace DranoVio.Campus
             // without a target.
             if (!ps.IsFirstPage)
             {
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + strWhere + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + strWhere + "&PageNo=" + Convert.ToString(CurPage - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + Server.UrlEncode(strWhere) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + Server.UrlEncode(strWhere) + "&PageNo=" + Convert.ToString(CurPage - 1);
             }
             else
             {
@@ -200,8 +200,8 @@ namespace DranoVio.Campus
             // one page.
             if (!ps.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + strWhere + "&PageNo=" + Convert.ToString(CurPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + strWhere + "&PageNo=" + ps.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + Server.UrlEncode(strWhere) + "&PageNo=" + Convert.ToString(CurPage + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Sid + "&Key=" + Server.UrlEncode(strWhere) + "&PageNo=" + ps.PageCount.ToString();
             }
             else
             {
@@ -263,7 +263,7 @@ namespace DranoVio.Campus
 
             PageNo = g_Publics.ReplaceString(txt_PageNo.Text.ToString());
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Sid + "&Key=" + Fkey + "&PageNo=" + PageNo.ToString());	
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Sid + "&Key=" + Server.UrlEncode(Fkey) + "&PageNo=" + PageNo.ToString());	
         }
 	}
 }

@@ -175,8 +175,8 @@ namespace DranoVio.Campus
 			txt_PageNo.Text=myPageNo.ToString();
 			if (MyPDS.IsFirstPage!=true)
 			{
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + System.Convert.ToString(myPageNo-1);
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + System.Convert.ToString(myPageNo-1);
 			}
 			else
 			{
@@ -185,8 +185,8 @@ namespace DranoVio.Campus
 			}
 			if (MyPDS.IsLastPage!=true)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + System.Convert.ToString(myPageNo+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" + MyPDS.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + System.Convert.ToString(myPageNo+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" + MyPDS.PageCount.ToString();
 			}
 			else
 			{
@@ -273,7 +273,7 @@ namespace DranoVio.Campus
 				myKey =MyBooks.ReplaceString(Request.Params["Key"].ToString());
 			}
 			string myPageNo= MyBooks.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + myKey + "&PageNo=" +  myPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?JobType=" + myJobType + "&WorkPlace=" + myWorkPlace + "&Degree=" + myDegree + "&PublishDate=" + myPublishDate + "&Key=" + Server.UrlEncode(myKey) + "&PageNo=" +  myPageNo.ToString());
 		}
 	}
 }

@@ -212,8 +212,8 @@ namespace DranoVio.Train
 			{
 				// Every paging link carries PublishDate and Key, so the filter survives moving
 				// between pages.
-				hyl_First.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo=1";
-				hyl_Prev.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(PageNo - 1);
+				hyl_First.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo=1";
+				hyl_Prev.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(PageNo - 1);
 			}
 			else
 			{
@@ -225,8 +225,8 @@ namespace DranoVio.Train
 			//尾页
 			if (!MyPage.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(PageNo + 1);
-				hyl_Last.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+MyPage.PageCount;
+				hyl_Next.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(PageNo + 1);
+				hyl_Last.NavigateUrl=this.Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+MyPage.PageCount;
 			}
 			else
 			{
@@ -268,7 +268,7 @@ namespace DranoVio.Train
 			// lit_DownloadList_ReaderDataValue falls back to page 1 when it is out of range.
 			IDNo=MyPublics.ReplaceString(txt_PageNo.Text.ToString());
 
-			Response.Redirect(this.Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+IDNo.ToString());
+			Response.Redirect(this.Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+IDNo.ToString());
 		}
 		#endregion
 	}

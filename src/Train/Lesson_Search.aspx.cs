@@ -127,15 +127,15 @@ namespace DranoVio.Train {
 			this.txt_PageNo.Text	= PageCurrent.ToString();
 
 			if (!objPds.IsFirstPage){
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + strWord + "&PageNo=1";
-				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + strWord + "&PageNo=" + Convert.ToString(PageCurrent-1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + Server.UrlEncode(strWord) + "&PageNo=1";
+				hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + Server.UrlEncode(strWord) + "&PageNo=" + Convert.ToString(PageCurrent-1);
 			}else {
 				hyl_First.ForeColor = Color.Gray;
 				hyl_Prev.ForeColor  = Color.Gray;
 			}
 			if(!objPds.IsLastPage) {
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + strWord + "&PageNo=" + Convert.ToString(PageCurrent+1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + strWord + "&PageNo=" + objPds.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + Server.UrlEncode(strWord) + "&PageNo=" + Convert.ToString(PageCurrent+1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + strClassid + "&Key=" + Server.UrlEncode(strWord) + "&PageNo=" + objPds.PageCount.ToString();
 			}else {
 				hyl_Next.ForeColor = Color.Gray;
 				hyl_Last.ForeColor = Color.Gray;
@@ -158,7 +158,7 @@ namespace DranoVio.Train {
 				strWord               = cls_Publics.ReplaceString(Request.Params["Key"].ToString());
 			}
 			string strPageNo		  = cls_Publics.ReplaceString(txt_PageNo.Text.ToString());			//获取页码
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + strClassid + "&Key=" + strWord + "&PageNo=" + strPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + strClassid + "&Key=" + Server.UrlEncode(strWord) + "&PageNo=" + strPageNo.ToString());
 		}
 	}
 }

@@ -151,8 +151,8 @@ namespace DranoVio.Train
 			//如果是第一页或不是第一页，分别处理分页连接地址
 			if (!(objPds.IsFirstPage))
 			{
-				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +strkey+ "&PageNo=1";
-				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +strkey+ "&PageNo=" + Convert.ToString(CurrentPage - 1);
+				hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +Server.UrlEncode(strkey)+ "&PageNo=1";
+				hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +Server.UrlEncode(strkey)+ "&PageNo=" + Convert.ToString(CurrentPage - 1);
 			}
 			else
 			{
@@ -162,8 +162,8 @@ namespace DranoVio.Train
 			//如果是最后一页或不是最后一页，分别处理分页连接地址
 			if (!(objPds.IsLastPage))
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +strkey+ "&PageNo=" + Convert.ToString(CurrentPage + 1);
-				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +strkey+ "&PageNo=" + objPds.PageCount.ToString();
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +Server.UrlEncode(strkey)+ "&PageNo=" + Convert.ToString(CurrentPage + 1);
+				hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + pdate + "&Key=" +Server.UrlEncode(strkey)+ "&PageNo=" + objPds.PageCount.ToString();
 			}
 			else
 			{
@@ -188,7 +188,7 @@ namespace DranoVio.Train
 			
 			
 			string PageNo = dbfun.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?PublishDate="+pdate+"&Key="+key+"&PageNo=" + PageNo.ToString());
+			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?PublishDate="+pdate+"&Key="+Server.UrlEncode(key)+"&PageNo=" + PageNo.ToString());
 		}       
 }
 }
