@@ -161,10 +161,10 @@ namespace DranoVio.c_Campus
 			// from the query string on every request.
 			if(!pg.IsFirstPage)
 			{
-				// Key is added to the URL without encoding, so characters such as & or # left by
-				// ReplaceString would split the query.
-				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo=1";
-				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPageNo-1);
+				// Key is URL-encoded, so characters such as & or # left by ReplaceString do not
+				// split the query.
+				hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo=1";
+				hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPageNo-1);
 			}
 			else
 			{
@@ -174,8 +174,8 @@ namespace DranoVio.c_Campus
 
 			if(!pg.IsLastPage)
 			{
-				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+Convert.ToString(CurrentPageNo+1);
-				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+pg.PageCount.ToString();
+				hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+Convert.ToString(CurrentPageNo+1);
+				hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+pg.PageCount.ToString();
 			}
 			else
 			{
@@ -214,7 +214,7 @@ namespace DranoVio.c_Campus
 			// The page number is not range-checked here; Campus_Information_Search clamps it on
 			// the next request.
 			PageNo=Com.ReplaceString(txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate+"&Key="+Key+"&PageNo="+PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PublishDate="+PublishDate+"&Key="+Server.UrlEncode(Key)+"&PageNo="+PageNo.ToString());
 		}
 	}
 }

@@ -173,11 +173,11 @@ namespace DranoVio.c_Campus
 			txt_FootPageNo.Text = CurrentPage.ToString();
 			if(!objPds.IsFirstPage)
 			{
-				hyl_HeadFirst.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=1" ;
-				hyl_FootFirst.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=1";
+				hyl_HeadFirst.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=1" ;
+				hyl_FootFirst.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=1";
 
-				hyl_HeadPrev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + Convert.ToString(CurrentPage - 1);
-				hyl_FootPrev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + Convert.ToString(CurrentPage - 1);
+				hyl_HeadPrev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + Convert.ToString(CurrentPage - 1);
+				hyl_FootPrev.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + Convert.ToString(CurrentPage - 1);
 			}
 			else
 			{
@@ -189,11 +189,11 @@ namespace DranoVio.c_Campus
 
 			if(!objPds.IsLastPage)
 			{
-				hyl_HeadNext.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + Convert.ToString(CurrentPage +1);
-				hyl_FootNext.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + Convert.ToString(CurrentPage + 1);
+				hyl_HeadNext.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + Convert.ToString(CurrentPage +1);
+				hyl_FootNext.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + Convert.ToString(CurrentPage + 1);
 
-				hyl_HeadLast.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + objPds.PageCount;
-				hyl_FootLast.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + objPds.PageCount;
+				hyl_HeadLast.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + objPds.PageCount;
+				hyl_FootLast.NavigateUrl = Request.CurrentExecutionFilePath + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + objPds.PageCount;
 			}
 			else
 			{
@@ -305,7 +305,7 @@ namespace DranoVio.c_Campus
 				GetKey = publics.ReplaceString (Request.Params["Key"].ToString());
 
 			GetPageNo = publics.ReplaceString (txt_HeadPageNo.Text.ToString());
-			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + GetPageNo.ToString());
+			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + GetPageNo.ToString());
 		}
 
 		protected void btn_FootGo_Click(object sender, System.EventArgs e)
@@ -336,7 +336,7 @@ namespace DranoVio.c_Campus
 				GetKey = publics.ReplaceString (Request.Params["Key"].ToString());
 
 			GetPageNo = publics.ReplaceString (txt_FootPageNo.Text.ToString());
-			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + GetKey +  "&PageNo=" + GetPageNo.ToString());
+			Response.Redirect (Request.CurrentExecutionFilePath.ToString() + "?JobType=" + GetJobType + "&WorkPlace=" + GetWorkPlace +  "&Trade=" + GetTrade + "&PublishDate=" + GetPublishDate + "&Key=" + Server.UrlEncode(GetKey) +  "&PageNo=" + GetPageNo.ToString());
 
 		}
 		

@@ -193,8 +193,8 @@ namespace DranoVio.c_Campus
 			// are handled the same way on the last page.
 			if(tmpPaged.IsFirstPage==false)
 			{
-				this.hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+TmpKey+"&PageNo=1";
-				this.hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+TmpKey+"&PageNo="+Convert.ToString(CurrentPage-1);
+				this.hyl_First.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+Server.UrlEncode(TmpKey)+"&PageNo=1";
+				this.hyl_Prev.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+Server.UrlEncode(TmpKey)+"&PageNo="+Convert.ToString(CurrentPage-1);
 			}
 			else
 			{
@@ -204,8 +204,8 @@ namespace DranoVio.c_Campus
 			
 			if(tmpPaged.IsLastPage==false)
 			{
-				this.hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+TmpKey+"&PageNo="+Convert.ToString(CurrentPage+1);
-				this.hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+TmpKey+"&PageNo="+tmpPaged.PageCount;
+				this.hyl_Next.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+Server.UrlEncode(TmpKey)+"&PageNo="+Convert.ToString(CurrentPage+1);
+				this.hyl_Last.NavigateUrl=Request.CurrentExecutionFilePath+"?Property="+TmpProperty+"&Key="+Server.UrlEncode(TmpKey)+"&PageNo="+tmpPaged.PageCount;
 			}
 			else
 			{
@@ -268,7 +268,7 @@ namespace DranoVio.c_Campus
 			// The typed page number is not checked here. Page_Load_Read range-checks it after the
 			// redirect.
 			TmpPageNo=bll_Publics.ReplaceString(this.txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+TmpProperty+"&Key="+TmpKey+"&PageNo="+TmpPageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+TmpProperty+"&Key="+Server.UrlEncode(TmpKey)+"&PageNo="+TmpPageNo.ToString());
 		}
 	}
 }

@@ -173,7 +173,7 @@ namespace DranoVio.c_Train
             }
 
             // Key reaches the search and the pager links only after pub.ReplaceString. It is
-            // concatenated into the URLs without URL encoding.
+            // URL-encoded where it is concatenated into the URLs.
             DataView pub_DataView = tlc.Train_Download_Search(map_PublishDate, map_Key, map_Subid);
 
             //分页绑定
@@ -209,8 +209,8 @@ namespace DranoVio.c_Train
             {
                 // Each pager link carries PublishDate and Key so that moving between pages keeps
                 // the same filter.
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + map_Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + map_Key + "&PageNo=" + Convert.ToString(pub_GetPage - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + Server.UrlEncode(map_Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + Server.UrlEncode(map_Key) + "&PageNo=" + Convert.ToString(pub_GetPage - 1);
             }
             else
             {
@@ -224,8 +224,8 @@ namespace DranoVio.c_Train
             //判断当前是否是最后一页
             if (!pub_PagedDataSource.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + map_Key + "&PageNo=" + Convert.ToString(pub_GetPage + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + map_Key + "&PageNo=" + pub_PagedDataSource.PageCount;
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + Server.UrlEncode(map_Key) + "&PageNo=" + Convert.ToString(pub_GetPage + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + map_PublishDate + "&Key=" + Server.UrlEncode(map_Key) + "&PageNo=" + pub_PagedDataSource.PageCount;
             }
             else
             {
@@ -265,7 +265,7 @@ namespace DranoVio.c_Train
             }
 
             map_PageNo = pub.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + map_PublishDate + "&Key=" + map_Key + "&PageNo=" + map_PageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + map_PublishDate + "&Key=" + Server.UrlEncode(map_Key) + "&PageNo=" + map_PageNo.ToString());
         }
         #endregion
         #endregion

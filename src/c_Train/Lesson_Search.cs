@@ -160,8 +160,8 @@ namespace DranoVio.c_Train
             lbl_PageNo.Text = "共<font color=#ff0000>" + Source.Count.ToString() + "</font>条 分<font color=#ff0000>" + adsource.PageCount.ToString() + "</font>页 | 当前第<font color=#ff0000>" + CurPage.ToString() + "</font>页";
             txt_PageNo.Text = CurPage.ToString();
             if (!adsource.IsFirstPage){
-                    hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Key + "&PageNo=1";
-                    hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Key + "&PageNo=" + Convert.ToString(CurPage-1);
+                    hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Server.UrlEncode(Key) + "&PageNo=1";
+                    hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(CurPage-1);
                 }
             else{
                     hyl_First.ForeColor = System.Drawing.Color.Gray;
@@ -169,8 +169,8 @@ namespace DranoVio.c_Train
                 }
 
             if (!adsource.IsLastPage){
-                    hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Key + "&PageNo=" + Convert.ToString(CurPage+1);
-                    hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Key + "&PageNo=" + adsource.PageCount.ToString();
+                    hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + Convert.ToString(CurPage+1);
+                    hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?Property=" + Property + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + adsource.PageCount.ToString();
                 }
             else{
                     hyl_Next.ForeColor = System.Drawing.Color.Gray;
@@ -195,7 +195,7 @@ namespace DranoVio.c_Train
 
             string PageNo = bll_Public.ReplaceString(txt_PageNo.Text.ToString());   
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Property + "&Key=" + Key + "&PageNo=" + PageNo.ToString()); 
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?Property=" + Property + "&Key=" + Server.UrlEncode(Key) + "&PageNo=" + PageNo.ToString()); 
         }
         #endregion
     }

@@ -164,8 +164,8 @@ namespace DranoVio.c_Train
             {
                 // Every paging link repeats PublishDate and Key, so moving between pages keeps the
                 // same search.
-                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + string_Key + "&PageNo=1";
-                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + string_Key + "&PageNo=" + Convert.ToString(PageNo - 1);
+                hyl_First.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + Server.UrlEncode(string_Key) + "&PageNo=1";
+                hyl_Prev.NavigateUrl  = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + Server.UrlEncode(string_Key) + "&PageNo=" + Convert.ToString(PageNo - 1);
             }
             else
             {
@@ -174,8 +174,8 @@ namespace DranoVio.c_Train
             }
             if (!PDS.IsLastPage)
             {
-                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + string_Key + "&PageNo=" + Convert.ToString(PageNo + 1);
-                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + string_Key + "&PageNo=" + PDS.PageCount.ToString();
+                hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + Server.UrlEncode(string_Key) + "&PageNo=" + Convert.ToString(PageNo + 1);
+                hyl_Last.NavigateUrl = Request.CurrentExecutionFilePath + "?PublishDate=" + string_PublishDate + "&Key=" + Server.UrlEncode(string_Key) + "&PageNo=" + PDS.PageCount.ToString();
             }
             else
             {
@@ -205,7 +205,7 @@ namespace DranoVio.c_Train
                 string_Key = bpublic.ReplaceString(Request.Params["Key"].ToString());
 
             string strPageNo = bpublic.ReplaceString(txt_PageNo.Text.ToString());
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + string_PublishDate + "&Key=" + string_Key + "&PageNo=" + strPageNo.ToString());
+            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PublishDate=" + string_PublishDate + "&Key=" + Server.UrlEncode(string_Key) + "&PageNo=" + strPageNo.ToString());
         }
     }
 }

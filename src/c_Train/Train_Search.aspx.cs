@@ -158,8 +158,8 @@ namespace DranoVio.c_Train
 			{
 				// Each paging link carries Property and Key again, so the next request rebuilds
 				// the same filtered result set before it picks a page.
-				hyl_First.NavigateUrl  = Request.CurrentExecutionFilePath +"?Property="+parm1+"&Key="+parm2+"&PageNo=1";
-				hyl_Prev.NavigateUrl   = Request.CurrentExecutionFilePath +"?Property="+parm1+"&Key="+parm2+"&PageNo="+Convert.ToString(CurPage-1);
+				hyl_First.NavigateUrl  = Request.CurrentExecutionFilePath +"?Property="+parm1+"&Key="+Server.UrlEncode(parm2)+"&PageNo=1";
+				hyl_Prev.NavigateUrl   = Request.CurrentExecutionFilePath +"?Property="+parm1+"&Key="+Server.UrlEncode(parm2)+"&PageNo="+Convert.ToString(CurPage-1);
 			}
 			else
 			{
@@ -169,8 +169,8 @@ namespace DranoVio.c_Train
 
 			if(!pds.IsLastPage)
 			{
-				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?Property="+parm1+"&Key="+parm2+"&PageNo="+Convert.ToString(CurPage+1);
-				hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath+"?Property="+parm1+"&Key="+parm2+"&PageNo="+pds.PageCount;
+				hyl_Next.NavigateUrl = Request.CurrentExecutionFilePath+"?Property="+parm1+"&Key="+Server.UrlEncode(parm2)+"&PageNo="+Convert.ToString(CurPage+1);
+				hyl_Last.NavigateUrl  = Request.CurrentExecutionFilePath+"?Property="+parm1+"&Key="+Server.UrlEncode(parm2)+"&PageNo="+pds.PageCount;
 			}
 			else
 			{
@@ -218,7 +218,7 @@ namespace DranoVio.c_Train
 			// The typed page number is not range-checked here. The redirected request runs the
 			// Bind_list check, which falls back to page 1.
 			PageNo= mypub.ReplaceString(this.txt_PageNo.Text.ToString());
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+property+"&Key="+strkey+"&PageNo="+PageNo.ToString());
+			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?Property="+property+"&Key="+Server.UrlEncode(strkey)+"&PageNo="+PageNo.ToString());
 		}
 	}
 }
