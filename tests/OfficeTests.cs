@@ -285,7 +285,7 @@ public class OfficeTests
     public async Task News_needs_a_subtype_then_shows_on_the_sites_news_page_can_be_commended_and_is_found_by_the_search(Site s)
     {
         var a = await Admin(s);
-        var title = Unique("News ");
+        var title = Unique("News+");
         await Menu(a, s, "资讯管理", "Info_All");
         await a.Follow("Info_Add\\.aspx$");
         Assert.Contains("请选择资讯类别", await a.Post("btn_Submit", new() { ["txt_Title"] = title, ["ddl_Typeid"] = "1001", ["hid_TypeSubid"] = "", ["txt_Content"] = "Body" }));
@@ -311,7 +311,7 @@ public class OfficeTests
         Assert.Contains(title, await Find(new() { ["Typeid"] = "1011", ["Key"] = "News" }));
         Assert.DoesNotContain(title, await Find(new() { ["Typeid"] = "1012" }));
         Assert.Contains("共<font color=#ff0000>0</font>条", await Find(new() { ["Key"] = Unique("None ") }));
-        await Find(new() { ["Key"] = title });   // an item marked hot from the results: the list comes back with the search's key
+        await Find(new() { ["Key"] = title });   // an item marked hot from the results: the list comes back with the search's key, "+" and all
         Assert.Contains("共<font color=#ff0000>1</font>条", await a.Post("btn_Hot", new() { [Box(a, title)] = "on" }));
     }
 
