@@ -535,18 +535,6 @@ namespace DranoVio.WebOffices
 		//更新数据
 		protected void btn_Submit_Click(object sender, System.EventArgs e)
 		{
-			//判断操作员是否已经成功登录，验证操作员操作权限
-			if(Session["SuperName"]==null || Session["SuperCode"]==null || Session["SuperSet"]==null || !bll_Offices.Security_Manage_Valid(Session["SuperName"].ToString(),Session["SuperCode"].ToString()))
-			{
-				Session.Abandon();
-				Response.Redirect("Login.aspx");
-				return;
-			}
-			if(Session["SuperSet"].ToString().IndexOf("0300")<0)
-			{
-				Response.Redirect("Error.aspx?Param=9001");
-				return;
-			}
 			string Perid	= "0";
 			if(Request.Params["Perid"]!=null && bll.IsNumeric(Request.Params["Perid"].ToString()))	
 				Perid	= bll.ReplaceString(Request.Params["Perid"].ToString());
