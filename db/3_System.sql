@@ -468,7 +468,7 @@ BEGIN
   FROM bst_Person_Account a LEFT JOIN bst_Person_Basic b ON b.Perid = a.Perid
   WHERE (IFNULL(Subid, 0) = 0 OR a.Subid = Subid)
     AND (IFNULL(WorkPlace, 0) = 0 OR b.WorkPlaceArea = WorkPlace OR b.WorkPlaceCity = WorkPlace)
-    AND (IFNULL(Sex, 0) = 0 OR b.Sex = Sex) AND (IFNULL(Degree, 0) = 0 OR b.Degree = Degree)
+    AND (IFNULL(Sex, 0) = 0 OR b.Sex = (Sex = 1)) AND (IFNULL(Degree, 0) = 0 OR b.Degree = Degree)
     AND (IFNULL(RegDate, 0) = 0 OR a.RegDate >= NOW() - INTERVAL RegDate DAY)
     AND (IFNULL(`Key`, '') = '' OR a.Username LIKE CONCAT('%', `Key`, '%') OR b.RealName LIKE CONCAT('%', `Key`, '%'))
   ORDER BY a.Perid DESC;
@@ -521,7 +521,7 @@ BEGIN
     AND (IFNULL(Trade, '') IN ('', '0') OR r.WishTrade LIKE CONCAT('%', Trade, '%') OR r.CurrentTrade = Trade)
     AND (IFNULL(JobProperty, 0) = 0 OR r.WishJobProperty = JobProperty)
     AND (IFNULL(Degree, 0) = 0 OR b.Degree >= Degree) AND (IFNULL(WorkYears, 0) = 0 OR r.WorkYears >= WorkYears)
-    AND (IFNULL(Sex, 0) = 0 OR b.Sex = Sex)
+    AND (IFNULL(Sex, 0) = 0 OR b.Sex = (Sex = 1))
     AND (IFNULL(MinAge, 0) = 0 OR TIMESTAMPDIFF(YEAR, b.BirthDate, NOW()) >= MinAge)
     AND (IFNULL(MaxAge, 0) = 0 OR TIMESTAMPDIFF(YEAR, b.BirthDate, NOW()) <= MaxAge)
     AND (IFNULL(`Language`, 0) = 0 OR (`Language` = 1 AND r.cnResume = 1) OR (`Language` = 2 AND r.enResume = 1))
