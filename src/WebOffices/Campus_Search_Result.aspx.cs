@@ -240,7 +240,7 @@ namespace DranoVio.WebOffices
                         _DataReader.Close();
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 
         protected void btn_Password_Click(object sender, EventArgs e)
@@ -292,7 +292,7 @@ namespace DranoVio.WebOffices
                 if (chk_Camid.Checked)
                     Torvevo_Offices.Offices_Campus_Delete(_Pid.ToString());
             }
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
     }
 }

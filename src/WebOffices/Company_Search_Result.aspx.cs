@@ -340,9 +340,8 @@ namespace DranoVio.WebOffices
 					sdr.Close();
 				}
 			}
-			// After the action only the page number is kept. The search filters are not carried
-			// over.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			// After the action the same search and page are shown again.
+			Response.Redirect(Request.RawUrl);
 		}
 		#endregion
 
@@ -418,7 +417,7 @@ namespace DranoVio.WebOffices
 					DTOff.Offices_Company_Delete(intchkID.ToString());
 				}
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 		#endregion
 

@@ -275,7 +275,7 @@ namespace DranoVio.WebOffices
                     Torvevo_Data_Access.UpdateData("Update [bst_Company_Job] Set JobFlag=1 Where Jobid=" + vJobid.ToString());
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 
         //====取消审核
@@ -290,7 +290,7 @@ namespace DranoVio.WebOffices
                     Torvevo_Data_Access.UpdateData("Update [bst_Company_Job] Set JobFlag=0 Where Jobid=" + vJobid.ToString());
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 
         //====推荐
@@ -305,7 +305,7 @@ namespace DranoVio.WebOffices
                     Torvevo_Data_Access.UpdateData("Update [bst_Company_Job] Set BestFlag=1 Where Jobid=" + vJobid.ToString());
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 
         //====热门
@@ -320,7 +320,7 @@ namespace DranoVio.WebOffices
                     Torvevo_Data_Access.UpdateData("Update [bst_Company_Job] Set HotFlag=1 Where Jobid=" + vJobid.ToString());
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 
         //====删除
@@ -335,7 +335,7 @@ namespace DranoVio.WebOffices
                     Torvevo_Office_Functions.Offices_Job_Delete(vJobid.ToString());
             }
 
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
 	}
 }

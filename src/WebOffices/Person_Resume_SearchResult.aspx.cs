@@ -415,7 +415,7 @@ namespace DranoVio.WebOffices
                     bsd.UpdateData("Update [bst_Person_Resume] Set Flag=1 Where Resid=" + Resid + "");
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath + "?PageNo=" + txt_PageNo.Text.ToString() + "");
+            Response.Redirect(Request.RawUrl);
         }
         #endregion        
 
@@ -431,7 +431,7 @@ namespace DranoVio.WebOffices
                     bsd.UpdateData("Update [bst_Person_Resume] Set Flag=0 Where Resid=" + Resid + "");
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath + "?PageNo=" + txt_PageNo.Text.ToString() + "");
+            Response.Redirect(Request.RawUrl);
         }
         #endregion        
 
@@ -457,7 +457,7 @@ namespace DranoVio.WebOffices
                     
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath + "?PageNo=" + txt_PageNo.Text.ToString() + "");
+            Response.Redirect(Request.RawUrl);
         }
         #endregion
 

@@ -212,7 +212,7 @@ namespace DranoVio.WebOffices
                     dbQuery.UpdateData("Update [bst_Person_Account] Set Flag=1 Where Perid=" + Perid.ToString());
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
         protected void btn_NoFlag_Click(object sender, EventArgs e)
         {
@@ -225,7 +225,7 @@ namespace DranoVio.WebOffices
                     dbQuery.UpdateData("Update [bst_Person_Account] Set Flag=0 Where Perid=" + Perid.ToString());
                 }
             }
-            Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+            Response.Redirect(Request.RawUrl);
         }
         protected void btn_Password_Click(object sender, EventArgs e)
         {

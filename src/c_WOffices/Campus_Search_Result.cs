@@ -215,7 +215,7 @@ namespace DranoVio.c_WOffices
 						dr.Close();
 				}
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_Password_Click(object sender, System.EventArgs e)
@@ -271,7 +271,7 @@ namespace DranoVio.c_WOffices
 				if(chk_Camid.Checked)
 					ofc.Offices_Campus_Delete(Camid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 		#endregion
 	}

@@ -256,7 +256,7 @@ namespace DranoVio.c_WOffices
 					dr.Close();
 				}
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_Password_Click(object sender, System.EventArgs e)
@@ -317,7 +317,7 @@ namespace DranoVio.c_WOffices
 				if (cb.Checked)
 					off.Offices_Company_Delete(intComid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString() + "?PageNo=" + txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 	}
 }

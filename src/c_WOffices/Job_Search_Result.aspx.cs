@@ -136,8 +136,8 @@ namespace DranoVio.c_WOffices
 			// dv.Count is the total match count, not the rows on this page; with 31 matches this
 			// shows 31 rows over 3 pages.
 			lbl_Page.Text = "共<font color=#ff0000>"+dv.Count+"</font>条 分<font color=#ff0000>"+pds.PageCount+"</font>页 | 当前<font color=#ff0000>"+curPage+"</font>页";
-			// This value is read back by JobList_ItemDataBound for numbering and by the action
-			// buttons for the redirect, so it has to be set before DataBind.
+			// This value is read back by JobList_ItemDataBound for numbering, so it has to be set
+			// before DataBind.
 			txt_PageNo.Text = curPage.ToString();
 
 			if(!pds.IsFirstPage)
@@ -266,10 +266,8 @@ namespace DranoVio.c_WOffices
 				if(chk_Jobid.Checked)
 					business0.UpdateData("Update [bst_Company_Job] Set JobFlag=1 Where Jobid="+iJobid.ToString());
 			}
-			// After the update, only PageNo is passed on, so the search filters are dropped and
-			// the list reloads unfiltered. If the filtered list had more pages than the unfiltered
-			// one, the page number falls back to 1.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			// After the update the same search and page are shown again.
+			Response.Redirect(Request.RawUrl);
 		}
 
 		/// <summary>
@@ -285,7 +283,7 @@ namespace DranoVio.c_WOffices
 				if(chk_Jobid.Checked)
 					business0.UpdateData("Update [bst_Company_Job] Set JobFlag=0 Where Jobid="+iJobid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_Best_Click(object sender, EventArgs e)
@@ -297,7 +295,7 @@ namespace DranoVio.c_WOffices
 				if(chk_Jobid.Checked)
 					business0.UpdateData("Update [bst_Company_Job] Set BestFlag=1 Where Jobid="+iJobid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_Hot_Click(object sender, EventArgs e)
@@ -309,7 +307,7 @@ namespace DranoVio.c_WOffices
 				if(chk_Jobid.Checked)
 					business0.UpdateData("Update [bst_Company_Job] Set HotFlag=1 Where Jobid="+iJobid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		/// <summary>
@@ -325,7 +323,7 @@ namespace DranoVio.c_WOffices
 				if(chk_Jobid.Checked)
 					business2.Offices_Job_Delete(iJobid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 	}
 }

@@ -328,9 +328,8 @@ namespace DranoVio.c_WOffices
 				if (chk_Resid.Checked)
 					DB.UpdateData("Update [bst_Person_Resume] Set Flag=1 Where Resid="+v_Resid.ToString());
 			}
-			// Only PageNo is carried back, so the list reloads with the default filters. An
-			// out-of-range page then falls back to page 1.
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			// The same search and page are shown again. An out-of-range page falls back to page 1.
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_NoFlag_Click(object sender, System.EventArgs e)
@@ -342,7 +341,7 @@ namespace DranoVio.c_WOffices
 				if (chk_Resid.Checked)
 					DB.UpdateData("Update [bst_Person_Resume] Set Flag=0 Where Resid="+v_Resid.ToString());
 			}
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 
 		protected void btn_Delete_Click(object sender, System.EventArgs e)
@@ -378,7 +377,7 @@ namespace DranoVio.c_WOffices
 				}
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());
+			Response.Redirect(Request.RawUrl);
 		}
 	}
 }

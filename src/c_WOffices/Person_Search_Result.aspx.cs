@@ -279,7 +279,7 @@ namespace DranoVio.c_WOffices
 			
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());		
+			Response.Redirect(Request.RawUrl);		
 
 		}
 
@@ -297,7 +297,7 @@ namespace DranoVio.c_WOffices
 			
 			}
 
-			Response.Redirect(Request.CurrentExecutionFilePath.ToString()+"?PageNo="+txt_PageNo.Text.ToString());		
+			Response.Redirect(Request.RawUrl);		
 
 		}
 
