@@ -167,13 +167,15 @@ public class OfficeTests
         Assert.DoesNotContain(com, await Menu(a, s, "企业管理", "Company_Vip"));
         await Menu(a, s, "企业管理", "Company_All");   // an emptied page box opens the first page
         Assert.Contains(com, await a.Post("btn_GoPage", new() { ["txt_PageNo"] = "" }));
+        // a woman (Sex false) is found by 女 (2); after an action the results come back with the search
+        Db.Rows("Update bst_Person_Basic b Join bst_Person_Account p On p.Perid=b.Perid Set b.Sex=0 Where p.Username=@u", ("@u", per));
         await Menu(a, s, "个人管理", "Person_Search");
-        await Search(a, "Person_Search_Result", new() { ["Key"] = per });
-        await a.Post("btn_Flag", new() { [Box(a, per)] = "on" });
+        await Search(a, "Person_Search_Result", new() { ["Key"] = per, ["Sex"] = "2" });
+        Assert.Contains("共<font color=#ff0000>1</font>条", await a.Post("btn_Flag", new() { [Box(a, per)] = "on" }));
         Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Account Where Username=@u", ("@u", per))));
         await Menu(a, s, "个人管理", "Person_Resume_Search");
-        await Search(a, "Person_Resume_SearchResult", new() { ["Key"] = "Res " + per });
-        await a.Post("btn_Flag", new() { [Box(a, "Res " + per)] = "on" });
+        await Search(a, "Person_Resume_SearchResult", new() { ["Key"] = "Res " + per, ["Sex"] = "2" });
+        Assert.Contains("共<font color=#ff0000>1</font>条", await a.Post("btn_Flag", new() { [Box(a, "Res " + per)] = "on" }));
         Assert.Equal(1, Convert.ToInt32(One("Select Flag From bst_Person_Resume Where ResumeName=@n", ("@n", "Res " + per))));
         // of two ticked institutions, one deleted from the full list meanwhile (another tab), the other still gets in
         var (gone, tra) = (await Train(s), await Train(s));
@@ -242,9 +244,12 @@ public class OfficeTests
         await c.Get(s.Com + "Login.aspx");
         await c.Post("ibn_Submit", new() { ["txt_Username"] = user, ["txt_Password"] = "pass123" });
         var job = Unique("Job ");
-        await c.Get(s.Com + "Com_Job_Publish.aspx");
-        await c.Post("btn_Submit", new() { ["txt_JobName"] = job, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["txt_ValidityDays"] = "30",
-            ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" });
+        foreach (var name in new[] { job, Unique("Other ") })   // the other job is left out by the search
+        {
+            await c.Get(s.Com + "Com_Job_Publish.aspx");
+            await c.Post("btn_Submit", new() { ["txt_JobName"] = name, ["rbn_JobProperty"] = "1", ["txt_Mans"] = "2", ["txt_ValidityDays"] = "30",
+                ["hid_JobType"] = "1001-1101|", ["hid_WorkPlace"] = "1001-1101|", ["txt_JobDesc"] = "Writes code", ["chk_Accept"] = "on" });
+        }
         var jobid = One("Select Jobid From bst_Company_Job Where JobName=@n", ("@n", job))!;
 
         await Menu(a, s, "职位管理", "Job_Search");
@@ -265,6 +270,7 @@ public class OfficeTests
         job += "x";
         await Menu(a, s, "职位管理", "Job_Search");
         await Search(a, "Job_Search_Result", new() { ["Key"] = job });
+        Assert.Contains("共<font color=#ff0000>1</font>条", await a.Post("btn_Flag", new() { [Box(a, job)] = "on" }));   // the search is kept
         await a.Follow($"Job_Commend_Manage\\.aspx\\?Jobid={jobid}&");
         await a.Post("btn_Submit", new() { ["rbn_TopFlag"] = "1", ["txt_TopDate"] = "2026-12-01", ["txt_TopDays"] = "30" });
         Assert.Equal(1, Convert.ToInt32(One("Select TopFlag From bst_Company_Job Where Jobid=@j", ("@j", jobid))));
