@@ -133,12 +133,14 @@ namespace DranoVio.Video
 				//如果访问者是面试房间的公司和指定的委托人，则直接进入视频面试房间
                 if (isOwner)
 				{
+					Session["v_Roomid"] = Subid;   //通过登录的房间，Room/Index.aspx只放行该房间
 					Response.Redirect("Room/Index.aspx?Roomid=" + Subid.ToString() + "");
 				}
 
 				//是否设置房间进入密码
 				if (paswd == System.DBNull.Value.ToString() || paswd == "")
 				{
+					Session["v_Roomid"] = Subid;
 					Response.Redirect("Room/Index.aspx?Roomid=" + Subid.ToString() + "");
 				}
 			}
@@ -169,6 +171,7 @@ namespace DranoVio.Video
 				Response.Write("<script>alert('不能登录面试房间，密码错误！');history.back(-1);</script>");
 				Response.End();
 			}
+			Session["v_Roomid"] = Subid;
 			Response.Redirect("Room/Index.aspx?Roomid=" + Subid.ToString() + "");
 		}
 	}

@@ -150,11 +150,13 @@ namespace DranoVio.c_Video
 
 				if(isOwner)
 				{
+					Session["v_Roomid"] = Roomid;   //通过登录的房间，Room/Index.aspx只放行该房间
 					Response.Redirect("Room/Index.aspx?Roomid=" + Roomid.ToString());
 				}
 
 				if(Password==System.DBNull.Value.ToString() || Password=="")
 				{
+					Session["v_Roomid"] = Roomid;
 					Response.Redirect("Room/Index.aspx?Roomid=" + Roomid.ToString());
 				}
 			}
@@ -190,6 +192,7 @@ namespace DranoVio.c_Video
 				Response.Write("<script>alert('不能登录面试房间，密码错误！');history.back(-1);</script>");
 				Response.End();
 			}
+			Session["v_Roomid"] = Roomid;
 			Response.Redirect("Room/Index.aspx?Roomid=" + Roomid.ToString());
 		}
 	}

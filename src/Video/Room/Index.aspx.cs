@@ -100,6 +100,12 @@ namespace DranoVio.Video.Room
                 }
             }
 
+            //只进入在Room_Login.aspx通过了时间和密码检查的房间
+            if (Session["v_Roomid"] == null || Session["v_Roomid"].ToString() != Subid)
+            {
+                Response.Redirect("../Room_Login.aspx?Roomid=" + Subid);
+            }
+
             string strSql = "Select Mid,Comid,Jobid,RoomName,Password,CompanyName,JobName,BeginTime,EndTime From [bsv_Video_Room_List] Where Flag=1 And Mid=" + Subid.ToString() + "";
             SqlDataReader RS = bdo.ReaderRow(strSql);
             if (RS != null)

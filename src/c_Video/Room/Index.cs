@@ -75,6 +75,10 @@ namespace DranoVio.c_Video.Room {
             if (Request.Params["Roomid"] != null && PublicFunc.IsNumeric(Request.Params["Roomid"].ToString())) {
                 prm_Mid = PublicFunc.ReplaceString(Request.Params["Roomid"].ToString());
             }
+            //只进入在Room_Login.aspx通过了时间和密码检查的房间
+            if (Session["v_Roomid"] == null || Session["v_Roomid"].ToString() != prm_Mid) {
+                Response.Redirect("../Room_Login.aspx?Roomid=" + prm_Mid);
+            }
 
             /* 查询面试房间 */
             strSql = "Select Mid,Comid,Jobid,RoomName,Password,CompanyName,JobName,BeginTime,EndTime From [bsv_Video_Room_List]"
