@@ -108,7 +108,7 @@ namespace DranoVio.c_WOffices
 			Password			=FormsAuthentication.HashPasswordForStoringInConfigFile(Password.ToString(),"MD5");
 			if(!bsp.IsNumeric(WebList)) {WebList="0";}
 
-			if(CheckCode!=Request.Cookies["CheckCode"].Value.ToString())
+			if(Request.Cookies["CheckCode"]==null || CheckCode!=Request.Cookies["CheckCode"].Value.ToString())
 			{Response.Write("<script>alert('登录失败！验证码不正确');history.back(-1);</script>");}
 			else
 			{
