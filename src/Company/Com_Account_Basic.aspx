@@ -33,8 +33,8 @@
 <asp:RequiredFieldValidator id="rfv_Employee" runat="server" ControlToValidate="ddl_Employee" ErrorMessage="Employee" Display="Dynamic"/>
 <asp:TextBox id="txt_CompanyMemo" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_CompanyMemo" runat="server" ControlToValidate="txt_CompanyMemo" ErrorMessage="CompanyMemo" Display="Dynamic"/>
-<asp:RadioButton id="rbn_Gender1" runat="server"/>
-<asp:RadioButton id="rbn_Gender2" runat="server"/>
+<asp:RadioButton id="rbn_Gender1" runat="server" GroupName="Gender"/>
+<asp:RadioButton id="rbn_Gender2" runat="server" GroupName="Gender"/>
 <asp:TextBox id="txt_LinkmanJob" runat="server"/>
 <asp:CheckBox id="chk_PhoneKeep" runat="server"/>
 <asp:TextBox id="txt_Fax" runat="server"/>

@@ -3,8 +3,8 @@
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_LinkName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_LinkName" runat="server" ControlToValidate="txt_LinkName" ErrorMessage="LinkName" Display="Dynamic"/>
-<asp:RadioButton id="rbn_Style1" runat="server"/>
-<asp:RadioButton id="rbn_Style2" runat="server"/>
+<asp:RadioButton id="rbn_Style1" runat="server" GroupName="Style"/>
+<asp:RadioButton id="rbn_Style2" runat="server" GroupName="Style"/>
 <asp:TextBox id="txt_WebUrl" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_WebUrl" runat="server" ControlToValidate="txt_WebUrl" ErrorMessage="WebUrl" Display="Dynamic"/>
 <asp:TextBox id="txt_LogoFile" runat="server"/>

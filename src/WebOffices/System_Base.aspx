@@ -3,8 +3,8 @@
 <form id="Form1" runat="server">
 <asp:TextBox id="txt_WebName" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_WebName" runat="server" ControlToValidate="txt_WebName" ErrorMessage="WebName" Display="Dynamic"/>
-<asp:RadioButton id="rbn_WebState1" runat="server"/>
-<asp:RadioButton id="rbn_WebState2" runat="server"/>
+<asp:RadioButton id="rbn_WebState1" runat="server" GroupName="WebState"/>
+<asp:RadioButton id="rbn_WebState2" runat="server" GroupName="WebState"/>
 <asp:TextBox id="txt_CloseInfo" runat="server"/>
 <asp:TextBox id="txt_WebDomain" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_WebDomain" runat="server" ControlToValidate="txt_WebDomain" ErrorMessage="WebDomain" Display="Dynamic"/>
@@ -37,10 +37,10 @@
 <asp:RequiredFieldValidator id="rfv_MailPassword" runat="server" ControlToValidate="txt_MailPassword" ErrorMessage="MailPassword" Display="Dynamic"/>
 <asp:TextBox id="txt_MailFrom" runat="server"/>
 <asp:RequiredFieldValidator id="rfv_MailFrom" runat="server" ControlToValidate="txt_MailFrom" ErrorMessage="MailFrom" Display="Dynamic"/>
-<asp:RadioButton id="rbn_MailRegister1" runat="server"/>
-<asp:RadioButton id="rbn_MailRegister2" runat="server"/>
-<asp:RadioButton id="rbn_CompanyContact1" runat="server"/>
-<asp:RadioButton id="rbn_CompanyContact2" runat="server"/>
+<asp:RadioButton id="rbn_MailRegister1" runat="server" GroupName="MailRegister"/>
+<asp:RadioButton id="rbn_MailRegister2" runat="server" GroupName="MailRegister"/>
+<asp:RadioButton id="rbn_CompanyContact1" runat="server" GroupName="CompanyContact"/>
+<asp:RadioButton id="rbn_CompanyContact2" runat="server" GroupName="CompanyContact"/>
 <asp:TextBox id="txt_VideoRecordPath" runat="server"/>
 <asp:TextBox id="txt_VideoRoomPath" runat="server"/>
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="btn_Submit_Click"/>

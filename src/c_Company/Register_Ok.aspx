@@ -19,8 +19,8 @@
 <asp:TextBox id="txt_CompanyMemo" runat="server" TextMode="MultiLine"/>
 <asp:RequiredFieldValidator id="rfv_CompanyMemo" runat="server" ControlToValidate="txt_CompanyMemo" ErrorMessage="CompanyMemo" Display="Dynamic"/>
 <asp:TextBox id="txt_Linkman" runat="server"/>
-<asp:RadioButton id="rbn_Gender1" runat="server"/>
-<asp:RadioButton id="rbn_Gender2" runat="server"/>
+<asp:RadioButton id="rbn_Gender1" runat="server" GroupName="Gender"/>
+<asp:RadioButton id="rbn_Gender2" runat="server" GroupName="Gender"/>
 <asp:RequiredFieldValidator id="rfv_Linkman" runat="server" ControlToValidate="txt_Linkman" ErrorMessage="Linkman" Display="Dynamic"/>
 <asp:TextBox id="txt_Phone" runat="server"/>
 <asp:CheckBox id="chk_PhoneKeep" runat="server"/>
