@@ -112,7 +112,7 @@ namespace DranoVio.C_Controls
                         forum_user.Login(varUsername, publics.ReplaceString(txt_Password.Text.ToString()), false);
                     }
 
-                    Response.Redirect(Request.CurrentExecutionFilePath.ToString()); //返回一个更新访问状态后的URL
+                    Response.Redirect(Request.RawUrl); //返回一个更新访问状态后的URL
 				}
 				else
 				{

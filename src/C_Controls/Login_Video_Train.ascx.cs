@@ -115,7 +115,7 @@ namespace DranoVio.C_Controls
 					else 
 						Session["traTerm"] = "0";
 
-					Response.Redirect(Request.CurrentExecutionFilePath.ToString()); //返回一个更新访问状态后的URL
+					Response.Redirect(Request.RawUrl); //返回一个更新访问状态后的URL
 				}
 				else
 				{

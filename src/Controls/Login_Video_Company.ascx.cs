@@ -85,7 +85,7 @@ namespace DranoVio.Controls
 							Session["comTerm"]="1";
 						else
 							Session["comTerm"]="0";
-						Response.Redirect(Request.CurrentExecutionFilePath.ToString()); 
+						Response.Redirect(Request.RawUrl); 
 					}
 					else
 					{

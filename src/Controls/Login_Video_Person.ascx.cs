@@ -86,7 +86,7 @@ namespace DranoVio.Controls
 						Discuz_User bbsuser=new Discuz_User();
 						bbsuser.Login(UserName,pub.ReplaceString(this.txt_Password.Text.ToString()),false);
 					}
-					Response.Redirect(Request.CurrentExecutionFilePath.ToString()); 
+					Response.Redirect(Request.RawUrl); 
 				}
 				else
 				{
