@@ -321,6 +321,9 @@ public partial class NewsVideoTests
             await b.Get(v + "Index.aspx");
             await b.Follow($"{kind}_List");
             Assert.Contains($"http://127.0.0.1/{name}.flv", Text(await Find(b, $@"{kind}_Play\.aspx\?{play}$")));
+            if (kind == "Person")   // the play page's login box logs the person in and comes back to the same video
+                Assert.Contains($"http://127.0.0.1/{name}.flv", Text(await b.Post("uc_Login_Video_Person$ibn_Login",
+                    new() { ["uc_Login_Video_Person$txt_Username"] = name, ["uc_Login_Video_Person$txt_Password"] = "pass1234" })));
         }
     }
 
@@ -351,6 +354,8 @@ public partial class NewsVideoTests
         // a person: the room list, the room's log in, a wrong password once, then the right one
         var pname = Unique("rp");
         var p = await Person(host, pname);
+        await p.Get($"{v}Room/Index.aspx?Roomid={mid}");   // the room's own address leads to its log in
+        Assert.Equal($"{v}Room_Login.aspx", p.Url.AbsolutePath);
         await p.Get(v + "Index.aspx");
         await p.Follow("Room_List");
         await Find(p, login);

@@ -109,6 +109,9 @@ public class OfficeTests
     public async Task Login_checks_code_and_password_opens_frames_and_menus_and_logout_ends_it(Site s)
     {
         Assert.Contains("验证码不正确", (await Admin(s, code: "zzzz")).Html);
+        var none = await Open(s.Host);   // the code image never loaded, so no CheckCode cookie
+        await none.Get(s.Off + "Login.aspx");
+        Assert.Contains("验证码不正确", await none.Post("ibn_Login", new() { ["txt_Username"] = "admin", ["txt_Password"] = "admin888", ["txt_CheckCode"] = "1234" }));
         var bad = await Admin(s, password: "wrong1");
         Assert.Contains("用户名或密码错误", bad.Html);
         await bad.Get(s.Off + "Company_All.aspx");
@@ -442,6 +445,14 @@ public class OfficeTests
         Assert.Equal(phone, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", s.Subid)));
         Assert.Equal(other, One("Select Phone From bst_System_Parameter Where Subid=@s", ("@s", 1 - s.Subid)));
         Assert.Contains(phone, await (await Open(s.Host)).Get("/"));
+        // 关闭 then 开启 again, each sent as a browser sends a clicked radio: its group's name with its own value
+        foreach (var (id, open) in new[] { ("rbn_WebState2", false), ("rbn_WebState1", true) })
+        {
+            await Menu(a, s, "系统设置", "System_Base");
+            var radio = Regex.Match(a.Html, $@"<input id=""{id}""[^>]*name=""([^""]*)""").Groups[1].Value;
+            Assert.Contains("保存成功", await a.Post("btn_Submit", new() { [radio] = id }));
+            Assert.Equal(open, Convert.ToBoolean(One("Select WebState From bst_System_Parameter Where Subid=@s", ("@s", s.Subid))));
+        }
     }
 
     // A top-level job type and place, then one under it, are added from their lists, the second renamed; a type with
