@@ -149,10 +149,16 @@ public class CompanyTests
         var logo = await Upload(b, "btn_UpLoad", "txt_LogoUrl", "logo.gif", "GIF89a"u8.ToArray());   // the upload window's button
         await b.Post("btn_Submit", new() { ["txt_LogoUrl"] = logo, ["chk_LogoKeep"] = "on" });
         await Menu(b, s, "Com_Picture_Cert.aspx");
-        await b.Post("btn_Submit", new() { ["txt_CertUrl"] = "cert1.gif" });
+        var cert = await Upload(b, "btn_UpLoad", "txt_CertUrl", "cert1.gif", "GIF89a"u8.ToArray());
+        await b.Post("btn_Submit", new() { ["txt_CertUrl"] = cert });
+        // another company that types this company's certificate file name into its own box is refused, so its Delete cannot remove the file
+        var (other, _, otherComid) = await Register(s);
+        await Menu(other, s, "Com_Picture_Cert.aspx");
+        Assert.Contains("证照文件名无效！", await other.Post("btn_Submit", new() { ["txt_CertUrl"] = cert }));
+        Assert.Equal("", One("Select IfNull(CertUrl,'') From bst_Company_Account Where Comid=@c", ("@c", otherComid)));
         await Menu(b, s, "Com_Mail_Template.aspx");
         await b.Post("btn_Submit", new() { ["txt_Subject"] = "Thanks {AppName}", ["txt_Body"] = "We read it" });
-        Assert.Equal(new object[] { logo, 1, "cert1.gif", "Thanks {AppName}", "We read it" }, Db.Rows(
+        Assert.Equal(new object[] { logo, 1, cert, "Thanks {AppName}", "We read it" }, Db.Rows(
             "Select LogoUrl,LogoKeep+0,CertUrl,AutoReplySubject,AutoReplyBody From bst_Company_Account Where Comid=@c", c)[0].Select(v => v is string ? v : Convert.ToInt32(v)));
     }
 

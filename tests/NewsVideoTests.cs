@@ -269,7 +269,7 @@ public partial class NewsVideoTests
     static async Task Video(Browser owner, Browser admin, string upload, string manage, string url)
     {
         await owner.Get(upload);
-        Assert.Contains("上传成功", await owner.Post("btn_Submit", new() { ["txt_VideoUrl"] = url, ["txt_PhotoUrl"] = "photo.jpg" }));
+        Assert.Contains("上传成功", await owner.Post("btn_Submit", new() { ["txt_VideoUrl"] = url, ["txt_PhotoUrl"] = Unique("photo") + ".jpg" }));
         await admin.Get(manage);
         Assert.Contains("操作成功", await admin.Post("btn_Submit", new() { ["ddl_VideoFlag"] = "1", ["txt_VideoDate"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"),
             ["txt_VideoEndDate"] = DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"), ["rbl_VideoState"] = "1" }));

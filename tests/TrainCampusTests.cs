@@ -120,7 +120,7 @@ public class TrainCampusTests
         await b.Follow("Tra_Teacher_Publish");
         Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Realname"] = teacher, ["txt_Lessons"] = "Java", ["txt_ResumeDesc"] = "十年教龄", ["txt_Phone"] = "010-1234567", ["txt_Email"] = "t@x.com" }));
         await b.Follow("Tra_Download_Publish");
-        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file, ["txt_Content"] = "课件说明<rar>", ["txt_Filename"] = "a.rar" }));
+        Assert.Contains("操作成功", await b.Post("btn_Submit", new() { ["txt_Title"] = file, ["txt_Content"] = "课件说明<rar>", ["txt_Filename"] = user + ".rar" }));
 
         var v = await Visitor(city, "Train");
         await v.Follow(lesson);

@@ -160,6 +160,11 @@ namespace DranoVio.Campus
 			string	username	= this.Session["camUsername"].ToString();
 
 			string	logourl		= publicFun.ReplaceString(txt_LogoUrl.Text.ToString());
+			if(publicFun.UpFileTaken("bst_Campus_Account","LogoUrl","Camid",logourl,camid))
+			{
+				lbl_Error.Text	= "Logo文件名无效！";
+				return;
+			}
 			string	logokeep	= "1";
 
 			if(chk_LogoKeep.Checked==false)

@@ -109,6 +109,11 @@ namespace DranoVio.Campus
 			string   varContent      = dsoPub.ReplaceRichString(txt_Content.Text.ToString());
 			string   varTitleColor   = dsoPub.ReplaceString(ddl_TitleColor.SelectedValue.ToString());
 			string   varPictureUrl   = dsoPub.ReplaceString(txt_PictureUrl.Text.ToString());
+			if(dsoPub.UpFileTaken("bst_Campus_Information","PictureUrl","Camid",varPictureUrl,Id))
+			{
+				lbl_Error.Text="<br><br>图片文件名无效！";
+				return;
+			}
 			///////////////////////////////////////////////Session处理//////////////////////////////////
 			Sql = dsoCampus.Campus_Information_Add(Id,varUser,varTitle,varContent,varTitleColor,varPictureUrl);
 

@@ -444,6 +444,11 @@ namespace DranoVio.Campus
 			string strHomePlaceID = ObjPublic.ReplaceString(ddl_HomePlaceArea.SelectedValue.ToString());
 			string strHomePlaceCityID = ObjPublic.ReplaceString(hid_HomePlaceCity.Value.ToString());
 			string strPhoto = ObjPublic.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if (ObjPublic.UpFileTaken("bst_Campus_Student", "PhotoUrl", "Camid", strPhoto, strOperator))
+			{
+				lbl_Error.Text = "<br><br>照片文件名无效！";
+				return;
+			}
 			// These are stored as "parent-child" id pairs, for example "3-1000" when the child
 			// list was never changed, because then the hidden field still holds the placeholder.
 			string strWishJobID = ObjPublic.ReplaceString(ddl_WishJobType.SelectedValue.ToString()+"-"+hid_WishJob.Value.ToString());

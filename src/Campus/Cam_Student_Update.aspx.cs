@@ -637,6 +637,11 @@ namespace DranoVio.Campus
 		// lists and the server-side selection would not reflect the change.
 		string strHomeCity = cm.ReplaceString(hid_HomePlaceCity.Value.ToString());
 		string strPhotoUrl = cm.ReplaceString(txt_PhotoUrl.Text.ToString());
+		if (cm.UpFileTaken("bst_Campus_Student", "PhotoUrl", "Camid", strPhotoUrl, Fv_CampusID))
+		{
+			lbl_Error.Text = "<br><br>照片文件名无效！";
+			return;
+		}
 		// This is stored as "type-job". If no job was picked, the value ends with "-", for example
 		// "12-".
 		string strWishJob = cm.ReplaceString(ddl_WishJobType.SelectedValue.ToString() + "-" + hid_WishJob.Value.ToString());

@@ -151,6 +151,11 @@ namespace DranoVio.Company
 			String licence,certUrl;
 			licence=pub.ReplaceString(txt_Licence.Text.ToString());
 			certUrl=pub.ReplaceString(txt_CertUrl.Text.ToString());
+			if (pub.UpFileTaken("bst_Company_Account","CertUrl","Comid",certUrl,comid))
+			{
+				lbl_Error.Text="证照文件名无效！";
+				return;
+			}
 
 			StrCmdText="Update [bst_Company_Account] ";
 

@@ -148,6 +148,11 @@ namespace DranoVio.Company
 
 			String logoUrl,logoKeep;
 			logoUrl=pub.ReplaceString(txt_LogoUrl.Text.ToString());
+			if (pub.UpFileTaken("bst_Company_Account","LogoUrl","Comid",logoUrl,comid))
+			{
+				lbl_Error.Text="Logo文件名无效！";
+				return;
+			}
 			logoKeep="1";
 			if(!chk_LogoKeep.Checked)
 			{

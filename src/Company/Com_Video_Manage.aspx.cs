@@ -169,6 +169,11 @@ protected void Page_Load(object sender, System.EventArgs e)
 			string ComId = Session["Comid"].ToString();
 			string ComUsername = Session["comUsername"].ToString();
 			string strVideoPhotoUrl=publics.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(publics.UpFileTaken("bst_Company_Account","VideoPhotoUrl","Comid",strVideoPhotoUrl,ComId))
+			{
+				Response.Write("<script>alert('视频图片文件名无效！');location.href='Com_Video_Manage.aspx';</script>");
+				return;
+			}
 			string strVideoState=publics.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 
 			strExec="Update [bst_Company_Account] Set VideoPhotoUrl='"+strVideoPhotoUrl.ToString()+"',VideoState="+strVideoState+" Where Comid='"+ComId.ToString()+"' And Username='"+ComUsername.ToString()+"'";

@@ -72,6 +72,11 @@ public partial class Com_Video_UpPhoto : System.Web.UI.Page
         string Comid = Session["Comid"].ToString();
         string Username = Session["comUsername"].ToString();
         string PhotoUrl = ObjPublic.ReplaceString(txt_PhotoUrl.Text.ToString());
+        if (ObjPublic.UpFileTaken("bst_Company_Account", "VideoPhotoUrl", "Comid", PhotoUrl, Comid))
+        {
+            lbl_Error.Text = "视频图片文件名无效！";
+            return;
+        }
         WebSql = "Update [bst_Company_Account] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "' Where Comid='" + Comid.ToString() + "' And Username='" + Username.ToString().Replace("'", "''") + "'";
         ObjPage.UpdateData(WebSql);
         string HtmlSave = Obj.Build_HtmlCompany(Comid, "0");                            //更新企业资料

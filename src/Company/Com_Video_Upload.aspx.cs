@@ -93,6 +93,11 @@ public partial class Com_Video_Upload : System.Web.UI.Page
         string Username = Session["comUsername"].ToString();
         string VideoUrl = ObjPublic.ReplaceString(txt_VideoUrl.Text.ToString());
         string PhotoUrl = ObjPublic.ReplaceString(txt_PhotoUrl.Text.ToString());
+        if (ObjPublic.UpFileTaken("bst_Company_Account", "VideoUrl", "Comid", VideoUrl, Comid) || ObjPublic.UpFileTaken("bst_Company_Account", "VideoPhotoUrl", "Comid", PhotoUrl, Comid))
+        {
+            lbl_Error.Text = "视频文件名无效！";
+            return;
+        }
         WebSql = "Update [bst_Company_Account] Set VideoFlag=0,VideoUrl='" + VideoUrl + "',VideoPhotoUrl='" + PhotoUrl + "',VideoDate=Getdate(),VideoDays=365 Where Comid='" + Comid.ToString() + "' And Username='" + Username.ToString().Replace("'", "''") + "'";
         ObjPage.UpdateData(WebSql);
         string HtmlSave = Obj.Build_HtmlCompany(Comid, "0");                            //更新企业资料

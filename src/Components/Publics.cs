@@ -262,6 +262,30 @@ namespace DranoVio.Components
             return sb.ToString();
         }
 
+        /// <summary>
+        /// True when a row of another owner already names this upload file (an empty name is not taken),
+        /// so that a member's Delete, which removes the file its own row names, cannot remove another's file.
+        /// table, column and ownerColumn are the caller's constants; fileName and owner go as parameters.
+        /// </summary>
+        public bool UpFileTaken(string table, string column, string ownerColumn, string fileName, string owner)
+        {
+            if (fileName == null || fileName.Length == 0)
+                return false;
+            System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ConnectionString);
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Select Count(*) From [" + table + "] Where " + column + "=@FileName And " + ownerColumn + "<>@Owner", conn);
+            cmd.Parameters.AddWithValue("@FileName", fileName);
+            cmd.Parameters.AddWithValue("@Owner", owner);
+            conn.Open();
+            try
+            {
+                return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
         public bool IdCode_Validator(string Param, string BirthString, int Sign)
         {
             if (Param.Length.ToString() == "15")

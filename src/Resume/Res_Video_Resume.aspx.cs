@@ -217,6 +217,11 @@ namespace DranoVio.Resume
             string VideoState;
             //视频简历状态
             PhotoUrl = DEbO.ReplaceString(this.txt_PhotoUrl.Text.ToString());
+            if (DEbO.UpFileTaken("bst_Person_Basic", "VideoPhotoUrl", "Perid", PhotoUrl, Perid))
+            {
+                Response.Write("<script>alert('视频图片文件名无效！');location.href='Res_Video_Resume.aspx';</script>");
+                return;
+            }
             VideoState = DEbO.ReplaceString(this.rbl_VideoState.SelectedValue.ToString());
             //更新会员视频图片和属性
             mySqlString = "Update [bst_Person_Basic] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "',VideoState=" + VideoState + " Where Perid='" + Perid.ToString() + "' And Username='" + Username.ToString() + "'";

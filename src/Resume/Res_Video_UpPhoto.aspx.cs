@@ -99,6 +99,11 @@ namespace DranoVio.Resume
             string Perid = Session["Perid"].ToString();
             string Username = Session["perUsername"].ToString();
             string PhotoUrl = DEbO.ReplaceString(this.txt_PhotoUrl.Text.ToString());
+            if (DEbO.UpFileTaken("bst_Person_Basic", "VideoPhotoUrl", "Perid", PhotoUrl, Perid))
+            {
+                lbl_Error.Text = "视频图片文件名无效！";
+                return;
+            }
 
             //更新会员视频图片和属性
             mySqlString = "Update [bst_Person_Basic] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "' Where Perid='" + Perid.ToString() + "' And Username='" + Username.ToString() + "'";

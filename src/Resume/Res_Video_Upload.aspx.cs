@@ -125,6 +125,11 @@ namespace DranoVio.Resume
             string Username = Session["perUsername"].ToString();
             string VideoUrl = DEbO.ReplaceString(this.txt_VideoUrl.Text.ToString());
             string PhotoUrl = DEbO.ReplaceString(this.txt_PhotoUrl.Text.ToString());
+            if (DEbO.UpFileTaken("bst_Person_Basic", "VideoUrl", "Perid", VideoUrl, Perid) || DEbO.UpFileTaken("bst_Person_Basic", "VideoPhotoUrl", "Perid", PhotoUrl, Perid))
+            {
+                lbl_Error.Text = "视频文件名无效！";
+                return;
+            }
             //更新会员视频简历
             mySqlString = "Update [bst_Person_Basic] Set VideoFlag=0,VideoUrl='" + VideoUrl + "',VideoPhotoUrl='" + PhotoUrl + "',VideoDate=Getdate(),VideoDays=365 Where Perid='" + Perid.ToString() + "' And Username='" + Username.ToString() + "'";
             DBO.UpdateData(mySqlString);

@@ -163,6 +163,11 @@ namespace DranoVio.Train
 
 			#region 获取数据
 			LogoUrl = Pub_Class.ReplaceString(txt_LogoUrl.Text.ToString());
+			if (Pub_Class.UpFileTaken("bst_Train_Account", "LogoUrl", "Traid", LogoUrl, Traid))
+			{
+				lbl_Error.Text = "Logo文件名无效！";
+				return;
+			}
 			
 			LogoKeep = "1";
 			if (chk_LogoKeep.Checked == false)

@@ -125,6 +125,11 @@ namespace DranoVio.Train
 			string Title = bll.ReplaceString(txt_Title.Text.ToString());
 			string Content = bll.ReplaceString(txt_Content.Text.ToString());
 			string Filename = bll.ReplaceRichString(txt_Filename.Text.ToString());
+			if (bll.UpFileTaken("bst_Train_Download", "Filename", "Traid", Filename, Traid))
+			{
+				lbl_Error.Text = "<br><br>资料文件名无效！";
+				return;
+			}
 
 			tResult = ondb.Train_Download_Add(Traid,Username,Title,Content,Filename);
 

@@ -228,6 +228,11 @@ namespace DranoVio.Train
 			string BeginDate = publics.ReplaceString(txt_BeginDate.Text.ToString());
 			string EndDate = publics.ReplaceString(txt_EndDate.Text.ToString());
 			string PictureUrl = publics.ReplaceString(txt_PictureUrl.Text.ToString());
+			if (publics.UpFileTaken("bst_Train_Lesson", "PictureUrl", "Traid", PictureUrl, Traid))
+			{
+				lbl_Error.Text = "<br><br>图片文件名无效！";
+				return;
+			}
 			// The city comes from the hidden field that the city dropdown's onchange fills. The
 			// stored place has the form "area-city", for example "12-1205".
 			string LocusPlace = publics.ReplaceString(ddl_LocusPlaceArea.SelectedValue.ToString() + "-" + hid_LocusPlaceCity.Value.ToString());

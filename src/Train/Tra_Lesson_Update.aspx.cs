@@ -395,6 +395,11 @@ namespace DranoVio.Train
 			string Temp_BeginDate		=cmPub.ReplaceString(txt_BeginDate.Text.ToString());
 			string Temp_EndDate			=cmPub.ReplaceString(txt_EndDate.Text.ToString());
 			string Temp_PictureUrl		=cmPub.ReplaceString(txt_PictureUrl.Text.ToString());
+			if(cmPub.UpFileTaken("bst_Train_Lesson","PictureUrl","Traid",Temp_PictureUrl,Temp_Traid))
+			{
+				lbl_Error.Text="<br><br>图片文件名无效！";
+				return;
+			}
 			// Rebuilt in the same "area-city" form that Lesson_Read splits on. An empty hidden
 			// field leaves "area-".
 			string Temp_LocusPlace		=cmPub.ReplaceString(ddl_LocusPlaceArea.SelectedValue.ToString()+"-"+hid_LocusPlaceCity.Value.ToString());

@@ -109,6 +109,11 @@ namespace DranoVio.Train
 			string strLessons=bsp0002.ReplaceString(txt_Lessons.Text.ToString());
 			string strResumeDesc=bsp0002.ReplaceRichString(txt_ResumeDesc.Text.ToString());
 			string strPhotoUrl=bsp0002.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(bsp0002.UpFileTaken("bst_Train_Teacher","PhotoUrl","Traid",strPhotoUrl,traId))
+			{
+				lbl_Error.Text="<br><br>照片文件名无效！";
+				return;
+			}
 			string strPhone=bsp0002.ReplaceString(txt_Phone.Text.ToString());
 			string strEmail=bsp0002.ReplaceString(txt_Email.Text.ToString());
 

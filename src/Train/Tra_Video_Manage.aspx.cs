@@ -190,6 +190,11 @@ namespace DranoVio.Train
 			string traUsername=Session["traUsername"].ToString();
 			string strSql;
 			string strPhotoUrl=bsp0002.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(bsp0002.UpFileTaken("bst_Train_Account","VideoPhotoUrl","Traid",strPhotoUrl,traId))
+			{
+				Response.Write("<script>alert('视频图片文件名无效！');location.href='Tra_Video_Manage.aspx';</script>");
+				return;
+			}
 			string strVideoState=bsp0002.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 			int intVideoState;
 			if(!int.TryParse(strVideoState,out intVideoState))

@@ -89,6 +89,11 @@ namespace DranoVio.Train
             string V_Traid = Session["Traid"].ToString();
             string V_Username = Session["traUsername"].ToString();
             string p_PhotoUrl = bll_pub.ReplaceString(txt_PhotoUrl.Text.ToString());
+            if (bll_pub.UpFileTaken("bst_Train_Account", "VideoPhotoUrl", "Traid", p_PhotoUrl, V_Traid))
+            {
+                lbl_Error.Text = "视频图片文件名无效！";
+                return;
+            }
 
             V_Sql = "Update [bst_Train_Account] Set VideoPhotoUrl='" + p_PhotoUrl.ToString() + "' Where Traid='" + V_Traid.ToString() + "' And Username='" + V_Username.ToString() + "'";
             dal_pub.UpdateData(V_Sql);

@@ -121,6 +121,11 @@ namespace DranoVio.Train
             //==取得表单的值
             string p_VideoURL = bll_pub.ReplaceString(txt_VideoUrl.Text.ToString());
             string p_PhotoURL = bll_pub.ReplaceString(txt_PhotoUrl.Text.ToString());
+            if (bll_pub.UpFileTaken("bst_Train_Account", "VideoUrl", "Traid", p_VideoURL, V_Traid) || bll_pub.UpFileTaken("bst_Train_Account", "VideoPhotoUrl", "Traid", p_PhotoURL, V_Traid))
+            {
+                lbl_Error.Text = "视频文件名无效！";
+                return;
+            }
 
             V_Sql = "Update [bst_Train_Account] Set VideoFlag=0,VideoUrl='" + p_VideoURL + "',VideoPhotoUrl='" + p_PhotoURL + "',VideoDate=Getdate(),VideoDays=365 Where Traid='" + V_Traid.ToString() + "' And Username='" + V_Username.ToString() + "'";
             dal_pub.UpdateData(V_Sql);

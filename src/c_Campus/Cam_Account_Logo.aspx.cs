@@ -147,6 +147,11 @@ namespace DranoVio.c_Campus
 			string Username = Session["camUsername"].ToString();
 			//数据操作
 			string LogoUrl  = bll_Public.ReplaceString(txt_LogoUrl.Text.ToString());
+			if (bll_Public.UpFileTaken("bst_Campus_Account", "LogoUrl", "Camid", LogoUrl, Camid))
+			{
+				lbl_Error.Text = "Logo文件名无效！";
+				return;
+			}
 			string LogoKeep  = "1";
 			if (chk_LogoKeep.Checked != true)	{LogoKeep="0";}			
 			strSql = "Update [bst_Campus_Account] Set LogoUrl='" + LogoUrl.ToString() + "',LogoKeep=" + LogoKeep.ToString()

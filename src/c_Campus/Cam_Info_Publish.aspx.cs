@@ -100,6 +100,11 @@ namespace DranoVio.c_Campus
 			string Content = bll_Public.ReplaceRichString(txt_Content.Text.ToString());
 			string TitleColor = bll_Public.ReplaceString(ddl_TitleColor.SelectedValue.ToString());
 			string PictureUrl = bll_Public.ReplaceString(txt_PictureUrl.Text.ToString());
+			if (bll_Public.UpFileTaken("bst_Campus_Information", "PictureUrl", "Camid", PictureUrl, Camid))
+			{
+				lbl_Error.Text = "<br><br>图片文件名无效！";
+				return;
+			}
 			string returnValue = bll_Info.Campus_Information_Add(Camid,Username,Title,Content,TitleColor,PictureUrl);
 			if (returnValue!="0")
 				Response.Write("<script>alert('操作成功！');location.href='Cam_Info.aspx';</script>");

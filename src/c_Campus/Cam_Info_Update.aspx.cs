@@ -196,6 +196,11 @@ namespace DranoVio.c_Campus
             string xContent     = xPublic.ReplaceRichString(txt_Content.Text.ToString());
             string xTitleColor  = xPublic.ReplaceString(ddl_TitleColor.SelectedValue.ToString());
             string xPictureUrl  = xPublic.ReplaceString(txt_PictureUrl.Text.ToString());
+            if (xPublic.UpFileTaken("bst_Campus_Information", "PictureUrl", "Camid", xPictureUrl, xCamid))
+            {
+                lbl_Error.Text = "<br><br>图片文件名无效！";
+                return;
+            }
 
             xResult = xCampus.Campus_Information_Update (xMid,xCamid,xCamUserName,xTitle,xContent,xTitleColor,xPictureUrl);
             

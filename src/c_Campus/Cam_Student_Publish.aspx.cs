@@ -548,6 +548,11 @@ namespace DranoVio.c_Campus
 			// because their items are added only on the client.
 			string PostHomePlaceCity=DbPublics.ReplaceString(this.hid_HomePlaceCity.Value.ToString());
 			string PostPhotoUrl=DbPublics.ReplaceString(this.txt_PhotoUrl.Text.ToString());
+			if(DbPublics.UpFileTaken("bst_Campus_Student","PhotoUrl","Camid",PostPhotoUrl,PostCamid))
+			{
+				lbl_Error.Text="<br><br>照片文件名无效！";
+				return;
+			}
 			// Stored as "type-job". If the child list was never changed, the hidden part is empty,
 			// giving for example "7-".
 			string PostWishJob=DbPublics.ReplaceString(this.ddl_WishJobType.SelectedValue.ToString()+"-"+this.hid_WishJob.Value.ToString());

@@ -571,6 +571,11 @@ namespace DranoVio.c_Campus
 			// options are set by script in the browser.
 			string S_HomeCity=publics.ReplaceString(hid_HomePlaceCity.Value.ToString());
 			string S_PhotoUrl=publics.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(publics.UpFileTaken("bst_Campus_Student","PhotoUrl","Camid",S_PhotoUrl,Camid))
+			{
+				lbl_Error.Text="<br><br>照片文件名无效！";
+				return;
+			}
 			// Saved as "type-job". An empty hidden field gives "5-", which pri_BindData reads as
 			// no job selected.
 			string S_WishJob=publics.ReplaceString(ddl_WishJobType.SelectedValue.ToString()+"-"+hid_WishJob.Value.ToString());

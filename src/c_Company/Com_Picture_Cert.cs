@@ -161,6 +161,11 @@ namespace DranoVio.c_Company
 			string _Username=Session["comUsername"].ToString();
 			string _Licence=myPublics.ReplaceString(txt_Licence.Text.ToString());
 			string _CertUrl=myPublics.ReplaceString(txt_CertUrl.Text.ToString());
+			if (myPublics.UpFileTaken("bst_Company_Account","CertUrl","Comid",_CertUrl,_Curid))
+			{
+				lbl_Error.Text="证照文件名无效！";
+				return;
+			}
 			
 			strSQL="Update [bst_Company_Account] Set CertUrl='"+_CertUrl.ToString()+"',CertSign=2,Licence='"+_Licence.ToString()+"' Where Comid='"+SqlSafe(_Curid)+"' And Username='"+SqlSafe(_Username)+"'";
 			myDatabase.UpdateData(strSQL);

@@ -155,6 +155,11 @@ namespace DranoVio.c_Company
 			string _Curid=Session["Comid"].ToString();
 			string _Username=Session["comUsername"].ToString();
 			string _LogoUrl=myPublics.ReplaceString(txt_LogoUrl.Text.ToString());
+			if (myPublics.UpFileTaken("bst_Company_Account","LogoUrl","Comid",_LogoUrl,_Curid))
+			{
+				lbl_Error.Text="Logo文件名无效！";
+				return;
+			}
 			string _LogoSign="1";
 			if (!chk_LogoKeep.Checked)
 			{

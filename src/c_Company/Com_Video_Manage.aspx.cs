@@ -218,6 +218,11 @@ public class Com_Video_Manage : System.Web.UI.Page
 		string strLogin=Session["comUsername"].ToString();
 		
 		string strPhotoUrl=ClassPub.ReplaceString(txt_PhotoUrl.Text.ToString());
+		if (ClassPub.UpFileTaken("bst_Company_Account","VideoPhotoUrl","Comid",strPhotoUrl,strCode))
+		{
+			Response.Write("<script>alert('视频图片文件名无效！');location.href='Com_Video_Manage.aspx';</script>");
+			return;
+		}
 		string strState=ClassPub.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 		strSql="Update [bst_Company_Account] Set VideoPhotoUrl='"+SqlText(strPhotoUrl.ToString())+"',VideoState='"+SqlText(strState.ToString())+"' Where Comid='"+SqlText(strCode.ToString())+"' And Username='"+SqlText(strLogin.ToString())+"'";
 		Conn.UpdateData(strSql);

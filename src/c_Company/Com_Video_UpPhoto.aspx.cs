@@ -117,6 +117,11 @@ namespace DranoVio.c_Company
             string myComid = Session["Comid"].ToString();
             string myUsername = Session["comUsername"].ToString();
             string myPhotourl = chk.ReplaceString(txt_PhotoUrl.Text.ToString());
+            if (chk.UpFileTaken("bst_Company_Account", "VideoPhotoUrl", "Comid", myPhotourl, myComid))
+            {
+                lbl_Error.Text = "视频图片文件名无效！";
+                return;
+            }
 
             // Only VideoPhotoUrl changes. The video URL, flag, date and day count are left
             // unchanged.

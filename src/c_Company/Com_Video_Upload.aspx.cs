@@ -166,6 +166,11 @@ namespace DranoVio.c_Company
 			string myUsername=Session["comUsername"].ToString();
 			string myVideourl=chk.ReplaceString(txt_VideoUrl.Text.ToString());
 			string myPhotourl=chk.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(chk.UpFileTaken("bst_Company_Account","VideoUrl","Comid",myVideourl,myComid) || chk.UpFileTaken("bst_Company_Account","VideoPhotoUrl","Comid",myPhotourl,myComid))
+			{
+				lbl_Error.Text="视频文件名无效！";
+				return;
+			}
 
 			// A new upload resets VideoFlag to 0, stamps the server time and sets the period to
 			// 365 days. Both URLs are replaced together.

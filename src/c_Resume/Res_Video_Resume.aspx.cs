@@ -188,6 +188,11 @@ namespace DranoVio.c_Resume
             string Perid = Session["Perid"].ToString();
             string perUsername = Session["perUsername"].ToString();
             string PhotoUrl = dll.ReplaceString(txt_PhotoUrl.Text.ToString());
+            if (dll.UpFileTaken("bst_Person_Basic", "VideoPhotoUrl", "Perid", PhotoUrl, Perid))
+            {
+                Response.Write("<script>alert('视频图片文件名无效！');location.href='Res_Video_Resume.aspx';</script>");
+                return;
+            }
             string VideoState = dll.ReplaceString(rbl_VideoState.SelectedValue.ToString());
 
             sqlStr = "Update [bst_Person_Basic] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "',VideoState=" + VideoState + " Where Perid='" + Perid.ToString() + "' And Username='" + perUsername.ToString() + "'";

@@ -99,6 +99,11 @@ namespace DranoVio.c_Resume
             string Perid = Session["Perid"].ToString();
             string perUsername = Session["perUsername"].ToString();
             string PhotoUrl = dll.ReplaceString(txt_PhotoUrl.Text.ToString());
+            if (dll.UpFileTaken("bst_Person_Basic", "VideoPhotoUrl", "Perid", PhotoUrl, Perid))
+            {
+                lbl_Error.Text = "视频图片文件名无效！";
+                return;
+            }
             sqlStr = "Update [bst_Person_Basic] Set VideoPhotoUrl='" + PhotoUrl.ToString() + "' Where Perid='" + Perid.ToString() + "' And Username='" + perUsername.ToString() + "'";
             data.UpdateData(sqlStr);
             Response.Write("<script>alert('您的视频简历录制成功！');location.href='Res_Video_Resume.aspx';</script>");

@@ -119,6 +119,11 @@ namespace DranoVio.c_Resume
 			string perUsername=Session["perUsername"].ToString();
 			string VideoUrl=dll.ReplaceString(txt_VideoUrl.Text.ToString());
 			string PhotoUrl=dll.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(dll.UpFileTaken("bst_Person_Basic","VideoUrl","Perid",VideoUrl,Perid) || dll.UpFileTaken("bst_Person_Basic","VideoPhotoUrl","Perid",PhotoUrl,Perid))
+			{
+				lbl_Error.Text="视频文件名无效！";
+				return;
+			}
             sqlStr = "Update [bst_Person_Basic] Set VideoFlag=0,VideoUrl='" + VideoUrl + "',VideoPhotoUrl='" + PhotoUrl + "',VideoDate=Getdate(),VideoDays=365 Where Perid='" + Perid.ToString() + "' And Username='" + perUsername.ToString() + "'";
 			data.UpdateData(sqlStr);
 			Response.Write("<script>alert('您的视频简历上传成功！');location.href='Res_Video_Resume.aspx';</script>");

@@ -153,6 +153,11 @@ namespace DranoVio.c_Train
 			string Traid	= Session["Traid"].ToString();
 			string Username	= Session["traUsername"].ToString();
 			string LogoUrl	= M_pub.ReplaceString(txt_LogoUrl.Text.ToString());
+			if(M_pub.UpFileTaken("bst_Train_Account","LogoUrl","Traid",LogoUrl,Traid))
+			{
+				lbl_Error.Text	= "Logo文件名无效！";
+				return;
+			}
 			String LogoKeep	= "1";
 			if(!chk_LogoKeep.Checked)
 			{

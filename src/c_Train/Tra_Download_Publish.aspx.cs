@@ -109,6 +109,11 @@ namespace DranoVio.c_Train
 			string title=pub.ReplaceString(this.txt_Title.Text.ToString());
 			string contents=pub.ReplaceString(this.txt_Content.Text.ToString());
 			string filename=pub.ReplaceRichString(this.txt_Filename.Text.ToString());
+			if(pub.UpFileTaken("bst_Train_Download","Filename","Traid",filename,traid))
+			{
+				this.lbl_Error.Text="<br><br>资料文件名无效！";
+				return;
+			}
 
 			Result = dbc.Train_Download_Add(traid,username,title,contents,filename);
             if (Result != "0")

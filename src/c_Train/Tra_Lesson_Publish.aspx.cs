@@ -256,6 +256,11 @@ namespace DranoVio.c_Train
             String Begindate = Pub.ReplaceString(txt_BeginDate.Text.ToString());
             String Enddate = Pub.ReplaceString(txt_EndDate.Text.ToString());
             String Pictureurl = Pub.ReplaceString(txt_PictureUrl.Text.ToString());
+            if (Pub.UpFileTaken("bst_Train_Lesson", "PictureUrl", "Traid", Pictureurl, Traid))
+            {
+                lbl_Error.Text = "<br><br>图片文件名无效！";
+                return;
+            }
             // The city value comes from the hidden field, not from the drop-down. The list is
             // filled in the browser, so the postback cannot give the server the selected value.
             // The stored form is "area-city".

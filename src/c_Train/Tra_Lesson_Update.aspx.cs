@@ -321,6 +321,11 @@ namespace DranoVio.c_Train
 			string BeginDate = pub.ReplaceString(txt_BeginDate.Text.ToString());
 			string EndDate = pub.ReplaceString(txt_EndDate.Text.ToString());
 			string PictureUrl = pub.ReplaceString(txt_PictureUrl.Text.ToString());
+			if(pub.UpFileTaken("bst_Train_Lesson","PictureUrl","Traid",PictureUrl,Traid))
+			{
+				lbl_Error.Text="<br><br>图片文件名无效！";
+				return;
+			}
 			// The city is taken from the hidden field that the client keeps in sync. That field
 			// holds its value even when the dropdown was filled by script.
 			string LocusPlace = pub.ReplaceString(ddl_LocusPlaceArea.SelectedValue.ToString()+"-"+hid_LocusPlaceCity.Value.ToString());

@@ -116,6 +116,11 @@ namespace DranoVio.c_Train
 			string txt_lessons =bsp001.ReplaceString(txt_Lessons.Text.ToString());
 			string txt_resumeDesc=bsp001.ReplaceRichString(txt_ResumeDesc.Text.ToString());
 			string txt_photoUrl=bsp001.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(bsp001.UpFileTaken("bst_Train_Teacher","PhotoUrl","Traid",txt_photoUrl,bss_id))
+			{
+				lbl_Error.Text="<br><br>照片文件名无效！";
+				return;
+			}
 			string txt_phone   =bsp001.ReplaceString(txt_Phone.Text.ToString());
 			string txt_email   =bsp001.ReplaceString(txt_Email.Text.ToString());
 

@@ -206,6 +206,11 @@ namespace DranoVio.c_Train
 			string strUsername=Session["traUsername"].ToString().Replace("'","''");
 
 			string strVideoPhtoUrl=bsp001.ReplaceString(txt_PhotoUrl.Text.ToString()).Replace("'","''");
+			if (bsp001.UpFileTaken("bst_Train_Account","VideoPhotoUrl","Traid",strVideoPhtoUrl,strid))
+			{
+				Response.Write("<script>alert('视频图片文件名无效！');location.href='Tra_Video_Manage.aspx';</script>");
+				return;
+			}
 			string strVideoState  =bsp001.ReplaceString(rbl_VideoState.SelectedValue.ToString()).Replace("'","''");
 
 			string strSql;

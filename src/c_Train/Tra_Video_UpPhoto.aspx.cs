@@ -109,6 +109,11 @@ namespace DranoVio.c_Train
 			string traid=Session["Traid"].ToString();
 			string username=Session["traUsername"].ToString();
 			string photopath=dsmpbc.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(dsmpbc.UpFileTaken("bst_Train_Account","VideoPhotoUrl","Traid",photopath,traid))
+			{
+				lbl_Error.Text="视频图片文件名无效！";
+				return;
+			}
  
 			sql="Update [bst_Train_Account] Set VideoPhotoUrl='"+photopath.ToString()+"' Where Traid='"+traid.ToString()+"' And Username='"+username.ToString()+"'";
 			dsmdbc.UpdateData(sql);

@@ -136,6 +136,11 @@ namespace DranoVio.c_Train
 			string username=Session["traUsername"].ToString();
 			string newpath=dsmpbc.ReplaceString(txt_VideoUrl.Text.ToString());
 			string photopath=dsmpbc.ReplaceString(txt_PhotoUrl.Text.ToString());
+			if(dsmpbc.UpFileTaken("bst_Train_Account","VideoUrl","Traid",newpath,traid) || dsmpbc.UpFileTaken("bst_Train_Account","VideoPhotoUrl","Traid",photopath,traid))
+			{
+				lbl_Error.Text="视频文件名无效！";
+				return;
+			}
  
 			sql="Update [bst_Train_Account] Set VideoFlag=0,VideoUrl='"+newpath+"',VideoPhotoUrl='"+photopath+"',";
 			sql+="VideoDate=Getdate(),VideoDays=365 Where Traid='"+traid.ToString()+"' And Username='"+username.ToString()+"'";
