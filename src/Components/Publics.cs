@@ -266,14 +266,17 @@ namespace DranoVio.Components
         /// True when a row of another owner already names this upload file (an empty name is not taken),
         /// so that a member's Delete, which removes the file its own row names, cannot remove another's file.
         /// table, column and ownerColumn are the caller's constants; fileName and owner go as parameters.
+        /// The name is compared as typed and as its last part, as the deletes resolve "./x.jpg" to x.jpg.
         /// </summary>
         public bool UpFileTaken(string table, string column, string ownerColumn, string fileName, string owner)
         {
             if (fileName == null || fileName.Length == 0)
                 return false;
             System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ConnectionString);
-            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Select Count(*) From [" + table + "] Where " + column + "=@FileName And " + ownerColumn + "<>@Owner", conn);
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Select Count(*) From [" + table + "] Where (" + column + "=@FileName Or " + column + "=@LastName) And " + ownerColumn + "<>@Owner", conn);
             cmd.Parameters.AddWithValue("@FileName", fileName);
+            string lastName = System.IO.Path.GetFileName(fileName.Replace('\\', '/'));
+            cmd.Parameters.AddWithValue("@LastName", lastName.Length > 0 ? lastName : fileName);
             cmd.Parameters.AddWithValue("@Owner", owner);
             conn.Open();
             try
