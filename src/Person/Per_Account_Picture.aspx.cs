@@ -147,13 +147,7 @@ namespace DranoVio.Person
 				bool blnInvalid=Path.GetFileName(strPhotoUrl)!=strPhotoUrl||strPhotoUrl.TrimEnd('.',' ')!=strPhotoUrl;
 				if(!blnInvalid)
 				{
-					SqlConnection connPhoto=new SqlConnection(cmsPublic.ConnectionString);
-					SqlCommand cmdPhoto=new SqlCommand("Select Count(*) From [bst_Person_Basic] Where PhotoUrl=@PhotoUrl And Perid<>@Perid",connPhoto);
-					cmdPhoto.Parameters.AddWithValue("@PhotoUrl",strPhotoUrl);
-					cmdPhoto.Parameters.AddWithValue("@Perid",strPerid);
-					connPhoto.Open();
-					blnInvalid=Convert.ToInt32(cmdPhoto.ExecuteScalar())>0;
-					connPhoto.Close();
+					blnInvalid=cmsPublic.UpFileTaken("bst_Person_Basic","PhotoUrl","Perid",strPhotoUrl,strPerid);
 				}
 				if(blnInvalid)
 				{

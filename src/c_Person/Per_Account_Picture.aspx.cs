@@ -140,13 +140,7 @@ namespace DranoVio.c_Person
 				bool vInvalid = Path.GetFileName(vPhotoUrl)!=vPhotoUrl || vPhotoUrl.TrimEnd('.',' ')!=vPhotoUrl;
 				if(!vInvalid)
 				{
-					SqlConnection connPhoto = new SqlConnection(pf.ConnectionString);
-					SqlCommand cmdPhoto = new SqlCommand("Select Count(*) From [bst_Person_Basic] Where PhotoUrl=@PhotoUrl And Perid<>@Perid",connPhoto);
-					cmdPhoto.Parameters.AddWithValue("@PhotoUrl",vPhotoUrl);
-					cmdPhoto.Parameters.AddWithValue("@Perid",Perid);
-					connPhoto.Open();
-					vInvalid = Convert.ToInt32(cmdPhoto.ExecuteScalar())>0;
-					connPhoto.Close();
+					vInvalid = pf.UpFileTaken("bst_Person_Basic","PhotoUrl","Perid",vPhotoUrl,Perid);
 				}
 				if(vInvalid){lbl_Error.Text = "照片文件名无效！"; return;}
 			}
