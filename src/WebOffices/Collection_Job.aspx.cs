@@ -812,7 +812,7 @@ namespace DranoVio.WebOffices
 					if(SourceComid != "0")
 					{
 						Username = "Com" + SourceComid;
-						Password = FormsAuthentication.HashPasswordForStoringInConfigFile(SourceComid,"MD5");
+						Password = FormsAuthentication.HashPasswordForStoringInConfigFile(Guid.NewGuid().ToString(),"MD5");
 						c_Database.UpdateData ("Update [bst_Company_Account] Set Username='" + Username + "',Password='" + Password + "',SourceWeb=" + SourceWeb + ",SourceComid="  + CorpSourceID + " Where Comid=" + SourceComid);
 					}
 					else

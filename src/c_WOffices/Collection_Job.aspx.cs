@@ -782,7 +782,7 @@ namespace DranoVio.c_WOffices
                             if(in_Comid != "0")
                             {
                                 in_Username = "Com"+in_Comid;
-                                string new_Password = FormsAuthentication.HashPasswordForStoringInConfigFile(in_Comid,"MD5");
+                                string new_Password = FormsAuthentication.HashPasswordForStoringInConfigFile(Guid.NewGuid().ToString(),"MD5");
                                 cls_DB.UpdateData("Update [bst_Company_Account] Set Username='"+in_Username+"',Password='"+new_Password+"',SourceWeb="+
                                     Get_Sourceweb+",SourceComid="+Get_HttpUrl+" Where Comid="+in_Comid);
                             }
