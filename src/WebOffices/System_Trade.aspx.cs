@@ -199,9 +199,9 @@ namespace DranoVio.WebOffices
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			Security_Manage_Check();
 			if (!Page.IsPostBack)
 			{
-				Security_Manage_Check();
 				Add_Page_Show();
 
 			}
