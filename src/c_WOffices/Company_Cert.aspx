@@ -6,5 +6,5 @@
 <asp:Button id="btn_Submit" runat="server" Text="Submit" OnClick="bnt_Submit_Click"/>
 <asp:Label id="lbl_Error" runat="server"/>
 <img id="img_Cert" runat="server" alt=""/>
-<asp:DropDownList id="ddl_CertSign" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:DropDownList id="ddl_CertSign" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:DropDownList>
 </form></body></html>
