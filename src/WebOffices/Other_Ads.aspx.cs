@@ -183,7 +183,7 @@ namespace DranoVio.WebOffices
 					if (myReader != null) 
 					{
 						strImg = Path.GetFileName(myReader["AdFile"].ToString());
-						if(strImg.Length > 0 && File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg)))
+						if(strImg.Length > 0 && !pub.UpFileTaken("bst_Other_Ads","AdFile","Mid",strImg,intMid.ToString()) && File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg)))
 							File.Delete(Server.MapPath("../UploadFiles/Other/AdFile/" + strImg));
 					}
 					if (myReader != null) myReader.Close();

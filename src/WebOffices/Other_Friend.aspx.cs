@@ -171,7 +171,7 @@ namespace DranoVio.WebOffices
 					if(dr!=null)
 					{
 						strFile = dr["LogoFile"].ToString();
-						string strPath = strFile.Length>0 ? LogoFile_Path(strFile) : null;
+						string strPath = strFile.Length>0 && !dsmcls.UpFileTaken("bst_Other_FriendLink","LogoFile","Mid",strFile,mid.ToString()) ? LogoFile_Path(strFile) : null;
 						if(strPath!=null && File.Exists(strPath))  File.Delete(strPath);
 						dr.Close();
 					}

@@ -180,7 +180,7 @@ namespace DranoVio.c_WOffices
 					if(myReader!=null)
 					{
 						string rFilename=Path.GetFileName(myReader["AdFile"].ToString());
-						if((rFilename.Length>0)&&(File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/"+rFilename))))
+						if((rFilename.Length>0)&&!publics.UpFileTaken("bst_Other_Ads","AdFile","Mid",rFilename,rMid.ToString())&&(File.Exists(Server.MapPath("../UploadFiles/Other/AdFile/"+rFilename))))
 							File.Delete(Server.MapPath("../UploadFiles/Other/AdFile/"+rFilename));			
 						myReader.Close();
 					}

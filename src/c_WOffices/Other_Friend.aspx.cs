@@ -260,7 +260,7 @@ namespace DranoVio.c_WOffices
 					if(dr!=null)
 					{
 						strLogo = dr["LogoFile"].ToString();
-						if(strLogo.Length > 0)
+						if(strLogo.Length > 0 && !bc.UpFileTaken("bst_Other_FriendLink","LogoFile","Mid",strLogo,pkid.ToString()))
 						{
 							//删除图片
 							string logoDir = Path.GetFullPath(Server.MapPath("../UploadFiles/Other/Link/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
