@@ -203,7 +203,7 @@ namespace DranoVio.WebOffices
 					}
 					myReader.Close();
 				}
-				if(!IsPageUrl(strPrevUrl))
+				if(!DranoVio.Components.Publics.IsPlainLocalUrl(strPrevUrl))
 					strPrevUrl=Request.CurrentExecutionFilePath.ToString();
 				Response.Write("<script>alert('密码修改成功！');location.href='"+ScriptString(strPrevUrl)+"';</script>");
 			}
