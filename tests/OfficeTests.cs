@@ -157,11 +157,18 @@ public class OfficeTests
     [Theory, MemberData(nameof(Sites))]
     public async Task Auditing_lets_companies_persons_and_resumes_in_and_send_mail_reaches_them(Site s)
     {
-        var (_, com) = await Company(s);
+        var (c, com) = await Company(s);
         var per = await Person(s);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Company_Account Where Username=@u", ("@u", com))));
+        await c.Get(s.Com + "UserCenter.aspx");
+        await c.Follow("营业执照");
+        await c.Post("btn_Submit", new() { ["txt_Licence"] = "L" + com, ["txt_CertUrl"] = com + ".jpg" });   // a licence waiting for review (2)
 
         var a = await Admin(s);
+        await Menu(a, s, "企业管理", "Company_Auditing");
+        await a.Follow($"Company_Cert\\.aspx\\?Comid={One("Select Comid From bst_Company_Account Where Username=@u", ("@u", com))}$");
+        await a.Post("btn_Submit");   // sent unchanged, it stays waiting
+        Assert.Equal(2, Convert.ToInt32(One("Select CertSign From bst_Company_Account Where Username=@u", ("@u", com))));
         await Menu(a, s, "企业管理", "Company_Auditing");
         await a.Post("btn_Auditing", new() { [Box(a, com)] = "on" });
         Assert.Equal(1, Convert.ToInt32(One("Select UserLevel From bst_Company_Account Where Username=@u", ("@u", com))));
@@ -170,6 +177,8 @@ public class OfficeTests
         Assert.DoesNotContain(com, await Menu(a, s, "企业管理", "Company_Vip"));
         await Menu(a, s, "企业管理", "Company_All");   // an emptied page box opens the first page
         Assert.Contains(com, await a.Post("btn_GoPage", new() { ["txt_PageNo"] = "" }));
+        await a.Post("btn_Password", new() { [Box(a, com)] = "on" });   // a new password, then back to the list
+        Assert.Contains($"location.href='{s.Off}Company_All.aspx?PageNo=", await a.Post("btn_Submit", new() { ["txt_Password"] = "pass456" }));
         // a woman (Sex false) is found by 女 (2); after an action the results come back with the search
         Db.Rows("Update bst_Person_Basic b Join bst_Person_Account p On p.Perid=b.Perid Set b.Sex=0 Where p.Username=@u", ("@u", per));
         await Menu(a, s, "个人管理", "Person_Search");
@@ -391,7 +400,23 @@ public class OfficeTests
         await a.Post("btn_Submit", form);
         Assert.Equal(s.Subid, Convert.ToInt32(One("Select Subid From bst_Other_Ads Where AdName=@n", ("@n", ad))));
         Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad));
-        if (s.Subid == 0) return;
+        if (s.Subid == 0)   // two ads share an uploaded picture: deleting one leaves the other's picture
+        {
+            await Menu(a, s, "其他管理", "Other_Ads");
+            await a.Follow("Other_Ads_Update\\.aspx$");
+            var pic = await CompanyTests.Upload(a, "btn_UpPhoto", "txt_AdFile", "ad.jpg", [0xFF, 0xD8, 0xFF, 0xE0]);
+            foreach (var n in new[] { "1", "2" })
+            {
+                await Menu(a, s, "其他管理", "Other_Ads");
+                await a.Follow("Other_Ads_Update\\.aspx$");
+                await a.Post("btn_Submit", new(form) { ["txt_AdName"] = ad + n, ["txt_AdFile"] = pic });
+            }
+            Assert.True(await Listed(a, s.Off + "Other_Ads.aspx", ad + "1"));
+            await a.Post("btn_Delete", new() { [Box(a, ad + "1")] = "on" });
+            Assert.Null(One("Select Mid From bst_Other_Ads Where AdName=@n", ("@n", ad + "1")));
+            Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../src/UpLoadFiles/Other/AdFile/", pic)));
+            return;
+        }
         var other = One("Select Min(Mid) From bst_Other_Ads Where Subid<>@s", ("@s", s.Subid))!;   // the main site's ad, opened by its number
         var otherName = One("Select AdName From bst_Other_Ads Where Mid=@m", ("@m", other));
         await a.Get($"{s.Off}Other_Ads_Update.aspx?Action=update&Mid={other}");
@@ -487,6 +512,16 @@ public class OfficeTests
             Assert.Contains(top, await p.Get("/Person/ClassSearch.aspx"));
             Assert.Contains(sub + "r", await p.Get($"/Person/AdvanceSearch.aspx?{query}={topid}"));   // the sub-list its script asks for
         }
+        var trade = Unique("Trade");
+        await Menu(a, s, "系统设置", "System_Trade");
+        var (form, url) = (await a.Follow("System_Trade_Update\\.aspx$"), a.Url);
+        Assert.Contains("操作成功", await a.Post("btn_Submit", new() { ["txt_cnName"] = trade, ["txt_enName"] = trade, ["txt_Orderid"] = "1" }));
+        await a.Get(s.Off + "Header.aspx");   // the add form, sent again after its admin logged out, adds nothing
+        await a.Follow("^Logout$");
+        (a.Html, a.Url) = (form, url);
+        await a.Post("btn_Submit", new() { ["txt_cnName"] = trade + "x", ["txt_enName"] = trade, ["txt_Orderid"] = "1" });
+        Assert.EndsWith("Login.aspx", a.Url.AbsolutePath);
+        Assert.Equal(trade, string.Join(",", Db.Rows("Select cnName From bst_System_Trade Where enName=@n", ("@n", trade)).Select(r => r[0])));
     }
 
     [Fact]
@@ -542,6 +577,8 @@ public class OfficeTests
         Assert.Equal([["Java开发工程师", "星海软件有限公司", s.Subid], ["销售代表", "东方贸易有限公司", s.Subid]],
             jobs.Select(r => new object[] { r[0], r[1], Convert.ToInt32(r[2]) }));
         Assert.Equal(2, Convert.ToInt32(One("Select Count(*) From bst_Company_Job Where SourceWeb=1 And SourceJobid In (1,2) And LanguageSign=1 And LanguageLevel='2'")));   // 英语&nbsp;良好
+        Assert.Equal(0, Convert.ToInt32(One("Select Count(*) From bst_Company_Account As c Inner Join bst_Company_Job As j On j.Comid=c.Comid " +
+            "Where j.SourceWeb=1 And j.SourceJobid In (1,2) And c.Password=Upper(MD5(c.Comid))")));   // a collected company's password is not its number
         a.Html = form;
         Assert.Contains("共采集到 0 条职位", await a.Post("btn_Submit", values));
     }
